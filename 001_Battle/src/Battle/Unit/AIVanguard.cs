@@ -1,0 +1,10 @@
+namespace Battle.Unit
+{
+    public class AIVanguard : AIBase
+    {
+    }
+}
+
+internal class BattleUnitAIVanguard : Battle.Unit.AIVanguard
+{
+}

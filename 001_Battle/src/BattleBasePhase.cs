@@ -1,0 +1,9 @@
+using UnityEngine;
+using Infomation;
+
+/// <summary>
+/// Empty subclass; all behaviour comes from Battle.Phase.
+/// </summary>
+internal class BattleBasePhase : Battle.Phase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing; all behaviour comes from Battle.ConfirmContinuePhase.
+/// </summary>
+internal class BattleConfirmContinuePhase : Battle.ConfirmContinuePhase
+{
+}

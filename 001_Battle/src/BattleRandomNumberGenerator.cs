@@ -1,0 +1,7 @@
+/// <summary>
+/// Empty subclass that exposes the battle random generator under this name.
+/// </summary>
+internal class BattleRandomNumberGenerator : Battle.RandomNumberGenerator
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Stage background manager exposed without a namespace, with the same behaviour.
+/// </summary>
+public class BattleStageBGManager : Battle.StageBGManager
+{
+}

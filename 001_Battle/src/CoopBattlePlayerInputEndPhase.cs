@@ -1,0 +1,10 @@
+using Battle.Multi;
+using Infomation;
+using page.multi;
+
+/// <summary>
+/// Empty subclass, so the co-op input end reuses the multiplayer turn-end steps unchanged.
+/// </summary>
+class CoopBattlePlayerInputEndPhase : PlayerTrunEndPhase
+{
+}

@@ -1,0 +1,11 @@
+using Battle.Multi;
+using btl.scr;
+using Infomation;
+using page.multi;
+
+/// <summary>
+/// Empty subclass, so co-op input follows the same rules as PlayerInputPhase.
+/// </summary>
+class CoopBattlePlayerInputPhase : PlayerInputPhase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Coop-battle variant that keeps the multiplayer startup behaviour unchanged.
+/// </summary>
+class CoopBattleStartupPhase : Battle.Multi.StartupPhase
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using LayoutEffect;
+
+/// <summary>
+/// Adds no members and behaves exactly as its base type Gimmick.
+/// </summary>
+class GimmickBase : Gimmick
+{
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+namespace PvP
+{
+	/**
+	 * リーグ終了通知
+	 */
+	internal class NHEndLeague : NetworkManager.Handler
+	{
+		///////////////////////////////////////////////////
+		// Member Field.
+
+		System.Action<NetworkManager.ResultData> _resultAction;
+
+
+		///////////////////////////////////////////////////
+		// Utility Method.
+
+		/**
+		 * コンストラクタ.
+		 */
+		NHEndLeague( MonoBehaviour target, System.Action<NetworkManager.ResultData> resultAction )
+		{
+			// リクエスト設定
+			base.client = new WWWClient( target, "main/pvp/end_data_read" );
+			// This request carries no parameters beyond what setRequestData adds.
+			RQM_RENLANO_main_pvp_end_data_read reqData = new RQM_RENLANO_main_pvp_end_data_read();
+			reqData.setRequestData( ref base.client );
+			base.method = new NetworkManager.Method( this.Success );
+			base.failed = new NetworkManager.FailedMethod( this.Failed );
+
+			// Reciever.
+			_resultAction = resultAction;
+		}
+
+		/// <summary>
+		/// Notifies the server that the league has ended and waits for the generic result.
+		/// </summary>
+		public static IEnumerator StartRequest( MonoBehaviour target, System.Action<NetworkManager.ResultData> resultAction, NetworkManager.ConfirmNetworkErrorMethod errorMethod )
+		{
+			// 通信開始.
+			NetworkManager.ResultData result = null;
+			// The callback only stores the result; it is passed on once the network manager stops
+			// running.
+			var handler = NHEndLeague.SetupRequest( target, (resData)=>
+			{
+				result = resData;	// 結果データを保存
+			});
+			handler.confirmErrorMethod = errorMethod;
+
+			// 通信開始.
+			NetworkManager.riy.RegisterClient( handler );
+			NetworkManager.riy.StartRequest();
+
+			// 結果待ち.
+			while( NetworkManager.riy.IsRunning()==true )
+				yield return null;
+
+			// Receives null when the request failed, so the caller must check before use.
+			resultAction.Invoke( result );
+
+		    yield break;
+		}
+
+		static NHEndLeague SetupRequest( MonoBehaviour target, System.Action<NetworkManager.ResultData> resultAction )
+		{
+			return new NHEndLeague( target, resultAction );
+		}
+
+
+		///////////////////////////////////////////////////
+		// Response.
+
+		/**
+		 *	通信完了.
+		 */
+		REM_RENLANO_Base Success( string txt )
+		{
+			// レスポンスデータの作成
+			var res = new REM_RENLANO_main_pvp_end_data_read();
+			res.Init( txt );
+
+			// 通知
+			_resultAction( new NetworkManager.ResultData(res) );
+			return res;
+		}
+
+		/**
+		 *	通信失敗.
+		 */
+		void Failed()
+		{
+			// Failure is signalled by passing null, not by an exception.
+			_resultAction( null );
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using PvP.MapEdit;
+
+/// <summary>
+/// Subclass that adds nothing to ObjectManager.
+/// </summary>
+class PvPMapEditObjectManager : ObjectManager {
+	public PvPMapEditObjectManager() { }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Global-namespace subclass with no behaviour of its own.
+/// </summary>
+class PvPMenuDialogManage : PvP.Menu.DialogManage
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PvPResult
+{
+    /// <summary>
+    /// Empty component with no members.
+    /// </summary>
+    public class PvPResult_Network : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using LitJson;
+
+/// <summary>
+/// ユニットボックス拡張
+/// main/character/extension_unit_box
+/// </summary>
+public class REM_RENLANO_main_character_extension_unit_box : REM_RENLANO_Base
+{
+
+    /// <summary>
+    /// data 取得
+    /// </summary>
+    public bool Init( string responseText )
+    {
+        // Only the shared base fields are read from this reply.
+        JsonData data = JsonMapper.ToObject( responseText );
+        if( Init(data) == false )
+        {
+            return false;
+        }
+
+        return true;
+    }
+}

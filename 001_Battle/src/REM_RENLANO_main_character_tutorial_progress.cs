@@ -1,0 +1,24 @@
+using LitJson;
+
+/// <summary>
+/// チュートリアル進捗
+/// main/character/tutorial_progress
+/// </summary>
+
+public class REM_RENLANO_main_character_tutorial_progress : REM_RENLANO_Base
+{
+    /// <summary>
+    /// data 取得
+    /// </summary>
+    public bool Init( string responseText )
+    {
+        // Only the shared base fields are read from this reply.
+        JsonData data = JsonMapper.ToObject( responseText );
+        if( Init(data) == false )
+        {
+            return false;
+        }
+
+        return true;
+    }
+}

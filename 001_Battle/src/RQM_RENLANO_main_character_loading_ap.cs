@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Request wrapper for this call. It has no parameters of its own.
+/// </summary>
+public class RQM_RENLANO_main_character_loading_ap : RQM_RENLANO_Base
+{
+	// constructor
+	public	RQM_RENLANO_main_character_loading_ap()
+	{
+	}
+
+	// 设置请求数据
+	override public bool setRequestData(ref WWWClient reference_client)
+	{
+		// Only the base step runs, and the method always returns true.
+		base.setRequestData( ref reference_client ) ;
+		
+		{
+			// nop
+		}
+
+		return true ;
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the same parameter type as the set user name request.
+/// </summary>
+public class RQM_RENLANO_main_character_tutorial_name_set : RQM_RENLANO_Base
+{
+	// username
+	public RQM_DATA_setusername setusername ;
+
+	// constructor
+	public	RQM_RENLANO_main_character_tutorial_name_set()
+	{
+		setusername = new RQM_DATA_setusername() ;
+	}
+
+	// initialize
+	override public bool setRequestData(ref WWWClient reference_client)
+	{
+		base.setRequestData( ref reference_client ) ;
+		
+		{
+			// The nested result is not checked, so this method returns true regardless.
+			setusername.setRequestData( ref reference_client ) ;
+		}
+
+		return true ;
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Request wrapper for this call. It has no parameters of its own.
+/// </summary>
+public class RQM_RENLANO_main_mission_getsupportlist : RQM_RENLANO_Base
+{
+	// constructor
+	public	RQM_RENLANO_main_mission_getsupportlist()
+	{
+	}
+
+	// 设置请求数据
+	override public bool setRequestData(ref WWWClient reference_client)
+	{
+		// Only the base step runs, and the method always returns true.
+		base.setRequestData( ref reference_client ) ;
+		
+		{
+		}
+
+		return true ;
+	}
+}

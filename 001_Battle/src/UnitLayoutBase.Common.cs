@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Global-namespace alias so code outside composeScene can name the base class without
+/// qualification.
+/// </summary>
+public class UnitLayoutBase : composeScene.UnitLayoutBase
+{
+}

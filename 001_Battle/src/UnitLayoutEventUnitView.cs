@@ -1,0 +1,11 @@
+using composeScene.Layout;
+
+/// <summary>
+/// Concrete type that adds nothing to EventUnitView.
+/// </summary>
+internal class UnitLayoutEventUnitView : EventUnitView
+{
+    public UnitLayoutEventUnitView()
+    {
+    }
+}

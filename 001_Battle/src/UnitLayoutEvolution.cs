@@ -1,0 +1,11 @@
+using composeScene.Layout;
+
+/// <summary>
+/// Concrete type that adds nothing to Evolution.
+/// </summary>
+internal class UnitLayoutEvolution : Evolution
+{
+    public UnitLayoutEvolution()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Global-namespace subclass with no members of its own, so the screen can be referred to without
+/// the namespace.
+/// </summary>
+public class UnitMenuShowMedals : composeScene.UnitMenuShowMedals
+{
+}

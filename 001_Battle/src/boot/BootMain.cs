@@ -1,0 +1,38 @@
+using UnityEngine;
+
+using P01GameUtility.SceneManage;
+using brivovio;
+using Common.Customize.Gesture;
+using Common.Menu;
+
+namespace boot
+{
+    public class BootMain : TBmonoBehaviour
+    {
+        //--------------------------------------------------
+
+        public string _bootSceneName;
+
+        //--------------------------------------------------
+
+        void Awake()
+        {
+        }
+
+        // same as void Start() for MonoBehaviour
+        void Start()
+        {
+            // Any attract-mode input left over from a previous scene is released before booting.
+            if( AttractInput.AttractUserInput._instance != null ) {
+                AttractInput.AttractUserInput._instance.DisposeAttract();
+            }
+        }
+
+        void Update()
+        {
+            // This is called every frame, so the scene change starts on the first Update after
+            // Start.
+            CommonMoveScene.MoveScene( _bootSceneName );
+        }
+    }
+}
