@@ -46,11 +46,11 @@ public class CheckAgeDlgCtrl : MonoBehaviour
 	public void CheckAgeDlgInitialize( Call_OnClickDlg errorOutputDelegate )
 	{
 		_inputClickEvent = errorOutputDelegate;
-		AttractUserInput.Instance.SettingRodinFont(this.gameObject);
+		AttractUserInput.Singleton.SettingRodinFont(this.gameObject);
 	
 		// The "FADE_SCREEN" name must match the one removed in EndClearAnimation and the one
 		// passed to the follow-up dialog.
-		AttractUserInput.Instance.CreateFadeOut( "2DUI/dlgPanel", 1 , 0.7f , "FADE_SCREEN");
+		AttractUserInput.Singleton.CreateFadeOut( "2DUI/dlgPanel", 1 , 0.7f , "FADE_SCREEN");
 
 		SettingBtnEvent();
 
@@ -105,7 +105,7 @@ public class CheckAgeDlgCtrl : MonoBehaviour
 	public void EndClearAnimation()
 	{
 
-		AttractUserInput.Instance.DeleteFadeOut("FADE_SCREEN");		
+		AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");		
 
 
         // okErrorOut is set by the button handler right after DisAppear. By the time the tween
@@ -128,7 +128,7 @@ public class CheckAgeDlgCtrl : MonoBehaviour
             // The monthly limit and the fixed price fill the placeholders in message 26.
             int[] overWriteValue = new int[] { chargeLimitUpDate, price };
 
-            string overWriteString =  AttractUserInput.Instance.ExchangeMessageString( g_db.UIMessageTable.get_message(26) , overWriteValue );
+            string overWriteString =  AttractUserInput.Singleton.ExchangeMessageString( g_db.UIMessageTable.get_message(26) , overWriteValue );
 			uiComonDialog.SetOverWriteMainText( overWriteString );
 
             // The choice is reported as CANCEL because the limit did not cover the price.

@@ -181,7 +181,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
       _iconSet.SetFade(false);
     }
     UnitTypeID = g_db.UnitParam.get_type(UnitID);
-    _iconSet.SetFrame1(true, AttractInput.AttractUserInput.Instance.UnitTypeColor(UnitTypeID)); // 属性の背景を表示
+    _iconSet.SetFrame1(true, AttractInput.AttractUserInput.Singleton.UnitTypeColor(UnitTypeID)); // 属性の背景を表示
 
     ViewLv = UnitDataInfo.GetDataLevel(Pos);
     // A level at or above the table maximum counts as max; LvMax is only shown under the LV sort.
@@ -370,16 +370,16 @@ public class ComposeItemCtrl : TBmonoBehaviour
     // The three digit arrays are built up front because almost every case passes them, even to
     // fields it hides.
     int[] hpVal;
-    hpVal = AttractInput.AttractUserInput.Instance.NumberNumData(UnitHP);
+    hpVal = AttractInput.AttractUserInput.Singleton.NumberNumData(UnitHP);
     int[] atkVal;
-    atkVal = AttractInput.AttractUserInput.Instance.NumberNumData(UnitAtk);
+    atkVal = AttractInput.AttractUserInput.Singleton.NumberNumData(UnitAtk);
     int[] lvVal;
-    lvVal = AttractInput.AttractUserInput.Instance.NumberNumData(ViewLv);
+    lvVal = AttractInput.AttractUserInput.Singleton.NumberNumData(ViewLv);
     switch (ComposeMgr.UnitComposeManager.Instance.CurrentSort)
     {
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.UNITTYPE:
         _iconSet.SetArms(true, UnitTypeID);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetFont(false, g_db.UnitType.get_typeName(UnitTypeID));
         _iconSet.SetATK(false, atkVal);
         _iconSet.SetHP(false, hpVal);
@@ -391,7 +391,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.HP:
         _iconSet.SetHP(true, hpVal);
         _iconSet.SetArms(false, UnitTypeID);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetFont(false, g_db.UnitType.get_typeName(UnitTypeID));
         _iconSet.SetATK(false, atkVal);
         _iconSet.SetRarity(false, Rare);
@@ -402,7 +402,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.ATK:
         _iconSet.SetATK(true, atkVal);
         _iconSet.SetHP(false, hpVal);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetArms(false, UnitTypeID);
         _iconSet.SetFont(false, g_db.UnitType.get_typeName(UnitTypeID));
         _iconSet.SetRarity(false, Rare);
@@ -412,7 +412,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
         break;
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.WEAPON:
         _iconSet.SetFont(true, g_db.WeaponParam.get_weaponName(UnitArm));
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetATK(false, atkVal);
         _iconSet.SetHP(false, hpVal);
         _iconSet.SetArms(false, UnitTypeID);
@@ -423,8 +423,8 @@ public class ComposeItemCtrl : TBmonoBehaviour
         break;
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.MOVE:
         // The level field also shows movement here, without the max marker.
-        _iconSet.SetLevel(true, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMove),false,false);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetLevel(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMove),false,false);
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
         _iconSet.SetATK(false, atkVal);
         _iconSet.SetHP(false, hpVal);
@@ -438,7 +438,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
         // flags.
         if ( CH_flg == false )
         {
-          _iconSet.SetCharisma(true, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetCharisma(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetLevel(false, lvVal, false, true);
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
@@ -454,8 +454,8 @@ public class ComposeItemCtrl : TBmonoBehaviour
         {
           // UnitLv is shown here, but no shown code ever sets it, so it holds 0 unless a subclass
           // sets it.
-          _iconSet.SetLevel(true, AttractInput.AttractUserInput.Instance.NumberNumData(UnitLv), false, false);
-          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetLevel(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitLv), false, false);
+          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
           _iconSet.SetHP(false, hpVal);
@@ -469,7 +469,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
         if ( CH_flg == false )
         {
           _iconSet.SetLevel(true, lvVal, LvMax, true);
-          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
           _iconSet.SetHP(false, hpVal);
@@ -481,7 +481,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
         else
         {
           _iconSet.SetRarity(true, Rare);
-          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetLevel(false, lvVal, false, true);
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
@@ -496,7 +496,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
         {
           _iconSet.SetRarity(true, Rare);
           _iconSet.SetLevel(false, lvVal, false, true);
-          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
           _iconSet.SetHP(false, hpVal);
@@ -508,8 +508,8 @@ public class ComposeItemCtrl : TBmonoBehaviour
         {
           // The directory number shares the level area; SetLevel is not called here, so the level
           // display keeps whatever state it had.
-          _iconSet.SetNo(true, AttractInput.AttractUserInput.Instance.NumberNumData(UserInfo.Instance.GetDirectoryNo(UnitID)));
-          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+          _iconSet.SetNo(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UserInfo.Instance.GetDirectoryNo(UnitID)));
+          _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
           _iconSet.SetRarity(false, Rare);
           _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
           _iconSet.SetATK(false, atkVal);
@@ -522,7 +522,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
       // TIME sort shows no stat at all, only the new and lock markers.
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.TIME:
         _iconSet.SetRarity(false, Rare);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetLevel(false, lvVal, false, true);
         _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
         _iconSet.SetATK(false, atkVal);
@@ -532,8 +532,8 @@ public class ComposeItemCtrl : TBmonoBehaviour
         _iconSet.SetLocked(Locked);
         break;
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.ELEMENT10:
-        _iconSet.SetLevel(true, AttractInput.AttractUserInput.Instance.NumberNumData(UnitLv),false,false);
-        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Instance.NumberNumData(UnitMeryoku));
+        _iconSet.SetLevel(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitLv),false,false);
+        _iconSet.SetCharisma(false, AttractInput.AttractUserInput.Singleton.NumberNumData(UnitMeryoku));
         _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
         _iconSet.SetATK(false, atkVal);
         _iconSet.SetHP(false, hpVal);
@@ -556,10 +556,10 @@ public class ComposeItemCtrl : TBmonoBehaviour
   public void DirectoryNodata()
   {
     int[] hpVal;
-    hpVal = AttractInput.AttractUserInput.Instance.NumberNumData(UnitHP);
+    hpVal = AttractInput.AttractUserInput.Singleton.NumberNumData(UnitHP);
     int[] atkVal;
-    atkVal = AttractInput.AttractUserInput.Instance.NumberNumData(UnitAtk);
-    _iconSet.SetNo(true, AttractInput.AttractUserInput.Instance.NumberNumData(UserInfo.Instance.GetDirectoryNo(UnitID)));
+    atkVal = AttractInput.AttractUserInput.Singleton.NumberNumData(UnitAtk);
+    _iconSet.SetNo(true, AttractInput.AttractUserInput.Singleton.NumberNumData(UserInfo.Instance.GetDirectoryNo(UnitID)));
     _iconSet.SetRarity(false, Rare);
     _iconSet.SetFont(false, g_db.WeaponParam.get_weaponName(UnitArm));
     _iconSet.SetATK(false, atkVal);

@@ -63,7 +63,7 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 
 	private void Start()
 	{
-		AttractInput.AttractUserInput.roa.SettingRodinFont(base.gameObject);
+		AttractInput.AttractUserInput.Singleton.SettingRodinFont(base.gameObject);
 		UnityEngine.Transform transform = base.transform.Find("Btn_AscAndDesc");
 		m_trSortAsc = transform.Find("AscAndDesc01");
 		m_trSortDesc = transform.Find("AscAndDesc02");
@@ -82,7 +82,7 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 		m_TweenCtrl = base.gameObject.AddComponent<Common.TweenController>();
 		CheckFilterStateBtn();
 		CheckSortBtn();
-		AttractInput.AttractUserInput.roa.CreateFadeOut("2DUI/Unit_IconSelector/SortPanel", 1, 0.7f, "FADE_SCREEN");
+		AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/Unit_IconSelector/SortPanel", 1, 0.7f, "FADE_SCREEN");
 		// Gives IsAnimeFlag a one second window after opening; Update counts it down and clamps it
 		// at zero.
 		_startTime = 1f;
@@ -165,8 +165,8 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 			_startTime = 1f;
 			m_nSelect = 2;
 			m_TweenCtrl.PlayReverse(false);
-			AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
-			AttractInput.AttractUserInput.roa.ButtonInputActiveChange(true);
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
 		}
 	}
 

@@ -207,7 +207,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
       this.BASTTLE_RECV_TIMEOUT = g_db.BattleAdjustmentParam.get_floatValue(59);
       this._rpcTimeout = g_db.BattleAdjustmentParam.get_floatValue(60);
       this._rpcCheckInterval = g_db.BattleAdjustmentParam.get_floatValue(61);
-      AttractUserInput.roa.LoadWithTips();
+      AttractUserInput.Singleton.LoadWithTips();
       this.TimerCount = this._hostWaitTime;
       this.MatchRole = MatchingManager.MTYPE.HOST;
       this._timerPaused = true;
@@ -235,7 +235,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
 
   private IEnumerator Start() {
     if (!OutGameUIInfo.IsMultiInvite())
-      AttractUserInput.roa.CreateFadeOut("2DUI/dlgPanel", 90, 1f, "FADE_SCREEN");
+      AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 90, 1f, "FADE_SCREEN");
     GameObject shopButton = GameObject.Find("Btn_Shop_01");
     // The shop button is disabled while matching; ReturnToStageSelect enables it again.
     if ((bool) ((UnityEngine.Object) shopButton))
@@ -260,17 +260,17 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     this.RequestAffiliationGuild();
     while (this.IsGuildNetRun())
       yield return null;
-    this._timerObject = AttractUserInput.roa.CreateObjectFromTable(329);
-    AttractUserInput.roa.SettingRodinFont(this._timerObject);
+    this._timerObject = AttractUserInput.Singleton.CreateObjectFromTable(329);
+    AttractUserInput.Singleton.SettingRodinFont(this._timerObject);
     this._timerObject.SetActive(false);
-    yield return this.StartCoroutine(AttractUserInput.roa.WaitStopLoading());
-    AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+    yield return this.StartCoroutine(AttractUserInput.Singleton.WaitStopLoading());
+    AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
     // A guild error not accepted by GuildInfoConfirm ends Start here without queuing any stage, so
     // the screen stays with no active stage.
     if (!this.GuildErrorHandled && this.IsGuildNetError()) {
       // The error dialog is raised only for FailedMethod; other guild errors stop silently.
       if (this._guildNet.ࢣ == "FailedMethod")
-        ErrorDlgManager.rkm.SetError(string.Empty, 2, 3, (ErrorDlgManager.ErrorQue.CallBack_End) null, 0);
+        ErrorDlgManager.instance.SetError(string.Empty, 2, 3, (ErrorDlgManager.ErrorQue.CallBack_End) null, 0);
       yield break;
     }
     // An invite skips the top stage and joins directly as a friend-match guest.
@@ -316,7 +316,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     }
     // Escape is only passed on during active stages, with no error dialog registered and a handler
     // set.
-    if (this._matchState != MatchingManager.MATCHING_STATE.NONE && this._matchState != MatchingManager.MATCHING_STATE.FINISH && (this._matchState != MatchingManager.MATCHING_STATE.RESETSTATE && this._matchState != MatchingManager.MATCHING_STATE.RETURN_TO_ANYSCENE) && (!ErrorDlgManager.rkm.IsRegisteredError() && TBinput.GetKeyDown(TBinput.KEYPAGE.DEFAULT, KeyCode.Escape, false, false, false, false)) && this._escapeInput != null)
+    if (this._matchState != MatchingManager.MATCHING_STATE.NONE && this._matchState != MatchingManager.MATCHING_STATE.FINISH && (this._matchState != MatchingManager.MATCHING_STATE.RESETSTATE && this._matchState != MatchingManager.MATCHING_STATE.RETURN_TO_ANYSCENE) && (!ErrorDlgManager.instance.IsRegisteredError() && TBinput.GetKeyDown(TBinput.KEYPAGE.DEFAULT, KeyCode.Escape, false, false, false, false)) && this._escapeInput != null)
       this._escapeInput();
     // Stage changes wait until the current stage is gone; a destroyed MatchingBase compares equal
     // to null here, so a stage must destroy itself or be cleared before the next one is built.
@@ -400,7 +400,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     // its own.
     this._escapeInput = (MatchingManager.CallEscapeInput) null;
     this._nextState = state;
-    AttractUserInput.roa.ࣉ = true;
+    AttractUserInput.Singleton.ࣉ = true;
   }
 
   public void ResetMatching() {
@@ -408,7 +408,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
   }
 
   public void ReturnToStageSelect() {
-    AttractUserInput.roa.ࣉ = true;
+    AttractUserInput.Singleton.ࣉ = true;
     GameObject gameObject = GameObject.Find("Btn_Shop_01");
     if ((bool) ((UnityEngine.Object) gameObject))
       gameObject.GetComponent<UIImageButton>().ࢂ = true;

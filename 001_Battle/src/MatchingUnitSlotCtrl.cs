@@ -31,15 +31,15 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 			this._unitSlotSet[i].slotNo = i;
 			// Setting transform.parent keeps the world transform, so local scales are read
 			// beforehand.
-			GameObject gameObject = AttractInput.AttractUserInput.aiDbAccess.CreateObjectFromTableNoParent(129);
+			GameObject gameObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(129);
 			Vector3 localScale = gameObject.transform.localScale;
 			Transform transform = base.transform.Find(array[i]);
 			gameObject.transform.parent = transform;
 			transform.transform.localScale = localScale;
-			AttractInput.AttractUserInput.aiDbAccess.SettingRodinFont(gameObject);
+			AttractInput.AttractUserInput.Singleton.SettingRodinFont(gameObject);
 			this._unitSlotSet[i].CreateMemberSet(gameObject);
-			GameObject go = AttractInput.AttractUserInput.aiDbAccess.SearchObject(gameObject, "UnitIcon_Chr_BB");
-			GameObject gameObject2 = AttractInput.AttractUserInput.aiDbAccess.CreateObjectFromTableNoParent(63);
+			GameObject go = AttractInput.AttractUserInput.Singleton.SearchObject(gameObject, "UnitIcon_Chr_BB");
+			GameObject gameObject2 = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(63);
 			Vector3 localScale2 = gameObject2.transform.localScale;
 			gameObject2.transform.parent = go.transform;
 			gameObject2.transform.localPosition = Vector3.zero;
@@ -419,7 +419,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 				"FriendRank_Num_001"
 			};
 			Transform transform = this._Btn_MatchingMemberUnit_Set01.transform.Find("Btn_MatchingMemberUnit");
-			int[] array2 = AttractInput.AttractUserInput.aiDbAccess.NumberNumData(rankLevel);
+			int[] array2 = AttractInput.AttractUserInput.Singleton.NumberNumData(rankLevel);
 			for (int i = 0; i < array.Length; i++)
 			{
 				Transform transform2 = transform.Find(array[i]);
@@ -456,7 +456,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 			if (unitId == 0)
 			{
 				this._iconSetter.SetUnknown(false);
-				Color color = AttractInput.AttractUserInput.aiDbAccess.UnitTypeColor(-1);
+				Color color = AttractInput.AttractUserInput.Singleton.UnitTypeColor(-1);
 				this._iconSetter.SetFrame1(true, color);
 				Transform transform = this._Btn_MatchingMemberUnit_Set01.transform.Find("Btn_MatchingMemberUnit/Icon_Arms");
 				transform.GetComponent<UISprite>().spriteName = this.MemberSetArmsIcon(-1);
@@ -467,7 +467,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 			{
 				this._iconSetter.SetUnknown(false);
 				int num = g_db.UnitParam.get_type(unitId);
-				Color color2 = AttractInput.AttractUserInput.aiDbAccess.UnitTypeColor(num);
+				Color color2 = AttractInput.AttractUserInput.Singleton.UnitTypeColor(num);
 				this._iconSetter.SetFrame1(true, color2);
 				Transform transform2 = this._Btn_MatchingMemberUnit_Set01.transform.Find("Btn_MatchingMemberUnit/Icon_Arms");
 				transform2.GetComponent<UISprite>().spriteName = this.MemberSetArmsIcon(num);
@@ -589,7 +589,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 		public void SetMemberLevel(bool actdisp, int level, bool max)
 		{
 			this.unitlevel = level;
-			int[] level_data = AttractInput.AttractUserInput.aiDbAccess.NumberNumData(this.unitlevel);
+			int[] level_data = AttractInput.AttractUserInput.Singleton.NumberNumData(this.unitlevel);
 			// A level of 0 or below hides the level display even when actdisp is true.
 			if (level <= 0)
 			{

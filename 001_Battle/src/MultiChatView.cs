@@ -48,9 +48,9 @@ public class MultiChatView : Battle.BattleBehaviour
 			// object. If neither exists, the method returns null.
 			obj = UIMgr.BattleUIManager._instance.CreateObjectFromTable(281);
 		}
-		else if (AttractUserInput._instance != null)
+		else if (AttractUserInput.Singleton != null)
 		{
-			obj = AttractUserInput._instance.CreateObjectFromTable(281);
+			obj = AttractUserInput.Singleton.CreateObjectFromTable(281);
 		}
 
 		MultiChatView instance;

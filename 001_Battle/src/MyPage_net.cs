@@ -381,7 +381,7 @@ public class MyPage_net : MonoBehaviour {
 		// the success callback leaves it false.
 		IsLoginFinish	= false;
 		
-		NetworkManager.Instance.RegisterClient( new NHandleLogin(this, CallBack_CallSuccess, CallBack_CallFailed) );
+		NetworkManager.instance.RegisterClient( new NHandleLogin(this, CallBack_CallSuccess, CallBack_CallFailed) );
 	}
 	
 	/// <summary>
@@ -416,7 +416,7 @@ public class MyPage_net : MonoBehaviour {
 	{
 		IsInfoFinish	= false;
 		
-		NetworkManager.Instance.RegisterClient( new NHandleMyPageInfo(this, CallBack_CallInfoSuccess, CallBack_CallInfoFailed) );
+		NetworkManager.instance.RegisterClient( new NHandleMyPageInfo(this, CallBack_CallInfoSuccess, CallBack_CallInfoFailed) );
 	}
 	
 	/// <summary>
@@ -455,7 +455,7 @@ public class MyPage_net : MonoBehaviour {
 	public void RequestCheckDB()
 	{
 		// Sent with no callbacks, so the result is never reported to this class.
-		NetworkManager.Instance.RegisterClient( new NHandleCheckDB(this, null, null) );
+		NetworkManager.instance.RegisterClient( new NHandleCheckDB(this, null, null) );
 	}
 	
 }

@@ -29,15 +29,15 @@ public class Result_PlayerRankUp : TBmonoBehaviour
 
     private IEnumerator Start()
     {
-        AttractInput.AttractUserInput.attractResourceObj.Load();
+        AttractInput.AttractUserInput.Singleton.Load();
 
         mTbtimer = new TBtime();
 
-        tbvCanvas = AttractInput.AttractUserInput.attractResourceObj.CreateObjectFromTable( _74_CONTENTBASE.NEWRANK_001 );
+        tbvCanvas = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( _74_CONTENTBASE.NEWRANK_001 );
 
         // ベルト
-        GameObject beltobj = AttractInput.AttractUserInput.attractResourceObj.CreateObjectFromTableNoParent( _74_CONTENTBASE.EFFECT_TARGET_034 );
-        GameObject beltbb = AttractInput.AttractUserInput.attractResourceObj.SearchObject(tbvCanvas, "BB_Belt_Set03");
+        GameObject beltobj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent( _74_CONTENTBASE.EFFECT_TARGET_034 );
+        GameObject beltbb = AttractInput.AttractUserInput.Singleton.SearchObject(tbvCanvas, "BB_Belt_Set03");
         beltobj.transform.parent = beltbb.transform;
         beltobj.transform.localPosition = Vector3.zero;
         beltobj.transform.localScale = Vector3.one;
@@ -45,7 +45,7 @@ public class Result_PlayerRankUp : TBmonoBehaviour
 
         yield return null;
 
-        AttractInput.AttractUserInput.attractResourceObj.SettingRodinFont(tbvCanvas);
+        AttractInput.AttractUserInput.Singleton.SettingRodinFont(tbvCanvas);
 
         // The previous and new stamina and friend limits are looked up from the rank alone, not
         // read from the battle result.
@@ -72,7 +72,7 @@ public class Result_PlayerRankUp : TBmonoBehaviour
         float fAnimTime = UIToolCommon.PlayAllChildTween(tbvCanvas, true, false, 1);
         mTbtimer.StartTime(fAnimTime);
 
-        AttractInput.AttractUserInput.attractResourceObj.StopLoading();
+        AttractInput.AttractUserInput.Singleton.StopLoading();
     }
 
     private void Update()
@@ -93,7 +93,7 @@ public class Result_PlayerRankUp : TBmonoBehaviour
                     // created only once.
                     tbvRank = RESULT_PLAYERRANK.UPDATE;
 
-                    mMot = AttractInput.AttractUserInput.attractResourceObj.CreateObjectFromTableNoParent( _74_CONTENTBASE.EFFECT_TARGET_021 );
+                    mMot = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent( _74_CONTENTBASE.EFFECT_TARGET_021 );
                     GameObject obj = GameObject.Find( "2DUI/dlgPanel" );
                     // The variable named scale actually holds the local position. Setting the
                     // parent keeps the world position, which changes the local one, so the
@@ -148,7 +148,7 @@ public class Result_PlayerRankUp : TBmonoBehaviour
 
     void FontSetting()
     {
-        AttractInput.AttractUserInput.attractResourceObj.SettingRodinFont(tbvCanvas);
+        AttractInput.AttractUserInput.Singleton.SettingRodinFont(tbvCanvas);
     }
 
     /// <summary>
@@ -164,7 +164,7 @@ public class Result_PlayerRankUp : TBmonoBehaviour
         // The array index starts at 0 and steps up, or, with reverseflg, starts at the last
         // element and steps down. Each found slot takes the next element, and slots left over
         // after the array runs out are hidden.
-        int[] array = AttractInput.AttractUserInput.attractResourceObj.NumberNumData(num);
+        int[] array = AttractInput.AttractUserInput.Singleton.NumberNumData(num);
 
         int numIndex = 0;
         int numRate = 1;

@@ -6,7 +6,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 	void Start () 
 	{
 		// フォント設定
-		AttractInput.AttractUserInput.Instance.SettingRodinFont(this.gameObject);
+		AttractInput.AttractUserInput.Singleton.SettingRodinFont(this.gameObject);
 		// Start reads _nowData and _beforeData, so Initialize must run before this object's first
 		// frame.
 		bool bMaxLevel        = ( _nowData.level >= g_db.UnitParam.get_levelMax(_nowData.charaId) );
@@ -164,11 +164,11 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
                     GameObject tableObj;
 					// In the editor debug mode the atlas comes from the raw object instead of the
 					// asset bundle.
-					if( !AttractInput.AttractUserInput.Instance.IsEditorDebug() )
+					if( !AttractInput.AttractUserInput.Singleton.IsEditorDebug() )
 					{
-                        tableObj = AttractInput.AttractUserInput.Instance.GetUIBundle().CreateBundleGameObjectFromTable( bundleKey );
+                        tableObj = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleGameObjectFromTable( bundleKey );
 					}else{
-                        tableObj = AttractInput.AttractUserInput.Instance.EditorRawGameObject( bundleKey );
+                        tableObj = AttractInput.AttractUserInput.Singleton.EditorRawGameObject( bundleKey );
 					}
 					
 					UISprite spriteUI = spriteTrans.GetComponent<UISprite>();
@@ -183,7 +183,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 
 		// 見出し
 		{
-			GameObject header = AttractInput.AttractUserInput.Instance.SearchObject( this.gameObject, "Label_DialogHeader" );
+			GameObject header = AttractInput.AttractUserInput.Singleton.SearchObject( this.gameObject, "Label_DialogHeader" );
 			if( header != null )
 			{
 				header.GetComponent<UILabel>().text = g_db.UIMessageTable.get_header( 183 );
@@ -200,7 +200,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 	void SetNum( Transform targetPanel, string[] targetSpriteNames, string basename, int num, bool reverseSetting, bool reverseController )
 	{
 		// リバースの設定によって変える
-		int[] nums = AttractInput.AttractUserInput.Instance.NumberNumData( num );
+		int[] nums = AttractInput.AttractUserInput.Singleton.NumberNumData( num );
 
 		int currentIndex = 0;
 		int addIndex     = 1;

@@ -3,7 +3,7 @@ using System.Collections;
 using SelectStage;
 using AttractInput;
 using Tutorial;
-using g_db;
+using static g_db;
 using selectSupportScene;
 using Common.Menu;
 using System.Collections.Generic;
@@ -101,13 +101,13 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		}
 		// The fade screen covers the UI during loading; it is removed by WaitLoadingToStageSelect
 		// or MultiStartTutorial, so any new startup path must also delete "FADE_SCREEN".
-		AttractUserInput.instance.CreateFadeOut( "2DUI/dlgPanel", 90, 1.0f, "FADE_SCREEN" );
+		AttractUserInput.Singleton.CreateFadeOut( "2DUI/dlgPanel", 90, 1.0f, "FADE_SCREEN" );
 		
 		m_state				= SELSTAGE_STATE.NONE;
 		m_objman			= gameObject.AddComponent<SelectStageObjectManager>();
 		// Cleared here so the first mode click is not ignored if an earlier scene left the flag
 		// set.
-		AttractUserInput.instance.isWait = false;
+		AttractUserInput.Singleton.isWait = false;
 		m_netstage	= new SelStage_Net();
 		
 		banner_data_solo		= null;
@@ -136,7 +136,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 			// Attract (demo) mode plays no music, so m_hBgm stays null there.
 			m_hBgm = brivovio.TBaudio.Play( 246 );
 		}
-		AttractUserInput.instance.LoadWithTips();	
+		AttractUserInput.Singleton.LoadWithTips();	
 		while( TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.m_IsInitEnd == false ){	yield return null;	}
 		while( NetworkManager.instance == null ){ yield return null; }
 
@@ -152,7 +152,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 			// the screen stays on the error path.
 			if( m_netstage.IsStageListError() || m_netstage.IsSupportListError() )
 			{
-				yield return StartCoroutine( AttractUserInput.instance.WaitStopLoading() );
+				yield return StartCoroutine( AttractUserInput.Singleton.WaitStopLoading() );
 				m_state = SELSTAGE_STATE.NET_ERROR;
 				// A result with an empty fault string gets a generic error dialog here; a
 				// non-empty fault string is left for the error handling elsewhere.
@@ -171,7 +171,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 		    m_objman.BannerAtlasLoad( 0, true );	
 		}
-		AttractUserInput.instance.Initialize();
+		AttractUserInput.Singleton.Initialize();
 		// Waits for the character mask to finish loading before any view is shown.
 		while( true )
 		{
@@ -200,7 +200,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 			}
 			_multiStartTutorialFlg = true;
 		}
-		AttractUserInput.instance.InitHeaderInfo();
+		AttractUserInput.Singleton.InitHeaderInfo();
 		
 		bool jumpScenario = false;
 		// The scenario jump needs a DebugSceneEdit object in the scene. Without one, attract mode
@@ -332,8 +332,8 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 
 	public IEnumerator WaitLoadingToStageSelect()
 	{
-		yield return StartCoroutine( AttractUserInput.instance.WaitStopLoading() );
-		AttractUserInput.instance.DeleteFadeOut( "FADE_SCREEN" );
+		yield return StartCoroutine( AttractUserInput.Singleton.WaitStopLoading() );
+		AttractUserInput.Singleton.DeleteFadeOut( "FADE_SCREEN" );
 		UIToolCommon.ShopMoveEnavle( true );
 		GameObject menuObj = m_objman.GetGameObject(5);
 		MenuControl menu = menuObj.GetComponent<MenuControl>();
@@ -376,10 +376,10 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		GameObject menuTab = GameObject.Find("MainMenu_Menu_Tab");
 		UIImageButton menutabimgbtn = menuTab.GetComponent<UIImageButton>();
 		menutabimgbtn.isEnabled = false;
-		AttractUserInput.instance.SetHeaderText( UIMessageTable.get_header( 146 ) );
-		AttractUserInput.instance.isWait = false;
-		yield return StartCoroutine( AttractUserInput.instance.WaitStopLoading() );
-		AttractUserInput.instance.DeleteFadeOut( "FADE_SCREEN" );
+		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 146 ) );
+		AttractUserInput.Singleton.isWait = false;
+		yield return StartCoroutine( AttractUserInput.Singleton.WaitStopLoading() );
+		AttractUserInput.Singleton.DeleteFadeOut( "FADE_SCREEN" );
 		// Falls back to task 102 when tutorial 10 does not start. Both values are tutorial ids
 		// passed through as they stand.
 		if( OutGameTutorialSystem.instance.StartTutorial( 10 ) == false )
@@ -420,8 +420,8 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		com.target = gameObject;
 		com.functionName = "OnClickReturn";
 		_escapeInput = OnClickReturn;
-		AttractUserInput.instance.SetHeaderText( UIMessageTable.get_header( 146 ) );
-		AttractUserInput.instance.isWait = false;
+		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 146 ) );
+		AttractUserInput.Singleton.isWait = false;
 	}
 	private void ActiveObjectSelectStage(bool isReturn = false)
 	{
@@ -453,7 +453,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		m_objman.SetObjectActive( 3, true  );	
 		m_objman.SetObjectActive( 4, true  );	
 
-		AttractUserInput.instance.SetHeaderText( UIMessageTable.get_header( 149 ) );
+		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 149 ) );
 		
 	GameObject obj = new GameObject();
 		obj.name = "SupportSelectMain";
@@ -467,7 +467,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		m_objman.SetObjectActive( 3, false );	
 		m_objman.SetObjectActive( 4, false );	
 		
-		AttractUserInput.instance.SetHeaderText( UIMessageTable.get_header( 150 ) );
+		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 150 ) );
 		
 	GameObject obj = new GameObject();
 		obj.name = "sortieConfirmMain";
@@ -483,17 +483,17 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		
 		ReturnMyPage();
 	}
 	public void ReturnMyPage()
 	{
-		AttractUserInput.instance.AllCharacterDataUnload();
+		AttractUserInput.Singleton.AllCharacterDataUnload();
 		CommonMoveScene.MoveScene( "Mypage" );
 	}
 	
@@ -503,12 +503,12 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
 		_mode = SELECT_MODE.MULTI;
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		ActiveObjectSelectStage();
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE;
 	}
@@ -533,18 +533,18 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		_mode = SELECT_MODE.SOLO;
 		ActiveObjectSelectStage();
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE; 
 	}
 	public void StageToModeSelect()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
@@ -554,11 +554,11 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void MissionToSupport()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		
 		// In multiplayer, support selection is skipped and the flow goes to matching.
 		if( _mode == SELECT_MODE.MULTI )
@@ -573,31 +573,31 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void SupportToStage()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		ActiveObjectSelectStage(true);
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE;
 	}
 	public void SupportToSortie()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		ActiveSortie();
 		m_state = SELSTAGE_STATE.SORTIE_UPDATE;
 	}
 	public void SortieToSupport()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		ActiveSelectSupport();
 		m_state = SELSTAGE_STATE.SUPPORT_UPDATE;
 	}
@@ -607,11 +607,11 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	/// </summary>
 	public void SortieToScenario()
 	{
-		if( AttractUserInput.instance.isWait == true )
+		if( AttractUserInput.Singleton.isWait == true )
 		{
 			return;
 		}
-		AttractUserInput.instance.isWait = true;
+		AttractUserInput.Singleton.isWait = true;
 		
 		GameObject baseObj;
 		baseObj = GameObject.Find("2DUI/WorldMap_Set_01");

@@ -4,7 +4,7 @@ public class SortBtnCtrl : MonoBehaviour
 {
 	private void Start()
 	{
-		AttractInput.AttractUserInput.roa.SettingRodinFont(base.gameObject);
+		AttractInput.AttractUserInput.Singleton.SettingRodinFont(base.gameObject);
 	}
 
 	/// <summary>

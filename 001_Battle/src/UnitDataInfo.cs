@@ -195,7 +195,7 @@ public static bool ConfrimAlreadyReadRequest(NetworkManager.FailedMethod failed)
 
 	if(ContinuationList.Count > 0)
 	{
-		NetworkManager.riy.RegisterClient(new NHSetAlreadyRead(ContinuationList, failed));
+		NetworkManager.instance.RegisterClient(new NHSetAlreadyRead(ContinuationList, failed));
 		reg = true;
 	}
 
@@ -898,7 +898,7 @@ public static int GetUniqIdByDbId(int unitId)
 		//----------------------------------------------------
 		private WWWClient CreateClient(List<int> uniqueIdList)
 		{
-			WWWClient client = new WWWClient(NetworkManager.riy, "main/unit/set_already_read");
+			WWWClient client = new WWWClient(NetworkManager.instance, "main/unit/set_already_read");
 
 			RQM_RENLANO_main_unit_setalreadyread oRequest = new RQM_RENLANO_main_unit_setalreadyread();
 			oRequest.setalreadyread.setUniqueUnitIdList(uniqueIdList);

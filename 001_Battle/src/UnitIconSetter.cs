@@ -110,7 +110,7 @@ public class UnitIconSetter : brivovio.TBmonoBehaviour  {
     // none is set.
     if(_font.GetComponent<UILabel>().trueTypeFont == null)
     {
-      var font = AttractInput.AttractUserInput.GetInstance().RetRodinFont();
+      var font = AttractInput.AttractUserInput.Singleton.RetRodinFont();
       _font.GetComponent<UILabel>().trueTypeFont = font;
     }
     // Every element starts hidden, so callers only have to turn on what a screen needs.
@@ -357,7 +357,7 @@ public class UnitIconSetter : brivovio.TBmonoBehaviour  {
     
     icon = _arms.transform.Find("Icon_UC_ArmsSort_Base");  
     // The base tint follows armsType even for values that fell back to the Sort01 sprite.
-    icon.GetComponent<UISprite>().color = AttractInput.AttractUserInput.GetInstance().UnitTypeColor(armsType);
+    icon.GetComponent<UISprite>().color = AttractInput.AttractUserInput.Singleton.UnitTypeColor(armsType);
     icon.GetComponent<UISprite>().enabled  = flg;  
   }
 
@@ -770,12 +770,12 @@ public class UnitIconSetter : brivovio.TBmonoBehaviour  {
     if(auInput != null)
     {
       //バンドルが読み込まれない状況
-      if(AttractInput.AttractUserInput.GetInstance().IsEditorDebug())
+      if(AttractInput.AttractUserInput.Singleton.IsEditorDebug())
       {
-        bundle = AttractInput.AttractUserInput.GetInstance().EditorRawGameObject(bundlePath);
+        bundle = AttractInput.AttractUserInput.Singleton.EditorRawGameObject(bundlePath);
         return bundle.GetComponent<UIAtlas>();
       }
-      bundle = AttractInput.AttractUserInput.GetInstance().GetUIBundle().GetAtlasBundle(bundlePath);
+      bundle = AttractInput.AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle(bundlePath);
       return bundle.GetComponent<UIAtlas>();
     }
     //救済処置

@@ -46,13 +46,13 @@ public class UnitOverError : MonoBehaviour
 		// The same id is unloaded in OnDisable, so the two must stay in step.
 		int itemID = 205;
 
-		AttractUserInput.instance.CreateFadeOut("2DUI/dlgPanel", 105, 0.7f, fade_name);
-		AttractUserInput.instance.ButtonInputActiveChange(false);
+		AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 105, 0.7f, fade_name);
+		AttractUserInput.Singleton.ButtonInputActiveChange(false);
 
-		if(AttractUserInput.instance.IsEditorDebug() == false)
+		if(AttractUserInput.Singleton.IsEditorDebug() == false)
 		{
 			//アトラス取得
-			AssetBundleUIwrapper _bundle = AttractUserInput.instance.GetUIBundle();
+			AssetBundleUIwrapper _bundle = AttractUserInput.Singleton.GetUIBundle();
 
 			if(!_bundle.IsTextureLoaded(341) && !_bundle.IsRequest(341))
 			{
@@ -100,13 +100,13 @@ public class UnitOverError : MonoBehaviour
 
 
 
-		dlg_go = AttractUserInput.instance.CreateObjectFromTable(itemID);
+		dlg_go = AttractUserInput.Singleton.CreateObjectFromTable(itemID);
 
 		// Units held beyond the owned maximum; for example 105 units with a maximum of 100 shows
 		// 5.
 		int unitOverNum = UnitDataInfo.GetUnitDataTotal()-TBsingletonMonoBehaviour<UserInfo>.instance.GetUserData().own_max_num;
 
-		AttractUserInput.instance.SettingRodinFont(dlg_go);
+		AttractUserInput.Singleton.SettingRodinFont(dlg_go);
 
 		Transform _temp = dlg_go.transform.Find("Win_Dialog_000");
 		if((bool)_temp)
@@ -141,7 +141,7 @@ public class UnitOverError : MonoBehaviour
 			{
 				// The overflow count is passed in as the only value to place into the message.
 				int[] number = new int[]{unitOverNum};
-				string messageStr = AttractUserInput.instance.ExchangeMessageString(g_db.UIMessageTable.get_message(97), number);
+				string messageStr = AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(97), number);
 				lbl.text = messageStr;
 			}
 
@@ -344,9 +344,9 @@ public class UnitOverError : MonoBehaviour
 	/// </summary>
 	void OnDisable()
 	{
-		if(AttractUserInput.instance != null)
+		if(AttractUserInput.Singleton != null)
 		{
-			AttractUserInput.instance.GetUIBundle().BundleObjectUnload(205);
+			AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(205);
 		}
 
 		// Defaults to the shop when no button was pressed before the object went away.
@@ -359,19 +359,19 @@ public class UnitOverError : MonoBehaviour
 			break;
 		case SELECTTYPE.BUILD:
 			
-			if(AttractUserInput.instance != null)
+			if(AttractUserInput.Singleton != null)
 			{
-				AttractUserInput.instance.SetComposeSceneMove();
-				AttractUserInput.instance.ComposeSceneInitialize(2);
+				AttractUserInput.Singleton.SetComposeSceneMove();
+				AttractUserInput.Singleton.ComposeSceneInitialize(2);
 			}
 			next = "UnitCompose";
 			break;
 		case SELECTTYPE.TRANS:
 			
-			if(AttractUserInput.instance != null)
+			if(AttractUserInput.Singleton != null)
 			{
-				AttractUserInput.instance.SetComposeSceneMove();
-				AttractUserInput.instance.ComposeSceneInitialize(4);
+				AttractUserInput.Singleton.SetComposeSceneMove();
+				AttractUserInput.Singleton.ComposeSceneInitialize(4);
 			}
 			next = "UnitCompose";
 			// The transfer case moves to UnitCompose here and again below with next, so MoveScene
@@ -380,9 +380,9 @@ public class UnitOverError : MonoBehaviour
 			break;
 		}
 
-		if(AttractUserInput.instance != null)
+		if(AttractUserInput.Singleton != null)
 		{
-			AttractUserInput.instance.DeleteFadeOut(fade_name);
+			AttractUserInput.Singleton.DeleteFadeOut(fade_name);
 		}
 
 		CommonMoveScene.MoveScene(next);
@@ -398,7 +398,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if (AttractUserInput.instance.isMoveScene)
+		if (AttractUserInput.Singleton.isMoveScene)
 		{
 			return;
 		}
@@ -439,7 +439,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if( AttractUserInput.instance.isMoveScene ){
+		if( AttractUserInput.Singleton.isMoveScene ){
 			return;
 		}
 
@@ -474,7 +474,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if( AttractUserInput.instance.isMoveScene ){
+		if( AttractUserInput.Singleton.isMoveScene ){
 			return;
 		}
 

@@ -109,7 +109,7 @@ public class UnitSeveralEvent : brivovio.TBmonoBehaviour
             {
                 //レベル表示
                 int lv = UnitDataInfo.GetDataLevel( _unit_rid );
-                int[] tmp_num = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(lv);
+                int[] tmp_num = AttractInput.AttractUserInput.Singleton.NumberNumData(lv);
                 // Level counts as max when it reaches or passes the unit's level cap.
                 bool is_max = lv >= g_db.UnitParam.get_levelMax(_unit_id);
                 _iconSet.SetLevel(true, tmp_num, is_max, true);
@@ -141,14 +141,14 @@ public class UnitSeveralEvent : brivovio.TBmonoBehaviour
             _unitNull = false;
             //兵科アイコン
             int unitType = g_db.UnitParam.get_type(_unit_id);
-            frameColor = AttractInput.AttractUserInput.GetUIToolCommon.UnitTypeColor(unitType);
+            frameColor = AttractInput.AttractUserInput.Singleton.UnitTypeColor(unitType);
             _statusSet.SetArmsIcon(true, unitType);
             //レアリティ
             _iconSet.SetRarity(false, g_db.UnitParam.get_rarity(_unit_id) );
 
             //レベル
             int lv = UnitDataInfo.GetDataLevel(_unit_rid);
-            int[] tmp_num = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(lv);
+            int[] tmp_num = AttractInput.AttractUserInput.Singleton.NumberNumData(lv);
             bool is_max = lv >= g_db.UnitParam.get_levelMax(_unit_id);
             _iconSet.SetLevel(true, tmp_num, is_max, true);
             //装備
@@ -200,18 +200,18 @@ public class UnitSeveralEvent : brivovio.TBmonoBehaviour
 
         int lv_tmp = UnitDataInfo.GetDataLevel(_unit_rid);
         int hp_tmp = UnitDataCalculation.CalcHpGrowthParam(_unit_id, lv_tmp);
-        int[] num_3 = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(hp_tmp);
+        int[] num_3 = AttractInput.AttractUserInput.Singleton.NumberNumData(hp_tmp);
         _statusSet.SetHP(true, num_3);
 
-        num_3 = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(plus_hp);
+        num_3 = AttractInput.AttractUserInput.Singleton.NumberNumData(plus_hp);
         _statusSet.SetHPBonus(true, num_3);
 
 
         int atk_tmp = UnitDataCalculation.CalcViewAtkValueGrowthParam(_unit_id, lv_tmp);
-        num_3 = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(atk_tmp);
+        num_3 = AttractInput.AttractUserInput.Singleton.NumberNumData(atk_tmp);
         _statusSet.SetAtk(true, num_3);
 
-        num_3 = AttractInput.AttractUserInput.GetUIToolCommon.NumberNumData(plus_atk);
+        num_3 = AttractInput.AttractUserInput.Singleton.NumberNumData(plus_atk);
         _statusSet.SetAtkBonus(true, num_3);
 
         // The max-level mark on the status panel is always hidden here.

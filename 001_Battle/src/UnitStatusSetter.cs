@@ -89,7 +89,7 @@ public class UnitStatusSetter : brivovio.TBmonoBehaviour
 
 		// ローディング後に登録
 		if( _weaponLabel.GetComponent<UILabel>().bitmapFont == null )
-			_weaponLabel.GetComponent<UILabel>().bitmapFont = AttractInput.AttractUserInput.GetUIToolCommon.RetRodinFont();
+			_weaponLabel.GetComponent<UILabel>().bitmapFont = AttractInput.AttractUserInput.Singleton.RetRodinFont();
 	}
 
 

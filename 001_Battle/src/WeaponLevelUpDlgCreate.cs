@@ -33,22 +33,22 @@ public class WeaponLevelUpDlgCreate : DlgCtrlCreateBase {
 	public override void CreateDlg()
 	{
 		//ダイアログを生成中は処理を弾く
-		if( AttractInput.AttractUserInput.roa.isScreenInputEvent )
+		if( AttractInput.AttractUserInput.Singleton.isScreenInputEvent )
 			return;
 		//ダイアログ生成
 		if( _UIParamtableLabel > -1 && !_isCreateDlg ){
 			
 			// Button input is switched off while the dialog exists; the dialog's close callback
 			// switches it back on.
-			AttractInput.AttractUserInput.roa.ButtonInputActiveChange(false);
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			
-			_dlgObj = AttractInput.AttractUserInput.roa.CreateObjectFromTable( _UIParamtableLabel );
+			_dlgObj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( _UIParamtableLabel );
 
 			DlgCtrlBase dlg = _dlgObj.GetComponent<DlgCtrlBase>();
 			
 			_isCreateDlg = true;
 			// This flag blocks further CreateDlg calls until the dialog's Start clears it.
-			AttractInput.AttractUserInput.roa.isScreenInputEvent = true;
+			AttractInput.AttractUserInput.Singleton.isScreenInputEvent = true;
 		}
 	}
 }

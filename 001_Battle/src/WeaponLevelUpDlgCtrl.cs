@@ -25,7 +25,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						_invalidLevelUp = false;
 
 						//フォント変更
-						AttractInput.AttractUserInput.roa.SettingRodinFont(gameObject);
+						AttractInput.AttractUserInput.Singleton.SettingRodinFont(gameObject);
 					
 						int unitUniqueID = 0;
 						int unitEnumID = 0;
@@ -49,7 +49,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						string levelupMsg = g_db.UIMessageTable.get_message(289);
 						string[] levelupReplaces = { weaponName };//武器名＋Lv
 						int[] levelupRNums = { nextLevel };//強化後のレベル
-						levelupMsg = AttractInput.AttractUserInput.roa.ExchangeMessageMulti(levelupMsg, levelupRNums, levelupReplaces);
+						levelupMsg = AttractInput.AttractUserInput.Singleton.ExchangeMessageMulti(levelupMsg, levelupRNums, levelupReplaces);
 						UIToolCommon.SetLabelText(objTrans, levelupMsg);
 
 						objTrans = transform.Find("Win_Dialog_000/Label_DialogHeader");
@@ -63,7 +63,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						// 1000 × 0.3333 gives 333.
 						_needMoney = (int)(baseReqMoney * levelPercentageMoney);
 						// 桁数
-						int[] number_aary = AttractInput.AttractUserInput.roa.NumberNumData(_needMoney);
+						int[] number_aary = AttractInput.AttractUserInput.Singleton.NumberNumData(_needMoney);
 						// 数字部分
 						for (int i = 1; i <= 7; i++)
 						{
@@ -91,7 +91,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						// Truncated the same way as the money cost.
 						_needElixir = (int)(baseReqElixir * levelPercentageMoneyElixir);
 						// 桁数
-						number_aary = AttractInput.AttractUserInput.roa.NumberNumData(_needElixir);
+						number_aary = AttractInput.AttractUserInput.Singleton.NumberNumData(_needElixir);
 						// 数字部分
 						for (int i = 1; i <= 7 ; i++)
 						{
@@ -153,10 +153,10 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 								// presses in that case.
 								OkButton.isEnabled = false;
 						}
-						AttractInput.AttractUserInput.roa.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
+						AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
 						// Clears the flag set by the creator now that the dialog is built, letting
 						// screen input through again.
-						AttractInput.AttractUserInput.roa.isScreenInputEvent = false;
+						AttractInput.AttractUserInput.Singleton.isScreenInputEvent = false;
 
 				}
 
@@ -174,7 +174,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 				// ウィンドウ閉じるときのコールバック
 				public void CallbackEndAnimation()
 				{
-						AttractInput.AttractUserInput.roa.ButtonInputActiveChange(true);
+						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
 						if (_createBaseObj != null)
 						{
 								// Tells the creator the dialog is gone so it can create another.
@@ -197,7 +197,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						// 強化可能なら強化してから戻る
 						if (!_invalidLevelUp)
 						{
-								AttractInput.AttractUserInput.roa.InOUtTween(gameObject, new EventDelegate(CallbackEndAnimation), false);
+								AttractInput.AttractUserInput.Singleton.InOUtTween(gameObject, new EventDelegate(CallbackEndAnimation), false);
 								_deleteFlg = true;
 
 								GameObject uiDetailMain = GameObject.Find("UnitDetailMain");
@@ -207,7 +207,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 										// screen, not by this dialog.
 										uiDetailMain.GetComponent<UnitDetail.UnitDetailMain2>().RequestUnitWeaponBuildUp();
 								}
-								AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+								AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 						}
 
 				}
@@ -220,7 +220,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 								return;
 						}
 
-						AttractInput.AttractUserInput.roa.InOUtTween(gameObject, new EventDelegate(CallbackEndAnimation), false);
+						AttractInput.AttractUserInput.Singleton.InOUtTween(gameObject, new EventDelegate(CallbackEndAnimation), false);
 						_deleteFlg = true;
 
 						GameObject uiDetailMain = GameObject.Find("UnitDetailMain");
@@ -228,7 +228,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						{
 								uiDetailMain.GetComponent<UnitDetail.UnitDetailMain2>().EndWeaponLvUpAnim(0);
 						}
-						AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+						AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 				}
 
 }

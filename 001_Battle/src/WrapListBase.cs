@@ -175,7 +175,7 @@ public class WrapListBase : MonoBehaviour
         // 画面内に表示されるリストの個数を生成する。
         for (int i = 0; i < this.displayItemCount; i++)
         {
-            GameObject item = AttractInput.AttractUserInput.CommonLib.CreateObjectFromTableNoParent(this.tableId);
+            GameObject item = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(this.tableId);
 
             item.transform.parent = this.layoutWight.transform;
             item.transform.localScale = Vector3.one;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using brivovio;
 using uiSound;
-using g_db;
+using static g_db;
 
 namespace AttractInput {
 

@@ -169,7 +169,7 @@ namespace Battle {
             this.stagePlane = go1;
 
             //地面
-            var go2 = UnityEngine.Object.Instantiate(BattleLoadManager.instance.GetLoadResourceByUnitAssetBundleLabel( stageBGData.groundMaterialABLabel ))as GameObject;
+            var go2 = UnityEngine.Object.Instantiate(BattleLoadManager.Instance.GetLoadResourceByUnitAssetBundleLabel( stageBGData.groundMaterialABLabel ))as GameObject;
             go2.tag = "Stage";
             this.RecursiveSetLayer(go2, 10);
             currentGround = go2;
@@ -181,7 +181,7 @@ namespace Battle {
             LightSettingManager.Instance.SetLightSetting(rendererer.renderer);
 
             //グリッド生成
-            GameObject go3 = UnityEngine.Object.Instantiate(BattleLoadManager.instance.GetLoadResourceByUnitAssetBundleLabel( 35 ))as GameObject;
+            GameObject go3 = UnityEngine.Object.Instantiate(BattleLoadManager.Instance.GetLoadResourceByUnitAssetBundleLabel( 35 ))as GameObject;
             go3.tag = "StageGrid";
             this.grid = go3;
             

@@ -202,7 +202,7 @@ namespace Battle
             if(assetsBundleLabel != 0)
             {
                 // アセットの読み込み
-                var prefab = BattleLoadManager.instance.GetLoadResourceByUnitAssetBundleLabel(assetsBundleLabel) as GameObject;
+                var prefab = BattleLoadManager.Instance.GetLoadResourceByUnitAssetBundleLabel(assetsBundleLabel) as GameObject;
                 // The instantiated object is first parented to the owner. SetupWeaponNodes later
                 // moves it to a hand node.
                 go = GameObject.Instantiate(prefab) as GameObject;

@@ -1,4 +1,4 @@
-using UnitDataInfo;
+using static UnitDataInfo;
 
 namespace BattleDataInfo {
     public class BattleUnitClassBaseData

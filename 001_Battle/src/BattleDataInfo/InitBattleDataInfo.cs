@@ -159,7 +159,7 @@ public static class InitBattleDataInfo
 	public static void InitializeAsSingleBattleUseUnitComposeManagerAndUnitDataInfo( int missionId)
 	{
 		// UnitComposeManagerが無いならば初期化しない
-		if (null == ComposeMgr.UnitComposeManager.instance)
+		if (null == ComposeMgr.UnitComposeManager.Instance)
 		{
 			return;
 		}
@@ -183,19 +183,19 @@ public static class InitBattleDataInfo
 	static private UnitDataInfo.UnitClassData[] GetUnitDataUseStaticUnitData()
 	{
 		// ユニットの登録番号を取得
-		int charaRegistId0_main	= ComposeMgr.UnitComposeManager.instance.GetRegist( 0);
-		int charaRegistId1_main	= ComposeMgr.UnitComposeManager.instance.GetRegist( 1);
-		int charaRegistId2_main	= ComposeMgr.UnitComposeManager.instance.GetRegist( 2);
-		int charaRegistId3_main	= ComposeMgr.UnitComposeManager.instance.GetRegist( 3); // サポートのことだけど、登録IDはメイン側キャラだ
-		int charaRegistId4_sub	= ComposeMgr.UnitComposeManager.instance.GetRegist( 4);
-		int charaRegistId5_sub	= ComposeMgr.UnitComposeManager.instance.GetRegist( 5);
+		int charaRegistId0_main	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 0);
+		int charaRegistId1_main	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 1);
+		int charaRegistId2_main	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 2);
+		int charaRegistId3_main	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 3); // サポートのことだけど、登録IDはメイン側キャラだ
+		int charaRegistId4_sub	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 4);
+		int charaRegistId5_sub	= ComposeMgr.UnitComposeManager.Instance.GetRegist( 5);
 
 		// ユニットデータ取得
 		UnitDataInfo.UnitClassData unitClassData_main1 = UnitDataInfo.GetUnitData( charaRegistId0_main);
 		UnitDataInfo.UnitClassData unitClassData_main2 = UnitDataInfo.GetUnitData( charaRegistId1_main);
 		UnitDataInfo.UnitClassData unitClassData_main3 = UnitDataInfo.GetUnitData( charaRegistId2_main);
 		// The support unit is found through UserInfo by character ID, not through UnitDataInfo.
-		UnitDataInfo.UnitClassData unitClassData_main4 = UserInfo.instance.GetSupportUnitDataByCharacterId( charaRegistId3_main);	/* これは特殊で、サポートの取得はユニットコンポーズからは直接取れないんだ。ID的に一致している訳じゃないから。ここだけは他の共通管理構造に触
+		UnitDataInfo.UnitClassData unitClassData_main4 = UserInfo.Instance.GetSupportUnitDataByCharacterId( charaRegistId3_main);	/* これは特殊で、サポートの取得はユニットコンポーズからは直接取れないんだ。ID的に一致している訳じゃないから。ここだけは他の共通管理構造に触
 										れるかもしれない。CoOpBattleStateでもこの形式を活用するように変更しているので参照すると良いだろう*/
 		UnitDataInfo.UnitClassData unitClassData_sub1 = UnitDataInfo.GetUnitData( charaRegistId4_sub);
 		UnitDataInfo.UnitClassData unitClassData_sub2 = UnitDataInfo.GetUnitData( charaRegistId5_sub);
@@ -263,7 +263,7 @@ public static class InitBattleDataInfo
 				// In single play the user ID is fixed at 0, and characterId keeps its default of
 				// 0.
 				playerClassData.userRegistId	= 0;											// ユーザー登録ID
-				playerClassData.userName		= UserInfo.instance.GetUserName();
+				playerClassData.userName		= UserInfo.Instance.GetUserName();
 			}
 			initBattlePlayerClassData.playerClassData	= playerClassData;
 

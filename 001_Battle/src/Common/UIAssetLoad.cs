@@ -53,15 +53,15 @@ namespace Common
 			/// </summary>
 			public void AddLoadAsset(int setup_id)
 			{
-                if (!AttractUserInput.Instance.IsEditorDebug())
+                if (!AttractUserInput.Singleton.IsEditorDebug())
                 {
 
                     UITool.UIPRAM_BUNDLETYPE iBundleType = (UITool.UIPRAM_BUNDLETYPE)g_db.UIParam.get_bundleType(setup_id);
                     if (iBundleType == UITool.UIPRAM_BUNDLETYPE.TEXTURE)
                     {
-                        if (!AttractUserInput.Instance.IsLoaded(setup_id))
+                        if (!AttractUserInput.Singleton.IsLoaded(setup_id))
                         {
-                            TBassetBundleHandle handle = AttractUserInput.Instance.GetUIBundle().AddBundleLoad(setup_id);
+                            TBassetBundleHandle handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(setup_id);
                             PairHandleLabel pair = new PairHandleLabel(setup_id, false, handle);
                             _uiLoadHandle.Add(pair);
                             _loadStart = true;
@@ -70,9 +70,9 @@ namespace Common
                     else if ((iBundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS) || (iBundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS_ADD) || (iBundleType == UITool.UIPRAM_BUNDLETYPE.CULLOFF_ATLAS))
                     {
                         // request済みかどうか
-                        if (!AttractUserInput.Instance.GetUIBundle().IsRequest(setup_id))
+                        if (!AttractUserInput.Singleton.GetUIBundle().IsRequest(setup_id))
                         {
-                            TBassetBundleHandle handle = AttractUserInput.Instance.GetUIBundle().AddBundleLoad(setup_id);
+                            TBassetBundleHandle handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(setup_id);
                             PairHandleLabel pair = new PairHandleLabel(setup_id, false, handle);
                             _uiLoadHandle.Add(pair);
                             _loadStart = true;
@@ -80,17 +80,17 @@ namespace Common
                         else
                         {
                             // bundleがloadedか
-                            if (AttractUserInput.Instance.GetUIBundle().IsLoaded(setup_id))
+                            if (AttractUserInput.Singleton.GetUIBundle().IsLoaded(setup_id))
                             {
-                                AttractUserInput.Instance.SetAtlasMaterial(setup_id, (int)iBundleType);
+                                AttractUserInput.Singleton.SetAtlasMaterial(setup_id, (int)iBundleType);
                             }
                         }
                     }
                     else if (iBundleType == UITool.UIPRAM_BUNDLETYPE.RES)
                     {//res
-                        if (!AttractUserInput.Instance.IsLoaded(setup_id))
+                        if (!AttractUserInput.Singleton.IsLoaded(setup_id))
                         {
-                            TBassetBundleHandle handle = AttractUserInput.Instance.GetUIBundle().AddBundleLoad(setup_id);
+                            TBassetBundleHandle handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(setup_id);
                             PairHandleLabel pair = new PairHandleLabel(setup_id, false, handle);
                             _uiLoadHandle.Add(pair);
                             _loadStart = true;
@@ -131,10 +131,10 @@ namespace Common
                                 // The texture is copied into the list before the bundle object is
                                 // unloaded; reversing the order would unload it before it is
                                 // stored.
-                                UnityEngine.Texture2D resultTexture = AttractUserInput.Instance.GetUIBundle().
+                                UnityEngine.Texture2D resultTexture = AttractUserInput.Singleton.GetUIBundle().
                                     CreateBundleObjectFromTable(iLabel) as UnityEngine.Texture2D;
-                                AttractUserInput.Instance.AddTextureList(iLabel, resultTexture);
-                                AttractUserInput.Instance.GetUIBundle().BundleObjectUnload(iLabel);
+                                AttractUserInput.Singleton.AddTextureList(iLabel, resultTexture);
+                                AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(iLabel);
                                 PairHandleLabel iPari = new PairHandleLabel(iLabel, true, _uiLoadHandle[i]._tbhandle);
                                 // The pair is a struct, so it is replaced in the list rather than
                                 // having its field changed on a copy.
@@ -142,7 +142,7 @@ namespace Common
                             }
                             else if ((iBundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS) || (iBundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS_ADD) || (iBundleType == UITool.UIPRAM_BUNDLETYPE.CULLOFF_ATLAS))
                             {
-                                AttractUserInput.Instance.SetAtlasMaterial(iLabel, (int)iBundleType);
+                                AttractUserInput.Singleton.SetAtlasMaterial(iLabel, (int)iBundleType);
                             }
                         }
 

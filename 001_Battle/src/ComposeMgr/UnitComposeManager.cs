@@ -947,7 +947,7 @@ namespace ComposeMgr
             // general unit table.
             if (list == 1)
             {
-                this._currentTouch_unitClassData = UserInfo.instance.GetSupportUnitDataByCharacterId(regId);
+                this._currentTouch_unitClassData = UserInfo.Instance.GetSupportUnitDataByCharacterId(regId);
             }
             else
             {
@@ -1100,7 +1100,7 @@ namespace ComposeMgr
 
             private WWWClient CreateWWWClient()
             {
-                WWWClient wWWClient = new WWWClient(UnitComposeManager.instance, "main/unit/set_deck_data");
+                WWWClient wWWClient = new WWWClient(UnitComposeManager.Instance, "main/unit/set_deck_data");
                 RQM_RENLANO_main_unit_setdeckdata rQM_RENLANO_main_unit_setdeckdata = new RQM_RENLANO_main_unit_setdeckdata();
 
                 // デッキ情報
@@ -1111,7 +1111,7 @@ namespace ComposeMgr
                     // Squad contents are read from UserInfo deck data numbered 1 to 5, not from
                     // this manager's _platoonDatas, so local edits reach the server only if they
                     // were copied there.
-                    int[] deckUnitIdArray = UserInfo.instance.GetDeckData(i).unitIdArray;
+                    int[] deckUnitIdArray = UserInfo.Instance.GetDeckData(i).unitIdArray;
                     for (int j = 0; j < deckUnitIdArray.Length; ++j)
                     {
                         deck_temp[index++] = deckUnitIdArray[j];
@@ -1156,7 +1156,7 @@ namespace ComposeMgr
 
             private WWWClient CreateWWWClient()
             {
-                WWWClient wWWClient = new WWWClient(UnitComposeManager.instance, "main/unit/set_primary_deck");
+                WWWClient wWWClient = new WWWClient(UnitComposeManager.Instance, "main/unit/set_primary_deck");
                 RQM_RENLANO_main_unit_setprimarydeck rQM_RENLANO_main_unit_setprimarydeck = new RQM_RENLANO_main_unit_setprimarydeck();
                 rQM_RENLANO_main_unit_setprimarydeck.setprimarydeck.setDeckId(this.primaryDeckNumber);
                 rQM_RENLANO_main_unit_setprimarydeck.setRequestData(ref wWWClient);

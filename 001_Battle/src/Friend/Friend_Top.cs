@@ -50,7 +50,7 @@ namespace Friend
 		protected override IEnumerator Initialize()
 		{
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.instance._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 			TBaudio.Play(TBConstant.SOUND_ID.SE_PAGE_CHANGE);
 
 			_objList	= new GameObject[rlx.Length];
@@ -73,14 +73,14 @@ namespace Friend
 			}
 
 			//create
-			_objList[0] = AttractInput.AttractUserInput.instance.CreateObjectFromTable(rlx[0]);
+			_objList[0] = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(rlx[0]);
 			//メッセージ
 			SetNavikoMessage();
 
 			SetBtnEvent(_objList[0], 170);
 
 			//フォント
-			AttractInput.AttractUserInput.instance.SettingRodinFont(_objList[0]);
+			AttractInput.AttractUserInput.Singleton.SettingRodinFont(_objList[0]);
 
 			//初期のIDは非表示
 			GameObject.Find("2DUI/FriendTop_Set01/Btn_FriendTop_003_Set01/Btn_FriendTop_003/Win_NewCount_Set01").SetActive(false);
@@ -113,7 +113,7 @@ namespace Friend
 				// and the screen stops loading.
 				if (_searchResult.result == string.Empty)
 				{
-					ErrorDlgManager.errMgr.SetError(string.Empty, ErrorInfo.PARAM_TYPE.HTTP_ERROR, 3, null);
+					ErrorDlgManager.instance.SetError(string.Empty, ErrorInfo.PARAM_TYPE.HTTP_ERROR, 3, null);
 					yield break;
 				}
 			}
@@ -121,13 +121,13 @@ namespace Friend
 			{
 				// No failure callback fired, but another part may have registered an error;
 				// initialisation stops in that case too.
-				if (ErrorDlgManager.errMgr.IsRegisteredError())	{yield break;}
+				if (ErrorDlgManager.instance.IsRegisteredError())	{yield break;}
 			}
 
 			//ローディング待ちのフェードが必要な場合
-			yield return StartCoroutine(AttractInput.AttractUserInput.instance.WaitStopLoading());
+			yield return StartCoroutine(AttractInput.AttractUserInput.Singleton.WaitStopLoading());
 
-			AttractInput.AttractUserInput.instance.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 
 			// Read only after the network wait so the badge shows the count from this request.
 			friendReq	= UserInfo.Instance.Get_FriendRequestCount();
@@ -136,7 +136,7 @@ namespace Friend
 			_friendTopState	= FRIENDTOP_STATE.TOP;
 
 			//ボタン機能を有効化
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(true);
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
 
 			// The base Update waits for this flag in MAIN to enable drag, the back button and
 			// close the loading window.
@@ -196,7 +196,7 @@ namespace Friend
 			ret.target = base.gameObject;
 			ret.functionName = "OnClick_FriendTopReturn";
 
-			AttractInput.AttractUserInput.instance.SetHeaderText(g_db.UIMessageTable.get_header(160));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(160));
 			//ESCボタン登録
 			_escapeInput = OnClick_FriendTopReturn;
 		}
@@ -266,11 +266,11 @@ namespace Friend
 			if (NetworkManager.instance.IsRunning())	{return;}
 			// _dragNow acts as the shared input lock: any handler that sees it set ignores the
 			// tap, and the first one to pass sets it.
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 
-			AttractInput.AttractUserInput.instance._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 			_escapeInput = null;
 			_statePhase = STATE_PHASE.FADE_OUT;
 			FriendSceneManager.Instance.NextLayout(FriendSceneManager.FRIEND_LAYOUT.RETURNPAGE);
@@ -281,14 +281,14 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.instance._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 
 			ButtonFade();
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(false);
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			CreateSearchDialog();
 		}
 		//----------------------------------
@@ -296,11 +296,11 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.instance._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 
 			_escapeInput = null;
 			ButtonFade();
@@ -312,11 +312,11 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.instance._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 
 			_escapeInput = null;
 			ButtonFade();
@@ -361,7 +361,7 @@ namespace Friend
 			// the two digit slots (ones and tens), so a count of 100 or more is not fully shown.
 			if (friendReq > 0)
 			{
-				int[] numData	=	AttractInput.AttractUserInput.instance.NumberNumData(friendReq);
+				int[] numData	=	AttractInput.AttractUserInput.Singleton.NumberNumData(friendReq);
 				UpdateNumberSprite(_numObj, numData, "Main_Num02_", "D1");
 			}
 			else
@@ -399,7 +399,7 @@ namespace Friend
 		//----------------------検索系----------------------------------
 		private void CreateSearchDialog()
 		{
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 			//通信中なら処理を行わない
@@ -408,19 +408,19 @@ namespace Friend
 			// Only opens from TOP, so the dialog cannot stack over itself or open during loading.
 			if (_friendTopState	!=	FRIENDTOP_STATE.TOP)	{return;}
 
-			AttractInput.AttractUserInput.instance._dragNow = true;
+			AttractInput.AttractUserInput.Singleton._dragNow = true;
 
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(false);
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			_friendTopState		=	FRIENDTOP_STATE.SEARCH;
 			SetNavikoMessage();
-			AttractInput.AttractUserInput.instance.CreateFadeOut("2DUI/dlgPanel", FADE_COLOR.BLACK, 0.7f, "FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", FADE_COLOR.BLACK, 0.7f, "FADE_SCREEN");
 
 			//為念入力値の初期化
-			_searchDlg			=	AttractInput.AttractUserInput.instance.CreateObjectFromTable(rlx[1]);
+			_searchDlg			=	AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(rlx[1]);
 			// Groups the user's own code in threes, for example 123456789 becomes "123 456 789".
 			_searchDlg.transform.FindChild("Label_Text_003").GetComponent<UILabel>().text	=	IDInviteCode.ToString("### ### ###");
 
-			AttractInput.AttractUserInput.instance.SettingRodinFont(_searchDlg);
+			AttractInput.AttractUserInput.Singleton.SettingRodinFont(_searchDlg);
 
 			setSearchdlgMessage();
 			//入力コントロール上書き
@@ -471,7 +471,7 @@ namespace Friend
 
 			// The lock is released at once, so the dialog buttons work while its tween is still
 			// playing in.
-			AttractInput.AttractUserInput.instance._dragNow = false;
+			AttractInput.AttractUserInput.Singleton._dragNow = false;
 		}
 
 		//----------------------------------
@@ -487,7 +487,7 @@ namespace Friend
 		//ダイアログキャンセル
 		private void dlgCancel()
 		{
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
 			if (_friendTopState != FRIENDTOP_STATE.SEARCH) {
@@ -496,7 +496,7 @@ namespace Friend
 			// NONE until the fade-out finishes, so neither cancel nor a new search can fire in
 			// between; friendSearchEnd returns to TOP.
 			_friendTopState		=	FRIENDTOP_STATE.NONE;
-			AttractInput.AttractUserInput.instance._dragNow = true;
+			AttractInput.AttractUserInput.Singleton._dragNow = true;
 			_escapeInput	=	null;
 
 			//サイズが見えない状態の初回のタップの場合は、エラーが起こるので、切り分け処理
@@ -518,9 +518,9 @@ namespace Friend
 		//----------------------------------
 		private void friendSearchEnd()
 		{
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(true);
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
 			_friendTopState		=	FRIENDTOP_STATE.TOP;
-			AttractInput.AttractUserInput.instance._dragNow = false;
+			AttractInput.AttractUserInput.Singleton._dragNow = false;
 			SetNavikoMessage();
 			_escapeInput		=	OnClick_FriendTopReturn;
 			EndClearAnimation();
@@ -529,11 +529,11 @@ namespace Friend
 		//----------------------------------
 		private void IDresult()
 		{
-			if (AttractInput.AttractUserInput.instance._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton._dragNow) {
 				return;
 			}
-			AttractInput.AttractUserInput.instance._dragNow = true;
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(false);
+			AttractInput.AttractUserInput.Singleton._dragNow = true;
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			_escapeInput		=	null;
 
 			//入力エラー
@@ -564,7 +564,7 @@ namespace Friend
 			}
 			else
 			{
-				AttractInput.AttractUserInput.instance._dragNow = true;
+				AttractInput.AttractUserInput.Singleton._dragNow = true;
 				int _serchNum;
 				int.TryParse(GameObject.Find("2DUI/dlgPanel/Win_FriendDialog_001/Frame_Input_001").GetComponent<UIInput>().value, out _serchNum);
 
@@ -590,7 +590,7 @@ namespace Friend
 				yield return null;
 			}
 
-			AttractInput.AttractUserInput.instance._dragNow = false;
+			AttractInput.AttractUserInput.Singleton._dragNow = false;
 
 			if (FriendSceneManager.Instance.Get_SearchTar() != null)
 			{
@@ -603,7 +603,7 @@ namespace Friend
 						//たまたま同時リクエストが来ていて結果が返ってきたらヤバいので殺す
 						EndClearAnimation();
 						PlayReverseObj();
-						AttractInput.AttractUserInput.instance._dragNow	=	true;
+						AttractInput.AttractUserInput.Singleton._dragNow	=	true;
 						FriendSceneManager.Instance.NextLayout(FriendSceneManager.FRIEND_LAYOUT.SEARCH_RESULT_ID);
 						_statePhase = STATE_PHASE.FADE_OUT;
 					}
@@ -620,7 +620,7 @@ namespace Friend
 					// failures are left to ErrorDlgManager.
 					if (FriendSceneManager.Instance.Get_SearchTar().error_code == "E0510149")
 					{
-						AttractInput.AttractUserInput.instance._dragNow = true;
+						AttractInput.AttractUserInput.Singleton._dragNow = true;
 						CommonDlgCtrl002 _cal	= UIToolCommon.CreateCommonDialog();
 						_cal.CommonDlg02_Initialize(false, 51, CallErrorEnd_AndSearchResultActive, false, false, "FADE_SCREEN", 1);
 						_cal._atSameCanvas	=	true;
@@ -628,7 +628,7 @@ namespace Friend
 					}
 					else
 					{
-						if (!ErrorDlgManager.errMgr.IsRegisteredError())
+						if (!ErrorDlgManager.instance.IsRegisteredError())
 						{
 						}
 					}
@@ -636,7 +636,7 @@ namespace Friend
 			}
 			else
 			{
-				ErrorDlgManager.errMgr.SetError(string.Empty, ErrorInfo.PARAM_TYPE.HTTP_ERROR, 3, null);
+				ErrorDlgManager.instance.SetError(string.Empty, ErrorInfo.PARAM_TYPE.HTTP_ERROR, 3, null);
 			}
 
 			yield break;
@@ -645,7 +645,7 @@ namespace Friend
 		public void EndClearAnimation()
 		{
 			GameObject.Destroy(_searchDlg);
-			AttractInput.AttractUserInput.instance.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 		}
 
 		//----------------------------------
@@ -659,7 +659,7 @@ namespace Friend
 				PlayForward(_searchDlg);
 				// Screen buttons stay off; only the two dialog buttons are re-enabled, because the
 				// dialog is shown again.
-				AttractInput.AttractUserInput.instance.ButtonInputActiveChange(false);
+				AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 				Transform trans	= _searchDlg.transform.Find("Btn_Dialog_L") as Transform;
 				if (trans != null)
 				{
@@ -682,7 +682,7 @@ namespace Friend
 
 				_escapeInput		=	dlgCancel;
 			}
-			AttractInput.AttractUserInput.instance._dragNow = false;
+			AttractInput.AttractUserInput.Singleton._dragNow = false;
 		}
 		public void CallFriendNetFailed(NetworkManager.ResultData result)
 		{

@@ -85,8 +85,8 @@ internal class AcquireObject : MonoBehaviour
 
 	private void Initialize(GameObject dogtag,GameObject objDirectory)
 	{
-		m_Dogtag = Dogtag.CreateComopnent(AttractInput.AttractUserInput.CommonLib.SearchObject(dogtag,"Icon_UnitRarity_001"));
-		var boxIcon = AttractInput.AttractUserInput.CommonLib.SearchObject(dogtag, "Conta_Unit_Icon_Set");
+		m_Dogtag = Dogtag.CreateComopnent(AttractInput.AttractUserInput.Singleton.SearchObject(dogtag,"Icon_UnitRarity_001"));
+		var boxIcon = AttractInput.AttractUserInput.Singleton.SearchObject(dogtag, "Conta_Unit_Icon_Set");
 		m_EffectIcon = EffectIcon.CreateObject(objDirectory,boxIcon);
 		m_animator = dogtag.GetComponent<Animator>();
 		m_animator.Play("ef_Icon_Change_Face_Tag");

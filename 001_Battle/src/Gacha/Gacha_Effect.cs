@@ -150,7 +150,7 @@ namespace Gacha
 				{
 					yield return null;
 				}
-				while (AttractInput.AttractUserInput.roa == null)
+				while (AttractInput.AttractUserInput.Singleton == null)
 				{
 					yield return null;
 				}
@@ -171,7 +171,7 @@ namespace Gacha
 		public void LoadResource()
 		{
 			// In editor debug, bundles are treated as already present and no loading happens.
-			if (AttractInput.AttractUserInput.roa.IsEditorDebug())
+			if (AttractInput.AttractUserInput.Singleton.IsEditorDebug())
 			{
 				this._isResourceLoaded = true;
 				return;
@@ -189,10 +189,10 @@ namespace Gacha
 			for (int i = 0; i < this.UiParamIds.Length; i++)
 			{
 				int num = this.UiParamIds[i];
-				if (!AttractInput.AttractUserInput.roa.IsLoaded(num))
+				if (!AttractInput.AttractUserInput.Singleton.IsLoaded(num))
 				{
 					this._loadHandle[i]._label = num;
-					this._loadHandle[i]._tbhandle = AttractInput.AttractUserInput.roa.GetUIBundle().AddBundleLoad(num);
+					this._loadHandle[i]._tbhandle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(num);
 				}
 				else
 				{
@@ -247,9 +247,9 @@ namespace Gacha
 						break;
 					case UITool.UIPRAM_BUNDLETYPE.TEXTURE:
 					{
-						Texture2D texture2D = AttractInput.AttractUserInput.roa.GetUIBundle().CreateBundleObjectFromTable(num) as Texture2D;
-						AttractInput.AttractUserInput.roa.AddTextureList(num, texture2D);
-						AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(num);
+						Texture2D texture2D = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(num) as Texture2D;
+						AttractInput.AttractUserInput.Singleton.AddTextureList(num, texture2D);
+						AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(num);
 						break;
 					}
 					case UITool.UIPRAM_BUNDLETYPE.SHADER:
@@ -260,7 +260,7 @@ namespace Gacha
 						case UITool.UIPRAM_BUNDLETYPE.ATLAS:
 						case UITool.UIPRAM_BUNDLETYPE.ATLAS_ADD:
 						case UITool.UIPRAM_BUNDLETYPE.CULLOFF_ATLAS:
-							AttractInput.AttractUserInput.roa.SetAtlasMaterial(num, (int)uipram_BUNDLETYPE);
+							AttractInput.AttractUserInput.Singleton.SetAtlasMaterial(num, (int)uipram_BUNDLETYPE);
 							break;
 						}
 						break;
@@ -296,12 +296,12 @@ namespace Gacha
 			if (this._isDebugMode)
 			{
 				Application.targetFrameRate = 30;
-				while (AttractInput.AttractUserInput.roa == null)
+				while (AttractInput.AttractUserInput.Singleton == null)
 				{
 					yield return null;
 				}
 				yield return null;
-				while (NetworkManager.riy == null)
+				while (NetworkManager.instance == null)
 				{
 					yield return null;
 				}
@@ -311,7 +311,7 @@ namespace Gacha
 			this._effectAcquireUnit.LoadResource();
 			// Waits for both resource loads and for any network request still running before it
 			// checks the scene manager's error state.
-			while (!this._isResourceLoaded || !this._effectAcquireUnit.rti || NetworkManager.riy.IsRunning())
+			while (!this._isResourceLoaded || !this._effectAcquireUnit.rti || NetworkManager.instance.IsRunning())
 			{
 				yield return null;
 			}
@@ -320,19 +320,19 @@ namespace Gacha
 			// the dialog chosen depends on UserInfo.ࢮ.
 			if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ != null && TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.ࡠ)
 			{
-				if (ErrorDlgManager.rkm.CurrentServerErrorControlCode() == 12)
+				if (ErrorDlgManager.instance.CurrentServerErrorControlCode() == 12)
 				{
-					ErrorDlgManager.rkm.SetOverWrideCallBack(new ErrorDlgManager.ErrorQue.CallBack_End(TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.Callback_GachaEffectErrorEnd));
+					ErrorDlgManager.instance.SetOverWrideCallBack(new ErrorDlgManager.ErrorQue.CallBack_End(TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.Callback_GachaEffectErrorEnd));
 				}
 				else if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.rmc == -1)
 				{
 					if (UserInfo.ࢮ)
 					{
-						ErrorDlgManager.rkm.SetError(string.Empty, 1, 2, null, 0);
+						ErrorDlgManager.instance.SetError(string.Empty, 1, 2, null, 0);
 					}
 					else
 					{
-						ErrorDlgManager.rkm.SetError(string.Empty, 2, 3, null, 0);
+						ErrorDlgManager.instance.SetError(string.Empty, 2, 3, null, 0);
 					}
 				}
 				yield break;
@@ -347,7 +347,7 @@ namespace Gacha
 			this._effectObjects = new GameObject[this.EffectObjectIds.Length];
 			for (int loop = 0; loop < this.EffectObjectIds.Length; loop++)
 			{
-				GameObject gameObject = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(this.EffectObjectIds[loop]);
+				GameObject gameObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(this.EffectObjectIds[loop]);
 				Vector3 localPosition = gameObject.transform.localPosition;
 				Vector3 localScale = gameObject.transform.localScale;
 				if (this._effectRoot != null)
@@ -567,30 +567,30 @@ namespace Gacha
 					{
 						int num3 = g_db.UIParam.get_atlasComponent(num, 0);
 						int num4 = g_db.UIParam.get_atlasComponent(num, 2);
-						if (!AttractInput.AttractUserInput.roa.IsLoaded(num3))
+						if (!AttractInput.AttractUserInput.Singleton.IsLoaded(num3))
 						{
 							this._loadResHandle[num2]._label = num3;
-							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.roa.GetUIBundle().AddBundleLoad(num3);
+							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(num3);
 						}
 						else
 						{
 							this._loadResHandle[num2]._tbhandle = null;
 						}
 						num2++;
-						if (!AttractInput.AttractUserInput.roa.IsLoaded(num4))
+						if (!AttractInput.AttractUserInput.Singleton.IsLoaded(num4))
 						{
 							this._loadResHandle[num2]._label = num4;
-							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.roa.GetUIBundle().AddBundleLoad(num4);
+							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(num4);
 						}
 						else
 						{
 							this._loadResHandle[num2]._tbhandle = null;
 						}
 						num2++;
-						if (!AttractInput.AttractUserInput.roa.IsLoaded(num))
+						if (!AttractInput.AttractUserInput.Singleton.IsLoaded(num))
 						{
 							this._loadResHandle[num2]._label = num;
-							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.roa.GetUIBundle().AddBundleLoad(num);
+							this._loadResHandle[num2]._tbhandle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(num);
 						}
 						else
 						{
@@ -606,7 +606,7 @@ namespace Gacha
 				}
 			}
 			yield return null;
-			AttractInput.AttractUserInput.roa.StopLoading();
+			AttractInput.AttractUserInput.Singleton.StopLoading();
 			if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ != null)
 			{
 				TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.DeleteFade();
@@ -644,25 +644,25 @@ namespace Gacha
 			if (this._loadResHandle[num]._tbhandle != null)
 			{
 				int num2 = this._loadResHandle[num]._label;
-				Texture2D texture2D = AttractInput.AttractUserInput.roa.GetUIBundle().CreateBundleObjectFromTable(num2) as Texture2D;
-				AttractInput.AttractUserInput.roa.AddTextureList(num2, texture2D);
-				AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(num2);
+				Texture2D texture2D = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(num2) as Texture2D;
+				AttractInput.AttractUserInput.Singleton.AddTextureList(num2, texture2D);
+				AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(num2);
 				this._loadResHandle[num]._tbhandle = null;
 			}
 			num++;
 			if (this._loadResHandle[num]._tbhandle != null)
 			{
 				int num3 = this._loadResHandle[num]._label;
-				Texture2D texture2D2 = AttractInput.AttractUserInput.roa.GetUIBundle().CreateBundleObjectFromTable(num3) as Texture2D;
-				AttractInput.AttractUserInput.roa.AddTextureList(num3, texture2D2);
-				AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(num3);
+				Texture2D texture2D2 = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(num3) as Texture2D;
+				AttractInput.AttractUserInput.Singleton.AddTextureList(num3, texture2D2);
+				AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(num3);
 				this._loadResHandle[num]._tbhandle = null;
 			}
 			num++;
 			if (this._loadResHandle[num]._tbhandle != null)
 			{
 				int num4 = this._loadResHandle[num]._label;
-				AttractInput.AttractUserInput.roa.SetAtlasMaterial(num4, 3);
+				AttractInput.AttractUserInput.Singleton.SetAtlasMaterial(num4, 3);
 				this._loadResHandle[num]._tbhandle = null;
 			}
 		}
@@ -756,7 +756,7 @@ namespace Gacha
 		
 		private IEnumerator WaitTouch()
 		{
-			GameObject gameObject = AttractInput.AttractUserInput.roa.SearchObject(this._effectRoot, "Arrow_gatya");
+			GameObject gameObject = AttractInput.AttractUserInput.Singleton.SearchObject(this._effectRoot, "Arrow_gatya");
 			if (gameObject && !gameObject.activeSelf)
 			{
 				gameObject.SetActive(true);
@@ -773,22 +773,22 @@ namespace Gacha
 		
 		private void ReleaseUIResources(int uiParamId)
 		{
-			if (AttractInput.AttractUserInput.roa.IsLoaded(uiParamId))
+			if (AttractInput.AttractUserInput.Singleton.IsLoaded(uiParamId))
 			{
-				AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(uiParamId);
+				AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(uiParamId);
 			}
 		}
 		
 		private void ReleaseUIResources()
 		{
-			AttractInput.AttractUserInput.roa.AllCharacterDataUnload();
+			AttractInput.AttractUserInput.Singleton.AllCharacterDataUnload();
 			int num = 0;
 			for (int i = 0; i < this.UiParamIds.Length; i++)
 			{
 				num = this.UiParamIds[i];
-				if (AttractInput.AttractUserInput.roa.IsLoaded(num))
+				if (AttractInput.AttractUserInput.Singleton.IsLoaded(num))
 				{
-					AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(num);
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(num);
 				}
 			}
 			Resources.UnloadUnusedAssets();

@@ -228,34 +228,34 @@ namespace Gacha
 			// fires and the queue still advances.
 			if (uiLabel > 0)
 			{
-				if (AttractUserInput.instance.IsLoaded(unitTexLabel) == false)
+				if (AttractUserInput.Singleton.IsLoaded(unitTexLabel) == false)
 				{
-					var Handle = AttractUserInput.instance.GetUIBundle().AddBundleLoad(unitTexLabel);
+					var Handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitTexLabel);
 					yield return StartCoroutine(Handle.Wait());
 
-					Texture2D bundleTex = AttractUserInput.instance.GetUIBundle().CreateBundleObjectFromTable(unitTexLabel) as Texture2D;
-					AttractUserInput.instance.AddTextureList(unitTexLabel, bundleTex);
-					AttractUserInput.instance.GetUIBundle().BundleObjectUnload(unitTexLabel);
+					Texture2D bundleTex = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(unitTexLabel) as Texture2D;
+					AttractUserInput.Singleton.AddTextureList(unitTexLabel, bundleTex);
+					AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(unitTexLabel);
 				}
 
-				if (AttractUserInput.instance.IsLoaded(unitAlphaLabel) == false)
+				if (AttractUserInput.Singleton.IsLoaded(unitAlphaLabel) == false)
 				{
-					var Handle = AttractUserInput.instance.GetUIBundle().AddBundleLoad(unitAlphaLabel);
+					var Handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitAlphaLabel);
 					yield return StartCoroutine(Handle.Wait());
 
-					Texture2D bundleTex = AttractUserInput.instance.GetUIBundle().CreateBundleObjectFromTable(unitAlphaLabel) as Texture2D;
-					AttractUserInput.instance.AddTextureList(unitAlphaLabel, bundleTex);
-					AttractUserInput.instance.GetUIBundle().BundleObjectUnload(unitAlphaLabel);
+					Texture2D bundleTex = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(unitAlphaLabel) as Texture2D;
+					AttractUserInput.Singleton.AddTextureList(unitAlphaLabel, bundleTex);
+					AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(unitAlphaLabel);
 				}
 
-				if (AttractUserInput.instance.IsLoaded(uiLabel) == false)
+				if (AttractUserInput.Singleton.IsLoaded(uiLabel) == false)
 				{
-					var Handle = AttractUserInput.instance.GetUIBundle().AddBundleLoad(uiLabel);
+					var Handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(uiLabel);
 					yield return StartCoroutine(Handle.Wait());
 
 					// Texture and alpha are loaded before the atlas bundle itself, so both are in
 					// the texture list when the atlas material is set.
-					AttractUserInput.instance.SetAtlasMaterial(uiLabel, 3);
+					AttractUserInput.Singleton.SetAtlasMaterial(uiLabel, 3);
 				}
 			}
 

@@ -16,14 +16,14 @@ namespace Guild
 		{
             GameObject resultObject;
 			int labelId = g_db.UnitParam.get_faceAtlasLabel(index);
-            if (AttractUserInput.roa.IsEditorDebug())
+            if (AttractUserInput.Singleton.IsEditorDebug())
             {
-                resultObject = AttractUserInput.roa.EditorRawGameObject(labelId);
+                resultObject = AttractUserInput.Singleton.EditorRawGameObject(labelId);
 				return resultObject.GetComponent<UIAtlas>();
             }
 
 
-			resultObject = AttractUserInput.roa.GetUIBundle().GetAtlasBundle(labelId);
+			resultObject = AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle(labelId);
 
 			return resultObject.GetComponent<UIAtlas>();
 		}
@@ -35,12 +35,12 @@ namespace Guild
 		public UIAtlas LoadBundleStampAtlas( int labelId )
 		{
             GameObject resultObject;
-            if (AttractUserInput.roa.IsEditorDebug())
+            if (AttractUserInput.Singleton.IsEditorDebug())
             {
-                resultObject = AttractUserInput.roa.EditorRawGameObject(labelId);
+                resultObject = AttractUserInput.Singleton.EditorRawGameObject(labelId);
                 return resultObject.GetComponent<UIAtlas>();
             }
-			resultObject = AttractUserInput.roa.GetUIBundle().GetAtlasBundle(labelId);
+			resultObject = AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle(labelId);
 			return resultObject.GetComponent<UIAtlas>();
 		}
 
@@ -48,10 +48,10 @@ namespace Guild
 
         public void SetGuildInfoBanner(GameObject go, REM_STRUCT_guild_info info)
         {
-            AttractUserInput.roa.SettingRodinFont(go);
+            AttractUserInput.Singleton.SettingRodinFont(go);
             
             //代表者のアイコン設定
-            var tm = AttractUserInput.roa.SearchObject(go, "Unit_Chr_001");
+            var tm = AttractUserInput.Singleton.SearchObject(go, "Unit_Chr_001");
             if(tm)
             {
                 var sprite_go = tm.GetComponent<UISprite>();
@@ -62,7 +62,7 @@ namespace Guild
                 }
             }
 
-            var sp = AttractUserInput.roa.SearchObject(go, "Frame01");
+            var sp = AttractUserInput.Singleton.SearchObject(go, "Frame01");
             if(sp)
             {
                 var sprite_go = sp.GetComponent<UISprite>();
@@ -82,41 +82,41 @@ namespace Guild
             }
 
             // 聯隊名
-            GameObject gname = AttractUserInput.roa.SearchObject(go, "Label_RegimentName");
+            GameObject gname = AttractUserInput.Singleton.SearchObject(go, "Label_RegimentName");
             if(gname)
             {
                 UIToolCommon.SetLabelText(gname.transform, info.guild_name);
             }
 
             //聯隊長の名前
-            GameObject name = AttractUserInput.roa.SearchObject( go, "Label_PlayerName" );
+            GameObject name = AttractUserInput.Singleton.SearchObject( go, "Label_PlayerName" );
             if(name)
             {
                 UIToolCommon.SetLabelText(name.transform, info.master_character.name);
             }
             // rank
-            GameObject rank = AttractUserInput.roa.SearchObject( go, "Num_Rank_Set01" );
+            GameObject rank = AttractUserInput.Singleton.SearchObject( go, "Num_Rank_Set01" );
             if(rank)
             {
                 // The three names hold the ones, tens and hundreds digits, so ranks above 999
                 // can't be shown in full.
                 string[] Object_Name = new string[] {"Num_Rank_001", "Num_Rank_010", "Num_Rank_100"};
-                int[] Display_Number = AttractUserInput.roa.NumberNumData(info.master_character.rank);
+                int[] Display_Number = AttractUserInput.Singleton.NumberNumData(info.master_character.rank);
                 UIToolCommon.SetNumSprite(rank.transform, Object_Name, Display_Number);
             }
 
             
             //方針
-            GameObject met = AttractUserInput.roa.SearchObject(go, "Label_Method");
+            GameObject met = AttractUserInput.Singleton.SearchObject(go, "Label_Method");
             if(met)
             {
                 UIToolCommon.SetLabelText(met.transform, GuildJoinPermissionText(info.permission_system));
             }
 
-            GameObject gtime = AttractUserInput.roa.SearchObject(go, "Label_LastPlayTime");
+            GameObject gtime = AttractUserInput.Singleton.SearchObject(go, "Label_LastPlayTime");
             if(gtime)
             {
-                UIToolCommon.SetLabelText(gtime.transform, AttractUserInput.roa.LastDateText(info.guild_lastdate));
+                UIToolCommon.SetLabelText(gtime.transform, AttractUserInput.Singleton.LastDateText(info.guild_lastdate));
             }
         }
 
@@ -234,7 +234,7 @@ namespace Guild
 
             //最終更新
             Transform label6 = dlg.transform.Find("Label_Update");
-            UIToolCommon.SetLabelText(label6, AttractUserInput.roa.LastDateText(pram.guild_lastdate));
+            UIToolCommon.SetLabelText(label6, AttractUserInput.Singleton.LastDateText(pram.guild_lastdate));
 
             //コメント
             Transform label7 = dlg.transform.Find("Label_Comment");
@@ -266,7 +266,7 @@ namespace Guild
 
             //最終更新
             Transform label6 = dlg.transform.Find("Label_Update");
-            UIToolCommon.SetLabelText(label6, AttractUserInput.roa.LastDateText(pram.guild_lastdate));
+            UIToolCommon.SetLabelText(label6, AttractUserInput.Singleton.LastDateText(pram.guild_lastdate));
 
             //コメント
             Transform label7 = dlg.transform.Find("Label_Comment");
@@ -349,11 +349,11 @@ namespace Guild
 
         public void SetMemberBanner(GameObject go, REM_STRUCT_guild_member member)
         {
-            AttractUserInput.roa.SettingRodinFont(go);
+            AttractUserInput.Singleton.SettingRodinFont(go);
 
 
             //所属してる聯隊メンバーのアイコン設定
-            var tm = AttractUserInput.roa.SearchObject(go, "Unit_Chr_001");
+            var tm = AttractUserInput.Singleton.SearchObject(go, "Unit_Chr_001");
             if(tm)
             {
                 var sprite_go = tm.GetComponent<UISprite>();
@@ -364,7 +364,7 @@ namespace Guild
                 }
             }
 
-            var sp = AttractUserInput.roa.SearchObject(go, "Frame01");
+            var sp = AttractUserInput.Singleton.SearchObject(go, "Frame01");
             if(sp)
             {
                 var sprite_go = sp.GetComponent<UISprite>();
@@ -383,13 +383,13 @@ namespace Guild
 
 
             // 所属聯隊員名
-            GameObject name = AttractUserInput.roa.SearchObject( go, "Label_PlayerName" );
+            GameObject name = AttractUserInput.Singleton.SearchObject( go, "Label_PlayerName" );
             if(name)
             {
                 UIToolCommon.SetLabelText(name.transform, member.name);
             }
             // 所属聯隊員Class
-            GameObject pvp_class = AttractUserInput.roa.SearchObject( go, "Label_Class" );
+            GameObject pvp_class = AttractUserInput.Singleton.SearchObject( go, "Label_Class" );
             if(pvp_class)
             {
 				int svr_pvp_rank = member.pvp_class;
@@ -404,19 +404,19 @@ namespace Guild
                 UIToolCommon.SetLabelText(pvp_class.transform, classname_string );
             }
             // 所属聯隊員rank
-            GameObject rank = AttractUserInput.roa.SearchObject( go, "Num_Rank_Set01" );
+            GameObject rank = AttractUserInput.Singleton.SearchObject( go, "Num_Rank_Set01" );
             if(rank)
             {
                 string[] Object_Name = new string[] {"Num_Rank_001", "Num_Rank_010", "Num_Rank_100"};
-                int[] Display_Number = AttractUserInput.roa.NumberNumData(member.rank);
+                int[] Display_Number = AttractUserInput.Singleton.NumberNumData(member.rank);
                 UIToolCommon.SetNumSprite(rank.transform, Object_Name, Display_Number);
             }
 
             //最終更新
-            GameObject gtime = AttractUserInput.roa.SearchObject(go, "Label_LastPlayTime");
+            GameObject gtime = AttractUserInput.Singleton.SearchObject(go, "Label_LastPlayTime");
             if(gtime)
             {
-                UIToolCommon.SetLabelText(gtime.transform, AttractUserInput.roa.LastDateText(member.lastdate));
+                UIToolCommon.SetLabelText(gtime.transform, AttractUserInput.Singleton.LastDateText(member.lastdate));
             }
 
         }
@@ -424,7 +424,7 @@ namespace Guild
         public void SetMemberBtn(GameObject target, REM_STRUCT_guild_member member, int troophy = -1)
         {
             //所属してる聯隊メンバーのアイコン設定
-            var tm = AttractUserInput.roa.SearchObject(target, "Unit_Chr_001");
+            var tm = AttractUserInput.Singleton.SearchObject(target, "Unit_Chr_001");
             if(tm)
             {
                 var sprite_go = tm.GetComponent<UISprite>();
@@ -435,7 +435,7 @@ namespace Guild
                 }
             }
 
-            var sp = AttractUserInput.roa.SearchObject(target, "Frame01");
+            var sp = AttractUserInput.Singleton.SearchObject(target, "Frame01");
             if(sp)
             {
                 var sprite_go = sp.GetComponent<UISprite>();
@@ -453,21 +453,21 @@ namespace Guild
             }
 
             // 所属聯隊員rank
-            GameObject rank = AttractUserInput.roa.SearchObject( target, "Num_Rank_Set01" );
+            GameObject rank = AttractUserInput.Singleton.SearchObject( target, "Num_Rank_Set01" );
             if(rank)
             {
                 string[] Object_Name = new string[] {"Num_Rank_001", "Num_Rank_010", "Num_Rank_100"};
-                int[] Display_Number = AttractUserInput.roa.NumberNumData(member.rank);
+                int[] Display_Number = AttractUserInput.Singleton.NumberNumData(member.rank);
                 UIToolCommon.SetNumSprite(rank.transform, Object_Name, Display_Number);
             }
 
 
-            GameObject tarminalname = AttractUserInput.roa.SearchObject( target, "Label_PlayerName" );
+            GameObject tarminalname = AttractUserInput.Singleton.SearchObject( target, "Label_PlayerName" );
             // There is no null check before these lookups, unlike the guarded blocks above, so the
             // button prefab has to provide these labels.
             UIToolCommon.SetLabelText(tarminalname, member.name);
 
-            GameObject label = AttractUserInput.roa.SearchObject( target, "Label_Class" );
+            GameObject label = AttractUserInput.Singleton.SearchObject( target, "Label_Class" );
             // Any troophy value other than -1 swaps the class text for two messages followed by
             // the member's trophy count. The value itself is only compared and is never shown.
             if (troophy != -1) {
@@ -483,14 +483,14 @@ namespace Guild
                 UIToolCommon.SetLabelText (label, g_db.PvPClassParam.get_className (pvp_rank));
             }
 
-            GameObject label3 = AttractUserInput.roa.SearchObject(target, "Label_LastPlayTime");
-            UIToolCommon.SetLabelText(label3, AttractUserInput.roa.LastDateText(member.lastdate));
+            GameObject label3 = AttractUserInput.Singleton.SearchObject(target, "Label_LastPlayTime");
+            UIToolCommon.SetLabelText(label3, AttractUserInput.Singleton.LastDateText(member.lastdate));
 
 
 
             // Position 1 and position 2 each get their own icon sprite. Every other position hides
             // the icon, so reused buttons don't keep a stale one.
-            GameObject Icon = AttractUserInput.roa.SearchObject(target, "MasterIcon");
+            GameObject Icon = AttractUserInput.Singleton.SearchObject(target, "MasterIcon");
             if(Icon)
             {
                 if(member.position == 1)
@@ -510,7 +510,7 @@ namespace Guild
 
             }
 
-            GameObject label4 = AttractUserInput.roa.SearchObject(target, "Label_IDNumber");
+            GameObject label4 = AttractUserInput.Singleton.SearchObject(target, "Label_IDNumber");
             UIToolCommon.SetLabelText(label4, member.invite_code.ToString());
         }
 

@@ -90,7 +90,7 @@ namespace Guild
         {
             // Suspends until the loading manager reports that loading has stopped; the state stays
             // LOADING_WAIT until then, so MainUpdate never runs while loading is in progress.
-            yield return StartCoroutine(AttractInput.AttractUserInput.LoadingManager.WaitStopLoading());
+            yield return StartCoroutine(AttractInput.AttractUserInput.Singleton.WaitStopLoading());
             _baseState = BASE_STATE.UPDATE;
 
             // Runs only after the state is already UPDATE, so FadeInEnd overrides see the screen

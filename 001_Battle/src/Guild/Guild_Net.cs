@@ -158,8 +158,8 @@ namespace Guild
 			// Each Request method follows the same order: clear the code pair, raise the busy
 			// flag, then register a handler and start it. Clearing first means a caller polling
 			// IsRequesting never reads the previous call's result once the flag drops.
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleAffiliationGuild(this, this, new Action<string, int>(this.CalledNetEnd), confirmErrorMethod));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleAffiliationGuild(this, this, new Action<string, int>(this.CalledNetEnd), confirmErrorMethod));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestCreateGuild(Guild_Net.NewGuildParam param)
@@ -167,8 +167,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleCreateGuild(this, this, new Action<string, int>(this.CalledNetEnd), param));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleCreateGuild(this, this, new Action<string, int>(this.CalledNetEnd), param));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public List<REM_STRUCT_guild_info> GuildInfoList
@@ -188,8 +188,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleSearchGuild(this, this, new Action<string, int>(this.CalledNetEnd), param));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleSearchGuild(this, this, new Action<string, int>(this.CalledNetEnd), param));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestLeaveGuild()
@@ -197,8 +197,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleLeaveGuild(this, this, new Action<string, int>(this.CalledNetEnd)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleLeaveGuild(this, this, new Action<string, int>(this.CalledNetEnd)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestDissolutionGuild()
@@ -206,8 +206,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleDissolutionGuild(this, this, new Action<string, int>(this.CalledNetEnd)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleDissolutionGuild(this, this, new Action<string, int>(this.CalledNetEnd)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildNameChange(string guildName)
@@ -215,8 +215,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildNameChange(this, this, new Action<string, int>(this.CalledNetEnd), guildName));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildNameChange(this, this, new Action<string, int>(this.CalledNetEnd), guildName));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildDescriptionChange(string description)
@@ -224,8 +224,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildDescriptionChange(this, this, new Action<string, int>(this.CalledNetEnd), description));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildDescriptionChange(this, this, new Action<string, int>(this.CalledNetEnd), description));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildApplicationHope(int guildId)
@@ -233,8 +233,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildApplicationHope(this, this, new Action<string, int>(this.CalledNetEnd), guildId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildApplicationHope(this, this, new Action<string, int>(this.CalledNetEnd), guildId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildChangePolicy(int policy)
@@ -242,8 +242,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildChangePolicy(this, this, new Action<string, int>(this.CalledNetEnd), policy));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildChangePolicy(this, this, new Action<string, int>(this.CalledNetEnd), policy));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildChangePermission(int permissionSystem)
@@ -251,8 +251,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildChangePermission(this, this, new Action<string, int>(this.CalledNetEnd), permissionSystem));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildChangePermission(this, this, new Action<string, int>(this.CalledNetEnd), permissionSystem));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public List<REM_STRUCT_guild_member> AppliedMemberList
@@ -274,8 +274,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildJoinApplicantList(this, this, new Action<string, int>(this.CalledNetEnd)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildJoinApplicantList(this, this, new Action<string, int>(this.CalledNetEnd)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildJoinPermit(int targetCharacterId)
@@ -283,8 +283,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildJoinPermit(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildJoinPermit(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestJoinReject(int targetCharacterId)
@@ -292,8 +292,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleJoinReject(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleJoinReject(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestAppointmentSubChief(int targetCharacterId)
@@ -301,8 +301,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleAppointmentSubChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleAppointmentSubChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestCancelAppointmentSubChief(int targetCharacterId)
@@ -310,8 +310,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleCancelAppointmentSubChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleCancelAppointmentSubChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestChangeMasterChief(int targetCharacterId)
@@ -319,8 +319,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleChangeMasterChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleChangeMasterChief(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestDeleteMember(int targetCharacterId)
@@ -328,8 +328,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleDeleteMember(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleDeleteMember(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public List<REM_STRUCT_guild_chat_message> ChatMessageList
@@ -352,8 +352,8 @@ namespace Guild
 			// This is the only request that passes a second callback. On success IsRequesting goes
 			// false before Result is refreshed, so a caller that needs Result should wait for both
 			// callbacks rather than for the flag alone.
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGetChatMessage(this, this, new Action<string, int>(this.CalledNetEnd), new Guild_Net.NHandleGetChatMessage.CallbackResult(this.CalledNetEndResult)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGetChatMessage(this, this, new Action<string, int>(this.CalledNetEnd), new Guild_Net.NHandleGetChatMessage.CallbackResult(this.CalledNetEndResult)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestSendChatMessage(string text, int readMessageId)
@@ -361,8 +361,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleSendChatMessage(this, this, new Action<string, int>(this.CalledNetEnd), text, readMessageId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleSendChatMessage(this, this, new Action<string, int>(this.CalledNetEnd), text, readMessageId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestSendStamp(int stamp, int readMessageId)
@@ -370,8 +370,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleSendStamp(this, this, new Action<string, int>(this.CalledNetEnd), stamp, readMessageId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleSendStamp(this, this, new Action<string, int>(this.CalledNetEnd), stamp, readMessageId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public List<REM_STRUCT_guild_log> HistoryLogList
@@ -391,8 +391,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGetGuildUserLog(this, this, new Action<string, int>(this.CalledNetEnd)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGetGuildUserLog(this, this, new Action<string, int>(this.CalledNetEnd)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public List<REM_STRUCT_guild_log> PvpLogList
@@ -412,8 +412,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGetGuildPVPLog(this, this, new Action<string, int>(this.CalledNetEnd)));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGetGuildPVPLog(this, this, new Action<string, int>(this.CalledNetEnd)));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestMultiInvite(int missionId, int password, NetworkManager.ConfirmNetworkErrorMethod confirmErrorMethod = null)
@@ -421,8 +421,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleMultiInvite(this, this, new Action<string, int>(this.CalledNetEnd), missionId, password, confirmErrorMethod));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleMultiInvite(this, this, new Action<string, int>(this.CalledNetEnd), missionId, password, confirmErrorMethod));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestGuildInvite(int targetCharacterId)
@@ -430,8 +430,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleGuildInvite(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleGuildInvite(this, this, new Action<string, int>(this.CalledNetEnd), targetCharacterId));
+			NetworkManager.instance.StartRequest();
 		}
 
 		public void RequestCheckMultiMission(int missionId, int password)
@@ -439,8 +439,8 @@ namespace Guild
 			this._ErrorCode = string.Empty;
 			this._ControlCode = 0;
 			this._request = true;
-			NetworkManager.riy.RegisterClient(new Guild_Net.NHandleCheckMulktiMission(this, this, new Action<string, int>(this.CalledNetEnd), missionId, password));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new Guild_Net.NHandleCheckMulktiMission(this, this, new Action<string, int>(this.CalledNetEnd), missionId, password));
+			NetworkManager.instance.StartRequest();
 		}
 
 		/// <summary>

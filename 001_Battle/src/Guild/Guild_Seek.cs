@@ -35,7 +35,7 @@ namespace Guild
 		{
 			GuildSceneManager.rms.CreateFade();
 
-			AttractInput.AttractUserInput.roa.Load();
+			AttractInput.AttractUserInput.Singleton.Load();
 
 			this._seekState = SEEK_STATE.INIT;
 
@@ -85,14 +85,14 @@ namespace Guild
 				GuildSceneManager.rms.DestroyFade();
 
 				// ネットエラーにしますよ
-				AttractInput.AttractUserInput.roa.StopLoading();
+				AttractInput.AttractUserInput.Singleton.StopLoading();
 
 				this._seekState = SEEK_STATE.NETERROR;
 				// The error dialog opens only for "FailedMethod"; other errors still move to
 				// NETERROR without one.
 				if( this._net.ࢣ == "FailedMethod" )
 				{
-					ErrorDlgManager.rkm.SetError( string.Empty, 2, 3 );
+					ErrorDlgManager.instance.SetError( string.Empty, 2, 3 );
 				}
 			}
 			else
@@ -148,7 +148,7 @@ namespace Guild
 					{
 						if( this._net.ࢣ == "FailedMethod" )
 						{
-							ErrorDlgManager.rkm.SetError( string.Empty, 2, 3 );
+							ErrorDlgManager.instance.SetError( string.Empty, 2, 3 );
 						}
 
 						this._seekState = SEEK_STATE.NETERROR;
@@ -207,7 +207,7 @@ namespace Guild
 		public void ClearNetError()
 		{
 			this._seekState = SEEK_STATE.UPDATE;
-			AttractInput.AttractUserInput.roa.ࣉ = false;
+			AttractInput.AttractUserInput.Singleton.ࣉ = false;
 		}
 		#endregion
 

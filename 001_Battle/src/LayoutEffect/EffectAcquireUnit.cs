@@ -225,10 +225,10 @@ namespace LayoutEffect
 					int unitAlphaLabel = g_db.UIParam.get_atlasComponent(uiLabel, 2);
 
 					// ユニットテクスチャBundle
-					if (!AttractUserInput.ResourceObject.IsLoaded(unitTexLabel))
+					if (!AttractUserInput.Singleton.IsLoaded(unitTexLabel))
 					{
 						_loadUnitHandle[ridx]._label = unitTexLabel;
-						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.ResourceObject.GetUIBundle().AddBundleLoad(unitTexLabel);
+						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitTexLabel);
 					}
 					else
 					{
@@ -238,10 +238,10 @@ namespace LayoutEffect
 					ridx++;
 
 					// ユニットテクスチャBundle alpha
-					if (!AttractUserInput.ResourceObject.IsLoaded(unitAlphaLabel))
+					if (!AttractUserInput.Singleton.IsLoaded(unitAlphaLabel))
 					{
 						_loadUnitHandle[ridx]._label = unitAlphaLabel;
-						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.ResourceObject.GetUIBundle().AddBundleLoad(unitAlphaLabel);
+						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitAlphaLabel);
 					}
 					else
 					{
@@ -251,10 +251,10 @@ namespace LayoutEffect
 					ridx++;
 
 					// ユニットUIBundle
-					if (!AttractUserInput.ResourceObject.IsLoaded(uiLabel))
+					if (!AttractUserInput.Singleton.IsLoaded(uiLabel))
 					{
 						_loadUnitHandle[ridx]._label = uiLabel;
-						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.ResourceObject.GetUIBundle().AddBundleLoad(uiLabel);
+						_loadUnitHandle[ridx]._tbhandle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(uiLabel);
 					}
 					else
 					{
@@ -312,23 +312,23 @@ namespace LayoutEffect
 				if (_loadUnitHandle[j]._tbhandle != null)
 				{
 					int label = _loadUnitHandle[j]._label;
-					Texture2D texture = AttractUserInput.ResourceObject.GetUIBundle().CreateBundleObjectFromTable(label) as Texture2D;
-					AttractUserInput.ResourceObject.AddTextureList(label, texture);
-					AttractUserInput.ResourceObject.GetUIBundle().BundleObjectUnload(label);
+					Texture2D texture = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(label) as Texture2D;
+					AttractUserInput.Singleton.AddTextureList(label, texture);
+					AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(label);
 				}
 				j++;
 				if (_loadUnitHandle[j]._tbhandle != null)
 				{
 					int label = _loadUnitHandle[j]._label;
-					Texture2D texture = AttractUserInput.ResourceObject.GetUIBundle().CreateBundleObjectFromTable(label) as Texture2D;
-					AttractUserInput.ResourceObject.AddTextureList(label, texture);
-					AttractUserInput.ResourceObject.GetUIBundle().BundleObjectUnload(label);
+					Texture2D texture = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(label) as Texture2D;
+					AttractUserInput.Singleton.AddTextureList(label, texture);
+					AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(label);
 				}
 				j++;
 				if (_loadUnitHandle[j]._tbhandle != null)
 				{
 					int label = _loadUnitHandle[j]._label;
-					AttractUserInput.ResourceObject.SetAtlasMaterial(
+					AttractUserInput.Singleton.SetAtlasMaterial(
 										label, 
 										3);
 				}

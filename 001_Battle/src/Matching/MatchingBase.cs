@@ -53,7 +53,7 @@ namespace Matching
 			_loadEnd = false;
 			_initEnd = false;
             _RPC_TimeOut = TIMEOUT_PHASE.NONE;
-			AttractInput.AttractUserInput.roa.Load();
+			AttractInput.AttractUserInput.Singleton.Load();
 			// _statePhase stays NONE until Initialize finishes, so Update does nothing while it
 			// loads.
 			yield return StartCoroutine("Initialize");
@@ -69,7 +69,7 @@ namespace Matching
 			case STATE_PHASE.INIT:
                 // The request is posted only when no other network request is running; until then
                 // it is retried each frame.
-                if (!NetworkManager.reqMB.IsRunning()) 
+                if (!NetworkManager.instance.IsRunning()) 
                 {
 					PostRequest();
 					_statePhase = STATE_PHASE.WAIT;
@@ -83,7 +83,7 @@ namespace Matching
 				{
 					_statePhase = STATE_PHASE.MAIN;
 					PostFadeIn();
-					AttractInput.AttractUserInput.roa.StopLoading();
+					AttractInput.AttractUserInput.Singleton.StopLoading();
 				}
 				break;
 			case STATE_PHASE.MAIN:
@@ -91,7 +91,7 @@ namespace Matching
 				// _loadEnd.
 				if(_loadEnd && !_initEnd){
 					_initEnd = true;
-					AttractInput.AttractUserInput.roa.isAlofLoad = false;
+					AttractInput.AttractUserInput.Singleton.isAlofLoad = false;
 					SetupReturenButton();
 				}
 				Main();

@@ -94,7 +94,7 @@ namespace Matching
             DebugDeviceLogPrint._printLog = false;
 
             // マルチ注意メッセージ
-            AttractUserInput.Current.SetHeaderText(g_db.UIMessageTable.get_header((int)EUIMessageTableIndex.MESSAGE_01));
+            AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header((int)EUIMessageTableIndex.MESSAGE_01));
 
             // UI読み込み
             var ass = new Common.Menu.MultiLoad.UIAssetLoad();
@@ -124,7 +124,7 @@ namespace Matching
 
             if (btnTrans1 == null)
             {
-                _objList[0] = AttractUserInput.Current.CreateObjectFromTable((int)EObjectTable.eMATCHING_001_SET01);
+                _objList[0] = AttractUserInput.Singleton.CreateObjectFromTable((int)EObjectTable.eMATCHING_001_SET01);
             }
             else
             {
@@ -139,7 +139,7 @@ namespace Matching
 
             if (btnTrans2 == null)
             {
-                _objList[1] = AttractUserInput.Current.CreateObjectFromTable((int)EObjectTable.eMATCHING_002_SET01);
+                _objList[1] = AttractUserInput.Singleton.CreateObjectFromTable((int)EObjectTable.eMATCHING_002_SET01);
             }
             else
             {
@@ -154,7 +154,7 @@ namespace Matching
 
             if (infoTrans == null)
             {
-                _objList[2] = AttractUserInput.Current.CreateObjectFromTable((int)EObjectTable.eMISSIONINFO);
+                _objList[2] = AttractUserInput.Singleton.CreateObjectFromTable((int)EObjectTable.eMISSIONINFO);
             }
             else
             {
@@ -169,7 +169,7 @@ namespace Matching
 
             if (bgTrans == null)
             {
-                _objList[3] = AttractUserInput.Current.CreateObjectFromTable((int)EObjectTable.eMATCHING_BG);
+                _objList[3] = AttractUserInput.Singleton.CreateObjectFromTable((int)EObjectTable.eMATCHING_BG);
             }
             else
             {
@@ -191,8 +191,8 @@ namespace Matching
                 GameObject hostRewardObj = null;
                 if (rewardTrans == null)
                 {
-                    hostRewardObj = _objList[4] = AttractUserInput.Current.CreateObjectFromTable((int)EObjectTable.eMATCHING_HOST_REWARD);
-                    AttractUserInput.Current.SettingRodinFont(hostRewardObj);
+                    hostRewardObj = _objList[4] = AttractUserInput.Singleton.CreateObjectFromTable((int)EObjectTable.eMATCHING_HOST_REWARD);
+                    AttractUserInput.Singleton.SettingRodinFont(hostRewardObj);
                 }
                 else
                 {
@@ -247,7 +247,7 @@ namespace Matching
                 UIImageButton imgback = GameObject.Find ("2DUI/FrontPanel/Main_BackBtn").GetComponent<UIImageButton> ();
                 imgback.AllowTouchEvent = false;
 
-                yield return StartCoroutine (AttractUserInput.Current.WaitStopLoading ());
+                yield return StartCoroutine (AttractUserInput.Singleton.WaitStopLoading ());
 				// If the whole tutorial cannot be started, only its first task is started instead.
 				if (!OutGameTutorialSystem.Instance.StartTutorial((int)ETutorialTask_Multi.MULTI))
                 {
@@ -339,7 +339,7 @@ namespace Matching
         protected override void OnClickReturn()
         {
             //エフェクトの管理
-            if (AttractUserInput.Current.IsTouching)
+            if (AttractUserInput.Singleton.IsTouching)
             {
                 return;
             }
@@ -363,7 +363,7 @@ namespace Matching
         protected void OnClickMatchingHost()
         {
             //エフェクトの管理
-            if (AttractUserInput.Current.IsTouching)
+            if (AttractUserInput.Singleton.IsTouching)
             {
                 return;
             }
@@ -404,7 +404,7 @@ namespace Matching
         protected void OnClickJoinGuest()
         {
             //エフェクトの管理
-            if (AttractUserInput.Current.IsTouching)
+            if (AttractUserInput.Singleton.IsTouching)
             {
                 return;
             }
@@ -476,7 +476,7 @@ namespace Matching
             int stageID = MissionMgr.MissionManager.Instance._selectStageID;
             var trsGob = _objList[(int)CObjectIndex.WIN_MATCHINGMISSIONINFO_SET];
 
-            AttractUserInput.Current.SettingRodinFont(trsGob);
+            AttractUserInput.Singleton.SettingRodinFont(trsGob);
 
             Transform trs = trsGob.transform.Find("Label_MissionTitle");
             string missionName = g_db.MissionBattleParam.get_missionName(missionId);
@@ -509,7 +509,7 @@ namespace Matching
             );
 			int apdia1 = (g_db.ShopParam.get_limitNumber (7));
             var numdata = new int[1] { apdia1 };
-            var messageStr = AttractUserInput.Current.ExchangeMessageString(g_db.UIMessageTable.get_message((int)EUIMessageTableIndex.MESSAGE_PURCHASE), numdata);
+            var messageStr = AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message((int)EUIMessageTableIndex.MESSAGE_PURCHASE), numdata);
             common.SetOverWriteMainText(messageStr);
             dlgwait = true;
             // The left button cancels: selection is re-enabled and the rest of the routine is
@@ -607,7 +607,7 @@ namespace Matching
             // APを使用できるかをサーバに問い合わせる
             SelectStageSceneManager.Instance.RequestRecoverAP();
 
-            while (NetworkManager.Instance.IsRunning())
+            while (NetworkManager.instance.IsRunning())
             {
                 yield return null;
             }
@@ -624,7 +624,7 @@ namespace Matching
                 }
                 else if (SelectStageSceneManager.Instance.RecoverAPResult().error_id == string.Empty)
                 {
-                    ErrorDlgManager.Instance.SetError(string.Empty, (int)ErrorDlgManager.ERROR_TYPE.RECOVERAP);
+                    ErrorDlgManager.instance.SetError(string.Empty, (int)ErrorDlgManager.ERROR_TYPE.RECOVERAP);
                 }
             }
             else
@@ -637,7 +637,7 @@ namespace Matching
                 common = MatchingManager.Instance.CreateCommonDlg((int)EUIMessageTableIndex.MESSAGE_DIALOG_AP_CONSUMED, MatchingHostProcess);
                 // numdata still holds the price read at the start, so this message shows the same
                 // amount as the purchase dialog.
-                var messageStr2 = AttractUserInput.Current.ExchangeMessageString(g_db.UIMessageTable.get_message((int)EUIMessageTableIndex.MESSAGE_DIALOG_AP_CONSUMED), numdata);
+                var messageStr2 = AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message((int)EUIMessageTableIndex.MESSAGE_DIALOG_AP_CONSUMED), numdata);
                 common.SetOverWriteMainText(messageStr2);
                 yield break;
             }
@@ -646,7 +646,7 @@ namespace Matching
             {
                 while (true)
                 {
-                    if (false == ErrorDlgManager.Instance.IsRegisteredError())
+                    if (false == ErrorDlgManager.instance.IsRegisteredError())
                     {
                         break;
                     }

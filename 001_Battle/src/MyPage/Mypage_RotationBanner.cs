@@ -197,7 +197,7 @@ namespace MyPage
 				int UseIndex = 0;
 				//配置場所に対してちゃんとデータがある時
 
-				GameObject BannerObj = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(334);
+				GameObject BannerObj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(334);
 				BannerObj.transform.parent = m_panelTransform;
 				BannerObj.transform.localScale = Vector3.one;
 				BannerObj.transform.localPosition = Vector3.zero;
@@ -212,7 +212,7 @@ namespace MyPage
 				//右隣バナー作る
 				UseIndex = (UseIndex + 1 < m_bannerDataList.Count) ? UseIndex + 1 : 0;
 
-				GameObject RightBanner = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(334);
+				GameObject RightBanner = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(334);
 				RightBanner.transform.parent = m_panelTransform;
 				RightBanner.transform.localScale = Vector3.one;
 				RightBanner.transform.localPosition = new Vector3(1.0f * 328.0f, 0, 0);
@@ -229,7 +229,7 @@ namespace MyPage
 				//左隣バナー作る
 				UseIndex = m_bannerDataList.Count - 1;
 
-				GameObject LeftBanner = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(334);
+				GameObject LeftBanner = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(334);
 				LeftBanner.transform.parent = m_panelTransform;
 				LeftBanner.transform.localScale = Vector3.one;
 				LeftBanner.transform.localPosition = new Vector3(-1.0f * 328.0f, 0, 0);
@@ -601,7 +601,7 @@ namespace MyPage
 		/// <param name="baseBanner">参照バナー（位置調整用）</param>
 		public void CallBannerCreateSides(int listIndex, bool isRight, RotationBanner baseBanner)
 		{
-			GameObject SideObj = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(334);
+			GameObject SideObj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(334);
 			SideObj.transform.parent = m_panelTransform;
 			SideObj.transform.localScale = Vector3.one;
 			SideObj.transform.localPosition = isRight ? new Vector3(( baseBanner.transform.localPosition.x + 1*328.0f), 0, 0) : new Vector3((baseBanner.transform.localPosition.x - 1 * 328.0f), 0, 0);

@@ -77,7 +77,7 @@ namespace OptionMenu
                 case STATE_PHASE.INIT:
                     // The request is posted only once no other network call is running; until then
                     // the screen stays in INIT.
-                    if (NetworkManager.Instance.IsRunning()==false)
+                    if (NetworkManager.instance.IsRunning()==false)
                     {
                         PostRequest();
                         _statePhase = STATE_PHASE.WAIT;
@@ -101,7 +101,7 @@ namespace OptionMenu
                     if (_loadEnd == true && _initEnd == false)
                     {
                         _initEnd = true;
-                        AttractInput.AttractUserInput.Instance.isLockRanching = false;
+                        AttractInput.AttractUserInput.Singleton.isLockRanching = false;
                         UIToolCommon.ShopMoveEnavle(true);
                         SetupReturenButton();
 

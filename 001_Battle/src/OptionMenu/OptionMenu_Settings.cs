@@ -161,7 +161,7 @@ namespace OptionMenu
 			this._loadEnd = true;
 			// Input is unlocked only once the screen is fully built. OnClick_OptionMenuReturn does
 			// nothing while it is locked.
-			AttractInput.AttractUserInput.instance.isLock = false;
+			AttractInput.AttractUserInput.Singleton.isLock = false;
 			this.forwardSettingButtons();
 			this.PlayForwardObj();
 			yield break;
@@ -219,7 +219,7 @@ namespace OptionMenu
 			UIButtonMessage component = GameObject.Find("FrontPanel/Main_BackBtn").GetComponent<UIButtonMessage>();
 			component.target = base.gameObject;
 			component.functionName = "OnClick_OptionMenuReturn";
-			AttractInput.AttractUserInput.instance.SetHeaderText(g_db.UIMessageTable.get_header((UIMessageTable.ID)((ushort)168)));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header((UIMessageTable.ID)((ushort)168)));
 		}
 
 		protected void SetBtnEvent(GameObject gObj, int btnType)
@@ -254,11 +254,11 @@ namespace OptionMenu
 		{
 			// The lock stops the back button and Escape from starting a second save. It is not
 			// cleared here; it stays set until the next Initialize.
-			if (AttractInput.AttractUserInput.instance.isLock)
+			if (AttractInput.AttractUserInput.Singleton.isLock)
 			{
 				return;
 			}
-			AttractInput.AttractUserInput.instance.isLock = true;
+			AttractInput.AttractUserInput.Singleton.isLock = true;
 			StartCoroutine(this.saveLocalData());
 		}
 
@@ -551,7 +551,7 @@ namespace OptionMenu
 				this.gObjToggles[8].GetComponent<UIToggle>().value = false;
 				this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 				this.uiScrollBar.enabled = true;
-				AttractInput.AttractUserInput.instance.isLock = false;
+				AttractInput.AttractUserInput.Singleton.isLock = false;
 			}
 		}
 
@@ -572,7 +572,7 @@ namespace OptionMenu
                 this.gObjToggles[9].GetComponent<UIToggle>().enabled = true;
 				this.gObjToggles[9].GetComponent<UIToggle>().value = false;
             }
-			AttractInput.AttractUserInput.instance.isLock = false;
+			AttractInput.AttractUserInput.Singleton.isLock = false;
 			this.uiScrollBar.enabled = true;
 			this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 		}
@@ -585,8 +585,8 @@ namespace OptionMenu
 			component.AddOnFinished(new EventDelegate(new EventDelegate.Callback(this.EndClearAnimation)));
 			component.PlayReverse();
 			this.gObjTweenSoundDecidePanel.GetComponent<TweenScale>().PlayReverse();
-			AttractInput.AttractUserInput.instance.ButtonInputActiveChange(true);
-			AttractInput.AttractUserInput.instance.isLock = false;
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
+			AttractInput.AttractUserInput.Singleton.isLock = false;
 			this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 		}
 

@@ -24,7 +24,7 @@ namespace PresentBox
 		}
 		public static CommonElementObject CreatePresentObject(GameObject parent, int id, ClickElementMethod ClickElementMethod)
 		{
-			GameObject gameObject = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(216);
+			GameObject gameObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(216);
 			gameObject.transform.parent = parent.transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
@@ -32,7 +32,7 @@ namespace PresentBox
 		}
 		public static CommonElementObject CreateReceiveObject(GameObject parent, int id, ClickElementMethod ClickElementMethod)
 		{
-			GameObject gameObject = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(217);
+			GameObject gameObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(217);
 			gameObject.transform.parent = parent.transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;

@@ -156,7 +156,7 @@ namespace PvP {
 
         protected void Awake() {
 
-            if (BrivoVioInstance._instance == null) {
+            if (BrivoVioInstance.Instance == null) {
                 BrivoVioInstance.CreateInstance();
             }
 
@@ -182,7 +182,7 @@ namespace PvP {
 
             // Later steps call into the BrivoVio instance, so startup waits until its initialisation
             // has finished.
-            while (!(BrivoVioInstance._instance.IsInitialize())) {
+            while (!(BrivoVioInstance.Instance.IsInitialize())) {
                 yield return null;
             }
 
@@ -283,7 +283,7 @@ namespace PvP {
                 yield return null;
             }
             BattleLoadManager.CreateInstance();
-            while (!BattleLoadManager._instance.initialized) {
+            while (!BattleLoadManager.Instance.initialized) {
                 yield return null;
             }
             LightSettingManager.CreateInstance(this.gameObject);
@@ -314,27 +314,27 @@ namespace PvP {
                 effectLoadStart++;
             }
 
-            BattleLoadManager._instance.LoadCommon();
-            BattleLoadManager._instance.LoadStageBG(g_db.MissionBattleParam.get_missionStageBGType(this._missionId));
+            BattleLoadManager.Instance.LoadCommon();
+            BattleLoadManager.Instance.LoadStageBG(g_db.MissionBattleParam.get_missionStageBGType(this._missionId));
 
             while (MissionDatabase._instance == null) {
                 yield return null;
             }
             ObjectBase.DATA[] allObjectDataArray = MissionDatabase._instance.GetAllWaveObjectArray();
             for (int i = 0; i < allObjectDataArray.Length; i++) {
-                BattleLoadManager._instance.LoadUnit(allObjectDataArray[i].unitID);
+                BattleLoadManager.Instance.LoadUnit(allObjectDataArray[i].unitID);
             }
             var registendUnitIdList = this._dm.GetRegisteredUnitList();
             foreach (int unitId in registendUnitIdList) {
-                BattleLoadManager._instance.LoadUnit(unitId);
+                BattleLoadManager.Instance.LoadUnit(unitId);
             }
             // Units from _cloudyUnits are loaded too, so every unit that can be placed is in
             // memory before editing begins.
             foreach (UNIT_DATA data in this._dm._cloudyUnits) {
-                BattleLoadManager._instance.LoadUnit(data.unitID);
+                BattleLoadManager.Instance.LoadUnit(data.unitID);
             }
-            BattleLoadManager._instance.LoadResourceByBATTLECaregory();
-            while (!BattleLoadManager._instance.CheckFinishLoadByBATTLECaregory()) {
+            BattleLoadManager.Instance.LoadResourceByBATTLECaregory();
+            while (!BattleLoadManager.Instance.CheckFinishLoadByBATTLECaregory()) {
                 yield return null;
             }
             this._loadedResource = true;
@@ -1216,16 +1216,16 @@ namespace PvP {
             NetworkManager.Handler handler = NHSetMapData.SetupRequest(this, this._dm.GetMissionJsonData(), delegate (NetworkManager.ResultData data) {
                 resultData = data;
             });
-            NetworkManager._instance.RegisterClient(handler);
-            NetworkManager._instance.StartRequest();
+            NetworkManager.instance.RegisterClient(handler);
+            NetworkManager.instance.StartRequest();
 
-            while (NetworkManager._instance.IsRunning()) {
+            while (NetworkManager.instance.IsRunning()) {
                 yield return null;
             }
             // A null result means the request callback never ran, so the generic error dialog is
             // shown.
             if (resultData == null) {
-                ErrorDlgManager._instance.SetError(string.Empty, 2, 3, delegate (int idx) {
+                ErrorDlgManager.instance.SetError(string.Empty, 2, 3, delegate (int idx) {
                     TBeffect.DestroyAllEffect();
                 }, 0);
                 yield break;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Battle;
-using Battle.Infomation;
+using static Battle.Infomation;
 using Comm.Collection;
 using Comm.MathUtility;
 using PvP.Comm;
@@ -56,7 +56,7 @@ namespace PvP
 				}
 				else
 				{
-					obj = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent( 292 );
+					obj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent( 292 );
 				}
 				obj.name = string.Format( "UnitIconButton : {0}", unitNo );
 				// The button is parented and reset to zero position and unit scale so it sits
@@ -690,13 +690,13 @@ namespace PvP
 				var input = GameObject.Find( "AttractUserInput" );
 				if( input != null )
 				{
-					if( AttractInput.AttractUserInput.roa.IsEditorDebug() == true )
+					if( AttractInput.AttractUserInput.Singleton.IsEditorDebug() == true )
 					{
-						obj = AttractInput.AttractUserInput.roa.EditorRawGameObject( label );
+						obj = AttractInput.AttractUserInput.Singleton.EditorRawGameObject( label );
 						return obj.GetComponent<UIAtlas>();
 					}
 
-					obj = AttractInput.AttractUserInput.roa.GetUIBundle().GetAtlasBundle( label );
+					obj = AttractInput.AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle( label );
 					return obj.GetComponent<UIAtlas>();
 				}
 				if( UIMgr.BattleUIManager.rgq.IsEditorDebug() == true )

@@ -70,11 +70,11 @@ namespace PvP
 			handler.confirmErrorMethod = errorMethod;
 
 			// 通信開始.
-			NetworkManager.riy.RegisterClient( handler );
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient( handler );
+			NetworkManager.instance.StartRequest();
 
 			// 結果待ち.
-			while( NetworkManager.riy.IsRunning()==true )
+			while( NetworkManager.instance.IsRunning()==true )
 				yield return null;
 
 			// result stays null when Failed ran, so resultAction must handle null.

@@ -77,11 +77,11 @@ namespace PvP
 			handler.confirmErrorMethod = errorMethod;
 
 			// 通信開始.
-			NetworkManager.riy.RegisterClient( handler );
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient( handler );
+			NetworkManager.instance.StartRequest();
 
 			// 結果待ち.
-			while( NetworkManager.riy.IsRunning()==true )
+			while( NetworkManager.instance.IsRunning()==true )
 				yield return null;
 
 			// result is null on failure, as distinct from a successful response with an empty

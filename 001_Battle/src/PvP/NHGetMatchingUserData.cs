@@ -36,10 +36,10 @@ namespace PvP
 			// callback fired.
 			var handler = SetupRequest(target, (r) => result = r);
 			handler.confirmErrorMethod = confirmNetworkErrorMethod;
-			NetworkManager.singleton.RegisterClient(handler);
-			NetworkManager.singleton.StartRequest();
+			NetworkManager.instance.RegisterClient(handler);
+			NetworkManager.instance.StartRequest();
 			// Waits for every registered client, not only this handler, before reporting.
-			while(NetworkManager.singleton.IsRunning()) {
+			while(NetworkManager.instance.IsRunning()) {
 				yield return null;
 			}
 			

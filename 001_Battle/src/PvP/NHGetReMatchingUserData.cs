@@ -39,9 +39,9 @@ namespace PvP
 			// Captured local; it stays null unless Success ran.
 			var handler = SetupRequest(target, (r) => result = r);
 			handler.confirmErrorMethod = confirmNetworkErrorMethod;
-			NetworkManager.singleton.RegisterClient(handler);
-			NetworkManager.singleton.StartRequest();
-			while(NetworkManager.singleton.IsRunning()) {
+			NetworkManager.instance.RegisterClient(handler);
+			NetworkManager.instance.StartRequest();
+			while(NetworkManager.instance.IsRunning()) {
 				yield return null;
 			}
 			

@@ -54,11 +54,11 @@ namespace PvP
 			handler.confirmErrorMethod = errorMethod;
 
 			// 通信開始.
-			NetworkManager.riy.RegisterClient( handler );
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient( handler );
+			NetworkManager.instance.StartRequest();
 
 			// 結果待ち.
-			while( NetworkManager.riy.IsRunning()==true )
+			while( NetworkManager.instance.IsRunning()==true )
 				yield return null;
 
 			// Receives null when the request failed, so the caller must check before use.

@@ -4,7 +4,7 @@ using UnityEngine;
 using Common;
 using Common.Dialog;
 using AttractInput;
-using g_db;
+using static g_db;
 
 namespace Quest
 {
@@ -131,7 +131,7 @@ namespace Quest
         public override void Close()
         {
             // Removes the fade named "FADE_SCREEN" before the base close.
-            AttractUserInput.Instance.DeleteFadeOut("FADE_SCREEN");
+            AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 
             base.Close();
         }

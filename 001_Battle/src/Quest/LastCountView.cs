@@ -30,7 +30,7 @@ namespace Quest {
         }
 
         public void SetValue(int value) {
-            int[] digits = AttractInput.AttractUserInput.roa.NumberNumData(value);
+            int[] digits = AttractInput.AttractUserInput.Singleton.NumberNumData(value);
             if (digits == null || digits.Length == 0) {
                 // A null or empty digit array becomes a single zero, so at least one sprite always
                 // shows.

@@ -63,7 +63,7 @@ namespace Scenario
             // nothing is queued.
             if (_scenarioLabel == 0)
             {
-                AttractInput.AttractUserInput.instance.StopLoading();
+                AttractInput.AttractUserInput.Singleton.StopLoading();
                 _state = STORY_STATE.END;
                 return;
             }
@@ -219,7 +219,7 @@ namespace Scenario
         {
             // The state is set to MAIN before the fade screen is removed and the scenario starts.
             _state = STORY_STATE.MAIN;
-            AttractInput.AttractUserInput.instance.DeleteFadeOut("FADE_SCREEN");
+            AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
             m_scenario.ScenarioMainInitialize();
             m_scenario.StartScenario();
         }
@@ -250,8 +250,8 @@ namespace Scenario
 
             for (int i = 0; i < data.Length; i++)
             {
-                AttractInput.AttractUserInput.instance.GetUIBundle().TextureListUnload(data[i]);
-                AttractInput.AttractUserInput.instance.GetUIBundle().BundleObjectUnload(data[i]);
+                AttractInput.AttractUserInput.Singleton.GetUIBundle().TextureListUnload(data[i]);
+                AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(data[i]);
             }
 
             Resources.UnloadUnusedAssets();

@@ -92,9 +92,9 @@ namespace Scenario
 				if (!_excludeLoadThumbId.Contains(loadQue[i]))
 				{
 					// サムネイルのアンロード
-					AttractInput.AttractUserInput.roa.GetUIBundle().TextureListUnload(loadQue[i]);
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().TextureListUnload(loadQue[i]);
 					// テロップ画像のアンロード
-					AttractInput.AttractUserInput.roa.GetUIBundle().BundleObjectUnload(loadQue[i]);
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(loadQue[i]);
 				}
 			}
 

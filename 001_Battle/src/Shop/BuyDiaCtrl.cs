@@ -29,7 +29,7 @@ namespace Shop
 			buyDiaBtnUI.onClick.Add( new EventDelegate(OnClick_DiaBtn) );
 			
 			// フォント設定
-			AttractUserInput.Instance.SettingRodinFont(this.gameObject);
+			AttractUserInput.Singleton.SettingRodinFont(this.gameObject);
 
 			SetDia();
 			SetPrice();
@@ -81,7 +81,7 @@ namespace Shop
 		{
 			// Clicks are ignored while global input is locked, so no purchase callback fires
 			// during a load or transition.
-			if ( AttractUserInput.Instance.IsInputLocked )
+			if ( AttractUserInput.Singleton.IsInputLocked )
 			{
 				return;
 			}

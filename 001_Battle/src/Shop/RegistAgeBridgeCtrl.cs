@@ -104,7 +104,7 @@ namespace Shop
 			if(regist_age_dlg == null)
 			{
 				_endEvent = true;
-				AttractInput.AttractUserInput.Inst.DeleteFadeOut("FADE_SCREEN");
+				AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 			}
 			
 			// ダイアログの外部の処理.
@@ -152,8 +152,8 @@ namespace Shop
 		{
             // Turns off outside button input and adds the named fade; OnUpdate removes the fade by
             // the same name when the flow ends.
-            AttractInput.AttractUserInput.Inst.ButtonInputActiveChange(false);
-            AttractInput.AttractUserInput.Inst.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
+            AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
+            AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
 			// ダイアログ生成.
 			settingParameter = new BridgeSettingParam();
 			// "--" marks "not chosen"; OnClick_RegistBirthDayOK checks for exactly this string.
@@ -168,7 +168,7 @@ namespace Shop
 			// The entry and confirm dialogs share prefab 278; the entry dialog hides the year
 			// display block and the confirm dialog hides the buttons.
 			regist_age_dlg = ShopSceneManager.Inst.InstantiatePackedObject(278);
-            AttractInput.AttractUserInput.Inst.SettingRodinFont(regist_age_dlg);
+            AttractInput.AttractUserInput.Singleton.SettingRodinFont(regist_age_dlg);
 
 			// 使わないスクロールなのでオブジェクトを切ります.
 			Transform disableTrans;
@@ -242,7 +242,7 @@ namespace Shop
 			isConfirm = false;
 			// isConfirm is reset so one of the confirm buttons can act once for this dialog.
 			confirm_dlg = ShopSceneManager.Inst.InstantiatePackedObject(278);
-            AttractInput.AttractUserInput.Inst.SettingRodinFont(confirm_dlg);
+            AttractInput.AttractUserInput.Singleton.SettingRodinFont(confirm_dlg);
 
 			Transform trans;
 			
@@ -323,7 +323,7 @@ namespace Shop
 			isScrollDlgBtn = false;
 
 			birthDayScroll_dlg = ShopSceneManager.Inst.InstantiatePackedObject(279);
-            AttractInput.AttractUserInput.Inst.SettingRodinFont(birthDayScroll_dlg);
+            AttractInput.AttractUserInput.Singleton.SettingRodinFont(birthDayScroll_dlg);
 
 			trans = birthDayScroll_dlg.transform.Find("Label_DialogHeader");
 			UIToolCommon.SetLabelText(trans, g_db.UIMessageTable.get_header(214));

@@ -128,7 +128,7 @@ namespace Shop
 			}
 
 			// フェードインセット
-			AttractInput.AttractUserInput.instance.CreateFadeOut("2DUI/dlgPanel", 90, 1.0f,"FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 90, 1.0f,"FADE_SCREEN");
 
 			m_shopLayout = null;
 
@@ -150,11 +150,11 @@ namespace Shop
 		IEnumerator Start()
 		{
 			// APIインスタンス初期化待ち
-			while( !BrivoVioInstance.instance.IsInitialize() ){
+			while( !BrivoVioInstance.Instance.IsInitialize() ){
 				yield return null;
 			}
 
-			while (AttractInput.AttractUserInput.instance == null)
+			while (AttractInput.AttractUserInput.Singleton == null)
 			{
 				yield return null;
 			}
@@ -168,13 +168,13 @@ namespace Shop
 			PurchaseInterface.instance.ActivateItem();
 
 			// オブジェLoad後（ローディングチップスロード、非表示に）
-			AttractInput.AttractUserInput.instance.LoadWithTips();
+			AttractInput.AttractUserInput.Singleton.LoadWithTips();
 
 			// アウトゲーム初期化、下層でLoadHeaderウインドウが動いているのでヘッダーの非表示ロジック入れない処理化
-			AttractInput.AttractUserInput.instance.Initialize();
+			AttractInput.AttractUserInput.Singleton.Initialize();
 			// Start leaves m_state at NONE until the end, so Update does nothing during the asset
 			// load and layout setup.
-			AttractInput.AttractUserInput.instance.uncontrollable = false;
+			AttractInput.AttractUserInput.Singleton.uncontrollable = false;
 
 			// マルチロードクラス生成
 			UIAssetLoad multiload = new UIAssetLoad();
@@ -196,17 +196,17 @@ namespace Shop
 			UIToolCommon.ShopMoveEnavle( false);			//ステータスドロワー下地のダイヤ購入ボタン無効化
 			UIToolCommon.CreateBackBtn();					//戻るボタン
 			UIToolCommon.CreateBackBtnHeader();				//戻るボタンヘッダー
-			AttractInput.AttractUserInput.instance.SetHeaderText(g_db.UIMessageTable.get_header(166)); // ショップ設定
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(166)); // ショップ設定
 
 			GameObject menuwindow = UIToolCommon.CreateMainMenuWindow();
 			menuwindow.GetComponentInChildren<MenuControl>().Initialize( true);
 			menuwindow.GetComponentInChildren<MenuControl>().m_menuScene = MenuControl.MENUSCENE.SHOP;
 
 			//右上の帯の情報を読み込み(既読情報が必要)
-			AttractInput.AttractUserInput.instance.InitHeaderInfo();
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 
 			//背景
-			GameObject bgObj = AttractInput.AttractUserInput.instance.CreateObjectFromTable( 166 );
+			GameObject bgObj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( 166 );
             //Bg_001を探して画像を入れる
             Transform bgbody = bgObj.transform.Find("Bg_001");
             // Missing Bg_001 or UISprite is skipped quietly, keeping the table background as it
@@ -216,14 +216,14 @@ namespace Shop
                 UISprite sp = bgbody.GetComponent<UISprite>();
                 if (sp)
                 {
-                    sp.atlas = AttractInput.AttractUserInput.instance.GetAtlas(362);
+                    sp.atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(362);
                     sp.spriteName = "Bg_Scenario_002";
                 }
             }
 
 			//　ショップトップUIオブジェクトをインスタンス化
-			m_packed = AttractInput.AttractUserInput.instance.CreateObjectFromTable( 276 );
-			AttractInput.AttractUserInput.instance.SettingRodinFont(m_packed);
+			m_packed = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( 276 );
+			AttractInput.AttractUserInput.Singleton.SettingRodinFont(m_packed);
 
 			//　全てのアニメ内容を非表示に
 			for(int count=0;  count < m_packed.transform.childCount; count++)
@@ -237,10 +237,10 @@ namespace Shop
 			NextLayout( SHOP_LAYOUT.TOP ); // 初期表示レイアウト
 
 			// 充足率100%まで待つ
-			yield return StartCoroutine( AttractInput.AttractUserInput.instance.WaitStopLoading() );
+			yield return StartCoroutine( AttractInput.AttractUserInput.Singleton.WaitStopLoading() );
 
 			// フェードアウト削除
-			AttractInput.AttractUserInput.instance.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 			// Set after the fade is removed, so Escape and layout changes take effect only after
 			// loading finishes.
 			m_state = SHOP_STATE.UPDATE;
@@ -337,7 +337,7 @@ namespace Shop
 			// Returns null before Start has created the packed table.
 			if( m_packed != null )
 			{
-				GameObject t_retobj = AttractInput.AttractUserInput.instance.SearchInGameUIInstatiate(m_packed, cut, false);
+				GameObject t_retobj = AttractInput.AttractUserInput.Singleton.SearchInGameUIInstatiate(m_packed, cut, false);
 		        return t_retobj;
     		}
 
@@ -360,7 +360,7 @@ namespace Shop
 
 		public void UnloadShopData()
 		{
-			AttractInput.AttractUserInput.instance.CreateFadeOut("2DUI/dlgPanel", 90, 1.0f,"FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 90, 1.0f,"FADE_SCREEN");
 			// 生成したオブジェクトの削除
 			GameObject CanvasUI = GameObject.Find("2DUI");
 			if( CanvasUI )
@@ -379,9 +379,9 @@ namespace Shop
 			for( int i=0;i<m_deleteId.Length;i++ )
 			{
 				// Only unloads ids still loaded, so ids never loaded or already freed are skipped.
-				if( AttractInput.AttractUserInput.instance.IsLoaded(  m_deleteId[i] ) ){
-					AttractInput.AttractUserInput.instance.GetUIBundle().TextureListUnload( m_deleteId[i] );
-					AttractInput.AttractUserInput.instance.GetUIBundle().BundleObjectUnload( m_deleteId[i] );
+				if( AttractInput.AttractUserInput.Singleton.IsLoaded(  m_deleteId[i] ) ){
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().TextureListUnload( m_deleteId[i] );
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload( m_deleteId[i] );
 				}
 			}
 		}

@@ -93,7 +93,7 @@ namespace Shop
 					if( (_loadEnd == true) && (_initEnd == false) )
 					{
 						_initEnd = true;
-						AttractInput.AttractUserInput.instance.uncontrollable = false;
+						AttractInput.AttractUserInput.Singleton.uncontrollable = false;
 
 						// 戻るボタンを有効にする
 						SetupReturenButton();							// 戻るボタンを有効

@@ -103,7 +103,7 @@ namespace Shop
 
 				// In editor debug mode nothing is queued, so the objects are looked up in the
 				// scene or created synchronously below.
-				if( !AttractInput.AttractUserInput.Instance.IsEditorDebug() ) {
+				if( !AttractInput.AttractUserInput.Singleton.IsEditorDebug() ) {
 					switch( uiLabel ) {
 						case 161:
 						case 157:
@@ -135,7 +135,7 @@ namespace Shop
 							case 161:
 							case 157:
 							{
-								seek = AttractInput.AttractUserInput.Instance.CreateObjectFromTable( uiLabel );
+								seek = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( uiLabel );
 								break;
 							}
 							default:
@@ -156,7 +156,7 @@ namespace Shop
 			GameObject navSprite = GameObject.Find( "2DUI/BB_ShopChr_Position_Set01/Chr_001" );
 			if( navSprite != null ) {
 				int profileId = 504;
-				GameObject sro = AttractInput.AttractUserInput.Instance.CreateSprite( 402, g_db.CharacterProfile.get_evtBaseSprite( profileId ), "Chr_001" );
+				GameObject sro = AttractInput.AttractUserInput.Singleton.CreateSprite( 402, g_db.CharacterProfile.get_evtBaseSprite( profileId ), "Chr_001" );
 				UISprite sp = sro.GetComponent<UISprite>();
 				if( sp != null ) {
 					sp.name = "navi";
@@ -240,7 +240,7 @@ namespace Shop
 						m_network.RequestSetBridgeBirthday( birthday );
 					}
 					else {
-						AttractInput.AttractUserInput.Instance.ButtonInputActiveChange( true );
+						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( true );
 						m_state = SHOPTOP_STATE.TOP;
 					}
 				}
@@ -262,10 +262,10 @@ namespace Shop
 						if( !m_network.IsError() ) {
 							m_state = SHOPTOP_STATE.DISP_DLG;
 							//ユーザー情報は再取得させて反映させる
-							AttractInput.AttractUserInput.Instance.InitHeaderInfo();
+							AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 							// Only this success path clears m_shopInput. The AP path leaves it set
 							// until Call_ResultDlgEndAnim runs.
-							AttractInput.AttractUserInput.Instance.m_shopInput = false;
+							AttractInput.AttractUserInput.Singleton.m_shopInput = false;
 							// The count is read after the request succeeds, so the result dialog
 							// shows the updated extension count.
 							int extensionNum = UserInfo.Instance.GetUserData().unitExtensionCount;
@@ -284,7 +284,7 @@ namespace Shop
 						if( !m_network.IsError() ) {
 							m_state = SHOPTOP_STATE.DISP_DLG;
 							//ユーザー情報は再取得させて反映させる
-							AttractInput.AttractUserInput.Instance.InitHeaderInfo();
+							AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 
 							// The result dialog shows the same limit value 7 that the confirmation
 							// dialog showed, not a value returned by the server.
@@ -302,7 +302,7 @@ namespace Shop
 				// NET_ERROR waits until ErrorDlgManager has no registered error, then returns to
 				// TOP with input turned back on. NET_ERROR_RETURN has no case in Main, so it stays
 				// until a callback changes it.
-				if( !ErrorDlgManager.Instance.IsRegisteredError() ) {
+				if( !ErrorDlgManager.instance.IsRegisteredError() ) {
 					EndExtensionNetErrorDialogNoAction( 0 );
 				}
 				break;
@@ -328,7 +328,7 @@ namespace Shop
 				m_state = SHOPTOP_STATE.NET_ERROR_RETURN;
 				// Only the empty-message case registers an error dialog here. Its callback puts
 				// the state back to TOP and turns input back on.
-				ErrorDlgManager.Instance.SetError( m_network._errCommon.errMessage,4,4,EndExtensionNetErrorDialogNoAction,547 );
+				ErrorDlgManager.instance.SetError( m_network._errCommon.errMessage,4,4,EndExtensionNetErrorDialogNoAction,547 );
 			}
 		}
 
@@ -361,7 +361,7 @@ namespace Shop
 
 		protected void SetShopTopMessage( GameObject source,int uiLabel ) {
 			if( uiLabel == 161 ) {
-				AttractInput.AttractUserInput.Instance.SettingRodinFont( source );
+				AttractInput.AttractUserInput.Singleton.SettingRodinFont( source );
 				Transform candidate = source.transform.Find( "Label_Message" );
 				if( candidate != null ) {
 					int messageId;
@@ -511,18 +511,18 @@ namespace Shop
 			// m_shopInput is a global lock that is held while a request or page change is in
 			// progress. The extension and AP buttons do not check it and rely on the state check
 			// instead.
-			if( AttractInput.AttractUserInput.Instance.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
 				//終了
 				EndPahse();
-				AttractInput.AttractUserInput.Instance.m_shopInput = true;
+				AttractInput.AttractUserInput.Singleton.m_shopInput = true;
 				ShopSceneManager.Instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.RETURNPAGE );
 			}
 		}
 		protected void OnClick_ShopBtnBuyDia() {
-			if( AttractInput.AttractUserInput.Instance.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
@@ -644,10 +644,10 @@ namespace Shop
 		}
 		//BTNYES_TYPE1ダイアログ
 		private GameObject CreateDlg1( int lMessageID,int[] lNumber,CommonDlgCtrl001.CommonDlg_EndCallback cb ) {
-			GameObject lobj001 = AttractInput.AttractUserInput.Instance.CreateObjectFromTable( 99 );
+			GameObject lobj001 = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable( 99 );
 			CommonDlgCtrl001 lcdlg = lobj001.GetComponent<CommonDlgCtrl001>();
 			lcdlg.CommonDlg01_Initialize( false,lMessageID,cb,true );
-			string mtext = AttractInput.AttractUserInput.Instance.ExchangeMessageString( g_db.UIMessageTable.get_message( lMessageID ),lNumber );
+			string mtext = AttractInput.AttractUserInput.Singleton.ExchangeMessageString( g_db.UIMessageTable.get_message( lMessageID ),lNumber );
 			lcdlg.SetOverWriteMainText( mtext );
 			return lobj001;
 		}
@@ -655,7 +655,7 @@ namespace Shop
 		private GameObject CreateDlg2( int lMessageID,int[] lNumber,CommonDlgCtrl002.CommonDlg_EndCallback cb ) {
 			CommonDlgCtrl002 lcdlg = UIToolCommon.CreateCommonDialog();
 			lcdlg.CommonDlg02_Initialize( false,lMessageID,cb,true,false,"FADE_SCREEN",1 );
-			string mtext = AttractInput.AttractUserInput.Instance.ExchangeMessageString( g_db.UIMessageTable.get_message( lMessageID ),lNumber );
+			string mtext = AttractInput.AttractUserInput.Singleton.ExchangeMessageString( g_db.UIMessageTable.get_message( lMessageID ),lNumber );
 			lcdlg.SetOverWriteMainText( mtext );
 			return lcdlg.gameObject;
 		}
@@ -681,8 +681,8 @@ namespace Shop
 						// from the very next frame.
 						m_state = SHOPTOP_STATE.UNIT_EXTENSION_NET;
 						//インプットを止める
-						AttractInput.AttractUserInput.Instance.m_shopInput = true;
-						AttractInput.AttractUserInput.Instance.ButtonInputActiveChange( false );
+						AttractInput.AttractUserInput.Singleton.m_shopInput = true;
+						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( false );
 					}
 				}
 			}
@@ -698,8 +698,8 @@ namespace Shop
 						m_state = SHOPTOP_STATE.RECOVER_AP_NET;
 						m_network.RequestRecoverAP();
 						//インプットを止める
-						AttractInput.AttractUserInput.Instance.m_shopInput = true;
-						AttractInput.AttractUserInput.Instance.ButtonInputActiveChange( false );
+						AttractInput.AttractUserInput.Singleton.m_shopInput = true;
+						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( false );
 					}
 				}
 			}
@@ -707,8 +707,8 @@ namespace Shop
 
 		//ダイアログ終了アニメ
 		protected void Call_ResultDlgEndAnim() {
-			AttractInput.AttractUserInput.Instance.m_shopInput = false;
-			AttractInput.AttractUserInput.Instance.ButtonInputActiveChange( true );
+			AttractInput.AttractUserInput.Singleton.m_shopInput = false;
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( true );
 			m_state = SHOPTOP_STATE.TOP;
 		}
 
@@ -728,12 +728,12 @@ namespace Shop
 
 		public void EndExtensionNetErrorDialogNoAction( int num ) {
 			m_state = SHOPTOP_STATE.TOP;
-			AttractInput.AttractUserInput.Instance.m_shopInput = false;
-			AttractInput.AttractUserInput.Instance.ButtonInputActiveChange( true );
+			AttractInput.AttractUserInput.Singleton.m_shopInput = false;
+			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( true );
 		}
 
 		public void OnClick_Notation() {
-			if( AttractInput.AttractUserInput.Instance.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
@@ -749,7 +749,7 @@ namespace Shop
 				GameObject gro = GameObject.Find( "2DUI" );
 				// An existing web view object is reused if one is found. A new one is created only
 				// when the search finds nothing.
-				m_webViewObj = AttractInput.AttractUserInput.Instance.SearchObject( gro,"WebView_Set03" );
+				m_webViewObj = AttractInput.AttractUserInput.Singleton.SearchObject( gro,"WebView_Set03" );
 				if( m_webViewObj == null ) {
 					m_webViewObj = UIToolCommon.CreateWebViewObject();
 				}
@@ -782,7 +782,7 @@ namespace Shop
 		}
 
 		public void OnClick_SettleMent() {
-			if( AttractInput.AttractUserInput.Instance.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
@@ -794,7 +794,7 @@ namespace Shop
 				_objList[ 2 ].SetActive( false );
 
 				GameObject gro = GameObject.Find( "2DUI" );
-				m_webViewObj = AttractInput.AttractUserInput.Instance.SearchObject( gro,"WebView_Set03" );
+				m_webViewObj = AttractInput.AttractUserInput.Singleton.SearchObject( gro,"WebView_Set03" );
 				if( m_webViewObj == null ) {
 					m_webViewObj = UIToolCommon.CreateWebViewObject();
 				}

@@ -117,12 +117,12 @@ namespace Shop {
 			_isRun = true;
 			_netError = false;
 
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleExtensionRequest(
 					this,
 					new NHandleExtensionRequest.CallSuccess(CallExtensionSuccess),
 					new NHandleExtensionRequest.CallFailed(CallExtensionFailed)));
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -146,12 +146,12 @@ namespace Shop {
 			_isRun = true;
 			_netError = false;
 			
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleRecoverAPRequest(
 					this,
 					new NHandleRecoverAPRequest.CallSuccess(CallRecoverAPSuccess),
 					new NHandleRecoverAPRequest.CallFailed(CallRecoverAPFailed)));
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -186,12 +186,12 @@ namespace Shop {
 			_retBirthDay = string.Empty;
 			_retChargeMonth = 0;
 			
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleCheckBirthday(
 				this,
 				new NHandleCheckBirthday.CallSuccess(CallBithdaySuccess),
 				new NHandleCheckBirthday.CallFailed(CallBirthdayFailed)));
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -214,14 +214,14 @@ namespace Shop {
 		{
 			_isRun = true;
 			_netError = false;
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleSetBridgeBirthday(
 				this,
 				new NHandleSetBridgeBirthday.CallSuccess(CallSetBithdaySuccess),
 				new NHandleSetBridgeBirthday.CallFailed(CallSetBirthdayFailed),
 				birthday
 				));
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -248,12 +248,12 @@ namespace Shop {
 			_isRun = true;
 			_netError = false;
 			
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleIsDiaCampaign(
 				this,
 				new NHandleIsDiaCampaign.CallSuccess(CallCampaignSuccess),
 				new NHandleIsDiaCampaign.CallFailed(CallCampaignFailed)));
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -294,14 +294,14 @@ namespace Shop {
 			// for this one.
 			_bridgeTransId = -1;
 
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleSettleRequest(
 				this,
 				new NHandleSettleRequest.CallSuccess(CallSettleSuccess),
 				new NHandleSettleRequest.CallFailed(CallSettleFailed),
 				itemLocalId));
 
-			NetworkManager.Instance.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		///-----------------------------------------------------
@@ -333,7 +333,7 @@ namespace Shop {
 			_purchaseData = purchase_data;
 			_dataSignatur = data_signature;
 
-			NetworkManager.Instance.RegisterClient(
+			NetworkManager.instance.RegisterClient(
 				new NHandleAndroidPurchaseRequest(
 				this,
 				new NHandleAndroidPurchaseRequest.CallSuccess(CallPurchaseSuccess),
@@ -343,7 +343,7 @@ namespace Shop {
 				_dataSignatur
 				));
 			
-			NetworkManager.Instance.StartRequest();	
+			NetworkManager.instance.StartRequest();	
 		}
 	}
 }

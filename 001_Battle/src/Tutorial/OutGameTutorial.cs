@@ -146,23 +146,23 @@ namespace Tutorial
 		// -----------------------------------------------
 		private IEnumerator CreateObject()
 		{
-			if (AttractInput.AttractUserInput.roa.IsEditorDebug() == false &&
-				AttractInput.AttractUserInput.roa.IsLoaded(264) == false)
+			if (AttractInput.AttractUserInput.Singleton.IsEditorDebug() == false &&
+				AttractInput.AttractUserInput.Singleton.IsLoaded(264) == false)
 			{
-				TBassetBundleHandle Hundle = AttractInput.AttractUserInput.roa.GetUIBundle().AddBundleLoad(264);			// UIデータロード
+				TBassetBundleHandle Hundle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(264);			// UIデータロード
 				yield return StartCoroutine(Hundle.Wait());
 			}
 
 			if (_tutorialPackedObject == null)
 			{
-				_tutorialPackedObject = AttractInput.AttractUserInput.roa.CreateObjectFromTable(264);
+				_tutorialPackedObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(264);
 			}
 		}
 
 		// -----------------------------------------------
 		public GameObject InstantiateObject(int id, bool bReset)
 		{
-			return AttractInput.AttractUserInput.roa.SearchInGameUIInstatiate(_tutorialPackedObject, id, bReset);
+			return AttractInput.AttractUserInput.Singleton.SearchInGameUIInstatiate(_tutorialPackedObject, id, bReset);
 		}
 
 		// -----------------------------------------------

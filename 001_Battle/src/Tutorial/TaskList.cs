@@ -16,7 +16,7 @@ namespace Tutorial
 			{
 				msg = OutGameTutorialSystem.Instance.InstantiateObject("win_Tutorial_Commentary");
 				// タップ入力待ち時点ですでにフォントは作成されているはずなので この呼び出し1回でOK
-				AttractInput.AttractUserInput.Instance.SettingRodinFont(msg);
+				AttractInput.AttractUserInput.Singleton.SettingRodinFont(msg);
 
 				// 位置指定
 				float positionX =  g_db.OutgameTutorialParam.get_loaclPosX(paramlabel);
@@ -170,7 +170,7 @@ namespace Tutorial
 			if (msg == null)
 			{
 				msg = OutGameTutorialSystem.Instance.InstantiateObject("win_Tutorial_Commentary");
-				AttractInput.AttractUserInput.Instance.SettingRodinFont(msg);
+				AttractInput.AttractUserInput.Singleton.SettingRodinFont(msg);
 				
 				// 位置指定
 				float positionX = g_db.OutgameTutorialParam.get_loaclPosX(paramlabel);

@@ -53,7 +53,7 @@ namespace Tutorial
 			// The prefab's local position is kept across reparenting; scale starts at zero so the
 			// TweenScale fade-in grows the dialog from nothing.
 			m_DlgFrontPanel.transform.localPosition = localpos;
-			AttractUserInput.roa.SettingRodinFont( m_DlgFrontPanel );
+			AttractUserInput.Singleton.SettingRodinFont( m_DlgFrontPanel );
 
 			// Waits one frame so the instantiated dialog is set up before its children are looked
 			// up.
@@ -176,7 +176,7 @@ namespace Tutorial
 
 			// Inserts the entered name into the confirm message text.
 			string[] add_mes = { m_UserInputString };
-			string cancel_text = AttractUserInput.roa.ExchangeMessageString(g_db.UIMessageTable.get_message(222), add_mes);
+			string cancel_text = AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(222), add_mes);
 			_single_button_dlg.SetOverWriteMainText( cancel_text );
 
 			_single_button_dlg.SetClickCallL( OnClick_ConfirmCancel );
@@ -243,12 +243,12 @@ namespace Tutorial
 			m_State = TUTORIALINPUT_STATE.USERNAME_NETWAIT;
 			m_SelectResult = INPUTSELECT.OK;
 
-			NetworkManager.reqMB.RegisterClient( new NHandleSetUserName( this,
+			NetworkManager.instance.RegisterClient( new NHandleSetUserName( this,
 				CallSuccess_UserName,
 				CallFailed_UserName,
 				m_UserInputString ) );
 
-			NetworkManager.reqMB.StartRequest();
+			NetworkManager.instance.StartRequest();
 		}
 
 		/// <summary>
@@ -284,13 +284,13 @@ namespace Tutorial
 			m_State = TUTORIALINPUT_STATE.END;
 			if(res == null){
 				//通信回りのエラー
-				ErrorDlgManager.rkm.SetError( string.Empty, 1,
+				ErrorDlgManager.instance.SetError( string.Empty, 1,
 					2, null,  0 );
 			}else if(res.control_code == 4){
 				//NGワード
-				ErrorDlgManager.rkm.SetError( new NetworkManager.ResultData( res ), InitializeNameInputDialog );
+				ErrorDlgManager.instance.SetError( new NetworkManager.ResultData( res ), InitializeNameInputDialog );
 			}else{
-				ErrorDlgManager.rkm.SetError( string.Empty, 1,
+				ErrorDlgManager.instance.SetError( string.Empty, 1,
 					2, null,  303 );
 			}
 		}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Battle;
-using g_db;
+using static g_db;
 using comboUI;
 using System.Collections;
 using BattleFinishUI;

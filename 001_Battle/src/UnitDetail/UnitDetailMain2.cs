@@ -128,7 +128,7 @@ namespace UnitDetail
 				_modelLoader = loaderobj.AddComponent<Gacha.UnitDataLoad>();
 			}
 			
-			AttractUserInput.Instance.Load ();
+			AttractUserInput.Singleton.Load ();
 
 			ComposeMgr.UnitComposeManager.Instance.GetCurrentTouch( ref _currentUniqueId ,ref _currentUnitId ,ref _listType ,ref _isDirectory ,ref _currentUnitClassData );
 			_isOpenDirectory = ComposeMgr.UnitComposeManager.Instance.GetCurrentTouchIsOpenDirectory ();
@@ -192,10 +192,10 @@ namespace UnitDetail
 			if ( _modelClickColliderCB == null) {
 				RegisterModelClickCallback(OnClickUnitModel);
 			}
-			_detailObject = AttractUserInput.Instance.CreateObjectFromTable (UnitDetailBase_id);
-			AttractUserInput.Instance.SettingRodinFont (_detailObject);
+			_detailObject = AttractUserInput.Singleton.CreateObjectFromTable (UnitDetailBase_id);
+			AttractUserInput.Singleton.SettingRodinFont (_detailObject);
 
-			_offscreenObject = AttractUserInput.Instance.SearchObject (_detailObject, "frontDetailCamera");
+			_offscreenObject = AttractUserInput.Singleton.SearchObject (_detailObject, "frontDetailCamera");
 			if ((bool)_offscreenObject) {
 				var cameraSetting = _offscreenObject.GetComponent<Common.CameraAspectSetting> ();
 				if (cameraSetting == null) {
@@ -212,7 +212,7 @@ namespace UnitDetail
 			}
 			//光
 			if( UseBodyEffect ){
-				_bodyEffectObject = AttractUserInput.Instance.CreateObjectFromTable( BodyEffectObject_id );
+				_bodyEffectObject = AttractUserInput.Singleton.CreateObjectFromTable( BodyEffectObject_id );
 			}
 
 			//ユニットモデルの透過処理
@@ -232,16 +232,16 @@ namespace UnitDetail
 			UIToolCommon.CreateBackBtnHeader ();
 			UIToolCommon.CreateBackBtnHeader ();
 
-			_headerText = AttractUserInput.Instance.GetHeaderText();
-			AttractUserInput.Instance.SetHeaderText( g_db.UIMessageTable.get_header( (int)AttractionUIMessageTable.UNIT_STATUS ) );
+			_headerText = AttractUserInput.Singleton.GetHeaderText();
+			AttractUserInput.Singleton.SetHeaderText( g_db.UIMessageTable.get_header( (int)AttractionUIMessageTable.UNIT_STATUS ) );
             //ユニットステータス
 			UIButtonMessage returnBtnMess 	= backObj.GetComponent<UIButtonMessage>();
 			returnBtnMess.target 			= this.gameObject;
 			returnBtnMess.functionName 		= "OnClickReturn";
 			_escapeInput  = OnClickReturn;
 			
-			AttractUserInput.Instance.StopLoading ();
-			AttractUserInput.Instance.finter = false;	
+			AttractUserInput.Singleton.StopLoading ();
+			AttractUserInput.Singleton.finter = false;	
 			
 			// Both branches enter UPDATE because OnClickReturn only acts in that state; a unit
 			// without an illustration atlas closes the screen at once.
@@ -372,7 +372,7 @@ namespace UnitDetail
 							CommonDlgCtrl002 dlg = UIToolCommon.CreateCommonDialog ();
 							dlg.CommonDlg02_Initialize( false ,( int )AttractionUIMessageTable.WEAPON_LVUP_DIALOG , null ,true ,false ,"FADE_SCREEN" ,1 );
 						}else{
-							var obj = AttractUserInput.Instance.CreateObjectFromTable( Compose_Weapon_Submit_ID );
+							var obj = AttractUserInput.Singleton.CreateObjectFromTable( Compose_Weapon_Submit_ID );
 						}
 						_step = DETAIL_STATE.WEPLVUP_ANIM_WAIT;
 					}
@@ -434,12 +434,12 @@ namespace UnitDetail
 						}
 					}
 					GameObject.Destroy( _detailObject );
-					AttractUserInput.Instance.finter = false;	
+					AttractUserInput.Singleton.finter = false;	
 					_step = DETAIL_STATE.NONE;
 					// The header is restored only if one was saved in Start; an empty saved text
 					// leaves the current header as it is.
 					if (_headerText != string.Empty) {
-						AttractUserInput.Instance.SetHeaderText (_headerText);
+						AttractUserInput.Singleton.SetHeaderText (_headerText);
 					}
 					// The unload runs after Destroy is queued; this object stays alive until the
 					// frame ends, so _charaui is still readable.
@@ -458,13 +458,13 @@ namespace UnitDetail
 			
 			// finter is the shared input lock; it stays set through the closing delay and is
 			// cleared in the END teardown.
-			if( AttractUserInput.Instance.finter ){
+			if( AttractUserInput.Singleton.finter ){
 				return ;
 			}
 			
 			_step = DETAIL_STATE.END;
 			_timer.StartTime( 0.6f );
-			AttractUserInput.Instance.finter = true;
+			AttractUserInput.Singleton.finter = true;
 			if( (bool)_modelLoader )
 				_modelLoader.StopLoad();
 		}
@@ -636,38 +636,38 @@ namespace UnitDetail
 		}
 		
 		void SettingInputEvent(){
-			GameObject obj = AttractUserInput.Instance.SearchObject (_detailObject, "tab_unitdetail_status_a");
+			GameObject obj = AttractUserInput.Singleton.SearchObject (_detailObject, "tab_unitdetail_status_a");
 			SetButtonEvent (obj, new EventDelegate (OnClick_StatusTab));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "tab_unitdetail_EQUIP_a");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "tab_unitdetail_EQUIP_a");
 			SetButtonEvent (obj, new EventDelegate (OnClick_WeaponTab));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "tab_unitdetail_SKILL_a");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "tab_unitdetail_SKILL_a");
 			SetButtonEvent (obj, new EventDelegate (OnClick_SkillTab));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "btn_unlocked");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "btn_unlocked");
 			SetButtonEvent (obj, new EventDelegate (OnClick_Unlock));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "btn_locked");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "btn_locked");
 			SetButtonEvent (obj, new EventDelegate (OnClick_Lock));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "Btn_Expansion_Set_02_Plus");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "Btn_Expansion_Set_02_Plus");
 			SetButtonEvent (obj, new EventDelegate (OnClick_Scale));
 			var plusButton = obj.GetComponent<UIButton> ();
 			// The enlarge button works only when the unit's directory entry is open; the same flag
 			// sets the illustration and model brightness to 1.0 instead of 0.25.
 			plusButton.isEnabled = _isOpenDirectory;
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "Btn_Close");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "Btn_Close");
 			SetButtonEvent (obj, new EventDelegate (OnClick_FullIllustPageClose));
 			
-			obj = AttractUserInput.Instance.SearchObject (_detailObject, "Character_Illust");
+			obj = AttractUserInput.Singleton.SearchObject (_detailObject, "Character_Illust");
 			UIButtonMessage Back = obj.AddComponent<UIButtonMessage> ();
 			Back.target = this.gameObject;
 			Back.functionName = "OnClick_CharaNormal";
 			
 			//ユニットレベルUP
-			GameObject LvupBtnObj = AttractUserInput.Instance.SearchObject (_detailObject, "Btn_LvUp");
+			GameObject LvupBtnObj = AttractUserInput.Singleton.SearchObject (_detailObject, "Btn_LvUp");
 			_lvupButton = LvupBtnObj.GetComponent<UIButton> ();
 			// The level-up handler is attached only when the button can be enabled, so a disabled
 			// button has no click event.
@@ -743,7 +743,7 @@ namespace UnitDetail
 		//成功通知を受け取ると呼ばれる
 		void WeaponLvUpSuccessEvent(){
 			
-			AttractUserInput.Instance.InitHeaderInfo();
+			AttractUserInput.Singleton.InitHeaderInfo();
 
 			//レベル更新
 			_layout.UpdateWeaponLv();
@@ -840,7 +840,7 @@ namespace UnitDetail
 		bool CheckEndLevelUpWait(){
 			if ( _wepLvMaxFlg ) {
 				//Dialogの反応を待つ
-				if( AttractUserInput.Instance.IsActiveDialog )
+				if( AttractUserInput.Singleton.IsActiveDialog )
 					return false;
 				return true;
 			}
@@ -908,15 +908,15 @@ namespace UnitDetail
 		public void UnloadCharacterUIData(){
 			// In the editor debug mode the UI resources are not unloaded. Each id is unloaded only
 			// if it is loaded, so a second call does nothing.
-			if (!AttractUserInput.Instance.IsEditorDebug ()) {
-				if (AttractUserInput.Instance.IsLoaded (_charaui._texId)) {
-					AttractUserInput.Instance.GetUIBundle ().TextureListUnload (_charaui._texId);
+			if (!AttractUserInput.Singleton.IsEditorDebug ()) {
+				if (AttractUserInput.Singleton.IsLoaded (_charaui._texId)) {
+					AttractUserInput.Singleton.GetUIBundle ().TextureListUnload (_charaui._texId);
 				}
-				if (AttractUserInput.Instance.IsLoaded (_charaui._alphaTexId)) {
-					AttractUserInput.Instance.GetUIBundle ().TextureListUnload (_charaui._alphaTexId);
+				if (AttractUserInput.Singleton.IsLoaded (_charaui._alphaTexId)) {
+					AttractUserInput.Singleton.GetUIBundle ().TextureListUnload (_charaui._alphaTexId);
 				}
-				if (AttractUserInput.Instance.IsLoaded (_charaui._atlasId)) {
-					AttractUserInput.Instance.GetUIBundle ().BundleObjectUnload (_charaui._atlasId);
+				if (AttractUserInput.Singleton.IsLoaded (_charaui._atlasId)) {
+					AttractUserInput.Singleton.GetUIBundle ().BundleObjectUnload (_charaui._atlasId);
 				}
 			}
 		}

@@ -23,8 +23,8 @@ namespace boot
         void Start()
         {
             // Any attract-mode input left over from a previous scene is released before booting.
-            if( AttractInput.AttractUserInput._instance != null ) {
-                AttractInput.AttractUserInput._instance.DisposeAttract();
+            if( AttractInput.AttractUserInput.Singleton != null ) {
+                AttractInput.AttractUserInput.Singleton.DisposeAttract();
             }
         }
 

@@ -68,7 +68,7 @@ namespace brivovio
 		private void Awake()
 		{
 			// インスタンスチェック
-			if(this != TBsingletonMonoBehaviour<BrivoVioInstance>._instance)
+			if(this != TBsingletonMonoBehaviour<BrivoVioInstance>.Instance)
 			{
 				// インスタンスがあったら破棄
 				int childCount = transform.childCount;
@@ -132,10 +132,10 @@ namespace brivovio
 		private IEnumerator Start()
 		{
 			// AppInfoの取得待ちループ開始.
-			NetworkManager.riy.RegisterClient(new NHandleAppInfo(this, this.AppliGetConfirm));
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.RegisterClient(new NHandleAppInfo(this, this.AppliGetConfirm));
+			NetworkManager.instance.StartRequest();
 			// Continues only once g_db.sru is false and the AppInfo request has stopped running.
-			while(g_db.sru || NetworkManager.riy.IsRunning())
+			while(g_db.sru || NetworkManager.instance.IsRunning())
 			{
 				yield return null;
 			}
@@ -161,14 +161,14 @@ namespace brivovio
 			// ユーザデータのインスタンス化.
 			UserInfo.CreateInstance();
 			// Waits for both the instance to exist and its download to end.
-			while (TBsingletonMonoBehaviour<UserInfo>._instance == null || TBsingletonMonoBehaviour<UserInfo>._instance.bDownloadEnd == false)
+			while (TBsingletonMonoBehaviour<UserInfo>.Instance == null || TBsingletonMonoBehaviour<UserInfo>.Instance.bDownloadEnd == false)
 			{
 				yield return null;
 			}
 
 			// 合成マネージャのインスタンス化.
 			ComposeMgr.UnitComposeManager.CreateInstance();
-			while (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>._instance == null || TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>._instance.bInit == false)
+			while (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance == null || TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.bInit == false)
 			{
 				yield return null;
 			}
@@ -216,7 +216,7 @@ namespace brivovio
 			SNSApi.CreateInstance();
 
 			// 初期データのセットアップ.
-			UserInfo._instance.SetupInitialData();
+			UserInfo.Instance.SetupInitialData();
 
 			// メニュー表示データを更新.
 			MyPage.RotationBannerData.RotationBannerDataInitialize();

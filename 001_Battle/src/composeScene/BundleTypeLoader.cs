@@ -94,10 +94,10 @@ namespace composeScene
                 TBassetBundleHandle handle = null;
                 // Already-loaded labels get a null handle and are still added, so SetupObject
                 // assigns them without waiting.
-                if ( AttractUserInput.instance.IsLoaded( currentLabel ) == false )
+                if ( AttractUserInput.Singleton.IsLoaded( currentLabel ) == false )
                 {
                     // ロードが始まっているかどうかのハンドルを取得
-                    handle = AttractUserInput.instance.GetUIBundle().AddBundleLoad( currentLabel );
+                    handle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad( currentLabel );
                 }
 
                 _loadHandlers.Add( new UILoadHandle( currentLabel, handle ) );
@@ -156,11 +156,11 @@ namespace composeScene
                     break;
                 case UIPRAM_BUNDLETYPE.TEXTURE:
                     // 各コンポーネントにイメージをセット
-                    object rb_handle = AttractUserInput.instance.GetUIBundle().CreateBundleObjectFromTable( labelValue );
+                    object rb_handle = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable( labelValue );
                     Texture2D data2D = rb_handle as Texture2D;
-                    AttractUserInput.instance.AddTextureList( labelValue, data2D );
+                    AttractUserInput.Singleton.AddTextureList( labelValue, data2D );
                     // The texture is handed to the list before its bundle object is unloaded.
-                    AttractUserInput.instance.GetUIBundle().BundleObjectUnload( labelValue );
+                    AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload( labelValue );
                     break;
                 
                 case UIPRAM_BUNDLETYPE.SHADER:
@@ -169,7 +169,7 @@ namespace composeScene
                 case UIPRAM_BUNDLETYPE.ATLAS:
                 case UIPRAM_BUNDLETYPE.ATLAS_ADD:
                 case UIPRAM_BUNDLETYPE.CULLOFF_ATLAS:
-                    AttractUserInput.instance.SetAtlasMaterial( labelValue, bundleType );
+                    AttractUserInput.Singleton.SetAtlasMaterial( labelValue, bundleType );
                     break;
                 default:
                     break;

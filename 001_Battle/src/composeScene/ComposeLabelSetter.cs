@@ -19,9 +19,9 @@ namespace composeScene
         return;
       }
 
-      if (AttractInput.AttractUserInput.Instance != null)
+      if (AttractInput.AttractUserInput.Singleton != null)
       {
-        AttractInput.AttractUserInput.Instance.SettingRodinFont(gameObject);
+        AttractInput.AttractUserInput.Singleton.SettingRodinFont(gameObject);
       }
       if ( BattleUIManager.Instance != null )
       {

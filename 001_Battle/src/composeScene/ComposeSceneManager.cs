@@ -88,7 +88,7 @@ namespace composeScene
 
             // Only the singleton instance continues; any other copy removes only this component
             // and skips all setup.
-            if ( this != ComposeSceneManager.instance )
+            if ( this != ComposeSceneManager.Instance )
             {
                 Destroy( this );
                 return;
@@ -105,7 +105,7 @@ namespace composeScene
                 userObj.name = "AttractUserInput";
             }
 
-            if ( ComposeMgr.UnitComposeManager.instance == null )
+            if ( ComposeMgr.UnitComposeManager.Instance == null )
             {
                 GameObject composeMrg = new GameObject { name = "UnitComposeManager" };
                 composeMrg.AddComponent<ComposeMgr.UnitComposeManager>();
@@ -114,7 +114,7 @@ namespace composeScene
             _unitObjectManager = this.gameObject.AddComponent<UnitObjectManager>();
 
             // Set after the AttractUserInput object is ensured above, since instance is read here.
-            AttractUserInput.instance.useUnreadyChangeBundle = false;
+            AttractUserInput.Singleton.useUnreadyChangeBundle = false;
         }
 
         void OnDisable()
@@ -151,13 +151,13 @@ namespace composeScene
                 if ( backobj ) backobj.collider.enabled = false;
 
                 //  UnitListの更新
-                UserInfo.instance.UpdateUnitList();
-                UserInfo.instance.RequestUnitList( NetConfirmMethod );
-                UserInfo.instance.UpdateDeckData();
-                UserInfo.instance.RequestDeckData( NetConfirmMethod );
+                UserInfo.Instance.UpdateUnitList();
+                UserInfo.Instance.RequestUnitList( NetConfirmMethod );
+                UserInfo.Instance.UpdateDeckData();
+                UserInfo.Instance.RequestDeckData( NetConfirmMethod );
 
                 //  ユーザ情報取得
-                UserInfo.instance.RequestUserData( NetConfirmMethod);
+                UserInfo.Instance.RequestUserData( NetConfirmMethod);
 
                 // All three requests queued above are sent together and awaited as one batch.
                 NetworkManager.instance.StartRequest();
@@ -166,7 +166,7 @@ namespace composeScene
 
                 // Either failure flag aborts initialization after registering an error dialog; the
                 // sub-screen is never added.
-                if ( UserInfo.instance._netFailed || _netFailed )     //  ネットワーク通信失敗
+                if ( UserInfo.Instance._netFailed || _netFailed )     //  ネットワーク通信失敗
                 {
                     ErrorDlgManager.instance.SetError( string.Empty, 1, 2, null, 0 );
                     yield break;
@@ -225,15 +225,15 @@ namespace composeScene
             _unitObjectManager.unitRoot.SetVisibility( true );
 
             // The current deck is backed up before the sub-screen component is added.
-            ComposeMgr.UnitComposeManager.instance.BackupPrevDeckData();
+            ComposeMgr.UnitComposeManager.Instance.BackupPrevDeckData();
             this.gameObject.AddComponent( phazeName );
 
-            AttractUserInput rug = AttractUserInput.instance;
+            AttractUserInput rug = AttractUserInput.Singleton;
             yield return StartCoroutine( rug.WaitStopLoading() );
 
             // Header setup must finish before the menu is released below, since windows need the
             // header to display.
-            AttractUserInput.instance.InitHeaderInfo();
+            AttractUserInput.Singleton.InitHeaderInfo();
             //  初期化時にガチャ召喚があった場合にブロックが外れない問題対応
             //  ヘッダー初期化が終わっていないとウィンドウが表示されないためここに
             if ( UserInfo.isTutorial == false ) {

@@ -26,7 +26,7 @@ namespace composeScene {
             // The dialog is parented under 2DUI/dlgPanel, so that panel must exist before
             // Initialize runs.
             UnityEngine.GameObject dlgObject = UnityEngine.GameObject.Find("2DUI/dlgPanel");
-            UnityEngine.GameObject obj = AttractInput.AttractUserInput.roa.CreateObjectFromTable(105);
+            UnityEngine.GameObject obj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(105);
             obj.transform.parent = dlgObject.transform;
             _dialogObject = obj;
             UnitLayoutBase.AttachFont(_dialogObject);
@@ -92,9 +92,9 @@ namespace composeScene {
             // One array is reused for both message fills: first the count before conversion, then
             // the count after.
             int[] values = new int[]{g_db.ItemParam.get_Convert_BeforeNum(itemId)};
-            string message = g_db.ItemParam.get_Name(itemId) + AttractInput.AttractUserInput.roa.ExchangeMessageString(g_db.UIMessageTable.get_message(32), values);
+            string message = g_db.ItemParam.get_Name(itemId) + AttractInput.AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(32), values);
             values[0] = g_db.ItemParam.get_Convert_AfterNum(itemId);
-            message = message + g_db.ItemParam.get_Name(g_db.ItemParam.get_ConvertedItem(itemId)) + AttractInput.AttractUserInput.roa.ExchangeMessageString(g_db.UIMessageTable.get_message(33), values);
+            message = message + g_db.ItemParam.get_Name(g_db.ItemParam.get_ConvertedItem(itemId)) + AttractInput.AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(33), values);
             messageObject.GetComponent<UILabel>().qtf = message;
             UnityEngine.GameObject header = ((UnityEngine.Component)_dialogObject.transform.FindChild("Win_Dialog_Set01/Label_DialogHeader")).gameObject;
             header.GetComponent<UILabel>().qtf = g_db.UIMessageTable.get_header(32);

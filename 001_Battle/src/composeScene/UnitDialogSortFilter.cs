@@ -35,7 +35,7 @@ namespace composeScene {
             }
         }
         public override System.Collections.IEnumerator Initialize() {
-            _current = AttractInput.AttractUserInput.roa.CreateObjectFromTable(66);
+            _current = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(66);
             ComposeSortBtnCtrl ctrl = _current.GetComponent<ComposeSortBtnCtrl>();
             // The prefab's own ComposeSortBtnCtrl is removed so that only this dialog handles the
             // buttons.
@@ -127,12 +127,12 @@ namespace composeScene {
         /// Input is blocked and the screen faded until DisAppear restores both.
         /// </summary>
         public void OpenDialog(bool useDirectoryPanel = false) {
-            AttractInput.AttractUserInput.roa.ButtonInputActiveChange(false);
+            AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
             if (!useDirectoryPanel) {
                 // The fade goes on _targetPanelName unless the directory panel is asked for.
-                AttractInput.AttractUserInput.roa.CreateFadeOut(_targetPanelName, 10, 0.7f, "FADE_SCREEN");
+                AttractInput.AttractUserInput.Singleton.CreateFadeOut(_targetPanelName, 10, 0.7f, "FADE_SCREEN");
             } else {
-                AttractInput.AttractUserInput.roa.CreateFadeOut("2DUI/Unit_IconDirectory/SortPanel", 10, 0.7f, "FADE_SCREEN");
+                AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/Unit_IconDirectory/SortPanel", 10, 0.7f, "FADE_SCREEN");
             }
             if (_tweenerController.GetRegisterCount() == 0) {
                 this.RegisterTweenAnimation<UITweener>(ࢹ, 0, false, false);
@@ -156,8 +156,8 @@ namespace composeScene {
         /// Undoes OpenDialog's input block and fade before the close animation plays.
         /// </summary>
         private void DisAppear() {
-            AttractInput.AttractUserInput.roa.ButtonInputActiveChange(true);
-            AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+            AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
+            AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
             PlayCloseAnimation(UnityEngine.Animator.StringToHash(CLOSE_ANIMATION), 0, 0f);
         }
         public void OnClickExecute() {

@@ -153,14 +153,14 @@ namespace composeScene
             int assetNo = g_db.UnitParam.get_faceAtlasLabel(innerID);
             // Both branches call GetComponent on the returned object without a null check, so an
             // asset number with no object behind it throws here.
-            if (AttractUserInput.roa.IsEditorDebug())
+            if (AttractUserInput.Singleton.IsEditorDebug())
             {
-                com = AttractUserInput.roa.EditorRawGameObject(assetNo);
+                com = AttractUserInput.Singleton.EditorRawGameObject(assetNo);
                 return com.GetComponent<UIAtlas>();
             }
             else
             {
-                com = AttractUserInput.roa.GetUIBundle().GetAtlasBundle(assetNo);
+                com = AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle(assetNo);
                 return com.GetComponent<UIAtlas>();
             }
         }
@@ -472,7 +472,7 @@ namespace composeScene
             {
                 Vector3 ret = Vector3.zero;
 
-                int[] numArray = AttractUserInput.roa.NumberNumData(num);
+                int[] numArray = AttractUserInput.Singleton.NumberNumData(num);
                 // An empty digit array still counts as one digit, because UpdateNumberSprite shows
                 // a single 0 in that case.
                 this._digitCount = (numArray.Length == 0) ? 1 : numArray.Length;
@@ -560,7 +560,7 @@ namespace composeScene
         {
             // In editor debug mode the object is marked loaded at once and PostLoadResource is
             // never called from here.
-            if (AttractUserInput.roa.IsEditorDebug())
+            if (AttractUserInput.Singleton.IsEditorDebug())
             {
                 IsLoaded = true;
                 return;
@@ -597,9 +597,9 @@ namespace composeScene
                 // was already loaded.
                 int uiParamId = _resourceLabelList[index];
                 UITool.UIPRAM_BUNDLETYPE bundleType = (UITool.UIPRAM_BUNDLETYPE)g_db.UIParam.get_bundleType(uiParamId);
-                if (!AttractUserInput.roa.IsLoaded(uiParamId))
+                if (!AttractUserInput.Singleton.IsLoaded(uiParamId))
                 {
-                    TBassetBundleHandle Hundle = AttractUserInput.roa.GetUIBundle().AddBundleLoad(uiParamId);
+                    TBassetBundleHandle Hundle = AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(uiParamId);
                     yield return StartCoroutine(Hundle.Wait());
 
                     switch (bundleType)
@@ -607,11 +607,11 @@ namespace composeScene
                         case UITool.UIPRAM_BUNDLETYPE.OBJECT:
                             break;
                         case UITool.UIPRAM_BUNDLETYPE.TEXTURE:
-                            Texture2D bundleTex = AttractUserInput.roa.GetUIBundle().CreateBundleObjectFromTable(uiParamId) as Texture2D;
-                            AttractUserInput.roa.AddTextureList(uiParamId, bundleTex);
+                            Texture2D bundleTex = AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(uiParamId) as Texture2D;
+                            AttractUserInput.Singleton.AddTextureList(uiParamId, bundleTex);
                             // The texture is copied into the shared list before the bundle object
                             // is unloaded; reversing these steps loses the texture.
-                            AttractUserInput.roa.GetUIBundle().BundleObjectUnload(uiParamId);
+                            AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(uiParamId);
                             break;
                         case UITool.UIPRAM_BUNDLETYPE.SHADER:
                             break;
@@ -623,7 +623,7 @@ namespace composeScene
                 // Atlasの場合は、マテリアルへセット.
                 if (bundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS || bundleType == UITool.UIPRAM_BUNDLETYPE.ATLAS_ADD || bundleType == UITool.UIPRAM_BUNDLETYPE.CULLOFF_ATLAS)
                 {
-                    AttractUserInput.roa.SetAtlasMaterial(uiParamId, (int)bundleType);
+                    AttractUserInput.Singleton.SetAtlasMaterial(uiParamId, (int)bundleType);
                 }
 
                 Debug.Log("UnitLayoutBase: load : " + uiParamId);
@@ -771,7 +771,7 @@ namespace composeScene
 		/// <returns>The object from table no parent.</returns>
 		protected GameObject CreateObjectFromTableNoParent(int tableNo, GameObject parent = null)
         {
-            GameObject obj = AttractUserInput.roa.CreateObjectFromTableNoParent(tableNo);
+            GameObject obj = AttractUserInput.Singleton.CreateObjectFromTableNoParent(tableNo);
             if (parent != null)
             {
                 obj.transform.parent = parent.transform;
@@ -962,7 +962,7 @@ namespace composeScene
             {
                 String spriteName = g_db.UnitParam.get_SpriteName_Large(innerID);
 				GameObject atlasObj = null;
-                atlasObj = AttractUserInput.roa.GetUIBundle().CreateBundleGameObjectFromTable(atlasLabel);
+                atlasObj = AttractUserInput.Singleton.GetUIBundle().CreateBundleGameObjectFromTable(atlasLabel);
 
                 UIAtlas sheet = atlasObj.GetComponent<UIAtlas>();
                 target.GetComponent<UISprite>().atlas = sheet;

@@ -21,7 +21,7 @@ namespace composeScene
         public override IEnumerator Initialize()
         {
             GameObject rootObject = null;
-            this.commonObject = AttractUserInput.roa.CreateObjectFromTable(0xa4);
+            this.commonObject = AttractUserInput.Singleton.CreateObjectFromTable(0xa4);
             rootObject = GameObject.Find("FrontPanel");
             this.frontPanel = rootObject;
             yield return null;

@@ -45,7 +45,7 @@ namespace composeScene
 			Initialize()
 		{
 			GameObject object2DUI = GameObject.Find("2DUI");
-			GameObject objInstanced = AttractUserInput.roa.CreateObjectFromTable(104);
+			GameObject objInstanced = AttractUserInput.Singleton.CreateObjectFromTable(104);
 			this.m_medalAfterId=new List<int>();
 			// Index ix maps to conversion table ID 10+ix, covering indices 0-10. Index 11 is
 			// skipped by every caller, so no entry is needed for it.
@@ -199,7 +199,7 @@ namespace composeScene
 
 			// Splits the count into digits for the four Num_Medal sprites. It assumes the count
 			// fits in four digits.
-			int[] numData = AttractUserInput.roa.NumberNumData( numOfHaving );
+			int[] numData = AttractUserInput.Singleton.NumberNumData( numOfHaving );
 
 			UpdateNumberSprite(numMedal, numData, "Num_CostStock_001_", "D2");
 		}

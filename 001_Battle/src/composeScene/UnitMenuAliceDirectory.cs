@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ComposeMgr;
 
-using g_db;
+using static g_db;
 
 namespace composeScene
 {
@@ -91,21 +91,21 @@ namespace composeScene
 			MainFlow.uiparam_manager._isHidePanel	= true;
 
 			// Waits until the network is idle, so GetDirectory returns the fresh response.
-			UserInfo.instance.RequestDirectory();
+			UserInfo.Instance.RequestDirectory();
 			NetworkManager.instance.StartRequest();
 
 			while( NetworkManager.instance.IsRunning() == true ) {
 				yield return null;
 			}
 
-			mStudentInfoList = UserInfo.instance.GetDirectory();
+			mStudentInfoList = UserInfo.Instance.GetDirectory();
 			
 			_layoutOverview.SetDolocy();
 			_layoutUnitDetailCtrl.SetupDolocy();
 			
 			// Sorting is reset to rarity in normal order every time the menu opens.
-			UnitComposeManager.instance._sortOrder = UnitComposeManager.CURRENT_SORTORDER.NORMAL;
-			UnitComposeManager.instance._sortKey = UnitComposeManager.CURRENT_SORT.RARE;
+			UnitComposeManager.Instance._sortOrder = UnitComposeManager.CURRENT_SORTORDER.NORMAL;
+			UnitComposeManager.Instance._sortKey = UnitComposeManager.CURRENT_SORT.RARE;
 			
 			while( _unitSelector.isInitialize == false )	yield return null;
 			

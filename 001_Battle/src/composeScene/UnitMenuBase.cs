@@ -64,7 +64,7 @@ namespace composeScene
 			_systemPanel = GameObject.Find("FrontPanel");
 
 			GameObject _2DUI = GameObject.Find("2DUI");
-			_shopButton = AttractInput.AttractUserInput.roa.SearchObject(_2DUI, "Btn_Shop_01");
+			_shopButton = AttractInput.AttractUserInput.Singleton.SearchObject(_2DUI, "Btn_Shop_01");
 			SetShopButtonActive(false);
 
 			SetupLayouts();
@@ -89,7 +89,7 @@ namespace composeScene
 					{
 						// PostRequest runs only once the network is idle, so it sees the results
 						// of the requests sent by StartRequest.
-						if (!NetworkManager.riy.IsRunning())
+						if (!NetworkManager.instance.IsRunning())
 						{
 							PostRequest();
 							_systemPhase = SystemPhase.WAIT;
@@ -100,7 +100,7 @@ namespace composeScene
 				// finish, and the only waiting on the network happens in REQUEST.
 				case SystemPhase.WAIT:
 					{
-						AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+						AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 
 						StartFadeIn();
 						break;
@@ -114,7 +114,7 @@ namespace composeScene
 							_systemPhase = SystemPhase.MAIN;
 							// Clears the flag that CreateUnitDetail sets, so input is handled
 							// again once the fade-in has finished.
-							AttractInput.AttractUserInput.roa.ࣉ = false;
+							AttractInput.AttractUserInput.Singleton.ࣉ = false;
 						}
 						break;
 					}
@@ -139,13 +139,13 @@ namespace composeScene
 							// confirmation are queued as requests and then sent together by
 							// StartRequest below. The error callback sets the rtb flag, and that
 							// flag keeps AFTER_REQUEST from moving on.
-							ComposeMgr.UnitComposeManager.ࡈ.ConfirmDeckChangeRequest();
+							ComposeMgr.UnitComposeManager.Instance.ConfirmDeckChangeRequest();
 							UnitDataInfo.ConfrimAlreadyReadRequest(delegate
 							{
-								ComposeMgr.UnitComposeManager.ࡈ.rtb = true;
-								ErrorDlgManager.rkm.SetError(string.Empty, 2, 3, null, 0);
+								ComposeMgr.UnitComposeManager.Instance.rtb = true;
+								ErrorDlgManager.instance.SetError(string.Empty, 2, 3, null, 0);
 							});
-							NetworkManager.riy.StartRequest();
+							NetworkManager.instance.StartRequest();
 							_systemPhase = SystemPhase.AFTER_REQUEST;
 						}
 						break;
@@ -157,10 +157,10 @@ namespace composeScene
 						// previous deck is backed up only after the new-character confirmation has
 						// finished. If a request failed, rtb stays set and the screen stays in
 						// this phase.
-						if (!NetworkManager.riy.IsRunning() && !ComposeMgr.UnitComposeManager.ࡈ.rtb)
+						if (!NetworkManager.instance.IsRunning() && !ComposeMgr.UnitComposeManager.Instance.rtb)
 						{
 							// 新キャラ確認が終わったのを受けてからバックアップを取る
-							ComposeMgr.UnitComposeManager.ࡈ.BackupPrevDeckData();
+							ComposeMgr.UnitComposeManager.Instance.BackupPrevDeckData();
 
 							_systemPhase = SystemPhase.AFTER_WAIT;
 						}
@@ -189,10 +189,10 @@ namespace composeScene
 		{
 			// In the editor debug mode the loading coroutine is skipped and the next Update goes
 			// straight to INIT.
-			if (AttractInput.AttractUserInput.roa.IsEditorDebug())
+			if (AttractInput.AttractUserInput.Singleton.IsEditorDebug())
 			{
 				_finishedLoad = true;
-				AttractInput.AttractUserInput.roa.StopLoading();
+				AttractInput.AttractUserInput.Singleton.StopLoading();
 				_systemPhase = SystemPhase.LOAD_RESOURCE;
 				return;
 			}
@@ -215,7 +215,7 @@ namespace composeScene
 		protected IEnumerator FinishedLoad()
 		{
 
-			yield return StartCoroutine(AttractInput.AttractUserInput.roa.WaitStopLoading());
+			yield return StartCoroutine(AttractInput.AttractUserInput.Singleton.WaitStopLoading());
 			_finishedLoad = true;
 			// Stops the outer Load coroutine, because a subclass override may still be waiting
 			// after this point. The flag is set first, so the LOAD_RESOURCE phase still moves on.
@@ -233,7 +233,7 @@ namespace composeScene
 		// 自動的に遷移するタイプの場合は不要
 		protected void StartRequest()
 		{
-			NetworkManager.riy.StartRequest();
+			NetworkManager.instance.StartRequest();
 			_systemPhase = SystemPhase.REQUEST;
 		}
 
@@ -263,7 +263,7 @@ namespace composeScene
 			}
 			if (_finishedByPushFutter)
 			{
-				AttractInput.AttractUserInput.roa.AllCharacterDataUnload();
+				AttractInput.AttractUserInput.Singleton.AllCharacterDataUnload();
 			}
 			Destroy(this);
 		}
@@ -319,7 +319,7 @@ namespace composeScene
 		protected void ShowSystemPanel()
 		{
 			_systemPanel.SetActive(true);
-			AttractInput.AttractUserInput.roa.InitHeaderInfo();
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 		}
 
 		protected void HideSystemPanel()
@@ -348,14 +348,14 @@ namespace composeScene
 			bool flg = gameObject.GetComponent<UnitMenuAliceDirectory>() != null;
 			if (!flg)
 			{
-				ComposeMgr.UnitComposeManager.ࡈ.SetCurrentTouch(unitId, UnitDataInfo.GetDataUnitId(unitId), 0, flg, true);
+				ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(unitId, UnitDataInfo.GetDataUnitId(unitId), 0, flg, true);
 				UnitDataInfo.SetupIsNew(unitId);
 			}
 			else
 			{
-				return CreateUnitDetailForDirectory(ComposeMgr.UnitComposeManager.ࡈ.GetCurrentTouchUnitId());
+				return CreateUnitDetailForDirectory(ComposeMgr.UnitComposeManager.Instance.GetCurrentTouchUnitId());
 			}
-			AttractInput.AttractUserInput.roa.ࣉ = true;
+			AttractInput.AttractUserInput.Singleton.ࣉ = true;
 
 			GameObject obj = new GameObject();
 
@@ -384,10 +384,10 @@ namespace composeScene
 				return false;
 			}
 
-			int openState = UserInfo.ࡈ.GetDirectoryOpenStateFromUnitId(unitId);
+			int openState = UserInfo.Instance.GetDirectoryOpenStateFromUnitId(unitId);
 			// Only an open state of 2 is passed as true to the last argument of SetCurrentTouch.
-			ComposeMgr.UnitComposeManager.ࡈ.SetCurrentTouch(0, unitId, 0, true, openState == 2);
-			AttractInput.AttractUserInput.roa.ࣉ = true;
+			ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(0, unitId, 0, true, openState == 2);
+			AttractInput.AttractUserInput.Singleton.ࣉ = true;
 
 			GameObject obj = new GameObject();
 
@@ -414,7 +414,7 @@ namespace composeScene
 
 			_objectManager.RepairBackup();
 
-			AttractInput.AttractUserInput.roa.ࣉ = false;
+			AttractInput.AttractUserInput.Singleton.ࣉ = false;
 
 			_unitDetail = null;
 
@@ -468,7 +468,7 @@ namespace composeScene
 		}
 		private void ReleaseUIResources()
 		{
-			AttractInput.AttractUserInput.roa.AllUIDataUnload();
+			AttractInput.AttractUserInput.Singleton.AllUIDataUnload();
 			// Runs after AllUIDataUnload, so the assets that call released can be reclaimed.
 			Resources.UnloadUnusedAssets();
 		}

@@ -112,7 +112,7 @@ namespace composeScene
 					continue;
 				}
 				
-				AttractInput.AttractUserInput.instance.Load();
+				AttractInput.AttractUserInput.Singleton.Load();
 				
 				layout.isLoading = true;
 				layout.LoadResource();
@@ -140,7 +140,7 @@ namespace composeScene
 		{
 			this.SetActive(false);
 			
-			AttractInput.AttractUserInput.instance.SetHeaderText(g_db.UIMessageTable.get_header(156));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(156));
 			
 			_layoutNowUnit.SetVisibility(true);
 			_layoutNowUnit.SetCallPushButton(PushEvolutionButton);
@@ -227,7 +227,7 @@ namespace composeScene
 				this.SetActive(true);
 			}
 			
-			AttractInput.AttractUserInput.instance.isBusy = false;
+			AttractInput.AttractUserInput.Singleton.isBusy = false;
 		}
 		
 		protected override void Main()
@@ -239,7 +239,7 @@ namespace composeScene
 			case Phase.RETURN_DETAIL:
 				NetworkManager.instance.StartRequest();
 				
-				AttractInput.AttractUserInput.instance.isBusy = true;
+				AttractInput.AttractUserInput.Singleton.isBusy = true;
 				
 				_phase = Phase.REQUEST_UNIT_LIST;
 				break;
@@ -258,7 +258,7 @@ namespace composeScene
 					_layoutHaveUnitList.SetEvolutionCount(_prevHaveUnitIconCount);
 					_layoutHaveUnitList.SetSelectedIconCallback(CallbackSelectedActiveIcon);
 					
-					AttractInput.AttractUserInput.instance.isBusy = false;
+					AttractInput.AttractUserInput.Singleton.isBusy = false;
 					
 					this.SetActive(true);
 					
@@ -351,7 +351,7 @@ namespace composeScene
 		{
 			int typeId = g_db.UnitParam.get_evolutionType(unitId);
 			int needElixir = g_db.EvolutionType.get_needElixir(typeId);
-			int haveElixir = UserInfo.instance.GetElixir();
+			int haveElixir = UserInfo.Instance.GetElixir();
 			
 			// True when the player has enough elixir. Despite the name, having exactly the needed
 			// amount passes.
@@ -496,7 +496,7 @@ namespace composeScene
 				_layoutEffect.LoadResource();
 			}
 			
-			AttractInput.AttractUserInput.instance.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.isBusy = true;
 			
 			_phase = Phase.REQUEST_EVOL;
 		}
@@ -524,7 +524,7 @@ namespace composeScene
 				yield return StartCoroutine(_layoutEffect.Initialize());
 			}
 			
-			ComposeMgr.UnitComposeManager.instance.SetCurrentTouch(data.touchType, data.unitId, 0, false, true);
+			ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(data.touchType, data.unitId, 0, false, true);
 			
 			_layoutNowUnit.SetVisibility(false);
 			_layoutHaveUnitList.SetVisibility(false);
@@ -707,7 +707,7 @@ namespace composeScene
 				return;
 			}
 			
-			if (AttractInput.AttractUserInput.instance.isBusy)
+			if (AttractInput.AttractUserInput.Singleton.isBusy)
 			{
 				return;
 			}
@@ -719,7 +719,7 @@ namespace composeScene
 				return;
 			}
 			
-			AttractInput.AttractUserInput.instance.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.isBusy = true;
 			
 			StartFadeOut();
 		}

@@ -47,7 +47,7 @@ namespace composeScene
 					continue;
 				}
 				
-				AttractInput.AttractUserInput.instance.Load();
+				AttractInput.AttractUserInput.Singleton.Load();
 				
 				layout.LoadResource();
 				
@@ -73,7 +73,7 @@ namespace composeScene
 		{
 			SetActive(false);
 
-			AttractInput.AttractUserInput.instance.SetHeaderText(g_db.UIMessageTable.get_header(158));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(158));
 			
 			// Waits for any pending network request before filling the layouts, which rely on the
 			// current user data.
@@ -165,7 +165,7 @@ namespace composeScene
                 {
                     // The header is refreshed because the fetched data can change the values it
                     // shows.
-                    AttractInput.AttractUserInput.instance.InitHeaderInfo();
+                    AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 
 					_layoutDetail.SetVisibility(true);
 					_layoutIcon.SetVisibility(true);
@@ -270,7 +270,7 @@ namespace composeScene
 				return;
 			}
 
-			if (AttractInput.AttractUserInput.instance.isBusy)
+			if (AttractInput.AttractUserInput.Singleton.isBusy)
 			{
 				return;
 			}
@@ -280,7 +280,7 @@ namespace composeScene
 				return;
 			}
 			
-			AttractInput.AttractUserInput.instance.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.isBusy = true;
 			
 			StartFadeOut();
 		}

@@ -59,7 +59,7 @@ namespace composeScene
 			foreach (var layout in layouts){
 				if (layout.isLoadCompleted) continue;
 				
-				AttractInput.AttractUserInput.Request_FadePanel.Load();
+				AttractInput.AttractUserInput.Singleton.Load();
 				layout.LoadResource();
 				yield return null;
 				while (! layout.isLoadCompleted){
@@ -91,11 +91,11 @@ namespace composeScene
 			}
 			
 			// 持ってる数取得
-			NetworkManager.request_sender.StartRequest();
+			NetworkManager.instance.StartRequest();
 			
 			// The stock list is filled only after the request ends; reading the hashtable sooner
 			// could yield stale counts.
-			while(NetworkManager.request_sender.IsRunning()){
+			while(NetworkManager.instance.IsRunning()){
 				yield return null;
 			}
 			
@@ -107,7 +107,7 @@ namespace composeScene
 			_layout.initMedals(n_medalStock);
 
 			// 持ってる枚数から現在枚数を適用
-			AttractInput.AttractUserInput.Request_FadePanel.SetHeaderText(g_db.UIMessageTable.get_header(154));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(154));
 			_layout.SetVisibility(true);
 			
 			// Waits for the component's object to become active and then one frame more before the
@@ -129,7 +129,7 @@ namespace composeScene
 		protected override void PostFadeIn (){
 			base.PostFadeIn();
 			SetActive(true);
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.InputHold = false;
 		}
 	
 		protected override void Main (){
@@ -168,8 +168,8 @@ namespace composeScene
 		
 		protected override void OnClickReturn (){
 			if(!IsActive())		return;
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true) return ;
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
+			AttractInput.AttractUserInput.Singleton.InputHold = true ;
 			
 			StartFadeOut() ;
 		}
@@ -177,8 +177,8 @@ namespace composeScene
 		// convert Button Yes
 		private void convertButtonY(){
 			// 処理に重なりがあったら加える処理を行わない
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true) return ;
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
+			AttractInput.AttractUserInput.Singleton.InputHold = true ;
 			if(_phase != Phase.NONE){
 				return;
 			}
@@ -198,13 +198,13 @@ namespace composeScene
 			else{
 				// ×エラーリアクション
 				_layout.CreateErrorDialog(delegate(){
-					AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;
+					AttractInput.AttractUserInput.Singleton.InputHold = false;
 					SetActive(true);
 				});
 				_dlgCM.FrameOut();
 				// On refusal the dim screen is removed here, because the request coroutine that
 				// would remove it never starts.
-				AttractInput.AttractUserInput.Request_FadePanel.DeleteFadeOut("FADE_SCREEN");
+				AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 			}
 		}
 		
@@ -226,20 +226,20 @@ namespace composeScene
 		}
 		
 		private void Failed(){
-			ErrorDlgManager.Instance.SetError(string.Empty, 2, 3, null, 0);
+			ErrorDlgManager.instance.SetError(string.Empty, 2, 3, null, 0);
 		}
 		
 		
 		// convert Button No
 		private void convertButtonN(){
 			// 処理に重なりがあったら加える処理を行わない
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true) return ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
 			
 			_dlgCM.SetOtherButtonActive(true);
 			_layout.ReSetButtonEffect(n_medalStock);
 			// フェードアウトで消去
 			_dlgCM.FrameOut();
-			AttractInput.AttractUserInput.Request_FadePanel.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 			// The list is turned back on only in Main, after the fade-out finishes.
 			_phase = Phase.DLG_FADEOUT_WAIT;
 		}
@@ -249,8 +249,8 @@ namespace composeScene
 		private void convertMedal(GameObject _go){
 			// 処理に重なりがあったら加える処理を行わない
 			if(!IsActive()) return ;
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true) return ;
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
+			AttractInput.AttractUserInput.Singleton.InputHold = true ;
 			// The button named "Btn_Medal_3" gives _index 2; a name without a number after the
 			// prefix throws a FormatException.
 			_index				= int.Parse(_go.gameObject.name.Replace("Btn_Medal_", string.Empty)) - 1;
@@ -261,7 +261,7 @@ namespace composeScene
 			// マメット数が上限を超えなかったら通信
 			if(n_medalStock[_targetItemNum] + _addCount <= _limitCount){
 				_dlgCM = _objectManager.layout_dlgConfirmMedals;
-				AttractInput.AttractUserInput.Request_FadePanel.CreateFadeOut("2DUI/dlgPanel", 1.0f, 0.7f, "FADE_SCREEN");
+				AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1.0f, 0.7f, "FADE_SCREEN");
 				
 				_dlgCM.SetVisibility(true);
 
@@ -270,7 +270,7 @@ namespace composeScene
 			else{
 				// ×エラーリアクション　「これ以上できません」
 				_layout.CreateErrorDialog(delegate(){
-					AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;
+					AttractInput.AttractUserInput.Singleton.InputHold = false;
 					SetActive(true);
 				});
 			}
@@ -279,25 +279,25 @@ namespace composeScene
 			// on.
 			SetActive(false);
 			// The hold is released at once so the dialog's own buttons can take input.
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.InputHold = false;
 		}
 		
 		// マメット交換リクエスト
 		private IEnumerator RegisterConvert(){
-			NetworkManager.request_sender.RegisterClient(new NHandleExChangeEvoMaterial(this, _medalList[_index], Success, Failed));
-			NetworkManager.request_sender.StartRequest();
+			NetworkManager.instance.RegisterClient(new NHandleExChangeEvoMaterial(this, _medalList[_index], Success, Failed));
+			NetworkManager.instance.StartRequest();
 			// Set after the request starts, so _phase is never NONE while a trade is running;
 			// Success puts it back.
 			_phase = Phase.REQUEST_EXCHANGE_EVO_ITEM;
 			
-			while(NetworkManager.request_sender.IsRunning()){
+			while(NetworkManager.instance.IsRunning()){
 				yield return null;
 			}
 			// Runs whether the request succeeded or failed, so the screen never stays locked.
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;	
+			AttractInput.AttractUserInput.Singleton.InputHold = false;	
 			
 			_dlgCM.FrameOut();
-			AttractInput.AttractUserInput.Request_FadePanel.DeleteFadeOut("FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 			SetActive(true);
 		}
 		

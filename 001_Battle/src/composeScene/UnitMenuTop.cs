@@ -25,7 +25,7 @@ namespace composeScene
 			foreach (var layout in _layouts){
 				if (layout.isLoadCompleted) continue;
 				
-				AttractInput.AttractUserInput.Request_FadePanel.Load();
+				AttractInput.AttractUserInput.Singleton.Load();
 				layout.isLoading = true;
 				layout.LoadResource();
 				yield return null;
@@ -42,7 +42,7 @@ namespace composeScene
 		
 		
 		protected override IEnumerator Initialize(){
-			AttractInput.AttractUserInput.Request_FadePanel.SetHeaderText(g_db.UIMessageTable.get_header(152));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(152));
 			
 			// Objects left by the previous submenu are cleared before this layout is shown.
 			_objectManager.AllCleanObject();
@@ -73,7 +73,7 @@ namespace composeScene
 		
 		protected override void PostFadeIn (){
 			_layout.SetActive(true);
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.InputHold = false;
 			SetActive(true);
 		}
 		
@@ -131,7 +131,7 @@ namespace composeScene
 		}
 		
 		private void SelectedItem(int index){
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true)	return ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true)	return ;
 			// Presses count only in the MAIN phase, so a press during fade-in or fade-out is
 			// ignored.
 			if(_systemPhase != SystemPhase.MAIN)												return ;
@@ -157,12 +157,12 @@ namespace composeScene
 		}
 		
 		protected override void OnClickReturn (){
-			if(AttractInput.AttractUserInput.Request_FadePanel.InputHold == true)	return ;
+			if(AttractInput.AttractUserInput.Singleton.InputHold == true)	return ;
 			if(_systemPhase != SystemPhase.MAIN)												return ;
 			
 			// The hold is set before fade-out so other presses are dropped while leaving; since
 			// _menu_id stays -1, Finish goes to "Mypage".
-			AttractInput.AttractUserInput.Request_FadePanel.InputHold = true ;
+			AttractInput.AttractUserInput.Singleton.InputHold = true ;
 			_layout.SetActive(false);
 			
 			// 1つ前のメニューに戻る

@@ -57,7 +57,7 @@ namespace composeScene
             GameObject root = GameObject.Find("2DUI");
             GameObject parent = SearchObject(root, "dlgPanel");
 
-            GameObject obj = AttractInput.AttractUserInput.global.CreateObjectFromTableNoParent(95);
+            GameObject obj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(95);
 
             obj.name = "UnitTransferDlg";
             obj.transform.parent = parent.transform;
@@ -74,7 +74,7 @@ namespace composeScene
             for (int count = 0; count < 10; count++)
             {
                 parent = SearchObject(_dlgObj, "BB_Unit_Icon_Set_" + (count + 1).ToString("D03"));
-                obj = AttractInput.AttractUserInput.global.CreateObjectFromTableNoParent(63);
+                obj = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(63);
 
                 //位置補正
                 obj.transform.parent = parent.transform;
@@ -155,7 +155,7 @@ namespace composeScene
             switch (this.nowType)
             {
                 case ICON_LEVEL_TYPE:
-                    dispIcon.SetLevel(true, AttractInput.AttractUserInput.global.NumberNumData(lv), (lv >= maxLv), true);
+                    dispIcon.SetLevel(true, AttractInput.AttractUserInput.Singleton.NumberNumData(lv), (lv >= maxLv), true);
                     dispIcon.PlayLevel();
                     break;
 
@@ -188,7 +188,7 @@ namespace composeScene
             var rarity = g_db.UnitParam.get_rarity(unitId);
 
             dispIcon.SetRarity(false, rarity);
-            dispIcon.SetLevel(false, AttractInput.AttractUserInput.global.NumberNumData(lv), (lv >= maxLv), true);
+            dispIcon.SetLevel(false, AttractInput.AttractUserInput.Singleton.NumberNumData(lv), (lv >= maxLv), true);
             dispIcon.DisApearRarity();
             dispIcon.DisApearLevelforTween();
         }

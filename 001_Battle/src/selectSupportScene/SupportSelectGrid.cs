@@ -757,8 +757,8 @@ namespace selectSupportScene
 		{
 			// The directory number is looked up through the UserInfo singleton, so that instance
 			// has to be available whenever a sort runs.
-			int a_type = UserInfo.SingleInstance.GetDirectoryNo (a.leader.unitId);		
-			int b_type = UserInfo.SingleInstance.GetDirectoryNo (b.leader.unitId);
+			int a_type = UserInfo.Instance.GetDirectoryNo (a.leader.unitId);		
+			int b_type = UserInfo.Instance.GetDirectoryNo (b.leader.unitId);
 			
 			if (isDesc) {
 				return(b_type.CompareTo (a_type));

@@ -67,31 +67,31 @@ namespace Common.Item
 			switch (item_type)
 			{
 				case 1:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = g_db.ItemParam.IconSpriteName(31);
 					return;
 				case 2:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = g_db.ItemParam.IconSpriteName(item_id);
 					return;
 				case 3:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(g_db.UnitParam.faceAtlasLabel(item_id));
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.faceAtlasLabel(item_id));
 					sprite_name = g_db.UnitParam.faceIconName(item_id);
 					return;
 				case 4:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = g_db.ItemParam.IconSpriteName(32);
 					return;
 				case 5:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = g_db.ItemParam.IconSpriteName(33);
 					return;
 				case 6:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = "Chr_Face_nayu";
 					return;
 				case 10:
-					atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 					sprite_name = g_db.ItemParam.IconSpriteName(30);
 					return;
 				default:
@@ -110,14 +110,14 @@ namespace Common.Item
 			int showIconItemId = g_db.QuestParam.showIconItemId(quest_id);
 			if (showIconUnitId != 0)
 			{
-				atlas = AttractInput.AttractUserInput.roa.GetAtlas(g_db.UnitParam.faceAtlasLabel(showIconUnitId));
+				atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.faceAtlasLabel(showIconUnitId));
 				sprite_name = g_db.UnitParam.faceIconName(showIconUnitId);
 				item_type = 3;
 				return;
 			}
 			if (showIconItemId != 0)
 			{
-				atlas = AttractInput.AttractUserInput.roa.GetAtlas(343);
+				atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
 				sprite_name = g_db.ItemParam.IconSpriteName(showIconItemId);
 				item_type = 4;
 				return;

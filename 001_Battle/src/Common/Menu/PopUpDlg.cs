@@ -62,10 +62,10 @@ class PopUpDlg : MonoBehaviour {
 	{
 		m_State = POPUPSTATE.INIT;
 
-		if( AttractInput.AttractUserInput.pInstance !=null)
+		if( AttractInput.AttractUserInput.Singleton !=null)
 		{
-			AttractInput.AttractUserInput.pInstance.SettingRodinFont(this.gameObject);
-			AttractInput.AttractUserInput.pInstance.CreateFadeOut("2DUI/dlgPanel", 1, 0.6f, "FADE_SCREEN");
+			AttractInput.AttractUserInput.Singleton.SettingRodinFont(this.gameObject);
+			AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.6f, "FADE_SCREEN");
 
 		}
 		else if (UIMgr.BattleUIManager.uInstance != null)
@@ -201,9 +201,9 @@ class PopUpDlg : MonoBehaviour {
 			if((!m_TweenAlpha.enabled)&&(!m_TweenScale.enabled))
 			{
 
-				if( AttractInput.AttractUserInput.pInstance !=null)
+				if( AttractInput.AttractUserInput.Singleton !=null)
 				{
-					AttractInput.AttractUserInput.pInstance.DeleteFadeOut( "FADE_SCREEN" );
+					AttractInput.AttractUserInput.Singleton.DeleteFadeOut( "FADE_SCREEN" );
 				}
 				else if (UIMgr.BattleUIManager.uInstance != null)
 				{

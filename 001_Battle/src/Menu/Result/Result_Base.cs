@@ -60,7 +60,7 @@ namespace Menu.Result
                 case STATE_PHASE.INIT:
                     // The request is posted only once no other network activity is running; until
                     // then this check repeats every frame.
-                    if (NetworkManager.riy.IsRunning() == false)
+                    if (NetworkManager.instance.IsRunning() == false)
                     {
                         PostRequest();
                         _statePhase = STATE_PHASE.WAIT;
@@ -87,7 +87,7 @@ namespace Menu.Result
                     if (_loadEnd && !_initEnd)
                     {
                         _initEnd = true;
-                        AttractInput.AttractUserInput.roa.ࣉ = false;
+                        AttractInput.AttractUserInput.Singleton.ࣉ = false;
                     }
                     
                     // Main runs every frame until a subclass calls StartFadeOut.
@@ -120,7 +120,7 @@ namespace Menu.Result
         //リザルトアセットの読み込みの処理
         protected virtual IEnumerator Initialize()
         {
-            AttractInput.AttractUserInput.roa.Load();
+            AttractInput.AttractUserInput.Singleton.Load();
 
             // _objList has one slot per asset id, and Finish and AllPlayReverseObject index it
             // with the same range.
@@ -143,7 +143,7 @@ namespace Menu.Result
 
             _loadEnd = true;
             
-            AttractInput.AttractUserInput.roa.StopLoading();
+            AttractInput.AttractUserInput.Singleton.StopLoading();
         }
 
         protected virtual void PostRequest() { }

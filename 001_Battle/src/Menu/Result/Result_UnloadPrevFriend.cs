@@ -14,20 +14,20 @@ namespace Menu.Result
 		{
 			// Bundles are unloaded only on device builds. The editor debug path loads raw objects
 			// and has nothing to release.
-			if( !AttractUserInput.Instance.IsEditorDebug() )
+			if( !AttractUserInput.Singleton.IsEditorDebug() )
 			{
-				AttractUserInput.Instance.Load();
+				AttractUserInput.Singleton.Load();
 				
 				// キャラクター絵を削除
-				AttractUserInput.Instance.GetUIBundle().AllCharacterDataUnload();
+				AttractUserInput.Singleton.GetUIBundle().AllCharacterDataUnload();
 
                 List<int> unloadlist = TBsingletonMonoBehaviour<ResultMain>.Instance.UnloadResourceList;
 
                 // Each id in the list releases both its textures and its bundle object.
                 for (int i = 0; i < unloadlist.Count; i++)
                 {
-                    AttractUserInput.Instance.GetUIBundle().TextureListUnload(unloadlist[i]);
-                    AttractUserInput.Instance.GetUIBundle().BundleObjectUnload(unloadlist[i]);
+                    AttractUserInput.Singleton.GetUIBundle().TextureListUnload(unloadlist[i]);
+                    AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(unloadlist[i]);
                 }
 
                 // Runs after the explicit unloads, so the assets they freed are the ones
@@ -82,7 +82,7 @@ namespace Menu.Result
 		// 終了
 		public override void Finish()
 		{
-			AttractUserInput.Instance.StopLoading();
+			AttractUserInput.Singleton.StopLoading();
 
             // After this screen, the result flow always moves to the friend-invite layout.
             TBsingletonMonoBehaviour<ResultMain>.Instance.SetNextLayout(ResultMain.RESULTLAYOUT_STATE.FRIEND_INVITE); 

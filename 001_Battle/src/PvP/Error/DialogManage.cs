@@ -37,7 +37,7 @@ namespace PvP.Error
                         dlg.SetClickCallback((s) =>
                         {
                             dlg.Close();
-                            AttractInput.AttractUserInput.Instance.DeleteFadeOut("FADE_SCREEN");
+                            AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
                         });
                         dlg.SetCloseCallback(() =>
                         {
@@ -68,7 +68,7 @@ namespace PvP.Error
                         dlg.SetClickCallback((s) =>
                         {
                             dlg.Close();
-                            AttractInput.AttractUserInput.Instance.DeleteFadeOut("FADE_SCREEN");
+                            AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
                         });
                         dlg.SetCloseCallback(() =>
                         {
@@ -104,7 +104,7 @@ namespace PvP.Error
             {
                 while (true)
                 {
-                    if (!ErrorDlgManager.Instance.IsRegisteredError())
+                    if (!ErrorDlgManager.instance.IsRegisteredError())
                     {
                         break;
                     }

@@ -18,7 +18,7 @@ namespace PvP.Menu
 
 		public static global::PvP.Menu.DialogManage CreateComponent()
 		{
-			global::UnityEngine.GameObject gameObject = global::AttractInput.AttractUserInput.roa.CreateObjectFromTable(311);
+			global::UnityEngine.GameObject gameObject = global::AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(311);
 			gameObject.SetActive(true);
 			return gameObject.AddComponent<global::PvP.Menu.DialogManage>();
 		}
@@ -160,12 +160,12 @@ namespace PvP.Menu
 
 		private void ShowFade()
 		{
-			global::AttractInput.AttractUserInput.roa.CreateFadeOut("2DUI/dlgPanel", 0, 0.7f, "FADE_SCREEN");
+			global::AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 0, 0.7f, "FADE_SCREEN");
 		}
 
 		public void HideFade()
 		{
-			global::AttractInput.AttractUserInput.roa.DeleteFadeOut("FADE_SCREEN");
+			global::AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
 		}
 	}
 }

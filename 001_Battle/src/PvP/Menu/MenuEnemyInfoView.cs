@@ -59,7 +59,7 @@ namespace PvP.Menu
 		public static MenuEnemyInfoView CreateComponent(SceneManager scene_manager)
 		{
 			
-			GameObject create_object = AttractInput.AttractUserInput.instance.CreateObjectFromTable(CanvasData.ID.P_BATTLE_INFO);
+			GameObject create_object = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(CanvasData.ID.P_BATTLE_INFO);
 			create_object.SetActive(true);
 
 			MenuEnemyInfoView result = create_object.AddComponent<MenuEnemyInfoView>().SetupManager<MenuEnemyInfoView>(scene_manager);
@@ -117,7 +117,7 @@ namespace PvP.Menu
 
 			_obj_mdl_info_parent = transform.parent.gameObject;
 
-			_obj_mdl = AttractInput.AttractUserInput.instance.CreateObjectFromTable(CanvasData.ID.P_BTL_ICON_MDL);
+			_obj_mdl = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(CanvasData.ID.P_BTL_ICON_MDL);
 
 			SetupFixedMessageArray(fixed_message_array);
 

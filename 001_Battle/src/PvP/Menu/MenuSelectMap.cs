@@ -61,7 +61,7 @@ namespace PvP.Menu
 
 		public static MenuSelectMap CreateComponent(SceneManager manager)
 		{
-			GameObject gameObject = AttractUserInput.Instance.CreateObjectFromTable(305);
+			GameObject gameObject = AttractUserInput.Singleton.CreateObjectFromTable(305);
 			gameObject.SetActive(true);
 			return gameObject.AddComponent<MenuSelectMap>().SetupManager<MenuSelectMap>(manager);
 		}
@@ -256,7 +256,7 @@ namespace PvP.Menu
 						index += _waveNum;
 					}
 					UISprite component = gameObject.GetComponent<UISprite>();
-					component.atlas = AttractUserInput.Instance.GetAtlas(captureAtlasLabel);
+					component.atlas = AttractUserInput.Singleton.GetAtlas(captureAtlasLabel);
 					component.spriteName = _mapCutSprite[index];
 				}
 				else

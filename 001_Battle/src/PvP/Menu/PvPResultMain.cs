@@ -127,7 +127,7 @@ namespace PvP.Menu
             }
 
             // ※ロード中の表示準備が終わっていない場合はここで待機
-            while (AttractUserInput.Instance == null)
+            while (AttractUserInput.Singleton == null)
             {
                 yield return null;
             }
@@ -138,12 +138,12 @@ namespace PvP.Menu
             // Initialize.
             _fadeoutCtrl.CreateFadeOutCustom("2DUI/dlgPanel", 100, 0.0f, float.PositiveInfinity, 1.0f, Color.black);
 
-            AttractUserInput.Instance.Initialize();
+            AttractUserInput.Singleton.Initialize();
 
-            AttractUserInput.Instance.Load();
+            AttractUserInput.Singleton.Load();
 
             // ※基本UIの読み込み中はここで待機
-            while (NetworkManager.Instance == null)
+            while (NetworkManager.instance == null)
             {
                 yield return null;
             }
@@ -154,7 +154,7 @@ namespace PvP.Menu
             // フレーム演出の初期化
             yield return StartCoroutine(this.Initialize());
 
-            AttractUserInput.Instance.StopLoading();
+            AttractUserInput.Singleton.StopLoading();
 
             _fadeoutCtrl.DeleteFade();
             _fadeoutCtrl = null;
@@ -228,12 +228,12 @@ namespace PvP.Menu
         {
             // Table 289 is the screen root; every later SearchObject call in this class looks
             // beneath it.
-            _objBase = AttractUserInput.Instance.CreateObjectFromTable(289);
+            _objBase = AttractUserInput.Singleton.CreateObjectFromTable(289);
             _tutorialObj = BaseComponent.SearchObject(_objBase, "Font_TouchScreen");
 
-            GameObject bg = AttractUserInput.Instance.CreateObjectFromTable(166);
+            GameObject bg = AttractUserInput.Singleton.CreateObjectFromTable(166);
             Transform bgBody = bg.transform.Find("Bg_001");
-            GameObject atlas = AttractUserInput.Instance.CreateObjectFromTable(365);
+            GameObject atlas = AttractUserInput.Singleton.CreateObjectFromTable(365);
             bgBody.GetComponent<UISprite>().atlas = atlas.GetComponent<UIAtlas>();
             bgBody.GetComponent<UISprite>().spriteName = "Bg_Scenario_016";
 
@@ -322,7 +322,7 @@ namespace PvP.Menu
             // lose text, and 11 is the tap prompt.
             _tweenController.RegisterTweenAnimations(_objBase, 1, false, true);
 
-            AttractUserInput.Instance.SettingRodinFont(_objBase);
+            AttractUserInput.Singleton.SettingRodinFont(_objBase);
             base.Initialize();
         }
 

@@ -29,7 +29,7 @@ namespace composeScene.Layout
 				if (level < lvMax)
 				{
 					nextLvObject.SetActive(false);
-					int[] value = AttractInput.AttractUserInput.AUI.NumberNumData(level);
+					int[] value = AttractInput.AttractUserInput.Singleton.NumberNumData(level);
 					UnitLayoutBase.UpdateNumberSprite(numObject, value, prefix, numKey);
 					return;
 				}
@@ -133,7 +133,7 @@ namespace composeScene.Layout
 					GameObject gameObject = null;
 					Root = rootObject;
 					gameObject = UnitLayoutBase.SearchObject(rootObject, "BB_UC_UnitStatus_Set_01");
-					statusObject = AttractInput.AttractUserInput.AUI.CreateObjectFromTableNoParent(88);
+					statusObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(88);
 					// The prefab's own scale is kept across reparenting, since changing the parent
 					// alone would rescale it to the new parent's space.
 					Vector3 localScale = statusObject.transform.localScale;
@@ -143,7 +143,7 @@ namespace composeScene.Layout
 					status = statusObject.AddComponent<UnitStatusSetter>();
 					status.Initialize();
 					gameObject = UnitLayoutBase.SearchObject(rootObject, "BB_UnitIcon_001");
-					iconObject = AttractInput.AttractUserInput.AUI.CreateObjectFromTableNoParent(63);
+					iconObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(63);
 					localScale = iconObject.transform.localScale;
 					iconObject.transform.parent = gameObject.transform;
 					iconObject.transform.localPosition = Vector3.zero;
@@ -234,9 +234,9 @@ namespace composeScene.Layout
 						dispLevel = UnitDataInfo.GetDataLevel(keyID);
 						dispLevelMax = GetLimitLevel(dataUnitId);
 						int baseUnitHpParameter = UnitDataCalculation.CalcHpGrowthParam(dataUnitId, dispLevel);
-						status.SetHP(true, AttractInput.AttractUserInput.AUI.NumberNumData(baseUnitHpParameter));
+						status.SetHP(true, AttractInput.AttractUserInput.Singleton.NumberNumData(baseUnitHpParameter));
 						int baseUnitAtkParameter = UnitDataCalculation.CalcViewAtkValueGrowthParam(dataUnitId, dispLevel);
-						status.SetAtk(true, AttractInput.AttractUserInput.AUI.NumberNumData(baseUnitAtkParameter));
+						status.SetAtk(true, AttractInput.AttractUserInput.Singleton.NumberNumData(baseUnitAtkParameter));
 						status.SetEquip(true);
 						status.SetLevel(false);
 						int weapons = g_db.UnitParam.get_weapons(dataUnitId, 0);
@@ -251,7 +251,7 @@ namespace composeScene.Layout
 						component.ExecSelect = execSelect;
 						int rarity = g_db.UnitParam.get_rarity(dataUnitId);
 						int dataCharisma = UnitDataInfo.GetDataCharisma(this.keyID);
-						icon.SetCharisma(true, AttractInput.AttractUserInput.AUI.NumberNumData(dataCharisma));
+						icon.SetCharisma(true, AttractInput.AttractUserInput.Singleton.NumberNumData(dataCharisma));
 						icon.DisApearCharisma();
 						icon.SetRarity(true, rarity);
 						icon.DisApearRarity();
@@ -283,12 +283,12 @@ namespace composeScene.Layout
 					// 10 shows 10, not 13.
 					int num = Mathf.Min(ht_bonus_max, hPBonus + addHp);
 					int bonusStatus = ConfirmBonusStatus(hPBonus, addHp, ht_bonus_max);
-					status.SetHPBonus(true, AttractInput.AttractUserInput.AUI.NumberNumData(num), bonusStatus);
+					status.SetHPBonus(true, AttractInput.AttractUserInput.Singleton.NumberNumData(num), bonusStatus);
 					int aTKBonus = UnitDataInfo.GetATKBonus(keyID);
 					int at_bonus_max = g_db.UnitParam.get_at_bonus_max(dataUnitId);
 					int num2 = Mathf.Min(at_bonus_max, aTKBonus + addAtk);
 					int bonusStatus2 = ConfirmBonusStatus(aTKBonus, addAtk, at_bonus_max);
-					status.SetAtkBonus(true, AttractInput.AttractUserInput.AUI.NumberNumData(num2), bonusStatus2);
+					status.SetAtkBonus(true, AttractInput.AttractUserInput.Singleton.NumberNumData(num2), bonusStatus2);
 				}
 
 				/// <summary>
@@ -462,7 +462,7 @@ namespace composeScene.Layout
 		public override IEnumerator Initialize()
 		{
 			GameObject rootObject = GameObject.Find("2DUI");
-			GameObject unitLayoutObject = AttractInput.AttractUserInput.AUI.CreateObjectFromTable(93);
+			GameObject unitLayoutObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(93);
 			unitLayoutObject.transform.parent = rootObject.transform;
 			sceneObject = unitLayoutObject;
 			UnitLayoutBase.AttachFont(sceneObject);

@@ -162,27 +162,27 @@ namespace composeScene.Layout
 			int unitAlphaLabel = g_db.UIParam.get_atlasComponent(uiLabel, 2);
 			if (uiLabel > 0)
 			{
-				if (!AttractInput.AttractUserInput.AUI.IsLoaded(unitTexLabel))
+				if (!AttractInput.AttractUserInput.Singleton.IsLoaded(unitTexLabel))
 				{
-					TBassetBundleHandle handle = AttractInput.AttractUserInput.AUI.GetUIBundle().AddBundleLoad(unitTexLabel);
+					TBassetBundleHandle handle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitTexLabel);
 					yield return StartCoroutine(handle.Wait());
-					Texture2D bundleTex = AttractInput.AttractUserInput.AUI.GetUIBundle().CreateBundleObjectFromTable(unitTexLabel) as Texture2D;
-					AttractInput.AttractUserInput.AUI.AddTextureList(unitTexLabel, bundleTex);
-					AttractInput.AttractUserInput.AUI.GetUIBundle().BundleObjectUnload(unitTexLabel);
+					Texture2D bundleTex = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(unitTexLabel) as Texture2D;
+					AttractInput.AttractUserInput.Singleton.AddTextureList(unitTexLabel, bundleTex);
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(unitTexLabel);
 				}
-				if (!AttractInput.AttractUserInput.AUI.IsLoaded(unitAlphaLabel))
+				if (!AttractInput.AttractUserInput.Singleton.IsLoaded(unitAlphaLabel))
 				{
-					TBassetBundleHandle handle = AttractInput.AttractUserInput.AUI.GetUIBundle().AddBundleLoad(unitAlphaLabel);
+					TBassetBundleHandle handle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(unitAlphaLabel);
 					yield return StartCoroutine(handle.Wait());
-					Texture2D bundleTex = AttractInput.AttractUserInput.AUI.GetUIBundle().CreateBundleObjectFromTable(unitAlphaLabel) as Texture2D;
-					AttractInput.AttractUserInput.AUI.AddTextureList(unitAlphaLabel, bundleTex);
-					AttractInput.AttractUserInput.AUI.GetUIBundle().BundleObjectUnload(unitAlphaLabel);
+					Texture2D bundleTex = AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(unitAlphaLabel) as Texture2D;
+					AttractInput.AttractUserInput.Singleton.AddTextureList(unitAlphaLabel, bundleTex);
+					AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(unitAlphaLabel);
 				}
-				if (!AttractInput.AttractUserInput.AUI.IsLoaded(uiLabel))
+				if (!AttractInput.AttractUserInput.Singleton.IsLoaded(uiLabel))
 				{
-					TBassetBundleHandle handle = AttractInput.AttractUserInput.AUI.GetUIBundle().AddBundleLoad(uiLabel);
+					TBassetBundleHandle handle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(uiLabel);
 					yield return StartCoroutine(handle.Wait());
-					AttractInput.AttractUserInput.AUI.SetAtlasMaterial(uiLabel, 3);
+					AttractInput.AttractUserInput.Singleton.SetAtlasMaterial(uiLabel, 3);
 				}
 			}
 			if (unitIdQueue.Count <= 0)

@@ -23,13 +23,13 @@ namespace composeScene.Layout
 
             chr.name = "Layout_EventUnitView";
             this.root = chr;
-            var charaSet = AttractUserInput.roa.CreateObjectFromTableNoParent(0xa8);
+            var charaSet = AttractUserInput.Singleton.CreateObjectFromTableNoParent(0xa8);
 
             // The set is created without a parent and attached here, so its local position is
             // reset to zero after reparenting.
             charaSet.transform.parent = chr.transform.FindChild("Chr_001");
             TBtransform.SetLocalPositionXYZ(charaSet.transform, 0f, 0f, 0f);
-            UIAtlas iconAtlas = AttractUserInput.roa.GetAtlas(0x192);
+            UIAtlas iconAtlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var chrSprite = charaSet.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
             chrSprite.GetComponent<UISprite>().qug = iconAtlas;
@@ -52,7 +52,7 @@ namespace composeScene.Layout
         {
             var set = this.root.transform.FindChild("Chr_001/Chr_Evt_Set01").gameObject;
             TBtransform.SetLocalPositionXYZ(set.transform, 0f, 0f, 0f);
-            UIAtlas atlas = AttractUserInput.roa.GetAtlas(0x192);
+            UIAtlas atlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var sprite = set.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
             sprite.GetComponent<UISprite>().qug = atlas;
@@ -64,7 +64,7 @@ namespace composeScene.Layout
         {
             var set = this.root.transform.FindChild("Chr_001/Chr_Evt_Set01").gameObject;
             TBtransform.SetLocalPositionXYZ(set.transform, 0f, 0f, 0f);
-            UIAtlas atlas = AttractUserInput.roa.GetAtlas(0x192);
+            UIAtlas atlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var sprite = set.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
             sprite.GetComponent<UISprite>().qug = atlas;

@@ -44,7 +44,7 @@ namespace composeScene.Layout
         public override IEnumerator Initialize()
         {
             var rootObject = GameObject.Find("2DUI");
-            var panel = AttractUserInput.roa.CreateObjectFromTable(0x5c);
+            var panel = AttractUserInput.Singleton.CreateObjectFromTable(0x5c);
 
             panel.transform.parent = rootObject.transform;
             this.root = panel;
@@ -429,7 +429,7 @@ namespace composeScene.Layout
                 var iconParent = UnitLayoutBase.SearchObject(root, "BB_UnitIcon_L");
                 // One table object serves both icons; only the base icon gets its own instance
                 // from the table.
-                var icon = AttractUserInput.roa.CreateObjectFromTableNoParent(0x3f);
+                var icon = AttractUserInput.Singleton.CreateObjectFromTableNoParent(0x3f);
 
                 this.baseIcon = new IconView(icon, iconParent, baseCallback);
                 var message = icon.AddComponent<UIButtonMessage>();
@@ -641,7 +641,7 @@ namespace composeScene.Layout
                 this.root.SetActive(true);
                 this.icon.quh = g_db.ItemParam.get_IconSpriteName(data.ItemId);
                 this.nameLabel.qtf = g_db.ItemParam.get_Name(data.ItemId);
-                int[] digits = AttractUserInput.roa.NumberNumData(data.NeedCount);
+                int[] digits = AttractUserInput.Singleton.NumberNumData(data.NeedCount);
 
                 UnitLayoutBase.UpdateNumberSprite(this.costDigits, digits, "Num_UnitEvo_001_", "D03");
 

@@ -13,7 +13,7 @@ namespace composeScene.Layout {
 		{
 			// Created without a parent, then reparented with its scale restored, since changing
 			// the parent can alter localScale.
-			GameObject go = AttractInput.AttractUserInput.roa.CreateObjectFromTableNoParent(94);
+			GameObject go = AttractInput.AttractUserInput.Singleton.CreateObjectFromTableNoParent(94);
 			Vector3 vec = go.transform.localScale;
 			go.transform.parent = parent.transform;
 			go.transform.localScale = vec;

@@ -68,7 +68,7 @@ namespace PvP.Menu.Dialog
 			if (resultData.trophyPoint < 0)
 			{
 				int num = Math.Abs(resultData.trophyPoint);
-				int[] array = AttractUserInput.Instance.NumberNumData(num);
+				int[] array = AttractUserInput.Singleton.NumberNumData(num);
 				for (int i = 0; i < array.Length - 1; i++)
 				{
 					Vector3 localPosition = gameObject.transform.localPosition;
@@ -81,7 +81,7 @@ namespace PvP.Menu.Dialog
 			if (resultData.trophyPoint > 0)
 			{
 				int num2 = Math.Abs(resultData.trophyPoint);
-				int[] array2 = AttractUserInput.Instance.NumberNumData(num2);
+				int[] array2 = AttractUserInput.Singleton.NumberNumData(num2);
 				for (int j = 0; j < array2.Length - 1; j++)
 				{
 					Vector3 localPosition2 = gameObject2.transform.localPosition;

@@ -73,7 +73,7 @@ namespace PvP.Menu.Dialog
 			if (0 > num)
 			{
 				int num2 = global::System.Math.Abs(num);
-				int[] array = global::AttractInput.AttractUserInput.roa.NumberNumData(num2);
+				int[] array = global::AttractInput.AttractUserInput.Singleton.NumberNumData(num2);
 				// Moves the sign 22 units left per extra digit so it sits just before the number.
 				// Three digits shift it by 44. The shift adds to the prefab position, so calling
 				// this twice on one dialog moves it further.
@@ -89,7 +89,7 @@ namespace PvP.Menu.Dialog
 			if (num > 0)
 			{
 				int num3 = global::System.Math.Abs(num);
-				int[] array2 = global::AttractInput.AttractUserInput.roa.NumberNumData(num3);
+				int[] array2 = global::AttractInput.AttractUserInput.Singleton.NumberNumData(num3);
 				for (int j = 0; j < array2.Length - 1; j++)
 				{
 					global::UnityEngine.Vector3 localPosition2 = gameObject2.transform.localPosition;

@@ -111,7 +111,7 @@ namespace PvP.Menu.Dialog
 			string message = g_db.UIMessageTable.get_message(506);
 			// Message 506 is a template, and the event's start-to-end schedule string is inserted
 			// into it.
-			string text = AttractUserInput.Instance.ExchangeMessageString(message, new string[] { BaseComponent.ConvertEventSchedule(resultData.eventStartDay, resultData.eventEndDay) });
+			string text = AttractUserInput.Singleton.ExchangeMessageString(message, new string[] { BaseComponent.ConvertEventSchedule(resultData.eventStartDay, resultData.eventEndDay) });
 			SetMessageText(text);
 			_rankingNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.serverRankClass);
 			BaseComponent.SetNumber(_trophyNumber, resultData.trophyPoint);

@@ -296,7 +296,7 @@ class BattleLogView : BaseUIComponent {
       current = BaseComponent.SearchObject(logRoot, "Label_001");
       noDataMessage = current.GetComponent<UILabel>();
 
-      var elementBaseObject = AttractInput.AttractUserInput.Instance.CreateObjectFromTable(310);
+      var elementBaseObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(310);
 
       ElementObject element = null;
       // Sets a 115-unit offset between list elements.

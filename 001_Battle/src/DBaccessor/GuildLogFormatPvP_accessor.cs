@@ -1,0 +1,11 @@
+namespace DBaccessor
+{
+	public class GuildLogFormatPvP_accessor : AccessorBase
+	{
+		public override int attach(byte[] data)
+		{
+			// Loaded with the other tables, but no game code reads its records.
+			return _attach_header(data, "GuildLogFormatPvP_accessor", 4);
+		}
+	}
+}

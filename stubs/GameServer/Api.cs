@@ -1,0 +1,54 @@
+// Stand-in web API's dispatch: one handler per API path, registered in Api.Handlers, wrapped in the REM_RENLANO_Base reply envelope.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+
+namespace GameServer
+{
+	// Returns the reply's "data" object (payload); Api.Call adds the success codes unless the handler set an error.
+	public delegate JsonData Handler(string path, Dictionary<string, string> fields, ServerState state);
+
+	public static partial class Api
+	{
+		public static readonly Dictionary<string, Handler> Handlers = new Dictionary<string, Handler>
+		{
+			["main/appli/get"] = AppliGet,
+			["main/character/get_user_info"] = CharacterGetUserInfo,
+		};
+
+		public const string ErrorNone = "E0000000";
+
+		public static JsonData Call(string path, Dictionary<string, string> fields, ServerState state)
+		{
+			Handler h;
+			JsonData data;
+			if (!Handlers.TryGetValue(path, out h)) data = Error("E0000404", 0, "Error", "Unknown API: " + path);
+			else
+			{
+				try { data = h(path, fields, state); }
+				catch (Exception e) { Console.WriteLine("GameServer: " + path + ": " + e); data = Error("E9999999", -1, "Error", e.Message); }
+			}
+			if (!Has(data, "error_code")) { data["error_code"] = ErrorNone; data["control_code"] = 0; data["header"] = ""; data["message"] = ""; }
+			if (!Has(data, "app_result")) { data["app_result"] = 1; data["app_result_message"] = ""; }
+			JsonData reply = Obj();
+			reply["access"] = path;
+			reply["renlano_error_code"] = "0";
+			reply["data"] = data;
+			return reply;
+		}
+
+		// An error reply's data: isProcessSuccess() is false for it (error_code not E0000000, app_result 0).
+		public static JsonData Error(string errorCode, int controlCode, string header, string message)
+		{
+			JsonData d = Obj();
+			d["error_code"] = errorCode; d["control_code"] = controlCode; d["header"] = header; d["message"] = message;
+			d["app_result"] = 0; d["app_result_message"] = message;
+			return d;
+		}
+
+		public static JsonData Obj() { JsonData d = new JsonData(); d.SetJsonType(JsonType.Object); return d; }
+		public static JsonData Arr() { JsonData d = new JsonData(); d.SetJsonType(JsonType.Array); return d; }
+		public static bool Has(JsonData d, string key) { return d != null && d.IsObject && ((IDictionary)d).Contains(key); }
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's SerializeField attribute (engine not available here): a marker, no inspector.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+}
