@@ -239,7 +239,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     GameObject shopButton = GameObject.Find("Btn_Shop_01");
     // The shop button is disabled while matching; ReturnToStageSelect enables it again.
     if ((bool) ((UnityEngine.Object) shopButton))
-      shopButton.GetComponent<UIImageButton>().ࢂ = false;
+      shopButton.GetComponent<UIImageButton>().isEnabled = false;
     this._iconSelector = ((Component) this).gameObject.AddComponent<IconSelector>();
     foreach (int label in this._iconSelector.rth)
       this._objectLabelList.Add(label);
@@ -411,7 +411,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     AttractUserInput.Singleton.ࣉ = true;
     GameObject gameObject = GameObject.Find("Btn_Shop_01");
     if ((bool) ((UnityEngine.Object) gameObject))
-      gameObject.GetComponent<UIImageButton>().ࢂ = true;
+      gameObject.GetComponent<UIImageButton>().isEnabled = true;
     TBsingletonMonoBehaviour<SelectStageSceneManager>.ࡈ.ReturnFromMatching(this.ReturnMultiFromGuildChat);
     this._matchState = MatchingManager.MATCHING_STATE.NONE;
     this.ReturnMultiFromGuildChat = false;

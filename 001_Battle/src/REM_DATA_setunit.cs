@@ -1,7 +1,7 @@
 using LitJson;
 using REM.SECURE;
 using REM.COMMON;
-using UserInfo;
+using static UserInfo;
 
 /// <summary>
 /// Holds only the result code of the unit registration request.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using LitJson;
 using REM.SECURE;
 using REM.COMMON;
-using UserInfo;
+using static UserInfo;
 
 /// <summary>
 /// The reply is a bare array; each element becomes one stage record in order.

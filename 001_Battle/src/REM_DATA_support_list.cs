@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using LitJson;
 using REM.SECURE;
 using REM.COMMON;
-using UserInfo;
+using static UserInfo;
 
 /// <summary>
 /// Support user list; the reply is a bare array of user records.

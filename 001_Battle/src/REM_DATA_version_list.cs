@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using LitJson;
 using REM.SECURE;
 using REM.COMMON;
-using UserInfo;
+using static UserInfo;
 
 /// <summary>
 /// List of resource records read from a bare JSON array, in server order.

@@ -266,19 +266,19 @@ public class TBassetBundleHandle
 				// cache index に保存
 				int size = encryptedData.Length;
 
-				TBCacheManager.GetInstance().SetSize(this._handle.Key, size);
+				TBCacheManager.GetInstance().SetSize(this._handle.key, size);
 			}
 
 			// エディタ上ではDecryptedDataにデータがして閉められているが実機にはWebからのデータしかかいとされていない。
 			// 負荷低減のためのプリロード処理
-			if (TBCacheManager.GetCacheLevel () != TBCacheManager.CacheLevel.DISABLE) {
+			if (TBCacheManager.GetCacheLevel () != TBCacheManager.CacheLevel.DISABLE_CACHE) {
 				if (this._preloadType == TBCacheManager.PreloadType.BINARY) {	
 					if (this._handle.GetRef () <= 1) {
 						this._isDone = true;
 						this._loadStep = LOADSTEP.WAIT_LOADASYNC;
 						this._handle.Release ();
 						this._handle.UnloadToCache (false);
-						TBCacheManager.GetInstance ().RemoveAssetBundle (this._handle.Key, false);
+						TBCacheManager.GetInstance ().RemoveAssetBundle (this._handle.key, false);
 						return true;
 					}
 				}

@@ -495,7 +495,7 @@ public static class g_db
             GameObject.DontDestroyOnLoad(dbLoader);
         }
 
-        DBDebugLogger _logger = null;
+        DBDebugLogger _logger = dbLoader.AddComponent<DBDebugLogger>();
 
         // ローダー用コンポーネントのアタッチ.
         var _loader = dbLoader.AddComponent<DBLoader>();

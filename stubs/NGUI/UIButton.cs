@@ -14,8 +14,6 @@ public class UIButton : MonoBehaviour
 		get { if (!enabled) return false; Collider c = GetComponent<Collider>(); return c == null || c.enabled; }
 		set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; }
 	}
-	// Obfuscated name of isEnabled used by some callers.
-	public bool ࢻ { get { return isEnabled; } set { isEnabled = value; } }
 	// This project's NGUI: a flag the map editor sets on its arrow buttons (state only).
 	public bool notControl;
 
@@ -40,9 +38,6 @@ public class UIImageButton : MonoBehaviour
 		set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; }
 	}
 
-	// Obfuscated name and another build's name of isEnabled.
-	public bool ࢂ { get { return isEnabled; } set { isEnabled = value; } }
-	public bool state { get { return isEnabled; } set { isEnabled = value; } }
 
 	// This project's NGUI: touches on/off without changing the sprite (switches the collider).
 	public bool AllowTouchEvent
@@ -96,8 +91,6 @@ public class UIToggle : MonoBehaviour
 		set { if (!mStarted) startsActive = value; else if (group == 0 || value) Set(value); }
 	}
 
-	// Obfuscated name of value used by some callers.
-	public bool ࣇ { get { return value; } set { this.value = value; } }
 
 	protected void Awake() { list.Add(this); }
 	protected void OnDestroy() { list.Remove(this); }

@@ -25,7 +25,7 @@ public class UIPanel : UIRect
 		}
 	}
 
-	// This project's NGUI: the clip rectangle's world corners (same order); panelRange and ࢡ are its names in other builds.
+	// This project's NGUI: the clip rectangle's world corners (same order).
 	public Vector3[] clipRange
 	{
 		get
@@ -35,8 +35,6 @@ public class UIPanel : UIRect
 			return c;
 		}
 	}
-	public Vector3[] panelRange { get { return clipRange; } }
-	public Vector3[] ࢡ { get { return clipRange; } }
 
 	// This project's NGUI: true when a content rectangle (min..max) fits inside the clip rectangle, i.e. nothing to scroll.
 	public bool IsRectRangeBounds(Vector3 min, Vector3 max)

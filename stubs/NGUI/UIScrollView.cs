@@ -101,8 +101,6 @@ public class UIGrid : MonoBehaviour
 	protected UIPanel mPanel;
 
 	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-	// Obfuscated name of repositionNow used by some callers.
-	public bool qow { set { repositionNow = value; } }
 
 	protected virtual void Init()
 	{

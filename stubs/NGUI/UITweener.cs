@@ -19,8 +19,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public float amountPerDelta { get { return (duration > 0f ? 1f / duration : 1000f) * (mReverse ? -1f : 1f); } }
 	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-	// Obfuscated name of tweenFactor used by TweenManage.
-	public float ࠁ { get { return tweenFactor; } set { tweenFactor = value; } }
 
 	protected virtual void Update()
 	{

@@ -17,8 +17,6 @@ public class UIWidget : UIRect
 	public int height = 100;
 
 	public override float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
-	// Obfuscated name of alpha used by some callers.
-	public float ࠅ { get { return alpha; } set { alpha = value; } }
 
 	public Vector2 localSize { get { return new Vector2(width, height); } }
 	public Vector2 pivotOffset
@@ -75,16 +73,12 @@ public class UISprite : UIWidget
 	public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 
 	// Names that some callers use for spriteName and atlas.
-	public string key { get { return spriteName; } set { spriteName = value; } }
-	public string quh { get { return spriteName; } set { spriteName = value; } }
-	public UIAtlas qug { get { return atlas; } set { atlas = value; } }
 }
 
 public class UILabel : UIWidget
 {
 	public string text = "";
 	// Name that some callers use for text.
-	public string qtf { get { return text; } set { text = value; } }
 	public Font trueTypeFont;
 	// This project's code assigns a Font here too.
 	public Font bitmapFont;

@@ -124,10 +124,20 @@ namespace UnityEngine
             for (var x = t; x != null && x != typeof(Object); x = x.BaseType)
                 foreach (var f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)
-                        && (f.IsPublic || f.GetCustomAttributes(false).Any(a => a.GetType().Name == "SerializeField"))
+                        && (f.IsPublic || f.GetCustomAttributes(false).Any(a => a.GetType().Name == "SerializeField") || EngineSideAutoProperty(f))
                         && SerializableType(f.FieldType))
                         list.Add(f);
             return fieldCache[t] = list.ToArray();
+        }
+
+        // engine-side state (stand-ins for Unity's native components, NGUI, plugins) kept in public auto-properties is copied too
+        static bool EngineSideAutoProperty(FieldInfo f)
+        {
+            if (!f.Name.EndsWith(">k__BackingField")) return false;
+            var an = f.DeclaringType.Assembly.GetName().Name;
+            if (an != "UnityEngine" && an != "NGUI" && an != "Plugins") return false;
+            var p = f.DeclaringType.GetProperty(f.Name.Substring(1, f.Name.IndexOf('>') - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            return p != null;
         }
 
         static bool SerializableType(Type t)

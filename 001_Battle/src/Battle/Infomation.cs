@@ -134,7 +134,7 @@ namespace Battle
 		public static int CalculateComboCorrectionByIndex( TeamID a_eCamp, int a_nIndex )
 		{
 			// Parameter 37 holds the number of entries in each combo-correction table.
-			int nParamSize      = g_db.BattleAdjustmentParam.intValue( 37 );
+			int nParamSize      = g_db.BattleAdjustmentParam.get_intValue( 37 );
 
 			// The index is clamped into the table, so 0 or negative combos read the first entry
 			// and large combos keep reading the last; with 5 entries, index 9 reads index 4.
@@ -147,11 +147,11 @@ namespace Battle
             switch( a_eCamp )
             {
             case TeamID.USER:
-				nCorrection = g_db.BattleAdjustmentParam.intArrayValue( UserParamId, a_nIndex );
+				nCorrection = g_db.BattleAdjustmentParam.get_intArrayValue( UserParamId, a_nIndex );
 				break;
 
 			case TeamID.CPU:
-                nCorrection = g_db.BattleAdjustmentParam.intArrayValue( CpuParamId, a_nIndex );
+                nCorrection = g_db.BattleAdjustmentParam.get_intArrayValue( CpuParamId, a_nIndex );
                 break;
             }
             return nCorrection;

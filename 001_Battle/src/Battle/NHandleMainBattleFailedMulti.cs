@@ -58,7 +58,7 @@ namespace Battle
 			WWWClient client = new WWWClient(TBsingletonMonoBehaviour<UserInfo>.Instance, "main/battle/feild");
 			
 			RQM_RENLANO_main_battle_feild request = new RQM_RENLANO_main_battle_feild();
-			REQ_main_battle_feild feild = request.feild;
+			RQM_DATA_battlefeild feild = request.feild;
 			
 			//バトル結果ID
 			feild.setResultId(BattleDataInfo.InitBattleDataInfo.GetResultId());

@@ -290,7 +290,7 @@ namespace Battle
 			if( a_bPause ){
 				fMulti = 0.0f;
 			}else{
-				fMulti = g_db.BattleAdjustmentParam.floatValue( 0 );
+				fMulti = g_db.BattleAdjustmentParam.get_floatValue( 0 );
 			}
 			Time.timeScale = fMulti;
 		}

@@ -333,7 +333,7 @@ namespace Battle
 
 			// Uses unitId, which prefers the live target's unit id over the snapshot's character
 			// id.
-			int nSkill  = g_db.UnitParam.Skill( a_cData.unitId );
+			int nSkill  = g_db.UnitParam.get_Skill( a_cData.unitId );
 
 			return new ObjectBase.DATA(
 				nIndex,

@@ -290,7 +290,7 @@ namespace BattleLoad
 					{
 						if (handle != null) { 
 							brivovio.TBassetBundleManager.CloseHandle(handle, WhenSceneChange);
-							Debug.Log("unload : "+handle.GetHandle().ࡖ+" in AssetLabel "+pResource.GetAssetLabel());
+							Debug.Log("unload : "+handle.GetHandle().key+" in AssetLabel "+pResource.GetAssetLabel());
 						}
 					}
 					//---

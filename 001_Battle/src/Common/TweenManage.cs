@@ -57,13 +57,13 @@ namespace Common {
             if (m_tween.enabled && m_tween.style == UITweener.Style.Loop) {
                 // The tween factor dropping below last frame's value means it wrapped to a new
                 // loop. E.g. going from 0.9 to 0.1 adds one.
-                if (m_old_factor > m_tween.ࠁ) {
+                if (m_old_factor > m_tween.tweenFactor) {
                     m_loop_count++;
                 }
 
                 // Sampled only while the tween is enabled and looping, so time spent paused or in
                 // another style adds no loops.
-                m_old_factor = m_tween.ࠁ;
+                m_old_factor = m_tween.tweenFactor;
             }
         }
 

@@ -336,6 +336,47 @@ namespace DBaccessor
 			return data != null && index >= 0 && size >= 0 && index + size <= data.LongLength;
 		}
 
+		/// <summary>
+		/// A table file holds the table packed as the web API packs its replies: the unpacked size
+		/// as a 4-byte little-endian int, then one LZ4 block. null (a file that was not found) is
+		/// passed through.
+		/// </summary>
+		public byte[] DecodeCompressedTable(byte[] data)
+		{
+			if (data == null || data.Length < 4)
+			{
+				return null;
+			}
+			int orgSize = data[3] << 24 | data[2] << 16 | data[1] << 8 | data[0];
+			return LZ4s.LZ4Codec.Decode32(data, 4, data.Length - 4, orgSize);
+		}
+
+		/// <summary>
+		/// Attaches an unpacked table and reports whether attach returned 0. A loaded table is
+		/// also handed to g_dbCheck, which keeps the ones it checks under "/table/<name>.bytes".
+		/// </summary>
+		public bool loadFromBytes(byte[] data)
+		{
+			if (data == null)
+			{
+				return false;
+			}
+			try
+			{
+				if (attach(data) != 0)
+				{
+					return false;
+				}
+			}
+			catch (ArgumentException ex)
+			{
+				Console.WriteLine(this._className + "::loadFromBytes(): " + ex.Message);
+				return false;
+			}
+			g_dbCheck.Add("/table/" + this._tablename + ".bytes", this, data);
+			return true;
+		}
+
 		public uint GetSize()
 		{
 			return this._header.table_number;

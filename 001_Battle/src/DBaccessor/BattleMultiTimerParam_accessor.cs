@@ -9,14 +9,14 @@ namespace DBaccessor
 	{
 		public float recieveLocalTimeCount;
 		public float sendLocalTimeCount;
-		public float serverTimeCount;
+		public int serverTimeCount;
 
 		public void AttachData(Stream fs, AccessorBase accessor)
 		{
 			BinaryReader r = new BinaryReader(fs);
 			recieveLocalTimeCount = r.ReadSingle();
 			sendLocalTimeCount = r.ReadSingle();
-			serverTimeCount = r.ReadSingle();
+			serverTimeCount = r.ReadInt32();
 		}
 	}
 
@@ -40,8 +40,52 @@ namespace DBaccessor
 			return 0;
 		}
 
+		// Records are addressed by number or by the row names below.
 		public float get_recieveLocalTimeCount(int recordno) { return ((BATTLEMULTITIMERPARAM)_table[recordno]).recieveLocalTimeCount; }
-		public float get_sendLocalTimeCount(int recordno) { return ((BATTLEMULTITIMERPARAM)_table[recordno]).sendLocalTimeCount; }
-		public float get_serverTimeCount(int recordno) { return ((BATTLEMULTITIMERPARAM)_table[recordno]).serverTimeCount; }
+		public float get_recieveLocalTimeCount(LOCAL_TABLE_INFO._Index recordno) { return get_recieveLocalTimeCount((int)recordno); }
+		public float get_sendLocalTimeCount(LOCAL_TABLE_INFO._Index recordno) { return ((BATTLEMULTITIMERPARAM)_table[(int)recordno]).sendLocalTimeCount; }
+		public int get_serverTimeCount(SERVER_TABLE_INFO._Index recordno) { return ((BATTLEMULTITIMERPARAM)_table[(int)recordno]).serverTimeCount; }
+	}
+}
+
+/// <summary>
+/// Row names of the BattleMultiTimerParam table for its local (client) timers.
+/// </summary>
+public static class LOCAL_TABLE_INFO
+{
+	public enum _Index
+	{
+		SyncMultiTimeMissionStart,
+		SyncMultiTimeBtlPlayerInit,
+		SyncMultiTimeMissionEnd,
+		SyncMultiTimePhaseStart,
+		SyncMultiTimePlayerInput,
+		SyncMultiTimeBtlSkillStart,
+		SyncMultiTimeBtlSkillEnd,
+		SyncMultiTimePlayerContinueStart,
+		SyncMultiTimePlayerContinueEnd,
+		SyncMultiTimePlayerInputCurrent,
+		SyncMultiTimePlayerInputWait,
+		SyncMultiTimePlayerInputAutoRun,
+		SyncMultiTimePlayerInputAutoRunWait,
+	}
+}
+
+/// <summary>
+/// Row names of the BattleMultiTimerParam table for its server timers (the first nine rows).
+/// </summary>
+public static class SERVER_TABLE_INFO
+{
+	public enum _Index
+	{
+		SyncMultiTimeMissionStart,
+		SyncMultiTimeBtlPlayerInit,
+		SyncMultiTimeMissionEnd,
+		SyncMultiTimePhaseStart,
+		SyncMultiTimePlayerInput,
+		SyncMultiTimeBtlSkillStart,
+		SyncMultiTimeBtlSkillEnd,
+		SyncMultiTimePlayerContinueStart,
+		SyncMultiTimePlayerContinueEnd,
 	}
 }

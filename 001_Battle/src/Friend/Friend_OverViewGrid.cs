@@ -359,7 +359,7 @@ namespace Friend
 			FriendParam a = A.GetComponentInChildren<FriendParam>();
 			FriendParam b = B.GetComponentInChildren<FriendParam>();
 			// sort weaponSortOrder
-			int result = g_db.WeaponParam.sortOrder[a._weaponType].CompareTo( g_db.WeaponParam.sortOrder[b._weaponType] );
+			int result = g_db.WeaponParam.get_sortOrder(a._weaponType).CompareTo( g_db.WeaponParam.get_sortOrder(b._weaponType) );
 			if( 0 != result )
 			{
 				return result;
@@ -374,7 +374,7 @@ namespace Friend
 			FriendParam a = A.GetComponentInChildren<FriendParam>();
 			FriendParam b = B.GetComponentInChildren<FriendParam>();
 			// sort weaponSortOrder
-			int result = g_db.WeaponParam.sortOrder[b._weaponType].CompareTo( g_db.WeaponParam.sortOrder[a._weaponType] );
+			int result = g_db.WeaponParam.get_sortOrder(b._weaponType).CompareTo( g_db.WeaponParam.get_sortOrder(a._weaponType) );
 			if( 0 != result )
 			{
 				return result;

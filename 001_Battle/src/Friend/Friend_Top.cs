@@ -111,7 +111,7 @@ namespace Friend
 			{
 				// A ResultData built by the handler's failure path is treated as an HTTP error,
 				// and the screen stops loading.
-				if (_searchResult.result == string.Empty)
+				if (_searchResult.ErrorCode == string.Empty)
 				{
 					ErrorDlgManager.instance.SetError(string.Empty, ErrorInfo.PARAM_TYPE.HTTP_ERROR, 3, null);
 					yield break;

@@ -408,7 +408,7 @@ namespace Gacha
 			this._tagManager.Initialize(gameObject6);
 			gameObject3 = Gacha_Effect.SearchChild(this._effectObjects[7], "Btn_Skip_001");
 			this._skipButton = gameObject3.GetComponent<UIButton>();
-			this._skipButton.ࢻ = false;
+			this._skipButton.isEnabled = false;
 			UIButtonMessage uibuttonMessage = gameObject3.AddComponent<UIButtonMessage>();
 			uibuttonMessage.target = base.gameObject;
 			uibuttonMessage.functionName = "SkipEffects";
@@ -534,7 +534,7 @@ namespace Gacha
 					this._unitIds[i] = list[i].unitId;
 					if (this._acquireTankSprites[i] != null)
 					{
-						this._acquireTankSprites[i].quh = Gacha_Effect.TankSpriteNames[num2];
+						this._acquireTankSprites[i].spriteName = Gacha_Effect.TankSpriteNames[num2];
 					}
 				}
 			});
@@ -879,7 +879,7 @@ namespace Gacha
 		private void ShowSkipButton()
 		{
 			this._effectObjects[7].SetActive(true);
-			this._skipButton.ࢻ = true;
+			this._skipButton.isEnabled = true;
 		}
 		
 		private void PlayTagAnimation()

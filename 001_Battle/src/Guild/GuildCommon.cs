@@ -527,7 +527,7 @@ namespace Guild
             
             if (bt != null)
             {
-                bt.state = false;
+                bt.isEnabled = false;
             }
 
             CommonDlgCtrl002 dlgCtrl = UIToolCommon.CreateCommonDialog();
@@ -545,7 +545,7 @@ namespace Guild
             
             if (bt != null)
             {
-                bt.state = flag;
+                bt.isEnabled = flag;
             }
         }
 

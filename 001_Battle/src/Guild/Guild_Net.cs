@@ -62,7 +62,7 @@ namespace Guild
 			{
 				// A null result counts as no error. Only a reply whose rjb differs from "E0000000"
 				// is an error, so callers must check Result for null before reading its data.
-				return this._result != null && this._result.rjb != "E0000000";
+				return this._result != null && this._result.ErrorCode != "E0000000";
 			}
 		}
 

@@ -292,8 +292,8 @@ namespace MyPage
 
 				m_prevTouchPos = m_touchPos;
 
-				if ( m_panel.ࢡ[0].x < m_touchPos.x && m_touchPos.x < m_panel.ࢡ[2].x &&
-					 m_panel.ࢡ[0].y < m_touchPos.y && m_touchPos.y < m_panel.ࢡ[2].y)
+				if ( m_panel.clipRange[0].x < m_touchPos.x && m_touchPos.x < m_panel.clipRange[2].x &&
+					 m_panel.clipRange[0].y < m_touchPos.y && m_touchPos.y < m_panel.clipRange[2].y)
 				{
 					m_isTouching = true;
 					m_autoScrollWait = 5.0f;

@@ -42,7 +42,7 @@ namespace PresentBox
 		/// With no button found yet, the getter reports the row as touchable and the setter does
 		/// nothing.
 		/// </summary>
-		public override bool touchEnable
+		public override bool _Enabled
 		{
 			get
 			{

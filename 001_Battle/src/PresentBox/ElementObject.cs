@@ -34,33 +34,33 @@ namespace PresentBox
 		/// when neither is visible. Both children must already exist, which holds only after Start
 		/// has finished.
 		/// </summary>
-		public override bool touchEnable
+		public override bool _Enabled
 		{
 			get
 			{
 				if (this._presentElementObject.IsVisibility())
 				{
-					return this._presentElementObject.touchEnable;
+					return this._presentElementObject._Enabled;
 				}
 				if (this._receiveElementObject.IsVisibility())
 				{
-					return this._receiveElementObject.touchEnable;
+					return this._receiveElementObject._Enabled;
 				}
-				return base.touchEnable;
+				return base._Enabled;
 			}
 			set
 			{
 				if (this._presentElementObject.IsVisibility())
 				{
-					this._presentElementObject.touchEnable = value;
+					this._presentElementObject._Enabled = value;
 					return;
 				}
 				if (this._receiveElementObject.IsVisibility())
 				{
-					this._receiveElementObject.touchEnable = value;
+					this._receiveElementObject._Enabled = value;
 					return;
 				}
-				base.touchEnable = value;
+				base._Enabled = value;
 			}
 		}
 		private ElementObject Initialize(int id, ClickElementMethod ClickElementMethod)

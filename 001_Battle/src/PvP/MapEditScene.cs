@@ -1230,7 +1230,7 @@ namespace PvP {
                 }, 0);
                 yield break;
             }
-            if (!resultData._success) {
+            if (!resultData.result) {
                 yield return this.StartCoroutine(PvP.Error.DialogManage.ShowErrorDialog(this, resultData, false, delegate (int errorCode) {
                     // Error codes 17 and 20 send the player to the PvP top menu. Every other error
                     // goes to the event info view.

@@ -61,7 +61,7 @@ namespace Quest
         /// <summary>
         /// ボタンの設定を返します
         /// </summary>
-        protected override BUTTON_DATA[] uiButtons
+        protected override BUTTON_DATA[] buttons
         {
             get
             {

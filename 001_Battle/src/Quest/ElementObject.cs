@@ -42,7 +42,7 @@ namespace Quest
 			return result.AddComponent<ElementObject>().Initialize(index, click_callback);
 		}
 
-		public override bool isEnable
+		public override bool _Enabled
 		{
 			get
 			{

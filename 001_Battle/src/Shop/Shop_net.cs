@@ -83,12 +83,12 @@ namespace Shop {
 			{
 				// The fifth code has one digit fewer than the others, so a code written the same
 				// way as the rest would not match here.
-				if(_result.Code == "E0000001" || 
-				   _result.Code == "E0000002" || 
-				   _result.Code == "E0000003" || 
-				   _result.Code == "E0000004" || 
-				   _result.Code == "E000005" || 
-				   _result.Code == "E0000006")
+				if(_result.ErrorCode == "E0000001" || 
+				   _result.ErrorCode == "E0000002" || 
+				   _result.ErrorCode == "E0000003" || 
+				   _result.ErrorCode == "E0000004" || 
+				   _result.ErrorCode == "E000005" || 
+				   _result.ErrorCode == "E0000006")
 				{
 					return true;
 				}

@@ -303,7 +303,7 @@ namespace UnitDetail
 						// With an empty return code the generic error is shown and input stops in
 						// NONE. On success the lock buttons are redrawn from the refreshed unit
 						// data, not toggled, so they match the server result.
-						if (_failedResultData != null && _failedResultData._returnCode == string.Empty) {
+						if (_failedResultData != null && _failedResultData.ErrorCode == string.Empty) {
 							ErrorDlgManager.instance.SetError (string.Empty , 2 ,3 ,null );
 							_step = DETAIL_STATE.NONE;
 						}
@@ -329,9 +329,9 @@ namespace UnitDetail
 						// result code of 4 lets the error dialog end the level-up through
 						// EndWeaponLvUpAnim. Either way the state drops to NONE, which ignores all
 						// input until something else resets the step.
-						if (_failedResultData != null && _failedResultData._returnCode == string.Empty) {
+						if (_failedResultData != null && _failedResultData.ErrorCode == string.Empty) {
 							ErrorDlgManager.instance.SetError (string.Empty , 2 ,3 ,null );
-						} else if (_failedResultData != null && _failedResultData._resultCode == 4) {
+						} else if (_failedResultData != null && _failedResultData.Code == 4) {
 							ErrorDlgManager.instance.SetOverWrideCallBack (EndWeaponLvUpAnim);
 						}
 						_step = DETAIL_STATE.NONE;

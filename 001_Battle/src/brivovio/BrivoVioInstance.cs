@@ -135,7 +135,7 @@ namespace brivovio
 			NetworkManager.instance.RegisterClient(new NHandleAppInfo(this, this.AppliGetConfirm));
 			NetworkManager.instance.StartRequest();
 			// Continues only once g_db.sru is false and the AppInfo request has stopped running.
-			while(g_db.sru || NetworkManager.instance.IsRunning())
+			while(g_db.IsLoading || NetworkManager.instance.IsRunning())
 			{
 				yield return null;
 			}
@@ -168,7 +168,7 @@ namespace brivovio
 
 			// 合成マネージャのインスタンス化.
 			ComposeMgr.UnitComposeManager.CreateInstance();
-			while (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance == null || TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.bInit == false)
+			while (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance == null || TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.isRequestEnd == false)
 			{
 				yield return null;
 			}

@@ -72,11 +72,11 @@ namespace composeScene {
                 // The dialog's own buttons are looked up again on each pass, so renaming their
                 // paths breaks both this check and Initialize.
                 if ((UnityEngine.Object)button != (UnityEngine.Object)((UnityEngine.Component)_dialogObject.transform.FindChild("Win_Dialog_Set01/Btn_Dialog_L")).gameObject.GetComponent<UIButton>() && (UnityEngine.Object)button != (UnityEngine.Object)((UnityEngine.Component)_dialogObject.transform.FindChild("Win_Dialog_Set01/Btn_Dialog_R")).gameObject.GetComponent<UIButton>()) {
-                    button.ࢻ = active;
+                    button.isEnabled = active;
                 }
             }
             foreach (UIImageButton imageButton in imageButtons) {
-                imageButton.ࢂ = active;
+                imageButton.isEnabled = active;
             }
         }
         /// <summary>
@@ -85,9 +85,9 @@ namespace composeScene {
         public void Activated(int medalIndex) {
             int itemId = 10 + medalIndex;
             UnityEngine.GameObject nameLeft = ((UnityEngine.Component)_dialogObject.transform.FindChild("Label_MedalName_L")).gameObject;
-            nameLeft.GetComponent<UILabel>().qtf = g_db.ItemParam.get_Name(itemId);
+            nameLeft.GetComponent<UILabel>().text = g_db.ItemParam.get_Name(itemId);
             UnityEngine.GameObject nameRight = ((UnityEngine.Component)_dialogObject.transform.FindChild("Label_MedalName_R")).gameObject;
-            nameRight.GetComponent<UILabel>().qtf = g_db.ItemParam.get_Name(g_db.ItemParam.get_ConvertedItem(itemId));
+            nameRight.GetComponent<UILabel>().text = g_db.ItemParam.get_Name(g_db.ItemParam.get_ConvertedItem(itemId));
             UnityEngine.GameObject messageObject = ((UnityEngine.Component)_dialogObject.transform.FindChild("Label_DialogMes_001")).gameObject;
             // One array is reused for both message fills: first the count before conversion, then
             // the count after.
@@ -95,13 +95,13 @@ namespace composeScene {
             string message = g_db.ItemParam.get_Name(itemId) + AttractInput.AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(32), values);
             values[0] = g_db.ItemParam.get_Convert_AfterNum(itemId);
             message = message + g_db.ItemParam.get_Name(g_db.ItemParam.get_ConvertedItem(itemId)) + AttractInput.AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(33), values);
-            messageObject.GetComponent<UILabel>().qtf = message;
+            messageObject.GetComponent<UILabel>().text = message;
             UnityEngine.GameObject header = ((UnityEngine.Component)_dialogObject.transform.FindChild("Win_Dialog_Set01/Label_DialogHeader")).gameObject;
-            header.GetComponent<UILabel>().qtf = g_db.UIMessageTable.get_header(32);
+            header.GetComponent<UILabel>().text = g_db.UIMessageTable.get_header(32);
             UnityEngine.GameObject iconLeft = ((UnityEngine.Component)_dialogObject.transform.FindChild("Icon_Medal_L")).gameObject;
-            iconLeft.GetComponent<UISprite>().quh = g_db.ItemParam.get_IconSpriteName(itemId);
+            iconLeft.GetComponent<UISprite>().spriteName = g_db.ItemParam.get_IconSpriteName(itemId);
             UnityEngine.GameObject iconRight = ((UnityEngine.Component)_dialogObject.transform.FindChild("Icon_Medal_R")).gameObject;
-            iconRight.GetComponent<UISprite>().quh = g_db.ItemParam.get_IconSpriteName(g_db.ItemParam.get_ConvertedItem(itemId));
+            iconRight.GetComponent<UISprite>().spriteName = g_db.ItemParam.get_IconSpriteName(g_db.ItemParam.get_ConvertedItem(itemId));
             // Other buttons are disabled before the dialog frames in, and nothing here enables
             // them again.
             SetOtherButtonActive(false);

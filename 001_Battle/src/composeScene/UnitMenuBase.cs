@@ -491,7 +491,7 @@ namespace composeScene
 			if (_shopButton)
 			{
 				// The shop button is optional. If Btn_Shop_01 was not found, this does nothing.
-				_shopButton.GetComponent<UIImageButton>().ࢂ = isVisible;
+				_shopButton.GetComponent<UIImageButton>().isEnabled = isVisible;
 			}
 		}
 

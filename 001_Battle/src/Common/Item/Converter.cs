@@ -18,19 +18,19 @@ namespace Common.Item
 			switch (item_type)
 			{
 				case 1:
-					return g_db.ItemParam.Name(31);
+					return g_db.ItemParam.get_Name(31);
 				case 2:
-					return g_db.ItemParam.Name(item_id);
+					return g_db.ItemParam.get_Name(item_id);
 				case 3:
-					return g_db.CharacterProfile.charName(g_db.UnitParam.profile(item_id));
+					return g_db.CharacterProfile.get_charName(g_db.UnitParam.profile(item_id));
 				case 4:
-					return g_db.ItemParam.Name(32);
+					return g_db.ItemParam.get_Name(32);
 				case 5:
-					return g_db.ItemParam.Name(33);
+					return g_db.ItemParam.get_Name(33);
 				case 6:
 					return "お知らせ";
 				case 10:
-					return g_db.ItemParam.Name(30);
+					return g_db.ItemParam.get_Name(30);
 				default:
 					return string.Empty;
 			}
@@ -68,23 +68,23 @@ namespace Common.Item
 			{
 				case 1:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-					sprite_name = g_db.ItemParam.IconSpriteName(31);
+					sprite_name = g_db.ItemParam.get_IconSpriteName(31);
 					return;
 				case 2:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-					sprite_name = g_db.ItemParam.IconSpriteName(item_id);
+					sprite_name = g_db.ItemParam.get_IconSpriteName(item_id);
 					return;
 				case 3:
-					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.faceAtlasLabel(item_id));
-					sprite_name = g_db.UnitParam.faceIconName(item_id);
+					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.get_faceAtlasLabel(item_id));
+					sprite_name = g_db.UnitParam.get_faceIconName(item_id);
 					return;
 				case 4:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-					sprite_name = g_db.ItemParam.IconSpriteName(32);
+					sprite_name = g_db.ItemParam.get_IconSpriteName(32);
 					return;
 				case 5:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-					sprite_name = g_db.ItemParam.IconSpriteName(33);
+					sprite_name = g_db.ItemParam.get_IconSpriteName(33);
 					return;
 				case 6:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
@@ -92,7 +92,7 @@ namespace Common.Item
 					return;
 				case 10:
 					atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-					sprite_name = g_db.ItemParam.IconSpriteName(30);
+					sprite_name = g_db.ItemParam.get_IconSpriteName(30);
 					return;
 				default:
 					atlas = null;
@@ -106,19 +106,19 @@ namespace Common.Item
 		/// </summary>
 		public static void GetSpriteSettingDataFromQuest(int quest_id, ref int item_type, ref UIAtlas atlas, ref string sprite_name)
 		{
-			int showIconUnitId = g_db.QuestParam.showIconUnitId(quest_id);
-			int showIconItemId = g_db.QuestParam.showIconItemId(quest_id);
+			int showIconUnitId = g_db.QuestParam.get_showIconUnitId(quest_id);
+			int showIconItemId = g_db.QuestParam.get_showIconItemId(quest_id);
 			if (showIconUnitId != 0)
 			{
-				atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.faceAtlasLabel(showIconUnitId));
-				sprite_name = g_db.UnitParam.faceIconName(showIconUnitId);
+				atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(g_db.UnitParam.get_faceAtlasLabel(showIconUnitId));
+				sprite_name = g_db.UnitParam.get_faceIconName(showIconUnitId);
 				item_type = 3;
 				return;
 			}
 			if (showIconItemId != 0)
 			{
 				atlas = AttractInput.AttractUserInput.Singleton.GetAtlas(343);
-				sprite_name = g_db.ItemParam.IconSpriteName(showIconItemId);
+				sprite_name = g_db.ItemParam.get_IconSpriteName(showIconItemId);
 				item_type = 4;
 				return;
 			}

@@ -104,10 +104,10 @@ namespace PvP.MapEdit {
                         tempLocalPosition_		= touchPosition;
                         tempWorldPosition_ = camera_.ScreenToWorldPoint( new Vector3( tmpTouchPosition.x, tmpTouchPosition.y ) );
 
-                        if (panel_.panelRange[0].x < tempWorldPosition_.x &&
-                            tempWorldPosition_.x < panel_.panelRange[2].x &&
-                            panel_.panelRange[0].y < tempWorldPosition_.y &&
-                            tempWorldPosition_.y < panel_.panelRange[2].y) {
+                        if (panel_.clipRange[0].x < tempWorldPosition_.x &&
+                            tempWorldPosition_.x < panel_.clipRange[2].x &&
+                            panel_.clipRange[0].y < tempWorldPosition_.y &&
+                            tempWorldPosition_.y < panel_.clipRange[2].y) {
                             diffPosition_		= Vector3.zero;
                             moveDiff_			= Vector3.zero;
                             localPosition_		= tempLocalPosition_;
@@ -159,10 +159,10 @@ namespace PvP.MapEdit {
         
                 Vector3 tmpWorldPosition		= camera_.ScreenToWorldPoint( new Vector3( tmpPosition.x, tmpPosition.y ) );
 
-                if (panel_.panelRange[0].x < tmpWorldPosition.x &&
-                    tmpWorldPosition.x < panel_.panelRange[2].x &&
-                    panel_.panelRange[0].y < tmpWorldPosition.y &&
-                    tmpWorldPosition.y < panel_.panelRange[2].y) {
+                if (panel_.clipRange[0].x < tmpWorldPosition.x &&
+                    tmpWorldPosition.x < panel_.clipRange[2].x &&
+                    panel_.clipRange[0].y < tmpWorldPosition.y &&
+                    tmpWorldPosition.y < panel_.clipRange[2].y) {
                     return true;
                 }
             }

@@ -105,7 +105,7 @@ namespace PvP.MapEdit
             // level 0.
             int level = ((obj != null) ? obj.level : 1);
 
-            _imageArms.key = g_db.UnitType.get_unitInfoIconSpriteName(type);
+            _imageArms.spriteName = g_db.UnitType.get_unitInfoIconSpriteName(type);
             _labelWeaponName.text = g_db.WeaponParam.get_weaponName(weaponNo);
 
             // ATK情報
@@ -147,7 +147,7 @@ namespace PvP.MapEdit
             int weaponNo = g_db.UnitParam.get_weapons(id, 0);
             int level = (data == null ? 0 : data.level);
 
-            _imageArms.key = g_db.UnitType.get_unitInfoIconSpriteName(type);
+            _imageArms.spriteName = g_db.UnitType.get_unitInfoIconSpriteName(type);
             _labelWeaponName.text = g_db.WeaponParam.get_weaponName(weaponNo);
 
             // ATK情報
@@ -181,7 +181,7 @@ namespace PvP.MapEdit
                     if (i < count.Length) {
                         // The sprite key uses the digit as a two-digit suffix, so digit 7 becomes
                         // "Num_UnitInfo_ATK_001_07".
-                        parent.GetComponent<UISprite>().key = string.Format("Num_UnitInfo_ATK_001_{0:00}", count[i]);
+                        parent.GetComponent<UISprite>().spriteName = string.Format("Num_UnitInfo_ATK_001_{0:00}", count[i]);
                         parent.GetComponent<UISprite>().enabled = true;
                     } else {
                         parent.GetComponent<UISprite>().enabled = false;
@@ -206,7 +206,7 @@ namespace PvP.MapEdit
                 for (int i = 0; i < _HPIndexName.Length; i++) {
                     Transform parent = _hp.Find(_HPIndexName[i]);
                     if (i < count.Length) {
-                        parent.GetComponent<UISprite>().key = string.Format("Num_UnitInfo_HP_001_{0:00}", count[i]);
+                        parent.GetComponent<UISprite>().spriteName = string.Format("Num_UnitInfo_HP_001_{0:00}", count[i]);
                         parent.GetComponent<UISprite>().enabled = true;
                     } else {
                         parent.GetComponent<UISprite>().enabled = false;
@@ -238,8 +238,8 @@ namespace PvP.MapEdit
                         if (wImage != null) {
                             wImage.enabled = true;
                             // The new key is derived from the sprite's current key and the digit.
-                            string wKeyName = UIToolCommon.NumberExhchangeTexture(wImage.key, count[wCountIndex]);
-                            wImage.key = wKeyName;
+                            string wKeyName = UIToolCommon.NumberExhchangeTexture(wImage.spriteName, count[wCountIndex]);
+                            wImage.spriteName = wKeyName;
                         }
                         wCountIndex--;
                     } else {
@@ -281,8 +281,8 @@ namespace PvP.MapEdit
                         UISprite wImage = parent.GetComponent<UISprite>();
                         if (wImage != null) {
                             wImage.enabled = true;
-                            string wKeyName = UIToolCommon.NumberExhchangeTexture(wImage.key, count[wCountIndex]);
-                            wImage.key = wKeyName;
+                            string wKeyName = UIToolCommon.NumberExhchangeTexture(wImage.spriteName, count[wCountIndex]);
+                            wImage.spriteName = wKeyName;
                         }
                         wCountIndex--;
                     } else {

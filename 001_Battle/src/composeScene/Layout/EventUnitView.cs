@@ -32,8 +32,8 @@ namespace composeScene.Layout
             UIAtlas iconAtlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var chrSprite = charaSet.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
-            chrSprite.GetComponent<UISprite>().qug = iconAtlas;
-            chrSprite.GetComponent<UISprite>().quh = g_db.CharacterProfile.get_evtBaseSprite(0x5a);
+            chrSprite.GetComponent<UISprite>().atlas = iconAtlas;
+            chrSprite.GetComponent<UISprite>().spriteName = g_db.CharacterProfile.get_evtBaseSprite(0x5a);
             // A negative X scale mirrors the sprite horizontally; SetupNayu and SetupDolocy apply
             // the same flip.
             TBtransform.SetLocalScaleX(chrSprite.transform, -1f);
@@ -55,8 +55,8 @@ namespace composeScene.Layout
             UIAtlas atlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var sprite = set.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
-            sprite.GetComponent<UISprite>().qug = atlas;
-            sprite.GetComponent<UISprite>().quh = "Chr_Evt_004_000";
+            sprite.GetComponent<UISprite>().atlas = atlas;
+            sprite.GetComponent<UISprite>().spriteName = "Chr_Evt_004_000";
             TBtransform.SetLocalScaleX(sprite.transform, -1f);
         }
 
@@ -67,8 +67,8 @@ namespace composeScene.Layout
             UIAtlas atlas = AttractUserInput.Singleton.GetAtlas(0x192);
             var sprite = set.transform.FindChild("Chr_Top/Chr_Evt_Base").GetComponent<UISprite>().gameObject;
 
-            sprite.GetComponent<UISprite>().qug = atlas;
-            sprite.GetComponent<UISprite>().quh = "Chr_Evt_005_000";
+            sprite.GetComponent<UISprite>().atlas = atlas;
+            sprite.GetComponent<UISprite>().spriteName = "Chr_Evt_005_000";
             TBtransform.SetLocalScaleX(sprite.transform, -1f);
         }
 

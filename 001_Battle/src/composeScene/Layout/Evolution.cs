@@ -72,7 +72,7 @@ namespace composeScene.Layout
             this.elixirCostWidget = this.elixirCost.rtj.GetComponent<UIWidget>();
             var label = UnitLayoutBase.SearchObject(this.root, "Label_Infomation");
 
-            label.GetComponent<UILabel>().qtf = g_db.UIMessageTable.get_message(0xc1);
+            label.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(0xc1);
             var button = UnitLayoutBase.SearchObject(this.root, "Btn_UnitEvolution");
 
             this.evolutionButton = button.GetComponent<UIButton>();
@@ -80,7 +80,7 @@ namespace composeScene.Layout
             this.buttonLabel = label.GetComponent<UILabel>();
             // buttonMessageIndex is still zero here, so the ready message is shown until
             // SetUnitData runs.
-            this.buttonLabel.qtf = this.ButtonMessages[this.buttonMessageIndex];
+            this.buttonLabel.text = this.ButtonMessages[this.buttonMessageIndex];
             // Data 0 means no unit selected; this hides the unit views and disables the button
             // from the start.
             this.SetUnitData(0);
@@ -139,7 +139,7 @@ namespace composeScene.Layout
 
             this.elixirCost.UpdateNumber(needElixir, "Num_General01_", "D03");
             // Dims the elixir cost to 20% alpha when no unit is selected.
-            this.elixirCostWidget.ࠅ = (unitId == 0 ? 0.2f : 1f);
+            this.elixirCostWidget.alpha = (unitId == 0 ? 0.2f : 1f);
             this.canEvolve = true;
             this.buttonMessageIndex = MessageReady;
             var elixir = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetElixir();
@@ -167,8 +167,8 @@ namespace composeScene.Layout
                 this.canEvolve = false;
             }
 
-            this.evolutionButton.ࢻ = this.canEvolve;
-            this.buttonLabel.qtf = this.ButtonMessages[this.buttonMessageIndex];
+            this.evolutionButton.isEnabled = this.canEvolve;
+            this.buttonLabel.text = this.ButtonMessages[this.buttonMessageIndex];
             // SetActive reapplies the button state, combining active with canEvolve.
             this.SetActive(unitId != 0);
         }
@@ -293,7 +293,7 @@ namespace composeScene.Layout
             }
 
             // The button can never be enabled while inactive, even if canEvolve is true.
-            this.evolutionButton.ࢻ = active && this.canEvolve;
+            this.evolutionButton.isEnabled = active && this.canEvolve;
 
             if (active)
             {
@@ -639,8 +639,8 @@ namespace composeScene.Layout
                 }
 
                 this.root.SetActive(true);
-                this.icon.quh = g_db.ItemParam.get_IconSpriteName(data.ItemId);
-                this.nameLabel.qtf = g_db.ItemParam.get_Name(data.ItemId);
+                this.icon.spriteName = g_db.ItemParam.get_IconSpriteName(data.ItemId);
+                this.nameLabel.text = g_db.ItemParam.get_Name(data.ItemId);
                 int[] digits = AttractUserInput.Singleton.NumberNumData(data.NeedCount);
 
                 UnitLayoutBase.UpdateNumberSprite(this.costDigits, digits, "Num_UnitEvo_001_", "D03");

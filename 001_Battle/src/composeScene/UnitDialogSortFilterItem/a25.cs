@@ -14,7 +14,7 @@ namespace composeScene.UnitDialogSortFilterItem {
             _toggle = base.GetComponent<UIToggle>();
             // Applies any toggle state set before Start ran, since SetToggle only stores it while
             // _toggle is still null.
-            _toggle.ࣇ = _isToggled;
+            _toggle.value = _isToggled;
         }
         public void RegisterClickEvent(FilterButtonObject.OnClickCallback callback) {
             _onClick = callback;
@@ -29,7 +29,7 @@ namespace composeScene.UnitDialogSortFilterItem {
         }
         public void SetToggle(bool value) {
             if ((UnityEngine.Object)_toggle != (UnityEngine.Object)null) {
-                _toggle.ࣇ = value;
+                _toggle.value = value;
             }
             _isToggled = value;
         }
@@ -58,7 +58,7 @@ namespace composeScene.UnitDialogSortFilterItem {
             _button = base.GetComponent<UIButton>();
             _button.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnClick)));
             _toggle = base.GetComponent<UIToggle>();
-            _toggle.ࣇ = _isToggled;
+            _toggle.value = _isToggled;
             UnityEngine.Transform labelTransform = base.transform.Find("Label_SortCategory");
             _label = ((UnityEngine.Component)labelTransform).gameObject.GetComponent<UILabel>();
             labelTransform = base.transform.Find("Btn_SortSelect/Label_SortCategory");
@@ -77,7 +77,7 @@ namespace composeScene.UnitDialogSortFilterItem {
         }
         public void SetToggle(bool value) {
             if ((UnityEngine.Object)_toggle != (UnityEngine.Object)null) {
-                _toggle.ࣇ = value;
+                _toggle.value = value;
             }
             _isToggled = value;
         }
@@ -91,8 +91,8 @@ namespace composeScene.UnitDialogSortFilterItem {
             return _sortIndex;
         }
         private void SetText(string text) {
-            _label.qtf = text;
-            _selectedLabel.qtf = text;
+            _label.text = text;
+            _selectedLabel.text = text;
         }
         /// <summary>
         /// Hiding a button clears its key to -1, so a hidden button can never show as selected.

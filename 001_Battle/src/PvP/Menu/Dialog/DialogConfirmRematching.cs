@@ -25,7 +25,7 @@ namespace PvP.Menu.Dialog
 
 		private global::UnityEngine.GameObject[] costObjects = new global::UnityEngine.GameObject[5];
 
-		protected override global::Common.Dialog.BUTTON_DATA[] ryb
+		protected override global::Common.Dialog.BUTTON_DATA[] buttons
 		{
 			get
 			{
@@ -41,12 +41,12 @@ namespace PvP.Menu.Dialog
 		{
 			global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt002");
 			global::UILabel component = gameObject.GetComponent<global::UILabel>();
-			component.qtf = g_db.UIMessageTable.get_message(474);
+			component.text = g_db.UIMessageTable.get_message(474);
 			gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt001");
 			messageLabel = gameObject.GetComponent<global::UILabel>();
 			gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_AttackPoint");
 			component = gameObject.GetComponent<global::UILabel>();
-			component.qtf = g_db.UIMessageTable.get_message(471);
+			component.text = g_db.UIMessageTable.get_message(471);
 			SetupLayerName(((global::UnityEngine.Component)this).gameObject, "FrontGUI");
 			AttachFont(((global::UnityEngine.Component)this).gameObject);
 			for (int i = 0; i < 5; i++)
@@ -58,7 +58,7 @@ namespace PvP.Menu.Dialog
 			}
 			gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Font");
 			fontLabel = gameObject.GetComponent<global::UILabel>();
-			fontLabel.qtf = g_db.UIMessageTable.get_message(386);
+			fontLabel.text = g_db.UIMessageTable.get_message(386);
 			gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Time");
 			timeLabel = gameObject.GetComponent<global::UILabel>();
 			SetupDialog(473);
@@ -123,7 +123,7 @@ namespace PvP.Menu.Dialog
 				seconds = 0;
 			}
 			// Minutes then seconds. For example 125 gives minutes 2 and seconds "05".
-			timeLabel.qtf = string.Format("{0,02}:{1:00}", seconds / 60, seconds % 60);
+			timeLabel.text = string.Format("{0,02}:{1:00}", seconds / 60, seconds % 60);
 		}
 	}
 }

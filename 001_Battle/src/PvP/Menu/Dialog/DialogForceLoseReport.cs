@@ -11,7 +11,7 @@ namespace PvP.Menu.Dialog
 
 		private global::UnityEngine.GameObject trophyNumberObject;
 
-		protected override global::Common.Dialog.BUTTON_DATA[] ryb
+		protected override global::Common.Dialog.BUTTON_DATA[] buttons
 		{
 			get
 			{
@@ -57,14 +57,14 @@ namespace PvP.Menu.Dialog
 		{
 			global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt001");
 			global::UILabel component = gameObject.GetComponent<global::UILabel>();
-			component.qtf = text;
+			component.text = text;
 		}
 
 		public void SetupResultData(global::BreakAttackInfoData attackInfo)
 		{
-			classLabel.qtf = g_db.PvPClassParam.get_className(attackInfo.ryk);
+			classLabel.text = g_db.PvPClassParam.get_className(attackInfo.ryk);
 			string message = g_db.UIMessageTable.get_message(518);
-			playerNameLabel.qtf = string.Format(message, attackInfo.ryl);
+			playerNameLabel.text = string.Format(message, attackInfo.ryl);
 			// Signed trophy change. For example 120 - 150 gives -30, so the minus sign shows.
 			int num = attackInfo.rym - attackInfo.ࢡ;
 			// Draws up to 5 digits of the signed value.

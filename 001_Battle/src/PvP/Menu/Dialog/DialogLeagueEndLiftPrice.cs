@@ -38,7 +38,7 @@ namespace PvP.Menu.Dialog
 
 		private GameObject _btnLabel;
 
-		protected override BUTTON_DATA[] buttonTable => new BUTTON_DATA[1]
+		protected override BUTTON_DATA[] buttons => new BUTTON_DATA[1]
 		{
 			new BUTTON_DATA("Btn_Dialog", "Label_BtnTxt", g_db.UIMessageTable.get_btnC_Text(507))
 		};
@@ -109,7 +109,7 @@ namespace PvP.Menu.Dialog
 			_liftClassName.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(526);
 			_classNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.serverNewRankClass);
 			_btnLabel.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(527);
-			// The button text also follows the outcome, replacing the text from buttonTable.
+			// The button text also follows the outcome, replacing the text from buttons.
 			SetButtonText(0, g_db.UIMessageTable.get_btnC_Text(num));
 		}
 	}

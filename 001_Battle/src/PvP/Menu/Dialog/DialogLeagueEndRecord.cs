@@ -52,7 +52,7 @@ namespace PvP.Menu.Dialog
 
 		public string dateStr;
 
-		protected override BUTTON_DATA[] buttonTable => new BUTTON_DATA[1]
+		protected override BUTTON_DATA[] buttons => new BUTTON_DATA[1]
 		{
 			new BUTTON_DATA("Btn_Dialog_C", "Label_BtnTxt", g_db.UIMessageTable.get_btnC_Text(506))
 		};

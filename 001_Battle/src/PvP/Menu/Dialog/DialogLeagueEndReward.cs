@@ -37,7 +37,7 @@ namespace PvP.Menu.Dialog
 				itemTextSet = ((global::UnityEngine.Component)base.transform.Find("ItemTxt_Set")).gameObject;
 				itemLabel = ((global::UnityEngine.Component)itemTextSet.transform.Find("Label_Item")).gameObject;
 				iconObject = ((global::UnityEngine.Component)itemTextSet.transform.Find("Icon")).gameObject;
-				base.gameObject.GetComponent<global::UIWidget>().ࠅ = 1f;
+				base.gameObject.GetComponent<global::UIWidget>().alpha = 1f;
 				// Lets dragging on a row scroll the parent scroll view, not just dragging on empty
 				// space.
 				base.gameObject.AddComponent<global::UIDragScrollView>();
@@ -76,8 +76,8 @@ namespace PvP.Menu.Dialog
 				global::UIAtlas atlas = null;
 				string spriteName = string.Empty;
 				global::Common.Item.Converter.GetSpriteSettingData(item.ࡈ, item.rzt, ref atlas, ref spriteName);
-				iconObject.GetComponent<global::UISprite>().qug = atlas;
-				iconObject.GetComponent<global::UISprite>().quh = spriteName;
+				iconObject.GetComponent<global::UISprite>().atlas = atlas;
+				iconObject.GetComponent<global::UISprite>().spriteName = spriteName;
 			}
 
 			private void rewardNameSet(global::LeagueEndData.RewardData.Item item)
@@ -85,7 +85,7 @@ namespace PvP.Menu.Dialog
 				string itemName = global::Common.Item.Converter.GetItemName(item.ࡈ, item.rzt);
 				// Label reads as item name, separator message, then quantity, with no spacing
 				// added here.
-				itemLabel.GetComponent<global::UILabel>().qtf = itemName + g_db.UIMessageTable.get_message(399) + item.rzu;
+				itemLabel.GetComponent<global::UILabel>().text = itemName + g_db.UIMessageTable.get_message(399) + item.rzu;
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace PvP.Menu.Dialog
 
 		private global::UnityEngine.Transform gridTransform;
 
-		protected override global::Common.Dialog.BUTTON_DATA[] ryb
+		protected override global::Common.Dialog.BUTTON_DATA[] buttons
 		{
 			get
 			{
@@ -141,7 +141,7 @@ namespace PvP.Menu.Dialog
 		{
 			global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt_001");
 			global::UILabel component = gameObject.GetComponent<global::UILabel>();
-			component.qtf = text;
+			component.text = text;
 		}
 
 		public void SetupResultData(global::LeagueEndData.RewardData rewardData)
@@ -175,14 +175,14 @@ namespace PvP.Menu.Dialog
 					break;
 				}
 				global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt_002");
-				gameObject.GetComponent<global::UILabel>().qtf = g_db.PvPClassParam.get_className(rewardData.rzs.rzx) + newValue;
+				gameObject.GetComponent<global::UILabel>().text = g_db.PvPClassParam.get_className(rewardData.rzs.rzx) + newValue;
 				// One cell per reward item, in array order.
 				for (int j = 0; j < rewardData.rzs.rzz.Length; j++)
 				{
 					AddCell(CellObject.RewardState.REWARD, rewardData.rzs.rzz[j]);
 				}
 			}
-			((global::UnityEngine.Component)gridTransform).GetComponent<global::UIGrid>().qow = true;
+			((global::UnityEngine.Component)gridTransform).GetComponent<global::UIGrid>().repositionNow = true;
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ namespace PvP.Menu.Dialog
 	internal class DialogRepairAttackCount : global::Common.Dialog.DialogBase
 	{
 		/// <summary>
-		/// Button indices line up with the order of the ryb entries: left is 0, right is 1.
+		/// Button indices line up with the order of the buttons entries: left is 0, right is 1.
 		/// </summary>
 		public const int BUTTON_NO = 0;
 
@@ -16,7 +16,7 @@ namespace PvP.Menu.Dialog
 
 		private global::UnityEngine.GameObject diamondNumberObject;
 
-		protected override global::Common.Dialog.BUTTON_DATA[] ryb
+		protected override global::Common.Dialog.BUTTON_DATA[] buttons
 		{
 			get
 			{
@@ -32,7 +32,7 @@ namespace PvP.Menu.Dialog
 		{
 			global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt002");
 			global::UILabel component = gameObject.GetComponent<global::UILabel>();
-			component.qtf = g_db.UIMessageTable.get_message(465);
+			component.text = g_db.UIMessageTable.get_message(465);
 			diamondNumberObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Num_Dia_Set01");
 			gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt001");
 			messageLabel = gameObject.GetComponent<global::UILabel>();
@@ -75,7 +75,7 @@ namespace PvP.Menu.Dialog
 		{
 			SetNumber(diamondNumberObject, diamondCount);
 			string message = g_db.UIMessageTable.get_message(464);
-			messageLabel.qtf = string.Format(message, count);
+			messageLabel.text = string.Format(message, count);
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace PvP.Menu.MenuRecordItem
 		/// </summary>
 		public void Setup(global::DataManager dataManager)
 		{
-			seasonLabel.qtf = ConvertEventSchedule(dataManager.rwt.ࡈ, dataManager.rwt.ࣀ);
+			seasonLabel.text = ConvertEventSchedule(dataManager.rwt.ࡈ, dataManager.rwt.ࣀ);
 			global::LeagueRecordData recordData = dataManager.ࡹ;
 			SetNumber(attackNumberA, recordData.ryn.ࠆ, 4);
 			SetNumber(attackNumberB, recordData.ryn.ryp, 4);

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace BattleClient
+{
+	/// <summary>
+	/// Resident owner of the battle connection, made once at bring-up so that scenes never open a
+	/// second one. CreateInstance reuses the live one.
+	/// </summary>
+	public class NetworkObject : MonoBehaviour
+	{
+		private static NetworkObject _instance = null;
+
+		public static NetworkObject CreateInstance()
+		{
+			if (_instance == null)
+			{
+				GameObject obj = new GameObject("NetworkObject");
+				Object.DontDestroyOnLoad(obj);
+				_instance = obj.AddComponent<NetworkObject>();
+			}
+			return _instance;
+		}
+	}
+}

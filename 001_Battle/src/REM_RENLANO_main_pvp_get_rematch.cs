@@ -1,0 +1,38 @@
+using LitJson;
+
+/// <summary>
+/// Reply to pvp/get_rematch: the player's data and the new opponent, each optional.
+/// </summary>
+public class REM_RENLANO_main_pvp_get_rematch : REM_RENLANO_Base
+{
+	public REM_DATA_pvp_user_info pvp_user_info;
+	public REM_DATA_pvp_matching_data pvp_matching_data;
+
+	public REM_RENLANO_main_pvp_get_rematch():base()
+	{
+	}
+
+	public bool Init( string jsonString )
+	{
+		JsonData j = JsonMapper.ToObject(jsonString);
+		if(false == Init(j))
+		{
+			return false;
+		}
+
+		if(isProcessSuccess() == true)
+		{
+			JsonData d = j[REM_TYPESTRING_DATA];
+			if(JsonDataContainsKey(d, "pvp_user_info"))
+			{
+				this.pvp_user_info = new REM_DATA_pvp_user_info(d["pvp_user_info"]);
+			}
+			if(JsonDataContainsKey(d, "pvp_matching_data"))
+			{
+				this.pvp_matching_data = new REM_DATA_pvp_matching_data(d["pvp_matching_data"]);
+			}
+		}
+
+		return true;
+	}
+}

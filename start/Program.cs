@@ -1,0 +1,52 @@
+// The start: plays the Unity player's part. Builds the boot scene, runs frames and takes commands on standard input:
+//   frames N | until <object path> [max frames] | click <object path> | dump | quit
+// Options: --server <url> (game server stand-in, default http://127.0.0.1:18080), --run <folder> (device folders, default run/),
+//          --scene <name> (first scene after boot, default Title).
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Start
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string server = "http://127.0.0.1:18080", run = null, scene = "Title";
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--server") server = args[i + 1];
+                else if (args[i] == "--run") run = args[i + 1];
+                else if (args[i] == "--scene") scene = args[i + 1];
+                else { Console.Error.WriteLine("usage: Start [--server URL] [--run FOLDER] [--scene NAME]"); return 2; }
+            }
+            string repo = Path.GetDirectoryName(Engine.DataPath);
+            StartScenes.Setup(repo, Path.GetFullPath(run ?? Path.Combine(repo, "run")), server);
+            StartScenes.Boot(scene);
+            Console.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, dump, quit");
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var w = line.Trim().Split(new[] { ' ' }, 2);
+                string arg = w.Length > 1 ? w[1].Trim() : "";
+                switch (w[0])
+                {
+                    case "": break;
+                    case "frames": Engine.RunFrames(int.TryParse(arg, out int n) ? n : 1); Console.WriteLine("frame " + Time.frameCount); break;
+                    case "until":
+                        var u = arg.Split(' ');
+                        bool found = Engine.RunUntil(() => Engine.FindPath(u[0]) != null, u.Length > 1 ? int.Parse(u[1]) : 300);
+                        Console.WriteLine((found ? "found " : "not found ") + u[0] + " at frame " + Time.frameCount); break;
+                    case "click":
+                        var g = Engine.FindPath(arg);
+                        if (g == null) Console.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); Console.WriteLine("clicked " + arg); }
+                        break;
+                    case "dump": Console.Write(Engine.Dump()); break;
+                    case "quit": return 0;
+                    default: Console.WriteLine("unknown command " + w[0]); break;
+                }
+            }
+            return 0;
+        }
+    }
+}

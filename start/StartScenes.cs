@@ -1,0 +1,80 @@
+// The start's scene table and boot, shared by the start program and the tests: sets the player's folders and server, builds the
+// boot scene, and builds each scene that Application.LoadLevel asks for from its root objects.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+namespace Start
+{
+    public static class StartScenes
+    {
+        // Scene name -> its root objects: (object name, component class, serialized fields). A scene is only its root objects.
+        public static readonly Dictionary<string, (string obj, string type, (string field, object value)[] fields)[]> Table =
+            new Dictionary<string, (string, string, (string, object)[])[]>
+            {
+                ["Title"] = new (string, string, (string, object)[])[0],   // the title root is issue 7's
+                ["AssetBundleTestMain"] = new[] { ("AssetBundleTestMain", "AssetBundleTestMain", new (string, object)[0]) },
+                ["TestPlayEffect"] = new[] { ("TestPlayEffect", "TestPlayEffect", new (string, object)[0]) },
+            };
+
+        public static readonly List<string> Loaded = new List<string>();
+
+        // repo: the checkout (data/ under it); run: the device's folders (persistent/, streaming/); server: the game server stand-in.
+        public static void Setup(string repo, string run, string server)
+        {
+            Engine.Reset();
+            Loaded.Clear();
+            string data = Path.Combine(repo, "data");
+            string persistent = Path.Combine(run, "persistent"), streaming = Path.Combine(run, "streaming");
+            Engine.DataPath = data;
+            Engine.PersistentDataPath = persistent;
+            Engine.StreamingAssetsPath = streaming;
+            // Master tables as a device holds them after download; bundles shipped in StreamingAssets, encrypted as on a device.
+            CopyAll(Path.Combine(data, "table"), Path.Combine(persistent, "table"), "*.bytes", null);
+            CopyAll(Path.Combine(data, "table"), Path.Combine(streaming, "Debug", "table"), "*.bytes", null);
+            CopyAll(Path.Combine(data, "StreamingAssets"), streaming, "*.txt", b => TBassetBundleHandle.EncryptData(b));
+            AppInfo.access_url = server.TrimEnd('/');
+            Engine.SceneLoader = LoadScene;
+        }
+
+        static void CopyAll(string from, string to, string pattern, Func<byte[], byte[]> convert)
+        {
+            if (!Directory.Exists(from)) { Debug.LogWarning("start: no folder " + from); return; }
+            foreach (var f in Directory.GetFiles(from, pattern, SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(to, Path.GetRelativePath(from, f));
+                if (convert != null) dest = Path.ChangeExtension(dest, ".enc");
+                Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                File.WriteAllBytes(dest, convert == null ? File.ReadAllBytes(f) : convert(File.ReadAllBytes(f)));
+            }
+        }
+
+        // The boot scene: the resident root and the boot controller that moves on to bootScene.
+        public static void Boot(string bootScene = "Title")
+        {
+            new GameObject("brivovio").AddComponent<brivovio.BrivoVioInstance>();
+            new GameObject("BootMain").AddComponent<boot.BootMain>()._bootSceneName = bootScene;
+        }
+
+        public static bool LoadScene(string name)
+        {
+            if (!Table.TryGetValue(name, out var roots)) { Console.Error.WriteLine("start: unknown scene " + name); return false; }
+            foreach (var (obj, type, fields) in roots)
+            {
+                Type t = typeof(brivovio.BrivoVioInstance).Assembly.GetType(type);
+                if (t == null) { Console.Error.WriteLine("start: scene " + name + ": no class " + type); continue; }
+                var g = new GameObject(obj);
+                bool active = g.activeSelf;
+                g.SetActive(false);   // fields are set before Awake, as a scene's serialized values are
+                Component c = g.AddComponent(t);
+                foreach (var (field, value) in fields)
+                    t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
+                g.SetActive(active);
+            }
+            Loaded.Add(name);
+            return true;
+        }
+    }
+}
