@@ -300,7 +300,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
       // 5 s interval and 20 s timeout, about four checks go out before a timeout fires.
       if ((double) this._rpcCheckRemain < 0.0) {
         this._rpcCheckRemain = this._rpcCheckInterval;
-        Client.ࢮ.Send_RPCCheck();
+        Client.Instance.Send_RPCCheck();
       }
       this._rpcLastTime = Time.realtimeSinceStartup;
       // On expiry the stage gets RPC_TimeOutEvent and the countdown is refilled, so the event

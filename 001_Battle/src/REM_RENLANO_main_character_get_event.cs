@@ -28,7 +28,7 @@ public class REM_RENLANO_main_character_get_event : REM_RENLANO_Base
 		{
 			this.event_data = new List<REM_STRUCT_event_data>();
 			// A non-object value such as null leaves the list empty rather than throwing.
-			if(j[REM_TYPESTRING_DATA]["event_data"].IsConvertableToObject)
+			if(j[REM_TYPESTRING_DATA]["event_data"].IsArray)
 			{
 				for(int i = 0; i < j[REM_TYPESTRING_DATA]["event_data"].Count;i++)
 				{

@@ -28,12 +28,12 @@ public class RQM_DATA_precreateroom {
 		// If a unit lookup returns null, construction stops early and the remaining unitDBIds stay
 		// 0. Those zeros are still sent.
 		if( unitData == null ) return;
-		unitDBId_1 = (uint)unitData.UnitDBId;
+		unitDBId_1 = (uint)unitData.UniqueUnitId;
 		
 		RegistId = ComposeMgr.UnitComposeManager.Instance.GetMainRegistId(1);
 		unitData = UnitDataInfo.GetUnitData(RegistId);
 		if( unitData == null ) return;
-		unitDBId_2 = (uint)unitData.UnitDBId;
+		unitDBId_2 = (uint)unitData.UniqueUnitId;
 	}
 	
 	public void setMIssionId(int _missionId)

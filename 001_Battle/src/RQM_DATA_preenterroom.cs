@@ -34,12 +34,12 @@ public class RQM_DATA_preenterroom {
 		// A null unit lookup ends the constructor. is_friend has already been set by then, but the
 		// later unitDBIds stay 0.
 		if( unitData == null ) return;
-		unitDBId_1 = (uint)unitData.UnitDBId;
+		unitDBId_1 = (uint)unitData.UniqueUnitId;
 		
 		RegistId = ComposeMgr.UnitComposeManager.Instance.GetMainRegistId(1);
 		unitData = UnitDataInfo.GetUnitData(RegistId);
 		if( unitData == null ) return;
-		unitDBId_2 = (uint)unitData.UnitDBId;
+		unitDBId_2 = (uint)unitData.UniqueUnitId;
 	}
 	
 	public void setMIssionId(int _missionId)

@@ -75,8 +75,8 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 	public int GetEx() { return _userData.exp; }
 	public int GetMoney() { return _userData.money; }
 	public int GetElixir() { return _userData.elixir; }
-	public int GetDiamond() { return _userData.diamond; }
-	public int GetAp() { return _userData.ap; }
+	public int GetDiamond() { return _userData.diamond_piece; }
+	public int GetAp() { return _userData.action_point; }
 
 	// Null when no support unit has been registered under register_id.
 	public REM_STRUCT_other_user GetSupportData(int register_id)

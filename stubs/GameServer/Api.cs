@@ -15,6 +15,7 @@ namespace GameServer
 		{
 			["main/appli/get"] = AppliGet,
 			["main/character/get_user_info"] = CharacterGetUserInfo,
+			["messi/test/pre_create_room"] = MatchingPreCreateRoom, ["messi/test/pre_enter_room"] = MatchingPreEnterRoom, ["messi/test/check_matching_room_valid"] = MatchingCheckRoomValid, ["messi/test/set_member_collect_status"] = MatchingSetMemberCollectStatus, ["messi/test/set_unit"] = MatchingSetUnit, ["messi/test/continue_battle"] = MatchingContinueBattle, ["messi/test/get_battle_room_health"] = MatchingGetBattleRoomHealth,
 		};
 
 		public const string ErrorNone = "E0000000";

@@ -1,4 +1,4 @@
-// Stand-in for the game's web API host: HTTP on 127.0.0.1; POST /app/api/<path> runs a handler, GET /files/<path> serves the file area.
+// Stand-in for the game's web API host: HTTP on 127.0.0.1; POST (or GET, no fields) /app/api/<path> runs a handler, GET /files/<path> serves the file area.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,7 +57,7 @@ namespace GameServer
 		void Serve(HttpListenerContext ctx)
 		{
 			string url = ctx.Request.Url.AbsolutePath;
-			if (ctx.Request.HttpMethod == "POST" && url.StartsWith(WWWApiPrefix))
+			if (url.StartsWith(WWWApiPrefix))	// POST with fields, or GET when WWWClient has none (main/appli/get)
 			{
 				string path = url.Substring(WWWApiPrefix.Length);
 				string body;

@@ -26,6 +26,7 @@ namespace UnityEngine
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         static void Write(LogType type, object message, string stack = "")
         {

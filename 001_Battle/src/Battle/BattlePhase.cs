@@ -1,5 +1,5 @@
 using UnityEngine;
-using Infomation;
+using static Battle.Infomation;
 
 using OperationParameterTable;
 

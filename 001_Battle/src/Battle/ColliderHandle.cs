@@ -95,7 +95,7 @@ namespace Battle
 				_targetCamera = cameraObject.GetComponent<Camera>();
 			}
 
-			this._isStarted = true;
+			this.initialized = true;
 		}
 
 		void Update()

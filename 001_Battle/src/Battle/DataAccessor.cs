@@ -29,7 +29,7 @@ namespace Battle {
 
         public int currentCoopPlayerId = -1;
 
-        public brivovio.TBaudio.Handle bgmHandle = null;
+        public brivovio.TBaudio.Handle bgmHandle = default(brivovio.TBaudio.Handle);
         public Infomation.TeamID currentTeamID;
 
         [SerializeField]
@@ -61,7 +61,7 @@ namespace Battle {
         public StageInfluenceManager stageInfluenceManager;
 
         public AchievementManager CurrentAchievementManager {
-            get { return systemInfomation.qwr; }
+            get { return systemInfomation.achievementManager; }
         }
 
         // 戦闘マスタ管理番号
@@ -227,7 +227,7 @@ namespace Battle {
                 _currentPhase   = value;
                 // Keeps the phase ID in step with the phase object, falling back to NONE when the
                 // phase is cleared.
-                _currentPhaseID = (value != null) ? value.rde : Infomation.PhaseID.NONE;
+                _currentPhaseID = (value != null) ? value.id : Infomation.PhaseID.NONE;
             }
         }
 

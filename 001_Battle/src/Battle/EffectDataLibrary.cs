@@ -19,8 +19,8 @@ namespace Battle
 		{
 			yield return null;
 			yield return null;
-			while (MissionDatabase.ࣂ.rdj) yield return null;
-			rdj = true;
+			while (MissionDatabase.Instance.rdj) yield return null;
+			initialized = true;
 			yield break;
 		}
 

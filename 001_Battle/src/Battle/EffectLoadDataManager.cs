@@ -55,11 +55,11 @@ namespace Battle
 			this.loadRequestList = new List<int>();
 			this.loadedList = new List<int>();
 			this.effectDataLibrary = base.gameObject.AddComponent<EffectDataLibrary>();
-			while (!this.effectDataLibrary.rdj)
+			while (!this.effectDataLibrary.initialized)
 			{
 				yield return null;
 			}
-			rdj = true;
+			initialized = true;
 			yield break;
 		}
 

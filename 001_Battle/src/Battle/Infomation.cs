@@ -165,7 +165,7 @@ namespace Battle
         {
             get
             {
-                switch (Battle.BattleDataInfo.InitBattleDataInfo.m_eMode)
+                switch (global::BattleDataInfo.InitBattleDataInfo.battleMode)
                 {
                     case Battle.Mode.MULTI:
                         return 41;
@@ -189,7 +189,7 @@ namespace Battle
         {
             get
             {
-                switch (Battle.BattleDataInfo.InitBattleDataInfo.m_eMode)
+                switch (global::BattleDataInfo.InitBattleDataInfo.battleMode)
                 {
                     case Battle.Mode.MULTI:
                         return 42;

@@ -313,7 +313,7 @@ namespace Battle
             }
             // デフォルトのテクスチャを設定
             SetTextureId(0);
-            isInitialized = true;
+            initialized = true;
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace Battle
         {
             if (_motionController == null)
             {
-                return MOTION_EVENT_DATA.Zero;
+                return MOTION_EVENT_DATA.NullData;
             }
             return _motionController.GetEventData(eventNo);
         }

@@ -42,7 +42,7 @@ namespace Battle
 		
 
 
-		protected MOTION_EVENT_DATA _playingEventData = MOTION_EVENT_DATA.Empty;
+		protected MOTION_EVENT_DATA _playingEventData = MOTION_EVENT_DATA.NullData;
 		
 
 		/// <summary>
@@ -55,12 +55,12 @@ namespace Battle
 		{
 			// No individual means no character id, so no controller is created and the caller
 			// receives null.
-			if (owner.individual == null)
+			if (owner.ownerObject == null)
 			{
 				return null;
 			}
 
-			int unitAnimationControllerLabel = g_db.UnitCategory.get_unitAnimationControllerLabel (owner.individual.charId);
+			int unitAnimationControllerLabel = g_db.UnitCategory.get_unitAnimationControllerLabel (owner.ownerObject.unitCategory);
 			// A label of 0 means the character has no animation controller; the component is not
 			// added.
 			if (unitAnimationControllerLabel == 0)
@@ -69,7 +69,7 @@ namespace Battle
 			}
 
 			T ret = (T)gameObject.AddComponent<T> ();
-			ret.Initialize (owner.name, owner.individual.charId, owner.individual.style, gameObject);
+			ret.Initialize (owner.name, owner.ownerObject.unitCategory, owner.ownerObject.mainWeaponId, gameObject);
 			return ret;
 		}
 		
@@ -93,7 +93,7 @@ namespace Battle
 				Object obj = BattleLoad.BattleLoadManager.Instance.GetLoadResourceByUnitAssetBundleLabel (unitAnimationControllerLabel);
 				_animator.runtimeAnimatorController = obj as RuntimeAnimatorController;
 
-				_motionEventData = UnitMotionDatabase.Instance.GetMotionEventData (charId, styleId);
+				_motionEventData = UnitMotionDatabase.Self.GetMotionEventData (charId, styleId);
 			}
 
 			_buildInEventManager = gameObject.AddComponent<Common.BuildInEventManager> ();
@@ -108,7 +108,7 @@ namespace Battle
 		public virtual bool PlayAnimation( int animationEventType, int direction, bool forcePlay = false )
 		{
 			MOTION_EVENT_DATA eventData = GetMotionEventData( animationEventType );
-			if( _animator != null && eventData.loaded ){
+			if( _animator != null && eventData.isValid ){
 				int motionTypeDirection = direction;
 				// Falls back to the current direction, then to the first non-empty state among
 				// indices 0..3; motionTypeDirection receives the direction actually used.
@@ -126,17 +126,17 @@ namespace Battle
 				
 				// A non-zero transition blends from the current pose over
 				// normalizedTransitionTime; zero switches instantly.
-				if( playState.transition != 0 ){
+				if( playState.crossFade != 0 ){
 					this._animator.CrossFade(
-									playState.stateName, 
-									playState.normalizedTransitionTime, 
+									playState.name, 
+									playState.transitionDuration, 
 									eventData.layer, 
-									eventData.normalizedTime );
+									eventData.transitionDuration );
 				} else {
 					this._animator.Play(
-									playState.stateName, 			// 再生するステート名称
+									playState.name, 			// 再生するステート名称
 									eventData.layer,				// 再生するレイヤー番号
-									eventData.normalizedTime		// 再生開始のタイミング(0=start - 1=end)
+									eventData.transitionDuration		// 再生開始のタイミング(0=start - 1=end)
 									);
 				}
 				_playingEventData = eventData;
@@ -201,20 +201,20 @@ namespace Battle
 		{
 			// Indexes with the requested direction before checking it, so direction must already
 			// be a valid index into state.
-			MOTION_EVENT_DATA.STATE state = animationEvent.state[ direction ];
+			MOTION_EVENT_DATA.STATE state = animationEvent.call_state[ direction ];
 			int retDir = direction;
 			// 希望の方向が無い場合は現在の方向を選ぶ
 			if( IsUsefulMotionState( ref animationEvent, retDir ) == false ){
 				if( IsUsefulMotionState( ref animationEvent, playDir ) ){
-					state = animationEvent.state[playDir];
+					state = animationEvent.call_state[playDir];
 					retDir = playDir;
 				} else {
 					// それも無い場合は空じゃないステートを選ぶ
 					for( int i = 0;i < 4;i++ ){
-						if( animationEvent.state[ i ].stateName != string.Empty ){
-							state = animationEvent.state[ i ];
+						if( animationEvent.call_state[ i ].name != string.Empty ){
+							state = animationEvent.call_state[ i ];
 							retDir = i;
-							Debug.Log( "choise motion state : " + state.stateName );
+							Debug.Log( "choise motion state : " + state.name );
 							break;
 						}
 					}
@@ -232,11 +232,11 @@ namespace Battle
 		private bool IsUsefulMotionState( ref MOTION_EVENT_DATA animationEvent, int direction )
 		{
 			// NONE is rejected before indexing, since it would be out of range as an array index.
-			if( !animationEvent.loaded || 
+			if( !animationEvent.isValid || 
 			    direction == (int)SIDE_VALUE.NONE ){
 				return false;
 			}
-			return animationEvent.state[ direction ].stateName != string.Empty;
+			return animationEvent.call_state[ direction ].name != string.Empty;
 		}
 
 		/// <summary>
@@ -244,7 +244,7 @@ namespace Battle
 		/// </summary>
 		public virtual bool IsPlayingAnimation()
 		{
-			return this._playingEventData.loaded && 
+			return this._playingEventData.isValid && 
 			       this._animator != null &&
 			       this._animator.enabled;
 		}
@@ -256,13 +256,13 @@ namespace Battle
 		{
 			MOTION_EVENT_DATA eventData = GetMotionEventData( animationEventType );
 			if( this._animator == null || 
-			    !eventData.loaded ){
+			    !eventData.isValid ){
 				return false;
 			}
 			// Checks the state for the last resolved direction, so a motion played with a fallback
 			// direction still matches.
-			MOTION_EVENT_DATA.STATE state = eventData.state[ this._direction ];
-			string name = state.stateName;
+			MOTION_EVENT_DATA.STATE state = eventData.call_state[ this._direction ];
+			string name = state.name;
 			return this._animator.GetCurrentAnimatorStateInfo( eventData.layer ).IsName( name );
 		}
 
@@ -275,11 +275,11 @@ namespace Battle
 				return true;
 			}
 			MOTION_EVENT_DATA eventData = GetMotionEventData( animationEventType );
-			if( !eventData.loaded ){
+			if( !eventData.isValid ){
 				return false;
 			}
-			MOTION_EVENT_DATA.STATE state = eventData.state[ this._direction ];
-			string name = state.stateName;
+			MOTION_EVENT_DATA.STATE state = eventData.call_state[ this._direction ];
+			string name = state.name;
 			AnimatorStateInfo info = this._animator.GetCurrentAnimatorStateInfo( eventData.layer );
 			// If another state is current on that layer, the requested motion counts as finished.
 			if( !info.IsName( name ) ){
@@ -298,14 +298,14 @@ namespace Battle
 			if (_motionEventData != null) {
 				foreach (MOTION_EVENT_DATA md in _motionEventData) {
 			
-					if (md.motionType == animationType) {
+					if (md.category == animationType) {
 						return md;
 					}
 				}
 			}
 
 			// Unknown motion types yield Empty, whose loaded flag callers check before use.
-			return MOTION_EVENT_DATA.Empty;
+			return MOTION_EVENT_DATA.NullData;
 		}
 
 		/// <summary>
@@ -333,7 +333,7 @@ namespace Battle
 		public void SetupBulidInAudioControl(bool enable)
 		{
 			// Requires Initialize to have run, since the sound component is created there.
-			this._buildInEventManager.enable = enable;			
+			this._buildInEventManager.IsEnable = enable;			
 		}
 		
 		/// <summary>

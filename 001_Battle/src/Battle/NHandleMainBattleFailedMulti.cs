@@ -64,10 +64,10 @@ namespace Battle
 			feild.setResultId(BattleDataInfo.InitBattleDataInfo.GetResultId());
 			// Slot 0 of player_infos is taken as the host; an empty list throws here while the
 			// request is being built.
-			uint chara_id = BattleClient.Client.Inst.detailRoomInfo.player_infos[0].charaId;
+			uint chara_id = BattleClient.Client.Instance.detailRoomInfo.player_infos[0].charaId;
 			// The uint character id is cast to int, so values above int.MaxValue wrap to negative.
 			feild.setHostCharacterId((int)chara_id);
-			feild.setHostResultId(BattleClient.Client.Inst.GetHostResultID());
+			feild.setHostResultId(BattleClient.Client.Instance.GetHostResultID());
 			request.setRequestData(ref client);
 			return client;
 		}

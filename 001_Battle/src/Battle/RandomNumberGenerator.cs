@@ -28,7 +28,7 @@ namespace Battle
                 _randamSeed = BattleDataInfo.InitBattleDataInfo.GetInitRandamSeed();
             }
             _tbRandom = new TBrand(_randamSeed);
-            _isReady = true;
+            initialized = true;
 
             yield break;
         }

@@ -18,7 +18,7 @@ namespace Battle
         protected override IEnumerator Run(DataAccessor accessor)
         {
 			// 演出
-			if (accessor.currentTeamID == Const.FriendTeamID)
+			if (accessor.currentTeamID == Infomation.TeamID.USER)
                 {
                     UIMgr.BattleUIManager.Instance.RequestTurnReault();
                     // Holds the coroutine until the UI reports the result display is over, so the

@@ -39,7 +39,7 @@ namespace Battle
 
 		protected virtual void Start()
 		{
-			rdj = true;
+			initialized = true;
 		}
 
 		public virtual SimpleAsyncProcessor StartRun(DataAccessor data)

@@ -61,7 +61,7 @@ namespace Battle {
         void Awake()
         {
             // Only the singleton instance survives; any duplicate component removes itself.
-            if( this != TBsingletonMonoBehaviour<StageBGManager>.instance)
+            if( this != TBsingletonMonoBehaviour<StageBGManager>.Instance)
             {
                 Destroy(this);
                 return;

@@ -22,7 +22,7 @@ namespace Battle
 
         void Awake()
         {
-            if( this != TBsingletonMonoBehaviour<StageInfluenceManager>.instance)
+            if( this != TBsingletonMonoBehaviour<StageInfluenceManager>.Instance)
             {
                 Destroy(this);
                 return;
@@ -82,7 +82,7 @@ namespace Battle
             }
             
             // A cell that already holds a map object (mapObjectID other than -1) is rejected too.
-            if(GridInput.GridManager.instance.tileData[objData.uniqueData.gridMapX, objData.uniqueData.gridMapY].mapObjectID != -1)
+            if(GridInput.GridManager.Instance.gridDataMap[objData.uniqueData.gridMapX, objData.uniqueData.gridMapY].mapObjectID != -1)
             {
                 return false;
             }
@@ -94,12 +94,12 @@ namespace Battle
         {
             bool inGrid = true;
             
-            if(gridPosX < 1 || gridPosX >= GridInput.GridManager.instance.GRID_WIDTH - 1)
+            if(gridPosX < 1 || gridPosX >= GridInput.GridManager.Instance.GRID_WIDTH - 1)
             {
                 inGrid = false;
             }
             
-            if(gridPosY < 1 || gridPosY >= GridInput.GridManager.instance.GRID_HEIGHT - 1)
+            if(gridPosY < 1 || gridPosY >= GridInput.GridManager.Instance.GRID_HEIGHT - 1)
             {
                 inGrid = false;
             }
@@ -190,9 +190,9 @@ namespace Battle
         /// <param name="objData">Object data.</param>
         public void CreateAllObject(StageInfluenceObject.ObjectData objData)
         {
-            for(int x = 0; x < GridInput.GridManager.instance.GRID_WIDTH; x++)
+            for(int x = 0; x < GridInput.GridManager.Instance.GRID_WIDTH; x++)
             {
-                for(int y = 0; y < GridInput.GridManager.instance.GRID_HEIGHT; y++)
+                for(int y = 0; y < GridInput.GridManager.Instance.GRID_HEIGHT; y++)
                 {
                     objData.uniqueData.gridMapX = x;
                     objData.uniqueData.gridMapY = y;
@@ -232,9 +232,9 @@ namespace Battle
         {
             var canCreateList = new List<StageInfluenceObject.ObjectData>();
             
-            for(int x = 0; x < GridInput.GridManager.instance.GRID_WIDTH; x++)
+            for(int x = 0; x < GridInput.GridManager.Instance.GRID_WIDTH; x++)
             {
-                for(int y = 0; y < GridInput.GridManager.instance.GRID_HEIGHT; y++)
+                for(int y = 0; y < GridInput.GridManager.Instance.GRID_HEIGHT; y++)
                 {
                     // If ObjectData is a reference type, every entry added is the same instance
                     // and ends with the last cell's coordinates; only a struct copies each cell's

@@ -78,7 +78,7 @@ namespace Battle
 		IEnumerator Start()
 		{
 			m_cUserDataManager = gameObject.AddComponent<UserDataManager>();
-			while( m_cUserDataManager.m_bInitialized == false )
+			while( m_cUserDataManager.initialized == false )
 			{
 				yield return null;
 			}
@@ -86,7 +86,7 @@ namespace Battle
 			yield return null;
 
 			m_cUnitDataManager = gameObject.AddComponent<UnitDataManager>();
-			while( m_cUnitDataManager.m_bInitialized == false )
+			while( m_cUnitDataManager.initialized == false )
 			{
 				yield return null;
 			}
@@ -98,19 +98,19 @@ namespace Battle
 			m_cUserDataManager.m_cUnitDataManager = m_cUnitDataManager;
 
 			m_cAchievementManager = gameObject.AddComponent<AchievementManager>();
-			while( m_cAchievementManager.m_bInitialized == false )
+			while( m_cAchievementManager.initialized == false )
 			{
 				yield return null;
 			}
 			m_RandomNumberGenerator = gameObject.AddComponent<RandomNumberGenerator>();
-            while( m_RandomNumberGenerator.m_bInitialized == false )
+            while( m_RandomNumberGenerator.initialized == false )
 			{
 				yield return null;
 			}
 			yield return null;
 
 			// Set last, so callers that poll this flag see every manager in place.
-			m_bInitialized = true;
+			initialized = true;
 		}
 
 		//==============================

@@ -102,7 +102,7 @@ namespace Battle
 
 			// m_IsCreated is a flag from BattleBehaviour. InstallMines waits on the same flag for
 			// objects it creates.
-			m_IsCreated			= true;
+			initialized			= true;
 		}
 
 		public void		Reset()
@@ -211,7 +211,7 @@ namespace Battle
 
 				// Waits until the new object reports it is built, so UpdatePosition sees
 				// initialised data.
-				while( target != null && target.m_IsCreated == false ) {
+				while( target != null && target.initialized == false ) {
 					yield return null;
 				}
 

@@ -24,14 +24,14 @@ namespace Battle {
 			}
 
 			// チームを相手側に切り替える
-            if(accessor.currentTeamID == Const.FriendTeamID)
+            if(accessor.currentTeamID == Infomation.TeamID.USER)
             {
                 // The team check has to happen before the switch below, while currentTeamID is
                 // still the ending side.
                 UIMgr.BattleUIManager.Instance.SetMyTurn(false);
             }
 			// From here on currentTeamID is the side that TurnStartPhase starts.
-			accessor.currentTeamID = accessor.otherTeamID;
+			accessor.currentTeamID = accessor.OpponentTeamID;
 
 			// 現在のチームの残り行動回数を初期化する
 			StartNextPhase<TurnStartPhase>(accessor);

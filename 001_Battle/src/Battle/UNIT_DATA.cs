@@ -68,14 +68,14 @@ namespace Battle
 					return;
 				}
 
-				characterId		= a_cData.unit;
-				level			= a_cData.m_nExLv;
-				skillLevel		= a_cData.m_nSkillLevel;
-				hpBonus			= a_cData.hpBonus;
-				atkBonus		= a_cData.atkBonus;
-				atkRatio		= a_cData.atkRatio;
-				defRatio		= a_cData.defRatio;
-				critRatio		= a_cData.critRatio;
+				characterId		= a_cData.UnitId;
+				level			= a_cData.Level;
+				skillLevel		= a_cData.SkillLevel;
+				hpBonus			= a_cData.HpBonus;
+				atkBonus		= a_cData.AtkBonus;
+				atkRatio		= a_cData.AtkRatio;
+				defRatio		= a_cData.DefRatio;
+				critRatio		= a_cData.CriticalRatio;
 				m_bInitialized	= true;
 			}
 
@@ -220,7 +220,7 @@ namespace Battle
 			target				= null;
 
 			// Active only when unit data is given and names a nonzero unit.
-			m_bActive			= ( a_cData != null && a_cData.unit != 0 );
+			m_bActive			= ( a_cData != null && a_cData.UnitId != 0 );
 		}
 
 		//==============================

@@ -34,7 +34,7 @@ namespace Battle
                 UnityEngine.Object.Destroy(this);
             }
             _self = this;
-            _isReady = true;
+            initialized = true;
         }
 
         /// <summary>

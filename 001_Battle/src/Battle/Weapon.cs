@@ -262,7 +262,7 @@ namespace Battle
             {
                 // The name is cached. It is empty until loading finishes, and once it has been
                 // composed it is returned without being looked up again.
-                if (!isLoaded || _displayTargetName != string.Empty)
+                if (!initialized || _displayTargetName != string.Empty)
                 {
                     return _displayTargetName;
                 }
@@ -672,7 +672,7 @@ namespace Battle
                     // A null component means that level is skipped without affecting the others.
                     if(rangeMgr == null) { continue; }
 
-                    while(!rangeMgr.isLoaded) { yield return null; }
+                    while(!rangeMgr.initialized) { yield return null; }
 
                     this._rangeList.Add(rangeMgr);
                 }
@@ -685,7 +685,7 @@ namespace Battle
 
             // isLoaded becomes true last, so weaponDebugName and other loaded checks see a fully
             // set up weapon.
-            this.isLoaded = true;
+            this.initialized = true;
 
             yield break;
         }
@@ -1160,9 +1160,9 @@ namespace Battle
 	    {
 		    // This does nothing until the field's light settings exist, so it has to be called
 		    // after they are loaded.
-		    if (this._renderer != null && LightSettingManager.lightSettingManager != null)
+		    if (this._renderer != null && LightSettingManager.Instance != null)
 		    {
-			    LightSettingManager.lightSettingManager.SetLightSetting(this._renderer);
+			    LightSettingManager.Instance.SetLightSetting(this._renderer);
 		    }
 	    }
 	
@@ -1292,7 +1292,7 @@ namespace Battle
                     {
 	                    if (IsInRangeTarget(rangeLv, target, out range)) {
 		                    count++;
-		                    targetDatas.Add(new InRangeTargetData(target.objectBaseID, range));
+		                    targetDatas.Add(new InRangeTargetData(target.uniqueId, range));
 	                    }
                     }
                     // If no entry finds any target, maxCount stays 0, the list stays empty and
@@ -1314,7 +1314,7 @@ namespace Battle
                 var targetGrid = data.objectList.GetObjectFromPosition(unitObj.GetGridPosition());
                 if (targetGrid != null)
                 {
-                    _inRangeTarget.Add(new InRangeTargetData(targetGrid.objectBaseID, 1));
+                    _inRangeTarget.Add(new InRangeTargetData(targetGrid.uniqueId, 1));
                 }
             }            
         }
@@ -1372,7 +1372,7 @@ namespace Battle
         {
             foreach (var target in _inRangeTarget)
             {
-                if (targetUnit.objectBaseID == target.createId)
+                if (targetUnit.uniqueId == target.createId)
                 {
                     return true;
                 }
@@ -1388,7 +1388,7 @@ namespace Battle
         {
             foreach(var target in _inRangeTarget)
             {
-                if(targetUnit.objectBaseID == target.createId)
+                if(targetUnit.uniqueId == target.createId)
                 {
                     return target.penetrationCount;
                 }
@@ -1597,7 +1597,7 @@ namespace Battle
 		            for (int i = 0; i < cellArray.Length; i++) {
 			            // Each active cell gives at most one object, taken from the object list at
 			            // that position.
-			            var objectBase = ObjectList.instance.GetObjectFromPosition(cellArray[i].ToVector3());
+			            var objectBase = ObjectList.Instance.GetObjectFromPosition(cellArray[i].ToVector3());
 			            if (objectBase != null) {
 				            // #7635 #7750 陣営情報チェック
 				            if (objectBase.teamAffil == Infomation.TeamID.TERRAIN) { continue; }

@@ -168,7 +168,7 @@ namespace Battle
 		}
 		private void Start()
 		{
-			isCreatedRange = true;
+			initialized = true;
 		}
 
 		/// <summary>

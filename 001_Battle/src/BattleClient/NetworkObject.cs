@@ -20,5 +20,15 @@ namespace BattleClient
 			}
 			return _instance;
 		}
+
+		// Runs the co-op links each frame once a battle client exists.
+		private void Update()
+		{
+			Client client = Client.ConfirmInstance();
+			if (client != null)
+			{
+				client.Update();
+			}
+		}
 	}
 }

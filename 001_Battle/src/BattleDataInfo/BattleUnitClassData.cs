@@ -28,14 +28,14 @@ namespace BattleDataInfo {
         /// </summary>
         public static BattleUnitClassBaseData CreateData(UnitClassData unitClassData) {
             var data = new BattleUnitClassBaseData {
-				UnitId = unitClassData.ClassId,
+				UnitId = unitClassData.UnitId,
 				Level = unitClassData.Level,
-				HpBonus = unitClassData.HpBonus,
-				AtkBonus = unitClassData.AtkBonus,
+				HpBonus = unitClassData.HPBonus,
+				AtkBonus = unitClassData.ATKBonus,
                 SkillLevel = unitClassData.SkillLevel,
                 WeaponLevel = unitClassData.WeaponLevel,
-                AtkRatio = unitClassData.AttackRatio,
-                DefRatio = unitClassData.DefenceRatio,
+                AtkRatio = unitClassData.AtkRatio,
+                DefRatio = unitClassData.DefRatio,
                 CriticalRatio = unitClassData.CriticalRatio,
             };
 

@@ -769,7 +769,7 @@ public static class InitBattleDataInfo
                 // Slots with no valid character are skipped, so that unit ID gets no entry. In
                 // co-op, a missing unit means GetInitBattleUnitData returns null and
                 // IsExistInitBattleUnitData returns false.
-                if (initBattleUnitClassData.battleUnitClassBaseData.characterId <= 0)
+                if (initBattleUnitClassData.battleUnitClassBaseData.UnitId <= 0)
                 {// キャラクターIDが無効（表記は0だが、実質は-1）
                     continue;
                 }
@@ -784,7 +784,7 @@ public static class InitBattleDataInfo
                 initBattleUnitClassData.battleUnitClassBaseData = new BattleUnitClassBaseData();
                 initBattleUnitClassData.battleUnitClassBaseData.LoadRPCData(initGameInfo.initBattleUnitClassDataDict[i].battleUnitClassBaseData);
 
-                if (initBattleUnitClassData.battleUnitClassBaseData.characterId <= 0)
+                if (initBattleUnitClassData.battleUnitClassBaseData.UnitId <= 0)
                 {// キャラクターIDが無効（表記は0だが、実質は-1）
                     continue;
                 }
@@ -799,7 +799,7 @@ public static class InitBattleDataInfo
                 initBattleUnitClassData.battleUnitClassBaseData = new BattleUnitClassBaseData();
                 initBattleUnitClassData.battleUnitClassBaseData.LoadRPCData(initGameInfo.initBattleUnitClassDataDict[i].battleUnitClassBaseData);
 
-                if (initBattleUnitClassData.battleUnitClassBaseData.characterId <= 0)
+                if (initBattleUnitClassData.battleUnitClassBaseData.UnitId <= 0)
                 {// キャラクターIDが無効（表記は0だが、実質は-1）
                     continue;
                 }
@@ -814,7 +814,7 @@ public static class InitBattleDataInfo
                 initBattleUnitClassData.battleUnitClassBaseData = new BattleUnitClassBaseData();
                 initBattleUnitClassData.battleUnitClassBaseData.LoadRPCData(initGameInfo.initBattleUnitClassDataDict[i].battleUnitClassBaseData);
 
-                if (initBattleUnitClassData.battleUnitClassBaseData.characterId <= 0)
+                if (initBattleUnitClassData.battleUnitClassBaseData.UnitId <= 0)
                 {// キャラクターIDが無効（表記は0だが、実質は-1）
                     continue;
                 }
@@ -876,7 +876,7 @@ public static class InitBattleDataInfo
                 // The character ID comes from the room info held by Client, not from the server
                 // init data. It is read at the same index i, so player_infos has to be in the same
                 // order as initBattlePlayerClassDataDict.
-                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.instance.detailRoomInfo.player_infos[i].charaId;
+                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.Instance.detailRoomInfo.player_infos[i].charaId;
                 initBattlePlayerClassData.playerClassData.userRegistId					= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userRegistId;
                 initBattlePlayerClassData.playerClassData.userName						= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userName;
 
@@ -895,7 +895,7 @@ public static class InitBattleDataInfo
 
                 // プレイヤー情報
                 initBattlePlayerClassData.playerClassData								= new InitBattleDataInfo.PlayerClassData();
-                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.instance.detailRoomInfo.player_infos[i].charaId;
+                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.Instance.detailRoomInfo.player_infos[i].charaId;
                 initBattlePlayerClassData.playerClassData.userRegistId					= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userRegistId;
                 initBattlePlayerClassData.playerClassData.userName						= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userName;
 
@@ -914,7 +914,7 @@ public static class InitBattleDataInfo
 
                 // プレイヤー情報
                 initBattlePlayerClassData.playerClassData								= new InitBattleDataInfo.PlayerClassData();
-                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.instance.detailRoomInfo.player_infos[i].charaId;
+                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.Instance.detailRoomInfo.player_infos[i].charaId;
                 initBattlePlayerClassData.playerClassData.userRegistId					= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userRegistId;
                 initBattlePlayerClassData.playerClassData.userName						= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userName;
 
@@ -933,7 +933,7 @@ public static class InitBattleDataInfo
 
                 // プレイヤー情報
                 initBattlePlayerClassData.playerClassData								= new InitBattleDataInfo.PlayerClassData();
-                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.instance.detailRoomInfo.player_infos[i].charaId;
+                initBattlePlayerClassData.playerClassData.characterId					= (int)Client.Instance.detailRoomInfo.player_infos[i].charaId;
                 initBattlePlayerClassData.playerClassData.userRegistId					= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userRegistId;
                 initBattlePlayerClassData.playerClassData.userName						= initGameInfo.initBattlePlayerClassDataDict[i].playerClassData.userName;
 

@@ -41,7 +41,7 @@ namespace BattleLoad
 		{
 			// Any extra copy removes only this component, not its GameObject, and the surviving
 			// instance persists across scenes.
-			if (this != TBsingletonMonoBehaviour<BattleLoadManager>.instance) {
+			if (this != TBsingletonMonoBehaviour<BattleLoadManager>.Instance) {
 				GameObject.Destroy(this);
 				return;
 			}
@@ -61,12 +61,12 @@ namespace BattleLoad
 		//==========================
 		static public BattleLoadManager CreateInstance()
 		{
-			if (TBsingletonMonoBehaviour<BattleLoadManager>.instance == null) {
+			if (TBsingletonMonoBehaviour<BattleLoadManager>.Instance == null) {
 				GameObject obj = new GameObject("BattleLoadManager");
 				BattleLoadManager mgr = obj.AddComponent<BattleLoadManager>();
 				return mgr;
 			} else {
-				return TBsingletonMonoBehaviour<BattleLoadManager>.instance;
+				return TBsingletonMonoBehaviour<BattleLoadManager>.Instance;
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace BattleLoad
 		//=============================================================
 		public bool CheckFinishLoadByBATTLECaregory()
 		{
-			return instance.CheckFinishLoadByInputLoadCaregory(LoadCategory.BATTLE);
+			return Instance.CheckFinishLoadByInputLoadCaregory(LoadCategory.BATTLE);
 		}
 		//=============================================================
 		public void UnloadResourceByBATTLECaregory()
@@ -436,7 +436,7 @@ namespace BattleLoad
 				// The loader is parented under the manager so it lives alongside the singleton. It
 				// is marked DontDestroyOnLoad as well so that a scene change does not cut a load
 				// off midway.
-				_loaderObj.transform.parent = TBsingletonMonoBehaviour<BattleLoadManager>.instance.transform;
+				_loaderObj.transform.parent = TBsingletonMonoBehaviour<BattleLoadManager>.Instance.transform;
 				Loader pLoader = _loaderObj.AddComponent<Loader>();
 				pLoader.Initialize(this);
 

@@ -55,7 +55,7 @@ namespace GameCameraMgr
         /// </summary>
         private void Awake ()
         {
-            if ( this != instance )
+            if ( this != Instance )
             {
                 Destroy ( this );
                 return;
@@ -503,7 +503,7 @@ namespace GameCameraMgr
             // This maps the grid column linearly from min to max across rhp cells. For example,
             // with min 0, max 10 and rhp 5, column 2 gives 0 + 2*10/4 = 5. If rhp is 1 the divisor
             // is 0.
-            return minValue + ( gridPosX * range / ( GridManager.Instance.rhp - 1f ) );
+            return minValue + ( gridPosX * range / ( GridManager.Instance.GRID_WIDTH - 1f ) );
         }
 
         private float CalculateSkillZoomOffsetY ()
@@ -517,7 +517,7 @@ namespace GameCameraMgr
             var maxValue = g_db.BattleAdjustmentParam.get_floatValue ( 20 );
             float range = maxValue - minValue;
             // Works the same way as the X offset but over lwp rows.
-            return minValue + ( gridPosZ * range / ( GridManager.Instance.lwp - 1f ) );
+            return minValue + ( gridPosZ * range / ( GridManager.Instance.GRID_HEIGHT - 1f ) );
         }
 
         public void DeadZoomInCamera ( Battle.ObjectBase unit )
@@ -580,7 +580,7 @@ namespace GameCameraMgr
             var minValue = g_db.BattleAdjustmentParam.get_floatValue ( 24 );
             var maxValue = g_db.BattleAdjustmentParam.get_floatValue ( 25 );
             float range = maxValue - minValue;
-            return minValue + ( gridPosX * range / ( GridManager.Instance.rhp - 1f ) );
+            return minValue + ( gridPosX * range / ( GridManager.Instance.GRID_WIDTH - 1f ) );
         }
 
         private float CalculateDeadZoomOffsetY ()
@@ -593,7 +593,7 @@ namespace GameCameraMgr
             var minValue = g_db.BattleAdjustmentParam.get_floatValue ( 27 );
             var maxValue = g_db.BattleAdjustmentParam.get_floatValue ( 28 );
             float range = maxValue - minValue;
-            return minValue + ( gridPosZ * range / ( GridManager.Instance.lwp - 1f ) );
+            return minValue + ( gridPosZ * range / ( GridManager.Instance.GRID_HEIGHT - 1f ) );
         }
 
         /// <summary>

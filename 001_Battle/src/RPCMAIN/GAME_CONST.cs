@@ -18,11 +18,9 @@ namespace RPCMAIN
 		{
 			switch(p_GAME_CONST)
 			{
+				// Both members equal 2, so one case serves both (two labels of one value do not compile).
 				case GAME_CONST.GAME_CONST_RPC_INIT_BATTLE_UNIT_REGIST_NUM:
 					return "GAME_CONST_RPC_INIT_BATTLE_UNIT_REGIST_NUM";
-
-				case GAME_CONST.GAME_CONST_RPC_INIT_BATTLE_PLAYER_REGIST_NUM:
-					return "GAME_CONST_RPC_INIT_BATTLE_PLAYER_REGIST_NUM";
 
 				default:
 					return "unknown";

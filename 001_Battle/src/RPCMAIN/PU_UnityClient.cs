@@ -154,7 +154,7 @@ namespace RPCMAIN
 			Debug.Log("Recv_QueryConnectBattleMainResult");
 			// The login request is sent as soon as the connect reply arrives; its result value is
 			// not checked.
-			BattleClient.Client.m_PU.SendLogin ();
+			BattleClient.Client.Instance.SendLogin ();
 			DebugLogger.BattleLog.Register(String.Format("Recv_QueryConnectBattleMainResult ()"));
 		}
 
@@ -164,7 +164,7 @@ namespace RPCMAIN
 				
 		    // Battle-socket handlers drop the message when the battle link is no longer alive, so
 		    // late packets cannot reach the game logic after a disconnect.
-		    if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+		    if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_LoginResult()");
 			    return;
@@ -177,7 +177,7 @@ namespace RPCMAIN
 		{
             Logger.MLNLOG_INFO("Recv_BattleStart");
 
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_BattleStart()");
 			    return;
@@ -191,7 +191,7 @@ namespace RPCMAIN
 		{
             Logger.MLNLOG_INFO("Recv_EchoCmdC2SResult");
 
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_EchoCmdC2SResult()");
 			    return;
@@ -207,7 +207,7 @@ namespace RPCMAIN
 				+ ", comebackFlagList=(" + FormatLeading(comebackFlagList, 4) 
 				+ ") )");
 			
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_EchoCmdS2C()");
 			    return;
@@ -220,7 +220,7 @@ namespace RPCMAIN
 		{
 			Debug.Log("Recv_BattleEnd");
 
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_BattleEnd()");
 			    return;
@@ -231,7 +231,7 @@ namespace RPCMAIN
 		
 		public void Recv_GetOthersConnectionPhaseResult(ulong sID, int result, int playerId, byte phase)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_GetOthersConnectionPhaseResult()");
 			    return;
@@ -247,7 +247,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_PlayerDisconnected()");
 
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_PlayerDisconnected()");
 			    return;
@@ -259,7 +259,7 @@ namespace RPCMAIN
 		public void Recv_SetTimerResult(ulong sID, int result, string timerName, int fromPlayerId)
 		{
          Debug.Log("Recv_SetTimerResult(), TimerName=" + timerName + ",fromPlayerId=" + fromPlayerId);
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_SetTimerResult()");
 			    return;
@@ -270,7 +270,7 @@ namespace RPCMAIN
 		
 		public void Recv_CancelTimerResult(ulong sID, string timerName, int result)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_CancelTimerResult()");
 			    return;
@@ -281,7 +281,7 @@ namespace RPCMAIN
 		
 		public void Recv_CheckTimerRunResult(ulong sID, int result, string timerName, byte running)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_CheckTimerRunResult()");
 			    return;
@@ -291,7 +291,7 @@ namespace RPCMAIN
         }
 		public void Recv_TimerTimeOut(ulong sID, string timerName)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_TimerTimeOut()");
 			    return;
@@ -303,7 +303,7 @@ namespace RPCMAIN
 		public void Recv_SetRoomTimerResult(ulong sID, int result, string timerName, int fromPlayerId)
 		{
          Debug.Log("Recv_SetRoomTimerResult(), TimerName=" + timerName + ",fromPlayerId=" + fromPlayerId);
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_SetRoomTimerResult()");
 			    return;
@@ -314,7 +314,7 @@ namespace RPCMAIN
 		
 		public void Recv_CancelRoomTimerResult(ulong sID, string timerName, int fromPlayerId)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_CancelRoomTimerResult()");
 			    return;
@@ -326,7 +326,7 @@ namespace RPCMAIN
 		public void Recv_RestartRoomTimerResult(ulong sID, int result, string timerName, int fromPlayerId)
 		{
          Debug.Log("Recv_RestartRoomTimerResult(), TimerName=" + timerName + ",fromPlayerId=" + fromPlayerId);
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_RestartRoomTimerResult()");
 			    return;
@@ -336,7 +336,7 @@ namespace RPCMAIN
         }
 		public void Recv_RoomTimerTimeOut(ulong sID, string timerName)
 		{
-         if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+         if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_RoomTimerTimeOut()");
 			    return;
@@ -348,7 +348,7 @@ namespace RPCMAIN
 		
 		public void Recv_KickSelfResult(ulong sID, int result)
 		{
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_KickSelfResult()");
 			    return;
@@ -359,7 +359,7 @@ namespace RPCMAIN
 		
 		public void Recv_ExitBattleResult(ulong sID, int result)
 		{
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_ExitBattleResult()");
 			    return;
@@ -371,7 +371,7 @@ namespace RPCMAIN
 		public void Recv_AnnounceExitBattle(ulong sID, int playerId)
 		{
             Logger.MLNLOG_INFO("Recv_AnnounceExitBattle( playerId=" + playerId + " )");
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_AnnounceExitBattle()");
 			    return;
@@ -381,19 +381,19 @@ namespace RPCMAIN
 		
 		public void Recv_RPCCheckResult (ulong sID, int isSuccess)
 		{
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_RPCCheckResult()");
 				return;
 			}
 			
-			BattleClient.Client.m_PU.UpdateLastRPCCheckRecvTime();
+			BattleClient.Client.Instance.UpdateLastRPCCheckRecvTime();
 			DebugLogger.BattleLog.Register(String.Format("Recv_RPCCheckResult () : {0}",isSuccess));
 		}
 
 		public void Recv_ChangeStateBattleEndResult(ulong sID, int result)
 		{
-            if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+            if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_ChangeStateBattleEndResult()");
 			    return;
@@ -407,15 +407,15 @@ namespace RPCMAIN
 			Logger.MLNLOG_INFO("Recv_ExitRoomResult");
 			
 			// Matching-socket handlers make the same check against the matching link instead.
-			if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+			if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_ExitRoomResult()");
 				return;
 			}
 
-			if( MatchingManager.SingleTonObj != null )
+			if( MatchingManager.Instance != null )
 			{
-				MatchingManager.SingleTonObj.RecieveRPC_ExitRoom((int)result);
+				MatchingManager.Instance.RecieveRPC_ExitRoom((int)result);
 			}
 		}
 
@@ -424,7 +424,7 @@ namespace RPCMAIN
 		public void Recv_ContinueBattleS2C(ulong sID, uint userKey, uint characterId, int continueKey, int continueDia)
 		{
 			Debug.LogWarning("Recv_ContinueBattleS2C, characterId=" + characterId + ",continueKey=" + continueKey + ",continueDia=" + continueDia);
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_ContinueBattleS2C()");
 				return;
@@ -458,7 +458,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_MakeComeBackBattleResult() result="+result);
 			
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_MakeComeBackBattleResult()");
 			    return;
@@ -474,7 +474,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_WaitGuestComeBackBattle() playerId="+playerId);
 
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_WaitGuestComeBackBattle()");
 			    return;
@@ -490,7 +490,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_IsWaitingGuestComeBackBattleResult() result="+result);
 
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_IsWaitingGuestComeBackBattleResult()");
 			    return;
@@ -506,7 +506,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_IntermitBattleWaitingComeBack() latestLogIndex="+latestLogIndex);
 
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_IntermitBattleWaitingComeBack()");
 			    return;
@@ -521,7 +521,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_WantCmdLogResult() jsonStr="+jsonStr+", logIndex="+logIndex+", latestLogIndex="+latestLogIndex);
 
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_WantCmdLogResult()");
 			    return;
@@ -536,7 +536,7 @@ namespace RPCMAIN
 		{
 			Logger.MLNLOG_INFO("Recv_FinishPlayCmdLogsResult() result="+result+", latestLogIndex="+latestLogIndex);
 
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_FinishPlayCmdLogsResult()");
 			    return;
@@ -551,7 +551,7 @@ namespace RPCMAIN
 		public void Recv_ComeBackBattle(ulong sID, sbyte[] userDbId, uint num )
 		{
 			Debug.LogWarning("Recv_ComeBackBattle(" + FormatLeading(userDbId, 4) + ")");
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_ComeBackBattle()");
 			    return;
@@ -579,27 +579,27 @@ namespace RPCMAIN
 		{
 			Debug.Log ("Recv_NewCreateRoomResult");
 			
-			if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+			if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_NewCreateRoomResult()");
 			    return;
 			}
 			
 			// 部屋作成した
-			BattleClient.Client.m_PU.m_eCreateRoomState = BattleClient.Client.CreateRoom.NONE;
+			BattleClient.Client.Instance.m_eCreateRoomState = BattleClient.Client.CreateRoom.NONE;
 			
 			// A positive result counts as success; zero and negative values both go to the failure
 			// callback.
 			if(result > 0)
 			{
-				if (BattleClient.Client.m_PU.onCreateRoomSucceed != null) {
-					BattleClient.Client.m_PU.onCreateRoomSucceed();
+				if (BattleClient.Client.Instance.onCreateRoomSucceed != null) {
+					BattleClient.Client.Instance.onCreateRoomSucceed();
 				}
 			}
 			else
 			{
-				if (BattleClient.Client.m_PU.onCreateRoomFail != null) {
-					BattleClient.Client.m_PU.onCreateRoomFail();
+				if (BattleClient.Client.Instance.onCreateRoomFail != null) {
+					BattleClient.Client.Instance.onCreateRoomFail();
 				}
 			}
 
@@ -609,25 +609,25 @@ namespace RPCMAIN
 		{
 			Debug.Log ("Recv_NewEnterRoomResult");
 			
-			if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+			if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_NewEnterRoomResult()");
 			    return;
 			}
 			
 			// 部屋参加した
-			BattleClient.Client.m_PU.m_eEnterRoomState = BattleClient.Client.EnterRoom.NONE;
+			BattleClient.Client.Instance.m_eEnterRoomState = BattleClient.Client.EnterRoom.NONE;
 			// Same rule as room creation: positive is success, anything else is failure.
 			if(result > 0)
 			{
-				if (BattleClient.Client.m_PU.onEnterRoomSucceed != null) {
-					BattleClient.Client.m_PU.onEnterRoomSucceed();
+				if (BattleClient.Client.Instance.onEnterRoomSucceed != null) {
+					BattleClient.Client.Instance.onEnterRoomSucceed();
 				}
 			}
 			else
 			{
-				if (BattleClient.Client.m_PU.onEnterRoomFail != null) {
-					BattleClient.Client.m_PU.onEnterRoomFail();
+				if (BattleClient.Client.Instance.onEnterRoomFail != null) {
+					BattleClient.Client.Instance.onEnterRoomFail();
 				}
 			}	
 
@@ -636,15 +636,15 @@ namespace RPCMAIN
 		public void Recv_NotifyMemberCollectStatus(ulong sID, int result)
 		{
 			Debug.Log ("Recv_NotifyMemberCollectStatus");
-		    if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+		    if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_NotifyMemberCollectStatus()");
 			    return;
 			}
 			
-			if(BattleClient.Client.m_PU.onReceivedMemberCollectingNotify != null)
+			if(BattleClient.Client.Instance.onReceivedMemberCollectingNotify != null)
 			{
-				BattleClient.Client.m_PU.onReceivedMemberCollectingNotify(result);
+				BattleClient.Client.Instance.onReceivedMemberCollectingNotify(result);
 			}
 		}
 
@@ -656,22 +656,22 @@ namespace RPCMAIN
 		{
 			 Debug.Log ("Recv_StartSettingActionOrderResult() resultCode="+resultCode);
 			
-		    if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+		    if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_StartSettingActionOrderResult()");
 			    return;
 			}
 			
-			if(BattleClient.Client.m_PU.onRecivedStartSettingActionOrderResult != null)
+			if(BattleClient.Client.Instance.onRecivedStartSettingActionOrderResult != null)
 			{
 				// Only code 1 is success; every other code reports false.
 				if(resultCode == 1)
 				{
-					BattleClient.Client.m_PU.onRecivedStartSettingActionOrderResult(true);
+					BattleClient.Client.Instance.onRecivedStartSettingActionOrderResult(true);
 				}
 				else
 				{
-					BattleClient.Client.m_PU.onRecivedStartSettingActionOrderResult(false);
+					BattleClient.Client.Instance.onRecivedStartSettingActionOrderResult(false);
 				}
 			}
 		}
@@ -684,7 +684,7 @@ namespace RPCMAIN
 		{
 			Debug.Log ("Recv_RoomInfoChanged("+sID+", "+detailRoomInfo.ToString()+")");
 			
-		    if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+		    if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_RoomInfoChanged()");
 			    return;
@@ -692,7 +692,7 @@ namespace RPCMAIN
 			
 			// The room info is saved before the UI lookups, so it is updated even when the lobby
 			// objects are not in the scene.
-			BattleClient.Client.m_PU.detailRoomInfo = detailRoomInfo;
+			BattleClient.Client.Instance.detailRoomInfo = detailRoomInfo;
 			
 			GameObject go = GameObject.Find ("MatchingMemberSlot_Set01");
 			if (go == null) {
@@ -719,9 +719,9 @@ namespace RPCMAIN
 
 					if (uiRoomInfo.myPlayerId == uiRoomInfo.uiUnitInfos [idx].ownerPlayerId) {
 						// When the local player's unit in a slot changes, the mate list is flagged
-						// for refresh; this needs MatchingManager.SingleTonObj to be set.
+						// for refresh; this needs MatchingManager.Instance to be set.
 						if (unitSet.myneUnitUniqueId != uiRoomInfo.uiUnitInfos [idx].unitDbId) {
-							MatchingManager.SingleTonObj.isRefreshMateList = true;
+							MatchingManager.Instance.isRefreshMateList = true;
 						}
 					}
 				 
@@ -753,7 +753,7 @@ namespace RPCMAIN
 		{
 			Debug.Log("Recv_StartBattleResult() result="+result);
 			
-		    if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+		    if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_StartBattleResult()");
 			    return;
@@ -765,14 +765,14 @@ namespace RPCMAIN
 		{
 			Debug.Log("Recv_BattleServerData(" + sID + ", " + myPlayerId + ", " + ServerIP + ", " + portNo + ", " + logUuid+ ", " + token + ", " + generatorId + ", " + gameStart + ", " + waittime);
 
-		    if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+		    if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_BattleServerData()");
 			    return;
 			}
 
 			// generatorId is decoded but not passed on here.
-			BattleClient.Client.m_PU.SetBattleServerData(myPlayerId, ServerIP, portNo, logUuid, token, gameStart, waittime);
+			BattleClient.Client.Instance.SetBattleServerData(myPlayerId, ServerIP, portNo, logUuid, token, gameStart, waittime);
 		}
 		
 		public void Recv_GetBattleResultsResult(ulong sID, ulong result)
@@ -781,27 +781,27 @@ namespace RPCMAIN
 
 		public void Recv_CheckClientHealth(ulong sID, byte isPing)
 		{
-			if( !BattleClient.Client.m_PU.IsAliveBattleSocket() )
+			if( !BattleClient.Client.Instance.IsAliveBattleSocket() )
 			{
 				Debug.Log ("!IsAliveBattleSocket():Recv_CheckClientHealth()");
 			    return;
 			}
 
-			BattleClient.Client.m_PU.SendClientHealthResult();
+			BattleClient.Client.Instance.SendClientHealthResult();
 		}
 
 		public void Recv_MatchinRPCCheckResult(ulong sID, int isSuccess)
 		{
-			if(!BattleClient.Client.m_PU.IsAliveMatchingSocket())
+			if(!BattleClient.Client.Instance.IsAliveMatchingSocket())
 			{
 				Debug.Log ("!IsAliveMatchingSocket():Recv_MatchinRPCCheckResult()");
 			    return;
 			}
 
 			// The matching timeout is reset only on success value 1 and when the manager exists.
-			if( isSuccess == 1 && MatchingManager.SingleTonObj != null )
+			if( isSuccess == 1 && MatchingManager.Instance != null )
 			{
-				MatchingManager.SingleTonObj.ResetRPC_timeOut();
+				MatchingManager.Instance.ResetRPC_timeOut();
 			}
 		}
 

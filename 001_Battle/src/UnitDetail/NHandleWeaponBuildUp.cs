@@ -50,12 +50,12 @@ namespace UnitDetail {
 				res.Init(text);
 			if (res.isProcessSuccess())
 			{
-				Debug.Log("before_unit_weapon_level:" + res.buildup_unit.getBeforeUnit().weapon_level + "\n" + "before_unit_atkRatio:" + res.buildup_unit.getBeforeUnit().atkRatio
-					+ "\n" + "before_unit_defRatio:" + res.buildup_unit.getBeforeUnit().defRatio
-					+ "\n" + "before_unit_criticalRatio:" + res.buildup_unit.getBeforeUnit().criticalRatio);
-				Debug.Log("after_unit_weapon_level:" + res.buildup_unit.getAfterUnit().weapon_level + "\n" + "after_unit_atkRatio:" + res.buildup_unit.getAfterUnit().atkRatio
-					+ "\n" + "after_unit_defRatio:" + res.buildup_unit.getAfterUnit().defRatio
-					+ "\n" + "after_unit_criticalRatio:" + res.buildup_unit.getAfterUnit().criticalRatio);
+				Debug.Log("before_unit_weapon_level:" + res.buildup_unit.getBeforeUnit().WeaponLevel + "\n" + "before_unit_atkRatio:" + res.buildup_unit.getBeforeUnit().AtkRatio
+					+ "\n" + "before_unit_defRatio:" + res.buildup_unit.getBeforeUnit().DefRatio
+					+ "\n" + "before_unit_criticalRatio:" + res.buildup_unit.getBeforeUnit().CriticalRatio);
+				Debug.Log("after_unit_weapon_level:" + res.buildup_unit.getAfterUnit().WeaponLevel + "\n" + "after_unit_atkRatio:" + res.buildup_unit.getAfterUnit().AtkRatio
+					+ "\n" + "after_unit_defRatio:" + res.buildup_unit.getAfterUnit().DefRatio
+					+ "\n" + "after_unit_criticalRatio:" + res.buildup_unit.getAfterUnit().CriticalRatio);
 
 				// The whole local unit list is replaced by the server's list rather than merged.
 				UnitDataInfo.AllClearList();

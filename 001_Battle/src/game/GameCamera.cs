@@ -20,15 +20,15 @@ namespace game
 			// A new motion replaces the current one only if the camera is idle, the request is 0
 			// (stop), or its priority is at least the current one's. Equal priority also
 			// interrupts.
-			if (IsMotionStop () || no == 0 || g_db.CameraMotion.get_priority(instance._motionNo) <= g_db.CameraMotion.get_priority(no)) {
+			if (IsMotionStop () || no == 0 || g_db.CameraMotion.get_priority(Instance._motionNo) <= g_db.CameraMotion.get_priority(no)) {
 				string motName = g_db.CameraMotion.get_motName(no);
-				instance._animator.Play (motName, -1, 0.0f);
-				instance._motionNo = no;
+				Instance._animator.Play (motName, -1, 0.0f);
+				Instance._motionNo = no;
 			}
 		}
 		public static bool IsMotionStop()
 		{
-			AnimatorStateInfo	as1info = instance._animator.GetCurrentAnimatorStateInfo (0);
+			AnimatorStateInfo	as1info = Instance._animator.GetCurrentAnimatorStateInfo (0);
 			// Motion 0 is the idle state; the camera counts as stopped when layer 0 is playing
 			// that state.
 			bool				res     = as1info.IsName (g_db.CameraMotion.get_motName(0));
@@ -44,7 +44,7 @@ namespace game
 		{
 			// Waits for the API singleton to finish initializing, since the motion names come from
 			// g_db. Until then SetMotion would find _animator null.
-			while (TBsingletonMonoBehaviour<BrivoVioInstance>.instance == null || !TBsingletonMonoBehaviour<BrivoVioInstance>.instance.IsInitialize()) {
+			while (TBsingletonMonoBehaviour<BrivoVioInstance>.Instance == null || !TBsingletonMonoBehaviour<BrivoVioInstance>.Instance.IsInitialize()) {
 				yield return null;
 			}
 			mainCamera = GetComponent<Camera> ();

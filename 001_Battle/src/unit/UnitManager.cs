@@ -35,7 +35,7 @@ namespace unit
 		/// </summary>
 		public void SkillCountDown(int arg_team_id)
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(arg_team_id, true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(arg_team_id, true);
 			foreach (ObjectBase unit in units)
 			{
 				unit.SkillCountDown();
@@ -47,7 +47,7 @@ namespace unit
 		/// </summary>
 		public void DebugSkillOK(int arg_team_id)
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(arg_team_id, true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(arg_team_id, true);
 			foreach (ObjectBase unit in units)
 			{
 				// Loops until the count reaches zero, and refreshes the face panel after every
@@ -55,7 +55,7 @@ namespace unit
 				while (unit.SkillTurn () > 0)
 				{
 					unit.SkillCountDown ();
-					BattleUIManager.Instance.SetFacePanelESP (unit.registId, unit.charaId, unit.SkillTurn ());
+					BattleUIManager.Instance.SetFacePanelESP (unit.uniqueId, unit.unitId, unit.SkillTurn ());
 				}
 			}
 		}
@@ -67,11 +67,11 @@ namespace unit
 		/// </summary>
 		public void ClearAttackRecive(int arg_enemy_regist_id)
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(true);
 			foreach (ObjectBase unit in units)
 			{
 				// ヒットを受けてくる敵以外の場合は攻撃予約を削除する
-				if (unit.registId != arg_enemy_regist_id)
+				if (unit.uniqueId != arg_enemy_regist_id)
 					unit.RemoveReciveAttack(arg_enemy_regist_id);
 			}
 		}
@@ -81,9 +81,9 @@ namespace unit
 			ObjectBase[] units = null;
 			// A team id of -1 means every team.
 			if (arg_team_id == -1)
-				units = ObjectList._instns.SearchObjects<ObjectBase>(true);
+				units = ObjectList.Instance.SearchObjects<ObjectBase>(true);
 			else
-				units = ObjectList._instns.SearchObjects<ObjectBase>(arg_team_id, true);
+				units = ObjectList.Instance.SearchObjects<ObjectBase>(arg_team_id, true);
 
 			foreach (ObjectBase unit in units)
 				unit.ClearAttackReserve();
@@ -91,7 +91,7 @@ namespace unit
 
 		public void ClearAttackReciveAll()
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(true);
 			foreach (ObjectBase unit in units)
 			{
 				unit.ClearAttackReserve();
@@ -100,7 +100,7 @@ namespace unit
 
 		public void ClearDispUILargeAllObj()
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(true);
 			foreach (ObjectBase unit in units)
 			{
 				unit.ClearDispUILargeAllObj();
@@ -113,7 +113,7 @@ namespace unit
 		/// </summary>
 		public void SetAttackReserveByTeamIdAll(int yourTeamId)
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(yourTeamId, true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(yourTeamId, true);
 			foreach (ObjectBase unit in units)
 			{
 				unit.SetAttackReserve(unit.GetNextGridPosition());
@@ -126,7 +126,7 @@ namespace unit
 		{
 			// Only team 0 gets its arrows redrawn here, and line 123 then rebuilds that team's
 			// attack reservations from the same next grid positions.
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(0, true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(0, true);
 			foreach(ObjectBase unit in units)
 			{
 				unit.SetupAttackArrows(unit.GetNextGridPosition());
@@ -138,7 +138,7 @@ namespace unit
 		/// </summary>
 		public void AllClearArrows()
 		{
-			ObjectBase[] units = ObjectList._instns.SearchObjects<ObjectBase>(true);
+			ObjectBase[] units = ObjectList.Instance.SearchObjects<ObjectBase>(true);
 			foreach(ObjectBase unit in units)
 			{
 				unit.ClearArrows();

@@ -170,9 +170,9 @@ namespace weapon
         {
             List<Vector3> retList = new List<Vector3>();
 
-            for (int i = 0; i < (int)GridManager.Instance.GridNumX; i++)
+            for (int i = 0; i < (int)GridManager.Instance.GRID_WIDTH; i++)
             {
-                for (int j = 0; j < (int)GridManager.Instance.GridNumZ; j++)
+                for (int j = 0; j < (int)GridManager.Instance.GRID_HEIGHT; j++)
                 {
                     // The attacker's own cell is never part of the result.
                     if (i == x && j == z) { continue; }
@@ -200,9 +200,9 @@ namespace weapon
         {
             List<Vector3> retList = new List<Vector3>();
 
-            for (int i = 0; i < (int)GridManager.Instance.GridNumX; i++)
+            for (int i = 0; i < (int)GridManager.Instance.GRID_WIDTH; i++)
             {
-                for (int j = 0; j < (int)GridManager.Instance.GridNumZ; j++)
+                for (int j = 0; j < (int)GridManager.Instance.GRID_HEIGHT; j++)
                 {
                     if (i == x && j == z) { continue; }
 
@@ -239,20 +239,20 @@ namespace weapon
                 if (_attackType != ATTACK_TYPE_STAGE)
                 {
                     //自分が敵と認識しているものを集めている
-                    candidateList.AddRange(ObjectList.Instance.SearchObjects<ObjectBase>(myBase.Side ^ 1, true, true, false));
+                    candidateList.AddRange(ObjectList.Instance.SearchObjects<ObjectBase>(myBase.teamID ^ 1, true, true, false));
 
                     candidateList.AddRange(ObjectList.Instance.SearchObjects<ObjectBase>(Infomation.TeamID.STAGE, true, false, false));
                 }
                 else
                 {
-                    candidateList.AddRange(ObjectList.Instance.SearchObjects<ObjectBase>(myBase.Side, true, true, false));
+                    candidateList.AddRange(ObjectList.Instance.SearchObjects<ObjectBase>(myBase.teamID, true, true, false));
                 }
             }
 
             foreach (ObjectBase targetCandidate in candidateList)
             {
                 // The attacker is never a target of its own attack.
-                if (_atkObjData.registId == targetCandidate.RegistId)
+                if (_atkObjData.registId == targetCandidate.uniqueId)
                 {
                     continue;
                 }
@@ -277,9 +277,9 @@ namespace weapon
         {
             //攻撃範囲にあるキャラか判定する
             for (int i = (int)targetCandidate.GetNextGridPosition().x;
-                i < (int)targetCandidate.GetNextGridPosition().x + targetCandidate.GridSizeX; i++)
+                i < (int)targetCandidate.GetNextGridPosition().x + targetCandidate.sizeX; i++)
             {
-                for (int getzz = (int)targetCandidate.GetNextGridPosition().z; getzz < (int)targetCandidate.GetNextGridPosition().z + targetCandidate.GridSizeZ; getzz++)
+                for (int getzz = (int)targetCandidate.GetNextGridPosition().z; getzz < (int)targetCandidate.GetNextGridPosition().z + targetCandidate.sizeZ; getzz++)
                 {
                     //入力グリッド数分ずらした、相対座標系での判定
                     bool isHitRangeGrid = AtkRangeOffsetValueWithObject(i - objCellX, getzz - objCellZ, objCellX, objCellZ);
@@ -349,8 +349,8 @@ namespace weapon
                         {
                             // Terrain, units of the attacker's own team and the attacker itself
                             // are not counted.
-                            bool isTarget = hitTarget.TeamId != Battle.Infomation.TeamID.TERRAIN
-                                && myBase.TeamId != hitTarget.TeamId
+                            bool isTarget = hitTarget.Team != Battle.Infomation.TeamID.TERRAIN
+                                && myBase.Team != hitTarget.Team
                                 && !myBase.Equals(hitTarget);
                             if (isTarget)
                             {

@@ -1,8 +1,8 @@
 #!/bin/sh
 # Builds and starts the game server stand-in in the background, then the start program (commands on stdin); stops the server at the end.
-# Usage: ./start.sh [--server http://127.0.0.1:PORT] [other start options]
+# Usage: bash start/start.sh [--server http://127.0.0.1:PORT] [other start options]
 set -e
-cd "$(dirname "$0")"
+cd "$(dirname "$0")/.."
 PORT=${GAMESERVER_PORT:-18080}
 dotnet build stubs/GameServer/GameServer.csproj -v q -nologo -o run/bin/server >/dev/null
 dotnet build start/Start.csproj -v q -nologo -o run/bin/start >/dev/null

@@ -1,0 +1,10 @@
+// Namespaces that battle files import but use nothing from (ConfirmStatePhase1: GameMath,
+// EffectDataLibrary: FroggyLowLevel.gui, MOTION_EVENT_DATA/UnitMotionDatabase: tbdata, ModelObject:
+// Elements, RelativeGridRange: Single.Object, BattlePhase: OperationParameterTable); a namespace
+// exists only with a type in it, so each holds an empty marker class.
+namespace GameMath { internal static class NamespaceMarker { } }
+namespace FroggyLowLevel.gui { internal static class NamespaceMarker { } }
+namespace tbdata { internal static class NamespaceMarker { } }
+namespace Elements { internal static class NamespaceMarker { } }
+namespace Single.Object { internal static class NamespaceMarker { } }
+namespace OperationParameterTable { internal static class NamespaceMarker { } }

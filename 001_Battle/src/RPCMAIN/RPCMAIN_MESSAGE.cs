@@ -1,0 +1,23 @@
+namespace RPCMAIN
+{
+	/// <summary>
+	/// Ids of the requests a client sends on the entry link. The connect query shares its
+	/// numbers with TCPMAIN_MESSAGE, whose names the replies are decoded under.
+	/// </summary>
+	public enum RPCMAIN_MESSAGE : uint
+	{
+		SERVER_QUERY_CONN_REQ = TCPMAIN_MESSAGE.SERVER_QUERY_CONN_REQ,
+		SERVER_QUERY_CONN_RETURN = TCPMAIN_MESSAGE.SERVER_QUERY_CONN_RETURN,
+		CS_PU_ENTRY_LOGIN = 1001,
+		NEW_CREATE_ROOM = 1002,
+		NEW_ENTER_ROOM = 1003,
+		SET_READYSTATUS = 1004,
+		START_SETTING_ACTIONORDER = 1005,
+		SET_ACTIONORDER = 1006,
+		EXIT_ROOM = 1007,
+		START_BATTLE = 1008,
+		BATTLESERVER_DATA_RESULT = 1009,
+		GET_BATTLERESULTS = 1010,
+		MATCHING_RPCCHECK = 1011,
+	}
+}
