@@ -14,9 +14,21 @@ namespace Start
         public static readonly Dictionary<string, (string obj, string type, (string field, object value)[] fields)[]> Table =
             new Dictionary<string, (string, string, (string, object)[])[]>
             {
-                ["Title"] = new (string, string, (string, object)[])[0],   // the title root is issue 7's
+                ["Title"] = new[] { ("TitleMain", "Title.TitleMain", new (string, object)[0]) },   // name entry for a new user, else on to My page
+                ["Mypage"] = new[] { ("MyPageMain", "MyPageMain", new (string, object)[0]) },   // the hub: header, banners, units, notices, menu
                 ["AssetBundleTestMain"] = new[] { ("AssetBundleTestMain", "AssetBundleTestMain", new (string, object)[0]) },
                 ["TestPlayEffect"] = new[] { ("TestPlayEffect", "TestPlayEffect", new (string, object)[0]) },
+                ["Shop"] = new[] { ("ShopSceneManager", "Shop.ShopSceneManager", new (string, object)[0]) },
+                // battle: end and start-show state on "GameMain", the boot (Battle.Main) beside it, the camera root the
+                // camera manager sits on; the HUD, 2D UI, game camera and skill scene roots are issues 18-19's
+                ["GameMain"] = new[] {
+                    ("GameMain", "game.GameMain", new (string, object)[0]),
+                    ("BattleMain", "BattleMain", new (string, object)[0]),
+                    ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]) },
+                ["Friend"] = new[] { ("FriendSceneManager", "Friend.FriendSceneManager", new (string, object)[0]) },   // friends; opens on its top
+                ["UnitCompose"] = new[] { ("ComposeSceneManager", "composeScene.ComposeSceneManager", new (string, object)[0]) },   // unit menu; opens on its top
+                ["Quest"] = new[] { ("QuestMain", "QuestMain", new (string, object)[0]) },   // quest list (Quest.Main)
+                ["Select_Stage"] = new[] { ("SelectStageSceneManager", "SelectStageSceneManager", new (string, object)[0]) },   // stage select, support, sortie, prologue
             };
 
         public static readonly List<string> Loaded = new List<string>();
@@ -61,6 +73,9 @@ namespace Start
         public static bool LoadScene(string name)
         {
             if (!Table.TryGetValue(name, out var roots)) { Console.Error.WriteLine("start: unknown scene " + name); return false; }
+            // The shop's scene holds its UI root, and the store it waits for, which nothing in the game creates (it needs the master data).
+            if (name == "Shop" && GameObject.Find("2DUI") == null) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/2DUI")).name = "2DUI";
+            if (name == "Shop" && PurchaseInterface.Inst == null) { PurchaseInterface.CreateInstance(); PurchaseInterface.Inst.Initialize(); }
             foreach (var (obj, type, fields) in roots)
             {
                 Type t = typeof(brivovio.BrivoVioInstance).Assembly.GetType(type);

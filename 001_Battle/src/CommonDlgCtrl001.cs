@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using AttractInput;
 
 /// <summary>
 /// The common message dialog: header, text and button labels from one UIMessageTable row. A row
@@ -28,6 +27,7 @@ public class CommonDlgCtrl001 : MonoBehaviour
 
 	protected CommonDlg_EndCallback _endCallback;
 	protected Action _clickL, _clickR, _clickC;
+	private MenuCommon.ScreenFade _fade;
 	private string _fadeName;
 	private bool _tapLock;
 
@@ -36,7 +36,8 @@ public class CommonDlgCtrl001 : MonoBehaviour
 		Setup(inGame, msgId, endCallback, useFade, "FADE_SCREEN", 1);
 	}
 
-	// inGame: the dialog belongs to the battle UI, so the out-game font and fade are not used.
+	// inGame: the dialog belongs to the battle UI, which has its own fade; out of the battle a
+	// fade screen of the given name and order goes behind the dialog when useFade is set.
 	protected void Setup(bool inGame, int msgId, CommonDlg_EndCallback endCallback, bool useFade, string fadeName, int fadeOrder)
 	{
 		_endCallback = endCallback;
@@ -52,15 +53,11 @@ public class CommonDlgCtrl001 : MonoBehaviour
 		SetupButton("Btn_Dialog_R", twoButtons, textR, new EventDelegate(OnClick_BtnR));
 		SetupButton("Btn_Dialog_C", !twoButtons, g_db.UIMessageTable.get_btnC_Text(msgId), new EventDelegate(OnClick_BtnC));
 
-		AttractUserInput input = AttractUserInput.Singleton;
-		if (!inGame && input != null)
+		if (useFade && !inGame)
 		{
-			input.SettingRodinFont(gameObject);
-			if (useFade)
-			{
-				_fadeName = fadeName;
-				input.CreateFadeOut("2DUI/dlgPanel", fadeOrder, 0.7f, fadeName);
-			}
+			_fadeName = fadeName;
+			_fade = new MenuCommon.ScreenFade();
+			_fade.CreateScreenFade("2DUI/dlgPanel", fadeOrder, 0.7f, fadeName);
 		}
 		PlayTweens(true);
 	}
@@ -120,9 +117,9 @@ public class CommonDlgCtrl001 : MonoBehaviour
 
 	public void EndClearAnimation()
 	{
-		if (_fadeName != null && !_atSameCanvas && AttractUserInput.Singleton != null)
+		if (_fade != null && !_atSameCanvas)
 		{
-			AttractUserInput.Singleton.DeleteFadeOut(_fadeName);
+			_fade.DeleteScreenFade(_fadeName);
 		}
 		if (_endCallback != null)
 		{

@@ -119,9 +119,9 @@ public class FriendSortCommon {
 	/// order follows that table's order. Equal orders fall back to lastdate, oldest first.
 	/// </summary>
 	protected static int SortByUnitTypeDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int unitType = g_db.UnitParam.get_type(x.friend_user.leader.unit_id);
+		int unitType = g_db.UnitParam.get_type(x.friend_user.leader.UnitId);
 		int orderX = g_db.UnitType.get_composeOrder(unitType);
-		unitType = g_db.UnitParam.get_type(y.friend_user.leader.unit_id);
+		unitType = g_db.UnitParam.get_type(y.friend_user.leader.UnitId);
 		int orderY = g_db.UnitType.get_composeOrder(unitType);
 		int result = orderX.CompareTo(orderY);
 		if (result == 0) {
@@ -137,9 +137,9 @@ public class FriendSortCommon {
 	/// orders sort newest lastdate first.
 	/// </summary>
 	protected static int SortByUnitTypeDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int unitType = g_db.UnitParam.get_type(x.friend_user.leader.unit_id);
+		int unitType = g_db.UnitParam.get_type(x.friend_user.leader.UnitId);
 		int orderX = g_db.UnitType.get_composeOrder(unitType);
-		unitType = g_db.UnitParam.get_type(y.friend_user.leader.unit_id);
+		unitType = g_db.UnitParam.get_type(y.friend_user.leader.UnitId);
 		int orderY = g_db.UnitType.get_composeOrder(unitType);
 		// Swapping the operands here, instead of negating the ascending result, gives the
 		// descending order without any risk of overflow.
@@ -156,8 +156,8 @@ public class FriendSortCommon {
 	/// data. A sort of n friends therefore runs this calculation about 2·n·log n times.
 	/// </summary>
 	protected static int SortByHPDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int hpX = UnitDataCalculation.CalcHpGrowthParam(x.friend_user.leader.unit_id, x.friend_user.leader.level);
-		int hpY = UnitDataCalculation.CalcHpGrowthParam(y.friend_user.leader.unit_id, y.friend_user.leader.level);
+		int hpX = UnitDataCalculation.CalcHpGrowthParam(x.friend_user.leader.UnitId, x.friend_user.leader.Level);
+		int hpY = UnitDataCalculation.CalcHpGrowthParam(y.friend_user.leader.UnitId, y.friend_user.leader.Level);
 		int result = hpX.CompareTo(hpY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -167,8 +167,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByHPDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int hpX = UnitDataCalculation.CalcHpGrowthParam(x.friend_user.leader.unit_id, x.friend_user.leader.level);
-		int hpY = UnitDataCalculation.CalcHpGrowthParam(y.friend_user.leader.unit_id, y.friend_user.leader.level);
+		int hpX = UnitDataCalculation.CalcHpGrowthParam(x.friend_user.leader.UnitId, x.friend_user.leader.Level);
+		int hpY = UnitDataCalculation.CalcHpGrowthParam(y.friend_user.leader.UnitId, y.friend_user.leader.Level);
 		int result = hpY.CompareTo(hpX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -182,8 +182,8 @@ public class FriendSortCommon {
 	/// lastdate, oldest first.
 	/// </summary>
 	protected static int SortByATKDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int atkX = UnitDataCalculation.CalcAtkValueGrowthParam(x.friend_user.leader.unit_id, x.friend_user.leader.level);
-		int atkY = UnitDataCalculation.CalcAtkValueGrowthParam(y.friend_user.leader.unit_id, y.friend_user.leader.level);
+		int atkX = UnitDataCalculation.CalcAtkValueGrowthParam(x.friend_user.leader.UnitId, x.friend_user.leader.Level);
+		int atkY = UnitDataCalculation.CalcAtkValueGrowthParam(y.friend_user.leader.UnitId, y.friend_user.leader.Level);
 		int result = atkX.CompareTo(atkY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -193,8 +193,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByATKDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int atkX = UnitDataCalculation.CalcAtkValueGrowthParam(x.friend_user.leader.unit_id, x.friend_user.leader.level);
-		int atkY = UnitDataCalculation.CalcAtkValueGrowthParam(y.friend_user.leader.unit_id, y.friend_user.leader.level);
+		int atkX = UnitDataCalculation.CalcAtkValueGrowthParam(x.friend_user.leader.UnitId, x.friend_user.leader.Level);
+		int atkY = UnitDataCalculation.CalcAtkValueGrowthParam(y.friend_user.leader.UnitId, y.friend_user.leader.Level);
 		int result = atkY.CompareTo(atkX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -208,9 +208,9 @@ public class FriendSortCommon {
 	/// id. Units with the same first weapon tie and fall back to lastdate.
 	/// </summary>
 	protected static int SortByWeaponDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int weaponId = g_db.UnitParam.get_weapons(x.friend_user.leader.unit_id, 0);
+		int weaponId = g_db.UnitParam.get_weapons(x.friend_user.leader.UnitId, 0);
 		int orderX = g_db.WeaponParam.get_sortOrder(weaponId);
-		weaponId = g_db.UnitParam.get_weapons(y.friend_user.leader.unit_id, 0);
+		weaponId = g_db.UnitParam.get_weapons(y.friend_user.leader.UnitId, 0);
 		int orderY = g_db.WeaponParam.get_sortOrder(weaponId);
 		int result = orderX.CompareTo(orderY);
 		if (result == 0) {
@@ -221,9 +221,9 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByWeaponDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int weaponId = g_db.UnitParam.get_weapons(x.friend_user.leader.unit_id, 0);
+		int weaponId = g_db.UnitParam.get_weapons(x.friend_user.leader.UnitId, 0);
 		int orderX = g_db.WeaponParam.get_sortOrder(weaponId);
-		weaponId = g_db.UnitParam.get_weapons(y.friend_user.leader.unit_id, 0);
+		weaponId = g_db.UnitParam.get_weapons(y.friend_user.leader.UnitId, 0);
 		int orderY = g_db.WeaponParam.get_sortOrder(weaponId);
 		int result = orderY.CompareTo(orderX);
 		if (result == 0) {
@@ -238,8 +238,8 @@ public class FriendSortCommon {
 	/// here whatever their level.
 	/// </summary>
 	protected static int SortByMoveDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int moveX = g_db.UnitParam.get_moveValue(x.friend_user.leader.unit_id);
-		int moveY = g_db.UnitParam.get_moveValue(y.friend_user.leader.unit_id);
+		int moveX = g_db.UnitParam.get_moveValue(x.friend_user.leader.UnitId);
+		int moveY = g_db.UnitParam.get_moveValue(y.friend_user.leader.UnitId);
 		int result = moveX.CompareTo(moveY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -249,8 +249,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByMoveDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int moveX = g_db.UnitParam.get_moveValue(x.friend_user.leader.unit_id);
-		int moveY = g_db.UnitParam.get_moveValue(y.friend_user.leader.unit_id);
+		int moveX = g_db.UnitParam.get_moveValue(x.friend_user.leader.UnitId);
+		int moveY = g_db.UnitParam.get_moveValue(y.friend_user.leader.UnitId);
 		int result = moveY.CompareTo(moveX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -263,8 +263,8 @@ public class FriendSortCommon {
 	/// Charisma and level are read directly from the leader data, with no table lookup.
 	/// </summary>
 	protected static int SortByCharismaDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int charismaX = x.friend_user.leader.charisma;
-		int charismaY = y.friend_user.leader.charisma;
+		int charismaX = x.friend_user.leader.Charisma;
+		int charismaY = y.friend_user.leader.Charisma;
 		int result = charismaX.CompareTo(charismaY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -274,8 +274,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByCharismaDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int charismaX = x.friend_user.leader.charisma;
-		int charismaY = y.friend_user.leader.charisma;
+		int charismaX = x.friend_user.leader.Charisma;
+		int charismaY = y.friend_user.leader.Charisma;
 		int result = charismaY.CompareTo(charismaX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -285,8 +285,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByLevelDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int levelX = x.friend_user.leader.level;
-		int levelY = y.friend_user.leader.level;
+		int levelX = x.friend_user.leader.Level;
+		int levelY = y.friend_user.leader.Level;
 		int result = levelX.CompareTo(levelY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -296,8 +296,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByLevelDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int levelX = x.friend_user.leader.level;
-		int levelY = y.friend_user.leader.level;
+		int levelX = x.friend_user.leader.Level;
+		int levelY = y.friend_user.leader.Level;
 		int result = levelY.CompareTo(levelX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -310,8 +310,8 @@ public class FriendSortCommon {
 	/// Rarity is a per-unit value, so every copy of the same unit ties and is ordered by lastdate.
 	/// </summary>
 	protected static int SortByRairDasc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int rarityX = g_db.UnitParam.get_rarity(x.friend_user.leader.unit_id);
-		int rarityY = g_db.UnitParam.get_rarity(y.friend_user.leader.unit_id);
+		int rarityX = g_db.UnitParam.get_rarity(x.friend_user.leader.UnitId);
+		int rarityY = g_db.UnitParam.get_rarity(y.friend_user.leader.UnitId);
 		int result = rarityX.CompareTo(rarityY);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;
@@ -321,8 +321,8 @@ public class FriendSortCommon {
 		return result;
 	}
 	protected static int SortByRairDesc(REM_STRUCT_friend_data x, REM_STRUCT_friend_data y) {
-		int rarityX = g_db.UnitParam.get_rarity(x.friend_user.leader.unit_id);
-		int rarityY = g_db.UnitParam.get_rarity(y.friend_user.leader.unit_id);
+		int rarityX = g_db.UnitParam.get_rarity(x.friend_user.leader.UnitId);
+		int rarityY = g_db.UnitParam.get_rarity(y.friend_user.leader.UnitId);
 		int result = rarityY.CompareTo(rarityX);
 		if (result == 0) {
 			int dateX = x.friend_user.lastdate;

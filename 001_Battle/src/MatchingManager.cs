@@ -52,6 +52,15 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
   private bool _memberDecidedReceived;
   private bool _memberCollectedReceived;
   private bool _guildErrorHandled;
+  // Session flags of the matching screens (MatchingTop sets them; the Matching_* stages read them).
+  public int _rpcWaitCount;
+  public bool _missionChangeable;
+  public bool _matchingStarted;
+  public bool _matchingTopActive;
+  public bool _isHostSelected;
+  public int _dummyMatchingType;
+  // Set when the room push changes one of this player's units (PU_UnityClient.Recv_RoomInfoChanged).
+  public bool isRefreshMateList;
 
   public MatchingManager.MATCH_TYPE MatchType {
     get {
@@ -187,7 +196,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
 
   private void Awake() {
     // A duplicate destroys only this component and leaves its GameObject in place.
-    if ((UnityEngine.Object) this != (UnityEngine.Object) TBsingletonMonoBehaviour<MatchingManager>.ࡈ) {
+    if ((UnityEngine.Object) this != (UnityEngine.Object) TBsingletonMonoBehaviour<MatchingManager>.Instance) {
       UnityEngine.Object.Destroy((UnityEngine.Object) this);
     } else {
       this._matchState = this._nextState = MatchingManager.MATCHING_STATE.NONE;
@@ -241,7 +250,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     if ((bool) ((UnityEngine.Object) shopButton))
       shopButton.GetComponent<UIImageButton>().isEnabled = false;
     this._iconSelector = ((Component) this).gameObject.AddComponent<IconSelector>();
-    foreach (int label in this._iconSelector.rth)
+    foreach (int label in this._iconSelector.LODNumbers)
       this._objectLabelList.Add(label);
     UIAssetLoad assetLoad = new UIAssetLoad();
     assetLoad.Initialize();
@@ -252,7 +261,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
       assetLoad.OnUpdate();
       yield return null;
     }
-    this._iconSelector.rti = true;
+    this._iconSelector.IsLoaded = true;
     yield return this.StartCoroutine(this._iconSelector.Initialize());
     float centerY = this._iconSelector.GetCountCenterY();
     this._iconSelector.setPlateOffset(centerY);
@@ -269,7 +278,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     // the screen stays with no active stage.
     if (!this.GuildErrorHandled && this.IsGuildNetError()) {
       // The error dialog is raised only for FailedMethod; other guild errors stop silently.
-      if (this._guildNet.ࢣ == "FailedMethod")
+      if (this._guildNet.ErrorCode == "FailedMethod")
         ErrorDlgManager.instance.SetError(string.Empty, 2, 3, (ErrorDlgManager.ErrorQue.CallBack_End) null, 0);
       yield break;
     }
@@ -400,7 +409,7 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
     // its own.
     this._escapeInput = (MatchingManager.CallEscapeInput) null;
     this._nextState = state;
-    AttractUserInput.Singleton.ࣉ = true;
+    AttractUserInput.Singleton.isAlofLoad = true;
   }
 
   public void ResetMatching() {
@@ -408,11 +417,11 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
   }
 
   public void ReturnToStageSelect() {
-    AttractUserInput.Singleton.ࣉ = true;
+    AttractUserInput.Singleton.isAlofLoad = true;
     GameObject gameObject = GameObject.Find("Btn_Shop_01");
     if ((bool) ((UnityEngine.Object) gameObject))
       gameObject.GetComponent<UIImageButton>().isEnabled = true;
-    TBsingletonMonoBehaviour<SelectStageSceneManager>.ࡈ.ReturnFromMatching(this.ReturnMultiFromGuildChat);
+    TBsingletonMonoBehaviour<SelectStageSceneManager>.Instance.ReturnFromMatching(this.ReturnMultiFromGuildChat);
     this._matchState = MatchingManager.MATCHING_STATE.NONE;
     this.ReturnMultiFromGuildChat = false;
     // Every stage on this object is finished before the object is destroyed; Unity defers the
@@ -440,11 +449,11 @@ public class MatchingManager : TBsingletonMonoBehaviour<MatchingManager> {
   }
 
   private bool IsGuildNetRun() {
-    return this._guildNet.ࡁ;
+    return this._guildNet.IsRequesting;
   }
 
   private bool IsGuildNetError() {
-    return this._guildNet.rnc;
+    return this._guildNet.IsError;
   }
 
   public Guild_Net GuildNet() {

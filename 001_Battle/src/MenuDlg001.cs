@@ -26,7 +26,7 @@ public class MenuDlg001 : DlgCtrlBase {
 		_disappearFlg = false;	// 始まったらフラグを無効にする
 			
 		// メッセージボードのフォント
-		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.uniqueInstance;
+		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.Instance;
 		_mgr.SettingRodinFont(gameObject);
 
 		// テキストや、数字、アイテムおデータ  // 子に設定
@@ -92,7 +92,7 @@ public class MenuDlg001 : DlgCtrlBase {
 		_txt.text = _s;
 
 		// 現在のWave取得
-		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.uniqueInstance;
+		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.Instance;
 		int _nowWave = _mgr.GetWaveInfoNowWave();
 		int _maxWave = _mgr.GetWaveInfoMaxWave();
 		UILabel _WaveTxt = _MissionSetTrans.transform.FindChild("Label_Wave").GetComponent<UILabel>();
@@ -153,7 +153,7 @@ public class MenuDlg001 : DlgCtrlBase {
 		_iconObj.GetComponent<UILabel>().text = _s;		// セット
 
 		// 数字
-		int[] _num = UIMgr.BattleUIManager.uniqueInstance.NumberNumData(_itemCount);	// 10の位以下,1の位以下を取得
+		int[] _num = UIMgr.BattleUIManager.Instance.NumberNumData(_itemCount);	// 10の位以下,1の位以下を取得
 		// 数字 1
 		if(_num.Length >= 3) {			// 3桁以上
 			string _numStr = "Num_General02_009";
@@ -239,14 +239,14 @@ public class MenuDlg001 : DlgCtrlBase {
 		_appearFlg = false;
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			// フラグONに戻す
 			_btnObj.GetComponent<MenuDlgCreate>().setEnableClick(true);
 		}
 
 		// ESCキー登録
-		UIMgr.BattleUIManager.uniqueInstance.RegisterMenuDlgEscapeInput();
+		UIMgr.BattleUIManager.Instance.RegisterMenuDlgEscapeInput();
 	}
 
 	//-------------------------------------------------
@@ -255,7 +255,7 @@ public class MenuDlg001 : DlgCtrlBase {
 	public void GetItemDisAppear(){
 			
 		// MenuDlg_MenuPopButtonを生成する
-		GameObject		_menuBtnf = UIMgr.BattleUIManager.uniqueInstance.CreateObjectFromTable(248);	// 248
+		GameObject		_menuBtnf = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(248);	// 248
 		_menuBtnf.GetComponent<MenuDlg>()._created = true;
 		_menuBtnf.GetComponent<MenuDlg>()._anotherDlgReturnAnim = true;
 
@@ -295,7 +295,7 @@ public class MenuDlg001 : DlgCtrlBase {
 		}
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			// フラグONに戻す
 			_btnObj.GetComponent<MenuDlgCreate>()._currentDialog = MenuDlgCreate.CURRENT_DIALOG.BASE;

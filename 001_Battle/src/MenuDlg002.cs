@@ -20,7 +20,7 @@ public class MenuDlg002 : DlgCtrlBase {
 		_disappearFlg = false;	// 始まったらフラグを無効にする
 		
 		// メッセージボードのフォント
-		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.uniqueInstance;
+		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.Instance;
 		_mgr.SettingRodinFont(gameObject);
 
 		//------------------------------------
@@ -112,14 +112,14 @@ public class MenuDlg002 : DlgCtrlBase {
 		_appearFlg = false;
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			// フラグONに戻す
 			_btnObj.GetComponent<MenuDlgCreate>().setEnableClick(true);
 		}
 
 		// ESCキー登録
-		UIMgr.BattleUIManager.uniqueInstance.RegisterMenuDlgEscapeInput();
+		UIMgr.BattleUIManager.Instance.RegisterMenuDlgEscapeInput();
 
 	}
 
@@ -128,7 +128,7 @@ public class MenuDlg002 : DlgCtrlBase {
 	//-------------------------------------------------
 	public void ActualResultDisAppear(){
 		// MenuDlg_MenuPopButtonを生成する
-		GameObject		_menuBtnf = UIMgr.BattleUIManager.uniqueInstance.CreateObjectFromTable(248);	// 248
+		GameObject		_menuBtnf = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(248);	// 248
 		_menuBtnf.GetComponent<MenuDlg>()._created = true;
 		_menuBtnf.GetComponent<MenuDlg>()._anotherDlgReturnAnim = true;
 		
@@ -171,7 +171,7 @@ public class MenuDlg002 : DlgCtrlBase {
 		}
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			// フラグONに戻す
 			_btnObj.GetComponent<MenuDlgCreate>()._currentDialog = MenuDlgCreate.CURRENT_DIALOG.BASE;

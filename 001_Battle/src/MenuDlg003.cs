@@ -23,7 +23,7 @@ public class MenuDlg003 : DlgCtrlBase {
 		_giveUp = false;	// 初期値セット
 		
 		// メッセージボードのフォント
-		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.uniqueInstance;
+		UIMgr.BattleUIManager _mgr = UIMgr.BattleUIManager.Instance;
 		_mgr.SettingRodinFont(gameObject);
 
 		//------------------------------------
@@ -83,14 +83,14 @@ public class MenuDlg003 : DlgCtrlBase {
 		_appearFlg = false;
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			// フラグONに戻す
 			_btnObj.GetComponent<MenuDlgCreate>().setEnableClick(true);
 		}
 
 		// ESCキー登録
-		UIMgr.BattleUIManager.uniqueInstance.RegisterMenuDlgEscapeInput();
+		UIMgr.BattleUIManager.Instance.RegisterMenuDlgEscapeInput();
 	}
 
 	//-------------------------------------------------
@@ -101,7 +101,7 @@ public class MenuDlg003 : DlgCtrlBase {
 			Battle.PhaseStarter.MissionFailed();
 		} else {
 			// MenuDlg_MenuPopButtonを生成する
-			GameObject		_menuBtnf = UIMgr.BattleUIManager.uniqueInstance.CreateObjectFromTable(248);	// 248
+			GameObject		_menuBtnf = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(248);	// 248
 			_menuBtnf.GetComponent<MenuDlg>()._created = true;
 			_menuBtnf.GetComponent<MenuDlg>()._anotherDlgReturnAnim = true;
 		}
@@ -187,7 +187,7 @@ public class MenuDlg003 : DlgCtrlBase {
 		}
 
 		// ボタンObj
-		GameObject _btnObj = UIMgr.BattleUIManager.uniqueInstance.GetMenuButtonObject();
+		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
 			if( Battle.Mode.PVP == BattleDataInfo.InitBattleDataInfo.m_Mode ) {
 				_btnObj.GetComponent<MenuDlgCreate>()._currentDialog = MenuDlgCreate.CURRENT_DIALOG.PVP_BASE;

@@ -48,7 +48,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 	public void Reset()
 	{
 		// メニューボタンのフェードを外す
-		GameObject menuButtonSet_object = UIMgr.BattleUIManager._instance.GetMenuButtonSetObject();
+		GameObject menuButtonSet_object = UIMgr.BattleUIManager.Instance.GetMenuButtonSetObject();
 		if (menuButtonSet_object)
 		{
 			Transform winfadetran = menuButtonSet_object.transform.Find("Fade");
@@ -85,17 +85,17 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			ClickEnableValue(false);
 			_isCreateDlg = true;
 
-			UIMgr.BattleUIManager._instance.ButtonInputActiveChange(false);
+			UIMgr.BattleUIManager.Instance.ButtonInputActiveChange(false);
 			this.transform.GetComponent<UIImageButton>().IsLock = true;
 
 			// このタイミングで、ダイアログオープン時の雛型からのクローンオブジェクトを生成する
-			if(TB_DEBUGDEVICE.DebugDeviceLogPrint._instance != null)
-				TB_DEBUGDEVICE.DebugDeviceLogPrint._instance.DebugPrintDeviceLog("MenuCreate");
+			if(TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null)
+				TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("MenuCreate");
 
 			// メニューボタンのフェード開始
-			if (UIMgr.BattleUIManager._instance.INGameUIResident2())
+			if (UIMgr.BattleUIManager.Instance.INGameUIResident2())
 			{
-				GameObject menuButtonSet_object = UIMgr.BattleUIManager._instance.GetMenuButtonSetObject();
+				GameObject menuButtonSet_object = UIMgr.BattleUIManager.Instance.GetMenuButtonSetObject();
 				if (menuButtonSet_object)
 				{
 					Transform winfadetran = menuButtonSet_object.transform.Find("Fade");
@@ -118,7 +118,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			UserInputMgr.Instance.UserInputDisable();
 			UserInputMgr.Instance.DisableBackKeyControl();
 
-			UIMgr.BattleUIManager._instance.ResetFacepanelState();
+			UIMgr.BattleUIManager.Instance.ResetFacepanelState();
 
 			// マルチチャットコンソールの終了処理
 			MultiChatCtrl obj = MultiChatCtrl.SearchObject();
@@ -152,13 +152,13 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			UserInputMgr.Instance.DisableBackKeyControl();
 
 			// Editor debug builds skip the bundle load and build the dialog straight away.
-			if(UIMgr.BattleUIManager._instance.IsEditorDebug())
+			if(UIMgr.BattleUIManager.Instance.IsEditorDebug())
 			{
 				CallBackMenu_BundleLoaded();
 			}else
 			{
 				// メニューダイアログのパラメーターを読み込む
-				UIMgr.BattleUIManager._instance.GetUIBundle().AddLoadQue(_UIParamtableLabel, CallBackMenu_BundleLoaded, true);
+				UIMgr.BattleUIManager.Instance.GetUIBundle().AddLoadQue(_UIParamtableLabel, CallBackMenu_BundleLoaded, true);
 			}
 		}else{
 			// A second tap while the dialog is open and clickable closes it.
@@ -176,7 +176,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 		if(!_isCreateDlg || !_enableClick)
 			return;
 
-		UIMgr.BattleUIManager._instance._escapeInput = null;
+		UIMgr.BattleUIManager.Instance._escapeInput = null;
 
 		// 操作不可
 		ClickEnableValue(false);
@@ -280,7 +280,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 		}
 		else
 		{
-			_dlgObj = UIMgr.BattleUIManager._instance.CreateObjectFromTable(_UIParamtableLabel);
+			_dlgObj = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(_UIParamtableLabel);
 			MenuDlg dlg = _dlgObj.GetComponent<MenuDlg>();
 			dlg._created = true;
 			dlg._ownerDlg       = this;

@@ -40,13 +40,13 @@ public class MultiChatView : Battle.BattleBehaviour
 
 		// 無保証でUIマネージャの「_instance」を使うと、アトラクトのビューにAssetBundle側の
 		// オブジェクトを表示させるに破綻しない。開発時はたまたまAssetBundleのパラメーターを
-		// 使うようにしていたので問題なかったが、ローカルではUIMgr.BattleUIManager._instance
+		// 使うようにしていたので問題なかったが、ローカルではUIMgr.BattleUIManager.Instance
 		// がnullになっているって事に注意
-		if (UIMgr.BattleUIManager._instance != null)
+		if (UIMgr.BattleUIManager.Instance != null)
 		{
 			// The battle UI manager is used when present, otherwise the attract screen's input
 			// object. If neither exists, the method returns null.
-			obj = UIMgr.BattleUIManager._instance.CreateObjectFromTable(281);
+			obj = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(281);
 		}
 		else if (AttractUserInput.Singleton != null)
 		{

@@ -132,7 +132,7 @@ public class MyPageMotionControl : MonoBehaviour
 			if( blink != null )
 			{
 				objType.SetTextureId( 3 );
-				blink.reo = false;
+				blink.isBlinkEnabled = false;
 			}
 			break;
 		case MOT_STATE.MT_TALK_01:
@@ -188,10 +188,10 @@ public class MyPageMotionControl : MonoBehaviour
 		{
 			// Restores texture 0 once the model leaves sleep, and only if the face had been
 			// swapped.
-			if( false == blink.reo && motion != MOT_STATE.MT_SLEEP)
+			if( false == blink.isBlinkEnabled && motion != MOT_STATE.MT_SLEEP)
 			{
 				objType.SetTextureId( 0 );
-				blink.reo = true;
+				blink.isBlinkEnabled = true;
 			}
 		}
 	}

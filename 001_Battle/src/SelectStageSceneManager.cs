@@ -22,7 +22,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	private SelStage_Net m_netstage = new SelStage_Net();		
 	public SELECT_MODE _mode = SELECT_MODE.NONE;				
 	public SELECT_EVENTTYPE _eventType = SELECT_EVENTTYPE.NORMAL;	
-	private brivovio.TBaudio.Handle m_hBgm = null;								
+	private brivovio.TBaudio.Handle m_hBgm = default;								
 	
 	public delegate void CallEscapeInput();
 	public CallEscapeInput _escapeInput	= null;							
@@ -73,7 +73,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	{
 		// Duplicate managers remove only this component, not the GameObject, so other components
 		// on the object survive.
-		if( this != TBsingletonMonoBehaviour<SelectStageSceneManager>.instance )
+		if( this != TBsingletonMonoBehaviour<SelectStageSceneManager>.Instance )
 		{
             UnityEngine.Object.Destroy( this );
 			return;
@@ -87,13 +87,13 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
             GameObject	inputprefab = Instantiate(Resources.Load("Prefabs/AttractUserInput"), new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
 				         inputprefab.name = "AttractUserInput";
 		}
-		if( TBsingletonMonoBehaviour<MissionMgr.MissionManager>.instance == null )
+		if( TBsingletonMonoBehaviour<MissionMgr.MissionManager>.Instance == null )
 		{
 			GameObject mission_mgr = new GameObject();
 			mission_mgr.name = "MissionManager";
 			mission_mgr.AddComponent<MissionMgr.MissionManager>();
 		}
-		if( TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance == null )
+		if( TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance == null )
 		{
 			GameObject compose_mgr = new GameObject();
 			compose_mgr.name = "UnitComposeManager";
@@ -107,7 +107,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		m_objman			= gameObject.AddComponent<SelectStageObjectManager>();
 		// Cleared here so the first mode click is not ignored if an earlier scene left the flag
 		// set.
-		AttractUserInput.Singleton.isWait = false;
+		AttractUserInput.Singleton.IsInput = false;
 		m_netstage	= new SelStage_Net();
 		
 		banner_data_solo		= null;
@@ -130,14 +130,14 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		_mode = SELECT_MODE.NONE;
 		m_bannerLoad = new Queue<int>();
 		// Audio and network calls below require the API layer to be initialized first.
-		while( TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.instance.IsInitialize() == false ){	yield return null;	}
+		while( TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.Instance.IsInitialize() == false ){	yield return null;	}
 		if( !UserInfo.isAttractMode )
 		{
 			// Attract (demo) mode plays no music, so m_hBgm stays null there.
 			m_hBgm = brivovio.TBaudio.Play( 246 );
 		}
 		AttractUserInput.Singleton.LoadWithTips();	
-		while( TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.m_IsInitEnd == false ){	yield return null;	}
+		while( TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.isRequestEnd == false ){	yield return null;	}
 		while( NetworkManager.instance == null ){ yield return null; }
 
 		// Stage and support lists are fetched only for a normal solo entry; attract mode and a
@@ -156,8 +156,8 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 				m_state = SELSTAGE_STATE.NET_ERROR;
 				// A result with an empty fault string gets a generic error dialog here; a
 				// non-empty fault string is left for the error handling elsewhere.
-				if( (m_netstage.statge_list_result!=null && m_netstage.statge_list_result.fault_string==string.Empty)
-				||	(m_netstage.support_list_result!=null && m_netstage.support_list_result.fault_string==string.Empty)	)
+				if( (m_netstage.statge_list_result!=null && m_netstage.statge_list_result.ErrorCode==string.Empty)
+				||	(m_netstage.support_list_result!=null && m_netstage.support_list_result.ErrorCode==string.Empty)	)
 				{
 					ErrorDlgManager.instance.SetError( string.Empty, 2, 3, null, 0 );
 				}
@@ -192,7 +192,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 			OutGameTutorialSystem.instance.CreateTutorialObject();
 			while( true )
 			{
-				if( OutGameTutorialSystem.instance.m_tutorialObj != null )
+				if( OutGameTutorialSystem.instance.tutorialPackedObject != null )
 				{
 					break;
 				}
@@ -217,14 +217,14 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 
 		// Resets the unit list to newest first with every filter cleared, so the sort and filter
 		// state does not carry over from other screens.
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.m_currentSort 	= ComposeMgr.UnitComposeManager.CURRENT_SORT.TIME;
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.m_currentOrder	= ComposeMgr.UnitComposeManager.CURRENT_SORTORDER.REVERSE;
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.NOTHING, true );
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.ASSULT, false );
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.HEAVY, false );
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.SUPPORT, false );
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.MEDIC, false );
-		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.UNATTRIBUTED, false );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortType 	= ComposeMgr.UnitComposeManager.CURRENT_SORT.TIME;
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder	= ComposeMgr.UnitComposeManager.CURRENT_SORTORDER.REVERSE;
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.NOTHING, true );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.ASSULT, false );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.HEAVY, false );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.SUPPORT, false );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.MEDIC, false );
+		TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.SetCurrentFilter( ComposeMgr.UnitComposeManager.CURRENT_FILTER.UNATTRIBUTED, false );
 
 		if( jumpScenario )
 		{
@@ -312,7 +312,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 			m_bannerLoad.Enqueue( banner_data_multi.banner_atlas );
 			m_objman.BannerAtlasLoad( banner_data_multi.banner_atlas, false );	
 		}
-		List<REM_STRUCT_stage_data> stageList = TBsingletonMonoBehaviour<UserInfo>.instance.GetRecvStageList();
+		List<REM_STRUCT_stage_data> stageList = TBsingletonMonoBehaviour<UserInfo>.Instance.GetRecvStageList();
 		if( stageList.Count > 0 )
 		{
 			for( int i=0;i<stageList.Count;i++ )		
@@ -377,7 +377,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		UIImageButton menutabimgbtn = menuTab.GetComponent<UIImageButton>();
 		menutabimgbtn.isEnabled = false;
 		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 146 ) );
-		AttractUserInput.Singleton.isWait = false;
+		AttractUserInput.Singleton.IsInput = false;
 		yield return StartCoroutine( AttractUserInput.Singleton.WaitStopLoading() );
 		AttractUserInput.Singleton.DeleteFadeOut( "FADE_SCREEN" );
 		// Falls back to task 102 when tutorial 10 does not start. Both values are tutorial ids
@@ -386,7 +386,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			OutGameTutorialSystem.instance.StartTutorialTask( 102 );
 		}
-		while( OutGameTutorialSystem.instance.isPlayTutorial )
+		while( OutGameTutorialSystem.instance.isRunning )
 		{
 			yield return null;
 		}
@@ -421,7 +421,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		com.functionName = "OnClickReturn";
 		_escapeInput = OnClickReturn;
 		AttractUserInput.Singleton.SetHeaderText( UIMessageTable.get_header( 146 ) );
-		AttractUserInput.Singleton.isWait = false;
+		AttractUserInput.Singleton.IsInput = false;
 	}
 	private void ActiveObjectSelectStage(bool isReturn = false)
 	{
@@ -483,11 +483,11 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		
 		ReturnMyPage();
 	}
@@ -503,12 +503,12 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
 		_mode = SELECT_MODE.MULTI;
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		ActiveObjectSelectStage();
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE;
 	}
@@ -519,8 +519,8 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	/// </summary>
 	public bool CheckMultiDeck()
 	{
-		UserInfo.DECK_DATA deck_data = TBsingletonMonoBehaviour<UserInfo>.instance.GetDeckData(TBsingletonMonoBehaviour<UserInfo>.instance.GetPrimaryDeck() +1);
-		if( deck_data.placement_unit_unique_id[0] != 0 && deck_data.placement_unit_unique_id[1] != 0 )
+		UserInfo.DECK_DATA deck_data = TBsingletonMonoBehaviour<UserInfo>.Instance.GetDeckData(TBsingletonMonoBehaviour<UserInfo>.Instance.GetPrimaryDeck() +1);
+		if( deck_data.unitIdArray[0] != 0 && deck_data.unitIdArray[1] != 0 )
 		{
 			return true;
 		}
@@ -533,18 +533,18 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			return;
 		}
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		_mode = SELECT_MODE.SOLO;
 		ActiveObjectSelectStage();
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE; 
 	}
 	public void StageToModeSelect()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
@@ -554,11 +554,11 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void MissionToSupport()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		
 		// In multiplayer, support selection is skipped and the flow goes to matching.
 		if( _mode == SELECT_MODE.MULTI )
@@ -573,31 +573,31 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void SupportToStage()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		ActiveObjectSelectStage(true);
 		m_state = SELSTAGE_STATE.STAGE_SELECT_UPDATE;
 	}
 	public void SupportToSortie()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		ActiveSortie();
 		m_state = SELSTAGE_STATE.SORTIE_UPDATE;
 	}
 	public void SortieToSupport()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		ActiveSelectSupport();
 		m_state = SELSTAGE_STATE.SUPPORT_UPDATE;
 	}
@@ -607,11 +607,11 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	/// </summary>
 	public void SortieToScenario()
 	{
-		if( AttractUserInput.Singleton.isWait == true )
+		if( AttractUserInput.Singleton.IsInput == true )
 		{
 			return;
 		}
-		AttractUserInput.Singleton.isWait = true;
+		AttractUserInput.Singleton.IsInput = true;
 		
 		GameObject baseObj;
 		baseObj = GameObject.Find("2DUI/WorldMap_Set_01");
@@ -736,7 +736,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		{
 			m_objman.SetObjectActive( 5, false );	
 		}
-		if( TBsingletonMonoBehaviour<MatchingManager>.instance == null )
+		if( TBsingletonMonoBehaviour<MatchingManager>.Instance == null )
 		{
 			GameObject matchingMgr = new GameObject();
 			matchingMgr.AddComponent<MatchingManager>();
@@ -754,7 +754,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	{
 		// When bit 16 is set in the retry phase id, the mission is resumed from retry data. The
 		// start request is skipped, and MissionStartSuccess skips the prologue export.
-		if( ( RetryDataManager.instance.GetRetryPhaseId() & 16 ) == 0 )
+		if( ( RetryDataManager.Instance.GetRetryPhaseId() & 16 ) == 0 )
 		{
 			m_netstage.RequestStartSingle( this,
                 new SelStage_Net.NHandleSingleStart.SuccessMess( this.MissionStartSuccess ), new SelStage_Net.NHandleSingleStart.CallFailed( this.MissionStartFailed ) );
@@ -767,9 +767,9 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void MissionStartSuccess()
 	{
-		if( ( RetryDataManager.instance.GetRetryPhaseId() & 16 ) == 0 )
+		if( ( RetryDataManager.Instance.GetRetryPhaseId() & 16 ) == 0 )
 		{
-			RetryDataManager.instance.ExportJsonDataToProloge( TBsingletonMonoBehaviour<MissionMgr.MissionManager>.instance.missionId );
+			RetryDataManager.Instance.ExportJsonDataToProloge( TBsingletonMonoBehaviour<MissionMgr.MissionManager>.Instance._missionID );
 		}
 	}
 	

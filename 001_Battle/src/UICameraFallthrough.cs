@@ -15,6 +15,11 @@ public class UICameraFallthrough : MonoBehaviour
 	public bool onInput { get; private set; }
 	public bool onSubmit { get; private set; }
 	public bool onScroll { get; private set; }
+	/// <summary>
+	/// True unless this frame's press fell through to here, i.e. the touch landed on an NGUI
+	/// collider (a button) rather than on empty screen.
+	/// </summary>
+	public bool IsCollider { get { return !onPress; } }
 	
 	// Use this for initialization
 	void Start () 

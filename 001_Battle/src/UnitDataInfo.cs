@@ -46,6 +46,9 @@ public static class UnitDataInfo
         public int TotalExp { get { return m_TotalExp; } set { m_TotalExp = value; } }
         public int Locked { get { return m_Locked; } set { m_Locked = value; } }
         public int IsNew { get { return m_IsNew; } set { m_IsNew = value; } }
+        // ---- other-version members (UNITMENU2): read by UnitIcon.DATA; the server does not send them.
+        public int firstDevelopFinishFlag;
+        public int awakeLevel;
 		
 		public List<int> AbilityList
 		{

@@ -779,12 +779,12 @@ public class UnitIconSetter : brivovio.TBmonoBehaviour  {
       return bundle.GetComponent<UIAtlas>();
     }
     //救済処置
-    if(UIMgr.BattleUIManager.GetInstance().IsEditorDebug())
+    if(UIMgr.BattleUIManager.Instance.IsEditorDebug())
     {
-      bundle = UIMgr.BattleUIManager.GetInstance().EditorRawGameObject(bundlePath);
+      bundle = UIMgr.BattleUIManager.Instance.EditorRawGameObject(bundlePath);
       return bundle.GetComponent<UIAtlas>();
     }
-    bundle = UIMgr.BattleUIManager.GetInstance().GetUIBundle().GetAtlasBundle(bundlePath);
+    bundle = UIMgr.BattleUIManager.Instance.GetUIBundle().GetAtlasBundle(bundlePath);
     return bundle.GetComponent<UIAtlas>();
   }
 

@@ -104,7 +104,7 @@ public class UnitOverError : MonoBehaviour
 
 		// Units held beyond the owned maximum; for example 105 units with a maximum of 100 shows
 		// 5.
-		int unitOverNum = UnitDataInfo.GetUnitDataTotal()-TBsingletonMonoBehaviour<UserInfo>.instance.GetUserData().own_max_num;
+		int unitOverNum = UnitDataInfo.GetUnitDataTotal()-TBsingletonMonoBehaviour<UserInfo>.Instance.GetUserData().max_unit;
 
 		AttractUserInput.Singleton.SettingRodinFont(dlg_go);
 
@@ -398,7 +398,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if (AttractUserInput.Singleton.isMoveScene)
+		if (AttractUserInput.Singleton.IsInput)
 		{
 			return;
 		}
@@ -439,7 +439,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if( AttractUserInput.Singleton.isMoveScene ){
+		if( AttractUserInput.Singleton.IsInput ){
 			return;
 		}
 
@@ -474,7 +474,7 @@ public class UnitOverError : MonoBehaviour
 			return;
 		}
 
-		if( AttractUserInput.Singleton.isMoveScene ){
+		if( AttractUserInput.Singleton.IsInput ){
 			return;
 		}
 

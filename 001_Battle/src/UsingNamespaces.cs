@@ -1,5 +1,5 @@
 // Namespaces that BrivoVioInstance.cs (TBBattle), BootMain.cs (P01GameUtility.SceneManage,
-// Common.Customize.Gesture) and AttractUserInput.cs (uiSound) import but use nothing from; a
+// Common.Customize.Gesture), UIAssetLoad.cs (TBasset) and TutorialUserInput.cs (AttractInput.UI) import but use nothing from; a
 // namespace exists only with a type in it, so each holds an empty marker class.
 namespace TBBattle
 {
@@ -22,9 +22,22 @@ namespace Common.Customize.Gesture
 	}
 }
 
-namespace uiSound
+namespace TBasset
 {
 	internal static class NamespaceMarker
 	{
 	}
 }
+
+namespace AttractInput.UI
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+// composeScene/UnitLayoutBase.cs (Tool, Player.DataType, UI.System), Layout/Evolution.cs and Layout/EventUnitView.cs (TBextensionMethod).
+namespace Tool { internal static class NamespaceMarker { } }
+namespace Player.DataType { internal static class NamespaceMarker { } }
+namespace UI.System { internal static class NamespaceMarker { } }
+namespace TBextensionMethod { internal static class NamespaceMarker { } }

@@ -33,7 +33,7 @@ public class WeaponLevelUpDlgCreate : DlgCtrlCreateBase {
 	public override void CreateDlg()
 	{
 		//ダイアログを生成中は処理を弾く
-		if( AttractInput.AttractUserInput.Singleton.isScreenInputEvent )
+		if( AttractInput.AttractUserInput.Singleton.IsInput )
 			return;
 		//ダイアログ生成
 		if( _UIParamtableLabel > -1 && !_isCreateDlg ){
@@ -48,7 +48,7 @@ public class WeaponLevelUpDlgCreate : DlgCtrlCreateBase {
 			
 			_isCreateDlg = true;
 			// This flag blocks further CreateDlg calls until the dialog's Start clears it.
-			AttractInput.AttractUserInput.Singleton.isScreenInputEvent = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 		}
 	}
 }

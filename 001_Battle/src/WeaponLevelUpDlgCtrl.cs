@@ -156,7 +156,7 @@ public class WeaponLevelUpDlgCtrl : DlgCtrlBase
 						AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
 						// Clears the flag set by the creator now that the dialog is built, letting
 						// screen input through again.
-						AttractInput.AttractUserInput.Singleton.isScreenInputEvent = false;
+						AttractInput.AttractUserInput.Singleton.IsInput = false;
 
 				}
 

@@ -14,7 +14,21 @@ namespace GameServer
 		public static readonly Dictionary<string, Handler> Handlers = new Dictionary<string, Handler>
 		{
 			["main/appli/get"] = AppliGet,
+			["main/character/tutorial_name_set"] = CharacterTutorialNameSet, ["main/character/login"] = CharacterLogin, ["main/extension/get_mypage_info"] = ExtensionGetMypageInfo, ["main/resource/check_crc_resources"] = ResourceCheckCrcResources,
 			["main/character/get_user_info"] = CharacterGetUserInfo,
+			["main/wallet/get_birthday"] = WalletGetBirthday, ["main/wallet/set_birthday"] = WalletSetBirthday, ["main/wallet/get_shopevent"] = WalletGetShopEvent, ["main/wallet/android_before"] = WalletAndroidBefore, ["main/wallet/android_main"] = WalletAndroidMain, ["main/character/loading_ap"] = CharacterLoadingAp, ["main/character/extension_unit_box"] = CharacterExtensionUnitBox,
+			["main/unit/get_unit_list"] = UnitGetUnitList, ["main/unit/get_deck_data"] = UnitGetDeckData, ["main/unit/set_deck_data"] = UnitSetDeckData, ["main/unit/set_primary_deck"] = UnitSetPrimaryDeck, ["main/unit/buildup"] = UnitBuildup, ["main/unit/evolution"] = UnitEvolution, ["main/unit/sale"] = UnitSale, ["main/unit/set_already_read"] = UnitSetAlreadyRead, ["main/unit/get_directory"] = UnitGetDirectory, ["main/character/get_evo_material"] = CharacterGetEvoMaterial, ["main/character/exchange_evo_material"] = CharacterExchangeEvoMaterial,
+			["main/friend/get_invite_code"] = FriendGetInviteCode, ["main/friend/get_applied_friend_count"] = FriendGetAppliedCount, ["main/friend/get_character_from_invite_code"] = FriendGetCharacterFromInviteCode, ["main/friend/get_friend_list"] = FriendGetFriendList, ["main/friend/get_applied_friend"] = FriendGetApplied, ["main/friend/apply_friend"] = FriendApply, ["main/friend/permit_friend"] = FriendAnswer, ["main/friend/reject_friend"] = FriendAnswer, ["main/friend/remove_friend"] = FriendRemove,
+			["main/mission/get_stage_list"] = MissionGetStageList, ["main/mission/get_support_list"] = MissionGetSupportList, ["main/battle/start_single"] = BattleStartSingle,
+			["main/battle/clear_single"] = BattleClearSingle, ["main/battle/feild"] = BattleFeild, ["main/battle/continue"] = BattleContinue,
+			["main/quest/get_list"] = QuestGetList,
+			["main/quest/update_quest_status"] = QuestUpdateStatus,
+			["main/quest/receive_reward"] = QuestReceiveReward,
+			["main/quest/receive_all_reward"] = QuestReceiveAllReward,
+			["main/present/get_present_list"] = PresentGetList,
+			["main/present/receive_present"] = PresentReceive,
+			["main/present/receive_all_present"] = PresentReceiveAll,
+			["main/present/add_present"] = PresentAdd,
 			["messi/test/pre_create_room"] = MatchingPreCreateRoom, ["messi/test/pre_enter_room"] = MatchingPreEnterRoom, ["messi/test/check_matching_room_valid"] = MatchingCheckRoomValid, ["messi/test/set_member_collect_status"] = MatchingSetMemberCollectStatus, ["messi/test/set_unit"] = MatchingSetUnit, ["messi/test/continue_battle"] = MatchingContinueBattle, ["messi/test/get_battle_room_health"] = MatchingGetBattleRoomHealth,
 		};
 

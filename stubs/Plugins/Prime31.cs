@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google in-app billing plugin: billing works but nothing is ever paid (purchases fail with "not available").
+// Stand-in for the Prime31 Google in-app billing plugin: billing works and lists the asked products, but nothing is ever paid (purchases fail with "not available").
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,7 +16,7 @@ namespace Prime31
 
 	public class GoogleSkuInfo
 	{
-		public string productId, title, price, type, priceCurrencyCode;
+		public string productId, title, description, price, type, priceCurrencyCode;
 		public long priceAmountMicros;
 		public override string ToString() { return "<GoogleSkuInfo> " + productId + " " + price; }
 	}
@@ -31,9 +31,13 @@ namespace Prime31
 
 		public static void init(string publicKey) { GoogleIABManager.billingSupported(); }
 
+		// The details of each asked product (a test's own entry if it set one; no store price otherwise), and the owned purchases.
 		public static void queryInventory(string[] skus)
 		{
-			GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(testPurchases), new List<GoogleSkuInfo>(testSkus));
+			List<GoogleSkuInfo> found = new List<GoogleSkuInfo>();
+			foreach (string sku in skus ?? new string[0])
+				found.Add(testSkus.Find(x => x.productId == sku) ?? new GoogleSkuInfo { productId = sku, title = sku, description = "", price = "", type = "inapp", priceCurrencyCode = "" });
+			GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(testPurchases), found);
 		}
 
 		public static void purchaseProduct(string sku)

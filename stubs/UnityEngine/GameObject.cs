@@ -57,6 +57,16 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && activeInHierarchy) Engine.Wake(mb);
             return c;
         }
+        // Unity 4's AddComponent(string): the script class of that name (no namespace), from the loaded assemblies.
+        public Component AddComponent(string className)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = asm.GetType(className, false);
+                if (t != null && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
+            }
+            return null;
+        }
         internal Component AddRaw(Type t)
         {
             var c = (Component)Activator.CreateInstance(t, true);

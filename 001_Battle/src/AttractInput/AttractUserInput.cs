@@ -36,6 +36,8 @@ namespace AttractInput {
         private bool _manualMinLoadingLock = false;
         private bool _beganSeOff = false;
         private int _nComposeSceneInitialize = -1;
+        // Cleared by the compose scene when it starts; nothing here reads it.
+        public bool useUnreadyChangeBundle;
 
         public bool IsInitialize {
             get { return _initialize; }
@@ -285,6 +287,15 @@ namespace AttractInput {
         public Vector2 MoveDir { get { return _scrollValue; } }
         public bool SpFlg { get { return spflg; } }
         public float ContinueTime { get { return _continueTime; } }
+        // Set while a screen change loads (matching stages set it on a state change, clear it once loaded).
+        public bool isAlofLoad;
+        // True while a finger is on the screen, from the frame it touches until it is lifted.
+        public bool IsTouching {
+            get {
+                TBinput.TouchPhase phase = TBinput.GetTouchPhase(0);
+                return phase == TBinput.TouchPhase.Began || phase == TBinput.TouchPhase.Moved || phase == TBinput.TouchPhase.Stationary;
+            }
+        }
 
         public void OnCustomInput() {
             // SpFlg is cleared first, so it is true only in a frame where real movement was seen.

@@ -13,7 +13,7 @@ namespace Battle
 	{
 		public class AIBase : Battle.BattleBehaviour
 		{
-			protected UnitManager.ObjectBase _owner        = null;
+			protected ObjectBase _owner        = null;
 			protected int                    _linkNo       = 0;
 			protected int                    _activeTurn   = 0;
 			protected bool                   _active       = false;
@@ -41,14 +41,14 @@ namespace Battle
 			/// T is added as a component on the owner's GameObject and initialised before it is
 			/// returned. Start runs later under Unity's own timing.
 			/// </summary>
-			static public AIBase CreateObject<T>( UnitManager.ObjectBase obj, int linkNo, int activeTurn ) where T : AIBase
+			static public AIBase CreateObject<T>( ObjectBase obj, int linkNo, int activeTurn ) where T : AIBase
 			{
 				T component = obj.gameObject.AddComponent<T>() ;
 
 				return (AIBase)component.Initialize( obj, linkNo, activeTurn ) ;
 			}
 
-			static public AIBase CreateObject( int aiType, UnitManager.ObjectBase setObj, int linkNo, int activeTurn )
+			static public AIBase CreateObject( int aiType, ObjectBase setObj, int linkNo, int activeTurn )
 			{
 				// コンポーネント名取得
 				string aiComponentName = g_db.UnitAIParam.get_scriptName( aiType ) ;
@@ -60,7 +60,7 @@ namespace Battle
 				return aiObj.Initialize( setObj, linkNo, activeTurn ) ;
 			}
 
-			public UnitManager.ObjectBase owner
+			public ObjectBase owner
 			{
 				get { return _owner ; }
 			}
@@ -80,7 +80,7 @@ namespace Battle
 				get { return _isConfirmSkillAI ; }
 			}
 
-			protected AIBase Initialize( UnitManager.ObjectBase obj, int linkNo, int activeTurn )
+			protected AIBase Initialize( ObjectBase obj, int linkNo, int activeTurn )
 			{
 				_owner      = obj ;
 				_linkNo     = linkNo ;
@@ -96,20 +96,20 @@ namespace Battle
 				_active = false ;
 
 				// ポーズフラグ成立
-				_IsPause = true ;
+				initialized = true ;
 
 				yield break ;
 			}
 
 			// 起動タイミング調整
-			public virtual void ConfirmActive( BattleAccessor.Data.DataAccessor accessor )
+			public virtual void ConfirmActive( DataAccessor accessor )
 			{
 				// Once a unit is active it stays active, since nothing here clears _active. The
 				// checks below only ever turn it on.
 				if( !_active )
 				{
 					// ライフが最大値より減っている場合は、強制起動
-					if( _owner.battleData._lifeCount < _owner.battleData._lifeMax )
+					if( _owner.battleData.hp < _owner.battleData.maxHp )
 					{
 						SetActive( accessor ) ;
 					}
@@ -129,14 +129,14 @@ namespace Battle
 			/*----------------------------------------------------------------
 				攻撃AIを起動させる
 			-------------------------------------------------------------------*/
-			public void StartRunSkillAI( BattleAccessor.Data.DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result )
+			public void StartRunSkillAI( DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result )
 			{
 				_isConfirmSkillAI = false ;
 
 				StartCoroutine( RunSkillAI( accessor, result ) ) ;
 			}
 
-			protected virtual IEnumerator RunSkillAI( BattleAccessor.Data.DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result ) 
+			protected virtual IEnumerator RunSkillAI( DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result ) 
 			{ 
 				// 起動してないオブジェクトは処理を飛ばす
 				if( !_active )
@@ -151,38 +151,38 @@ namespace Battle
 					yield break ;
 				}
 
-				MovePosRanking movePosRanking = new MovePosRanking( _owner.activeGridArea ) ;
+				MovePosRanking movePosRanking = new MovePosRanking( _owner.rankingSize ) ;
 
-				int maxGridX    = (int)GridInput.GridManager.workingInstance.gridDataSizeX ;
-				int maxGridY    = (int)GridInput.GridManager.workingInstance.gridDataSizeY ;
+				int maxGridX    = (int)GridInput.GridManager.Instance.GRID_WIDTH ;
+				int maxGridY    = (int)GridInput.GridManager.Instance.GRID_HEIGHT ;
 				int targetMoveType  = 0 ;
 				// Enemy-camp units search their own team type, and every other camp searches the
 				// opposite team.
-				if( _owner.ruleCamp == Battle.BattleDefine.Camp.ENEMY )
+				if( _owner.Team == Infomation.TeamID.CPU )
 				{
-					targetMoveType = _owner.teamType ;
+					targetMoveType = _owner.teamID ;
 				}
 				else
 				{
 					// Flipping the low bit swaps team 0 and team 1 (0 becomes 1, 1 becomes 0).
 					// This only gives the other team while team types stay 0 or 1.
-					targetMoveType = _owner.teamType ^ 1 ;
+					targetMoveType = _owner.teamID ^ 1 ;
 				}
-				UnitManager.ObjectBase[] ownerObjects = accessor.objectList.SearchObjects<UnitManager.ObjectBase>( targetMoveType, true, true, false ) ;
-				List<UnitManager.ObjectBase> ownerObjectList = new List<UnitManager.ObjectBase>( ownerObjects ) ;
+				ObjectBase[] ownerObjects = accessor.objectList.SearchObjects<ObjectBase>( targetMoveType, true, true, false ) ;
+				List<ObjectBase> ownerObjectList = new List<ObjectBase>( ownerObjects ) ;
 
 				for( int posX = 0 ; posX < maxGridX ; posX++ )
 				{
 					for( int posY = 0 ; posY < maxGridY ; posY++ )
 					{
 						// グリッドを確認
-						if( _owner.CheckGridData( posX, posY ) == UnitManager.GridMove.GRIDTYPE.NONEINRANGE )
+						if( _owner.CheckGridData( posX, posY ) == unit.GridMove.GRIDTYPE.NONEINRANGE )
 						{
 							// 武器を持っている場合
-							if( _owner._aiType == 7 )
+							if( _owner.data.aiType == 7 )
 							{
 								// オブジェクトごとに、到達できる位置から狙える数を計算
-								int posCountSum = _owner.skillManager.GetInRangeSkillCount( posX, posY ) ;
+								int posCountSum = _owner.GetInRangeSkillCount( posX, posY ) ;
 
 								// 狙えるものがあった場合は、格納を行う
 								if( posCountSum > 0 )
@@ -195,7 +195,7 @@ namespace Battle
 							{
 								// オブジェクトごとに、到達できる位置から狙える数を計算
 								List<SearchObj> objectList = new List<SearchObj>() ;
-								objectList = _owner.skillManager.GetReceiveOBJDATAListByInputGridPos( posX, posY ) ;
+								objectList = _owner.GetReceiveOBJDATAListByInputGridPos( posX, posY ) ;
 
 								if( objectList.Count > 0 )
 								{
@@ -224,14 +224,14 @@ namespace Battle
 					// result into a rank that counts from 1, the same base KnockManyObjectPosition
 					// uses when it asks for rank 1 as the top entry. Any ranked position can be
 					// picked, not only the best one.
-					int selectIndex  = BattleUtility.SystemInfomation.CalculateRandom( movePosRanking.GetElementCount() ) + 1 ;
+					int selectIndex  = SystemInfomation.CalculateRandom( movePosRanking.GetElementCount() ) + 1 ;
 					POS_AND_COUNT tmp = movePosRanking.GetElementByRank( selectIndex ) ;
 
 					Vector3 targetPos = tmp.ToVector3() ;
 
 					// 選択したグリッドが不正じゃないなら、
 					// 移動先に設定(行動はまだ起こさない)
-					if( GridInput.GridManager.workingInstance.CheckGridPos( targetPos ) )
+					if( GridInput.GridManager.Instance.CheckGridPos( targetPos ) )
 					{
 						// 確認完了フラグ
 						_isConfirmSkillAI = true ;
@@ -254,7 +254,7 @@ namespace Battle
 			/*----------------------------------------------------------------
 				移動AIを起動する
 			-------------------------------------------------------------------*/
-			public void StartRunMoveAI( BattleAccessor.Data.DataAccessor accessor )
+			public void StartRunMoveAI( DataAccessor accessor )
 			{
 				// フラグ初期化
 				_isConfirmMoveAI = false ;
@@ -269,7 +269,7 @@ namespace Battle
 			}
 
 			// AIの処理の内容
-			protected virtual IEnumerator RunMoveAI( BattleAccessor.Data.DataAccessor accessor )
+			protected virtual IEnumerator RunMoveAI( DataAccessor accessor )
 			{
 				// 起動してないオブジェクトは処理を飛ばす
 				if( _active == false )
@@ -288,7 +288,7 @@ namespace Battle
 				System.Action<RESULT_POS_AND_COUNT> callback = ( res => result = new RESULT_POS_AND_COUNT( ref res ) ) ;
 
 				// 道筋を取得する
-				UnitManager.ObjectBase.MoveGridData [] activeMoveGridData =_owner.CheckGridMap() ;
+				ObjectBase.MoveGridData [] activeMoveGridData =_owner.CheckGridMap() ;
 
 				// ノックバックする位置に移動した場合
 				if( _owner.enableKnock )
@@ -361,7 +361,7 @@ namespace Battle
 			/*----------------------------------------------------------------
 				オブジェクトをノックバックさせられる(できる位置)を行う
 			-------------------------------------------------------------------*/
-			IEnumerator KnockManyObjectPosition( BattleAccessor.Data.DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result )
+			IEnumerator KnockManyObjectPosition( DataAccessor accessor, System.Action<RESULT_POS_AND_COUNT> result )
 			{
 				RESULT_POS_AND_COUNT ret = RESULT_POS_AND_COUNT.FAILED ; 
 
@@ -369,18 +369,18 @@ namespace Battle
 				// best knockback cell is always taken, never a random one.
 				MovePosRanking movePosRanking = new MovePosRanking( 1 ) ;
 
-				int maxGridX       = (int)GridInput.GridManager.workingInstance.gridDataSizeX ;
-				int maxGridY       = (int)GridInput.GridManager.workingInstance.gridDataSizeY ;
-				var searchObjects  = accessor.objectList.SearchObjects<UnitManager.ObjectBase>( this._owner.teamType ^ 1, true, false, false ) ;
-				var objectList     = new List<UnitManager.ObjectBase>( searchObjects ) ;
-				GridInput.GridManager.GridDataMap gridDataMap = GridInput.GridManager.workingInstance.gridDataMap ;
+				int maxGridX       = (int)GridInput.GridManager.Instance.GRID_WIDTH ;
+				int maxGridY       = (int)GridInput.GridManager.Instance.GRID_HEIGHT ;
+				var searchObjects  = accessor.objectList.SearchObjects<ObjectBase>( this._owner.teamID ^ 1, true, false, false ) ;
+				var objectList     = new List<ObjectBase>( searchObjects ) ;
+				GridInput.GridManager.GridDataMap gridDataMap = GridInput.GridManager.Instance.MapGridData ;
 
 				for( int posX = 0 ; posX < maxGridX ; posX++ )
 				{
 					for( int posY = 0 ; posY < maxGridY ; posY++ )
 					{
 						// グリッドを確認
-						if( _owner.CheckGridData( posX, posY ) == UnitManager.GridMove.GRIDTYPE.NONEINRANGE ) 
+						if( _owner.CheckGridData( posX, posY ) == unit.GridMove.GRIDTYPE.NONEINRANGE ) 
 						{
 							// ノックバック(引き寄せ)させることができるオブジェクト数をカウント
 							int knockObjCount = 0 ;
@@ -389,14 +389,14 @@ namespace Battle
 							foreach(var obj in objectList)
 							{
 								// 調べているオブジェクトとノック対象が隣りあったか確認
-								for( int x = posX ; x < posX + _owner.activeGridArea.posX ; x++ )
+								for( int x = posX ; x < posX + _owner.sizeX ; x++ )
 								{									
 									// This counts targets whose anchor cell falls inside the
 									// unit's footprint at posX, posY. For example, a 2x1 area at
 									// (3,2) covers (3,2) and (4,2).
-									for( int y = posY ; y < posY + _owner.activeGridArea.posY ; y++ )
+									for( int y = posY ; y < posY + _owner.sizeZ ; y++ )
 									{
-										if( x == obj.posixX && y == obj.posixY )
+										if( x == obj.gridPosX && y == obj.gridPosY )
 										{
 											knockObjCount++ ;
 										}
@@ -437,7 +437,7 @@ namespace Battle
 			/*----------------------------------------------------------------
 				攻撃できる武器を持っている場合、攻撃対象を決めて移動を行う
 			-------------------------------------------------------------------*/
-			IEnumerator AttackManyOnjectPositionByHaveWeapons( BattleAccessor.Data.DataAccessor accessor, UnitManager.ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
+			IEnumerator AttackManyOnjectPositionByHaveWeapons( DataAccessor accessor, ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
 			{
 				RESULT_POS_AND_COUNT ret = RESULT_POS_AND_COUNT.FAILED ;
 
@@ -450,7 +450,7 @@ namespace Battle
 					Weapon weapon = weaponList[weaponSerialNo] ;
 
 					// 使えない武器があったなら次の武器へ
-					if( (weapon._weaponType != Weapon.WEAPONTYPE.MAIN_WEAPON && weapon._weaponType != Weapon.WEAPONTYPE.SUB_WEAPON) || !weapon._enableWeapon )
+					if( !weapon.initialized )
 					{
 						continue ;
 					}
@@ -474,15 +474,15 @@ namespace Battle
 			/*----------------------------------------------------------------
 				保留状態なら、攻撃可能位置に移動を行う
 			-------------------------------------------------------------------*/
-			protected virtual IEnumerator AttackManyOnjectPosition( BattleAccessor.Data.DataAccessor accessor, Weapon weapon, UnitManager.ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
+			protected virtual IEnumerator AttackManyOnjectPosition( DataAccessor accessor, Weapon weapon, ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
 			{
 				RESULT_POS_AND_COUNT ret = RESULT_POS_AND_COUNT.FAILED ;
 
-				MovePosRanking movePosRanking = new MovePosRanking( _owner.activeGridArea ) ;
+				MovePosRanking movePosRanking = new MovePosRanking( _owner.rankingSize ) ;
 
-				int maxGridX     = (int)GridInput.GridManager.workingInstance.gridDataSizeX ;
-				int maxGridY     = (int)GridInput.GridManager.workingInstance.gridDataSizeY ;
-				WeaponRangeManage [] weaponRangeManager = weapon.GetRangeManageArray( _owner.dirType ) ;
+				int maxGridX     = (int)GridInput.GridManager.Instance.GRID_WIDTH ;
+				int maxGridY     = (int)GridInput.GridManager.Instance.GRID_HEIGHT ;
+				WeaponRangeManage [] weaponRangeManager = weapon.GetRangeManageArray( _owner.atkRangeType ) ;
 
 				// 武器攻撃範囲がない場合は処理を始めない(multi武器対策として、処理の最初で行う)
 				if( weaponRangeManager == null || weaponRangeManager.Length <= 0 )
@@ -497,13 +497,13 @@ namespace Battle
 					// 移動可能グリッド上に対して計算処理を行う
 					for( int roopCnt = 0 ; roopCnt < activeMoveGridData.Length ; roopCnt++ )
 					{
-						UnitManager.ObjectBase.MoveGridData gridData = activeMoveGridData[roopCnt] ;
+						ObjectBase.MoveGridData gridData = activeMoveGridData[roopCnt] ;
 
 						// グリッドを確認
-						if( gridData.gridType == UnitManager.GridMove.GRIDTYPE.NONEINRANGE )
+						if( gridData.gridType == unit.GridMove.GRIDTYPE.NONEINRANGE )
 						{
 							// 対象が自分自身のグリッドには打てないように
-							if( gridData.grid.IsEqual( _owner.centerGridNo ) )
+							if( gridData.grid.IsEqual( _owner.viewTransform ) )
 							{
 								continue ;
 							}
@@ -523,7 +523,7 @@ namespace Battle
 				// 攻撃可能範囲の中から1つ選んで、移動を行う
 				else
 				{
-					int selectIndex = BattleUtility.SystemInfomation.CalculateRandom( movePosRanking.GetElementCount() ) + 1 ;
+					int selectIndex = SystemInfomation.CalculateRandom( movePosRanking.GetElementCount() ) + 1 ;
 					POS_AND_COUNT tmp = movePosRanking.GetElementByRank( selectIndex ) ;
 					ret = new RESULT_POS_AND_COUNT( ref tmp, true ) ;
 
@@ -532,13 +532,13 @@ namespace Battle
 				}
 			}
 
-			protected void ConfirmRangeManage( BattleAccessor.Data.DataAccessor accessor, Weapon weapon, g_gcd cellData, WeaponRangeManage weaponRangeManager, ref MovePosRanking movePosRanking )
+			protected void ConfirmRangeManage( DataAccessor accessor, Weapon weapon, g_gcd cellData, WeaponRangeManage weaponRangeManager, ref MovePosRanking movePosRanking )
 			{
 				// 攻撃カウント(個体単位)
 				int attackCount = 0 ;
 
 				// 登録された攻撃範囲ごとに調査する
-				for( int dataIndex = 0 ; dataIndex < weaponRangeManager.sizeRank ; dataIndex++ )
+				for( int dataIndex = 0 ; dataIndex < weaponRangeManager.count ; dataIndex++ )
 				{
 					WeaponRangeManage.RANGE_DATA rangeData = weaponRangeManager[dataIndex] ;
 
@@ -548,18 +548,18 @@ namespace Battle
 				// 攻撃対象になるユニットがいるかどうか確認
 				if( attackCount > 0 )
 				{
-					movePosRanking.Add( new POS_AND_COUNT( cellData.posx, cellData.posy, attackCount ) ) ;
+					movePosRanking.Add( new POS_AND_COUNT( cellData.x, cellData.y, attackCount ) ) ;
 				}
 			}
 
-			void ConfirmRangeData( BattleAccessor.Data.DataAccessor accessor, Weapon weapon, g_gcd cellData, WeaponRangeManage.RANGE_DATA rangeData, ref int attackCount )
+			void ConfirmRangeData( DataAccessor accessor, Weapon weapon, g_gcd cellData, WeaponRangeManage.RANGE_DATA rangeData, ref int attackCount )
 			{
-				for( int sx = 0 ; sx < weapon._useGridSize.x ; sx++ )
+				for( int sx = 0 ; sx < _owner.sizeX ; sx++ )
 				{
-					for( int sy = 0 ; sy < weapon._useGridSize.y ; sy++ )
+					for( int sy = 0 ; sy < _owner.sizeZ ; sy++ )
 					{
-						int sPosX = cellData.posx + rangeData._cellOffsetX + sx ;
-						int sPosY = cellData.posy + rangeData._cellOffsetY + sy ;
+						int sPosX = cellData.x + rangeData.positionX + sx ;
+						int sPosY = cellData.y + rangeData.positionY + sy ;
 
 						// 開始位置はグリッドの範囲内になるように
 						if( sPosX <= 0 || 8 < sPosX || sPosY <= 0 || 4 < sPosY )
@@ -568,23 +568,23 @@ namespace Battle
 						}
 
 						// 攻撃上、影響がないか
-						if( !accessor.stageInfluenceManager.IsCanPenetrate( sPosX, sPosY, _owner, rangeData._gridType ) )
+						if( !accessor.stageInfluenceManager.IsCanPenetrate( sPosX, sPosY, _owner, weapon.emissionTypeLabel ) )
 						{
 							return ;
 						}
 
-						g_dp gridData = GridInput.GridManager.workingInstance.gridDataMap[ sPosX, sPosY ] ;
+						g_dp gridData = GridInput.GridManager.Instance.gridDataMap[ sPosX, sPosY ] ;
 
 						// オブジェクトが発生している位置ならチェックを行う
 						if( gridData.obj != null )
 						{
 							// 自チームを耐性有りとするなら
-							if( rangeData._invTeamCheck )
+							if( rangeData.pass )
 							{
 								// 敵に対して有効な攻撃であるときチームを判定して、カウントアップ
-								if( !weapon._isFriendlyFire )
+								if( !weapon.isSupportAttack )
 								{
-									if( gridData.teamType == ( _owner.teamType ^ 1 ) )
+									if( gridData.teamType == ( _owner.teamID ^ 1 ) )
 									{
 										attackCount++ ;
 									}
@@ -592,7 +592,7 @@ namespace Battle
 								// 味方に対して有効な攻撃であるときチームを判定して、カウントアップ
 								else
 								{
-									if( gridData.teamType == _owner.teamType )
+									if( gridData.teamType == _owner.teamID )
 									{
 										attackCount++ ;
 									}
@@ -600,7 +600,7 @@ namespace Battle
 							}
 
 							// 弾が通過可能なグリッド上ではないなら、これ以上走査する必要がない
-							if( !gridData.obj.IsCanBulletPassesdGrid( _owner, rangeData._gridType ) )
+							if( !gridData.obj.IsCanBulletPassesdGrid( _owner, weapon.emissionTypeLabel ) )
 							{
 								return ;
 							}
@@ -609,9 +609,9 @@ namespace Battle
 				}
 
 				// 攻撃進行先のデータレンジがないなら攻撃データを登録し終えたと判断する
-				if( rangeData._nextRangeData != null )
+				if( rangeData.reach != null )
 				{
-					ConfirmRangeData( accessor, weapon, cellData, rangeData._nextRangeData, ref attackCount ) ;
+					ConfirmRangeData( accessor, weapon, cellData, rangeData.reach, ref attackCount ) ;
 				}
 			}
 
@@ -620,23 +620,23 @@ namespace Battle
 				ノックバック、武器を使った移動先が決まらない場合、
 				近く(敵のチームに対して)にいるオブジェクトへの移動を行う
 			-------------------------------------------------------------------*/
-			protected virtual IEnumerator MoveNearObjectPosition( BattleAccessor.Data.DataAccessor accessor, UnitManager.ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
+			protected virtual IEnumerator MoveNearObjectPosition( DataAccessor accessor, ObjectBase.MoveGridData [] activeMoveGridData, System.Action<RESULT_POS_AND_COUNT> result )
 			{
 				RESULT_POS_AND_COUNT ret = RESULT_POS_AND_COUNT.FAILED ;
 
 				int moveToTeam      = 0 ;
 				// A friendly-fire main weapon makes the unit walk toward its own team, and any
 				// other weapon walks it toward the opposite team.
-				if( _owner.mainWeapon._isFriendlyFire )
+				if( _owner.weapons[0].isSupportAttack )
 				{
-					moveToTeam = _owner.teamType ;
+					moveToTeam = _owner.teamID ;
 				}
 				else
 				{
-					moveToTeam = _owner.teamType ^ 1 ;
+					moveToTeam = _owner.teamID ^ 1 ;
 				}
-				var searchObjects  = accessor.objectList.SearchObjects<UnitManager.ObjectBase>( moveToTeam, true, true, false ) ;
-				var objectList     = new List<UnitManager.ObjectBase>( searchObjects ) ;
+				var searchObjects  = accessor.objectList.SearchObjects<ObjectBase>( moveToTeam, true, true, false ) ;
+				var objectList     = new List<ObjectBase>( searchObjects ) ;
 				int minDistance    = int.MaxValue ;
 				int minSerialNo    = -1 ;
 				int minPosX        = 0 ;
@@ -644,14 +644,14 @@ namespace Battle
 				int distance       = 0 ;
 				int distanceX      = 0 ;
 				int distanceY      = 0 ;
-				int ownerPosX      = _owner.posixX ;
-				int ownerPosY      = _owner.posixY ;
+				int ownerPosX      = _owner.gridPosX ;
+				int ownerPosY      = _owner.gridPosY ;
 
 				// ターゲットとなるオブジェクトを探し出す
 				foreach(var obj in objectList)
 				{
-					distanceX  = obj.posixX - ownerPosX ;
-					distanceY  = obj.posixY - ownerPosY ;
+					distanceX  = obj.gridPosX - ownerPosX ;
+					distanceY  = obj.gridPosY - ownerPosY ;
 					// Squared distance is enough for comparing and needs no root. For example, dx
 					// 3 and dy 4 give 25. Because the test is strict, the first object found wins
 					// a tie.
@@ -661,9 +661,9 @@ namespace Battle
 					if( distance < minDistance )
 					{
 						minDistance = distance ;
-						minSerialNo = obj.serialNo ;
-						minPosX     = obj.posixX ;
-						minPosY     = obj.posixY ;
+						minSerialNo = obj.uniqueId ;
+						minPosX     = obj.gridPosX ;
+						minPosY     = obj.gridPosY ;
 					}
 
 					// The coroutine yields once per candidate object, so a long list is spread
@@ -678,18 +678,18 @@ namespace Battle
 					int minMoveDistance = int.MaxValue ;
 					int selectMovePosX  = -1 ;
 					int selectMovePosY  = -1 ;
-					int maxGridX        = (int)GridInput.GridManager.workingInstance.gridDataSizeX ;
-					int maxGridY        = (int)GridInput.GridManager.workingInstance.gridDataSizeY ;
+					int maxGridX        = (int)GridInput.GridManager.Instance.GRID_WIDTH ;
+					int maxGridY        = (int)GridInput.GridManager.Instance.GRID_HEIGHT ;
 
 					for( int roopCnt = 0 ; roopCnt < activeMoveGridData.Length ; roopCnt++ )
 					{
-						UnitManager.ObjectBase.MoveGridData gridData = activeMoveGridData[roopCnt] ;
+						ObjectBase.MoveGridData gridData = activeMoveGridData[roopCnt] ;
 
 						// グリッドを確認
-						if( gridData.gridType == UnitManager.GridMove.GRIDTYPE.NONEINRANGE )
+						if( gridData.gridType == unit.GridMove.GRIDTYPE.NONEINRANGE )
 						{
-							distanceX   = minPosX - gridData.grid.posx ;
-							distanceY   = minPosY - gridData.grid.posy ;
+							distanceX   = minPosX - gridData.grid.x ;
+							distanceY   = minPosY - gridData.grid.y ;
 							// Squared distance from each reachable cell to the chosen target,
 							// compared the same way. The first cell found wins a tie.
 							distance    = distanceX * distanceX + distanceY * distanceY ;
@@ -699,8 +699,8 @@ namespace Battle
 							{
 								findCheck = true ;
 								minMoveDistance = distance ;
-								selectMovePosX  = gridData.grid.posx ;
-								selectMovePosY  = gridData.grid.posy ;
+								selectMovePosX  = gridData.grid.x ;
+								selectMovePosY  = gridData.grid.y ;
 							}
 						}
 					}
@@ -754,7 +754,7 @@ namespace Battle
 			/*----------------------------------------------------------------
 				行動状態にする
 			-------------------------------------------------------------------*/
-			public void SetActive( BattleAccessor.Data.DataAccessor accessor )
+			public void SetActive( DataAccessor accessor )
 			{
 				if( !_active )
 				{
@@ -762,9 +762,9 @@ namespace Battle
 
 					// Waking one unit also wakes every unit on the same side with the same link
 					// number.
-					foreach( UnitManager.ObjectBase obj in accessor.objectList.SearchObjects<UnitManager.ObjectBase>( _owner.sideNo, true, false, false ) )
+					foreach( ObjectBase obj in accessor.objectList.SearchObjects<ObjectBase>( _owner.teamID, true, false, false ) )
 					{
-						obj.aiManager.ConfirmLinkNo( _linkNo ) ;
+						obj.ai.ConfirmLinkNo( _linkNo ) ;
 					}
 
 				}

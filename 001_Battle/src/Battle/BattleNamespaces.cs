@@ -8,3 +8,7 @@ namespace tbdata { internal static class NamespaceMarker { } }
 namespace Elements { internal static class NamespaceMarker { } }
 namespace Single.Object { internal static class NamespaceMarker { } }
 namespace OperationParameterTable { internal static class NamespaceMarker { } }
+// NHandleMainBattleFailedSingle imports the network library's client namespaces; nothing is used from them.
+namespace ZALVANOClient { internal static class NamespaceMarker { } }
+namespace ZALVANOClient.Request { internal static class NamespaceMarker { } }
+namespace ZALVANOClient.Responce { internal static class NamespaceMarker { } }

@@ -22,7 +22,7 @@ namespace Battle
 		/// </summary>
 		public virtual Phase StartRun(DataAccessor data, PhaseID prevID = PhaseID.NONE)
 		{
-			data.currentPhase = this;
+			data.CurrentPhase = this;
 			_prevID = prevID;
 			return base.StartRun(data) as Phase;
 		}
@@ -81,7 +81,7 @@ namespace Battle
 				// wipe of the front line does not end the battle.
 				bool bSubEnable = SystemInfomation.Instance.IsCanEntrySubUnits();
 
-				if (teamId == TeamID.MIKATA && bSubEnable)
+				if (teamId == TeamID.USER && bSubEnable)
 				{
 					return false;
 				}
@@ -189,16 +189,16 @@ namespace Battle
 
 			// Rejects waves outside 1..waveMax and the current wave, so a jump always moves
 			// somewhere new.
-			if ((iWave <= 0) || (iWave > data.waveMax) || (iWave == data.waveNo))
+			if ((iWave <= 0) || (iWave > data.waveMax) || (iWave == data.WaveNumber))
 			{
 				return false;
 			}
 
-			if (data.currentPhase != null)
+			if (data.CurrentPhase != null)
 			{
 				// Destroys the running phase before changing waveNo so it cannot continue on the
 				// old wave.
-				GameObject.Destroy(data.currentPhase);
+				GameObject.Destroy(data.CurrentPhase);
 			}
 
 			UserInfo.Instance.WaveClear();
@@ -206,12 +206,12 @@ namespace Battle
 
 			data.stageInfluenceManager.DeadAll();
 
-			data.waveNo = iWave;
+			data.WaveNumber = iWave;
 			// Jumping to the final wave, e.g. 3 of 3, sets appearBoss and loads the last-wave UI
 			// before the move phase starts.
-			data.appearBoss = (data.waveNo == data.waveMax);
+			data.appearBoss = (data.WaveNumber == data.waveMax);
 
-			if (data.waveNo == data.waveMax)
+			if (data.WaveNumber == data.waveMax)
 			{
 				UIMgr.BattleUIManager.Instance.UIAssetLoadLastWave();
 			}
@@ -248,7 +248,7 @@ namespace Battle
 
 			CancelStackPhase(data);
 
-			if (BattleDataInfo.InitBattleDataInfo.type == Mode.PVP)
+			if (BattleDataInfo.InitBattleDataInfo.battleMode == Mode.PVP)
 			{
 				// A PVP loss is recorded as a withdrawal command.
 				Recorder.GetObject().RegisterCommandData(new Recorder.GameCommand.WithdrawalData());

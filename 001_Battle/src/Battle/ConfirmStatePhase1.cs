@@ -12,5 +12,22 @@ namespace Battle
         {
             this._id = Infomation.PhaseID.CONFIRM_STATE1;
         }
+
+        /// <summary>
+        /// Start-of-turn confirmation: the stage cells learn that this phase passed, then the team
+        /// gets its input.
+        /// </summary>
+        protected override System.Collections.IEnumerator Run(DataAccessor accessor)
+        {
+            if (accessor.stageInfluenceManager != null)
+            {
+                accessor.stageInfluenceManager.PassedNotice(
+                    accessor.currentTeamID == Infomation.TeamID.USER ? StageInfluenceObject.FixDataBase.TeamTypeInPassedNotice.Player : StageInfluenceObject.FixDataBase.TeamTypeInPassedNotice.Enemy,
+                    StageInfluenceObject.FixDataBase.PassedTypeInPassedNotice.ConfirmStatePhase1);
+            }
+            yield return null;
+            StartNextPhase(Infomation.PhaseID.INPUT, accessor);
+            Finished();
+        }
     }
 }

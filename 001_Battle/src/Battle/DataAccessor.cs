@@ -96,6 +96,12 @@ namespace Battle {
 
         public Infomation.PhaseID startReconnectPrevPhase;
 
+        // Read by the phases but declared nowhere: continue with diamonds turned off after a forced failure (BattlePhase),
+        // the player's turn run by the AI (SkillEndConfirmStatePhase), the 2D UI root the wave action UI goes under.
+        public bool isPaidContinueOff = false;
+        public bool isAutoMode = false;
+        public GameObject uiRoot = null;
+
         public DataAccessor() { }
 
         static DataAccessor() { }

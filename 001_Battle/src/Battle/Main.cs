@@ -50,6 +50,9 @@ namespace Battle
 			while (!LightSettingManager.Instance.initialized) yield return null;
 
 			data.objectList = CreateGameObject<ObjectList>("ObjectList", gameObject);
+			data.aiManager = CreateGameObject<Unit.AIManager>("AIManager", gameObject);
+			if (GameObject.Find("SkillRunSceneManager") == null) new GameObject("SkillRunSceneManager").AddComponent<SkillRunScene.SkillRunSceneManager>();
+			data.uiRoot = GameObject.Find("2DUI");
 			GridManager.CreateInstance(gameObject, Infomation.GRID_LAYOUT_WIDTH, Infomation.GRID_LAYOUT_HEIGHT);
 			data.trapManager = TrapManager.CreateInstance(gameObject);
 			data.stageBG = StageBGManager.CreateInstance(gameObject);
@@ -103,7 +106,6 @@ namespace Battle
 			{
 				created.Add(ObjectBase.CreateGameObject<ObjectBase>(d, root));
 			}
-			data.trapManager.CreateMines(data.WaveNumber);
 			foreach (ObjectBase o in created)
 			{
 				while (o != null && !o.initialized) yield return null;

@@ -15,6 +15,7 @@ namespace Battle
 	{
 		public const int MAX_WAVE = 5;
 		public const int ENEMY_LEVEL = 1;
+		public const int ENEMY_AI_TYPE = 1;		// UnitAIParam row of the enemies' AI (normal)
 		public const int FIRST_ENEMY_UID = 100;
 
 		static MissionDatabase _instance;
@@ -72,8 +73,9 @@ namespace Battle
 
 		static ObjectBase.DATA Make(int uid, int c, int r, int unitId, Infomation.TeamID team, int link, int turn, int objectType)
 		{
+			int aiType = (team == Infomation.TeamID.CPU) ? ENEMY_AI_TYPE : 0;
 			return new ObjectBase.DATA(uid, c, missionType, unitId, team, -1, -1, ENEMY_LEVEL, c + 1, r + 1,
-				0, 0, 0, 0, 0, 0, 1, link, turn, objectType, 0);
+				aiType, 0, 0, 0, 0, 0, 1, link, turn, objectType, 0);
 		}
 
 		/// <summary>Units and stage objects of a wave (1-based); empty outside the mission's waves.</summary>

@@ -138,7 +138,7 @@ namespace Battle
 				/// Initializes a new instance of the <see cref="Recorder.GameCommand.SkillData"/> class.
 				/// </summary>
 				/// <param name="unitData">Unit data.</param>
-				public SkillData(ObjectBase unitData) : this(unitData.uniqueId, unitData.gridX, unitData.gridY) {}
+				public SkillData(ObjectBase unitData) : this(unitData.uniqueId, unitData.gridPosX, unitData.gridPosY) {}
 
 				/// <summary>
 				/// Initializes a new instance of the <see cref="Recorder.GameCommand.SkillData"/> class.
@@ -153,7 +153,7 @@ namespace Battle
 					this.gridY	= gridY;
 					// The random generator's current count is stored so replay can check or
 					// restore the random stream at the point the skill was issued.
-					this.randomCount = SystemInfomation.workInstance.randam.GetCount();
+					this.randomCount = SystemInfomation.Instance.RandomNumberGenerator.GetCount();
 				}
 
 				/// <summary>
@@ -229,7 +229,7 @@ namespace Battle
 				/// Initializes a new instance of the <see cref="Recorder.GameCommand.MoveData"/> class.
 				/// </summary>
 				/// <param name="unitObj">Unit object.</param>
-				public MoveData(ObjectBase unitObj) : this(unitObj.uniqueId, unitObj.gridX, unitObj.gridY) {}
+				public MoveData(ObjectBase unitObj) : this(unitObj.uniqueId, unitObj.gridPosX, unitObj.gridPosY) {}
 
 				/// <summary>
 				/// Initializes a new instance of the <see cref="Recorder.GameCommand.MoveData"/> class.
@@ -327,7 +327,7 @@ namespace Battle
 				public EndInputData() : base(Id.END_INPUT)
 				{
 					// END_INPUT keeps the random count reached at the end of input.
-					this.randomCount = SystemInfomation.workInstance.randam.GetCount();
+					this.randomCount = SystemInfomation.Instance.RandomNumberGenerator.GetCount();
 				}
 
 				/// <summary>
@@ -392,7 +392,7 @@ namespace Battle
 				{
 					// Replaying these commands advances the shared random count by the stored
 					// amount, so later draws stay in step with the other player.
-					accessor.systemInfomation.randam.AddCount(this.randomCount);
+					accessor.systemInfomation.RandomNumberGenerator.AddCount(this.randomCount);
 					recorder.m_autoRunPlayerId = this.playerId;
 					yield break;
 				}
@@ -473,7 +473,7 @@ namespace Battle
 				/// <param name="recorder">Recorder.</param>
 				public override IEnumerator RunCommand(DataAccessor accessor, Recorder recorder)
 				{
-					accessor.systemInfomation.randam.AddCount(this.randomCount);
+					accessor.systemInfomation.RandomNumberGenerator.AddCount(this.randomCount);
 					yield break;
 				}
 			}
@@ -1010,7 +1010,7 @@ namespace Battle
 				if (m_prevCommandId == GameCommand.Id.SKILL)
 				{
 					//シーンが動き続けている場合は止まってくれるまで待機させる
-					while(TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.instance.IsSkillSceneRun())
+					while(TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.IsSkillSceneRun())
 					{
 						yield return null;
 					}
@@ -1267,7 +1267,7 @@ namespace Battle
 			// array.
 			m_jsonData = new JsonData();
 
-			readyFlag = true;
+			initialized = true;
 
 			yield break;
 		}

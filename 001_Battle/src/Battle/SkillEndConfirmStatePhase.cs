@@ -24,7 +24,7 @@ namespace Battle
             // Battle continues only when neither the current team nor the enemy team is fully
             // dead; one wiped side is enough to end the wave.
             bool isNoAllDead = !accessor.objectList.IsAllDead(accessor.currentTeamID);
-            isNoAllDead = isNoAllDead && !accessor.objectList.IsAllDead(accessor.enemyTeamID);
+            isNoAllDead = isNoAllDead && !accessor.objectList.IsAllDead(accessor.OpponentTeamID);
             bool isCoopBattle = InitBattleDataInfo.GetInitBattleType() == BattleDataInfo.BATTLE_TYPE_ENUM.COOP_BATTELE;
             bool isAutoRunning = accessor.aiManager.IsRunning();
             if (isNoAllDead)
@@ -51,7 +51,7 @@ namespace Battle
         {
             bool isCoopBattle = InitBattleDataInfo.GetInitBattleType() == BattleDataInfo.BATTLE_TYPE_ENUM.COOP_BATTELE;
             ObjectBase skillRunObject = accessor.objectList.GetObject(accessor.unitUniqueIdAsSkillRun);
-            if (accessor.currentTeamID == UnitRow.TeamType.PLAYER)
+            if (accessor.currentTeamID == Infomation.TeamID.USER)
             {
                 SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE skillSceneStageType = accessor.skillSceneStageType;
                 switch (skillSceneStageType)
@@ -78,9 +78,9 @@ namespace Battle
             }
             // Null check here because the coop timer may be absent; the all-dead branch deletes it
             // without this check.
-            if (isCoopBattle && (accessor.coopTimer != null))
+            if (isCoopBattle && (accessor.PhaseTimer != null))
             {
-                accessor.coopTimer.RestartUITimer();
+                accessor.PhaseTimer.RestartUITimer();
             }
             yield break;
         }
@@ -111,7 +111,7 @@ namespace Battle
             TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.ClearCurrentSelectCircle();
             if (InitBattleDataInfo.GetInitBattleType() == BattleDataInfo.BATTLE_TYPE_ENUM.COOP_BATTELE)
             {
-                accessor.coopTimer.DeleteTimer();
+                accessor.PhaseTimer.DeleteTimer();
             }
             UIMgr.BattleUIManager.Instance.DeleteOtherUserActivityFont();
             TBsingletonMonoBehaviour<unit.UnitManager>.Instance.AllClearArrows();
@@ -122,7 +122,7 @@ namespace Battle
             {
                 ObjectBase teamObject = objectBaseArray[i];
                 teamObject.SetupDefaultAmbientRatio();
-                UIMgr.BattleUIManager.Instance.SetMultiActiveVisiblliy(teamObject.teamID, teamObject.uniqueID, false);
+                UIMgr.BattleUIManager.Instance.SetMultiActiveVisiblliy(teamObject.teamID, teamObject.uniqueId, false);
             }
             yield break;
         }

@@ -500,7 +500,7 @@ namespace Battle
 			int effectLabel = g_db.UnitStatusParam.get_effectLabel(unitStatusParamLabel);
 			if (effectLabel != -1)
 			{
-				TBeffect.Play(effectLabel, owner.GetPosition());
+				TBeffect.Play(effectLabel, owner.GetPosition(), Quaternion.identity);
 			}
 
 			owner.ConfirmStatusEffects(unitStatusParamLabel);

@@ -273,6 +273,21 @@ namespace Battle
             }
         }
         
+        // Slot of the weapon on its unit (its place in the unit's weapon list); the range tables of a slot follow it.
+        public int slot { get { return unitObj != null ? unitObj.weapons.IndexOf(this) : 0; } }
+
+        // What the HUD's combo cut-in reads of a weapon: whether it is its unit's combo weapon
+        // (UnitParam.slotComboWeapon), how a co-op result is sent (not in single play) and the unit.
+        public struct InfoData { public bool IsComboTarget; public Constance.SendType SendType; public int UnitId; }
+        public InfoData Info
+        {
+            get
+            {
+                int unitId = unitObj != null ? unitObj.unitId : 0;
+                return new InfoData { IsComboTarget = unitId > 0 && g_db.UnitParam.get_slotComboWeapon(unitId) == weaponLabel, SendType = Constance.SendType.S_NONE, UnitId = unitId };
+            }
+        }
+
         /// <summary>
         /// 武器ラベルID
         /// </summary>
@@ -467,7 +482,7 @@ namespace Battle
         {
             get
             {
-                return this._bullets.surroundingAtkGridRange.isValid;
+                return this._bullets.surroundingAtkGridRange.hasValue;
             }
         }
 
@@ -1558,7 +1573,7 @@ namespace Battle
             if (target.sizeX == 1 && target.sizeZ == 1)
             {
                 var targetWorldPos = target.viewTransform;
-                if (_bullets.surroundingAtkGridRange.isValid)
+                if (_bullets.surroundingAtkGridRange.hasValue)
                 {
                     return _bullets.surroundingAtkGridRange.GetActiveCellArray(targetWorldPos, unitObj.isReverseHand);
                 }
@@ -1588,7 +1603,7 @@ namespace Battle
         {
             var centerGrid = defObj.viewTransform;
             List<ObjectBase> retObjList = new List<ObjectBase>();
-            if (_bullets.surroundingAtkGridRange.isValid)
+            if (_bullets.surroundingAtkGridRange.hasValue)
             {
 	            // As with GetSurroundingAttackGrid, only 1x1 defenders spread a surrounding
 	            // attack.
@@ -1766,7 +1781,7 @@ namespace Battle
             
             /// <summary>周囲攻撃指定ユニット周囲範囲制御クラス</summary>
             [SerializeField]
-            protected RelativeGridRange     _surroundingAttackGridRange = RelativeGridRange.NONE;
+            protected RelativeGridRange     _surroundingAttackGridRange = RelativeGridRange.INVALID;
 
             /// <summary>
             /// 周囲攻撃の着弾エフェクト遅延時間
@@ -1791,7 +1806,7 @@ namespace Battle
             
             public RelativeGridRange surroundingAtkGridRange => _surroundingAttackGridRange;
 
-            public bool isSurroundingAreaAtk => _surroundingAttackGridRange.isValid;
+            public bool isSurroundingAreaAtk => _surroundingAttackGridRange.hasValue;
 
             public float surroundingAtkHitEffectDelayTime => _surroundingAtkHitEffectDelayTime;
 

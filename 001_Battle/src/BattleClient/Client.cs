@@ -195,6 +195,7 @@ namespace BattleClient
 
 		public void SendMakeComeBackBattle() { Battle().Send_MakeComeBackBattle((byte)MyPlayerId); }
 		public void SendIsWaitingGuestComeBackBattle() { Battle().Send_IsWaitingGuestComeBackBattle((byte)MyPlayerId); }
+		public void SendWaitGuestComeBackBattleResult(int playerId) { Battle().Send_WaitGuestComeBackBattleResult(playerId); }
 		public void SendIntermitBattleWaitingComeBackResult() { Battle().Send_IntermitBattleWaitingComeBackResult(0); }
 		public void SendWantCmdLog(int logIndex) { Battle().Send_WantCmdLog(logIndex); }
 		public void SendFinishPlayCmdLogs(int logIndex) { Battle().Send_FinishPlayCmdLogs(logIndex); }

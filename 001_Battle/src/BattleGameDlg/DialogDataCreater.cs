@@ -178,7 +178,7 @@ namespace BattleGameDlg {
         void Awake() {
             // Only the singleton instance keeps this component. A duplicate destroys itself and
             // skips the setup.
-            if (this != TBsingletonMonoBehaviour<BattleGameDlgManager>.instance)
+            if (this != TBsingletonMonoBehaviour<BattleGameDlgManager>.Instance)
             {
                 Destroy(this);
             }
@@ -226,7 +226,7 @@ namespace BattleGameDlg {
                     _prevIsFinished = _currentDlg.IsFinished();
                     _prevIsFinishing = _currentDlg.IsFinishing();
 
-					UIMgr.BattleUIManager.instance.EraseCommonDlg01();
+					UIMgr.BattleUIManager.Instance.EraseCommonDlg01();
                     // Marking it finishing stops Update from erasing the dialog a second time, and
                     // it tells SetDisplay that this dialog was cut off by the pause.
                     _currentDlg.SetFinishing();
@@ -272,7 +272,7 @@ namespace BattleGameDlg {
                         else {
                             _currentDlg.Reset();
                             _commonDlgEndCallback = _currentDlg.SetFinished;
-							UIMgr.BattleUIManager.instance.CreateCommonDialog01(_currentDlg.uiMessageTableLabel, _commonDlgEndCallback, false);
+							UIMgr.BattleUIManager.Instance.CreateCommonDialog01(_currentDlg.uiMessageTableLabel, _commonDlgEndCallback, false);
                             ArrowInfo.SetVisible(false);
                         }
                     }
@@ -302,7 +302,7 @@ namespace BattleGameDlg {
                         // its display time from zero.
                         data.Reset();
                         _commonDlgEndCallback = data.SetFinished;
-						UIMgr.BattleUIManager.instance.CreateCommonDialog01(data.uiMessageTableLabel, _commonDlgEndCallback, false);
+						UIMgr.BattleUIManager.Instance.CreateCommonDialog01(data.uiMessageTableLabel, _commonDlgEndCallback, false);
 
                         _currentDlg = data;
                         ArrowInfo.SetVisible(false);
@@ -317,7 +317,7 @@ namespace BattleGameDlg {
                 // it on a following frame.
                 if (_currentDlg.IsHaveLimitDisplalyTime() && _currentDlg.IsOverLimitDisplalyTime()) {
                     if (!_currentDlg.IsFinishing()) {
-						UIMgr.BattleUIManager.instance.EraseCommonDlg01();
+						UIMgr.BattleUIManager.Instance.EraseCommonDlg01();
                         _currentDlg.SetFinishing();
                     }
                 }
@@ -326,7 +326,7 @@ namespace BattleGameDlg {
                 // request made while the dialog waits in the queue takes effect on its first frame
                 // shown.
                 if (!_currentDlg.IsFinishing() && _currentDlg.IsDoFinishing()) {
-					UIMgr.BattleUIManager.instance.EraseCommonDlg01();
+					UIMgr.BattleUIManager.Instance.EraseCommonDlg01();
                     _currentDlg.SetFinishing();
                 }
             }

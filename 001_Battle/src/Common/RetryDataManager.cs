@@ -288,7 +288,7 @@ namespace Common {
         /// <param name="data"> バトルシステム全体のセーブバッファ(objectListは除く)</param>
         public void ExportJsonDataToBattle( DataAccessor data, int battle_phase_id ) {
             // 実際にセーブするデータを作る
-            ExportJsonData( battle_phase_id, data.mission_id, BattleDataInfo.InitBattleDataInfo.GetResultId(), BattleDataInfo.InitBattleDataInfo.GetContinueKey(), data);
+            ExportJsonData( battle_phase_id, data.MissionID, BattleDataInfo.InitBattleDataInfo.GetResultId(), BattleDataInfo.InitBattleDataInfo.GetContinueKey(), data);
         }
 
         /// <summary>
@@ -441,8 +441,8 @@ namespace Common {
         public JsonData ConvertPrologeData() {
             JsonData json_data = new JsonData();
 
-            int register_id = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.GetRegist((int)ComposeMgr.UnitComposeManager.RegistPostType.Help);
-            REM_STRUCT_other_user unit_data = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetSupportData( register_id );
+            int register_id = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.GetRegist((int)ComposeMgr.UnitComposeManager.RegistPostType.Help);
+            REM_STRUCT_other_user unit_data = TBsingletonMonoBehaviour<UserInfo>.Instance.GetSupportData( register_id );
 
             JsonParser.SetDataToJsonData(ref json_data, PROLOGE_JSON_KEY.SUPPORT_REGISTER_ID, register_id);
             // GetSupportData must return a non-null value for register_id, because the result is
@@ -489,7 +489,7 @@ namespace Common {
             JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.INITIAL_PHASE, GetInitialPhaseId(battle_phase_id));
 
             // WaveNo
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.WAVE_NO, data.waveNo);
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.WAVE_NO, data.WaveNumber);
 
             // TotalTurn
             JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.TURN_COUNT, data.totalTurnCount);
@@ -498,22 +498,22 @@ namespace Common {
             JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.RANDOM_SEED, BattleDataInfo.InitBattleDataInfo.GetInitRandamSeed() );
 
             // RandomCount
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.RANDOM_COUNT, data.systemInfomation.ࢱ.GetCount());
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.RANDOM_COUNT, data.systemInfomation.RandomNumberGenerator.GetCount());
 
             // ACQUIRE_UNITS
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_UNITS, UIMgr.BattleUIManager.rgq.GetWaveInfoUnit());
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_UNITS, UIMgr.BattleUIManager.Instance.GetWaveInfoUnit());
 
             // ACQUIRE_MEDALS
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_MEDALS, UIMgr.BattleUIManager.rgq.GetWaveInfoEvolution());
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_MEDALS, UIMgr.BattleUIManager.Instance.GetWaveInfoEvolution());
 
             // ACQUIRE_MONEY
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_MONEY, UIMgr.BattleUIManager.rgq.GetWaveInfoGold());
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_MONEY, UIMgr.BattleUIManager.Instance.GetWaveInfoGold());
 
             // ACQUIRE_ELIXIR
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_ELIXIR, UIMgr.BattleUIManager.rgq.GetWaveInfoElixir());
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACQUIRE_ELIXIR, UIMgr.BattleUIManager.Instance.GetWaveInfoElixir());
 
             // REGISTER_UNIT_DATA
-            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.REGISTER_UNIT_DATA, SystemInfomation.ࠍ.ࢅ.ExportJsonData() );
+            JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.REGISTER_UNIT_DATA, SystemInfomation.Instance.unitDataManager.ExportJsonData() );
 
 
             // Object names are used as JSON keys. Two objects with the same name give two key
@@ -538,7 +538,7 @@ namespace Common {
                     }
                 }
 
-                if (object_data_key_array.ࡡ > 0) {
+                if (object_data_key_array.Count > 0) {
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.OBJECT_DATA_KEYS, object_data_key_array);
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.OBJECT_DATA_ARRAY, object_data_array);
                 }
@@ -565,19 +565,19 @@ namespace Common {
                     }
                 }
 
-                if (trap_data_key_array.ࡡ > 0) {
+                if (trap_data_key_array.Count > 0) {
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.TRAP_DATA_KEYS, trap_data_key_array);
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.TRAP_DATA_ARRAY, trap_data_array);
                 }
             }
 
             // StageInfluenceObjectList
-            if (TBsingletonMonoBehaviour<StageInfluenceManager>.ࡈ.IsExistObject()) {
+            if (TBsingletonMonoBehaviour<StageInfluenceManager>.Instance.IsExistObject()) {
                 JsonData stageinfluence_data_key_array = new JsonData();
                 JsonData stageinfluence_data_array = new JsonData();
 
                 int cnt = 0;
-                foreach (var obstackfield in TBsingletonMonoBehaviour<StageInfluenceManager>.ࡈ.GetStageInfluenceObjectList()) {
+                foreach (var obstackfield in TBsingletonMonoBehaviour<StageInfluenceManager>.Instance.GetStageInfluenceObjectList()) {
 
                     if (obstackfield != null) {
                         // Influence objects are keyed by position, e.g. Influence0, Influence1.
@@ -592,19 +592,19 @@ namespace Common {
                     }
                 }
 
-                if (stageinfluence_data_key_array.ࡡ > 0) {
+                if (stageinfluence_data_key_array.Count > 0) {
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.STAGE_INFLUENCE_DATA_KEYS, stageinfluence_data_key_array);
                     JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.STAGE_INFLUENCE_DATA_ARRAY, stageinfluence_data_array);
                 }
             }
 
             // Achievements
-            if (data.achievementData != null) {
-                JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACHIEVEMENT_DATA, data.achievementData.ConvertJsonData());
+            if (data.CurrentAchievementManager != null) {
+                JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.ACHIEVEMENT_DATA, data.CurrentAchievementManager.ConvertJsonData());
             }
 
             // KILLING_UNIT_DATA_ARRAY
-            JsonData killenemydata = TBsingletonMonoBehaviour<UserInfo>.ࡈ.ExportKillingList();
+            JsonData killenemydata = TBsingletonMonoBehaviour<UserInfo>.Instance.ExportKillingList();
 
             if (killenemydata != null) {
                 JsonParser.SetDataToJsonData(ref BattleJsonData, BATTLE_JSON_KEY.KILLING_UNIT_DATA_ARRAY, killenemydata);
@@ -744,7 +744,7 @@ namespace Common {
                 // A missing keys array or value map gives an empty result instead of partial data.
                 if (key_list == null || array_list == null) { return obj_list.ToArray(); }
 
-                for (int i = 0; i < key_list.ࡡ; ++i) {
+                for (int i = 0; i < key_list.Count; ++i) {
                     // Keys are read in saved order. A key with no matching entry is skipped.
                     string key = JsonParser.GetStringFromJsonData( key_list, i, string.Empty);
 
@@ -773,7 +773,7 @@ namespace Common {
 
                 if (key_list == null || array_list == null) { return datas.ToArray(); }
 
-                for (int i = 0; i < key_list.ࡡ; ++i) {
+                for (int i = 0; i < key_list.Count; ++i) {
                     // The direct string cast assumes every key entry is a string, unlike the
                     // object loader, which reads through a default-safe getter.
                     string key = (string)JsonParser.GetJsonData( key_list, i);
@@ -803,7 +803,7 @@ namespace Common {
 
                 if (key_list == null || array_list == null) { return datas.ToArray(); }
 
-                for (int i = 0; i < key_list.ࡡ; ++i) {
+                for (int i = 0; i < key_list.Count; ++i) {
                     string key = (string)JsonParser.GetJsonData( key_list, i);
 
                     JsonData data = JsonParser.GetJsonData( array_list, key );
@@ -834,14 +834,14 @@ namespace Common {
 
                 // The kill list is applied only when UserInfo is present. Otherwise the saved
                 // entries are ignored silently.
-                if (TBsingletonMonoBehaviour<UserInfo>.ࡈ != null) {
+                if (TBsingletonMonoBehaviour<UserInfo>.Instance != null) {
 
                     int retry_unit_id = 0;
-                    for (int index = 0; index < killenemydata.ࡡ; ++index) {
+                    for (int index = 0; index < killenemydata.Count; ++index) {
                         // Appends to the current drop list, so calling this twice adds each unit
                         // twice.
                         retry_unit_id = JsonParser.GetIntFromJsonData(killenemydata, index, 0);
-                        TBsingletonMonoBehaviour<UserInfo>.ࡈ.AddDropUnitData(retry_unit_id);
+                        TBsingletonMonoBehaviour<UserInfo>.Instance.AddDropUnitData(retry_unit_id);
                     }
                 }
             }

@@ -140,6 +140,17 @@ namespace ComposeMgr
             MAX
         }
 
+        // Slot numbers of a platoon (GetUnit / GetRegist): Help is the friend's support unit.
+        public enum RegistPostType
+        {
+            Leader,
+            SecondLeader,
+            Third,
+            Help,
+            Sub1,
+            Sub2
+        }
+
         [Serializable]
         public enum CURRENT_SORT
         {
@@ -195,9 +206,9 @@ namespace ComposeMgr
         /// </summary>
         public static UnitComposeManager CreateInstance()
         {
-            if (TBsingletonMonoBehaviour<UnitComposeManager>.instance != null)
+            if (TBsingletonMonoBehaviour<UnitComposeManager>.Instance != null)
             {
-                return TBsingletonMonoBehaviour<UnitComposeManager>.instance;
+                return TBsingletonMonoBehaviour<UnitComposeManager>.Instance;
             }
             GameObject gameObject = GameObject.Find("UnitComposeManager");
             if (gameObject == null)
@@ -261,6 +272,11 @@ namespace ComposeMgr
             }
         }
 
+        // ---- other-version members (UNITMENU2)
+        // Set when the exit's already-read request fails; UnitMenuBase waits while it is set.
+        public bool rtb;
+        // The sort key as an int (the sort dialog's index, CURRENT_SORT order).
+        public int ࢫ { get { return (int)currentSortType; } set { currentSortType = (CURRENT_SORT)value; } }
         private bool _requestSuccess;
         public bool requestSuccess
         {
@@ -274,7 +290,7 @@ namespace ComposeMgr
         /// </summary>
         private void Awake()
         {
-            if (this != TBsingletonMonoBehaviour<UnitComposeManager>.instance)
+            if (this != TBsingletonMonoBehaviour<UnitComposeManager>.Instance)
             {
                 UnityEngine.Object.Destroy(this);
                 return;

@@ -1,5 +1,5 @@
 using CoopBattle;
-using Battle.DebugSystem.Multi;
+using DebugLogger = Battle.DebugSystem.Multi.DebugLogger;
 using RPCMAIN;
 
 namespace CoopBattle

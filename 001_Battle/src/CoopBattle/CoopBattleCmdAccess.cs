@@ -54,6 +54,10 @@ namespace CoopBattle
     public static class CoopBattleCmdAccess
     {
         private static readonly int INVALID_PLAYER_ID = 0;
+        /// <summary>This client is coming back into the battle after its link dropped (the login then leads to the comeback steps).</summary>
+        public static bool _isReconnect = false;
+        /// <summary>Chat line value (LineObject._textTimer) at which a shown line frees one chat send slot.</summary>
+        public const int TEXT_CHANGE_NONE = 0;
         private static int m_myRegistId = 0;
         public static int myRegistId { get { return m_myRegistId; } }
 
@@ -173,7 +177,7 @@ namespace CoopBattle
             }
             
             
-            Battle.DataAccessor battleData = Battle.DataAccessor.instance;
+            Battle.DataAccessor battleData = Battle.DataAccessor.Instance;
             List<Battle.ObjectBase> objectBaseList = new List<Battle.ObjectBase>();
 
             // Only user-team objects are searched; units whose playerId equals currentCoopPlayerId

@@ -6,7 +6,7 @@ using UnityEngine;
 using brivovio;
 
 using Battle.Multi;
-using Battle.DebugSystem.Multi;
+using DebugLogger = Battle.DebugSystem.Multi.DebugLogger;
 
 
 namespace CoopBattle

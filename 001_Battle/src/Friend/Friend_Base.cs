@@ -103,7 +103,7 @@ namespace Friend
 					if (_loadEnd && !_initEnd)
 					{
 						_initEnd = true;
-						AttractInput.AttractUserInput.Singleton._dragNow			= false;
+						AttractInput.AttractUserInput.Singleton.IsInput			= false;
 						SetupReturenButton();
 						UIToolCommon.ShopMoveEnavle(true);
 						//ローディング画面の閉鎖

@@ -50,7 +50,7 @@ namespace Friend
 		protected override IEnumerator Initialize()
 		{
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 			TBaudio.Play(TBConstant.SOUND_ID.SE_PAGE_CHANGE);
 
 			_objList	= new GameObject[rlx.Length];
@@ -58,7 +58,7 @@ namespace Friend
 			_tweenList.Clear();//事前にクリア
 
 			//演出用ボタンの指定
-			MultiLoad.UIAssetLoad _AssetLoad = new MultiLoad.UIAssetLoad();
+			Common.Menu.MultiLoad.UIAssetLoad _AssetLoad = new Common.Menu.MultiLoad.UIAssetLoad();
 			_AssetLoad.Initialize();
 			//現レイアウトに必要なAssetを追加していく。
 			for (int i = 0; i < rlx.Length; i++)
@@ -266,11 +266,11 @@ namespace Friend
 			if (NetworkManager.instance.IsRunning())	{return;}
 			// _dragNow acts as the shared input lock: any handler that sees it set ignores the
 			// tap, and the first one to pass sets it.
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 
-			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 			_escapeInput = null;
 			_statePhase = STATE_PHASE.FADE_OUT;
 			FriendSceneManager.Instance.NextLayout(FriendSceneManager.FRIEND_LAYOUT.RETURNPAGE);
@@ -281,11 +281,11 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 
 			ButtonFade();
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
@@ -296,11 +296,11 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 
 			_escapeInput = null;
 			ButtonFade();
@@ -312,11 +312,11 @@ namespace Friend
 		{
 			//通信中なら処理を行わない
 			if (NetworkManager.instance.IsRunning())	{return;}
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 			//ドラッグ禁止セット
-			AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+			AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 
 			_escapeInput = null;
 			ButtonFade();
@@ -399,7 +399,7 @@ namespace Friend
 		//----------------------検索系----------------------------------
 		private void CreateSearchDialog()
 		{
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 			//通信中なら処理を行わない
@@ -408,7 +408,7 @@ namespace Friend
 			// Only opens from TOP, so the dialog cannot stack over itself or open during loading.
 			if (_friendTopState	!=	FRIENDTOP_STATE.TOP)	{return;}
 
-			AttractInput.AttractUserInput.Singleton._dragNow = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			_friendTopState		=	FRIENDTOP_STATE.SEARCH;
@@ -471,7 +471,7 @@ namespace Friend
 
 			// The lock is released at once, so the dialog buttons work while its tween is still
 			// playing in.
-			AttractInput.AttractUserInput.Singleton._dragNow = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 
 		//----------------------------------
@@ -487,7 +487,7 @@ namespace Friend
 		//ダイアログキャンセル
 		private void dlgCancel()
 		{
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
 			if (_friendTopState != FRIENDTOP_STATE.SEARCH) {
@@ -496,7 +496,7 @@ namespace Friend
 			// NONE until the fade-out finishes, so neither cancel nor a new search can fire in
 			// between; friendSearchEnd returns to TOP.
 			_friendTopState		=	FRIENDTOP_STATE.NONE;
-			AttractInput.AttractUserInput.Singleton._dragNow = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			_escapeInput	=	null;
 
 			//サイズが見えない状態の初回のタップの場合は、エラーが起こるので、切り分け処理
@@ -520,7 +520,7 @@ namespace Friend
 		{
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
 			_friendTopState		=	FRIENDTOP_STATE.TOP;
-			AttractInput.AttractUserInput.Singleton._dragNow = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			SetNavikoMessage();
 			_escapeInput		=	OnClick_FriendTopReturn;
 			EndClearAnimation();
@@ -529,10 +529,10 @@ namespace Friend
 		//----------------------------------
 		private void IDresult()
 		{
-			if (AttractInput.AttractUserInput.Singleton._dragNow) {
+			if (AttractInput.AttractUserInput.Singleton.IsInput) {
 				return;
 			}
-			AttractInput.AttractUserInput.Singleton._dragNow = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(false);
 			_escapeInput		=	null;
 
@@ -564,7 +564,7 @@ namespace Friend
 			}
 			else
 			{
-				AttractInput.AttractUserInput.Singleton._dragNow = true;
+				AttractInput.AttractUserInput.Singleton.IsInput = true;
 				int _serchNum;
 				int.TryParse(GameObject.Find("2DUI/dlgPanel/Win_FriendDialog_001/Frame_Input_001").GetComponent<UIInput>().value, out _serchNum);
 
@@ -590,7 +590,7 @@ namespace Friend
 				yield return null;
 			}
 
-			AttractInput.AttractUserInput.Singleton._dragNow = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 
 			if (FriendSceneManager.Instance.Get_SearchTar() != null)
 			{
@@ -603,7 +603,7 @@ namespace Friend
 						//たまたま同時リクエストが来ていて結果が返ってきたらヤバいので殺す
 						EndClearAnimation();
 						PlayReverseObj();
-						AttractInput.AttractUserInput.Singleton._dragNow	=	true;
+						AttractInput.AttractUserInput.Singleton.IsInput	=	true;
 						FriendSceneManager.Instance.NextLayout(FriendSceneManager.FRIEND_LAYOUT.SEARCH_RESULT_ID);
 						_statePhase = STATE_PHASE.FADE_OUT;
 					}
@@ -620,7 +620,7 @@ namespace Friend
 					// failures are left to ErrorDlgManager.
 					if (FriendSceneManager.Instance.Get_SearchTar().error_code == "E0510149")
 					{
-						AttractInput.AttractUserInput.Singleton._dragNow = true;
+						AttractInput.AttractUserInput.Singleton.IsInput = true;
 						CommonDlgCtrl002 _cal	= UIToolCommon.CreateCommonDialog();
 						_cal.CommonDlg02_Initialize(false, 51, CallErrorEnd_AndSearchResultActive, false, false, "FADE_SCREEN", 1);
 						_cal._atSameCanvas	=	true;
@@ -682,7 +682,7 @@ namespace Friend
 
 				_escapeInput		=	dlgCancel;
 			}
-			AttractInput.AttractUserInput.Singleton._dragNow = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 		public void CallFriendNetFailed(NetworkManager.ResultData result)
 		{

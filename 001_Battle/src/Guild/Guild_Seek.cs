@@ -207,7 +207,7 @@ namespace Guild
 		public void ClearNetError()
 		{
 			this._seekState = SEEK_STATE.UPDATE;
-			AttractInput.AttractUserInput.Singleton.ࣉ = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 		#endregion
 

@@ -342,7 +342,7 @@ namespace LayoutEffect
 		{
 			// Waits for the voice as well as the bundles. LoadProgress turns true only after both
 			// are ready, and SetupResource runs right after.
-			while (_unitVoiceController != null && _unitVoiceController.IsVoiceLoad == false) {
+			while (_unitVoiceController != null && _unitVoiceController.Initialized == false) {
 				yield return null;
 			}
 			//  ロード完了

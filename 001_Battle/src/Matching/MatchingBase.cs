@@ -58,9 +58,9 @@ namespace Matching
 			// loads.
 			yield return StartCoroutine("Initialize");
 			_statePhase = STATE_PHASE.INIT;
-			_RecieveExitRoom = TBsingletonMonoBehaviour<MatchingManager>.SingleOnwer._receiveOut;
+			_RecieveExitRoom = TBsingletonMonoBehaviour<MatchingManager>.Instance.ExitRoomReceived;
 			// The exit flag is copied and then cleared, so each screen sees it once.
-			TBsingletonMonoBehaviour<MatchingManager>.SingleOnwer._receiveOut = false;
+			TBsingletonMonoBehaviour<MatchingManager>.Instance.ExitRoomReceived = false;
 		}
 
 		private void Update () {

@@ -43,7 +43,7 @@ namespace Matching
 
         }
 
-        public override int[] GetReqObjectIDs
+        public override int[] ScreenID
         {
             get
             {
@@ -69,7 +69,7 @@ namespace Matching
 
             _resetFlg = false;
 
-            _objList = new GameObject[this.GetReqObjectIDs.Length];
+            _objList = new GameObject[this.ScreenID.Length];
             _tweenList = new List<GameObject>();
             _tweenList.Clear();
 
@@ -99,9 +99,9 @@ namespace Matching
             // UI読み込み
             var ass = new Common.Menu.MultiLoad.UIAssetLoad();
             ass.Initialize();
-            for (int i = 0; i < GetReqObjectIDs.Length; ++i)
+            for (int i = 0; i < ScreenID.Length; ++i)
             {
-                ass.AddLoadAsset(GetReqObjectIDs[i]);
+                ass.AddLoadAsset(ScreenID[i]);
             }
 
             //で、完了を待つだけ、っと
@@ -393,7 +393,7 @@ namespace Matching
 
         protected void MatchingHostProcess()
         {
-			MatchingManager.Instance._isMatchingHost = MatchingManager.MTYPE.HOST;
+			MatchingManager.Instance.MatchRole = MatchingManager.MTYPE.HOST;
             _statePhase = STATE_PHASE.FADE_OUT;
 			MatchingManager.Instance.SetNextState( MatchingManager.MATCHING_STATE.HOST_MATCHING_TYPE );
 			MatchingManager.Instance._dummyMatchingType = 123456;
@@ -415,7 +415,7 @@ namespace Matching
 
             _selectable = false;
             _statePhase = STATE_PHASE.FADE_OUT;
-			MatchingManager.Instance._isMatchingHost = MatchingManager.MTYPE.GUEST;
+			MatchingManager.Instance.MatchRole = MatchingManager.MTYPE.GUEST;
 			MatchingManager.Instance.SetNextState( MatchingManager.MATCHING_STATE.GUEST_MATCHING_TYPE );
 			MatchingManager.Instance._dummyMatchingType = 0;
 			MatchingManager.Instance._isHostSelected = false;
@@ -591,7 +591,7 @@ namespace Matching
                 if (gotoshop)
                 {
                     _statePhase = STATE_PHASE.FADE_OUT;
-                    MatchingManager.Instance._returnSceneName = "Shop";
+                    MatchingManager.Instance.NextSceneName = "Shop";
                     MatchingManager.Instance.SetNextState(MatchingManager.MATCHING_STATE.RETURN_TO_ANYSCENE);
                     TopAllPlayReverseObject();
                 }
@@ -618,11 +618,11 @@ namespace Matching
                 // A recover_type of 4 is handled by waiting below until every registered error
                 // dialog is closed, and only then are the buttons re-enabled. An empty error_id
                 // raises a generic recovery error instead.
-                if (SelectStageSceneManager.Instance.RecoverAPResult().recover_type == 4)
+                if (SelectStageSceneManager.Instance.RecoverAPResult().Code == 4)
                 {
                     currentcheck = true;
                 }
-                else if (SelectStageSceneManager.Instance.RecoverAPResult().error_id == string.Empty)
+                else if (SelectStageSceneManager.Instance.RecoverAPResult().ErrorCode == string.Empty)
                 {
                     ErrorDlgManager.instance.SetError(string.Empty, (int)ErrorDlgManager.ERROR_TYPE.RECOVERAP);
                 }

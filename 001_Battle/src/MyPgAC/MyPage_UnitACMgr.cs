@@ -39,7 +39,7 @@ namespace MyPgAC
 		
 		public void StartTime()
 		{
-			_time.StartTime(g_db.MyPageUnitParam.totalTime);
+			_time.StartTime(g_db.MyPageUnitParam.get_totalTime(0));
 		}
 		
 		public void OnUpdate()
@@ -63,7 +63,7 @@ namespace MyPgAC
 				if( nowAC >= UNIT_NUM_MAX )
 				{
 					nowAC = 0;	
-					_time.StartTime( g_db.MyPageUnitParam.totalTime );
+					_time.StartTime( g_db.MyPageUnitParam.get_totalTime(0) );
 				}
 			
 			}
@@ -142,7 +142,7 @@ namespace MyPgAC
 			_changeUiDoing			= false;
 			_contactTouch			= false;
 			
-			_time.StartTime(g_db.MyPageUnitParam.totalTime);
+			_time.StartTime(g_db.MyPageUnitParam.get_totalTime(0));
 		}
 		
 		public void	AllSaluteEnd( int atkid )

@@ -101,7 +101,7 @@ namespace OptionMenu
                     if (_loadEnd == true && _initEnd == false)
                     {
                         _initEnd = true;
-                        AttractInput.AttractUserInput.Singleton.isLockRanching = false;
+                        AttractInput.AttractUserInput.Singleton.IsInput = false;
                         UIToolCommon.ShopMoveEnavle(true);
                         SetupReturenButton();
 

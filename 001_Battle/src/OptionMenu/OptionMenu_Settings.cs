@@ -161,7 +161,7 @@ namespace OptionMenu
 			this._loadEnd = true;
 			// Input is unlocked only once the screen is fully built. OnClick_OptionMenuReturn does
 			// nothing while it is locked.
-			AttractInput.AttractUserInput.Singleton.isLock = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			this.forwardSettingButtons();
 			this.PlayForwardObj();
 			yield break;
@@ -254,11 +254,11 @@ namespace OptionMenu
 		{
 			// The lock stops the back button and Escape from starting a second save. It is not
 			// cleared here; it stays set until the next Initialize.
-			if (AttractInput.AttractUserInput.Singleton.isLock)
+			if (AttractInput.AttractUserInput.Singleton.IsInput)
 			{
 				return;
 			}
-			AttractInput.AttractUserInput.Singleton.isLock = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			StartCoroutine(this.saveLocalData());
 		}
 
@@ -551,7 +551,7 @@ namespace OptionMenu
 				this.gObjToggles[8].GetComponent<UIToggle>().value = false;
 				this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 				this.uiScrollBar.enabled = true;
-				AttractInput.AttractUserInput.Singleton.isLock = false;
+				AttractInput.AttractUserInput.Singleton.IsInput = false;
 			}
 		}
 
@@ -572,7 +572,7 @@ namespace OptionMenu
                 this.gObjToggles[9].GetComponent<UIToggle>().enabled = true;
 				this.gObjToggles[9].GetComponent<UIToggle>().value = false;
             }
-			AttractInput.AttractUserInput.Singleton.isLock = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			this.uiScrollBar.enabled = true;
 			this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 		}
@@ -586,7 +586,7 @@ namespace OptionMenu
 			component.PlayReverse();
 			this.gObjTweenSoundDecidePanel.GetComponent<TweenScale>().PlayReverse();
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange(true);
-			AttractInput.AttractUserInput.Singleton.isLock = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			this.gObjMainScrollView.GetComponent<UIScrollView>().enabled = true;
 		}
 

@@ -189,8 +189,8 @@ namespace PvP {
             yield return StartCoroutine(this.SetupManagers());
 
 
-            if (UIMgr.BattleUIManager._instance != null) {
-                UIMgr.BattleUIManager._instance.LoadWithTips();
+            if (UIMgr.BattleUIManager.Instance != null) {
+                UIMgr.BattleUIManager.Instance.LoadWithTips();
             }
 
 
@@ -208,7 +208,7 @@ namespace PvP {
             yield return StartCoroutine(this.SetupObject());
 
             yield return null;
-            yield return StartCoroutine(UIMgr.BattleUIManager._instance.WaitStopLoading());
+            yield return StartCoroutine(UIMgr.BattleUIManager.Instance.WaitStopLoading());
 
             fadeout.DeleteFade();
             fadeout = null;
@@ -358,7 +358,7 @@ namespace PvP {
             // to 69 are always added.
             if (inGameUIResidentFlag == false) {
 
-                if (UIMgr.BattleUIManager._instance.INGameUIResident2()) {
+                if (UIMgr.BattleUIManager.Instance.INGameUIResident2()) {
                     loadList.Add(56);
                     loadList.Add(57);
                     loadList.Add(58);
@@ -402,7 +402,7 @@ namespace PvP {
             GameObject residentUI = null;
 
 
-            if (UIMgr.BattleUIManager._instance.INGameUIResident2()) {
+            if (UIMgr.BattleUIManager.Instance.INGameUIResident2()) {
 
                 if (UIToolCommon.IsCacheInGameUISet()) {
                     var UIResidentObject = GameObject.Find("UIResident");
@@ -414,12 +414,12 @@ namespace PvP {
                     residentUI.transform.localScale = Vector3.one;
                     residentUI.SetActive(true);
                     uiResiFlag = true;
-                    UIMgr.BattleUIManager._instance._loadIngameUIresident = true;
+                    UIMgr.BattleUIManager.Instance._loadIngameUIresident = true;
 
                 }
                 else {
 
-                    UIMgr.BattleUIManager._instance._loadIngameUIresident = false;
+                    UIMgr.BattleUIManager.Instance._loadIngameUIresident = false;
                 }
             }
 
@@ -434,7 +434,7 @@ namespace PvP {
             loadList.Add(47);
             loadList.Add(48);
 
-            if (UIMgr.BattleUIManager._instance.IsEditorDebug()) {
+            if (UIMgr.BattleUIManager.Instance.IsEditorDebug()) {
 
                 foreach (int unloadIdx in loadList) {
                     int itemLabelIndex = g_db.UILoadItem.get_LabelId(unloadIdx);
@@ -445,7 +445,7 @@ namespace PvP {
                     if (bundleType == 0) {
                         int at_once = g_db.UILoadItem.get_createAtOnce(unloadIdx);
                         if (at_once == 1) {
-                            UIMgr.BattleUIManager._instance.CreateObjectFromTable(itemLabelIndex);
+                            UIMgr.BattleUIManager.Instance.CreateObjectFromTable(itemLabelIndex);
                         }
                         else if (at_once == 2 || at_once == 3) {
 
@@ -487,7 +487,7 @@ namespace PvP {
                     // which GameUILoadIsLoaded counts as done.
                     if (at_once < 2) {
                         int itemLabelIndex = g_db.UILoadItem.get_LabelId(unloadIdx);
-                        handle = UIMgr.BattleUIManager._instance.GetUIBundle().AddBundleLoad(itemLabelIndex);
+                        handle = UIMgr.BattleUIManager.Instance.GetUIBundle().AddBundleLoad(itemLabelIndex);
                     }
                     this._uiLoadHandle[idx]._label = unloadIdx;
                     this._uiLoadHandle[idx]._tbhandle = handle;
@@ -539,7 +539,7 @@ namespace PvP {
                 switch (bundleType) {
                     case 0: {
                             if (at_once == 1) {
-                                GameObject ui = UIMgr.BattleUIManager._instance.GetUIBundle().CreateBundleGameObjectFromTable(labelIdx);
+                                GameObject ui = UIMgr.BattleUIManager.Instance.GetUIBundle().CreateBundleGameObjectFromTable(labelIdx);
                                 string name = ui.name;
                                 // The "(Clone)" suffix is removed so the object can be found later
                                 // by its table name.
@@ -589,27 +589,27 @@ namespace PvP {
                                 }
                             }
                             else {
-                                GameObject ui = UIMgr.BattleUIManager._instance.GetUIBundle().CreateBundleGameObjectFromTable(labelIdx);
-                                UIMgr.BattleUIManager._instance.GetUIBundle().AddGameObject(labelIdx, ui);
+                                GameObject ui = UIMgr.BattleUIManager.Instance.GetUIBundle().CreateBundleGameObjectFromTable(labelIdx);
+                                UIMgr.BattleUIManager.Instance.GetUIBundle().AddGameObject(labelIdx, ui);
                                 ui.SetActive(false);
                             }
                             break;
                         }
                     case 1: {
-                            Texture2D Icon = UIMgr.BattleUIManager._instance.GetUIBundle().CreateBundleObjectFromTable(labelIdx) as Texture2D;
+                            Texture2D Icon = UIMgr.BattleUIManager.Instance.GetUIBundle().CreateBundleObjectFromTable(labelIdx) as Texture2D;
 
-                            UIMgr.BattleUIManager._instance.AddTextureList(labelIdx, Icon);
+                            UIMgr.BattleUIManager.Instance.AddTextureList(labelIdx, Icon);
 
                             // The bundle is unloaded once the texture has been taken from it and
                             // added to the texture list.
-                            UIMgr.BattleUIManager._instance.GetUIBundle().BundleObjectUnload(labelIdx);
+                            UIMgr.BattleUIManager.Instance.GetUIBundle().BundleObjectUnload(labelIdx);
                             break;
                         }
 
                     case 3:
                     case 5:
                     case 7:
-                        UIMgr.BattleUIManager._instance.SetAtlasMaterial(labelIdx, bundleType);
+                        UIMgr.BattleUIManager.Instance.SetAtlasMaterial(labelIdx, bundleType);
                         break;
                 }
 

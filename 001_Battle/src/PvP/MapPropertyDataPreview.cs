@@ -50,7 +50,7 @@ namespace PvP
 				GameObject obj = null;
 				// The prefab source follows the same split as atlas loading: the battle UI manager
 				// when it exists, otherwise the attract-input table, both with entry 292.
-				if( UIMgr.BattleUIManager.rgq != null )
+				if( UIMgr.BattleUIManager.Instance != null )
 				{
 					obj = UIResourceManager.GetInstance().SearchMapEditUIInstantiate( 292, false );
 				}
@@ -392,7 +392,7 @@ namespace PvP
 						bool maxExcess = maxLevel <= level;
 
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.rgq.NumberNumData( level );
+						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( level );
 
 						var lv = target.transform.Find( "Font_LV" );
 						var lvSprite = lv.GetComponent<UISprite>();
@@ -471,7 +471,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.rgq.NumberNumData( value );
+						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
 
 						float size = 18f;
 						// 初期位置
@@ -520,7 +520,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.rgq.NumberNumData( value );
+						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
 
 						float size = 18f;
 						// 初期位置
@@ -569,7 +569,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.rgq.NumberNumData( value );
+						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
 
 						var lv = target.transform.Find( "Font_LV" );
 						var lvSprite = lv.GetComponent<UISprite>();
@@ -637,7 +637,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を1桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.rgq.NumberNumData( num );
+						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( num );
 
 						// Only the first digit of the rarity is shown; with no digits the whole
 						// star object is hidden.
@@ -699,13 +699,13 @@ namespace PvP
 					obj = AttractInput.AttractUserInput.Singleton.GetUIBundle().GetAtlasBundle( label );
 					return obj.GetComponent<UIAtlas>();
 				}
-				if( UIMgr.BattleUIManager.rgq.IsEditorDebug() == true )
+				if( UIMgr.BattleUIManager.Instance.IsEditorDebug() == true )
 				{
-					obj = UIMgr.BattleUIManager.rgq.EditorRawGameObject( label );
+					obj = UIMgr.BattleUIManager.Instance.EditorRawGameObject( label );
 					return obj.GetComponent<UIAtlas>();
 				}
 
-				obj = UIMgr.BattleUIManager.rgq.GetUIBundle().GetAtlasBundle( label );
+				obj = UIMgr.BattleUIManager.Instance.GetUIBundle().GetAtlasBundle( label );
 				return obj.GetComponent<UIAtlas>();
 			}
 			#endregion

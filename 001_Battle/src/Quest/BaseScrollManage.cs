@@ -55,7 +55,7 @@ namespace Quest
 		{
 			get
 			{
-				return this._totalHeight - this._scrollPanel._panelHeight;
+				return this._totalHeight - this._scrollPanel.BOUND_SIZE;
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace Quest
 			{
 				element = ElementObject.CreateObject(source, grid, i, ClickElementMethod);
 
-				while (!element._initialized)
+				while (!element.initialized)
 				{
 					yield return null;
 				}
@@ -98,7 +98,7 @@ namespace Quest
 			{
 				wrk_object = Scroll.ScrollPanel.SearchObject(_mainRoot, BaseScrollManage.TAG_NAME[i]);
 				tag = wrk_object.AddComponent<ToggleButton>().Initialize<ToggleButton>(i);
-				while (!tag._initialized)
+				while (!tag.IsInitialized)
 				{
 					yield return null;
 				}
@@ -115,7 +115,7 @@ namespace Quest
 
 			wrk_object = Scroll.ScrollPanel.SearchObject(_mainRoot, "Unachieved");
 			lastCountView = wrk_object.AddComponent<LastCountView>();
-			while (!lastCountView._initialized)
+			while (!lastCountView.IsInitialized)
 			{
 				yield return null;
 			}

@@ -160,14 +160,14 @@ namespace Quest
         public void Oepn(DATA data)
         {
             // メッセージセット
-            SetMessageText(QuestParam.get_descriptionMessage(data.QuestId));
+            SetMessageText(QuestParam.get_descriptionMessage(data.questId));
 
             // アイコンを変更
             int iconType = 0;
             UIAtlas atlas = null;
             string spriteName = string.Empty;
 
-            Common.Item.Converter.GetSpriteSettingDataFromQuest(data.QuestId, ref iconType, ref atlas, ref spriteName);
+            Common.Item.Converter.GetSpriteSettingDataFromQuest(data.questId, ref iconType, ref atlas, ref spriteName);
 
             // The icon is changed only when both an atlas and a sprite name came back; otherwise
             // the previous icon stays.
@@ -180,7 +180,7 @@ namespace Quest
             // ユニット配布枠の場合はフレームの色を変更
             if (iconType == 3)
             {
-                int unitId = QuestParam.get_showIconUnitId(data.QuestId);
+                int unitId = QuestParam.get_showIconUnitId(data.questId);
                 int typeId = UnitParam.get_type(unitId);
 
                 _frame_sprite.color = UnitIconSetter.GetUnitTypeColor(typeId);
@@ -199,17 +199,17 @@ namespace Quest
 
             // A start URL takes priority over the cleared state; OpenType 1 opens a web view and
             // any other value opens the browser.
-            if (data.GameStartUrl != string.Empty)
+            if (data.postText != string.Empty)
             {
-                buttonKind = (data.OpenType == 1) ? DialogStatus.SHOW_WEB_VIEW : DialogStatus.SHOW_BROWSER;
+                buttonKind = (data.browseCondition == 1) ? DialogStatus.SHOW_WEB_VIEW : DialogStatus.SHOW_BROWSER;
             }
-            else if (data.CleardDialog != 0 && data.IsCleard == 1)
+            else if (data.dispatchCondition != 0 && data.state != 1)
             {
                 buttonKind = DialogStatus.POSTING;
             }
 
             // Set on every open, even in layouts where the right button is hidden.
-            SetButtonText(BUTTON_RIGHT, g_db.QuestParam.get_actionButtonText(data.QuestId));
+            SetButtonText(BUTTON_RIGHT, g_db.QuestParam.get_actionButtonText(data.questId));
 
 
             // ボタン表示設定

@@ -35,7 +35,7 @@ namespace Quest
 			GameObject scroll_object = Scroll.ScrollPanel.SearchObject(root, "SearchScroll View");
 			Scroll.ScrollPanel scroll_panel = scroll_object.AddComponent<Scroll.ScrollPanel>();
 
-			while (!scroll_panel._initialized)
+			while (!scroll_panel.initialized)
 			{
 				yield return null;
 			}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Text;
 
-using Debug = UnityEngine.Debug;
 using Logger = zalvano.Logger;
 using zalvano;
 using DebugLogger = Battle.DebugSystem.Multi.DebugLogger;

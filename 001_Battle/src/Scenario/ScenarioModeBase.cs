@@ -89,7 +89,7 @@ namespace Scenario
             {
                 OutGameTutorialSystem.CreateInstance();
 
-                if (OutGameTutorialSystem.instance.tutorialObject == null)
+                if (OutGameTutorialSystem.instance.tutorialPackedObject == null)
                 {
                     OutGameTutorialSystem.instance.CreateTutorialObject();
                 }

@@ -43,7 +43,7 @@ namespace Shop
 			int label = 9;
 			
 			// The goods table is keyed by the platform label for the item index, not by clientId.
-			label = PurchaseInterface.Instance.GetPlattformParamLabel( _paramDia.itemIndex );
+			label = PurchaseInterface.Inst.GetPlattformParamLabel( _paramDia.itemIndex );
 				
 				
 			//ダイヤの数
@@ -61,9 +61,9 @@ namespace Shop
 		{
 			//値段
 			Transform priceText = transform.Find("Btn_ShopItem_001/Label_Num_Price");
-			if( TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance != null )
+			if( TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null )
 			{
-				TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance.DebugPrintDeviceLog( "Price : " + _paramDia.price + " currencycode :" + _paramDia.priceCurrencyCode  + " symbol : " + _paramDia.priceSymbol + " micro" + _paramDia.priceMicros);
+				TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog( "Price : " + _paramDia.price + " currencycode :" + _paramDia.priceCurrencyCode  + " symbol : " + _paramDia.priceSymbol + " micro" + _paramDia.priceMicros);
 			}
 			// Shows the store price string as it is. The currency code, symbol and micros fields
 			// are only logged.
@@ -81,7 +81,7 @@ namespace Shop
 		{
 			// Clicks are ignored while global input is locked, so no purchase callback fires
 			// during a load or transition.
-			if ( AttractUserInput.Singleton.IsInputLocked )
+			if ( AttractUserInput.Singleton.IsInput )
 			{
 				return;
 			}

@@ -167,7 +167,7 @@ namespace Shop
 
 			// The entry and confirm dialogs share prefab 278; the entry dialog hides the year
 			// display block and the confirm dialog hides the buttons.
-			regist_age_dlg = ShopSceneManager.Inst.InstantiatePackedObject(278);
+			regist_age_dlg = ShopSceneManager.instance.InstantiatePackedObject(278);
             AttractInput.AttractUserInput.Singleton.SettingRodinFont(regist_age_dlg);
 
 			// 使わないスクロールなのでオブジェクトを切ります.
@@ -241,7 +241,7 @@ namespace Shop
 		public void CreateConfirmDlg( ){
 			isConfirm = false;
 			// isConfirm is reset so one of the confirm buttons can act once for this dialog.
-			confirm_dlg = ShopSceneManager.Inst.InstantiatePackedObject(278);
+			confirm_dlg = ShopSceneManager.instance.InstantiatePackedObject(278);
             AttractInput.AttractUserInput.Singleton.SettingRodinFont(confirm_dlg);
 
 			Transform trans;
@@ -322,7 +322,7 @@ namespace Shop
 			isScrollYear = isSelectYear;
 			isScrollDlgBtn = false;
 
-			birthDayScroll_dlg = ShopSceneManager.Inst.InstantiatePackedObject(279);
+			birthDayScroll_dlg = ShopSceneManager.instance.InstantiatePackedObject(279);
             AttractInput.AttractUserInput.Singleton.SettingRodinFont(birthDayScroll_dlg);
 
 			trans = birthDayScroll_dlg.transform.Find("Label_DialogHeader");

@@ -160,12 +160,12 @@ namespace Shop
 			}
 
 			// オンラインストア待ち
-			while (!PurchaseInterface.instance.IsInitialized())
+			while (!PurchaseInterface.Inst.IsInitialized())
 			{
 				yield return null;
 			}
 			//購入可能にする
-			PurchaseInterface.instance.ActivateItem();
+			PurchaseInterface.Inst.ActivateItem();
 
 			// オブジェLoad後（ローディングチップスロード、非表示に）
 			AttractInput.AttractUserInput.Singleton.LoadWithTips();
@@ -174,7 +174,7 @@ namespace Shop
 			AttractInput.AttractUserInput.Singleton.Initialize();
 			// Start leaves m_state at NONE until the end, so Update does nothing during the asset
 			// load and layout setup.
-			AttractInput.AttractUserInput.Singleton.uncontrollable = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 
 			// マルチロードクラス生成
 			UIAssetLoad multiload = new UIAssetLoad();
@@ -200,7 +200,7 @@ namespace Shop
 
 			GameObject menuwindow = UIToolCommon.CreateMainMenuWindow();
 			menuwindow.GetComponentInChildren<MenuControl>().Initialize( true);
-			menuwindow.GetComponentInChildren<MenuControl>().m_menuScene = MenuControl.MENUSCENE.SHOP;
+			menuwindow.GetComponentInChildren<MenuControl>().current = MenuControl.MENUSCENE.SHOP;
 
 			//右上の帯の情報を読み込み(既読情報が必要)
 			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();

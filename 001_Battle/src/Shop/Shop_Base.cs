@@ -93,7 +93,7 @@ namespace Shop
 					if( (_loadEnd == true) && (_initEnd == false) )
 					{
 						_initEnd = true;
-						AttractInput.AttractUserInput.Singleton.uncontrollable = false;
+						AttractInput.AttractUserInput.Singleton.IsInput = false;
 
 						// 戻るボタンを有効にする
 						SetupReturenButton();							// 戻るボタンを有効

@@ -58,7 +58,7 @@ namespace Shop
 		/// <summary>
 		/// UIデータの取得
 		/// </summary>
-		public override int[] UIList
+		public override int[] m_LoadIDList
 		{
 			get
 			{
@@ -85,7 +85,7 @@ namespace Shop
 			brivovio.TBaudio.Play(245);
 
 			//Resourceの管理テーブルの作成
-			_objList = new GameObject[UIList.Length];
+			_objList = new GameObject[m_LoadIDList.Length];
 			_tweenList = new List<GameObject>();
 			_tweenList.Clear();
 			m_currentShopDlg = null;
@@ -97,9 +97,9 @@ namespace Shop
 			Common.Menu.MultiLoad.UIAssetLoad loadmulti = new Common.Menu.MultiLoad.UIAssetLoad();
 			loadmulti.Initialize();
 
-			for( int i = 0; i < UIList.Length; i++ )
+			for( int i = 0; i < m_LoadIDList.Length; i++ )
 			{
-				int uiLabel = UIList[i];
+				int uiLabel = m_LoadIDList[i];
 
 				// In editor debug mode nothing is queued, so the objects are looked up in the
 				// scene or created synchronously below.
@@ -122,8 +122,8 @@ namespace Shop
 				loadmulti.OnUpdate();
 				yield return null;
 			}
-			for( int i = 0; i < UIList.Length; i++ ) {
-				int uiLabel = UIList[i];
+			for( int i = 0; i < m_LoadIDList.Length; i++ ) {
+				int uiLabel = m_LoadIDList[i];
 				// Layout 277 is never placed in _objList, so index SHOP_DLG001 stays null and
 				// every null check on _objList entries must be kept.
 				if( uiLabel != 277 ) {
@@ -140,7 +140,7 @@ namespace Shop
 							}
 							default:
 							{
-								seek = ShopSceneManager.Instance.InstantiatePackedObject( uiLabel );
+								seek = ShopSceneManager.instance.InstantiatePackedObject( uiLabel );
 								break;
 							}
 						}
@@ -168,7 +168,7 @@ namespace Shop
 
 			// The escape key goes to the same handler as the back button. Finish clears this
 			// delegate so it does not outlive the page.
-			ShopSceneManager.Instance._escapeInput = OnClick_ShopTopReturn;
+			ShopSceneManager.instance._escapeInput = OnClick_ShopTopReturn;
 			m_state = SHOPTOP_STATE.TOP;
 			// Main does nothing until this flag is set, so the page ignores all state work while
 			// loading.
@@ -211,7 +211,7 @@ namespace Shop
 						// straight to the buy layout. A null value starts the registration flow
 						// first.
 						if( m_network._retBirthDay != null ) {
-							ShopSceneManager.Instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.BUYDIA );
+							ShopSceneManager.instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.BUYDIA );
 							EndPahse();
 						}
 						else {
@@ -228,14 +228,14 @@ namespace Shop
 				m_registAgeBridge.OnUpdate();
 				// Nothing happens until the age dialog reports m_regist_middle. A "no" answer
 				// turns buttons back on and returns to TOP without sending any request.
-				if( m_registAgeBridge.m_regist_middle ) {
-					if( m_registAgeBridge.m_regist_result.m_yes_flag == true ) {
+				if( m_registAgeBridge.eventEnd ) {
+					if( m_registAgeBridge.getBridgeStatus.registBridge == true ) {
 						m_state = SHOPTOP_STATE.REGIST_BRIDGE_WAIT;
-						string year = m_registAgeBridge.m_regist_result.m_koshin_year;
+						string year = m_registAgeBridge.getBridgeStatus.decideYear;
 						// The month is zero-padded to two digits, so year "2000" and month "5"
 						// become "2000-05". A month that is already two characters long is used as
 						// it is.
-						string month = (m_registAgeBridge.m_regist_result.m_koshin_month.Length <= 1) ? "0" + m_registAgeBridge.m_regist_result.m_koshin_month : m_registAgeBridge.m_regist_result.m_koshin_month;
+						string month = (m_registAgeBridge.getBridgeStatus.decideMonth.Length <= 1) ? "0" + m_registAgeBridge.getBridgeStatus.decideMonth : m_registAgeBridge.getBridgeStatus.decideMonth;
 						string birthday = year + "-" + month;
 						m_network.RequestSetBridgeBirthday( birthday );
 					}
@@ -248,7 +248,7 @@ namespace Shop
 				case SHOPTOP_STATE.REGIST_BRIDGE_WAIT:
 				if( !m_network.IsRun() ) {
 					if( !m_network.IsError() ) {
-						ShopSceneManager.Instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.BUYDIA );
+						ShopSceneManager.instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.BUYDIA );
 						EndPahse();
 					}
 					else {
@@ -265,10 +265,10 @@ namespace Shop
 							AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 							// Only this success path clears m_shopInput. The AP path leaves it set
 							// until Call_ResultDlgEndAnim runs.
-							AttractInput.AttractUserInput.Singleton.m_shopInput = false;
+							AttractInput.AttractUserInput.Singleton.IsInput = false;
 							// The count is read after the request succeeds, so the result dialog
 							// shows the updated extension count.
-							int extensionNum = UserInfo.Instance.GetUserData().unitExtensionCount;
+							int extensionNum = UserInfo.Instance.GetUserData().max_unit;
 							int[] extension = { extensionNum };
 							CreateDlg2( 29,extension,Call_ResultDlgEndAnim );
 						}
@@ -321,14 +321,14 @@ namespace Shop
 			}
 			// Error code 2 and an empty error message both override the choice above and force
 			// NET_ERROR_RETURN, so neither waits for the NET_ERROR polling path in Main.
-			if( m_network._errCommon.errCode == 2 ) {
+			if( m_network.NetResult.Code == 2 ) {
 				m_state = SHOPTOP_STATE.NET_ERROR_RETURN;
 			}
-			else if( m_network._errCommon.errMessage == string.Empty ) {
+			else if( m_network.NetResult.ErrorMessage == string.Empty ) {
 				m_state = SHOPTOP_STATE.NET_ERROR_RETURN;
 				// Only the empty-message case registers an error dialog here. Its callback puts
 				// the state back to TOP and turns input back on.
-				ErrorDlgManager.instance.SetError( m_network._errCommon.errMessage,4,4,EndExtensionNetErrorDialogNoAction,547 );
+				ErrorDlgManager.instance.SetError( m_network.NetResult.ErrorMessage,4,4,EndExtensionNetErrorDialogNoAction,547 );
 			}
 		}
 
@@ -338,7 +338,7 @@ namespace Shop
 		/// <returns>In main.</returns>
 		public override void Finish()
 		{
-			ShopSceneManager.Instance._escapeInput = null;
+			ShopSceneManager.instance._escapeInput = null;
 
 			// Only the top set is destroyed here. The other entries are left alone.
 			if( _objList[CObjectIndex.SHOP_TOPSET] != null ) {
@@ -511,18 +511,18 @@ namespace Shop
 			// m_shopInput is a global lock that is held while a request or page change is in
 			// progress. The extension and AP buttons do not check it and rely on the state check
 			// instead.
-			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.IsInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
 				//終了
 				EndPahse();
-				AttractInput.AttractUserInput.Singleton.m_shopInput = true;
-				ShopSceneManager.Instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.RETURNPAGE );
+				AttractInput.AttractUserInput.Singleton.IsInput = true;
+				ShopSceneManager.instance.NextLayout( ShopSceneManager.SHOP_LAYOUT.RETURNPAGE );
 			}
 		}
 		protected void OnClick_ShopBtnBuyDia() {
-			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.IsInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
@@ -572,7 +572,7 @@ namespace Shop
 		private void CreateDialog( SHOPTOP_STATE state ) {
 			//ユニット拡張回数ダイアログ
 			if( state == SHOPTOP_STATE.UNIT_EXTENSION ) {
-				int unitExtensionNum = UserInfo.Instance.GetUserData().unitExtensionCount;
+				int unitExtensionNum = UserInfo.Instance.GetUserData().max_unit;
 				int commonKeyMaximumCount = g_db.CommonKeyValue.get_value_int( 40 );
 				//ユニットの拡張が上限に達している場合
 				if( unitExtensionNum >= commonKeyMaximumCount ) {
@@ -587,7 +587,7 @@ namespace Shop
 						new int[]
 						{
 							g_db.ShopParam.get_limitNumber( 5 ),
-							UserInfo.Instance.GetUserData().unitExtensionCount
+							UserInfo.Instance.GetUserData().max_unit
 						};
 					m_currentShopDlg = CreateDlg2( 30,lNumber,Call_EndDlgAnim );
 				}
@@ -681,7 +681,7 @@ namespace Shop
 						// from the very next frame.
 						m_state = SHOPTOP_STATE.UNIT_EXTENSION_NET;
 						//インプットを止める
-						AttractInput.AttractUserInput.Singleton.m_shopInput = true;
+						AttractInput.AttractUserInput.Singleton.IsInput = true;
 						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( false );
 					}
 				}
@@ -698,7 +698,7 @@ namespace Shop
 						m_state = SHOPTOP_STATE.RECOVER_AP_NET;
 						m_network.RequestRecoverAP();
 						//インプットを止める
-						AttractInput.AttractUserInput.Singleton.m_shopInput = true;
+						AttractInput.AttractUserInput.Singleton.IsInput = true;
 						AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( false );
 					}
 				}
@@ -707,7 +707,7 @@ namespace Shop
 
 		//ダイアログ終了アニメ
 		protected void Call_ResultDlgEndAnim() {
-			AttractInput.AttractUserInput.Singleton.m_shopInput = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( true );
 			m_state = SHOPTOP_STATE.TOP;
 		}
@@ -728,12 +728,12 @@ namespace Shop
 
 		public void EndExtensionNetErrorDialogNoAction( int num ) {
 			m_state = SHOPTOP_STATE.TOP;
-			AttractInput.AttractUserInput.Singleton.m_shopInput = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			AttractInput.AttractUserInput.Singleton.ButtonInputActiveChange( true );
 		}
 
 		public void OnClick_Notation() {
-			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.IsInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {
@@ -782,7 +782,7 @@ namespace Shop
 		}
 
 		public void OnClick_SettleMent() {
-			if( AttractInput.AttractUserInput.Singleton.m_shopInput ) {
+			if( AttractInput.AttractUserInput.Singleton.IsInput ) {
 				return;
 			}
 			if( m_state == SHOPTOP_STATE.TOP ) {

@@ -275,9 +275,9 @@ namespace Shop {
 			_netError = true;
 			_result = res;
 
-            if (DebugDeviceLogPrint.Instance != null)
+            if (DebugDeviceLogPrint.Inst != null)
             {
-                DebugDeviceLogPrint.Instance.DebugPrintDeviceLog("birth : " + birth_day + " charge : " + mounth);
+                DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("birth : " + birth_day + " charge : " + mounth);
             }
 
 			//主に生年月日系で引っかかってる場合に返ってくる

@@ -165,6 +165,19 @@ namespace Tutorial
 			return AttractInput.AttractUserInput.Singleton.SearchInGameUIInstatiate(_tutorialPackedObject, id, bReset);
 		}
 
+		// TaskList names a piece by its object name: the UIParam row of that name, placed under the row's parent.
+		public GameObject InstantiateObject(string name)
+		{
+			for (int i = 1; i < g_db.UIParam.GetSize(); ++i)
+			{
+				if (g_db.UIParam.get_ObjectName(i) == name)
+				{
+					return InstantiateObject(i, false);
+				}
+			}
+			return null;
+		}
+
 		// -----------------------------------------------
 		public void DestroyPackedObject()
 		{
@@ -219,9 +232,9 @@ namespace Tutorial
 				}
 			}
 			Debug.Log("OutTutorial Not Found StartTask");
-			if (TB_DEBUGDEVICE.DebugDeviceLogPrint.ࣁ != null)
+			if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null)
 			{
-				TB_DEBUGDEVICE.DebugDeviceLogPrint.ࣁ.DebugPrintDeviceLog("NOT FOUND TASK :: ");
+				TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("NOT FOUND TASK :: ");
 			}
 			return false;
 		}

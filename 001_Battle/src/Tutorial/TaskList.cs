@@ -14,7 +14,7 @@ namespace Tutorial
 			// when it is created here; only the text is replaced.
 			if (msg == null)
 			{
-				msg = OutGameTutorialSystem.Instance.InstantiateObject("win_Tutorial_Commentary");
+				msg = OutGameTutorialSystem.instance.InstantiateObject("win_Tutorial_Commentary");
 				// タップ入力待ち時点ですでにフォントは作成されているはずなので この呼び出し1回でOK
 				AttractInput.AttractUserInput.Singleton.SettingRodinFont(msg);
 
@@ -42,7 +42,7 @@ namespace Tutorial
 			{
 				// Only the frame in which a touch begins counts. A finger already held down from
 				// an earlier step does not end the wait.
-				if (brivovio.TBinput.GetTouchPhase(0) == brivovio.TB_TOUCH_PHASE.BEGAN)
+				if (brivovio.TBinput.GetTouchPhase(0) == brivovio.TBinput.TouchPhase.Began)
 				{
 					break;
 				}
@@ -82,7 +82,7 @@ namespace Tutorial
 			GameObject touch = GameObject.Find("Icon_Touch_Set01");
 			if (touch == null)
 			{
-				touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+				touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
 				
 				// 位置指定
 				float positionX =  g_db.OutgameTutorialParam.get_loaclPosX(paramlabel);
@@ -126,7 +126,7 @@ namespace Tutorial
 		public override IEnumerator TaskRoutine(int paramlabel)
 		{
 			// 迷ったがインスタンスの有無はチェックしない(※変更した場合は他にも影響があるので確認が必要)
-				GameObject arrow = OutGameTutorialSystem.Instance.InstantiateObject("icon_Tutorial_Arrow_main");
+				GameObject arrow = OutGameTutorialSystem.instance.InstantiateObject("icon_Tutorial_Arrow_main");
 
 				// 位置指定
 				float positionX =  g_db.OutgameTutorialParam.get_loaclPosX(paramlabel);
@@ -169,7 +169,7 @@ namespace Tutorial
 			GameObject msg = GameObject.Find("win_Tutorial_Commentary");
 			if (msg == null)
 			{
-				msg = OutGameTutorialSystem.Instance.InstantiateObject("win_Tutorial_Commentary");
+				msg = OutGameTutorialSystem.instance.InstantiateObject("win_Tutorial_Commentary");
 				AttractInput.AttractUserInput.Singleton.SettingRodinFont(msg);
 				
 				// 位置指定
@@ -185,7 +185,7 @@ namespace Tutorial
             UIToolCommon.SetLabelText(tr, text);
 
 			// タッチアイコン
-			GameObject touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+			GameObject touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
 			// 開始時座標から
             TBtransform.SetLocalPositionXYZ(touch.transform, -329.87f, 214.47f, 0);
 			yield return null;
@@ -193,7 +193,7 @@ namespace Tutorial
 			// タップのきっかけはUnitMenuCompose.cs OnPressTutorialにて
 			while (true)
 			{
-				if (brivovio.TBinput.GetTouchPhase(0) == brivovio.TB_TOUCH_PHASE.BEGAN)
+				if (brivovio.TBinput.GetTouchPhase(0) == brivovio.TBinput.TouchPhase.Began)
 				{
 					break;
 				}
@@ -242,7 +242,7 @@ namespace Tutorial
             composeScene.UnitMenuCompose composeMenu = tmpobj.GetComponent<composeScene.UnitMenuCompose>();
 
 			// タッチアイコン
-			GameObject touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+			GameObject touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
 			// 開始時座標から(着せ替えでは固定)
 			TBtransform.SetLocalPositionXYZ(touch.transform, -329.87f, 214.47f, 0);
 			// There is no yield before this check. If the leader is already selected, the icon is
@@ -309,7 +309,7 @@ namespace Tutorial
                 GameObject touch = GameObject.Find("Icon_Touch_Set01");
                 if (touch == null)
                 {
-                    touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+                    touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
                     Vector3 localPos = new Vector3(g_db.OutgameTutorialParam.get_loaclPosX(paramlabel), g_db.OutgameTutorialParam.get_loaclPosY(paramlabel), 0);
                     float rotationZ = g_db.OutgameTutorialParam.get_IconRotateZ(paramlabel);
                     // The rotation goes on the child, so the follow code can overwrite the root
@@ -352,7 +352,7 @@ namespace Tutorial
                 GameObject touch = GameObject.Find("Icon_Touch_Set01");
                 if (touch == null)
                 {
-                    touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+                    touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
                     Vector3 localPos = new Vector3(g_db.OutgameTutorialParam.get_loaclPosX(paramlabel), g_db.OutgameTutorialParam.get_loaclPosY(paramlabel), 0);
                     float rotationZ = g_db.OutgameTutorialParam.get_IconRotateZ(paramlabel);
                     Transform target = touch.transform.Find("Icon_Rotate");
@@ -395,7 +395,7 @@ namespace Tutorial
                 GameObject touch = GameObject.Find("Icon_Touch_Set01");
                 if (touch == null)
                 {
-                    touch = OutGameTutorialSystem.Instance.InstantiateObject("TouchIcon_Tutorial");
+                    touch = OutGameTutorialSystem.instance.InstantiateObject("TouchIcon_Tutorial");
                     Vector3 localPos = new Vector3(g_db.OutgameTutorialParam.get_loaclPosX(paramlabel), g_db.OutgameTutorialParam.get_loaclPosY(paramlabel), 0);
                     float rotationZ = g_db.OutgameTutorialParam.get_IconRotateZ(paramlabel);
                     Transform target = touch.transform.Find("Icon_Rotate");
@@ -431,7 +431,7 @@ namespace Tutorial
 
         public override IEnumerator TaskRoutine(int paramlabel)
         {
-            OutGameTutorialSystem.PvPCallbackMethod callback = OutGameTutorialSystem.Instance.PvPCallback;
+            OutGameTutorialSystem.PvPCallbackMethod callback = OutGameTutorialSystem.instance.delegatePvP;
             int pvpcommand = g_db.OutgameTutorialParam.get_command(paramlabel);
 
             // With no routine registered, the step finishes immediately and the command value is

@@ -45,7 +45,7 @@ namespace Tutorial
 			m_UserInputString = string.Empty;
 
 			// 入力ダイアログ生成.
-			m_DlgFrontPanel = OutGameTutorialSystem.rov.InstantiateObject( 268, true );
+			m_DlgFrontPanel = OutGameTutorialSystem.instance.InstantiateObject( 268, true );
 			GameObject dlgParent = GameObject.Find("2DUI/dlgPanel");
 			Vector3 localpos = m_DlgFrontPanel.transform.localPosition;
 			m_DlgFrontPanel.transform.parent = dlgParent.transform;
@@ -206,7 +206,7 @@ namespace Tutorial
 
 			TweenScale scale = m_DlgFrontPanel.GetComponent<TweenScale>();
 			if ( scale != null ) {
-				scale.from = 0.0f;
+				scale.from = Vector3.zero;
 				scale.Toggle();
 				scale.ResetToBeginning();
 				scale.PlayForward();
@@ -268,7 +268,7 @@ namespace Tutorial
 		/// ユーザ名設定成功.
 		/// </summary>
 		protected void CallSuccess_UserName( UserInfo.USER_DATA res ){
-			TBsingletonMonoBehaviour<UserInfo>.SingleOnwer.SetUserData( res );
+			TBsingletonMonoBehaviour<UserInfo>.Instance.SetUserData( res );
 			m_State = TUTORIALINPUT_STATE.END;
 			NGUITools.Destroy( m_DlgFrontPanel );
 			// Success ends the tutorial input: the dialog and this object are both destroyed.

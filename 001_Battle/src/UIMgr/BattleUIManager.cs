@@ -453,7 +453,7 @@ namespace UIMgr
             var cImageButton = UIToolCommon.FindObjectsOfComponent2D<UIImageButton>(obj.transform);
             foreach (var imgBtn in cImageButton)
             {
-                imgBtn._isEnable = isActive;
+                imgBtn.isEnabled = isActive;
             }
 
             var cButton = UIToolCommon.FindObjectsOfComponent2D<UIButton>(obj.transform);
@@ -1020,7 +1020,7 @@ namespace UIMgr
             var multiFont = SearchInGameUI("Label_Player");
             if (multiFont != null)
             {
-                var userData = Battle.SystemInfomation.Instance.PlayerDataInfo.GetData((BattleDataInfo.BATTLE_PLAYER_REGIST_ID_ENUM)userID);
+                var userData = Battle.SystemInfomation.Instance.userDataManager.GetData((BattleDataInfo.BATTLE_PLAYER_REGIST_ID_ENUM)userID);
 
                 _uiTool.SettingRodinFont(multiFont);
                 UILabel text = multiFont.GetComponent<UILabel>();
@@ -1150,22 +1150,22 @@ namespace UIMgr
         }
         public void StartLoadUnitDetailBundle()
         {
-            if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance != null)
+            if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null)
             {
-                TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance.DebugPrintDeviceLog("LoadUnitinfo");
+                TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("LoadUnitinfo");
             }
             // Bundle 256 is the unit info dialog. The dialog object is created by the load
             // callback, so _unitInfoObj stays null until loading finishes.
-            _uiTool.GetUIBundle().AddLoadQue(256, CreateUnitInfoDlg, is_clean_up:true);
+            _uiTool.GetUIBundle().AddLoadQue(256, CreateUnitInfoDlg, bObjectCreate:true);
         }
         /// <summary>
         /// ユニット詳細ダイアログ作成要望時呼び出し
         /// </summary>
         public void CreateUnitInfoDlg()
         {
-            if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance != null)
+            if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null)
             {
-                TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance.DebugPrintDeviceLog("CreateUnitinfo");
+                TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("CreateUnitinfo");
             }
             _unitInfoObj = Instance.CreateObjectFromTable(256);
         }
@@ -1180,9 +1180,9 @@ namespace UIMgr
             // dialog.
             if (_unitInfoObj != null)
             {
-                if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance != null)
+                if (TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst != null)
                 {
-                    TB_DEBUGDEVICE.DebugDeviceLogPrint.Instance.DebugPrintDeviceLog("SetUnitinfo");
+                    TB_DEBUGDEVICE.DebugDeviceLogPrint.Inst.DebugPrintDeviceLog("SetUnitinfo");
                 }
                 UnitInfoDlg unitDlg = _unitInfoObj.GetComponent<UnitInfoDlg>();
                 // Face panels and input mode change only when the dialog accepts the request.
@@ -1387,14 +1387,14 @@ namespace UIMgr
             // nothing is queued there.
             if (_uiTool.IsEditorDebug() == false)
             {
-                GetUIBundle().AddLoadQue(182, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(183, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(184, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(186, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(187, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(282, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(147, null, is_clean_up:false);
-                GetUIBundle().AddLoadQue(146, null, is_clean_up:false);
+                GetUIBundle().AddLoadQue(182, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(183, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(184, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(186, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(187, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(282, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(147, null, bObjectCreate:false);
+                GetUIBundle().AddLoadQue(146, null, bObjectCreate:false);
             }
         }
 
@@ -2111,7 +2111,7 @@ namespace UIMgr
             _isUserDialogLoadEnd = false;
 
             UIToolCommon.CreateLoading();
-            _uiTool.GetUIBundle().AddLoadQue(253, CreateContinueDlg, is_clean_up:true);
+            _uiTool.GetUIBundle().AddLoadQue(253, CreateContinueDlg, bObjectCreate:true);
         }
 
         /// <summary>
@@ -2127,7 +2127,7 @@ namespace UIMgr
                     CreateContinueDlg(maxContinueNum, isUseDefaultMessage);
                     loadedCallback.Invoke();
                 }, 
-                is_clean_up:true);
+                bObjectCreate:true);
         }
 
         public void LoadWithTips()
@@ -2238,7 +2238,7 @@ namespace UIMgr
 
         public bool IsComboAnimeEnd()
         {
-            return _battleCombo.IsEnd;
+            return _battleCombo.IsEndRecvCombo;
         }
 
         public bool IsEditorDebug()
@@ -2851,6 +2851,25 @@ namespace UIMgr
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The HUD as StatusInfo reaches it (BattleUIManager.GetPlayPanel): forwards to the scene's
+        /// manager, and does nothing while the scene has no HUD.
+        /// </summary>
+        public static PlayPanel GetPlayPanel { get { return _playPanel; } }
+        static readonly PlayPanel _playPanel = new PlayPanel();
+
+        public class PlayPanel
+        {
+            public void CreateFontEffectStatus(Vector3 pos, int statusTextLabel)
+            {
+                if (Instance != null) Instance.CreateFontEffectStatus(pos, statusTextLabel);
+            }
+
+            // StatusInfo passes the unit's team, whether its state window is open and its skill turns, but
+            // no unit to find a face panel by; the panels' skill state is set through the manager's own SetFacePanelESP.
+            public void SetFacePanelESP(Battle.Infomation.TeamID team, bool isOpenStateWindow, int skillTurn) { }
         }
     }
 }

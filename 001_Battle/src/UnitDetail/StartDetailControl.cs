@@ -125,7 +125,7 @@ namespace UnitDetail
             TBsingletonMonoBehaviour<UnitComposeManager>.Instance.SetCurrentTouch(_regId,_unitId,_listType,_isDirectory,_isOpenDirectory);
 
             if(_unitId != 0 
-               && !AttractInput.AttractUserInput.Singleton.FingerLock 
+               && !AttractInput.AttractUserInput.Singleton.IsInput 
                && callMess != null)
             {
                 // Click mode sets the count to 3, not 5; a later long press counts from 3 unless a
@@ -156,7 +156,7 @@ namespace UnitDetail
                     // again.
                     ElapsedCount = 5;
                     this.IsHold = false;
-                    if (!AttractInput.AttractUserInput.Singleton.FingerLock 
+                    if (!AttractInput.AttractUserInput.Singleton.IsInput 
                         && callMess != null)
                     {
                         callMess();

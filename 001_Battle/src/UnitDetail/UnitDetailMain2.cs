@@ -241,7 +241,7 @@ namespace UnitDetail
 			_escapeInput  = OnClickReturn;
 			
 			AttractUserInput.Singleton.StopLoading ();
-			AttractUserInput.Singleton.finter = false;	
+			AttractUserInput.Singleton.IsInput = false;	
 			
 			// Both branches enter UPDATE because OnClickReturn only acts in that state; a unit
 			// without an illustration atlas closes the screen at once.
@@ -434,7 +434,7 @@ namespace UnitDetail
 						}
 					}
 					GameObject.Destroy( _detailObject );
-					AttractUserInput.Singleton.finter = false;	
+					AttractUserInput.Singleton.IsInput = false;	
 					_step = DETAIL_STATE.NONE;
 					// The header is restored only if one was saved in Start; an empty saved text
 					// leaves the current header as it is.
@@ -458,13 +458,13 @@ namespace UnitDetail
 			
 			// finter is the shared input lock; it stays set through the closing delay and is
 			// cleared in the END teardown.
-			if( AttractUserInput.Singleton.finter ){
+			if( AttractUserInput.Singleton.IsInput ){
 				return ;
 			}
 			
 			_step = DETAIL_STATE.END;
 			_timer.StartTime( 0.6f );
-			AttractUserInput.Singleton.finter = true;
+			AttractUserInput.Singleton.IsInput = true;
 			if( (bool)_modelLoader )
 				_modelLoader.StopLoad();
 		}
@@ -840,7 +840,7 @@ namespace UnitDetail
 		bool CheckEndLevelUpWait(){
 			if ( _wepLvMaxFlg ) {
 				//Dialogの反応を待つ
-				if( AttractUserInput.Singleton.IsActiveDialog )
+				if( AttractUserInput.Singleton.IsCurrentDlgActive )
 					return false;
 				return true;
 			}

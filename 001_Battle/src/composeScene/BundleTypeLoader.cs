@@ -1,7 +1,7 @@
 using AttractInput;
 using System.Collections;
 using System.Collections.Generic;
-using UITool;
+using static UITool;
 using UnityEngine;
 
 namespace composeScene

@@ -211,7 +211,7 @@ namespace composeScene
             _unitObjectManager.Initialize();
 
             //  指定のユニットの生成を待つ
-            while( _unitObjectManager._finishInitialize == false ){
+            while( _unitObjectManager.isSetupCompleted == false ){
                 yield return null;
             }
 
@@ -222,7 +222,7 @@ namespace composeScene
             while ( ErrorDlgManager.instance.IsRegisteredError() ) { yield return null; }
 
             //  ユニット関連の可視性を変更する
-            _unitObjectManager.unitRoot.SetVisibility( true );
+            _unitObjectManager.LayoutCommon.SetVisibility( true );
 
             // The current deck is backed up before the sub-screen component is added.
             ComposeMgr.UnitComposeManager.Instance.BackupPrevDeckData();

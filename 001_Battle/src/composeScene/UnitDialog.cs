@@ -12,7 +12,7 @@ namespace composeScene
         protected DialogStatus _dialogStatus;
 
         protected GameObject _current = null;
-        protected override GameObject root { get { return _current; } }
+        protected override GameObject InstanceObject { get { return _current; } }
 
         /// <summary>
         /// アニメーター

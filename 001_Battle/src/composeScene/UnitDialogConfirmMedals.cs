@@ -9,7 +9,7 @@ namespace composeScene {
         private UnityEngine.GameObject _buttonRight;
         public UnitDialogConfirmMedals() {
         }
-        protected override UnityEngine.GameObject ࢹ {
+        protected override UnityEngine.GameObject InstanceObject {
             get {
                 return _dialogObject;
             }
@@ -17,7 +17,7 @@ namespace composeScene {
         /// <summary>
         /// Table id 105 is the same id Initialize instantiates, so the two must stay in step.
         /// </summary>
-        public override int[] rth {
+        public override int[] LODNumbers {
             get {
                 return new int[]{105};
             }

@@ -47,7 +47,7 @@ namespace composeScene {
                 while (index < 6) {
                     // Filter buttons are named Btn_Arms_000 to Btn_Arms_005; callbacks are bound
                     // in the same order as filMethod.
-                    UnityEngine.GameObject obj = UnitLayoutBase.SearchObject(ࢹ, "Btn_Arms_" + index.ToString("D03"));
+                    UnityEngine.GameObject obj = UnitLayoutBase.SearchObject(InstanceObject, "Btn_Arms_" + index.ToString("D03"));
                     _filterButtons[index] = obj.AddComponent<composeScene.UnitDialogSortFilterItem.FilterButtonObject>();
                     _filterButtons[index].RegisterClickEvent(filMethod[index]);
                     index++;
@@ -58,21 +58,21 @@ namespace composeScene {
                 while (index < SORT_BUTTON_COUNT) {
                     // Sort buttons are numbered from 1, so index 0 finds Btn_Sort01 and index 11
                     // finds Btn_Sort12.
-                    UnityEngine.GameObject obj = UnitLayoutBase.SearchObject(ࢹ, string.Format("Btn_Sort{0:00}", (object)(index + 1)));
+                    UnityEngine.GameObject obj = UnitLayoutBase.SearchObject(InstanceObject, string.Format("Btn_Sort{0:00}", (object)(index + 1)));
                     _sortButtons[index] = obj.AddComponent<composeScene.UnitDialogSortFilterItem.SortButtonObject>();
                     _sortButtons[index].RegisterClickCallback(new composeScene.UnitDialogSortFilterItem.SortButtonObject.OnClickMethod(SwitchSortIndex));
                     index++;
                 }
             }
-            UnitDialogSortFilter.Button button = new UnitDialogSortFilter.Button(UnitLayoutBase.SearchObject(ࢹ, "Btn_Dialog_000").GetComponent<UIButton>());
+            UnitDialogSortFilter.Button button = new UnitDialogSortFilter.Button(UnitLayoutBase.SearchObject(InstanceObject, "Btn_Dialog_000").GetComponent<UIButton>());
             button.Setup(this, "OnClickExecute");
-            button = new UnitDialogSortFilter.Button(UnitLayoutBase.SearchObject(ࢹ, "Btn_AscAndDesc").GetComponent<UIButton>());
+            button = new UnitDialogSortFilter.Button(UnitLayoutBase.SearchObject(InstanceObject, "Btn_AscAndDesc").GetComponent<UIButton>());
             button.Setup(this, "OnClickSortOrder");
-            UnityEngine.Transform trs = ࢹ.transform.Find("Btn_AscAndDesc");
+            UnityEngine.Transform trs = InstanceObject.transform.Find("Btn_AscAndDesc");
             _ascendingIcon = trs.Find("AscAndDesc01");
             _descendingIcon = trs.Find("AscAndDesc02");
             // Order 0 shows the ascending icon and any other value shows the descending icon.
-            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.rta == 0) {
+            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder == 0) {
                 ((UnityEngine.Component)_ascendingIcon).gameObject.SetActive(true);
                 ((UnityEngine.Component)_descendingIcon).gameObject.SetActive(false);
             } else {
@@ -85,12 +85,12 @@ namespace composeScene {
             _tweenerController = base.gameObject.AddComponent<Common.TweenController>();
             // Tweens are registered here, and OpenDialog registers them again if the controller
             // has none.
-            this.RegisterTweenAnimation<UITweener>(ࢹ, 0, false, false);
+            this.RegisterTweenAnimation<UITweener>(InstanceObject, 0, false, false);
             SetupResource();
             yield break;
         }
         protected override void CreateTweenController() {
-            if ((UnityEngine.Object)ࢹ != (UnityEngine.Object)null) {
+            if ((UnityEngine.Object)InstanceObject != (UnityEngine.Object)null) {
                 _tweenerController = base.gameObject.AddComponent<Common.TweenController>();
             }
         }
@@ -135,7 +135,7 @@ namespace composeScene {
                 AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/Unit_IconDirectory/SortPanel", 10, 0.7f, "FADE_SCREEN");
             }
             if (_tweenerController.GetRegisterCount() == 0) {
-                this.RegisterTweenAnimation<UITweener>(ࢹ, 0, false, false);
+                this.RegisterTweenAnimation<UITweener>(InstanceObject, 0, false, false);
             }
             PlayOpenAnimation(UnityEngine.Animator.StringToHash(OPEN_ANIMATION), 0, 0f);
         }
@@ -147,7 +147,7 @@ namespace composeScene {
         private void SwitchSortIndex(int sortIndex) {
             // Choosing a different key resets the order to that key's default; clicking the
             // current key keeps it.
-            if (sortIndex != TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.ࢫ) {
+            if (sortIndex != TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ) {
                 bool ascending = SORT_INFO.DEFAULT_ORDERS[sortIndex];
                 SetupSortOrder(ascending);
             }
@@ -176,60 +176,60 @@ namespace composeScene {
         private void CheckSortBtn() {
             composeScene.UnitDialogSortFilterItem.SortButtonObject[] buttons = _sortButtons;
             foreach (composeScene.UnitDialogSortFilterItem.SortButtonObject sortButton in buttons) {
-                sortButton.SetToggle(sortButton.GetSortIndex() == TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.ࢫ);
+                sortButton.SetToggle(sortButton.GetSortIndex() == TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ);
             }
         }
         private void CheckFilterStateBtn() {
-            int mask = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask;
+            int mask = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask;
             int buttonIndex = 0;
             // Button 0 is lit only when the mask is exactly FILTER_MASK.ALL; buttons 1 to 5 show
             // mask bits 0 to 4.
-            _filterButtons[buttonIndex++].SetToggle(TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask == FILTER_MASK.ALL);
+            _filterButtons[buttonIndex++].SetToggle(TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask == FILTER_MASK.ALL);
             for (int bit = 0; bit < 5; bit++) {
                 _filterButtons[buttonIndex++].SetToggle(!((mask & 1 << bit) == 0));
             }
         }
         private void OnClickFilterNothing() {
             // Pressing "all" switches to ALL, or to NOT_SELECT when ALL is already set.
-            if (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask != FILTER_MASK.ALL) {
-                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask = FILTER_MASK.ALL;
+            if (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask != FILTER_MASK.ALL) {
+                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask = FILTER_MASK.ALL;
             } else {
-                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask = FILTER_MASK.NOT_SELECT;
+                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask = FILTER_MASK.NOT_SELECT;
             }
             CheckFilterStateBtn();
         }
         private void OnClickFilterAssult() {
             // XOR flips only this class's bit, leaving the other filters as they are.
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask ^= FILTER_MASK.ASSULT;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask ^= FILTER_MASK.ASSULT;
             CheckFilterStateBtn();
         }
         private void OnClickFilterHeavy() {
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask ^= FILTER_MASK.HEAVY;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask ^= FILTER_MASK.HEAVY;
             CheckFilterStateBtn();
         }
         private void OnClickFilterSupport() {
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask ^= FILTER_MASK.SUPPORT;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask ^= FILTER_MASK.SUPPORT;
             CheckFilterStateBtn();
         }
         private void OnClickFilterMedic() {
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask ^= FILTER_MASK.MEDIC;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask ^= FILTER_MASK.MEDIC;
             CheckFilterStateBtn();
         }
         private void OnClickFilterUnAttribute() {
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.currentFilterMask ^= FILTER_MASK.UNATTRIBUTED;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentFilterMask ^= FILTER_MASK.UNATTRIBUTED;
             CheckFilterStateBtn();
         }
         public void OnClickSortOrder() {
-            ComposeMgr.UnitComposeManager manager = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ;
+            ComposeMgr.UnitComposeManager manager = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance;
             int order;
             // Flips between order 0 and order 1, then updates the icons to match.
-            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.rta == 0) {
+            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder == 0) {
                 order = 1;
             } else {
                 order = 0;
             }
-            manager.rta = (ComposeMgr.UnitComposeManager.CURRENT_SORTORDER)order;
-            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.rta == 0) {
+            manager.currentSortOrder = (ComposeMgr.UnitComposeManager.CURRENT_SORTORDER)order;
+            if ((int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder == 0) {
                 ((UnityEngine.Component)_ascendingIcon).gameObject.SetActive(true);
                 ((UnityEngine.Component)_descendingIcon).gameObject.SetActive(false);
             } else {
@@ -238,14 +238,14 @@ namespace composeScene {
             }
         }
         private void SetupSortOrder(bool ascending) {
-            ComposeMgr.UnitComposeManager manager = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ;
+            ComposeMgr.UnitComposeManager manager = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance;
             int order;
             if (ascending) {
                 order = 0;
             } else {
                 order = 1;
             }
-            manager.rta = (ComposeMgr.UnitComposeManager.CURRENT_SORTORDER)order;
+            manager.currentSortOrder = (ComposeMgr.UnitComposeManager.CURRENT_SORTORDER)order;
             if (ascending) {
                 ((UnityEngine.Component)_ascendingIcon).gameObject.SetActive(true);
                 ((UnityEngine.Component)_descendingIcon).gameObject.SetActive(false);
@@ -255,9 +255,9 @@ namespace composeScene {
             }
         }
         public override void SetVisibility(bool visible) {
-            // Called with ࢹ set; the toggles are refreshed on show because the manager's state can
+            // Called with InstanceObject set; the toggles are refreshed on show because the manager's state can
             // change elsewhere.
-            ࢹ.SetActive(visible);
+            InstanceObject.SetActive(visible);
             if (visible) {
                 CheckFilterStateBtn();
                 CheckSortBtn();

@@ -54,6 +54,8 @@ namespace composeScene
         protected List<int> _resourceLabelList = null;
 
         public bool isLoading;
+        // Platoon-frame flags a layout shows (UnitObjectManager.StatusSetFlags); none of the layouts sets them here.
+        public int[] statusSetFlags;
 
         /// <summary>
         /// ロード完了のタイムスタンプ.
@@ -254,9 +256,9 @@ namespace composeScene
             }
 
             // Level, experience and id are read from the class data, and getExp is added on top.
-            int unitInnerID = classdata.ࡾ;
-            int nowLevel = classdata.ࠕ;
-            int nowExp = classdata.ࢦ;
+            int unitInnerID = classdata.UnitId;
+            int nowLevel = classdata.Level;
+            int nowExp = classdata.Exp;
             int levelLimit = g_db.UnitParam.get_levelMax(unitInnerID);
 
             int tempExp = nowExp + getExp;

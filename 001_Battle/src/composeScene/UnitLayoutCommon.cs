@@ -34,7 +34,7 @@ namespace composeScene
         /// </summary>
         public override void SetVisibility(bool visible)
         {
-            if (!this.ࢰ)
+            if (!this.IsInitialized)
             {
                 return;
             }
@@ -47,7 +47,7 @@ namespace composeScene
         /// Table ids this layout depends on; 0xa4 must stay in the list because Initialize creates
         /// its object from that entry.
         /// </summary>
-        public override int[] rth
+        public override int[] LODNumbers
         {
             get { return new int[] {0x165, 0x166, 0x167, 0x155, 0x156, 0x157, 0x1c9, 0x1ca, 0x1cb, 0x1cc, 0x1cd, 0x1ce, 0x160, 0x161, 0x162, 0x163, 0x164, 0xa4, 0x58, 0x3f, 0x42}; }
         }

@@ -21,7 +21,7 @@ namespace composeScene
 		private List<int> m_medalAfterId;//交換後のメダルをtableから検索するのに必要
 		private GameObject buttonObj;//Active状態を変更するのに必要
 
-		protected override GameObject m_objBase
+		protected override GameObject InstanceObject
 		{
 			get
 			{
@@ -29,7 +29,7 @@ namespace composeScene
 			}
 		}
 
-		public override int[] Dependencies
+		public override int[] LODNumbers
 		{
 			get
 			{

@@ -27,7 +27,7 @@ namespace composeScene
 
 
 		
-		protected override GameObject currentRootObject
+		protected override GameObject InstanceObject
 		{
 			get
 			{
@@ -36,7 +36,7 @@ namespace composeScene
 		}
 	
 		//RESOURCE
-		public override int[] resourceIds {
+		public override int[] LODNumbers {
 			get {
 				return new int[] {
 					101,
@@ -65,7 +65,7 @@ namespace composeScene
 		public override System.Collections.IEnumerator Initialize()
 		{			   
 			GameObject		rootObject = GameObject.Find( "2DUI" );
-			uiObject = MainFlow.uiparam_manager.CreateObjectFromTable(101);
+			uiObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(101);
 			uiObject.transform.parent = rootObject.transform;
 			
 			RegisterTweenAnimation<UITweener>(uiObject,0, true, true);
@@ -100,7 +100,7 @@ namespace composeScene
 			if (obj != null)
 			{
 				eventNameLabel = obj.GetComponent<UILabel>();
-				MainFlow.uiparam_manager.SettingRodinFont(eventNameLabel.gameObject);
+				AttractInput.AttractUserInput.Singleton.SettingRodinFont(eventNameLabel.gameObject);
 				eventNameLabel.text = string.Empty;
 			}
 
@@ -188,7 +188,7 @@ namespace composeScene
 
 			if( count > 0 )
 			{
-				num = MainFlow.uiparam_manager.NumberNumData( count );
+				num = AttractInput.AttractUserInput.Singleton.NumberNumData( count );
 				UpdateNumberSprite( objNumNewCount, num, "Main_Num02_", "D1" );
 		
 				objFont.SetActive( bOver );
@@ -286,7 +286,7 @@ namespace composeScene
 		//from layout47 のために追加notice_62
 		public void SetCampaign(List<REM_STRUCT_event_data> infoList)
 		{
-			GameObject obj = MainFlow.uiparam_manager.SearchObject(uiObject, "Win_Campaign_Set01");
+			GameObject obj = AttractInput.AttractUserInput.Singleton.SearchObject(uiObject, "Win_Campaign_Set01");
 			
 			if (obj == null)
 			{

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnitIcon;
+using composeScene.UnitIcon;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -20,7 +20,7 @@ namespace composeScene
 		private NumberSet		m_NeedFunds		= null;
 		private int				sellValue		= 0;
 		
-		protected override GameObject currentRootObject
+		protected override GameObject InstanceObject
 		{
 			get
 			{
@@ -30,7 +30,7 @@ namespace composeScene
 	
 
 		//RESOURCE
-		public override int[] resourceIds
+		public override int[] LODNumbers
 		{
 			get
 			{
@@ -60,9 +60,9 @@ namespace composeScene
 			loadList.Add(g_db.UIParam.get_atlasComponent(atlaslbl, 2));
 			loadList.Add(atlaslbl);
 
-			for (int i = 0; i < resourceIds.Length; i++)
+			for (int i = 0; i < LODNumbers.Length; i++)
 			{
-				int id = resourceIds[i];
+				int id = LODNumbers[i];
 				loadList.Add(id);
 			}
 			
@@ -73,9 +73,9 @@ namespace composeScene
 				UITool.UIPRAM_BUNDLETYPE resourcetype = (UITool.UIPRAM_BUNDLETYPE)g_db.UIParam.get_bundleType(uiParamId);
 				// Only bundles not yet loaded are fetched. The atlas material is set on every
 				// pass, whether or not the bundle was already loaded.
-				if (!MainFlow.uiparam_manager.IsLoaded(uiParamId))
+				if (!AttractInput.AttractUserInput.Singleton.IsLoaded(uiParamId))
 				{
-					TBassetBundleHandle ObjectHundle = MainFlow.uiparam_manager.GetUIBundle().AddBundleLoad(uiParamId);
+					TBassetBundleHandle ObjectHundle = AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(uiParamId);
 					//作成前のリソースならロードする
 					yield return StartCoroutine(ObjectHundle.Wait());
 					
@@ -88,9 +88,9 @@ namespace composeScene
 						case UITool.UIPRAM_BUNDLETYPE.TEXTURE:
 							// The texture is copied into the manager's table first, so unloading
 							// the bundle afterward doesn't lose it.
-							Texture2D	bundleTex	= MainFlow.uiparam_manager.GetUIBundle().CreateBundleObjectFromTable(uiParamId) as Texture2D;
-							MainFlow.uiparam_manager.AddTextureList(uiParamId, bundleTex);
-							MainFlow.uiparam_manager.GetUIBundle().BundleObjectUnload(uiParamId);
+							Texture2D	bundleTex	= AttractInput.AttractUserInput.Singleton.GetUIBundle().CreateBundleObjectFromTable(uiParamId) as Texture2D;
+							AttractInput.AttractUserInput.Singleton.AddTextureList(uiParamId, bundleTex);
+							AttractInput.AttractUserInput.Singleton.GetUIBundle().BundleObjectUnload(uiParamId);
 							break;
 						case UITool.UIPRAM_BUNDLETYPE.SHADER:
 							break;
@@ -100,11 +100,11 @@ namespace composeScene
 				if (	 resourcetype == UITool.UIPRAM_BUNDLETYPE.ATLAS
 						|| resourcetype == UITool.UIPRAM_BUNDLETYPE.ATLAS_ADD
 						|| resourcetype == UITool.UIPRAM_BUNDLETYPE.CULLOFF_ATLAS) 
-							MainFlow.uiparam_manager.SetAtlasMaterial(uiParamId, (int)resourcetype);
+							AttractInput.AttractUserInput.Singleton.SetAtlasMaterial(uiParamId, (int)resourcetype);
 			}
 			// Set last, so a loader waiting on isInitialize continues only after every resource is
 			// ready.
-			isInitialize = true;
+			IsLoaded = true;
 		}
 
 		public override IEnumerator Initialize()
@@ -115,7 +115,7 @@ namespace composeScene
 			}
 			
 			GameObject rootObject = GameObject.Find( "2DUI" );
-			uiObject = MainFlow.uiparam_manager.CreateObjectFromTable(178);
+			uiObject = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(178);
 			uiObject.transform.parent = rootObject.transform;
 			//AttachFont
 			AttachFont(uiObject);
@@ -168,7 +168,7 @@ namespace composeScene
 		{
 			base.SetActive( f );
 
-			if( isInitialize == false )	
+			if( IsLoaded == false )	
 			{
 				return;
 			}

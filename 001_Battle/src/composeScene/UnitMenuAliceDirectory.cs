@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnitIcon;
+using composeScene.UnitIcon;
 using System.Collections;
 using System.Collections.Generic;
 using ComposeMgr;
@@ -42,9 +42,9 @@ namespace composeScene
 
 		public override void SetupLayouts()
 		{
-			_layoutOverview				= _objectManager._oContainer;
-			_layoutUnitDetailCtrl		= _objectManager._oUnitDetailCtrl;
-			_unitSelector				= _objectManager._IconSelector;
+			_layoutOverview				= _objectManager.LayoutOverView;
+			_layoutUnitDetailCtrl		= _objectManager.LayoutEventUnitView;
+			_unitSelector				= _objectManager.LayoutIconSelector;
 		}
 		
 		protected override IEnumerator Load()
@@ -59,14 +59,14 @@ namespace composeScene
 			{
 				// Layouts that are already initialized are skipped, so coming back to this menu
 				// doesn't reload them.
-				if( layout.isInitialize == true )	continue;
+				if( layout.IsLoaded == true )	continue;
 				
-				MainFlow.uiparam_manager.Load();
+				AttractInput.AttractUserInput.Singleton.Load();
 				layout.LoadResource();
 				
 				yield return null;
 
-				while( layout.isInitialize == false )	yield return null;
+				while( layout.IsLoaded == false )	yield return null;
 
 				yield return StartCoroutine(layout.Initialize());
 
@@ -87,8 +87,8 @@ namespace composeScene
 		{
 			SetActive( false );
 			
-			MainFlow.uiparam_manager.SetHeaderText(g_db.UIMessageTable.get_header(159));
-			MainFlow.uiparam_manager._isHidePanel	= true;
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(159));
+			AttractInput.AttractUserInput.Singleton._isHidePanel	= true;
 
 			// Waits until the network is idle, so GetDirectory returns the fresh response.
 			UserInfo.Instance.RequestDirectory();
@@ -104,10 +104,10 @@ namespace composeScene
 			_layoutUnitDetailCtrl.SetupDolocy();
 			
 			// Sorting is reset to rarity in normal order every time the menu opens.
-			UnitComposeManager.Instance._sortOrder = UnitComposeManager.CURRENT_SORTORDER.NORMAL;
-			UnitComposeManager.Instance._sortKey = UnitComposeManager.CURRENT_SORT.RARE;
+			UnitComposeManager.Instance.currentSortOrder = UnitComposeManager.CURRENT_SORTORDER.NORMAL;
+			UnitComposeManager.Instance.currentSortType = UnitComposeManager.CURRENT_SORT.RARE;
 			
-			while( _unitSelector.isInitialize == false )	yield return null;
+			while( _unitSelector.IsLoaded == false )	yield return null;
 			
 			_unitSelector.SetVisibility( true );
 			
@@ -138,7 +138,7 @@ namespace composeScene
 			
 			menuPhase = Phase.SHOW_OVERVIEW;
 
-			MainFlow.uiparam_manager._isHidePanel	= false;
+			AttractInput.AttractUserInput.Singleton._isHidePanel	= false;
 			
 			StartRequest();
 		}
@@ -187,7 +187,7 @@ namespace composeScene
 					// once.
 					if( NetworkManager.instance.IsRunning() == false )	
 					{
-						MainFlow.uiparam_manager.InitHeaderInfo();
+						AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 
 						_layoutOverview.SetVisibility(true);
 						_layoutUnitDetailCtrl.SetVisibility(true);
@@ -237,42 +237,42 @@ namespace composeScene
 		{	
 			UnitIcon.DATA	item	= UnitIcon.DATA.CreateFromDirectoryData( index );
 				
-			item.iconType	= IconSelectorType.UNIT_OVERVIEW;
+			item.IconSelectorType	= IconSelectorType.UNIT_OVERVIEW;
 			item.anim		= true;						//アニメ
 
 			// Status 1 shows the icon lit. Status 2 shows it dark but still opens detail. Any
 			// other status is a placeholder with no level, no type and no detail.
-			switch( item.status )
+			switch( item.directoryOpenState )
 			{
 				case 1:	
 				{
 					item.disable	= false;
-					item.statusIcon	= IconStatus.FREE;
-					item.selectType	= IconSelectedType.NOT_SELECTED;
-					item.showDetail	= CreateUnitDetail;
-					item.unitType	= g_db.UnitParam.get_type( item.unitId );
+					item.IconStatus	= IconStatus.FREE;
+					item.IconSelectedType	= IconSelectedType.NOT_SELECTED;
+					item.ShowDatailType	= CreateUnitDetail;
+					item.Type	= g_db.UnitParam.get_type( item.unitId );
 					break;
 				}
 					
 				case 2:	
 				{
 					item.disable	= true;					//Tureだと真っ暗
-					item.statusIcon	= IconStatus.FREE;
-					item.selectType	= IconSelectedType.NOT_SELECTED;
-					item.showDetail	= CreateUnitDetail;
-					item.unitType	= g_db.UnitParam.get_type( item.unitId );
+					item.IconStatus	= IconStatus.FREE;
+					item.IconSelectedType	= IconSelectedType.NOT_SELECTED;
+					item.ShowDatailType	= CreateUnitDetail;
+					item.Type	= g_db.UnitParam.get_type( item.unitId );
 					break;
 				}
 					
 				default:	
 				{
 					item.disable	= true;
-					item.statusIcon	= IconStatus.PASSIVE;
-					item.selectType	= IconSelectedType.NOT_SELECTED;
+					item.IconStatus	= IconStatus.PASSIVE;
+					item.IconSelectedType	= IconSelectedType.NOT_SELECTED;
 					item.noLevel	= true;						//Lv非表示
 					// nodata returns false, so tapping a placeholder opens nothing.
-					item.showDetail	= nodata;						//情報なし
-					item.unitType	= 0;							//タイプなし
+					item.ShowDatailType	= nodata;						//情報なし
+					item.Type	= 0;							//タイプなし
 
 					break;
 				}
@@ -347,7 +347,7 @@ namespace composeScene
 			{
 				_unitSelector.ResetDetailControl();
 
-				MainFlow.uiparam_manager._isHidePanel	= true;
+				AttractInput.AttractUserInput.Singleton._isHidePanel	= true;
 				
 				menuPhase = Phase.SHOW_DETAIL;
 
@@ -365,7 +365,7 @@ namespace composeScene
 			
 			menuPhase = Phase.SHOW_OVERVIEW;
 			
-			MainFlow.uiparam_manager._isHidePanel	= false;
+			AttractInput.AttractUserInput.Singleton._isHidePanel	= false;
 			
 			_unitDetail = null;
 			
@@ -399,9 +399,9 @@ namespace composeScene
 
 				// _isHidePanel set means a fade-out has already started, so a second press is
 				// ignored.
-				if( MainFlow.uiparam_manager._isHidePanel == true )	return;
+				if( AttractInput.AttractUserInput.Singleton._isHidePanel == true )	return;
 				
-				MainFlow.uiparam_manager._isHidePanel	= true;
+				AttractInput.AttractUserInput.Singleton._isHidePanel	= true;
 				
 				StartFadeOut();
 			}

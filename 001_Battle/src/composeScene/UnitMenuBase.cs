@@ -114,7 +114,7 @@ namespace composeScene
 							_systemPhase = SystemPhase.MAIN;
 							// Clears the flag that CreateUnitDetail sets, so input is handled
 							// again once the fade-in has finished.
-							AttractInput.AttractUserInput.Singleton.ࣉ = false;
+							AttractInput.AttractUserInput.Singleton.IsInput = false;
 						}
 						break;
 					}
@@ -355,7 +355,7 @@ namespace composeScene
 			{
 				return CreateUnitDetailForDirectory(ComposeMgr.UnitComposeManager.Instance.GetCurrentTouchUnitId());
 			}
-			AttractInput.AttractUserInput.Singleton.ࣉ = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 
 			GameObject obj = new GameObject();
 
@@ -387,7 +387,7 @@ namespace composeScene
 			int openState = UserInfo.Instance.GetDirectoryOpenStateFromUnitId(unitId);
 			// Only an open state of 2 is passed as true to the last argument of SetCurrentTouch.
 			ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(0, unitId, 0, true, openState == 2);
-			AttractInput.AttractUserInput.Singleton.ࣉ = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 
 			GameObject obj = new GameObject();
 
@@ -414,7 +414,7 @@ namespace composeScene
 
 			_objectManager.RepairBackup();
 
-			AttractInput.AttractUserInput.Singleton.ࣉ = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 
 			_unitDetail = null;
 

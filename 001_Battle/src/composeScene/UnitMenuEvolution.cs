@@ -91,9 +91,9 @@ namespace composeScene
 		
 		public override void SetupLayouts()
 		{
-			_layoutNowUnit = _objectManager._layout_evolution;
-			_layoutHaveUnitList = _objectManager._layout_iconSelector;
-			_layoutEffect = _objectManager._layout_effect;
+			_layoutNowUnit = _objectManager.LayoutEvolution;
+			_layoutHaveUnitList = _objectManager.LayoutIconSelector;
+			_layoutEffect = _objectManager.LayoutEvolutionEffect;
 		}
 		
 		protected override IEnumerator Load()
@@ -107,7 +107,7 @@ namespace composeScene
 			// not load them again.
 			foreach (UnitLayoutBase layout in layouts)
 			{
-				if (layout.isInitialized == true)
+				if (layout.IsLoaded == true)
 				{
 					continue;
 				}
@@ -120,7 +120,7 @@ namespace composeScene
 				// Waits one frame after LoadResource before polling isInitialized.
 				yield return null;
 				
-				while (layout.isInitialized == false)
+				while (layout.IsLoaded == false)
 				{
 					yield return null;
 				}
@@ -227,7 +227,7 @@ namespace composeScene
 				this.SetActive(true);
 			}
 			
-			AttractInput.AttractUserInput.Singleton.isBusy = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 		
 		protected override void Main()
@@ -239,7 +239,7 @@ namespace composeScene
 			case Phase.RETURN_DETAIL:
 				NetworkManager.instance.StartRequest();
 				
-				AttractInput.AttractUserInput.Singleton.isBusy = true;
+				AttractInput.AttractUserInput.Singleton.IsInput = true;
 				
 				_phase = Phase.REQUEST_UNIT_LIST;
 				break;
@@ -258,7 +258,7 @@ namespace composeScene
 					_layoutHaveUnitList.SetEvolutionCount(_prevHaveUnitIconCount);
 					_layoutHaveUnitList.SetSelectedIconCallback(CallbackSelectedActiveIcon);
 					
-					AttractInput.AttractUserInput.Singleton.isBusy = false;
+					AttractInput.AttractUserInput.Singleton.IsInput = false;
 					
 					this.SetActive(true);
 					
@@ -267,7 +267,7 @@ namespace composeScene
 				break;
 			
 			case Phase.TUTORIAL:
-				if (Tutorial.OutGameTutorialSystem.instance.inTutorial == false)
+				if (Tutorial.OutGameTutorialSystem.instance.isRunning == false)
 				{
 					_phase = Phase.SELECT_UNIT;
 					Tutorial.OutGameTutorialSystem.EnableCommonBottun(true);
@@ -373,18 +373,18 @@ namespace composeScene
 			UnitIcon.DATA master = UnitIcon.DATA.CreateFromUnitData(uniqueId);
 			
 			master.hasLongTapCallback = true;
-			master.callbackLongTap = CreateUnitDetail;
+			master.ShowDatailType = CreateUnitDetail;
 			
 			bool isActive = IsLimitedUnitLevel(uniqueId, master.unitId);
 			isActive &= Layout.Evolution.IsOverCostMaterials(master.unitId);
 			isActive &= IsCostOverElixir(master.unitId);
 			master.active = master.hasLongTapCallback && isActive;
 			
-			master.selectorType = IconSelectorType.EVOLUTION;
+			master.IconSelectorType = IconSelectorType.EVOLUTION;
 			
 			// Since hasLongTapCallback is always true here, every icon is typed PASSIVE.
-			master.type = master.hasLongTapCallback ? IconStatus.PASSIVE : IconStatus.ACTIVE;
-			master.state = master.uniqueId == _baseUniqueId ? IconSelectedType.SELECTED : IconSelectedType.NOT_SELECTED;
+			master.type = master.hasLongTapCallback ? IconStatus.PASSIVE : IconStatus.FREE;
+			master.IconSelectedType = master.uniqueId == _baseUniqueId ? IconSelectedType.SELECTED : IconSelectedType.NOT_SELECTED;
 
 			if (master.hasLongTapCallback)
 			{
@@ -431,7 +431,7 @@ namespace composeScene
 					
 					_layoutHaveUnitList.SetSelectedElement(_baseUniqueId, false);
 					
-					data.state = IconSelectedType.NOT_SELECTED;
+					data.IconSelectedType = IconSelectedType.NOT_SELECTED;
 					_layoutHaveUnitList.SetMasterData(ref data);
 				}
 				
@@ -491,12 +491,12 @@ namespace composeScene
 			NetworkManager.instance.StartRequest();
 			
 			// The effect resources load while the request is in flight.
-			if (!_layoutEffect.isInitialized)
+			if (!_layoutEffect.IsLoaded)
 			{
 				_layoutEffect.LoadResource();
 			}
 			
-			AttractInput.AttractUserInput.Singleton.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			
 			_phase = Phase.REQUEST_EVOL;
 		}
@@ -514,17 +514,17 @@ namespace composeScene
 		private IEnumerator ShowEffect(UnitDataInfo.UnitClassData data)
 		{
 			// When the effect is not ready, waits one frame and then runs Initialize itself.
-			if (_layoutEffect.isInitialized == false)
+			if (_layoutEffect.IsLoaded == false)
 			{
 				yield return null;
 			}
 			
-			if (_layoutEffect.isInitialized == false)
+			if (_layoutEffect.IsLoaded == false)
 			{
 				yield return StartCoroutine(_layoutEffect.Initialize());
 			}
 			
-			ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(data.touchType, data.unitId, 0, false, true);
+			ComposeMgr.UnitComposeManager.Instance.SetCurrentTouch(data.UniqueUnitId, data.UnitId, 0, false, true);
 			
 			_layoutNowUnit.SetVisibility(false);
 			_layoutHaveUnitList.SetVisibility(false);
@@ -707,7 +707,7 @@ namespace composeScene
 				return;
 			}
 			
-			if (AttractInput.AttractUserInput.Singleton.isBusy)
+			if (AttractInput.AttractUserInput.Singleton.IsInput)
 			{
 				return;
 			}
@@ -719,7 +719,7 @@ namespace composeScene
 				return;
 			}
 			
-			AttractInput.AttractUserInput.Singleton.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			
 			StartFadeOut();
 		}

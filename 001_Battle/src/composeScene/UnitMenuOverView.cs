@@ -27,9 +27,9 @@ namespace composeScene
 		
 		public override void SetupLayouts()
 		{
-			_layoutDetail = _objectManager._layout_char;
-			_layoutEvent = _objectManager._layout_charEvent;
-			_layoutIcon = _objectManager._layout_iconSelector;
+			_layoutDetail = _objectManager.LayoutOverView;
+			_layoutEvent = _objectManager.LayoutEventUnitView;
+			_layoutIcon = _objectManager.LayoutIconSelector;
 		}
 		
 		protected override IEnumerator Load()
@@ -42,7 +42,7 @@ namespace composeScene
 			
 			foreach (UnitLayoutBase layout in layouts)
 			{
-				if (layout.isInitialized == true)
+				if (layout.IsLoaded == true)
 				{
 					continue;
 				}
@@ -53,7 +53,7 @@ namespace composeScene
 				
 				yield return null;
 				
-				while (layout.isInitialized == false)
+				while (layout.IsLoaded == false)
 				{
 					yield return null;
 				}
@@ -153,8 +153,8 @@ namespace composeScene
 			// After a detail view, the unit list is fetched again because the detail screen may
 			// have changed units.
 			case Phase.RETURN_DETAIL:
-				TBsingletonMonoBehaviour<UserInfo>.instance.UpdateUnitList();
-				TBsingletonMonoBehaviour<UserInfo>.instance.RequestUnitList();
+				TBsingletonMonoBehaviour<UserInfo>.Instance.UpdateUnitList();
+				TBsingletonMonoBehaviour<UserInfo>.Instance.RequestUnitList();
 				NetworkManager.instance.StartRequest();
 				
 				_phase = Phase.REQUEST_UNIT_LIST;
@@ -210,14 +210,14 @@ namespace composeScene
 			UnitIcon.DATA master = UnitIcon.DATA.CreateFromUnitData(uniqueId);
 			
 			master.hasLongTapCallback = true;
-			master.callbackLongTap = CreateUnitDetail;
+			master.ShowDatailType = CreateUnitDetail;
 			
-			master.selectorType = IconSelectorType.UNIT_OVERVIEW;
+			master.IconSelectorType = IconSelectorType.UNIT_OVERVIEW;
 			
 			// hasLongTapCallback is always true here, so every icon is PASSIVE and tapping only
 			// opens details.
-			master.type = master.hasLongTapCallback ? IconStatus.PASSIVE : IconStatus.ACTIVE;
-			master.state = IconSelectedType.NOT_SELECTED;
+			master.type = master.hasLongTapCallback ? IconStatus.PASSIVE : IconStatus.FREE;
+			master.IconSelectedType = IconSelectedType.NOT_SELECTED;
 						
 			return master;
 		}	
@@ -270,7 +270,7 @@ namespace composeScene
 				return;
 			}
 
-			if (AttractInput.AttractUserInput.Singleton.isBusy)
+			if (AttractInput.AttractUserInput.Singleton.IsInput)
 			{
 				return;
 			}
@@ -280,7 +280,7 @@ namespace composeScene
 				return;
 			}
 			
-			AttractInput.AttractUserInput.Singleton.isBusy = true;
+			AttractInput.AttractUserInput.Singleton.IsInput = true;
 			
 			StartFadeOut();
 		}

@@ -45,24 +45,24 @@ namespace composeScene
 		
 		
 		public override void SetupLayouts(){
-			_layout = _objectManager.layout_showMedals;
+			_layout = _objectManager.LayoutShowMedals;
 		}
 		
 		
 		protected override IEnumerator Load(){
 			UnitLayoutBase[] layouts = new UnitLayoutBase[]{
-				_objectManager.layout_showMedals,
-				_objectManager.layout_dlgConfirmMedals,
+				_objectManager.LayoutShowMedals,
+				_objectManager.LayoutConfirmMedalsDialog,
 			};
 			// Layouts already loaded are skipped, so reopening the screen does not load them
 			// again.
 			foreach (var layout in layouts){
-				if (layout.isLoadCompleted) continue;
+				if (layout.IsLoaded) continue;
 				
 				AttractInput.AttractUserInput.Singleton.Load();
 				layout.LoadResource();
 				yield return null;
-				while (! layout.isLoadCompleted){
+				while (! layout.IsLoaded){
 					yield return null;
 				}
 				yield return StartCoroutine(layout.Initialize());
@@ -79,7 +79,7 @@ namespace composeScene
 			// リスト初期化
 			n_medalStock.Clear();
 			
-			_layout = _objectManager.layout_showMedals;
+			_layout = _objectManager.LayoutShowMedals;
 			
 			// 名前のリスト作成
 			for (int i = 0; i <= T_NAME_INDEX; i++){
@@ -129,7 +129,7 @@ namespace composeScene
 		protected override void PostFadeIn (){
 			base.PostFadeIn();
 			SetActive(true);
-			AttractInput.AttractUserInput.Singleton.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 	
 		protected override void Main (){
@@ -168,8 +168,8 @@ namespace composeScene
 		
 		protected override void OnClickReturn (){
 			if(!IsActive())		return;
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
-			AttractInput.AttractUserInput.Singleton.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true) return ;
+			AttractInput.AttractUserInput.Singleton.IsInput = true ;
 			
 			StartFadeOut() ;
 		}
@@ -177,8 +177,8 @@ namespace composeScene
 		// convert Button Yes
 		private void convertButtonY(){
 			// 処理に重なりがあったら加える処理を行わない
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
-			AttractInput.AttractUserInput.Singleton.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true) return ;
+			AttractInput.AttractUserInput.Singleton.IsInput = true ;
 			if(_phase != Phase.NONE){
 				return;
 			}
@@ -198,7 +198,7 @@ namespace composeScene
 			else{
 				// ×エラーリアクション
 				_layout.CreateErrorDialog(delegate(){
-					AttractInput.AttractUserInput.Singleton.InputHold = false;
+					AttractInput.AttractUserInput.Singleton.IsInput = false;
 					SetActive(true);
 				});
 				_dlgCM.FrameOut();
@@ -233,7 +233,7 @@ namespace composeScene
 		// convert Button No
 		private void convertButtonN(){
 			// 処理に重なりがあったら加える処理を行わない
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true) return ;
 			
 			_dlgCM.SetOtherButtonActive(true);
 			_layout.ReSetButtonEffect(n_medalStock);
@@ -249,8 +249,8 @@ namespace composeScene
 		private void convertMedal(GameObject _go){
 			// 処理に重なりがあったら加える処理を行わない
 			if(!IsActive()) return ;
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true) return ;
-			AttractInput.AttractUserInput.Singleton.InputHold = true ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true) return ;
+			AttractInput.AttractUserInput.Singleton.IsInput = true ;
 			// The button named "Btn_Medal_3" gives _index 2; a name without a number after the
 			// prefix throws a FormatException.
 			_index				= int.Parse(_go.gameObject.name.Replace("Btn_Medal_", string.Empty)) - 1;
@@ -260,8 +260,8 @@ namespace composeScene
 			
 			// マメット数が上限を超えなかったら通信
 			if(n_medalStock[_targetItemNum] + _addCount <= _limitCount){
-				_dlgCM = _objectManager.layout_dlgConfirmMedals;
-				AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1.0f, 0.7f, "FADE_SCREEN");
+				_dlgCM = _objectManager.LayoutConfirmMedalsDialog;
+				AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.7f, "FADE_SCREEN");
 				
 				_dlgCM.SetVisibility(true);
 
@@ -270,7 +270,7 @@ namespace composeScene
 			else{
 				// ×エラーリアクション　「これ以上できません」
 				_layout.CreateErrorDialog(delegate(){
-					AttractInput.AttractUserInput.Singleton.InputHold = false;
+					AttractInput.AttractUserInput.Singleton.IsInput = false;
 					SetActive(true);
 				});
 			}
@@ -279,7 +279,7 @@ namespace composeScene
 			// on.
 			SetActive(false);
 			// The hold is released at once so the dialog's own buttons can take input.
-			AttractInput.AttractUserInput.Singleton.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 		}
 		
 		// マメット交換リクエスト
@@ -294,7 +294,7 @@ namespace composeScene
 				yield return null;
 			}
 			// Runs whether the request succeeded or failed, so the screen never stays locked.
-			AttractInput.AttractUserInput.Singleton.InputHold = false;	
+			AttractInput.AttractUserInput.Singleton.IsInput = false;	
 			
 			_dlgCM.FrameOut();
 			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");

@@ -14,7 +14,7 @@ namespace composeScene
 		
 		
 		public override void SetupLayouts(){
-			_layout = _objectManager.layout_top;
+			_layout = _objectManager.LayoutTop;
 		}
 		
 		
@@ -23,13 +23,13 @@ namespace composeScene
 				_layout,
 			};
 			foreach (var layout in _layouts){
-				if (layout.isLoadCompleted) continue;
+				if (layout.IsLoaded) continue;
 				
 				AttractInput.AttractUserInput.Singleton.Load();
 				layout.isLoading = true;
 				layout.LoadResource();
 				yield return null;
-				while (! layout.isLoadCompleted){
+				while (! layout.IsLoaded){
 					yield return null;
 				}
 				yield return StartCoroutine(layout.Initialize());
@@ -46,7 +46,7 @@ namespace composeScene
 			
 			// Objects left by the previous submenu are cleared before this layout is shown.
 			_objectManager.AllCleanObject();
-			_layout.SetCampaign(_sceneManager.OpenCampaign);
+			_layout.SetCampaign(_sceneManager.getEvent);
 			
 			_layout.SetCallback(SelectedItem);
 			_layout.SetVisibility(true);
@@ -73,7 +73,7 @@ namespace composeScene
 		
 		protected override void PostFadeIn (){
 			_layout.SetActive(true);
-			AttractInput.AttractUserInput.Singleton.InputHold = false;
+			AttractInput.AttractUserInput.Singleton.IsInput = false;
 			SetActive(true);
 		}
 		
@@ -131,7 +131,7 @@ namespace composeScene
 		}
 		
 		private void SelectedItem(int index){
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true)	return ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true)	return ;
 			// Presses count only in the MAIN phase, so a press during fade-in or fade-out is
 			// ignored.
 			if(_systemPhase != SystemPhase.MAIN)												return ;
@@ -157,12 +157,12 @@ namespace composeScene
 		}
 		
 		protected override void OnClickReturn (){
-			if(AttractInput.AttractUserInput.Singleton.InputHold == true)	return ;
+			if(AttractInput.AttractUserInput.Singleton.IsInput == true)	return ;
 			if(_systemPhase != SystemPhase.MAIN)												return ;
 			
 			// The hold is set before fade-out so other presses are dropped while leaving; since
 			// _menu_id stays -1, Finish goes to "Mypage".
-			AttractInput.AttractUserInput.Singleton.InputHold = true ;
+			AttractInput.AttractUserInput.Singleton.IsInput = true ;
 			_layout.SetActive(false);
 			
 			// 1つ前のメニューに戻る

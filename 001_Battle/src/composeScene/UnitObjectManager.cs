@@ -309,7 +309,7 @@ public class UnitObjectManager : MonoBehaviour
             
             // Waits frame by frame until the panel reports loaded; a panel that never loads stalls
             // setup forever and isSetupCompleted stays false.
-            while( _layouts[i].isLoaded == false )
+            while( _layouts[i].IsLoaded == false )
                 yield return null;
             
             yield return StartCoroutine( _layouts[i].Initialize() );
@@ -329,7 +329,7 @@ public class UnitObjectManager : MonoBehaviour
         for (int i = (int)LayoutType.TOP; i < max; ++i)
         {
             // Null and not-yet-loaded panels are skipped here, unlike the backup loops.
-            if (_layouts[i] == null || _layouts[i].isLoaded == false) continue;
+            if (_layouts[i] == null || _layouts[i].IsLoaded == false) continue;
 
             _layouts[i].SetVisibility(false);
             _layouts[i].SetActive(false);

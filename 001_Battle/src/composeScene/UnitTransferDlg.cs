@@ -32,8 +32,8 @@ namespace composeScene
         private float elapsedTime = IconTransferTime;
         private const float IconTransferTime = 3.0f;
 
-        protected override GameObject layoutObj { get { return _dlgObj; } }
-		public override int[] AssetBundleResouceIDs{
+        protected override GameObject InstanceObject { get { return _dlgObj; } }
+		public override int[] LODNumbers{
 			get{
 				return new int[]{
 					95

@@ -417,8 +417,8 @@ namespace selectSupportScene
 			// Move is compared inline rather than through a Check helper. Its direction is
 			// hardcoded to descending, and isDesc is set only after this step for the
 			// tie-breakers.
-			int a_num = g_db.UnitParam.get_moveValue(a.leader.unitId);
-			int b_num = g_db.UnitParam.get_moveValue(b.leader.unitId);
+			int a_num = g_db.UnitParam.get_moveValue(a.leader.UnitId);
+			int b_num = g_db.UnitParam.get_moveValue(b.leader.UnitId);
 			if ( b_num.CompareTo(a_num) != 0 ) {
 				return(b_num.CompareTo(a_num));
 			}
@@ -452,8 +452,8 @@ namespace selectSupportScene
 		protected static int SortByMove_Asc(REM_STRUCT_other_user a, REM_STRUCT_other_user b)
 		{
 			// The ascending counterpart compares a against b, so lower move values come first.
-			int a_num = g_db.UnitParam.get_moveValue(a.leader.unitId);
-			int b_num = g_db.UnitParam.get_moveValue(b.leader.unitId);
+			int a_num = g_db.UnitParam.get_moveValue(a.leader.UnitId);
+			int b_num = g_db.UnitParam.get_moveValue(b.leader.UnitId);
 			if ( a_num.CompareTo(b_num) != 0 ) {
 				return(a_num.CompareTo(b_num));
 			}
@@ -690,8 +690,8 @@ namespace selectSupportScene
 		{
 			// Displayed ATK is the growth value at the current level plus the leader's param_atk
 			// bonus. For example, growth 120 plus bonus 15 compares as 135.
-			int a_num = UnitDataCalculation.CalcViewAtkValueGrowthParam(a.leader.unitId, a.leader.level) + a.leader.param_atk;
-			int b_num = UnitDataCalculation.CalcViewAtkValueGrowthParam(b.leader.unitId, b.leader.level) + b.leader.param_atk;
+			int a_num = UnitDataCalculation.CalcViewAtkValueGrowthParam(a.leader.UnitId, a.leader.Level) + a.leader.ATKBonus;
+			int b_num = UnitDataCalculation.CalcViewAtkValueGrowthParam(b.leader.UnitId, b.leader.Level) + b.leader.ATKBonus;
 
 			if (isDesc) {
 				return(b_num.CompareTo (a_num));
@@ -711,9 +711,9 @@ namespace selectSupportScene
 		{
 			// Units are ordered by the composeOrder weight of their type, not by the raw type id.
 			// Two types that share a weight tie here.
-			int a_type = g_db.UnitParam.get_type (a.leader.unitId);
+			int a_type = g_db.UnitParam.get_type (a.leader.UnitId);
 			int a_weight = g_db.UnitType.get_composeOrder (a_type);
-			int b_type = g_db.UnitParam.get_type (b.leader.unitId);
+			int b_type = g_db.UnitParam.get_type (b.leader.UnitId);
 			int b_weight = g_db.UnitType.get_composeOrder (b_type);
 			
 			if (isDesc) {
@@ -734,8 +734,8 @@ namespace selectSupportScene
 		{
 			// Only weapon slot 0 is compared. Ordering uses the weapon's sortOrder rather than its
 			// id.
-			int a_type = g_db.UnitParam.get_weapons (a.leader.unitId, 0); //0:メイン
-			int b_type = g_db.UnitParam.get_weapons (b.leader.unitId, 0); //0:メイン
+			int a_type = g_db.UnitParam.get_weapons (a.leader.UnitId, 0); //0:メイン
+			int b_type = g_db.UnitParam.get_weapons (b.leader.UnitId, 0); //0:メイン
 			int a_weight = g_db.WeaponParam.get_sortOrder (a_type);
 			int b_weight = g_db.WeaponParam.get_sortOrder (b_type);
 			
@@ -757,8 +757,8 @@ namespace selectSupportScene
 		{
 			// The directory number is looked up through the UserInfo singleton, so that instance
 			// has to be available whenever a sort runs.
-			int a_type = UserInfo.Instance.GetDirectoryNo (a.leader.unitId);		
-			int b_type = UserInfo.Instance.GetDirectoryNo (b.leader.unitId);
+			int a_type = UserInfo.Instance.GetDirectoryNo (a.leader.UnitId);		
+			int b_type = UserInfo.Instance.GetDirectoryNo (b.leader.UnitId);
 			
 			if (isDesc) {
 				return(b_type.CompareTo (a_type));
@@ -777,9 +777,9 @@ namespace selectSupportScene
 		private static int CheckLv(REM_STRUCT_other_user a, REM_STRUCT_other_user b, bool isDesc)
 		{
 			if (isDesc) {
-				return(b.leader.level.CompareTo (a.leader.level));
+				return(b.leader.Level.CompareTo (a.leader.Level));
 			}
-			return(a.leader.level.CompareTo (b.leader.level));
+			return(a.leader.Level.CompareTo (b.leader.Level));
 		}
 		
 		/// <summary>
@@ -792,8 +792,8 @@ namespace selectSupportScene
 		private static int CheckCharisma(REM_STRUCT_other_user a, REM_STRUCT_other_user b, bool isDesc)
 		{
 			// Star is the last key in every stat chain it appears in.
-			int a_num = a.leader.star;
-			int b_num = b.leader.star;
+			int a_num = a.leader.Charisma;
+			int b_num = b.leader.Charisma;
 			
 			if (isDesc) {
 				return(b_num.CompareTo (a_num));
@@ -812,8 +812,8 @@ namespace selectSupportScene
 		{
 			// HP is the growth value at the current level plus param_hp. For example, growth 900
 			// plus bonus 40 compares as 940.
-			int a_num = UnitDataCalculation.CalcHpGrowthParam(a.leader.unitId, a.leader.level) + a.leader.param_hp;
-			int b_num = UnitDataCalculation.CalcHpGrowthParam(b.leader.unitId, b.leader.level) + b.leader.param_hp;
+			int a_num = UnitDataCalculation.CalcHpGrowthParam(a.leader.UnitId, a.leader.Level) + a.leader.HPBonus;
+			int b_num = UnitDataCalculation.CalcHpGrowthParam(b.leader.UnitId, b.leader.Level) + b.leader.HPBonus;
 
 			if (isDesc) {
 				return(b_num.CompareTo (a_num));
@@ -865,8 +865,8 @@ namespace selectSupportScene
 		{
 			// Rarity is read from the unit master data by unitId, so two copies of one unit always
 			// tie here.
-			int a_num = g_db.UnitParam.get_rarity(a.leader.unitId);		
-			int b_num = g_db.UnitParam.get_rarity(b.leader.unitId);		
+			int a_num = g_db.UnitParam.get_rarity(a.leader.UnitId);		
+			int b_num = g_db.UnitParam.get_rarity(b.leader.UnitId);		
 			
 			if (isDesc) {
 				return(b_num.CompareTo (a_num));

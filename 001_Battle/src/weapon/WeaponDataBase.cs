@@ -70,6 +70,9 @@ namespace weapon
         bool hasBlockedRange = false;
         public bool HasBlockedRange { get{ return hasBlockedRange; } private set{ hasBlockedRange = value; } }
 
+        // True when the range level has at least one cell that hits (a map value above 0).
+        public bool isValid { get { if (_atkRange0xMAP == null) return false; foreach (int v in _atkRange0xMAP) if (v > 0) return true; return false; } }
+
         public void Initialize(UnitAttackManager.ATKOBJDATA atkObjData, int teamId, int weaponAtkRangeParamLabel, int attackType, int gunEmission, int emissionSlot)
         {
             _atkObjData = atkObjData;

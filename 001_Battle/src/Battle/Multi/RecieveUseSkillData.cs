@@ -36,10 +36,10 @@ namespace Battle.Multi
 						moveUnitData[i] = new MoveUnitData( data );
 
 						//スキルを使用したユニットの座標はスキル発動後の座標を使用する
-						if( moveUnitData[i].registerId == registerId )
+						if( moveUnitData[i].reinforceId == registerId )
 						{
-							currentGridX = moveUnitData[i].currentGridX;
-							currentGridY = moveUnitData[i].currentGridY;
+							currentGridX = moveUnitData[i].posIndexX;
+							currentGridY = moveUnitData[i].posIndexZ;
 						}
 					}
 				}

@@ -40,9 +40,9 @@ namespace Battle.Multi
 		/// <returns>The object.</returns>
 		public static SystemMessageView CreateObject()
 		{
-			if( UIMgr.BattleUIManager.Instance_Fast.INGameUIResident2() )
+			if( UIMgr.BattleUIManager.Instance.INGameUIResident2() )
 			{
-				GameObject pObj = UIMgr.BattleUIManager.Instance_Fast.SearchInGameUI( 323 );
+				GameObject pObj = UIMgr.BattleUIManager.Instance.SearchInGameUI( 323 );
 
 				if( pObj == null )
 					return null;
@@ -109,7 +109,7 @@ namespace Battle.Multi
 
 			_srcMessageObject = pObject.AddComponent<MessageObject>();
 
-			UIMgr.BattleUIManager.Instance_Fast.SettingRodinFont( gameObject );
+			UIMgr.BattleUIManager.Instance.SettingRodinFont( gameObject );
 
 			Initialize( BattleDataInfo.InitBattleDataInfo.Mode );
 			

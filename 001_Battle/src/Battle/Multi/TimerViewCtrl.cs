@@ -29,7 +29,7 @@ namespace Battle.Multi
 
 		public static TimerViewCtrl CreateObject( float time, Action callback, bool play = true )
 		{
-			GameObject timer_res = UIMgr.BattleUIManager.Instance_Fast.SearchInGameUI( "Multi_Timer_Set01" );
+			GameObject timer_res = UIMgr.BattleUIManager.Instance.SearchInGameUI( "Multi_Timer_Set01" );
 			GameObject parent    = GameObject.Find( "2DUI/dlgPanel" );
 
 			GameObject timer_new = UnityEngine.Object.Instantiate( timer_res ) as GameObject;
@@ -58,7 +58,7 @@ namespace Battle.Multi
 			for( int i = 0; i < TIME_OBJECT_NUMBER; ++i )
 				_srcObjectTimeList[ i ] = SearchObject( gameObject, TIMEMNUM_NAME_TABLE[ i ] );
 
-			UIMgr.BattleUIManager.Instance_Fast.SettingRodinFont( gameObject );
+			UIMgr.BattleUIManager.Instance.SettingRodinFont( gameObject );
 			
 			_updateInitialized = true;
 		}
@@ -105,7 +105,7 @@ namespace Battle.Multi
 		public void SetTimeValue( int time )
 		{
 			// An empty result is treated as a single 0 digit, and any missing digits show as 0.
-			int[] ary = UIMgr.BattleUIManager.Instance_Fast.NumberNumData( time );
+			int[] ary = UIMgr.BattleUIManager.Instance.NumberNumData( time );
 
 			if( ary.Length == 0 )
 				ary = new int[1];

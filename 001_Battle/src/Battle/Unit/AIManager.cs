@@ -28,7 +28,7 @@ namespace Battle.Unit
 
         private IEnumerator Start()
         {
-            this.isReady = true;
+            this.initialized = true;
             yield break;
         }
 
@@ -84,7 +84,7 @@ namespace Battle.Unit
                 unit = targetList[i];
                 // Unlike the move step, this loop does not check for null entries, so the list
                 // must hold no nulls.
-                if (!unit.isAlive || !unit.isSkillEnabled || unit.SkillTurn() != 0 || accessor.skillLimitCounter.IsOverLimitCount(unit.skillType))
+                if (!unit.isAlive || !unit.isSkillEnabled || unit.SkillTurn() != 0 || accessor.SkillCounts.IsOverLimitCount(unit.skillType))
                 {
                     continue;
                 }
@@ -160,12 +160,12 @@ namespace Battle.Unit
                         }
                     }
                     target.SetActiveSkill();
-                    TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.instance.SetSkillRunUnit(target.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
+                    TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.SetSkillRunUnit(target.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
                     this.isRunningSkill = true;
                     PhaseStarter.StartPhase(Infomation.PhaseID.SKILL, accessor, Infomation.PhaseID.NONE);
                     // Waits until the skill scene reports it has finished, so the next unit never
                     // starts a skill while one is still playing.
-                    while (TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.instance.IsSkillSceneRun())
+                    while (TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.IsSkillSceneRun())
                     {
                         yield return null;
                     }
@@ -174,15 +174,15 @@ namespace Battle.Unit
                     yield break;
             }
 
-            RESULT_POS_AND_COUNT result = RESULT_POS_AND_COUNT.empty;
+            RESULT_POS_AND_COUNT result = RESULT_POS_AND_COUNT.FAILED;
             // The callback replaces the empty result only when the skill AI reports a position; if
             // it never fires, isFound stays false and the skill is skipped.
             target.ai.StartRunSkillAI(accessor, r => result = new RESULT_POS_AND_COUNT(ref r));
-            while (!target.ai.isSkillAIFinished)
+            while (!target.ai.isConfirmSkillAI)
             {
                 yield return null;
             }
-            if (!result.isFound)
+            if (!result.bCheck)
             {
                 this.isRunningSkill = false;
                 accessor.unitUniqueIdAsSkillRun = 0;
@@ -195,10 +195,10 @@ namespace Battle.Unit
                 yield return null;
             }
             target.SetActiveSkill();
-            TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.instance.SetSkillRunUnit(target.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
+            TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.SetSkillRunUnit(target.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
             this.isRunningSkill = true;
             PhaseStarter.StartPhase(Infomation.PhaseID.SKILL, accessor, Infomation.PhaseID.NONE);
-            while (TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.instance.IsSkillSceneRun())
+            while (TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.IsSkillSceneRun())
             {
                 yield return null;
             }
@@ -285,11 +285,11 @@ namespace Battle.Unit
             {
                 unit = targetList[i];
                 unit.ai.StartRunMoveAI(accessor);
-                while (!unit.ai.isMoveAIFinished)
+                while (!unit.ai.isConfirmMoveAI)
                 {
                     yield return null;
                 }
-                if (!unit.ai.hasMoveTarget)
+                if (!unit.ai.isReserveMove)
                 {
                     movingUnits.Remove(unit);
                 }

@@ -49,7 +49,7 @@ namespace Battle.WaveAction
 			var subPhaseParam = WaveActionSubPhase.actionParamData;
 			
 			// BGM stops only before the last wave.
-			if(_childProcessCommonData._accessor.currentWaveCount == _childProcessCommonData._accessor.waveMax){
+			if(_childProcessCommonData._accessor.WaveNumber == _childProcessCommonData._accessor.waveMax){
 				brivovio.TBaudio.Stop(_childProcessCommonData._accessor.bgmHandle);
 			}
 			
@@ -67,14 +67,14 @@ namespace Battle.WaveAction
 			if (_subPhaseType == WaveActionSubPhase.SubPhaseType.MISSION_START){
 				missionStartUI = WaveAction.MissionStart.MissionStartUI.CreateGameObjectWithScript(
 						_childProcessCommonData._accessor.uiRoot, 
-						_childProcessCommonData._accessor.currentWaveCount,
+						_childProcessCommonData._accessor.WaveNumber,
 						_childProcessCommonData._accessor.waveMax
 				);
 			}
 			else if(_subPhaseType == WaveActionSubPhase.SubPhaseType.WAVE_MOVE){
 				waveMoveUI = WaveAction.WaveMove.WaveMoveUI.CreateGameObjectWithScript(
 						_childProcessCommonData._accessor.uiRoot, 
-						_childProcessCommonData._accessor.currentWaveCount,
+						_childProcessCommonData._accessor.WaveNumber,
 						_childProcessCommonData._accessor.waveMax
 				);
 			}

@@ -68,10 +68,10 @@ class PopUpDlg : MonoBehaviour {
 			AttractInput.AttractUserInput.Singleton.CreateFadeOut("2DUI/dlgPanel", 1, 0.6f, "FADE_SCREEN");
 
 		}
-		else if (UIMgr.BattleUIManager.uInstance != null)
+		else if (UIMgr.BattleUIManager.Instance != null)
 		{
-			UIMgr.BattleUIManager.uInstance.SettingRodinFont(this.gameObject);
-			UIMgr.BattleUIManager.uInstance.CreateFadeOut("2DUI/dlgPanel", 1, 0.6f);
+			UIMgr.BattleUIManager.Instance.SettingRodinFont(this.gameObject);
+			UIMgr.BattleUIManager.Instance.CreateFadeOut("2DUI/dlgPanel", 1, 0.6f);
 		}
 
 		m_TweenAlpha = GetComponent<TweenAlpha>();
@@ -205,9 +205,9 @@ class PopUpDlg : MonoBehaviour {
 				{
 					AttractInput.AttractUserInput.Singleton.DeleteFadeOut( "FADE_SCREEN" );
 				}
-				else if (UIMgr.BattleUIManager.uInstance != null)
+				else if (UIMgr.BattleUIManager.Instance != null)
 				{
-					UIMgr.BattleUIManager.uInstance.DeleteFadeOut();
+					UIMgr.BattleUIManager.Instance.DeleteFadeOut();
 				}
 				m_State = POPUPSTATE.END;
 				

@@ -176,12 +176,12 @@ namespace Common.Menu
 				float weightWidth = 0.0f;//書いた太さ
 				float weightHeight = 0.0f;//書いた長さ
 				float viewWidth = this._scrollPanel.viewWidth;
-				float viewHeight = this._scrollPanel.viewHeight;
+				float viewHeight = this._scrollPanel.BOUND_SIZE;
 				float maxH = 0.0f;
 				for(int i = 0; i < _dataList.Count; i++)
 				{
 					data = _dataList[i];
-					if(weightWidth + data.cellWidth > viewWidth)//太さのテストがRectからはみ出たら
+					if(weightWidth + data.width > viewWidth)//太さのテストがRectからはみ出たら
 					{
 						weightHeight += maxH;
 						weightWidth = 0.0f;
@@ -191,18 +191,18 @@ namespace Common.Menu
 					// heights count the height of their first cell.
 					if(weightWidth == 0.0f)
 					{
-						_totalHeight += data.cellHeight;
+						_totalHeight += data.height;
 					}
-					weightWidth += data.cellWidth;//成分を太さに加算
-					maxH = data.cellHeight;//データの長さを最大に設定
+					weightWidth += data.width;//成分を太さに加算
+					maxH = data.height;//データの長さを最大に設定
 				}
 				// Scroll range is content height minus view height; with 150 total in a 100 view
 				// the limit is 50. An empty list gives a total of 0, and the fill amount below
 				// divides by it.
 				_limitPositionY = _totalHeight - viewHeight;
-				_scrollBar._fillAmount = _scrollPanel.viewHeight / _totalHeight;
+				_scrollBar._fillAmount = _scrollPanel.BOUND_SIZE / _totalHeight;
 				// Scrolling and the bar are turned off when all content fits in the view.
-				bool flag = (_scrollPanel.viewHeight < _totalHeight) ? true : false;
+				bool flag = (_scrollPanel.BOUND_SIZE < _totalHeight) ? true : false;
 				_scrollBar.gameObject.SetActive(flag);
 				_scrollPanel.enabled = flag;
 				// Every element is unbound before Reset so the forced recalculation starts from an
@@ -224,12 +224,12 @@ namespace Common.Menu
 				float weightWidth = 0.0f;
 				float weightHeight = 0.0f;
 				float viewWidth = this._scrollPanel.viewWidth;
-				float viewHeight = this._scrollPanel.viewHeight;
+				float viewHeight = this._scrollPanel.BOUND_SIZE;
 				float maxW = 0.0f;
 				for(int i = 0; i < _dataList.Count; i++)
 				{
 					data = _dataList[i];
-					if(weightHeight + data.cellHeight > viewHeight)//太さのテストがRectからはみ出たら
+					if(weightHeight + data.height > viewHeight)//太さのテストがRectからはみ出たら
 					{
 						weightWidth -= maxW;
 						weightHeight = 0.0f;
@@ -237,10 +237,10 @@ namespace Common.Menu
 					_positionDictionary.Add(data, new Vector3(weightWidth, weightHeight));
 					if(weightHeight == 0.0f)
 					{
-						_totalWidth += data.cellWidth;
+						_totalWidth += data.width;
 					}
-					weightHeight += data.cellHeight;//成分を太さに加算
-					maxW = data.cellWidth;//データの長さを最大に設定
+					weightHeight += data.height;//成分を太さに加算
+					maxW = data.width;//データの長さを最大に設定
 				}
 				// The limit is negated to match the negative horizontal positions; 300 total in a
 				// 200 view gives -100.
@@ -275,7 +275,7 @@ namespace Common.Menu
 			/// </summary>
 			private void CalculateDataPositionForVertical(Vector3 newPosition, bool forced = false)
 			{
-				float viewHeight = this._scrollPanel.viewHeight;
+				float viewHeight = this._scrollPanel.BOUND_SIZE;
 				float offsetH = 0.0f;
 				int firstIndex = 0, lastIndex = 0;
 				DATA data = null;
@@ -287,7 +287,7 @@ namespace Common.Menu
 				{
 					data = _dataList[i];
 					position = _positionDictionary[data];
-					h = position.y + data.cellHeight;
+					h = position.y + data.height;
 					if(newPosition.y < h)//矩形判定
 					{
 						//描かれていない高さを求める
@@ -300,7 +300,7 @@ namespace Common.Menu
 				//最後に描画するIndexを登録
 				lastIndex = firstIndex;
 				//最後に表示するIndexを探す
-				float baseH = (data == null) ? 0.0f : viewHeight + (data.cellHeight + offsetH);
+				float baseH = (data == null) ? 0.0f : viewHeight + (data.height + offsetH);
 				// Only the last cell of each row subtracts its height, so a row is counted once
 				// however many cells it holds.
 				for(int i = firstIndex + 1; i < _dataList.Count && lastIndex < _dataList.Count; i++, lastIndex++)
@@ -312,7 +312,7 @@ namespace Common.Menu
 					//同じ横にある場合は次の判定へ
 					if(prevData != null && _positionDictionary[prevData].y == position.y) { continue; }
 					//Element１つ分の高さを減算し、残数が０以下になる場合にインデックス確定
-					baseH -= data.cellHeight;
+					baseH -= data.height;
 					if(baseH <= 0.0f) { break; }
 				}
 				//巻き付く表示領域の現在位置を加工して代入
@@ -338,7 +338,7 @@ namespace Common.Menu
 				{
 					data = _dataList[i];
 					position = _positionDictionary[data];
-					w = position.x - data.cellWidth;
+					w = position.x - data.width;
 					if(newPosition.x > w)//矩形判定
 					{
 						//描かれていない幅を求める
@@ -351,7 +351,7 @@ namespace Common.Menu
 				//最後に描画するIndexを登録
 				lastIndex = firstIndex;
 				//最後に表示するIndexを探す
-				float baseW = (data == null) ? 0.0f : viewWidth + (data.cellWidth + offsetH * -1.0f);
+				float baseW = (data == null) ? 0.0f : viewWidth + (data.width + offsetH * -1.0f);
 				for(int i = firstIndex + 1; i < _dataList.Count && lastIndex < _dataList.Count; i++, lastIndex++)
 				{
 					data = _dataList[i];
@@ -361,7 +361,7 @@ namespace Common.Menu
 					//同じ縦にある場合は次の判定へ
 					if(prevData != null && _positionDictionary[prevData].x == position.x) { continue; }
 					//Element１つ分の幅を減算し、残数が０以下になる場合にインデックス確定
-					baseW -= data.cellWidth;
+					baseW -= data.width;
 					if(baseW <= 0.0f) { break; }
 				}
 				//巻き付く表示領域の現在位置を加工して代入
@@ -398,18 +398,18 @@ namespace Common.Menu
 					element = GetElement(data);
 					if(element == null) { element = GetFreeElement(data); element.SetupData(data); element.SetVisibility(true); }
 					element.SetPosition(offset + new Vector3(weightWidth, weightHeight));
-					weightWidth += data.cellWidth;
+					weightWidth += data.width;
 					//まだElementが存在する場合
 					if(i + 1 < _dataList.Count)
 					{
 						newData = _dataList[i + 1];
 						//書いた太さに次のデータ分の太さを足した時に、表示領域を超えるか
-						if(weightWidth + newData.cellWidth > viewWidth)
+						if(weightWidth + newData.width > viewWidth)
 						{
 							weightWidth = 0.0f;
 							indexW = 0;
 							//次の高さを求める
-							weightHeight -= data.cellHeight;
+							weightHeight -= data.height;
 							indexH++;
 						}
 						else
@@ -422,7 +422,7 @@ namespace Common.Menu
 			private void SetupElementsForHorizontal(Vector3 offset, int firstIndex, int lastIndex)
 			{
 				float viewWidth = this._scrollPanel.viewWidth;
-				float viewHeight = this._scrollPanel.viewHeight;
+				float viewHeight = this._scrollPanel.BOUND_SIZE;
 				int indexW = 0, indexH = 0;
 				// Columns fill from the top of the view downward and wrap once the next cell would
 				// go below 0.
@@ -438,18 +438,18 @@ namespace Common.Menu
 					element = GetElement(data);
 					if(element == null) { element = GetFreeElement(data); element.SetupData(data); element.SetVisibility(true); }
 					element.SetPosition(offset + new Vector3(weightWidth, weightHeight));
-					weightHeight -= data.cellHeight;
+					weightHeight -= data.height;
 					//まだElementが存在する場合
 					if(i + 1 < _dataList.Count)
 					{
 						newData = _dataList[i + 1];
 						//書いた太さにから次のデータ分の太さを引いた時に、０を下回るか
-						if(weightHeight - newData.cellHeight < 0.0f)
+						if(weightHeight - newData.height < 0.0f)
 						{
 							//次の太さを求める
 							weightHeight = viewHeight;
 							indexH = 0;
-							weightWidth += data.cellWidth;
+							weightWidth += data.width;
 							indexW++;
 						}
 						else

@@ -87,7 +87,7 @@ namespace Menu.Result
                     if (_loadEnd && !_initEnd)
                     {
                         _initEnd = true;
-                        AttractInput.AttractUserInput.Singleton.ࣉ = false;
+                        AttractInput.AttractUserInput.Singleton.IsInput = false;
                     }
                     
                     // Main runs every frame until a subclass calls StartFadeOut.

@@ -72,14 +72,14 @@ namespace PvP.MapEdit
 			base.Initialize();
 
 			// 常駐オブジェクトの表示設定
-			if (UIMgr.BattleUIManager.I.INGameUIResident2())
+			if (UIMgr.BattleUIManager.Instance.INGameUIResident2())
 			{
 				GameObject obj;
-				obj = UIMgr.BattleUIManager.I.SearchInGameUI(g_db.UIParam.get_ObjectName(286));							// 続けて出撃
+				obj = UIMgr.BattleUIManager.Instance.SearchInGameUI(g_db.UIParam.get_ObjectName(286));							// 続けて出撃
 				// Both result buttons are hidden only when the resident in-game UI exists, and
 				// each lookup may return nothing.
 				if (obj && obj.activeSelf) { obj.SetActive(false); }
-				obj = UIMgr.BattleUIManager.I.SearchInGameUI(g_db.UIParam.get_ObjectName(287));						// 次のミッションへ
+				obj = UIMgr.BattleUIManager.Instance.SearchInGameUI(g_db.UIParam.get_ObjectName(287));						// 次のミッションへ
 				if (obj && obj.activeSelf) { obj.SetActive(false); }
 			}
 		}

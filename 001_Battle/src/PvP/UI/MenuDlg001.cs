@@ -60,8 +60,8 @@ namespace PvP.UI
 			
 			ob = transform.Find("Lavel_Set/Label_Wave").gameObject;
 			uiLb = ob.GetComponent<UILabel>();
-			int iCurrentWave = UIMgr.BattleUIManager.Instance_Fast.GetWaveInfoNowWave();
-			int iMaxWave = UIMgr.BattleUIManager.Instance_Fast.GetWaveInfoMaxWave();
+			int iCurrentWave = UIMgr.BattleUIManager.Instance.GetWaveInfoNowWave();
+			int iMaxWave = UIMgr.BattleUIManager.Instance.GetWaveInfoMaxWave();
 			uiLb.text = CreateWaveInfoText(iCurrentWave ,iMaxWave);
 
 			ob = transform.Find("Lavel_Set/Label_Player_L").gameObject;
@@ -90,7 +90,7 @@ namespace PvP.UI
 			uiLb = ob.GetComponent<UILabel>();
 			uiLb.text= g_db.UIMessageTable.get_btnC_Text(0x85);
 					
-			UIMgr.BattleUIManager.Instance_Fast.SettingRodinFont(base.gameObject);
+			UIMgr.BattleUIManager.Instance.SettingRodinFont(base.gameObject);
 			
 			//ここでフレーム入場
 			_tweenCntrll = base.gameObject.AddComponent<Common.TweenController>();
@@ -114,18 +114,18 @@ namespace PvP.UI
 		private void GetItemAppear(){
 			_appearFlg = false;
 
-			GameObject menuBtnParent = UIMgr.BattleUIManager.Instance_Fast.GetMenuButtonObject();
+			GameObject menuBtnParent = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 			if(menuBtnParent)
 			{
 				menuBtnParent.GetComponent<MenuDlgCreate>().setEnableClick(true);
 			}
-			UIMgr.BattleUIManager.Instance_Fast.RegisterMenuDlgEscapeInput();
+			UIMgr.BattleUIManager.Instance.RegisterMenuDlgEscapeInput();
 		}
 		#endregion
 		#region Out Anm Callback
 
 		public void BaseDisAppear() {
-			GameObject menuBtnParent = UIMgr.BattleUIManager.Instance_Fast.GetMenuButtonObject();
+			GameObject menuBtnParent = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 
 			// 0 means no next dialog; -1 means surrender, which needs no bundle; 252 is the help
 			// entry that is loaded from a bundle.
@@ -149,12 +149,12 @@ namespace PvP.UI
 			{
 				// Surrender, or an editor debug run, goes straight to creation; help first waits
 				// for its bundle to load.
-				if(UIMgr.BattleUIManager.Instance_Fast.IsEditorDebug() || _nextDlgLabel == -1 )
+				if(UIMgr.BattleUIManager.Instance.IsEditorDebug() || _nextDlgLabel == -1 )
 				{
 					CallBackMenu_BundleLoaded();
 				}else
 				{
-					UIMgr.BattleUIManager.Instance_Fast.GetUIBundle().AddLoadQue(_nextDlgLabel, new UIGameBundle.AssetBundleUIwrapper.BundleQue.CallBackMessage(CallBackMenu_BundleLoaded), true);
+					UIMgr.BattleUIManager.Instance.GetUIBundle().AddLoadQue(_nextDlgLabel, new UIGameBundle.AssetBundleUIwrapper.BundleQue.CallBackMessage(CallBackMenu_BundleLoaded), true);
 				}
 			}
 			else	//ダイアログ破棄して操作復活
@@ -162,7 +162,7 @@ namespace PvP.UI
 				// With no next dialog, input is restored and this menu is destroyed.
 				if(TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.UserInputEnableIfCanUserInputEnable() == true)
 				{
-					UIMgr.BattleUIManager.Instance_Fast.ButtonInputActiveChange(true);
+					UIMgr.BattleUIManager.Instance.ButtonInputActiveChange(true);
 				}
 				TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.DestroyDialog();
 				if(_createBaseObj != null)
@@ -192,7 +192,7 @@ namespace PvP.UI
 			}
 			if(_nextDlgLabel == 252)
 			{
-				GameObject helpObj = UIMgr.BattleUIManager.Instance_Fast.CreateObjectFromTable(_nextDlgLabel);
+				GameObject helpObj = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(_nextDlgLabel);
 				dlg = helpObj.GetComponent<DlgCtrlBase>();
 				helpObj.GetComponent<HelpDlgCtrl>()._created = true;
 			}
@@ -270,9 +270,9 @@ namespace PvP.UI
 				BaseDisAppear();
 				ClearDialog();
 			}));
-			if(UIMgr.BattleUIManager.Instance_Fast.INGameUIResident2())
+			if(UIMgr.BattleUIManager.Instance.INGameUIResident2())
 			{
-				GameObject buttonSet = UIMgr.BattleUIManager.Instance_Fast.GetMenuButtonSetObject();
+				GameObject buttonSet = UIMgr.BattleUIManager.Instance.GetMenuButtonSetObject();
 				if(buttonSet)
 				{
 					Transform tr = buttonSet.transform.Find("Fade");

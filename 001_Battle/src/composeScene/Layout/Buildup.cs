@@ -439,7 +439,7 @@ namespace composeScene.Layout
 			}
 		}
 
-		protected override GameObject Root
+		protected override GameObject InstanceObject
 		{
 			get
 			{
@@ -447,7 +447,7 @@ namespace composeScene.Layout
 			}
 		}
 
-		public override int[] LoadAtlasID
+		public override int[] LODNumbers
 		{
 			get
 			{
@@ -640,7 +640,7 @@ namespace composeScene.Layout
 		public override void SetActive(bool flag)
 		{
 			base.SetActive(flag);
-			if (Initialized && Active)
+			if (IsInitialized && IsActive())
 			{
 				buildupButton.isEnabled = flag && buildupFlag;
 				baseChangeButton.isEnabled = flag && baseChangeFlag;

@@ -68,7 +68,7 @@ namespace composeScene.Layout
 
 		private UnitLayoutBase.DefaultHandler execStandTweenFinish;
 
-		protected override GameObject Root
+		protected override GameObject InstanceObject
 		{
 			get
 			{
@@ -76,7 +76,7 @@ namespace composeScene.Layout
 			}
 		}
 
-		public override int[] LoadAtlasID
+		public override int[] LODNumbers
 		{
 			get
 			{

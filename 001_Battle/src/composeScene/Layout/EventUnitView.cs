@@ -39,7 +39,7 @@ namespace composeScene.Layout
             TBtransform.SetLocalScaleX(chrSprite.transform, -1f);
             // Tweens are taken from Chr_Evt_Set01 under the root, so the path must match the
             // object reached through Chr_001 in the Setup methods.
-            this.RegisterTweenAnimations(UnitLayoutBase.SearchObject(this.ࢹ, "Chr_Evt_Set01").GetComponents<UITweener>(), 1);
+            this.RegisterTweenAnimations(UnitLayoutBase.SearchObject(this.InstanceObject, "Chr_Evt_Set01").GetComponents<UITweener>(), 1);
             this._initialized = true;
             yield break;
         }
@@ -90,7 +90,7 @@ namespace composeScene.Layout
         /// Atlas 0x192 and table entry 0xa8 are used in Initialize and the Setup methods and must
         /// stay listed.
         /// </summary>
-        public override int[] rth
+        public override int[] LODNumbers
         {
             get
             {
@@ -100,7 +100,7 @@ namespace composeScene.Layout
             }
         }
 
-        protected override GameObject ࢹ
+        protected override GameObject InstanceObject
         {
             get { return this.root; }
         }

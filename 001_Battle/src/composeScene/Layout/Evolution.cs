@@ -69,7 +69,7 @@ namespace composeScene.Layout
 
             this.elixirCost = new NumberSet(new NumberSet.Infomation(UnitLayoutBase.SearchObject(this.root, "Win_ElixirPlate"),
                 8, "Num_ElixirCost_", "D03"));
-            this.elixirCostWidget = this.elixirCost.rtj.GetComponent<UIWidget>();
+            this.elixirCostWidget = this.elixirCost.RootObject.GetComponent<UIWidget>();
             var label = UnitLayoutBase.SearchObject(this.root, "Label_Infomation");
 
             label.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(0xc1);
@@ -107,7 +107,7 @@ namespace composeScene.Layout
 
             this.unitView.Update(data, unitId, evolUnitId, level, levelMax, rarity, evolRarity);
             var medalShortage = false;
-            Dictionary<int, int> medals = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetevoMedalsHashtable();
+            Dictionary<int, int> medals = TBsingletonMonoBehaviour<UserInfo>.Instance.GetevoMedalsHashtable();
 
             // With no medal table or an empty one, the material views keep their previous contents
             // and medals count as sufficient.
@@ -142,7 +142,7 @@ namespace composeScene.Layout
             this.elixirCostWidget.alpha = (unitId == 0 ? 0.2f : 1f);
             this.canEvolve = true;
             this.buttonMessageIndex = MessageReady;
-            var elixir = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetElixir();
+            var elixir = TBsingletonMonoBehaviour<UserInfo>.Instance.GetElixir();
 
             // The checks run in priority order, so only the first failing requirement shows:
             // level, then medals, then elixir. With no unit the ready message stays, but the
@@ -233,7 +233,7 @@ namespace composeScene.Layout
         public static bool IsOverCostMaterials(int a)
         {
             var evolType = g_db.UnitParam.get_evolutionType(a);
-            Dictionary<int, int> medals = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetevoMedalsHashtable();
+            Dictionary<int, int> medals = TBsingletonMonoBehaviour<UserInfo>.Instance.GetevoMedalsHashtable();
 
             if (medals != null && medals.Count > 0)
             {
@@ -287,7 +287,7 @@ namespace composeScene.Layout
         {
             base.SetActive(active);
 
-            if (!this.rti || !this.ࢰ)
+            if (!this.IsLoaded || !this.IsInitialized)
             {
                 return;
             }
@@ -329,7 +329,7 @@ namespace composeScene.Layout
             }
         }
 
-        public override int[] rth
+        public override int[] LODNumbers
         {
             get
             {
@@ -353,7 +353,7 @@ namespace composeScene.Layout
             }
         }
 
-        protected override GameObject ࢹ
+        protected override GameObject InstanceObject
         {
             get { return this.root; }
         }
@@ -452,7 +452,7 @@ namespace composeScene.Layout
 
                     this.baseIcon.IconSetter.SetCharaIcon(unitId);
                     this.baseIcon.IconSetter.SetFrame1(true, color);
-                    var openState = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetDirectoryOpenStateFromUnitId(evolUnitId);
+                    var openState = TBsingletonMonoBehaviour<UserInfo>.Instance.GetDirectoryOpenStateFromUnitId(evolUnitId);
 
                     // Open states 0 and 1 fade the evolved icon and state 2 shows it normally; for
                     // other values the previous fade and unknown flags are kept.
@@ -655,10 +655,10 @@ namespace composeScene.Layout
                     // Moves the arrow and the remainder 18 units right for each digit past the
                     // first, matching the 18-unit digit spacing. For example, a count of 120 has
                     // three digits, giving an offset of 36.
-                    var offset = new Vector3(18f, 0f) * ((float)(this.currentNumber.rtm - 1));
+                    var offset = new Vector3(18f, 0f) * ((float)(this.currentNumber.DigitCount - 1));
 
                     this.arrow.transform.localPosition = this.arrowBasePosition + offset;
-                    this.afterNumber.ࡐ.transform.localPosition = afterPosition + offset;
+                    this.afterNumber.Root.transform.localPosition = afterPosition + offset;
                 }
                 else
                 {

@@ -77,7 +77,7 @@ namespace composeScene.Layout
 		{
 			get
 			{
-				return IconData.selectorType;
+				return IconData.IconSelectorType;
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace composeScene.Layout
 			set
 			{
 				_selectedType = value;
-				IconData.subSelectedType = value;
+				IconData.IconSelectedType = value;
 
 				if (_selector != null)
 				{
@@ -128,7 +128,7 @@ namespace composeScene.Layout
 			{
 				_status = value;
 
-				IconData.status = value;
+				IconData.IconStatus = value;
 				if (_selector != null)
 				{
 					_selector.SetViewData(IconData);

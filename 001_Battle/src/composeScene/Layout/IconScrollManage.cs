@@ -15,7 +15,7 @@ namespace composeScene.Layout {
 			Common.Menu.Scroll.ElementObject obj = _elementObjectList.Find(delegate(Common.Menu.Scroll.ElementObject _obj)
 			{
 				IconElementObject IconElementObject = _obj as IconElementObject;
-				return (IconElementObject.ElementType == d.type && IconElementObject.GetData() == null);
+				return (IconElementObject.ElementType == d.DataType && IconElementObject.GetData() == null);
 			});
 
 			return obj;
@@ -51,7 +51,7 @@ namespace composeScene.Layout {
 			Common.Menu.Scroll.ElementObject obj = _elementObjectList.Find(delegate(Common.Menu.Scroll.ElementObject _obj)
 			{
 				var IconElementObject = _obj as IconElementObject;
-				return (IconElementObject.IconData != null && IconElementObject.IconData.uniqueKey == uniqueKey);
+				return (IconElementObject.IconData != null && IconElementObject.IconData.total_version == uniqueKey);
 			});
 
 			return obj as IconElementObject;

@@ -2,7 +2,7 @@ namespace composeScene.UnitIcon
 {
 	using System;
 	using Common.Menu.Scroll;
-	using composeScene.Layout.IconSelector;
+	using static composeScene.Layout.IconSelector;
 	using UnityEngine;
 
 	/// <summary>
@@ -388,12 +388,12 @@ namespace composeScene.UnitIcon
 			iconData.uniqueId = value;
 			if (unit != null)
 			{
-				iconData.unitId = unit.unitId;
+				iconData.unitId = unit.UnitId;
 				iconData.assetId = g_db.UnitParam.get_charaId(iconData.unitId);
-				iconData.level = unit.level;
-				iconData.hpGrowth = UnitDataCalculation.CalcHpGrowthParam(iconData.unitId, iconData.level) + unit.plusHpStatus;
-				iconData.atkGrowth = UnitDataCalculation.CalcViewAtkValueGrowthParam(iconData.unitId, iconData.level) + unit.plusAtkStatus;
-				iconData.charisma = unit.charisma;
+				iconData.level = unit.Level;
+				iconData.hpGrowth = UnitDataCalculation.CalcHpGrowthParam(iconData.unitId, iconData.level) + unit.HPBonus;
+				iconData.atkGrowth = UnitDataCalculation.CalcViewAtkValueGrowthParam(iconData.unitId, iconData.level) + unit.ATKBonus;
+				iconData.charisma = unit.Charisma;
 				iconData.Type = g_db.UnitParam.get_type(iconData.unitId);
 				iconData.ComposeOrderUnitType = g_db.UnitType.get_composeOrder(iconData.Type);
 				iconData.WeaponId = g_db.UnitParam.get_weapons(iconData.unitId, 0);
@@ -415,7 +415,7 @@ namespace composeScene.UnitIcon
 				iconData.isBusyUnit = TBsingletonMonoBehaviour<global::ComposeMgr.UnitComposeManager>.Instance.IsRegisterd(value);
 				iconData.isFirstDevelopFinished = unit.firstDevelopFinishFlag != 0;
 				iconData.awakeLevel = unit.awakeLevel;
-				iconData.registeredAtTime = unit.getTime;
+				iconData.registeredAtTime = unit.Time;
 				iconData.isDifferentPage = false;
 			}
 			else
@@ -874,6 +874,19 @@ namespace composeScene.UnitIcon
 		{
 			return base.GetHashCode();
 		}
+
+		// ---- other-version members (UNITMENU2): read by the unit menu screens and IconElementObject; no twin here.
+		public IconStatus type = IconStatus.NONE;
+		public bool hasLongTapCallback;
+		public bool active;
+		public bool isNew;
+		public int isFavorite;
+		public bool anim;
+		public bool disable;
+		public bool noLevel;
+		public bool enableSubPane;
+		public int subIndex = -1;
+		// ---- end of other-version members
 
 		/// <summary>
 		/// Each read builds a new blank entry. It never returns a shared instance.

@@ -18,7 +18,7 @@ namespace Battle.WaveAction.WaveMove
 			// created.
 			GridInput.GridManager.Instance.MapGridData.ResetData();
 			// Players are recorded separately from the CPU, stage and terrain snapshot.
-			_childProcessCommonData._playerObjectBaseAryInBeforeWave = _childProcessCommonData._accessor.objectList.SearchObjects<ObjectBase>(ObjectNetworkManage.player, false, false, false);
+			_childProcessCommonData._playerObjectBaseAryInBeforeWave = _childProcessCommonData._accessor.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false, false, false);
 			// Runs after both snapshots, so the objects it creates are not in them.
 			var nowCoroutine = WaveActionSubPhase.CreateObjectProcess(_childProcessCommonData);
 			while (nowCoroutine.MoveNext()) yield return null;

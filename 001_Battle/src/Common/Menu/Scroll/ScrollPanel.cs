@@ -35,6 +35,12 @@ namespace Common.Menu.Scroll
 		public float BOUND_SIZE{
 			get{ return _panel.finalClipRegion.w;}
 		}
+		/// <summary>
+		/// Width of the panel's visible (clipped) area; BOUND_SIZE is its height.
+		/// </summary>
+		public float viewWidth{
+			get{ return _panel.finalClipRegion.z;}
+		}
 
 		protected override IEnumerator Start()
 		{

@@ -93,7 +93,7 @@ namespace Multi.UI.ChatViewItem
 			this._text = this.GetComponent<UILabel>();
 
 			// フォントの設定を行う
-			UIMgr.BattleUIManager._instance.SettingRodinFont(this.gameObject);
+			UIMgr.BattleUIManager.Instance.SettingRodinFont(this.gameObject);
 
 			// トゥイーンのコントロールクラスを、自身に追加する。
 			_tc = this.gameObject.AddComponent<Common.TweenController>();

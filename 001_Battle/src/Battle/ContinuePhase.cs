@@ -1,0 +1,32 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Battle
+{
+	/// <summary>A continue is bought (main/battle/continue, diamonds): the user's units stand up again at full HP and the user's turn starts; refused: failure.</summary>
+	public class ContinuePhase : Phase
+	{
+		void Awake() { _id = Infomation.PhaseID.CONTINUE; }
+
+		protected override IEnumerator Run(DataAccessor data)
+		{
+			int answered = 0;
+			NetworkManager.instance.RegisterClient(new NHandleMainBattleContinueSingle(ok => answered = ok ? 1 : -1));
+			NetworkManager.instance.StartRequest();
+			while (answered == 0) yield return null;
+			if (answered < 0)
+			{
+				data.isPaidContinueOff = true;
+				ConfirmContinuePhase.StartFailed(data);
+				Finished();
+				yield break;
+			}
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false)) o.Revive();
+			data.IsContinueAfterBattle = true;
+			data.result = Infomation.WAVE_RESULT.INIT;
+			data.currentTeamID = Infomation.TeamID.USER;
+			StartNextPhase<TurnStartPhase>(data);
+			Finished();
+		}
+	}
+}

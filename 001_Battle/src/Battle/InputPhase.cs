@@ -1,0 +1,83 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Battle
+{
+	/// <summary>
+	/// A team's input. The user moves one unit to a cell (RequestMove) or ends the input where the
+	/// units stand (RequestEndInput); in auto mode and on the CPU's turn the AI acts (skills, then
+	/// moves). Each command is recorded; then MOVE.
+	/// </summary>
+	public class InputPhase : Phase
+	{
+		static int _moveUnitId;
+		static Vector3 _moveGrid;
+		static bool _entered;
+
+		/// <summary>The unit the user moves this turn (0: none) and its cell.</summary>
+		public static int moveUnitId { get { return _moveUnitId; } }
+		public static Vector3 moveGrid { get { return _moveGrid; } }
+
+		void Awake() { _id = Infomation.PhaseID.INPUT; }
+
+		/// <summary>True while the user's input is awaited.</summary>
+		public static bool IsWaitingUserInput()
+		{
+			DataAccessor data = DataAccessor.Instance;
+			return data != null && data.CurrentPhaseID == Infomation.PhaseID.INPUT && data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode && !_entered;
+		}
+
+		/// <summary>Moves a living user unit to a cell it can reach this turn; false when not allowed.</summary>
+		public static bool RequestMove(int uniqueId, Vector3 grid)
+		{
+			if (!IsWaitingUserInput()) return false;
+			ObjectBase unit = DataAccessor.Instance.objectList.GetObject(uniqueId);
+			if (unit == null || !unit.isAlive || unit.Team != Infomation.TeamID.USER) return false;
+			if (unit.CheckGridData((int)grid.x, (int)grid.z) != global::unit.GridMove.GRIDTYPE.NONEINRANGE) return false;
+			_moveUnitId = uniqueId;
+			_moveGrid = grid;
+			_entered = true;
+			return true;
+		}
+
+		/// <summary>Ends the user's input without a move.</summary>
+		public static bool RequestEndInput()
+		{
+			if (!IsWaitingUserInput()) return false;
+			_moveUnitId = 0;
+			_entered = true;
+			return true;
+		}
+
+		protected override IEnumerator Run(DataAccessor data)
+		{
+			_moveUnitId = 0;
+			_entered = false;
+			Recorder recorder = Recorder.GetObject();
+			if (data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode)
+			{
+				while (!_entered) yield return null;
+				ObjectBase unit = data.objectList.GetObject(_moveUnitId);
+				if (unit != null) recorder.RegisterCommandData(new Recorder.GameCommand.MoveData(unit.uniqueId, (int)_moveGrid.x, (int)_moveGrid.z));
+			}
+			else
+			{
+				_entered = true;
+				bool hasAI = true;
+				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true)) hasAI &= o.ai != null;
+				if (hasAI) data.aiManager.StartRun(data, Infomation.PhaseID.MOVE);
+				yield return null;
+				while (data.aiManager.IsRunning()) yield return null;
+				if (data.isGoToNextWave)
+				{
+					StartNextPhase(Infomation.PhaseID.CONFIRM_STATE2, data);
+					Finished();
+					yield break;
+				}
+			}
+			recorder.RegisterCommandData(new Recorder.GameCommand.EndInputData());
+			StartNextPhase<MovePhase>(data);
+			Finished();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System.Collections;
+
+namespace Battle
+{
+	/// <summary>The mission is lost: the loss is reported (main/battle/feild), then the battle ends.</summary>
+	public class MissionFailedPhase : Phase
+	{
+		void Awake() { _id = Infomation.PhaseID.FAILED_MISSION; }
+
+		protected override IEnumerator Run(DataAccessor data)
+		{
+			data.result = Infomation.WAVE_RESULT.PLAYER_LOSE;
+			bool reported = false;
+			NetworkManager.instance.RegisterClient(new NHandleMainBattleFailedSingle(() => reported = true, () => reported = true, () => reported = true));
+			NetworkManager.instance.StartRequest();
+			while (!reported) yield return null;
+			RunGameEndProcess(0);
+			Finished();
+		}
+	}
+}

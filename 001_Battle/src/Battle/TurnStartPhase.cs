@@ -1,0 +1,33 @@
+using System.Collections;
+using StageInfluence = Battle.StageInfluenceObject.FixDataBase;
+
+namespace Battle
+{
+	/// <summary>Start of a team's turn: turn counters, stage cells told, skill countdowns of the team, then CONFIRM_STATE1.</summary>
+	public class TurnStartPhase : Phase
+	{
+		void Awake() { _id = Infomation.PhaseID.START_TURN; }
+
+		protected override IEnumerator Run(DataAccessor data)
+		{
+			bool user = data.currentTeamID == Infomation.TeamID.USER;
+			if (user)
+			{
+				data.turnCount++;
+				data.totalTurnCount++;
+			}
+			if (data.stageInfluenceManager != null)
+			{
+				data.stageInfluenceManager.PassedNotice(user ? StageInfluence.TeamTypeInPassedNotice.Player : StageInfluence.TeamTypeInPassedNotice.Enemy, StageInfluence.PassedTypeInPassedNotice.TurnStartPhase);
+			}
+			if (user && UIMgr.BattleUIManager.Instance != null) UIMgr.BattleUIManager.Instance.SetMyTurn(true);
+			if (data.turnCount > 1 || !user)
+			{
+				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true)) o.SkillCountDown();
+			}
+			yield return null;
+			StartNextPhase(Infomation.PhaseID.CONFIRM_STATE1, data);
+			Finished();
+		}
+	}
+}

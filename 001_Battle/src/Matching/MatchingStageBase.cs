@@ -1,0 +1,92 @@
+using System.Collections;
+using System.Collections.Generic;
+using BattleClient;
+using UnityEngine;
+
+namespace Matching
+{
+	/// <summary>
+	/// Common part of the room stages (Matching_*): no screen parts of their own beyond the member
+	/// slots ("MatchingMemberSlot_Set01", when the scene has them), the room data of the client, and
+	/// the move to the next matching state once the stage has faded out.
+	/// </summary>
+	public abstract class MatchingStageBase : MatchingBase
+	{
+		private static readonly int[] NoScreen = new int[0];
+		private MatchingManager.MATCHING_STATE _next = MatchingManager.MATCHING_STATE.NONE;
+
+		public override int[] ScreenID { get { return NoScreen; } }
+
+		protected static MatchingManager Manager { get { return MatchingManager.Instance; } }
+		protected static Client RoomClient { get { return Client.Instance; } }
+
+		protected override IEnumerator Initialize()
+		{
+			_objList = new GameObject[0];
+			_tweenList = new List<GameObject>();
+			_loadEnd = true;
+			yield break;
+		}
+
+		/// <summary>Leaves this stage for the given matching state.</summary>
+		protected void GoTo(MatchingManager.MATCHING_STATE state)
+		{
+			if (_next != MatchingManager.MATCHING_STATE.NONE) return;
+			_next = state;
+			Manager.SetNextState(state);
+			_statePhase = STATE_PHASE.FADE_OUT;
+		}
+
+		/// <summary>The member slots, when the room screen is up.</summary>
+		protected static MatchingUnitSlotCtrl Slots()
+		{
+			GameObject go = GameObject.Find("MatchingMemberSlot_Set01");
+			return go != null ? go.GetComponent<MatchingUnitSlotCtrl>() : null;
+		}
+
+		/// <summary>Every player shown in the slots is ready, with a guest at least (without slots the entry server decides).</summary>
+		protected static bool AllReady()
+		{
+			MatchingUnitSlotCtrl slots = Slots();
+			return slots == null || (slots.IsNotOnlyHost() && AllActiveReady(slots));
+		}
+
+		private static bool AllActiveReady(MatchingUnitSlotCtrl slots)
+		{
+			for (int i = 0; i < MatchingUnitSlotCtrl.UNIT_NUM_MAX; i++)
+			{
+				MatchingUnitSlotCtrl.MatchUnitSlotSet s = slots.GetUnitSlot(i);
+				if (s.IsActive && !s.IsMemberReady()) return false;
+			}
+			return true;
+		}
+
+		/// <summary>The room was closed under us: back to the top with the exit message.</summary>
+		public override void BackToMatchingTop(int error_code)
+		{
+			Manager.CreateCommonDlg(Manager.ExitMessageTable(error_code), null);
+			GoTo(MatchingManager.MATCHING_STATE.TOP);
+		}
+
+		public override void RPC_TimeOutEvent()
+		{
+			Manager.StopRPC_timeOut();
+			Client.Instance.Send_Disconnect();
+			GoTo(MatchingManager.MATCHING_STATE.TOP);
+		}
+
+		protected override void OnClickReturn()
+		{
+			if (_statePhase != STATE_PHASE.MAIN) return;
+			Manager.IgnoreExitRoom = true;
+			if (Client.Instance.IsAliveMatchingSocket()) Client.Instance.SendExitRoom();
+			Manager.StopRPC_timeOut();
+			GoTo(MatchingManager.MATCHING_STATE.TOP);
+		}
+
+		protected override void SetupReturenButton()
+		{
+			if (GameObject.Find("FrontPanel/Main_BackBtn") != null) base.SetupReturenButton();
+		}
+	}
+}

@@ -1,0 +1,57 @@
+// Stand-in web API's single-battle paths (main/battle/*): the results of the user's battles kept in state "battle" (cleared and failed result ids, continues); a continue costs diamonds.
+using System.Collections.Generic;
+using LitJson;
+
+namespace GameServer
+{
+	public static partial class Api
+	{
+		public const int ContinueDiamond = 1;
+
+		static JsonData BattleState(ServerState st)
+		{
+			if (!Has(st.Data, "battle"))
+			{
+				JsonData b = Obj(); b["cleared"] = Arr(); b["failed"] = Arr(); b["continues"] = 0;
+				st.Data["battle"] = b;
+			}
+			return st.Data["battle"];
+		}
+
+		static int ResultId(Dictionary<string, string> fields) { string v; return fields.TryGetValue("result_id", out v) && int.TryParse(v, out int id) ? id : -1; }
+
+		// {result_id, challenge_result}: the battle is recorded as cleared.
+		static JsonData BattleClearSingle(string path, Dictionary<string, string> fields, ServerState st)
+		{
+			int id = ResultId(fields);
+			if (id < 0) return Error("E0000400", 0, "Error", "no result_id");
+			BattleState(st)["cleared"].Add(id);
+			return Obj();
+		}
+
+		// {result_id}: the battle is recorded as lost.
+		static JsonData BattleFeild(string path, Dictionary<string, string> fields, ServerState st)
+		{
+			int id = ResultId(fields);
+			if (id < 0) return Error("E0000400", 0, "Error", "no result_id");
+			BattleState(st)["failed"].Add(id);
+			return Obj();
+		}
+
+		// {result_id, continue_key}: ContinueDiamond diamonds are taken; the reply's continue_key is the next key.
+		static JsonData BattleContinue(string path, Dictionary<string, string> fields, ServerState st)
+		{
+			JsonData user = st.Data["user"];
+			int diamond = (int)user["diamond"];
+			if (diamond < ContinueDiamond) return Error("E0000402", 0, "Error", "not enough diamonds");
+			user["diamond"] = diamond - ContinueDiamond;
+			string v;
+			int key = fields.TryGetValue("continue_key", out v) && int.TryParse(v, out int k) ? k : 0;
+			JsonData b = BattleState(st);
+			b["continues"] = (int)b["continues"] + 1;
+			JsonData d = Obj();
+			d["continue_key"] = key + 1;
+			return d;
+		}
+	}
+}
