@@ -25,10 +25,15 @@ namespace Start
                     ("GameMain", "game.GameMain", new (string, object)[0]),
                     ("BattleMain", "BattleMain", new (string, object)[0]),
                     ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]) },
+                ["PVP"] = new[] { ("PvPSceneManager", "PvP.Menu.SceneManager", new (string, object)[0]) },   // PvP menu (My page Btn_PvP); opens on SceneManager.StartScene's menu
+                ["MapEdit"] = new[] { ("MapEditScene", "PvP.MapEditScene", new (string, object)[0]), ("GameCamera", "game.GameCamera", new (string, object)[0]) },   // PvP defence map editor (MapEditScene.StartScene)
+                ["PvPResult"] = new[] { ("PvPResultMain", "PvP.Menu.PvPResultMain", new (string, object)[0]) },   // PvP battle result
                 ["Friend"] = new[] { ("FriendSceneManager", "Friend.FriendSceneManager", new (string, object)[0]) },   // friends; opens on its top
                 ["UnitCompose"] = new[] { ("ComposeSceneManager", "composeScene.ComposeSceneManager", new (string, object)[0]) },   // unit menu; opens on its top
                 ["Quest"] = new[] { ("QuestMain", "QuestMain", new (string, object)[0]) },   // quest list (Quest.Main)
                 ["Select_Stage"] = new[] { ("SelectStageSceneManager", "SelectStageSceneManager", new (string, object)[0]) },   // stage select, support, sortie, prologue
+                ["Option"] = new[] { ("OptionMenuManager", "OptionMenuManager", new (string, object)[0]) },   // options (My page Btn_Option): sound volumes, auto ESP
+                ["Gacha"] = new[] { ("GachaSceneManager", "GachaSceneManager", new (string, object)[0]) },   // gacha: tabs and gachas, the draw and its effect
             };
 
         public static readonly List<string> Loaded = new List<string>();
@@ -70,12 +75,19 @@ namespace Start
             new GameObject("BootMain").AddComponent<boot.BootMain>()._bootSceneName = bootScene;
         }
 
+        // The store lists the products of ShopParam, so it starts once the master data is in.
+        static System.Collections.IEnumerator StartStore()
+        {
+            while (g_db.IsLoading) yield return null;
+            PurchaseInterface.Inst.Initialize();
+        }
+
         public static bool LoadScene(string name)
         {
             if (!Table.TryGetValue(name, out var roots)) { Console.Error.WriteLine("start: unknown scene " + name); return false; }
-            // The shop's scene holds its UI root, and the store it waits for, which nothing in the game creates (it needs the master data).
+            // The shop's scene holds its UI root, and the store it waits for, which nothing in the game creates.
             if (name == "Shop" && GameObject.Find("2DUI") == null) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/2DUI")).name = "2DUI";
-            if (name == "Shop" && PurchaseInterface.Inst == null) { PurchaseInterface.CreateInstance(); PurchaseInterface.Inst.Initialize(); }
+            if (name == "Shop" && PurchaseInterface.Inst == null) { PurchaseInterface.CreateInstance(); PurchaseInterface.Inst.StartCoroutine(StartStore()); }
             foreach (var (obj, type, fields) in roots)
             {
                 Type t = typeof(brivovio.BrivoVioInstance).Assembly.GetType(type);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Infomation;
+using static Battle.Infomation;
 
 /// <summary>
 /// Empty subclass; all behaviour comes from Battle.Phase.

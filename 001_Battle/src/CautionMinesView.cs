@@ -87,7 +87,7 @@ public class CautionMinesView : Battle.BattleBehaviour
 		// Update does nothing.
 		this.PlayTweeners(0, true);
 		brivovio.TBaudio.Play(170);
-		this.IsInitialized = true;
+		this.initialized = true;
 	}
 
 	public void LodedCreateCautionDlg()

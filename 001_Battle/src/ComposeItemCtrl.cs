@@ -375,7 +375,7 @@ public class ComposeItemCtrl : TBmonoBehaviour
     atkVal = AttractInput.AttractUserInput.Singleton.NumberNumData(UnitAtk);
     int[] lvVal;
     lvVal = AttractInput.AttractUserInput.Singleton.NumberNumData(ViewLv);
-    switch (ComposeMgr.UnitComposeManager.Instance.CurrentSort)
+    switch (ComposeMgr.UnitComposeManager.Instance.currentSortType)
     {
       case ComposeMgr.UnitComposeManager.CURRENT_SORT.UNITTYPE:
         _iconSet.SetArms(true, UnitTypeID);

@@ -67,7 +67,7 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 		UnityEngine.Transform transform = base.transform.Find("Btn_AscAndDesc");
 		m_trSortAsc = transform.Find("AscAndDesc01");
 		m_trSortDesc = transform.Find("AscAndDesc02");
-		m_currentSort = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSort;
+		m_currentSort = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortType;
 		m_currentSortOrder = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder;
 		if (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder == ComposeMgr.UnitComposeManager.CURRENT_SORTORDER.NORMAL)
 		{
@@ -149,7 +149,7 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 			"Btn_Sort11", "Btn_Sort12"
 		};
 		string text = "Btn_Sort_Set/";
-		int currentSort = (int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSort;
+		int currentSort = (int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortType;
 		// The CURRENT_SORT value is used directly as an index, so the enum order must match
 		// Btn_Sort01 through Btn_Sort12. Any value of 12 or more goes out of range.
 		UnityEngine.Transform transform = base.transform.Find(text + array[currentSort]);
@@ -177,7 +177,7 @@ public class ComposeSortBtnCtrl : MonoBehaviour
 			DisAppear();
 			// The staged sort values are written before _callendDlg runs so the handler reads the
 			// new choice. The closing tween has already started by then.
-			TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSort = m_currentSort;
+			TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortType = m_currentSort;
 			TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortOrder = m_currentSortOrder;
 			if (this._callendDlg != null)
 			{

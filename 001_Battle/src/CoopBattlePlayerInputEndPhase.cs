@@ -1,5 +1,5 @@
 using Battle.Multi;
-using Infomation;
+using static Battle.Infomation;
 using page.multi;
 
 /// <summary>

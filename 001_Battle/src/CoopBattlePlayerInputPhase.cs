@@ -1,6 +1,6 @@
 using Battle.Multi;
 using btl.scr;
-using Infomation;
+using static Battle.Infomation;
 using page.multi;
 
 /// <summary>

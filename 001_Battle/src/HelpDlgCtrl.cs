@@ -63,7 +63,7 @@ public class HelpDlgCtrl : DlgCtrlBase
 
 	public void HelpDisAppear()
 	{
-		if (BattleDataInfo.InitBattleDataInfo.BattleMode == Battle.Mode.PVP)
+		if (BattleDataInfo.InitBattleDataInfo.battleMode == Battle.Mode.PVP)
 		{
 			PvP.UI.MenuDlg001 menuDlg = PvP.UI.MenuDlg001.CreateObject();
 			menuDlg.Setup();
@@ -105,7 +105,7 @@ public class HelpDlgCtrl : DlgCtrlBase
 			GameObject menuButtonObject = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 			if ((bool)(Object)menuButtonObject)
 			{
-				menuButtonObject.GetComponent<MenuDlgCreate>()._currentDialog = (BattleDataInfo.InitBattleDataInfo.BattleMode switch
+				menuButtonObject.GetComponent<MenuDlgCreate>()._currentDialog = (BattleDataInfo.InitBattleDataInfo.battleMode switch
 				{
 					Battle.Mode.PVP => MenuDlgCreate.CURRENT_DIALOG.PVP_BASE,
 					_ => MenuDlgCreate.CURRENT_DIALOG.BASE,

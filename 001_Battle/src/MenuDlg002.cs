@@ -101,7 +101,7 @@ public class MenuDlg002 : DlgCtrlBase {
 	/// Asks the battle's mission manager whether the challenge at this index is cleared.
 	/// </summary>
 	private bool CheckMissionChallenge( int _challengeMissionNo ){
-		return Battle.SystemInfomation.Instance.missionManager.IsCleard(_challengeMissionNo);
+		return Battle.SystemInfomation.Instance.achievementManager.IsCleard(_challengeMissionNo);
 	}
 
 	//-------------------------------------------------

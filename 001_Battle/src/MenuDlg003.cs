@@ -189,7 +189,7 @@ public class MenuDlg003 : DlgCtrlBase {
 		// ボタンObj
 		GameObject _btnObj = UIMgr.BattleUIManager.Instance.GetMenuButtonObject();
 		if(_btnObj){
-			if( Battle.Mode.PVP == BattleDataInfo.InitBattleDataInfo.m_Mode ) {
+			if( Battle.Mode.PVP == BattleDataInfo.InitBattleDataInfo.battleMode ) {
 				_btnObj.GetComponent<MenuDlgCreate>()._currentDialog = MenuDlgCreate.CURRENT_DIALOG.PVP_BASE;
 			} else {
 				_btnObj.GetComponent<MenuDlgCreate>()._currentDialog = MenuDlgCreate.CURRENT_DIALOG.BASE;

@@ -129,7 +129,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			}
 
 			// メニューのタイプにより、呼び分けを行う
-			switch(BattleDataInfo.InitBattleDataInfo._battleMode)
+			switch(BattleDataInfo.InitBattleDataInfo.battleMode)
 			{
 			case Battle.Mode.SINGLE:
 				_currentDialog = CURRENT_DIALOG.BASE;
@@ -242,13 +242,13 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 		{
 			var dlg = global::PvP.UI.MenuDlg001.CreateObject();
 			dlg.Setup();
-			dlg._ownerDlg = this;
+			dlg.CreateBaseObj = this;
 		}
 		else if(_currentDialog == CURRENT_DIALOG.PVP_GIVEUP)
 		{
 			var dlg = global::PvP.UI.MenuDlg004.CreateObject();
 			dlg.Setup();
-			dlg._ownerDlg = this;
+			dlg.CreateBaseObj = this;
 		}
 		else if(_currentDialog == CURRENT_DIALOG.PVP_TEST_PLAY)
 		{
@@ -262,7 +262,7 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			
 			PvP.TestPlayDlgCtrl dlg = _dlgObj.AddComponent<PvP.TestPlayDlgCtrl>();
 			dlg._created = true;
-			dlg._ownerDlg = this;
+			dlg.CreateBaseObj = this;
 		}
 		else if(_currentDialog == CURRENT_DIALOG.PVP_REPLAY)
 		{
@@ -276,14 +276,14 @@ public class MenuDlgCreate : DlgCtrlCreateBase
 			
 			PvP.ReplayDlgCtrl dlg = _dlgObj.AddComponent<PvP.ReplayDlgCtrl>();
 			dlg._created = true;
-			dlg._ownerDlg = this;
+			dlg.CreateBaseObj = this;
 		}
 		else
 		{
 			_dlgObj = UIMgr.BattleUIManager.Instance.CreateObjectFromTable(_UIParamtableLabel);
 			MenuDlg dlg = _dlgObj.GetComponent<MenuDlg>();
 			dlg._created = true;
-			dlg._ownerDlg       = this;
+			dlg.CreateBaseObj       = this;
 		}
 
 		UIToolCommon.StopLoading();

@@ -116,6 +116,7 @@ public class MyPageMain : MonoBehaviour
 	void CreateUnits()
 	{
 		m_unitMgr = new MyPgAC.MyPage_UnitACMgr();
+		UserInfo.Instance.UpdateUnitList();
 		GameObject stage = new GameObject("MyPageUnits");
 		int[] ids = UserInfo.Instance.GetDeckData(UserInfo.Instance.GetPrimaryDeck() + 1).unitIdArray;
 		int pos = 0;

@@ -136,6 +136,14 @@ public class NetworkManager : MonoBehaviour
 			yield break;
 		}
 
+		// The user data that a reply carries is kept before the handler reads the reply: the handlers'
+		// callbacks read it from UserInfo.
+		REM_RENLANO_Base common = new REM_RENLANO_Base();
+		common.Init( LitJson.JsonMapper.ToObject( text ) );
+		if( common.isProcessSuccess() && common.user_info != null && UserInfo.Instance != null )
+		{
+			UserInfo.Instance.SetUserData( common.user_info.getUserInfo() );
+		}
 		REM_RENLANO_Base res = h.method != null ? h.method( text ) : null;
 		if( res == null )
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PvP.MapEdit;
-using Dialog;
 
 /// <summary>
 /// Empty MonoBehaviour that only gives this dialog a component type to attach; it adds no fields or

@@ -23,7 +23,7 @@ public class REM_RENLANO_main_wallet_getbirthday : REM_RENLANO_Base
 		if(isProcessSuccess() == true)
 		{
 			JsonData d = j[REM_TYPESTRING_DATA];
-			this.birthday = (string)d["birthday"];
+			this.birthday = d["birthday"] == null ? null : (string)d["birthday"];
 			this.charge_month = (int)d["charge_month"];
 		}
 

@@ -49,7 +49,7 @@ public class SortBtnCtrl : MonoBehaviour
 		UILabel componentInChildren = GetComponentInChildren<UILabel>();
 		if (componentInChildren != null)
 		{
-			componentInChildren.text = array[(int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSort];
+			componentInChildren.text = array[(int)TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortType];
 		}
 		// An order other than NORMAL or REVERSE changes neither arrow. A missing arrow child is
 		// skipped.

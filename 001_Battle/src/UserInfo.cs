@@ -374,4 +374,63 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 	// The largest damage of one turn so far.
 	public void SetMaxDamage(int damage) { if (damage > battleMaxDamage) battleMaxDamage = damage; }
 	// ---- end of battle
+
+	// ---- battle pause menu (BATTLECLOSE; MenuDlg001): what this battle has dropped so far.
+	// Evolution items: no battle code of this version drops one, so every count is 0.
+	public int GetDropEvol(int itemId) { return 0; }
+	// Units dropped (AddDropUnitData) by slot tier 0-2 (low, middle, high) = UnitParam rarity 3, 4, 5.
+	public int GetDropRarityUnitNum(int tier)
+	{
+		int n = 0;
+		foreach (int id in _dropUnitList) if (id > 0 && id < g_db.UnitParam.GetSize() && g_db.UnitParam.get_rarity(id) == tier + 3) n++;
+		return n;
+	}
+
+	// ---- friend request count (main/friend/get_applied_friend_count; also set by MyPage_net)
+
+	public int Get_FriendRequestCount() { return _FriendRequestNum; }
+
+	public void RequestFriendReqCount(System.Action<NetworkManager.ResultData> failed)
+	{
+		NetworkManager.instance.RegisterClient(new NHandleFriendReqCount(this, failed));
+	}
+
+	private class NHandleFriendReqCount : NetworkManager.Handler
+	{
+		System.Action<NetworkManager.ResultData> _failed;
+
+		public NHandleFriendReqCount(UserInfo owner, System.Action<NetworkManager.ResultData> failed)
+		{
+			_failed = failed;
+			client = new WWWClient(owner, "main/friend/get_applied_friend_count");
+			new RQM_RENLANO_main_friend_common().setRequestData(ref client);
+			method = new NetworkManager.Method(this.ResponceMethod);
+			this.failed = new NetworkManager.FailedMethod(this.FailedMethod);
+		}
+
+		private REM_RENLANO_Base ResponceMethod(string responceData)
+		{
+			REM_RENLANO_main_friend_common rcv = new REM_RENLANO_main_friend_common();
+			rcv.Init(responceData);
+			if (rcv.isProcessSuccess())
+			{
+				_FriendRequestNum = rcv._friendCommonData.resultCode;
+			}
+			return rcv;
+		}
+
+		private void FailedMethod()
+		{
+			if (_failed != null) _failed(new NetworkManager.ResultData());
+		}
+	}
+
+	// ---- gacha (GACHA): the paid diamonds held (wallet/get_diamond_info, gacha/request), the tutorial's scene.
+	public int hasPaidCoins;
+	// Picks the communication-error dialog of Gacha_Effect; nothing in the first commit sets it.
+	public static bool ࢮ = false;
+
+	// The out-game tutorial moves on to this scene (e.g. "TUTORIAL_SESSION_007" after the tutorial draw).
+	public static void SetTutorialScene(string scene) { curTutorial = scene; }
+	// ---- end of gacha
 }

@@ -41,3 +41,9 @@ namespace Tool { internal static class NamespaceMarker { } }
 namespace Player.DataType { internal static class NamespaceMarker { } }
 namespace UI.System { internal static class NamespaceMarker { } }
 namespace TBextensionMethod { internal static class NamespaceMarker { } }
+
+// OptionMenu/OptionMenu_Base.cs (UI.Common), Menu/Result/Result_Base.cs (LocaleHelper), Menu/Result/Result_Network.cs (Network.Responsedata, Network.Requestdata).
+namespace UI.Common { internal static class NamespaceMarker { } }
+namespace LocaleHelper { internal static class NamespaceMarker { } }
+namespace Network.Responsedata { internal static class NamespaceMarker { } }
+namespace Network.Requestdata { internal static class NamespaceMarker { } }

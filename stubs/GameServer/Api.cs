@@ -21,6 +21,7 @@ namespace GameServer
 			["main/friend/get_invite_code"] = FriendGetInviteCode, ["main/friend/get_applied_friend_count"] = FriendGetAppliedCount, ["main/friend/get_character_from_invite_code"] = FriendGetCharacterFromInviteCode, ["main/friend/get_friend_list"] = FriendGetFriendList, ["main/friend/get_applied_friend"] = FriendGetApplied, ["main/friend/apply_friend"] = FriendApply, ["main/friend/permit_friend"] = FriendAnswer, ["main/friend/reject_friend"] = FriendAnswer, ["main/friend/remove_friend"] = FriendRemove,
 			["main/mission/get_stage_list"] = MissionGetStageList, ["main/mission/get_support_list"] = MissionGetSupportList, ["main/battle/start_single"] = BattleStartSingle,
 			["main/battle/clear_single"] = BattleClearSingle, ["main/battle/feild"] = BattleFeild, ["main/battle/continue"] = BattleContinue,
+			["main/pvp/init"] = PvPInit, ["main/pvp/get_match"] = PvPGetMatch, ["main/pvp/get_rematch"] = PvPGetRematch, ["main/pvp/recovery_attack_num"] = PvPRecoveryAttackNum, ["main/pvp/start"] = PvPStart, ["main/pvp/end"] = PvPEnd, ["main/pvp/end_data_read"] = PvPEndDataRead, ["main/pvp/get_log_list"] = PvPGetLogList, ["main/pvp/get_replay"] = PvPGetReplay, ["main/pvp/set_data"] = PvPSetData,
 			["main/quest/get_list"] = QuestGetList,
 			["main/quest/update_quest_status"] = QuestUpdateStatus,
 			["main/quest/receive_reward"] = QuestReceiveReward,
@@ -29,6 +30,7 @@ namespace GameServer
 			["main/present/receive_present"] = PresentReceive,
 			["main/present/receive_all_present"] = PresentReceiveAll,
 			["main/present/add_present"] = PresentAdd,
+			["main/gacha/get_list"] = GachaGetList, ["main/gacha/request"] = GachaRequest, ["main/gacha/get_tutorial_list"] = GachaGetTutorialList, ["main/gacha/request_tutorial"] = GachaRequestTutorial, ["main/wallet/get_diamond_info"] = WalletGetDiamondInfo,
 			["messi/test/pre_create_room"] = MatchingPreCreateRoom, ["messi/test/pre_enter_room"] = MatchingPreEnterRoom, ["messi/test/check_matching_room_valid"] = MatchingCheckRoomValid, ["messi/test/set_member_collect_status"] = MatchingSetMemberCollectStatus, ["messi/test/set_unit"] = MatchingSetUnit, ["messi/test/continue_battle"] = MatchingContinueBattle, ["messi/test/get_battle_room_health"] = MatchingGetBattleRoomHealth,
 		};
 

@@ -36,7 +36,7 @@ namespace GameServer
 			return d;
 		}
 
-		// main/wallet/get_birthday: the registered "YYYY-MM" (null before registration) and this month's charge.
+		// main/wallet/get_birthday (and the reply to set_birthday): the registered "YYYY-MM" (null before registration) and this month's charge.
 		static JsonData WalletGetBirthday(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			JsonData d = Obj();
@@ -50,7 +50,7 @@ namespace GameServer
 			string b;
 			if (!fields.TryGetValue("birthday", out b) || b.Length != 7 || b[4] != '-') return Error("E0000101", 0, "Error", "Invalid birthday.");
 			Shop(st)["birthday"] = b;
-			return Obj();
+			return WalletGetBirthday(path, fields, st);
 		}
 
 		// main/wallet/get_shopevent: a running campaign is app_result 1 with its text; none is app_result 0 (still no error).

@@ -112,6 +112,7 @@ public class TweenAlpha : UITweener
 		set { UIRect r = GetComponent<UIRect>(); if (r != null) r.alpha = value; }
 	}
 	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
+	public void SetStartToCurrentValue() { from = value; }
 }
 
 public class TweenColor : UITweener
@@ -137,6 +138,7 @@ public class TweenPosition : UITweener
 		set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
 	}
 	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.Lerp(from, to, factor); }
+	public void SetStartToCurrentValue() { from = value; }
 
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{

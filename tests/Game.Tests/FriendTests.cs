@@ -27,7 +27,7 @@ namespace Game.Tests
 		// Input is open again (the screen finished loading, no request running).
 		static bool Ready()
 		{
-			return !NetworkManager.instance.IsRunning() && !AttractInput.AttractUserInput.Singleton._dragNow;
+			return !NetworkManager.instance.IsRunning() && !AttractInput.AttractUserInput.Singleton.IsInput;
 		}
 
 		static void Click(string path)

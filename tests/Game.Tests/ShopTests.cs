@@ -20,8 +20,14 @@ namespace Game.Tests
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Prime31.GoogleIAB.testPurchaseSucceeds = false;
+			// A fresh device: the last test's shop left its scene-change hook in a static event.
+			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 			Start.StartScenes.Boot("Shop");
-			Assert.True(Engine.RunUntil(() => Engine.FindPath(Top + "Btn_ShopTop_001_Set01/Btn_ShopTop_001") != null && Ready(), 3000));
+			if (!Engine.RunUntil(() => Engine.FindPath(Top + "Btn_ShopTop_001_Set01/Btn_ShopTop_001") != null && Ready(), 3000))
+			{
+				server.Stop();
+				Assert.Fail("the shop top did not open");
+			}
 			Engine.RunFrames(30);
 			return server;
 		}
@@ -114,6 +120,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APurchasePastTheMonthlyLimitForTheAgeIsRefused()
+		{
+			var server = Boot(d => { d["shop"]["birthday"] = "2015-06"; d["shop"]["charge_month"] = 4500; });
+			try
+			{
+				Click(Top + "Btn_ShopTop_001_Set01/Btn_ShopTop_001");
+				const string list = "2DUI/ShopBuyDia_Set01/";
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(list + "Grid/Dia_1") != null && Ready(), 600));
+				Engine.RunFrames(30);
+				Assert.Equal("Monthly limit for your age: 5000 (used this month: 4500)", Label(list + "Label_Limit"));
+
+				Click(list + "Grid/Dia_1/Btn_ShopItem_001");
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("ErrorDlgManager/ErrorDialog") != null, 600));
+				Assert.Equal("This purchase would pass your monthly limit.", Label("ErrorDlgManager/ErrorDialog/Label_Text_001"));
+				Click("ErrorDlgManager/ErrorDialog/Btn_Dialog_C");
+				Assert.Equal("This purchase would pass your monthly limit of 5000 (used this month: 4500).", Dialog("Btn_Dialog_C"));
+				Assert.Equal(50, (int)server.State.Data["user"]["diamond"]);
+			}
+			finally { server.Stop(); }
+		}
+
+		// Only a test's own call makes the store stand-in take payment.
+		[Fact]
+		public void APaidPurchaseIsSettledAndAddsTheDiamonds()
+		{
+			var server = Boot(d => d["shop"]["birthday"] = "1990-01");
+			try
+			{
+				Prime31.GoogleIAB.testPurchaseSucceeds = true;
+				Click(Top + "Btn_ShopTop_001_Set01/Btn_ShopTop_001");
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/ShopBuyDia_Set01/Grid/Dia_0") != null && Ready(), 600));
+				Engine.RunFrames(30);
+				Click("2DUI/ShopBuyDia_Set01/Grid/Dia_0/Btn_ShopItem_001");
+				Assert.Equal(g_db.UIMessageTable.get_message(572), Dialog("Btn_Dialog_C"));
+				Assert.Equal(110, (int)server.State.Data["user"]["diamond"]);
+				Assert.Equal(120, (int)server.State.Data["shop"]["charge_month"]);
+				Assert.Equal("110", Label("2DUI/FrontPanel/MainStatus_Win/Label_Dia_Num"));
+			}
+			finally
+			{
+				Prime31.GoogleIAB.testPurchaseSucceeds = false;
+				server.Stop();
+			}
+		}
+
+		[Fact]
 		public void ApIsRecoveredForDiamonds()
 		{
 			var server = Boot();
@@ -158,12 +210,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BackButtonReturnsToMyPage()
+		public void BackKeyReturnsToMyPage()
 		{
 			var server = Boot();
 			try
 			{
-				Click("2DUI/FrontPanel/Main_BackBtn");
+				Engine.PressKey(KeyCode.Escape);
 				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 600));
 			}
 			finally { server.Stop(); }

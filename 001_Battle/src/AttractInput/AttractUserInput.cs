@@ -38,6 +38,8 @@ namespace AttractInput {
         private int _nComposeSceneInitialize = -1;
         // Cleared by the compose scene when it starts; nothing here reads it.
         public bool useUnreadyChangeBundle;
+        // Set while a screen fades out to leave (the unit directory), so a second back press is ignored.
+        public bool _isHidePanel;
 
         public bool IsInitialize {
             get { return _initialize; }

@@ -8,6 +8,9 @@ namespace Battle
 	/// </summary>
 	public class BattleBehaviour : brivovio.TBmonoBehaviour
 	{
+		/// <summary>Set by a view at the end of its Start; its Update does nothing until then.</summary>
+		protected bool _updateInitialized;
+
 		/// <summary>Depth-first search below root (root included) for an object with this name.</summary>
 		public static GameObject SearchObject(GameObject root, string name)
 		{

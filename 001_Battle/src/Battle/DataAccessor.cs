@@ -101,6 +101,11 @@ namespace Battle {
         public bool isPaidContinueOff = false;
         public bool isAutoMode = false;
         public GameObject uiRoot = null;
+        // Co-op turn bookkeeping (StartupPhase resets it after a reconnect): player turns passed so far,
+        // the count when the current player's turn began, and whether a player's turn is running.
+        public int passedPlayerCoopturn = 0;
+        public int currentPassedPlayerCoopTurn = 0;
+        public bool isStartCoopTurn = false;
 
         public DataAccessor() { }
 

@@ -74,5 +74,13 @@ namespace Battle
 		{
 			return SearchObjects<ObjectBase>(team, true).Length == 0;
 		}
+
+		// ---- PvP map edit (PVPMAP): PvP.MapEdit.ObjectManager is an ObjectList that creates and removes the placed objects
+		protected virtual System.Collections.IEnumerator Start() { yield break; }
+		public ObjectBase GetObject(Vector3 grid) { return GetObjectFromPosition(grid); }
+		public ObjectBase CreateUnitObject(ObjectBase.DATA data) { return ObjectBase.CreateGameObject<ObjectBase>(data, gameObject); }
+		public ObjectBase CreateUnitObject(ref ObjectBase.DATA data) { return CreateUnitObject(data); }
+		public void RemoveObject(ObjectBase obj) { if (obj == null) return; Remove(obj); Destroy(obj.gameObject); }
+		public void RemoveObjects() { foreach (ObjectBase obj in GetObjects()) RemoveObject(obj); }
 	}
 }

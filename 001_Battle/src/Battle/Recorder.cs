@@ -188,10 +188,10 @@ namespace Battle
 					// Skills built from a multiplayer message take no random count, so randomCount
 					// stays 0.
 					this.turnCount = recieveData.turnCount;
-					this.playerId = recieveData.playerId;
-					this.uid = recieveData.unitUid;
-					this.gridX = recieveData.gridX;
-					this.gridY = recieveData.gridY;
+					this.playerId = recieveData.senderPlayerId;
+					this.uid = recieveData.registerId;
+					this.gridX = recieveData.currentGridX;
+					this.gridY = recieveData.currentGridY;
 				}
 
 				/// <summary>
@@ -273,7 +273,7 @@ namespace Battle
 				public MoveData(Battle.Multi.RecieveData recieveData, int uid, int x, int y) : base(Id.REGISTER_MOVE)
 				{
 					this.turnCount = recieveData.turnCount;
-					this.playerId = recieveData.playerId;
+					this.playerId = recieveData.senderPlayerId;
 					this.uid = uid;
 					this.gridX = x;
 					this.gridY = y;
@@ -348,7 +348,7 @@ namespace Battle
 				public EndInputData(Battle.Multi.RecievePhaseEndData recieveData) : base(Id.END_INPUT)
 				{
 					this.turnCount = recieveData.turnCount;
-					this.playerId = recieveData.playerId;
+					this.playerId = recieveData.senderPlayerId;
 					this.randomCount = recieveData.randomCount;
 				}
 
@@ -376,7 +376,7 @@ namespace Battle
 				public AutoRunData(Battle.Multi.RecieveAutoRunData recieveData) : base(Id.AUTO_RUN)
 				{
 					this.turnCount = recieveData.turnCount;
-					this.playerId = recieveData.autoRunPlayerId;
+					this.playerId = recieveData.senderPlayerId;
 					this.randomCount = recieveData.randomCount;
 				}
 
@@ -455,9 +455,9 @@ namespace Battle
 				public ContinueFlagData(Battle.Multi.RecieveContinueLogData data) : base(Id.CONTINUE) {
 					turnCount = data.turnCount;
 					randomCount = data.randomCount;
-					isContinue = data.isContinue;
-					continueKey = data.continueKey;
-					continueDiamond = data.continueDiamond;
+					isContinue = data.IsContinueMovie;
+					continueKey = data.DispRotationScaleX;
+					continueDiamond = data.DispPositionDiffX;
 				}
 
 				public int randomCount { get; private set; }
@@ -755,7 +755,7 @@ namespace Battle
 					case Recorder.GameCommand.Id.WITHDRAWAL:
 						m_play_mode = false;
 
-						if (PvP.DataManager.GetObject().userState.isPlayerDeath == true)
+						if (PvP.DataManager.GetObject().ReplayData.isPlayerDeath == true)
 						{
 							// ミッションを失敗にする
 							PhaseStarter.MissionFailed ();
@@ -858,12 +858,12 @@ namespace Battle
 
 			// Moves sent with the skill are queued ahead of the skill itself, so replay registers
 			// the unit positions before the skill runs.
-			if (data.unitMove != null)
+			if (data.moveUnitData != null)
 			{
-				foreach(var elm in data.unitMove)
+				foreach(var elm in data.moveUnitData)
 				{
 					// The message's z coordinate is stored as gridY.
-					command = new GameCommand.MoveData(data, elm.uid, elm.x, elm.z);
+					command = new GameCommand.MoveData(data, elm.reinforceId, elm.posIndexX, elm.posIndexZ);
 					array.Add(command);
 				}
 			}
@@ -888,11 +888,11 @@ namespace Battle
 			GameCommand.Data command = null;
 
 			// As with skills, moves come before the END_INPUT that closes the phase.
-			if (data.unitMove != null)
+			if (data.moveUnitData != null)
 			{
-				foreach(var elm in data.unitMove)
+				foreach(var elm in data.moveUnitData)
 				{
-					command = new GameCommand.MoveData(data, elm.uid, elm.x, elm.z);
+					command = new GameCommand.MoveData(data, elm.reinforceId, elm.posIndexX, elm.posIndexZ);
 					array.Add(command);
 				}
 			}

@@ -692,6 +692,19 @@ namespace Battle
 			return GetActiveIndication(unitStatusParamLabel) != null;
 		}
 
+		/// <summary>Under the status named "Confusion" in UnitStatusParam (AIRearguard then targets its own team).</summary>
+		public bool isConfused
+		{
+			get
+			{
+				for (int i = 1; i < g_db.UnitStatusParam.GetSize(); i++)
+				{
+					if (g_db.UnitStatusParam.get_name(i) == "Confusion" && IsActiveStatus(i)) return true;
+				}
+				return false;
+			}
+		}
+
 		/// <summary>
 		/// A single active status with canAttack false blocks attacks. An expired entry still in
 		/// the list is ignored.

@@ -62,6 +62,15 @@ namespace Battle
 			return UNIT_DATA.NONE;
 		}
 
+		/// <summary>The slots as a JSON array (retry data; UNIT_DATA(JsonData) reads an entry back).</summary>
+		public LitJson.JsonData ExportJsonData()
+		{
+			LitJson.JsonData json = new LitJson.JsonData();
+			json.SetJsonType(LitJson.JsonType.Array);
+			foreach (UNIT_DATA u in _units) json.Add(u.ExportJsonData());
+			return json;
+		}
+
 		/// <summary>Field data of the units that start the battle (the main slots with a unit).</summary>
 		public ObjectBase.DATA[] GetAllUnitObjectBaseDataArray()
 		{

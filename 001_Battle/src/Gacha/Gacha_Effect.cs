@@ -140,13 +140,13 @@ namespace Gacha
 					GameObject right = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/AttractUserInput"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
 					right.name = "AttractUserInput";
 				}
-				if (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ == null)
+				if (TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance == null)
 				{
 					GameObject target = new GameObject();
 					target.name = "UnitComposeManager";
 					target.AddComponent<ComposeMgr.UnitComposeManager>();
 				}
-				while (TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.ࡈ == null || !TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.ࡈ.IsInitialize())
+				while (TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.Instance == null || !TBsingletonMonoBehaviour<brivovio.BrivoVioInstance>.Instance.IsInitialize())
 				{
 					yield return null;
 				}
@@ -154,7 +154,7 @@ namespace Gacha
 				{
 					yield return null;
 				}
-				while (!TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.ࡈ.rsy)
+				while (!TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.isRequestEnd)
 				{
 					yield return null;
 				}
@@ -311,20 +311,20 @@ namespace Gacha
 			this._effectAcquireUnit.LoadResource();
 			// Waits for both resource loads and for any network request still running before it
 			// checks the scene manager's error state.
-			while (!this._isResourceLoaded || !this._effectAcquireUnit.rti || NetworkManager.instance.IsRunning())
+			while (!this._isResourceLoaded || !this._effectAcquireUnit.IsLoaded || NetworkManager.instance.IsRunning())
 			{
 				yield return null;
 			}
 			// When the scene manager reports a failure, the effect is never built. Error code 12
 			// routes the dialog end to the gacha callback. An rmc of -1 shows a generic error, and
 			// the dialog chosen depends on UserInfo.ࢮ.
-			if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ != null && TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.ࡠ)
+			if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance != null && TBsingletonMonoBehaviour<GachaSceneManager>.Instance.ࡠ)
 			{
 				if (ErrorDlgManager.instance.CurrentServerErrorControlCode() == 12)
 				{
-					ErrorDlgManager.instance.SetOverWrideCallBack(new ErrorDlgManager.ErrorQue.CallBack_End(TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.Callback_GachaEffectErrorEnd));
+					ErrorDlgManager.instance.SetOverWrideCallBack(new ErrorDlgManager.ErrorQue.CallBack_End(TBsingletonMonoBehaviour<GachaSceneManager>.Instance.Callback_GachaEffectErrorEnd));
 				}
-				else if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.rmc == -1)
+				else if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance.rmc == -1)
 				{
 					if (UserInfo.ࢮ)
 					{
@@ -607,9 +607,9 @@ namespace Gacha
 			}
 			yield return null;
 			AttractInput.AttractUserInput.Singleton.StopLoading();
-			if (TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ != null)
+			if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance != null)
 			{
-				TBsingletonMonoBehaviour<GachaSceneManager>.ࡈ.DeleteFade();
+				TBsingletonMonoBehaviour<GachaSceneManager>.Instance.DeleteFade();
 			}
 			this._unitDataQueue.Clear();
 			yield return null;

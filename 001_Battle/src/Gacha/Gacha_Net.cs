@@ -128,8 +128,8 @@ namespace Gacha
 			// below still runs either way, so callers always receive the server's codes.
 			if (remockclient.isProcessSuccess () == true) {
 				
-				TBsingletonMonoBehaviour<GachaSceneManager>.instance.RecvGachaRotteryList (remockclient.gacha_get_unit_list.getList ());
-				TBsingletonMonoBehaviour<UserInfo>.instance.hasPaidCoins = remockclient.hasPaidCoins;
+				TBsingletonMonoBehaviour<GachaSceneManager>.Instance.RecvGachaRotteryList (remockclient.gacha_get_unit_list.getList ());
+				TBsingletonMonoBehaviour<UserInfo>.Instance.hasPaidCoins = remockclient.hasPaidCoins;
 				
 			}
 			if (_callBackEnd != null) {
@@ -189,9 +189,9 @@ namespace Gacha
 				cache.Sort (delegate(REM_STRUCT_tab_data a, REM_STRUCT_tab_data x) {
 					return a.tab_priorities - x.tab_priorities;
 				});
-				TBsingletonMonoBehaviour<GachaSceneManager>.instance.gacha_PickupList = (cache);
-				for (int i = 0; i < TBsingletonMonoBehaviour<GachaSceneManager>.instance.gacha_PickupList.Count; i++) {
-					System.Collections.Generic.List<REM_STRUCT_gacha_data> cacheList = TBsingletonMonoBehaviour<GachaSceneManager>.instance.gacha_PickupList [i].gacha_list;
+				TBsingletonMonoBehaviour<GachaSceneManager>.Instance.gacha_PickupList = (cache);
+				for (int i = 0; i < TBsingletonMonoBehaviour<GachaSceneManager>.Instance.gacha_PickupList.Count; i++) {
+					System.Collections.Generic.List<REM_STRUCT_gacha_data> cacheList = TBsingletonMonoBehaviour<GachaSceneManager>.Instance.gacha_PickupList [i].gacha_list;
 					System.Collections.Generic.List<REM_STRUCT_gacha_data> cacheList2 = cacheList;
 					// Within each tab, offers are ordered by ascending priority in the same way.
 					// This sort runs only after the tab list has been stored, so every tab the
@@ -199,7 +199,7 @@ namespace Gacha
 					cacheList2.Sort (delegate(REM_STRUCT_gacha_data a, REM_STRUCT_gacha_data x) {
 						return a.priority - x.priority;
 					});
-					TBsingletonMonoBehaviour<GachaSceneManager>.instance.gacha_PickupList [i].gacha_list = cacheList;
+					TBsingletonMonoBehaviour<GachaSceneManager>.Instance.gacha_PickupList [i].gacha_list = cacheList;
 				}
 			}
 			if (_callBackEnd != null) {
@@ -247,8 +247,8 @@ namespace Gacha
 
 			if (remockclient.isProcessSuccess () == true) {
 				
-				TBsingletonMonoBehaviour<GachaSceneManager>.instance.RecvGachaRotteryList (remockclient.gacha_get_unit_list.getList ());
-				TBsingletonMonoBehaviour<UserInfo>.instance.SetupDirectory (remockclient.directory);
+				TBsingletonMonoBehaviour<GachaSceneManager>.Instance.RecvGachaRotteryList (remockclient.gacha_get_unit_list.getList ());
+				TBsingletonMonoBehaviour<UserInfo>.Instance.SetupDirectory (remockclient.directory);
 				
 				// The tutorial is advanced only after the drawn units and the directory have been
 				// applied, and only on success.
@@ -300,7 +300,7 @@ namespace Gacha
 			
 			if (remockclient.isProcessSuccess () == true) {
 
-				TBsingletonMonoBehaviour<UserInfo>.instance.hasPaidCoins = remockclient.hasPaidCoins;
+				TBsingletonMonoBehaviour<UserInfo>.Instance.hasPaidCoins = remockclient.hasPaidCoins;
 			}
 			if (_callback != null) {
 				_callback (remockclient.error_code, remockclient.control_code);

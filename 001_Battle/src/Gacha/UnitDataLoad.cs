@@ -329,8 +329,8 @@ namespace Gacha
  				handle._handle_battleunit.transform.rotation = Quaternion.Euler(new Vector3(0, 174.16f, 0));
 				handle._handle_battleunit.transform.localPosition = Vector3.zero;
 
-				handle._handle_battleunit._refSkinMesh.SetRendererVisibility(true);
-				handle._handle_battleunit._refUnitAnimation.SetVisibility(true);
+				handle._handle_battleunit.modelObj.SetRendererVisibility(true);
+				handle._handle_battleunit.modelObj.SetVisibility(true);
 
 				//モデル取得の戻り値
 				if (_call_model_end != null)

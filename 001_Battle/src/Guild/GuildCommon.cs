@@ -57,8 +57,8 @@ namespace Guild
                 var sprite_go = tm.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-					sprite_go.atlas = LoadBundleFaceAtlas( info.master_character.leader.UNIT_INDEX );
-					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(info.master_character.leader.UNIT_INDEX);
+					sprite_go.atlas = LoadBundleFaceAtlas( info.master_character.leader.UnitId );
+					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(info.master_character.leader.UnitId);
                 }
             }
 
@@ -68,7 +68,7 @@ namespace Guild
                 var sprite_go = sp.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-                    int type = g_db.UnitParam.get_type(info.master_character.leader.UNIT_INDEX);
+                    int type = g_db.UnitParam.get_type(info.master_character.leader.UnitId);
                     // The four unit-type color components are cast to byte, so each table value
                     // has to fall between 0 and 255 or it wraps.
                     Color col =  new Color32(
@@ -359,8 +359,8 @@ namespace Guild
                 var sprite_go = tm.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-					sprite_go.atlas = LoadBundleFaceAtlas( member.leader.UNIT_INDEX );
-					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(member.leader.UNIT_INDEX);
+					sprite_go.atlas = LoadBundleFaceAtlas( member.leader.UnitId );
+					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(member.leader.UnitId);
                 }
             }
 
@@ -370,7 +370,7 @@ namespace Guild
                 var sprite_go = sp.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-                    int type = g_db.UnitParam.get_type(member.leader.UNIT_INDEX);
+                    int type = g_db.UnitParam.get_type(member.leader.UnitId);
                     Color col =  new Color32(
                                             (byte)g_db.UnitType.get_color(type, 0),
                                             (byte)g_db.UnitType.get_color(type, 1),
@@ -430,8 +430,8 @@ namespace Guild
                 var sprite_go = tm.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-					sprite_go.atlas = LoadBundleFaceAtlas( member.leader.UNIT_INDEX );
-					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(member.leader.UNIT_INDEX);
+					sprite_go.atlas = LoadBundleFaceAtlas( member.leader.UnitId );
+					sprite_go.spriteName = g_db.UnitParam.get_faceIconName(member.leader.UnitId);
                 }
             }
 
@@ -441,7 +441,7 @@ namespace Guild
                 var sprite_go = sp.GetComponent<UISprite>();
                 if(sprite_go)
                 {
-                    int type = g_db.UnitParam.get_type(member.leader.UNIT_INDEX);
+                    int type = g_db.UnitParam.get_type(member.leader.UnitId);
                     Color col =  new Color32(
                                             (byte)g_db.UnitType.get_color(type, 0),
                                             (byte)g_db.UnitType.get_color(type, 1),
@@ -522,7 +522,7 @@ namespace Guild
         {
             // ObjectIndex values index into ui_Array, so MAIN_BACKBTN has to stay 0 to match that
             // slot.
-            GameObject target = GuildSceneManager.rms.ui_Array.GetObj((int)ObjectIndex.MAIN_BACKBTN);
+            GameObject target = GuildSceneManager.instance.ui_Array.GetObj((int)ObjectIndex.MAIN_BACKBTN);
             UIImageButton bt = target.GetComponent<UIImageButton>();
             
             if (bt != null)
@@ -540,7 +540,7 @@ namespace Guild
 
         public	void	BackBtnAble(bool flag)
         {
-            GameObject target = GuildSceneManager.rms.ui_Array.GetObj((int)ObjectIndex.MAIN_BACKBTN);
+            GameObject target = GuildSceneManager.instance.ui_Array.GetObj((int)ObjectIndex.MAIN_BACKBTN);
             UIImageButton bt = target.GetComponent<UIImageButton>();
             
             if (bt != null)

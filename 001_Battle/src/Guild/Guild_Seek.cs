@@ -33,7 +33,7 @@ namespace Guild
 	
 		protected override void Initialize()
 		{
-			GuildSceneManager.rms.CreateFade();
+			GuildSceneManager.instance.CreateFade();
 
 			AttractInput.AttractUserInput.Singleton.Load();
 
@@ -54,7 +54,7 @@ namespace Guild
 		{
 			// Fade-in ends only when the layout reports ready and the affiliation request from
 			// Initialize has finished, so CheckMyGuildInfo reads a completed reply.
-			return this._layout.ࡕ && !this._net.ࡁ;
+			return this._layout.isFadeEnd && !this._net.IsRequesting;
 		}
 		protected override void FadeInEnd()
 		{
@@ -69,20 +69,20 @@ namespace Guild
 				UIToolCommon.ShopMoveEnavle( true );
 
 				// メニュー解放
-				var o = GuildSceneManager.rms.ࡽ.GetObj( 13 );
+				var o = GuildSceneManager.instance.ui_Array.GetObj( 13 );
 				o.GetComponent< MenuControl >().InitializeEnd();
 
 				// ロード解除
-				GuildSceneManager.rms.DestroyFade();
+				GuildSceneManager.instance.DestroyFade();
 			}
 		}
 
 		public void CheckMyGuildInfo()
 		{
-			if( this._net.rnc )
+			if( this._net.IsError )
 			{
 				// ロード解除
-				GuildSceneManager.rms.DestroyFade();
+				GuildSceneManager.instance.DestroyFade();
 
 				// ネットエラーにしますよ
 				AttractInput.AttractUserInput.Singleton.StopLoading();
@@ -90,7 +90,7 @@ namespace Guild
 				this._seekState = SEEK_STATE.NETERROR;
 				// The error dialog opens only for "FailedMethod"; other errors still move to
 				// NETERROR without one.
-				if( this._net.ࢣ == "FailedMethod" )
+				if( this._net.ErrorCode == "FailedMethod" )
 				{
 					ErrorDlgManager.instance.SetError( string.Empty, 2, 3 );
 				}
@@ -98,7 +98,7 @@ namespace Guild
 			else
 			{
 				// ギルド状態
-				if( this._net.ࡊ == 0 )
+				if( this._net.State == 0 )
 				{
 					// 募集中
 					this._seekState = SEEK_STATE.UPDATE;
@@ -106,19 +106,19 @@ namespace Guild
 					// ギルド探し画面生成
 					this._layout.InitializeSeekGuild();
 				}
-				else if( this._net.ࡊ == 1 )
+				else if( this._net.State == 1 )
 				{
 					// 投票結果待ち
 					this._seekState = SEEK_STATE.UPDATE;
 
 					this._layout.InitializePendingWait();
 				}
-				else if( this._net.ࡊ == 2 )
+				else if( this._net.State == 2 )
 				{
 					// Value 2 skips this screen and moves straight to the team top.
 					this._seekState = SEEK_STATE.END;
 					this._baseState = BASE_STATE.FADE_OUT;
-					GuildSceneManager.rms.GuildNextScene( GuildSceneManager.GUILD_SCENE.LAYOUT_TOP );
+					GuildSceneManager.instance.GuildNextScene( GuildSceneManager.GUILD_SCENE.LAYOUT_TOP );
 				}
 			}
 		}
@@ -141,12 +141,12 @@ namespace Guild
 				// NET polls until the request is no longer in flight; the callbacks below run only
 				// after the state has been set, so a callback that calls CheckMyGuildInfo can
 				// overwrite it.
-				if( !this._net.ࡁ )
+				if( !this._net.IsRequesting )
 				{
 					// 通信完了
-					if( this._net.rnc )
+					if( this._net.IsError )
 					{
-						if( this._net.ࢣ == "FailedMethod" )
+						if( this._net.ErrorCode == "FailedMethod" )
 						{
 							ErrorDlgManager.instance.SetError( string.Empty, 2, 3 );
 						}
@@ -219,7 +219,7 @@ namespace Guild
 		{
 			this._seekState = SEEK_STATE.END;
 			this._baseState = BASE_STATE.FADE_OUT;
-			GuildSceneManager.rms.GuildNextScene( GuildSceneManager.GUILD_SCENE.GUILD_END );
+			GuildSceneManager.instance.GuildNextScene( GuildSceneManager.GUILD_SCENE.GUILD_END );
 		}
 
 		// トップ見なおし

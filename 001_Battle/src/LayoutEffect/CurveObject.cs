@@ -273,7 +273,7 @@ namespace LayoutEffect
 		public bool IsEndTime(float bias)
 		{
 			// Finished once the given time reaches the curve transform's rlf value.
-			return bias >= this.curveTransform.rlf;
+			return bias >= this.curveTransform.Length;
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace LayoutEffect
 		/// <summary>
 		/// 全ユニットロード結果取得.
 		/// </summary>
-		override public int[] AllLoadUnit
+		override public int[] LODNumbers
 		{
 			get
 			{
@@ -198,7 +198,7 @@ namespace LayoutEffect
 			_loadingUnitId = id;
 			_isAcquireKizuna = acq_kizuna;
 			_loadingUnit.Enqueue (id);
-			LoadProgress = false;
+			IsLoaded = false;
 			StartCoroutine ("LoadUnitResourceParallel");
 		}
 
@@ -346,7 +346,7 @@ namespace LayoutEffect
 				yield return null;
 			}
 			//  ロード完了
-			LoadProgress = true;
+			IsLoaded = true;
 			//  リソースセッティング
 			SetupResource ();
 		}

@@ -32,6 +32,7 @@ namespace OptionMenu
         protected List<GameObject> _tweenList;      //! 終了時にまとめてTweenするオブジェクトリスト
         protected GameObject[] _objList;
         public int modeflg;
+        public OptionMenuManager ui_mgr;            //! the scene's manager (set by OptionMenuManager.NextLayout)
 
         /// <summary>状態管理</summary>
         [SerializeField]
@@ -46,7 +47,7 @@ namespace OptionMenu
         /// base returns null, so a subclass using those must override it with an array no longer
         /// than _objList.
         /// </summary>
-        public virtual int[] rox {
+        public virtual int[] guiDepths {
             get {
                 return null;
             }
@@ -169,7 +170,7 @@ namespace OptionMenu
         {
             // Loops over rox.Length rather than _objList.Length, so both arrays must agree in
             // size.
-            for (int i = 0; i < rox.Length; i++)
+            for (int i = 0; i < guiDepths.Length; i++)
             {
                 if (_objList[i] != null)
                 {
@@ -318,7 +319,7 @@ namespace OptionMenu
 
         protected void AllPlayReverseObject()
         {
-            for (int i = 0; i < rox.Length; i++)
+            for (int i = 0; i < guiDepths.Length; i++)
             {
                 if (_objList[i] != null)
                 {

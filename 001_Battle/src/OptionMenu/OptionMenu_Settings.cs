@@ -219,7 +219,7 @@ namespace OptionMenu
 			UIButtonMessage component = GameObject.Find("FrontPanel/Main_BackBtn").GetComponent<UIButtonMessage>();
 			component.target = base.gameObject;
 			component.functionName = "OnClick_OptionMenuReturn";
-			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header((UIMessageTable.ID)((ushort)168)));
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(((ushort)168)));
 		}
 
 		protected void SetBtnEvent(GameObject gObj, int btnType)

@@ -30,17 +30,17 @@ namespace PvP
 				// 被攻撃プレイヤーのID
 				public string attackedPlayerID {
 						get {
-								if (m_pDataManager.currentMap == null)
+								if (m_pDataManager.OpponentMapData == null)
 										return string.Empty;
-								return m_pDataManager.currentMap.attackedPlayerID;
+								return Common.JsonParser.GetStringFromJsonData(m_pDataManager.OpponentMapData, "USER_ID");
 						}
 				}
 				// 被攻撃プレイヤーの名前
 				public string attackedPlayerName {
 						get {
-								if (m_pDataManager.opponentPlayerInfo == null)
+								if (m_pDataManager.OpponentUserData == null)
 										return string.Empty;
-								return m_pDataManager.opponentPlayerInfo.playerName;
+								return m_pDataManager.OpponentUserData.Name;
 						}
 				}
 				
@@ -50,8 +50,8 @@ namespace PvP
 						{
 								// pvpと対戦相手自分部隊マニピュ両方作るの面倒なので、敵データにステージidだけ入ってたらそっちを引っ張ってくるように
 									int missionID = 0;
-										if (m_pDataManager.opponentMapInfo != null)
-											missionID = m_pDataManager.opponentMapInfo.num_missionID;
+										if (m_pOpponentMapData != null)
+											missionID = GetMapMissionId();
 									// Opponent data without a mission id uses a 20-turn limit.
 									if (missionID == 0)
 											return 20;
@@ -186,17 +186,17 @@ namespace PvP
 
 				public static bool ExtractAttackerPlatoon( out LitJson.JsonData js, LitJson.JsonData replayData)
 				{
-						return Common.JsonParser.TryGetJsonData( out js, replayData, JSON_KEY.ATTACKER_DECK );
+						js = null; return Common.JsonParser.TryGetJsonData( ref js, replayData, JSON_KEY.ATTACKER_DECK );
 				}
 
 				public static bool ExtractDefenderMapData(out LitJson.JsonData js, LitJson.JsonData replayData)
 				{
-						return Common.JsonParser.TryGetJsonData(out js, replayData, JSON_KEY.DEF_MAP_DATA);
+						js = null; return Common.JsonParser.TryGetJsonData(ref js, replayData, JSON_KEY.DEF_MAP_DATA);
 				}
 
 				public static bool ExtractRecordData(out LitJson.JsonData js, LitJson.JsonData replayData)
 				{
-						return Common.JsonParser.TryGetJsonData(out js, replayData, JSON_KEY.RECORD);
+						js = null; return Common.JsonParser.TryGetJsonData(ref js, replayData, JSON_KEY.RECORD);
 				}
 
 				/// <summary>

@@ -6,7 +6,6 @@ namespace PvP {
     using Common.Unit;
     using County.Wiz;
     using Cute;
-    using Data;
     using MenuCommon;
     using brivovio;
     using System.Collections;
@@ -100,19 +99,19 @@ namespace PvP {
 
         public MapEdit.UnitIconController unitIconController {
             get {
-                return this._um.iconCtrl;
+                return this._um.iconController;
             }
         }
 
         public MapEdit.DialogManager dialogManager {
             get {
-                return this._um.dialogMng;
+                return this._um.dialog;
             }
         }
 
         public MapEdit.ConfirmUnitInfomationView confirmUnitInfomationView {
             get {
-                return this._um.confirmUnitInfo;
+                return this._um.confirmUnitInfomation;
             }
         }
 
@@ -199,7 +198,7 @@ namespace PvP {
             this._mapId = this._dm.GetPvPMissionId();
             this._missionId = this._dm.GetMissionId();
             yield return StartCoroutine(this._dm.LoadMapData(this._mapId, this._missionId));
-            MissionDatabase._instance.LoadMissionTable(this._missionId);
+            MissionDatabase.Instance.LoadMissionTable(this._missionId);
 
             yield return StartCoroutine(this.LoadResource());
 
@@ -224,7 +223,7 @@ namespace PvP {
 
             // Update does nothing until this flag is set, so escape-key handling starts only after
             // loading has finished.
-            this._loadedchecker = true;
+            this.initialized = true;
 
 
 
@@ -240,12 +239,12 @@ namespace PvP {
         private IEnumerator SetupManagers() {
 
             CreateGameObject<MissionDatabase>("MissionDatabase", this.gameObject);
-            while(MissionDatabase._instance == null) {
+            while(MissionDatabase.Instance == null) {
                 yield return null;
             }
 
             CreateGameObject<UnitMotionDatabase>("UnitMotionDatabase", this.gameObject);
-            while (UnitMotionDatabase._instance == null) {
+            while (UnitMotionDatabase.Self == null) {
                 yield return null;
             }
 
@@ -255,7 +254,7 @@ namespace PvP {
             }
 
             CreateGameObject<EffectLoadDataManager>("EffectLoadDatabase", this.gameObject);
-            while (EffectLoadDataManager._instance == null) {
+            while (EffectLoadDataManager.Instance == null) {
                 yield return null;
             }
 
@@ -274,12 +273,12 @@ namespace PvP {
 
 
             this._dm = DataManager.GetObject();
-            while (!this._dm._loadedchecker) {
+            while (!this._dm.initialized) {
                 yield return null;
             }
 
             this._touchmng = MapEdit.TouchManager.CreateObject(this.gameObject, this);
-            while (!this._touchmng._loadedchecker) {
+            while (!this._touchmng.initialized) {
                 yield return null;
             }
             BattleLoadManager.CreateInstance();
@@ -287,7 +286,7 @@ namespace PvP {
                 yield return null;
             }
             LightSettingManager.CreateInstance(this.gameObject);
-            while (!LightSettingManager._instance._loadedchecker) {
+            while (!LightSettingManager.Instance.initialized) {
                 yield return null;
             }
 
@@ -317,12 +316,12 @@ namespace PvP {
             BattleLoadManager.Instance.LoadCommon();
             BattleLoadManager.Instance.LoadStageBG(g_db.MissionBattleParam.get_missionStageBGType(this._missionId));
 
-            while (MissionDatabase._instance == null) {
+            while (MissionDatabase.Instance == null) {
                 yield return null;
             }
-            ObjectBase.DATA[] allObjectDataArray = MissionDatabase._instance.GetAllWaveObjectArray();
+            ObjectBase.DATA[] allObjectDataArray = MissionDatabase.Instance.GetAllWaveObjectArray();
             for (int i = 0; i < allObjectDataArray.Length; i++) {
-                BattleLoadManager.Instance.LoadUnit(allObjectDataArray[i].unitID);
+                BattleLoadManager.Instance.LoadUnit(allObjectDataArray[i].unitId);
             }
             var registendUnitIdList = this._dm.GetRegisteredUnitList();
             foreach (int unitId in registendUnitIdList) {
@@ -331,7 +330,7 @@ namespace PvP {
             // Units from _cloudyUnits are loaded too, so every unit that can be placed is in
             // memory before editing begins.
             foreach (UNIT_DATA data in this._dm._cloudyUnits) {
-                BattleLoadManager.Instance.LoadUnit(data.unitID);
+                BattleLoadManager.Instance.LoadUnit(data.unitId);
             }
             BattleLoadManager.Instance.LoadResourceByBATTLECaregory();
             while (!BattleLoadManager.Instance.CheckFinishLoadByBATTLECaregory()) {
@@ -626,16 +625,16 @@ namespace PvP {
         private IEnumerator SetupObject() {
 
             this._om = MapEdit.ObjectManager.CreateObject(this);
-            while (!this._om._loadedchecker) {
+            while (!this._om.initialized) {
                 yield return null;
             }
 
-            LightSettingManager._instance.SetBattleLightSettingType(g_db.MissionBattleParam.get_battleLightSettingType(this._missionId));
+            LightSettingManager.Instance.SetBattleLightSettingType(g_db.MissionBattleParam.get_battleLightSettingType(this._missionId));
 
             MapEdit.UIResourceManager.GetInstance().Initialize();
 
             this._um = MapEdit.UIManager.CreateObject(this.gameObject, this);
-            while (!this._um._loadedchecker) {
+            while (!this._um.initialized) {
                 yield return null;
             }
             this._um.RegisterArrowCallback(delegate (int idx) {
@@ -643,11 +642,11 @@ namespace PvP {
             });
 
             this._gcm = MapEdit.GridCellManager.CreateObject(this.gameObject, this);
-            while (!this._gcm._loadedchecker) {
+            while (!this._gcm.initialized) {
                 yield return null;
             }
             Battle.StageBGManager battleStageBG = Battle.StageBGManager.CreateInstance(this.gameObject);
-            while (!battleStageBG.InitiallizedFlag) {
+            while (!battleStageBG.isInitialized) {
                 yield return null;
             }
             battleStageBG.CreateStageBG(g_db.MissionBattleParam.get_missionStageBGType(this._missionId));
@@ -664,7 +663,7 @@ namespace PvP {
 
 
         private void Update() {
-            if (!this._loadedchecker) {
+            if (!this.initialized) {
                 return;
             }
 
@@ -675,7 +674,7 @@ namespace PvP {
         }
 
         public MapEdit.DialogBase OpenDialog(MapEdit.DialogType type, int messageId, bool isError = false, System.Action closeCallback = null) {
-            var dialog = this._um.dialogMng.OpenDialog(type, messageId, closeCallback);
+            var dialog = this._um.dialog.OpenDialog(type, messageId, closeCallback);
             this._activeDialog = dialog;
             return dialog;
         }
@@ -695,7 +694,7 @@ namespace PvP {
             return dialog;
         }
         public void ShowDialogFade() {
-            this._um.dialogMng.ShowFade();
+            this._um.dialog.ShowFade();
         }
         public void HideDialogFade() {
             this._um.SetupClosedDialog();
@@ -764,7 +763,7 @@ namespace PvP {
 
         private IEnumerator AutoMappingObjects() {
 
-            this._um.iconCtrl.ResetSelectd(false);
+            this._um.iconController.ResetSelectd(false);
 
             // Units are placed from the last wave down to wave 1, so units whose registerMax is 1
             // (which GetFreeUnitData only hands out for the last wave) are taken before earlier
@@ -781,8 +780,8 @@ namespace PvP {
             // grid cells.
             yield return StartCoroutine(this.AutoMappingBarrier());
 
-            if (this._um.confirmUnitInfo != null) {
-                this._um.confirmUnitInfo.SetUnitData(null);
+            if (this._um.confirmUnitInfomation != null) {
+                this._um.confirmUnitInfomation.SetUnitData(null);
             }
 
             this.UpdateInfomation();
@@ -845,14 +844,14 @@ namespace PvP {
                     continue;
                 }
 
-                this._dm.RegisterUnitDataToMap(waveNo, x, z, ref registData, (barrierData != null ? barrierData.uniqueID : 0));
+                this._dm.RegisterUnitDataToMap(waveNo, x, z, ref registData, (barrierData != null ? barrierData.uniqueId : 0));
 
                 // The placed unit, and its barrier if one was used, are taken out of the icon list
                 // so they cannot be picked a second time.
-                this._um.iconCtrl.RemoveButton(registData.uniqueID);
+                this._um.iconController.RemoveButton(registData.uniqueId);
 
                 if (barrierData != null) {
-                    this._um.iconCtrl.RemoveButton(barrierData.uniqueID);
+                    this._um.iconController.RemoveButton(barrierData.uniqueId);
                 }
 
                 this._dm.AddRegisterdCount(waveNo);
@@ -908,7 +907,7 @@ namespace PvP {
 
                         this._dm.RegisterUnitDataToMap(waveNo, x, z, ref data);
 
-                        this._um.iconCtrl.RemoveButton(data.uniqueID);
+                        this._um.iconController.RemoveButton(data.uniqueId);
 
                         this._dm.AddRegisteredTrapGimmick(waveNo, trapId);
                         break;
@@ -956,9 +955,9 @@ namespace PvP {
                 }
 
                 for (int casn = 0; casn < castleList.Count; casn++) {
-                    if (this._om.SetupBarrier(castleList[casn], barrierData.uniqueID)) {
+                    if (this._om.SetupBarrier(castleList[casn], barrierData.uniqueId)) {
 
-                        this._um.iconCtrl.RemoveButton(barrierData.uniqueID);
+                        this._um.iconController.RemoveButton(barrierData.uniqueId);
 
                         break;
                     }
@@ -1044,7 +1043,7 @@ namespace PvP {
             // The frame cap is lifted while objects load and set back to 30 at the end, matching
             // the cap used after loading in Start.
             Application.targetFrameRate = -1;
-            ObjectBase.DATA[] dataArray = MissionDatabase._instance.GetWaveObjectArray(this._dm._waveNo);
+            ObjectBase.DATA[] dataArray = MissionDatabase.Instance.GetWaveObjectArray(this._dm._waveNo);
             int i = 0;
             for(; i < dataArray.Length; ++i) {
                 // Objects that already exist are skipped, so calling this again after automatic
@@ -1273,7 +1272,7 @@ namespace PvP {
                 // Pressing escape always clears the grid highlight, the selected icon and the
                 // touch state before the dialog is dealt with.
                 this._gcm.Reset();
-                this._um.iconCtrl.ResetSelectd(false);
+                this._um.iconController.ResetSelectd(false);
                 this._touchStatus = MapEdit.TouchStatus.NONE;
                 // When the UI manager handles the escape key itself, the active dialog is not
                 // cancelled.
@@ -1325,8 +1324,8 @@ namespace PvP {
             this._allowPushEscapeKey = false;
             this._dm.AddWaveCount();
 
-            if (this._um.confirmUnitInfo != null) {
-                this._um.confirmUnitInfo.SetUnitData(null);
+            if (this._um.confirmUnitInfomation != null) {
+                this._um.confirmUnitInfomation.SetUnitData(null);
             }
 
             this.UpdateInfomation();
@@ -1341,8 +1340,8 @@ namespace PvP {
             }
             this._allowPushEscapeKey = false;
             this._dm.SubtractWaveCount();
-            if (this._um.confirmUnitInfo != null) {
-                this._um.confirmUnitInfo.SetUnitData(null);
+            if (this._um.confirmUnitInfomation != null) {
+                this._um.confirmUnitInfomation.SetUnitData(null);
 
             }
 

@@ -78,7 +78,7 @@ namespace PvP
 				AllClearInfomation();
 
 				yield return null;
-				_isInitialized = true;
+				initialized = true;
 			}
 			//------------------------------------------------------------------------
 			// 表示更新メソッド
@@ -754,7 +754,7 @@ namespace PvP
 					hpBonus = unitData.hpBonus;
 					attackBonus = unitData.attackBonus;
 					attackMemory = unitData.attackMemory;
-					defenseMemory = unitData.defenseMemory;
+					defenseMemory = unitData.defenceMemory;
 					criticalMemory = unitData.criticalMemory;
 
 					// Any isLeader value other than 1 becomes false.
@@ -855,7 +855,7 @@ namespace PvP
 				m_label = obj.GetComponent<UILabel>();
 
 				yield return null;
-				_isInitialized = true;
+				initialized = true;
 			}
 
 			public void SetViewType( IconViewType viewType )

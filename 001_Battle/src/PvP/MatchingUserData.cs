@@ -86,11 +86,11 @@ namespace PvP
 		public MatchingUserData(BattleLogData pastData)
 		{
 			// Past battle records carry a single unit, so the list holds exactly one id.
-			Name = pastData.rpt.ࢳ;
-			Trophy = pastData.rpt.ࡺ;
-			DefenseCount = pastData.rpt.ࢵ;
-			DefenseWin = pastData.rpt.rpu;
-			DrawUnitIds = new int[1] { pastData.rpt.ࡁ };
+			Name = pastData.enemyData.name;
+			Trophy = pastData.enemyData.trophy;
+			DefenseCount = pastData.enemyData.defense_num;
+			DefenseWin = pastData.enemyData.defense_win;
+			DrawUnitIds = new int[1] { pastData.enemyData.leader_unit_id };
 			// A past opponent offers no trophy change, so both amounts are zero.
 			WinTrophyNum = 0;
 			LoseTrophyNum = 0;

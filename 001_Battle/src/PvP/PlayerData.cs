@@ -50,7 +50,7 @@ namespace PvP
 		/// <summary>
 		/// 名前
 		/// </summary>
-		public string UserName { get { return TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetUserName(); } }
+		public string UserName { get { return TBsingletonMonoBehaviour<UserInfo>.Instance.GetUserName(); } }
 
 		/// <summary>
 		/// 主力ユニットのID
@@ -60,7 +60,7 @@ namespace PvP
 		/// <summary>
 		/// デッキ情報
 		/// </summary>
-		public int[] DeckUnits { get { var deckIndex = TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetPrimaryDeck() + 1; return TBsingletonMonoBehaviour<UserInfo>.ࡈ.GetDeckData(deckIndex).rjw; } }
+		public int[] DeckUnits { get { var deckIndex = TBsingletonMonoBehaviour<UserInfo>.Instance.GetPrimaryDeck() + 1; return TBsingletonMonoBehaviour<UserInfo>.Instance.GetDeckData(deckIndex).unitIdArray; } }
 
 		/// <summary>
 		/// 現在の試練可能回数

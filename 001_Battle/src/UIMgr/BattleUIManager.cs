@@ -1027,7 +1027,7 @@ namespace UIMgr
 
                 if (text)
                 {
-                    string playerName = MultiChatView.PlayerLabels[userID];
+                    string playerName = MultiChatView.textColor[userID];
                     string strBuf = g_db.UIMessageTable.get_message(528);
 
                     text.text = string.Format(strBuf, playerName, userData.userName);
@@ -1208,7 +1208,7 @@ namespace UIMgr
                 // mode are restored before the menu opens.
                 if (CloseUnitInfoDlg())
                 {
-                    dlg._isClickEnable = true;
+                    dlg.EnableClick = true;
                     UserInput.UserInputMgr.Instance.SetButtonEnable(UserInput.UserInputMgr.BUTTON_TYPE.MENU, true);
                     UserInput.UserInputMgr.Instance.SetMode(UserInput.UserInputMgr.Mode.UNIT_MODEL);
                 }
@@ -1253,7 +1253,7 @@ namespace UIMgr
             if (btn)
             {
                 MenuDlgCreate dlg = btn.GetComponent<MenuDlgCreate>();
-                dlg._isClickEnable = true;
+                dlg.EnableClick = true;
             }
 
             UserInput.UserInputMgr.Instance.SetButtonEnable(UserInput.UserInputMgr.BUTTON_TYPE.MENU, true);

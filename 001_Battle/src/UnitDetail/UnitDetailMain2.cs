@@ -309,7 +309,7 @@ namespace UnitDetail
 						}
 					}else{
 						_step = DETAIL_STATE.UPDATE;
-						if( UnitDataInfo.GetUnitData( _currentUniqueId )._lockType != 0 ){
+						if( UnitDataInfo.GetUnitData( _currentUniqueId ).Locked != 0 ){
 							_layout.LockObjectActive( true );
 							_layout.UnLockObjectActive( false );
 						}else{
@@ -606,7 +606,7 @@ namespace UnitDetail
 			TBaudio.Stop (_sound_Handle);
 
 			if ((bool)_charaModel &&
-			    _layout.IsCurrentActiveTab() == (int)UnitDetailLayout.ACTIVE_TAB.STATUS &&
+			    _layout.CheckActiveTab() == (int)UnitDetailLayout.ACTIVE_TAB.STATUS &&
 			   !IsUnitVisibility ()) {
 				SetUnitVisibility(true);
 			}
@@ -754,13 +754,13 @@ namespace UnitDetail
 			TBaudio.Play( (int)SORECT_SE.COMPOSE_WEAPON );
 			
 			// アニメの開始
-			_wepbeforeVal[0] = _wepbuildData.getBeforeUnit()._atk;
-			_wepbeforeVal[1] = _wepbuildData.getBeforeUnit()._hp;
-			_wepbeforeVal[2] = _wepbuildData.getBeforeUnit()._heal;
+			_wepbeforeVal[0] = _wepbuildData.getBeforeUnit().AtkRatio;
+			_wepbeforeVal[1] = _wepbuildData.getBeforeUnit().DefRatio;
+			_wepbeforeVal[2] = _wepbuildData.getBeforeUnit().CriticalRatio;
 			
-			_wepafterVal[0] = _wepbuildData.getAfterUnit()._atk;
-			_wepafterVal[1] = _wepbuildData.getAfterUnit()._hp;
-			_wepafterVal[2] = _wepbuildData.getAfterUnit()._heal;
+			_wepafterVal[0] = _wepbuildData.getAfterUnit().AtkRatio;
+			_wepafterVal[1] = _wepbuildData.getAfterUnit().DefRatio;
+			_wepafterVal[2] = _wepbuildData.getAfterUnit().CriticalRatio;
 			
 			// If no stat rose, the gauges are skipped and the screen returns straight to UPDATE.
 			if( _wepbeforeVal[0] < _wepafterVal[0] ||
@@ -770,7 +770,7 @@ namespace UnitDetail
 			}
 
 			//最大レベルに達するとレベルアップボタンを使用できない
-			if ( _wepbuildData.getAfterUnit()._level >= 10 ) {
+			if ( _wepbuildData.getAfterUnit().WeaponLevel >= 10 ) {
 				_wepLvMaxFlg = true;
 				_lvupButton.isEnabled = false;
 			}
@@ -820,17 +820,17 @@ namespace UnitDetail
 			_charaModel.transform.rotation = Quaternion.Euler( new Vector3( 13.5f, 199f, 0f ) );
 			
 			Battle.ObjectBase model = _charaModel.GetComponent<Battle.ObjectBase>();
-			if( model.rendererHandle != null ){
+			if( model.modelObj != null ){
 				model.SetAmbientRatio( _isOpenDirectory? 1.0f : 0.25f );
-				Battle.ColliderHandle handle = model.rendererHandle.SetupHitColliderHandle();
+				Battle.ColliderHandle handle = model.modelObj.SetupHitColliderHandle();
 				if (handle != null) {
 					handle.Initialize(Battle.ColliderHandle.Type.HIT ,_modelClickColliderCB ,null,null);
 					handle.SetParentGameObject( model.gameObject );
 					while(true){
-						if( handle._isLoadedDatatable )break;
+						if( handle.initialized )break;
 						yield return null;
 					}
-					handle._BoxCollider.enabled = true;
+					handle.boxCollider.enabled = true;
 					// The collider is hit-tested through the offscreen camera, because that camera
 					// is the one that draws the model.
 					handle.SetupTargetCamera( _offscreenObject.GetComponent<UnityEngine.Camera>() );
@@ -856,14 +856,14 @@ namespace UnitDetail
 			// The caller must make sure _charaModel is set; only the ObjectBase component is
 			// null-checked here.
 			if( _charaModel.GetComponent<Battle.ObjectBase>() != null ){
-				_charaModel.GetComponent<Battle.ObjectBase>().rendererHandle.SetRendererVisibility( b );
-				_charaModel.GetComponent<Battle.ObjectBase>().shadowHandle.SetVisibility( b );
+				_charaModel.GetComponent<Battle.ObjectBase>().modelObj.SetRendererVisibility( b );
+				_charaModel.GetComponent<Battle.ObjectBase>().modelObj.SetShadowVisibility( b );
 			}
 		}
 		
 		public bool IsUnitVisibility(){
 			if( _charaModel.GetComponent<Battle.ObjectBase>() != null ){
-				return _charaModel.GetComponent<Battle.ObjectBase>().rendererHandle.IsRendererVisibility();
+				return _charaModel.GetComponent<Battle.ObjectBase>().modelObj.IsRendererVisibility();
 			}
 			return false;
 		}
@@ -879,16 +879,16 @@ namespace UnitDetail
 		void OnClickUnitModel(object hitResult ){
 			Battle.ObjectBase unitObject = GetUnitObject ();
 
-			if (unitObject != null && unitObject.rendererHandle.IsRendererVisibility () ) {
+			if (unitObject != null && unitObject.modelObj.IsRendererVisibility () ) {
 				// The motion list is built on the first tap and then reused. Idle-type and start
 				// motions are dropped, and each tap plays the next motion, wrapping back to the
 				// first.
 				if (motionEvents.Count == 0) {
-					motionEvents.AddRange (unitObject.rendererHandle.GetEventDataArray());
+					motionEvents.AddRange (unitObject.modelObj.GetEventDataArray());
 					motionIndex = 0;
 					//追加の際の不要モーション選別
 					motionEvents.RemoveAll ((Battle.MOTION_EVENT_DATA a) => {
-						return a.motionKind == (int)Battle.PC_KIND.YUSYA_ZAKO || a.motionKind == (int)Battle.PC_KIND.PLAYER_START;	});
+						return a.category == (int)Battle.PC_KIND.YUSYA_ZAKO || a.category == (int)Battle.PC_KIND.PLAYER_START;	});
 				}
 
 				if (motionIndex >= motionEvents.Count) {
@@ -898,7 +898,7 @@ namespace UnitDetail
 				// The collider becomes a trigger before the motion plays, so the animation cannot
 				// push the model through physics.
 				unitObject.unitCollider.isTrigger = true;
-				unitObject.PlayAnimation ( motionEvents[motionIndex++].motionKind , true);
+				unitObject.PlayAnimation ( motionEvents[motionIndex++].category , true);
 			}
 		}
 

@@ -115,6 +115,16 @@ namespace Battle.Multi
 			Send(json);
 		}
 
+		/// <summary>CONTINUE_BATTLE / CANCEL_CONTINUE: the player's continue answer (flag, key, diamonds).</summary>
+		public void SendContinue(bool isContinue, int continueKey, int continueDiamond)
+		{
+			JsonData json = NewCommand(isContinue ? GameCommandId.CONTINUE_BATTLE : GameCommandId.CANCEL_CONTINUE);
+			json["cf"] = isContinue;
+			json["ck"] = continueKey;
+			json["cd"] = continueDiamond;
+			Send(json);
+		}
+
 		internal void SendAutoRun(SendAutoRunData data)
 		{
 			JsonData json = NewCommand(GameCommandId.REGISTER_AUTO_RUN);

@@ -1,5 +1,5 @@
 using System.Collections;
-using Infomation;
+using static Battle.Infomation;
 using page;
 using UnityEngine;
 using System.Collections.Generic;
@@ -32,9 +32,9 @@ namespace Battle.Multi
             UserInputMgr.Instance.UserInputDisable();
 
             // soundControl may be null, so the timer is only removed when it exists.
-            if (accessor.soundControl != null)
+            if (accessor.PhaseTimer != null)
             {
-                accessor.soundControl.DeleteTimer();
+                accessor.PhaseTimer.DeleteTimer();
             }
 
             BattleUIManager.Instance.DeleteOtherUserActivityFont();

@@ -25,11 +25,11 @@ namespace Battle.Multi
 		/// give rhs-lhs = -2, so the priority-3 entry comes first.
 		/// </summary>
 		static Comparison< SystemMessageData > s_messageComparison = ( SystemMessageData lhs , SystemMessageData rhs ) => {
-			var priority = ( rhs.Priority - lhs.Priority );
+			var priority = ( rhs.ngWordEventID - lhs.ngWordEventID );
 			if ( priority != 0 )
 				return priority;
 
-			return lhs.MessageID - rhs.MessageID;
+			return lhs.serverUnixTime - rhs.serverUnixTime;
 		};
 
 		public static SystemMessageView Instance { get { return m_Instance; } }
@@ -79,7 +79,7 @@ namespace Battle.Multi
 
 			// Re-enabling after Start re-applies the mode, so the view hides again outside MULTI.
 			if( _updateInitialized )
-				Initialize( BattleDataInfo.InitBattleDataInfo.Mode );
+				Initialize( BattleDataInfo.InitBattleDataInfo.battleMode );
 		}
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace Battle.Multi
 
 			UIMgr.BattleUIManager.Instance.SettingRodinFont( gameObject );
 
-			Initialize( BattleDataInfo.InitBattleDataInfo.Mode );
+			Initialize( BattleDataInfo.InitBattleDataInfo.battleMode );
 			
 			_updateInitialized = true;
 			yield break;
@@ -135,13 +135,13 @@ namespace Battle.Multi
 				return;
 
 			// MessageID 0 means nothing is showing.
-			if( _playMessage.MessageID != 0 )
+			if( _playMessage.serverUnixTime != 0 )
 			{
 				if( !_srcMessageObject.IsPlaying() )
 				{
 					// Time -1 marks a looping message: it repeats until something is queued, then
 					// goes back into the queue and the head is shown.
-					if( _playMessage.Time == -1 )
+					if( _playMessage.loopCount == -1 )
 					{
 						if( _messageList.Count > 0 )
 						{
@@ -154,7 +154,7 @@ namespace Battle.Multi
 					else{
 						// Time counts finished plays, not seconds: a message with Time 3 plays
 						// three times, then the next queued one is shown.
-						if( --_playMessage.Time <= 0 )
+						if( --_playMessage.loopCount <= 0 )
 						{
 							_playMessage = SystemMessageData.NONE;
 							ShowMessagePeek();
@@ -226,7 +226,7 @@ namespace Battle.Multi
 		/// <param name="data">Data.</param>
 		void RegisterMessage( ref SystemMessageData data)
 		{
-			RegisterMessage( data.Priority, data.Message, data.Time, false );
+			RegisterMessage( data.ngWordEventID, data.systemMessageString, data.loopCount, false );
 		}
 
 		/// <summary>
@@ -234,7 +234,7 @@ namespace Battle.Multi
 		/// </summary>
 		public void ClearMessage()
 		{
-			if( _playMessage.MessageID != 0 )
+			if( _playMessage.serverUnixTime != 0 )
 				_messageList.Remove( _playMessage );
 
 			_srcMessageObject.Reset();
@@ -260,7 +260,7 @@ namespace Battle.Multi
 		/// <param name="data">Data.</param>
 		void ShowMessage( SystemMessageData data )
 		{
-			_srcMessageObject.Play( data.Message );
+			_srcMessageObject.Play( data.systemMessageString );
 			_playMessage = data;
 		}
 

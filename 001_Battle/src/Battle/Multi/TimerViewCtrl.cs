@@ -14,7 +14,7 @@ namespace Battle.Multi
 		private bool			_stop;
 		private GameObject[]	_srcObjectTimeList	 = new GameObject[TIME_OBJECT_NUMBER];
 		private bool			_play;
-		private Action			_callback;
+		private System.Action			_callback;
 
 		static readonly string[] TIMEMNUM_NAME_TABLE = new string[]{
 			"Num_0",
@@ -27,7 +27,7 @@ namespace Battle.Multi
 			return CreateObject( 0f, null, false );
 		}
 
-		public static TimerViewCtrl CreateObject( float time, Action callback, bool play = true )
+		public static TimerViewCtrl CreateObject( float time, System.Action callback, bool play = true )
 		{
 			GameObject timer_res = UIMgr.BattleUIManager.Instance.SearchInGameUI( "Multi_Timer_Set01" );
 			GameObject parent    = GameObject.Find( "2DUI/dlgPanel" );
@@ -41,7 +41,7 @@ namespace Battle.Multi
 			return timer_new.AddComponent<TimerViewCtrl>().Initialize( time, callback, play );
 		}
 
-		TimerViewCtrl Initialize( float time, Action callback, bool play )
+		TimerViewCtrl Initialize( float time, System.Action callback, bool play )
 		{
 			_time = time;
 			_stop = false;

@@ -20,14 +20,14 @@ namespace Battle.Multi
         {
             GameCommandManage command = GameCommandManage.GetInstance();
 
-            Status status = Status.NONE;
+            Reconnection.Status status = Reconnection.Status.NONE;
             object args = null;
             SystemMessageView.Instance.RegisterMessage(0, 7, -1, true); 
             //! 接続レディになるまで待つ
             command.StartWaitReconnectProcess((i_status, i_args) => { status = i_status; args = i_args; });
             while (true)
             {
-                if (status == Status.SUCCESS) //! 回復
+                if (status == Reconnection.Status.SUCCESS) //! 回復
                 {
                     // The wait process is reset before the default message returns, one frame
                     // apart, so the two changes do not land on the same frame.
@@ -40,7 +40,7 @@ namespace Battle.Multi
 
                 // When the others fail to reconnect, the battle goes on: a won wave moves to
                 // mission clear, any other result restarts the multi startup.
-                if (status == Status.FAILED_WAIT_OTHER_RECONNECTION)
+                if (status == Reconnection.Status.FAILED_WAIT_OTHER_RECONNECTION)
                 {
                     SystemMessageView.Instance.RegisterDefaultMessage();
                     SystemMessageView.Instance.RegisterMessage(0, 8, 0, true);
@@ -110,7 +110,7 @@ namespace Battle.Multi
         /// </summary>
         private void FailedRequest(DataAccessor accessor, GameCommandManage command)
         {
-            int playerId = BattleDataInfo.InitBattleDataInfo.GetMyInitBattlePlayerRegistId();
+            int playerId = (int)BattleDataInfo.InitBattleDataInfo.GetMyInitBattlePlayerRegistId();
             Client.ConfirmInstance().SendKickPlayer(playerId);
             SystemMessageView.Instance.RegisterDefaultMessage();
             command.ResetStartReconnection();

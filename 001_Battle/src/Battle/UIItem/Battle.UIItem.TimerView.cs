@@ -29,7 +29,7 @@ namespace Battle.UIItem
 				this._pivotObjects[i] = BattleBehaviour.SearchObject(base.gameObject, PivotNames[i]);
 			}
 
-			this.IsInitialized = true;
+			this.initialized = true;
 		}
 
 		public void SetTimeValue(int time)

@@ -13,7 +13,7 @@ namespace Battle.Unit
         protected override IEnumerator AttackManyOnjectPosition(DataAccessor accessor, Weapon weapon, ObjectBase.MoveGridData[] activeMoveGridData, Action<RESULT_POS_AND_COUNT> result)
         {
             MovePosRanking ranking = new MovePosRanking(owner.rankingSize);
-            WeaponRangeManage[] ranges = weapon.GetRangeManageArray(owner.weaponRangeType);
+            WeaponRangeManage[] ranges = weapon.GetRangeManageArray(owner.atkRangeType);
             // With no range for this weapon type, result is never invoked, so the caller receives
             // neither success nor failure.
             if (ranges == null || ranges.Length <= 0)
@@ -34,7 +34,7 @@ namespace Battle.Unit
                         continue;
                     }
                     // Standing still is not offered as a firing position.
-                    if (data.grid.IsEqual(owner.currentGrid))
+                    if (data.grid.IsEqual(owner.viewTransform))
                     {
                         continue;
                     }
@@ -52,7 +52,7 @@ namespace Battle.Unit
             }
             else
             {
-                result(RESULT_POS_AND_COUNT.Failure);
+                result(RESULT_POS_AND_COUNT.FAILED);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Battle.Unit
         {
             // Team indices are treated as 0 and 1, so XOR picks the other side; a confused unit
             // targets its own team.
-            int targetTeam = owner.status.isConfused ? owner.teamIndex : owner.teamIndex ^ 1;
+            int targetTeam = owner.status.isConfused ? owner.teamID : owner.teamID ^ 1;
             ObjectBase[] objects = accessor.objectList.SearchObjects<ObjectBase>(targetTeam, true, true, false);
             List<ObjectBase> targets = new List<ObjectBase>(objects);
 
@@ -68,22 +68,22 @@ namespace Battle.Unit
             int nearestId = -1;
             int nearestX = 0;
             int nearestY = 0;
-            int selfX = owner.gridX;
-            int selfY = owner.gridY;
+            int selfX = owner.gridPosX;
+            int selfY = owner.gridPosY;
 
             foreach (ObjectBase target in targets)
             {
-                int dx = target.gridX - selfX;
-                int dy = target.gridY - selfY;
+                int dx = target.gridPosX - selfX;
+                int dy = target.gridPosY - selfY;
                 // Squared Euclidean distance is enough for comparison and avoids a square root;
                 // e.g. dx 3, dy 4 gives 25.
                 int distance = dx * dx + dy * dy;
                 if (distance < nearestDistance)
                 {
                     nearestDistance = distance;
-                    nearestId = target.objectId;
-                    nearestX = target.gridX;
-                    nearestY = target.gridY;
+                    nearestId = target.uniqueId;
+                    nearestX = target.gridPosX;
+                    nearestY = target.gridPosY;
                 }
                 // Yields once per target, spreading the search over frames.
                 yield return null;
@@ -128,7 +128,7 @@ namespace Battle.Unit
                 }
             }
 
-            result(RESULT_POS_AND_COUNT.Failure);
+            result(RESULT_POS_AND_COUNT.FAILED);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Battle.Unit
         private int MoveGridPrioritySort(POS_AND_COUNT left, POS_AND_COUNT right)
         {
             int order = 0;
-            switch (owner.teamID)
+            switch (owner.Team)
             {
                 case Infomation.TeamID.USER:
                     order = left.x - right.x;
@@ -160,16 +160,16 @@ namespace Battle.Unit
         /// </summary>
         private bool ConfirmRemoveData(ObjectBase.MoveGridData data)
         {
-            switch (owner.teamID)
+            switch (owner.Team)
             {
                 case Infomation.TeamID.USER:
-                    if (owner.startGridX >= data.grid.x)
+                    if (owner.data.gridX >= data.grid.x)
                     {
                         return false;
                     }
                     return data.grid.x > 4;
                 case Infomation.TeamID.CPU:
-                    if (owner.startGridX <= data.grid.x)
+                    if (owner.data.gridX <= data.grid.x)
                     {
                         return false;
                     }

@@ -28,7 +28,7 @@ namespace PvP.Error
                 // until it does.
                 while (true)
                 {
-                    if (dlg.Initialized)
+                    if (dlg.initialized)
                     {
                         dlg.SetupDialog(547);
                         dlg.Open();
@@ -59,7 +59,7 @@ namespace PvP.Error
 
                 while(true)
                 { 
-                    if (dlg.Initialized)
+                    if (dlg.initialized)
                     {
                         dlg.SetupDialog(338);
                         dlg.SetHeaderText(result.ErrorCode);

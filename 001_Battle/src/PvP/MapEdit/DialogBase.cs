@@ -226,7 +226,7 @@ namespace PvP.MapEdit
             // NullReferenceException.
             _tween.RegisterTweenAnimations(this.gameObject, GetTweenMax, false, true);
 
-            _isInitialized = true;
+            initialized = true;
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace PvP.MapEdit
                 DialogButton button = DialogButton.CreateObject(this.gameObject, i, ref GetButtonDatas[i]);
                 // Each button's own Start must finish before the next one is created, so labels
                 // and UIButton references exist when used.
-                while (!button.isInitialized) {
+                while (!button.initialized) {
                     yield return null;
                 }
                 

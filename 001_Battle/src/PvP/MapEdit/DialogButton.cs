@@ -150,7 +150,7 @@ namespace PvP.MapEdit
             // finished; DialogBase waits on this flag.
             yield return StartCoroutine(this.SetupInitialData());
 
-            _isInitialized = true;
+            initialized = true;
         }
 
         /// <summary>

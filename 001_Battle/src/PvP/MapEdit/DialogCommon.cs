@@ -1,6 +1,5 @@
 using System.Collections;
 using Battle;
-using Dialog;
 using UnityEngine;
 
 namespace PvP.MapEdit

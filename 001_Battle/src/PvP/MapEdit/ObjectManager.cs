@@ -1,6 +1,6 @@
 using System.Collections;
 using Battle;
-using unit.GridMove;
+using static unit.GridMove;
 
 namespace PvP.MapEdit {
 	/// <summary>
@@ -35,15 +35,15 @@ namespace PvP.MapEdit {
 		}
 
 		private DataManager dataManager {
-			get { return mScene.DataManager; }
+			get { return mScene.dataManager; }
 		}
 
 		private GridCellManager gridCellManager {
-			get { return mScene.GridCellManager; }
+			get { return mScene.gridCellManager; }
 		}
 
 		private UnitIconController iconController {
-			get { return mScene.UnitIconController; }
+			get { return mScene.unitIconController; }
 		}
 
 		private ObjectManager Initialize( MapEditScene scene ) {
@@ -63,7 +63,7 @@ namespace PvP.MapEdit {
 			var units = SearchObjects<ObjectBase>( Infomation.TeamID.CPU, false, false, false );
 
 			for ( var i = 0; i < units.Length; i++ ) {
-				if ( units[i] != null && iconController.IsRegisteredUniqueId( units[i].UniqueId ) ) {
+				if ( units[i] != null && iconController.IsRegisteredUniqueId( units[i].uniqueId ) ) {
 					RemoveObject( units[i] );
 				}
 			}

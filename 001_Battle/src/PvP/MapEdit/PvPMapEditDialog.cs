@@ -21,7 +21,7 @@ namespace PvP.MapEdit
 
 		const int DISP_BUTTON_COUNT = 3;
 
-		protected override DIALOG_BUTTON_DATA[] buttonData
+		protected override DIALOG_BUTTON_DATA[] GetButtonDatas
 		{
 			get
 			{
@@ -114,7 +114,7 @@ namespace PvP.MapEdit
 
 		const int DISP_BUTTON_COUNT = 5;
 
-		protected override DIALOG_BUTTON_DATA[] buttonData
+		protected override DIALOG_BUTTON_DATA[] GetButtonDatas
 		{
 			get
 			{
@@ -160,7 +160,9 @@ namespace PvP.MapEdit
 	/// </summary>
 	class DialogRule : DialogBase
 	{
-		protected override DIALOG_BUTTON_DATA[] buttonData
+		const int DISP_BUTTON_COUNT = 1;
+
+		protected override DIALOG_BUTTON_DATA[] GetButtonDatas
 		{
 			get
 			{
@@ -254,7 +256,7 @@ namespace PvP.MapEdit
 				DialogBase dialog = DialogBase.CreateDialog(gameObject, this, dialogType);
 				if (dialog != null)
 				{
-					while (false == dialog.isInitialized)
+					while (false == dialog.initialized)
 					{
 						yield return null;
 					}
@@ -274,7 +276,7 @@ namespace PvP.MapEdit
 
 			yield return null;
 
-			isInitialized = true;
+			initialized = true;
 		}
 
 		/// <summary>

@@ -58,11 +58,11 @@ namespace PvP.MapEdit {
             this.camera_ = ( uiCamera != null ) ? uiCamera.cachedCamera : NGUITools.FindCameraForLayer( layer );
 
             moveDiff_ = Vector3.zero;
-            initializeEnd = true;
+            initialized = true;
         }
 
         private void Update() {
-            if (! initializeEnd || ! active_) {
+            if (! initialized || ! active_) {
                 return;
             }
             if (flicking_) {
@@ -82,10 +82,10 @@ namespace PvP.MapEdit {
 
         public void FlickScrllViewMethod( TouchPhase touchPhase, Vector2 touchPosition ) {
             // Drags are ignored while a unit is misplaced, the same rule the wave arrows follow.
-            if (scene_.existInvalidUnitPosition) {
+            if (scene_.isAllowTutorial) {
                 return;
             }
-            if (! initializeEnd || ! active_) {
+            if (! initialized || ! active_) {
                 return;
             }
 

@@ -60,12 +60,12 @@ namespace PvP.MapEdit {
 			// Only the touch adapter is attached here, so mouse input is not read by this manager.
 			mAdapter = gameObject.AddComponent<TouchItem.TouchPanelEvent>();
 
-			isReady = true;
+			initialized = true;
 		}
 
 		private void Update() {
 			// Handlers are not called while the scene blocks touch or while no pointer is active.
-			if ( !isReady || !mScene.IsTouchEnabled || !mAdapter.IsActive() ) {
+			if ( !initialized || !mScene.IsTouchEnabled || !mAdapter.IsActive() ) {
 				return;
 			}
 

@@ -15,7 +15,7 @@ namespace PvP.MapEdit
 		/// <param name="obj">ターゲットオブジェクト</param>
 		protected static void AttachFont(GameObject obj)
 		{
-			UIResourceManager.I.SettingRodinFont(obj);
+			UIResourceManager.Instance.SettingRodinFont(obj);
 		}
 
 		/// <summary>

@@ -158,7 +158,7 @@ namespace PvP.MapEdit
             switchButton = obj.AddComponent<DialogSwitchButton>();
             // The switch button must finish its setup before its toggle or active state is used;
             // every later method that calls it relies on this wait.
-            while (! switchButton.initializeEnd) {
+            while (! switchButton.initialized) {
                 yield return null;
             }
 
@@ -178,17 +178,17 @@ namespace PvP.MapEdit
             // Each child controller is created and awaited in turn, because Reset below calls into
             // the dialog, icon and unit info objects.
             dialogManager = DialogManager.CreateObject( mapEditScene );
-            while (! dialogManager.initializeEnd) {
+            while (! dialogManager.initialized) {
                 yield return null;
             }
 
             unitIconController = UnitIconController.CreateObject( rootObject_, mapEditScene );
-            while (! unitIconController.initializeEnd) {
+            while (! unitIconController.initialized) {
                 yield return null;
             }
 
             confirmUnitInfomationView = ConfirmUnitInfomationView.CreateObject( pvpMapEditObject_, mapEditScene );
-            while (!confirmUnitInfomationView.initializeEnd) {
+            while (!confirmUnitInfomationView.initialized) {
                 yield return null;
             }
             // Starts with no unit selected so the info view is empty.
@@ -199,7 +199,7 @@ namespace PvP.MapEdit
 
             // Set last, so callers polling this flag see a UI with all children built and reset to
             // edit mode.
-            initializeEnd = true;
+            initialized = true;
         }
 
         /// <summary>
@@ -248,9 +248,9 @@ namespace PvP.MapEdit
                 //ユニット情報の削除
                 if (touchPhase == TouchPhase.Began && confirmUnitInfomationView.ConfirmHitRemoveButton( touchPosition )) {
                     int tmpUniqueId = confirmUnitInfomationView.GetActiveUnitUniqueId();
-                    mapEditScene.unitObjectManager.RemoveUnitObject( tmpUniqueId );
+                    mapEditScene.objectManager.RemoveUnitObject( tmpUniqueId );
                     // The grid is rebuilt after removal so the freed cells count as empty again.
-                    mapEditScene.gridManager.ResetGridData();
+                    mapEditScene.gridCellManager.ResetGridData();
                     mapEditScene.touchStatus = TouchStatus.MUST_TOP_CONTROL;
                 } else if (touchPhase == TouchPhase.Ended && UIBehaviour.ConfirmHit( dialogButtons[0], touchPosition )) {
                     SwitchDialogButton();
@@ -266,7 +266,7 @@ namespace PvP.MapEdit
         {
             // Wave switching is blocked while any unit sits on an invalid position; the menu and
             // Escape paths check the same flag.
-            if (mapEditScene.existInvalidUnitPosition) {
+            if (mapEditScene.isAllowTutorial) {
                 return;
             }
             if (mapEditScene.touchStatus == TouchStatus.WAVE_CHANGE_CONTROL) {
@@ -319,7 +319,7 @@ namespace PvP.MapEdit
         }
 
         public bool ConfirmPushEscapeKey() {
-            if (mapEditScene.existInvalidUnitPosition) {
+            if (mapEditScene.isAllowTutorial) {
                 return false;
             }
             // Escape is ignored while the menu button is disabled, for example during a dialog
@@ -335,7 +335,7 @@ namespace PvP.MapEdit
             int tmpToggleIndex = switchButton.GetToggleIndex();
             // While a unit is misplaced, the menu opens only at tutorial steps 151 and 154, and
             // only the first time at each step, because the tutorial id is then reset.
-            if (mapEditScene.existInvalidUnitPosition) {
+            if (mapEditScene.isAllowTutorial) {
                 if (mapEditScene.tutorialCommandId == 151 || mapEditScene.tutorialCommandId == 154) {
                     if (openedDialog == null && !pushedMenuDialog) {
                         ShowDialog( DialogType.MENU, ClickMenuDialogButton );
@@ -392,7 +392,7 @@ namespace PvP.MapEdit
             if (! tmpDialogBase.IsOpened()) {
                 return;
             }
-            if (mapEditScene.existInvalidUnitPosition) {
+            if (mapEditScene.isAllowTutorial) {
                 // During the tutorial, only the button for the current step responds: auto place
                 // at 152 and finish at 155. All other buttons are ignored.
                 switch (mapEditScene.tutorialCommandId) {
@@ -481,7 +481,7 @@ namespace PvP.MapEdit
                 return;
             }
             // At tutorial step 153, cancel is ignored and only confirm is accepted.
-            if (mapEditScene.existInvalidUnitPosition && mapEditScene.tutorialCommandId == 153) {
+            if (mapEditScene.isAllowTutorial && mapEditScene.tutorialCommandId == 153) {
                 if (tmpButtonIndex == 2) {
                     CloseDialog( delegate() {
                         mapEditScene.StartAutoMappingObjects();
@@ -545,7 +545,7 @@ namespace PvP.MapEdit
             }
             // At tutorial step 156, only confirm is accepted; the tutorial id is reset once the
             // save starts.
-            if (mapEditScene.existInvalidUnitPosition && mapEditScene.tutorialCommandId == 156) {
+            if (mapEditScene.isAllowTutorial && mapEditScene.tutorialCommandId == 156) {
                 if (tmpButtonIndex == 2) {
                     CloseDialog( delegate() {
                         mapEditScene.StartRegisterMapData();

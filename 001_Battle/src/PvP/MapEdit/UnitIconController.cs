@@ -49,10 +49,10 @@ namespace PvP.MapEdit {
 
 		#region プロパティ制御
 		// =========================================================================== //
-		private DataManager _data			{get{return _maneEdit._data;}}
-		private ObjectManager _manObj		{get{return _maneEdit._manObj;}}
-		private GridCellManager _manGridCell{get{return _maneEdit._manGridCell;}}
-		private TouchManager _manTouch		{get{return _maneEdit._manTouch;}}
+		private DataManager _data			{get{return _maneEdit.dataManager;}}
+		private ObjectManager _manObj		{get{return _maneEdit.objectManager;}}
+		private GridCellManager _manGridCell{get{return _maneEdit.gridCellManager;}}
+		private TouchManager _manTouch		{get{return _maneEdit.touchManager;}}
 		#endregion
 
 		#region public static 処理
@@ -81,7 +81,7 @@ namespace PvP.MapEdit {
 		private IEnumerator Start()
 		{
 			// Coroutine start: every step waits for the objects it creates to report
-			// IsCompleteInit before using them. Update and other callers rely on IsCompleteInit,
+			// initialized before using them. Update and other callers rely on initialized,
 			// which is set only at the very end.
 			AttachFont(gameObject);
 			yield return null;
@@ -103,7 +103,7 @@ namespace PvP.MapEdit {
 			for(int i=0; i<dataCount; i++)
 			{
 				sameCostIcons[i] = UnitIconButton.CreateObject(iconGrid.gameObject, i);
-				while(!sameCostIcons[i].IsCompleteInit) yield return null;
+				while(!sameCostIcons[i].initialized) yield return null;
 				sameCostIcons[i].SetupDATA(viewType, new UnitIconButton.DATA(_data._unitSameCostTable[i]));
 				// Units already placed on the initial map start hidden, so they cannot be placed
 				// twice.
@@ -113,14 +113,14 @@ namespace PvP.MapEdit {
 			GameObject dlgRoot = GameObject.Find("2DUI/dlgPanel");
 			// Index -1 keeps the cursor apart from the table-indexed buttons.
 			iconCursor = UnitIconButton.CreateObject(dlgRoot, -1);
-			while(!iconCursor.IsCompleteInit) yield return null;
+			while(!iconCursor.initialized) yield return null;
 			iconCursor.SetActive(false);
 
 			yield return null;
 			//-----------------------------------------//
 			//	chanegViewBtn
 			chanegViewBtn = ChangeViewTypeButton.CreateObject(gameObject);
-			while(!chanegViewBtn.IsCompleteInit) yield return null;
+			while(!chanegViewBtn.initialized) yield return null;
 			chanegViewBtn.SetViewType(viewType);
 			//-----------------------------------------//
 			yield return null;
@@ -144,7 +144,7 @@ namespace PvP.MapEdit {
 			//-----------------------------------------//
 			Reset(Mode.EDIT);
 			// Set last, so Update and IconControlMethod stay inert until everything above exists.
-			IsCompleteInit = true;
+			initialized = true;
 		}
 		#endregion
 		
@@ -179,7 +179,7 @@ namespace PvP.MapEdit {
 		void Update()
 		{
 			// Guards against Update running while Start is still waiting on child objects.
-			if(!IsCompleteInit)
+			if(!initialized)
 				return;
 			
 			moveValue = buttonPanel.GetMoveValue();
@@ -262,20 +262,20 @@ namespace PvP.MapEdit {
 			if(_maneEdit.IsLoaded) return;
 			if(!gameObject.activeSelf) return;
 			
-			if(_maneEdit._touchStatus == TouchStatus.WAIT_UNIT_ICON_CONTROL)
-				_maneEdit._touchStatus = TouchStatus.NONE;
+			if(_maneEdit.touchStatus == TouchStatus.WAIT_UNIT_ICON_CONTROL)
+				_maneEdit.touchStatus = TouchStatus.NONE;
 			// A state left over from the previous event is parked in WAIT, so one touch cannot
 			// trigger two actions.
-			if(_maneEdit._touchStatus == TouchStatus.UNIT_ICON_CHANGE || _maneEdit._touchStatus == TouchStatus.IN_RANGE_UNIT_ICON_PANEL)
-				_maneEdit._touchStatus = TouchStatus.WAIT_UNIT_ICON_CONTROL;
+			if(_maneEdit.touchStatus == TouchStatus.UNIT_ICON_CHANGE || _maneEdit.touchStatus == TouchStatus.IN_RANGE_UNIT_ICON_PANEL)
+				_maneEdit.touchStatus = TouchStatus.WAIT_UNIT_ICON_CONTROL;
 
 			//　アイコンパネルタッチ判定
-			if(_maneEdit._touchStatus == TouchStatus.NONE && _boxCollider != null)
+			if(_maneEdit.touchStatus == TouchStatus.NONE && _boxCollider != null)
 				if(ConfirmHit("GUI", _boxCollider, vec))
-					_maneEdit._touchStatus = TouchStatus.IN_RANGE_UNIT_ICON_PANEL;
+					_maneEdit.touchStatus = TouchStatus.IN_RANGE_UNIT_ICON_PANEL;
 			
 			// タッチされているパネルを選択
-			if(_maneEdit._touchStatus == TouchStatus.IN_RANGE_UNIT_ICON_PANEL && phase == TouchPhase.Began){
+			if(_maneEdit.touchStatus == TouchStatus.IN_RANGE_UNIT_ICON_PANEL && phase == TouchPhase.Began){
 				UnitIconButton button = GetTouchedButton(vec);
 
 				// ・ボタンの交換(1),2,3のタッチ判定処理
@@ -285,7 +285,7 @@ namespace PvP.MapEdit {
 						btn.SetViewType(viewType);
 					
 					chanegViewBtn.SetViewType(viewType);
-					_maneEdit._touchStatus = TouchStatus.UNIT_ICON_CHANGE;
+					_maneEdit.touchStatus = TouchStatus.UNIT_ICON_CHANGE;
 				}
 
 				// ・選択ボタンの切り替え
@@ -296,17 +296,17 @@ namespace PvP.MapEdit {
 					}
 					_selectedButton = button;
 					touchStartPos = CalculateWorldPosition(vec);
-					_maneEdit._touchStatus = TouchStatus.UNIT_ICON_CONTROL;
+					_maneEdit.touchStatus = TouchStatus.UNIT_ICON_CONTROL;
 				}
 
 				// A Began touch inside the panel that hits no button still enters
 				// UNIT_ICON_CONTROL, so a later Ended can clear the selection.
-				if(_maneEdit._touchStatus != TouchStatus.UNIT_ICON_CHANGE)
-					_maneEdit._touchStatus = TouchStatus.UNIT_ICON_CONTROL;
+				if(_maneEdit.touchStatus != TouchStatus.UNIT_ICON_CHANGE)
+					_maneEdit.touchStatus = TouchStatus.UNIT_ICON_CONTROL;
 			}
 			
 			// ・ドラッグ処理
-			else if(_maneEdit._touchStatus == TouchStatus.UNIT_ICON_CONTROL){
+			else if(_maneEdit.touchStatus == TouchStatus.UNIT_ICON_CONTROL){
 				if(!iconCursor.IsActive()){
 					// タッチ中に指を移動
 					if(phase == TouchPhase.Moved){
@@ -317,7 +317,7 @@ namespace PvP.MapEdit {
 							// the selection into a drag. The button is hidden, the cursor takes
 							// its data, and scrolling is frozen.
 							if(distance.y > 0.2f){
-								UnitIconButton.DATA uiData = UnitIconButton.DATA.NONE;
+								UnitIconButton.DATA uiData = UnitIconButton.DATA.zero;
 								_selectedButton.GetData(ref uiData);
 								_selectedButton.SetActive(false);
 								CreateCursor(ref uiData, moveVec);
@@ -343,7 +343,7 @@ namespace PvP.MapEdit {
 								_selectedButton = null;
 							}
 						}
-						_maneEdit._touchStatus = TouchStatus.WAIT_UNIT_ICON_CONTROL;
+						_maneEdit.touchStatus = TouchStatus.WAIT_UNIT_ICON_CONTROL;
 					}
 				}
 				else{
@@ -374,7 +374,7 @@ namespace PvP.MapEdit {
 					ObjectBase.DATA prop = ObjectBase.DATA.NONE;
 					// Placement can come only from a selected button or the active cursor. A drop
 					// outside the grid leaves flg false, and the button reappears.
-					if(IsSelectdButton(gcd.posx, gcd.posy, ref prop)){
+					if(IsSelectdButton(gcd.x, gcd.y, ref prop)){
 						int category = g_db.UnitParam.get_unitCategoryLabel(prop.unitId);
 						// Units of category label 15 are placed as barriers by object id. All
 						// other categories are created as unit objects.
@@ -386,7 +386,7 @@ namespace PvP.MapEdit {
 				}
 
 				ResetSelectd(flg);
-				_maneEdit._touchStatus = TouchStatus.NONE;
+				_maneEdit.touchStatus = TouchStatus.NONE;
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace PvP.MapEdit {
 		{
 			// prop is reused for every button. The first button with a matching uniqueId is
 			// returned.
-			UnitIconButton.DATA prop = UnitIconButton.DATA.NONE;
+			UnitIconButton.DATA prop = UnitIconButton.DATA.zero;
 			foreach(UnitIconButton button in sameCostIcons){
 				button.GetData(ref prop);
 				if(prop.uniqueId == uniqueId)

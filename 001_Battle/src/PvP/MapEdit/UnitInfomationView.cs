@@ -37,7 +37,7 @@ namespace PvP.MapEdit
         {
             // Setup may already have been run by a caller yielding on it, so Start skips it then
             // to avoid a second icon button.
-            if (_isInitialized == false) {
+            if (initialized == false) {
                 yield return StartCoroutine(this.Setup());
             }
         }
@@ -77,7 +77,7 @@ namespace PvP.MapEdit
             _hpBonus = this.transform.Find("Num_UnitInfo_Plus_HP");
 
             // The UnitClassData overload of SetUnitData does nothing until this flag is set.
-            _isInitialized = true;
+            initialized = true;
             yield break;
         }
         /// <summary>
@@ -98,7 +98,7 @@ namespace PvP.MapEdit
 
             // ID 0 means no unit; every Set call below receives id != 0 and hides its digits in
             // that case.
-            int id = (obj != null) ? obj.unitID : 0;
+            int id = (obj != null) ? obj.unitId : 0;
             int type = g_db.UnitParam.get_type(id);
             int weaponNo = g_db.UnitParam.get_weapons(id, 0);
             // This overload uses level 1 for a null unit, while the UnitClassData overload uses
@@ -112,18 +112,18 @@ namespace PvP.MapEdit
             int[] atkCount = null;
             // The calculated value is split into a digit array by NumberNumData before being
             // mapped onto sprites.
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(UnitDataCalculation.CalcViewAtkValueGrowthParam(id, level));
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(UnitDataCalculation.CalcViewAtkValueGrowthParam(id, level));
             SetAtk((id != 0), atkCount);
             // HP情報
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(UnitDataCalculation.CalcHpGrowthParam(id, level));
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(UnitDataCalculation.CalcHpGrowthParam(id, level));
             SetHP((id != 0), atkCount);
 
             // The ATK bonus uses the unit's minimum bonus value and the HP bonus its maximum.
             int calcCount = (obj != null) ? obj.battleData.minAtkBonusValue : 0;
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(calcCount);
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetAtkBonus((id != 0), atkCount);
             calcCount = (obj != null) ? obj.battleData.maxHpBonusValue : 0;
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(calcCount);
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetHPBonus((id != 0), atkCount);
         }
 
@@ -135,34 +135,34 @@ namespace PvP.MapEdit
         {
             // Unlike the ObjectBase overload, this one returns silently if Setup has not finished,
             // so data set too early is dropped.
-            if (_isInitialized == false) {
+            if (initialized == false) {
                 return;
             }
 
-            UnitIconButton.DATA icondata  = new UnitIconButton.DATA(data == null ? 0 :data.unitID); 
+            UnitIconButton.DATA icondata  = new UnitIconButton.DATA(data == null ? 0 :data.UnitId); 
             _buttonIcon.SetupDATA(IconViewType.NONE, icondata);
             
-            int id = (data == null ? 0 : data.unitID);
+            int id = (data == null ? 0 : data.UnitId);
             int type = g_db.UnitParam.get_type(id);
             int weaponNo = g_db.UnitParam.get_weapons(id, 0);
-            int level = (data == null ? 0 : data.level);
+            int level = (data == null ? 0 : data.Level);
 
             _imageArms.spriteName = g_db.UnitType.get_unitInfoIconSpriteName(type);
             _labelWeaponName.text = g_db.WeaponParam.get_weaponName(weaponNo);
 
             // ATK情報
             int[] atkCount = null;
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(UnitDataCalculation.CalcViewAtkValueGrowthParam(id, level));
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(UnitDataCalculation.CalcViewAtkValueGrowthParam(id, level));
             SetAtk((id != 0), atkCount);
             // HP情報
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(UnitDataCalculation.CalcHpGrowthParam(id, level));
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(UnitDataCalculation.CalcHpGrowthParam(id, level));
             SetHP((id != 0), atkCount);
 
-            int calcCount = (data == null ? 0 : data.atkbonus);
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(calcCount);
+            int calcCount = (data == null ? 0 : data.ATKBonus);
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetAtkBonus((id != 0), atkCount);
-            calcCount = (data == null ? 0 : data.hpbonus);
-            atkCount = UIMgr.BattleUIManager.CalcUIObj.NumberNumData(calcCount);
+            calcCount = (data == null ? 0 : data.HPBonus);
+            atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetHPBonus((id != 0), atkCount);
         }
         

@@ -29,7 +29,7 @@ namespace PvP.Menu
 			global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "List_PvPDialog08_Set");
 			gameObject.SetActive(false);
 			AttachFont(((global::UnityEngine.Component)this).gameObject);
-			rpk = true;
+			initialized = true;
 			yield break;
 		}
 
@@ -100,7 +100,7 @@ namespace PvP.Menu
 			{
 				// Waits until the dialog finishes its own initialisation; setupMethod touches
 				// fields set there.
-				while (!dialog.ࡡ)
+				while (!dialog.initialized)
 				{
 					yield return null;
 				}

@@ -66,7 +66,7 @@ namespace PvP.Menu
 		/// <summary>
 		/// Polls once per frame; with no tween controller the callback runs on the first step.
 		/// </summary>
-		private IEnumerator ConfirmFrameControl(Action callback)
+		protected IEnumerator ConfirmFrameControl(Action callback)
 		{
 			while (IsStopedAnimation() == false)
 			{

@@ -71,16 +71,16 @@ namespace PvP.Menu {
 
 			var manager       = DataManager.GetObject();
 			var playerData    = manager.PlayerData;
-			var opponentData  = manager.OpponentData;
+			var opponentData  = manager.OpponentUserData;
 
 			foreach ( var resId in RESOURCE_IDS ) {
 				yield return StartCoroutine( LoadBundleResource( resId ) );
 			}
 
 			yield return StartCoroutine( LoadBundleResourceFromUnitId( playerData.LeaderUnitId ) );
-			yield return StartCoroutine( LoadBundleResourceFromUnitId( opponentData.LeaderUnitId ) );
+			yield return StartCoroutine( LoadBundleResourceFromUnitId( opponentData.MainUnitId ) );
 
-			IsResourceLoaded = true;
+			_isLoaded = true;
 		}
 
 		protected override IEnumerator LoadBundleResource( int resourceID ) {
@@ -100,7 +100,7 @@ namespace PvP.Menu {
 			var manager        = DataManager.GetObject();
 			var playerData     = manager.PlayerData;
 			var leagueNowData  = manager.LeagueRecord.Now;
-			var opponentData   = manager.OpponentData;
+			var opponentData   = manager.OpponentUserData;
 
 			// In the editor debug mode the wait is skipped; otherwise it holds until resource 320
 			// is loaded.
@@ -134,18 +134,18 @@ namespace PvP.Menu {
 				case Mode.PVP:
 					// The player's battle and win counts come from the current league record, not
 					// from playerData.
-					mPlayerView.SetupPlayerData( playerData.UserName, leagueNowData.BattleCount, leagueNowData.WinCount, playerData.TrophyCount );
+					mPlayerView.SetupPlayerData( playerData.UserName, leagueNowData.AttackCount, leagueNowData.AttackWin, playerData.Trophy );
 					SetupUnitStandSprite( mTool, charaObject, playerData.LeaderUnitId );
 					break;
 
 				case Mode.PVP_REPLAY:
 					if ( DataManager.GetObject().ReplayData.IsAttacker ) {
-						mPlayerView.SetupPlayerData( playerData.UserName, leagueNowData.BattleCount, leagueNowData.WinCount, playerData.TrophyCount );
+						mPlayerView.SetupPlayerData( playerData.UserName, leagueNowData.AttackCount, leagueNowData.AttackWin, playerData.Trophy );
 						SetupUnitStandSprite( mTool, charaObject, playerData.LeaderUnitId );
 					}
 					else {
-						mPlayerView.SetupPlayerData( opponentData.UserName, opponentData.BattleCount, opponentData.WinCount, opponentData.TrophyCount );
-						SetupUnitStandSprite( mTool, charaObject, opponentData.LeaderUnitId );
+						mPlayerView.SetupPlayerData( opponentData.Name, opponentData.DefenseCount, opponentData.DefenseWin, opponentData.Trophy );
+						SetupUnitStandSprite( mTool, charaObject, opponentData.MainUnitId );
 					}
 
 					break;
@@ -162,17 +162,17 @@ namespace PvP.Menu {
 
 			switch ( mode ) {
 				case Mode.PVP:
-					mOpponentView.SetupPlayerData( opponentData.UserName, opponentData.BattleCount, opponentData.WinCount, opponentData.TrophyCount );
-					SetupUnitStandSprite( mTool, charaObject, opponentData.LeaderUnitId );
+					mOpponentView.SetupPlayerData( opponentData.Name, opponentData.DefenseCount, opponentData.DefenseWin, opponentData.Trophy );
+					SetupUnitStandSprite( mTool, charaObject, opponentData.MainUnitId );
 					break;
 
 				case Mode.PVP_REPLAY:
 					if ( DataManager.GetObject().ReplayData.IsAttacker ) {
-						mOpponentView.SetupPlayerData( opponentData.UserName, opponentData.BattleCount, opponentData.WinCount, opponentData.TrophyCount );
-						SetupUnitStandSprite( mTool, charaObject, opponentData.LeaderUnitId );
+						mOpponentView.SetupPlayerData( opponentData.Name, opponentData.DefenseCount, opponentData.DefenseWin, opponentData.Trophy );
+						SetupUnitStandSprite( mTool, charaObject, opponentData.MainUnitId );
 					}
 					else {
-						mOpponentView.SetupPlayerData( playerData.UserName, leagueNowData.BattleCount, leagueNowData.WinCount, playerData.TrophyCount );
+						mOpponentView.SetupPlayerData( playerData.UserName, leagueNowData.AttackCount, leagueNowData.AttackWin, playerData.Trophy );
 						SetupUnitStandSprite( mTool, charaObject, playerData.LeaderUnitId );
 					}
 
@@ -187,11 +187,11 @@ namespace PvP.Menu {
 			}
 
 			// The trophy reward is filled in for every mode but shown only in PVP mode.
-			mRewardInfoView.SetupWinningTrophyCount( opponentData.WinningTrophyCount );
+			mRewardInfoView.SetupWinningTrophyCount( opponentData.WinTrophyNum );
 
 			rewardObject.SetActive( mode == Mode.PVP );
 
-			var workID = manager.ClassData.WorkId;
+			var workID = manager.EventInfo.classId;
 			SetupClassInfo( obj, workID );
 			SetupFixedMessageArray( obj, VS_MESSAGE_DATAS );
 			AttachFont( obj );

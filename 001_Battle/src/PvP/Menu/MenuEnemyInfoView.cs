@@ -100,7 +100,7 @@ namespace PvP.Menu
 			BaseUIButton battle_button = button_object.AddComponent<BaseUIButton>();
 			// Callbacks can be registered only once the button reports ready, so the view waits
 			// one frame at a time.
-			while(!battle_button.ready_all) {
+			while(!battle_button.isInitialized) {
 				yield return null;
 			}
 			battle_button.RegisterDefaultClickCallback(OnClickGoToBattle);
@@ -109,7 +109,7 @@ namespace PvP.Menu
 
 			button_object = SearchObject(_obj_rankMatchingSet, "Btn_Pass");
 			btn = button_object.AddComponent<BaseUIButton>();
-			while(!btn.ready_all) {
+			while(!btn.isInitialized) {
 				yield return null;
 			}
 			btn.RegisterDefaultClickCallback(OnClickRematchingButton);
@@ -125,7 +125,7 @@ namespace PvP.Menu
 			_tweenController.RegisterTweenAnimations(gameObject);
 			AttachFont(gameObject);
 
-			ready_all = true;
+			isInitialized = true;
 		}
 
 		/// <summary>
@@ -164,7 +164,7 @@ namespace PvP.Menu
 		{
 			// 他ユーザーデータを設定
 			DataManager data_manager = DataManager.GetObject();
-			MatchingUserData target_user_data = data_manager._opponent_user_data;
+			MatchingUserData target_user_data = data_manager.OpponentUserData;
 
 			if(target_user_data == null) {
 				// 相手のデータがない場合は取得
@@ -230,7 +230,7 @@ namespace PvP.Menu
 				}
 			}
 
-			StartLoadOpponentData(data_manager._opponent_user_data);
+			StartLoadOpponentData(data_manager.OpponentUserData);
 
 			resultAction(true);
 
@@ -302,7 +302,7 @@ namespace PvP.Menu
 		{
 			int controlCode = 0;
 			bool isRepairAttackCount = false;
-			DialogManage.ClosedCallback errorCallback = (errorDialogCategory) => {
+			Error.DialogManage.ClosedCallback errorCallback = (errorDialogCategory) => {
 				switch(errorDialogCategory)
 				{
 					case DialogCategory.FAILED_CREATE_PLATOON: {
@@ -384,7 +384,7 @@ namespace PvP.Menu
 		/// <summary>
 		/// リマッチング実行
 		/// </summary>
-		protected IEnumerator RequestReMatching(Action<bool> resultAction, DialogManage.ClosedCallback closedCallback)
+		protected IEnumerator RequestReMatching(Action<bool> resultAction, Error.DialogManage.ClosedCallback closedCallback)
 		{
 			// リマッチングでの各対戦相手設定
 			NHGetReMatchingUserData.ResultData request_result = null;
@@ -408,12 +408,12 @@ namespace PvP.Menu
 				DataManager data_manager = DataManager.GetObject();
 
 				//自分のデータを設定(サーバーで生成されたもの)
-				data_manager.SetupPlayerData(request_result.user_dragon_party);
+				data_manager.SetupPlayerData(request_result.playerData);
 
 				//相手のデータを設定
 				data_manager.SetupOpponentUserData(request_result.userData);
 
-				StartLoadOpponentData(data_manager._opponent_user_data);
+				StartLoadOpponentData(data_manager.OpponentUserData);
 
 				resultAction(true);
 
@@ -428,7 +428,7 @@ namespace PvP.Menu
 		{
 			int controlCode = 0;
 			bool isRepairAttackCount = false;
-			DialogManage.ClosedCallback errorCallback = (dialog_category) => {
+			Error.DialogManage.ClosedCallback errorCallback = (dialog_category) => {
 				switch(dialog_category)
 				{
 					case DialogCategory.FAILED_CREATE_PLATOON: {
@@ -519,14 +519,14 @@ namespace PvP.Menu
 		{
 			ResetOpponentData();
 
-			obj_label_name.GetComponent<UILabel> ().text = userData.name;
-			SetNumber(obj_num_trophy, userData.trophy);
-			SetNumber(obj_num_defence1, userData.defence1);
-			SetNumber(obj_num_defence2, userData.defence2);
-			obj_label_win.GetComponent<UILabel> ().text = userData.winTrophy.ToString ();
-			obj_label_lose.GetComponent<UILabel> ().text = userData.loseTrophy.ToString ();
+			obj_label_name.GetComponent<UILabel> ().text = userData.Name;
+			SetNumber(obj_num_trophy, userData.Trophy);
+			SetNumber(obj_num_defence1, userData.DefenseCount);
+			SetNumber(obj_num_defence2, userData.DefenseWin);
+			obj_label_win.GetComponent<UILabel> ().text = userData.WinTrophyNum.ToString ();
+			obj_label_lose.GetComponent<UILabel> ().text = userData.LoseTrophyNum.ToString ();
 
-			_sceneManager.SetUnitStandSprite(obj_chr_full, userData.chr);
+			_sceneManager.SetUnitStandSprite(obj_chr_full, userData.MainUnitId);
 
 			_obj_mdl_set = new GameObject();
 			_obj_mdl_set.name = "ModelInfoList";
@@ -551,7 +551,7 @@ namespace PvP.Menu
 
 			for (int i = 0; i < 3; ++i) {
 
-				int unitId = userData.arrayTeamUnitId[i];
+				int unitId = userData.DrawUnitIds[i];
 
 				obj[i] = createObject(_obj_mdl_set, _obj_mdl, vec[i]);
 				obj[i].SetActive(true);
@@ -572,7 +572,7 @@ namespace PvP.Menu
 			_obj_mdl_set2 = temp_parent;
 
 			for(int i = 0; i < 3; ++i) {
-				int unitId = userData.arrayTeamUnitId[i];
+				int unitId = userData.DrawUnitIds[i];
 
 				_model_set_coroutine[i] = LoadModel(i, unitId, temp_parent, cbObj[i], obj[i], i == 0);
 

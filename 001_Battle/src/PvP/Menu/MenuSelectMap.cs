@@ -71,7 +71,7 @@ namespace PvP.Menu
 			yield return StartCoroutine(LoadBundleResource(392));
 			yield return StartCoroutine(LoadBundleResource(393));
 			yield return StartCoroutine(LoadBundleResource(394));
-			isResourceLoad = true;
+			_isLoaded = true;
 		}
 
 		public override void PreloadResource()
@@ -199,7 +199,7 @@ namespace PvP.Menu
 			// is skipped. The list can therefore hold from 0 to 5 ids.
 			for (int i = 0; i < 5; i++)
 			{
-				int num = g_db.PvPMissionParam.get_missionIdArray(DataManager.GetObject().playerPvPStatus.trophyClassLevel, i);
+				int num = g_db.PvPMissionParam.get_missionIdArray(DataManager.GetObject().EventInfo.classId, i);
 				if (num != 0)
 				{
 					_missionIdList.Add(num);

@@ -84,7 +84,7 @@ namespace PvP.Menu
             mp.Init(_jsonText);
             NHInit.ResultData init_result = new NHInit.ResultData(mp);
 
-            dataMnager.SetupEventInfo(init_result.eventData);
+            dataMnager.SetupEventInfo(init_result.eventInfo);
             dataMnager.SetupPlayerData(init_result.playerData);
             dataMnager.SetupLeagueRecordData(init_result.leagueRecordData);
 
@@ -211,10 +211,10 @@ namespace PvP.Menu
             }
 
             // ユニット取得
-            yield return StartCoroutine(this.LoadBundleResourceFromUnitId(myPlayer.LeadUnitId));
+            yield return StartCoroutine(this.LoadBundleResourceFromUnitId(myPlayer.LeaderUnitId));
             // The opponent's chosen unit is loaded as well as the player's lead unit, because both
             // stand sprites are shown.
-            yield return StartCoroutine(this.LoadBundleResourceFromUnitId(opponent.SelectUnitId));
+            yield return StartCoroutine(this.LoadBundleResourceFromUnitId(opponent.MainUnitId));
 
             _isLoaded = true;
 
@@ -241,19 +241,19 @@ namespace PvP.Menu
             BattleResultData battleResultData = dataManager.BattleResultData;
 
             PlayerData playerData = dataManager.PlayerData;
-           LeagueRecordData.NowData recordData = dataManager.LeagueData.Now;
+           LeagueRecordData.NowData recordData = dataManager.LeagueRecord.Now;
 
             MatchingUserData opponentUserData = dataManager.OpponentUserData;
 
-            _isWinner = battleResultData.IsWin;
+            _isWinner = dataManager.IsWin;
 
             // The attacker point is cast from a wider type; a value outside the int range would
             // not survive the cast.
-            _currentUtPoint = (int)battleResultData.AttackerPoint.Point;
-            _attackerUtPointDif = battleResultData.AttackerPoint.Difference;
+            _currentUtPoint = (int)battleResultData.PlayerResult.BaseTrophy;
+            _attackerUtPointDif = battleResultData.PlayerResult.GetTrophyNum;
 
-            _defenderUtPoint = battleResultData.DefenderPoint.Point;
-            _defenderUtPointDif = battleResultData.DefenderPoint.Difference;
+            _defenderUtPoint = battleResultData.EnemyResult.BaseTrophy;
+            _defenderUtPointDif = battleResultData.EnemyResult.GetTrophyNum;
 
             GameObject parent = null;
 
@@ -264,12 +264,12 @@ namespace PvP.Menu
             _attakerView = PlayerInfoView.CreateComponent(parent, PlayerInfoView.Type.ATTACKER);
 
             // セットアップ完了を待つ
-            while (_attakerView.Completed != true)
+            while (_attakerView.IsReady != true)
             {
                 yield return null;
             }
 
-            _attakerView.SetupPlayerData(playerData.OwnerName, recordData.Win, recordData.Lose, playerData.Rank);
+            _attakerView.SetupPlayerData(playerData.UserName, recordData.AttackCount, recordData.AttackWin, playerData.Trophy);
 
             _attackerLeageTrophyNumber = BaseComponent.SearchObject(parent, "Num_Record01_Set02");
             // Start both counters at 0 so the count-up begins from zero.
@@ -278,7 +278,7 @@ namespace PvP.Menu
 
 
             parent = BaseComponent.SearchObject(_objBase, "Chara_L");
-            this.SetupUnitStandSprite(parent, playerData.LeadUnitId);
+            this.SetupUnitStandSprite(parent, playerData.LeaderUnitId);
             // The losing side's stand sprite plays its TweenColor; on a loss that is the player,
             // on a win the opponent.
             if (!_isWinner)
@@ -290,20 +290,20 @@ namespace PvP.Menu
             parent = BaseComponent.SearchObject(_objBase, "PlayerInfo_R");
             _defenderView = PlayerInfoView.CreateComponent(parent, PlayerInfoView.Type.DEFENDER);
             // セットアップ完了を待つ
-            while (_defenderView.Completed != true)
+            while (_defenderView.IsReady != true)
             {
                 yield return null;
             }
 
 
-            _defenderView.SetupPlayerData(opponentUserData.OwnerName, opponentUserData.Rank, opponentUserData.RivalName, opponentUserData.AccountId);
+            _defenderView.SetupPlayerData(opponentUserData.Name, opponentUserData.DefenseCount, opponentUserData.DefenseWin, opponentUserData.Trophy);
 
             _defenderUtPointNumber = BaseComponent.SearchObject(parent, "Num_Record01_Set02");
             BaseComponent.SetLeftNumber(_defenderUtPointNumber, 0, 4);
             SetupSpriteColor(_defenderUtPointNumber, (_isWinner == true) ? DefenderColor : AttackerColor);
 
             parent = BaseComponent.SearchObject(_objBase, "Chara_R");
-            this.SetupUnitStandSprite(parent, opponentUserData.SelectUnitId);
+            this.SetupUnitStandSprite(parent, opponentUserData.MainUnitId);
             if (_isWinner)
             {
                 parent.GetComponent<TweenColor>().enabled = true;
@@ -314,7 +314,7 @@ namespace PvP.Menu
             this.SetupFixedMessageArray(_objBase, _fmdArray);
 
             //階級情報
-            SetupClassInfo( _objBase, dataManager.ClassData.ClassId );
+            SetupClassInfo( _objBase, dataManager.EventInfo.classId );
 
 
             _tweenController = this.gameObject.AddComponent<TweenController>();
@@ -323,7 +323,7 @@ namespace PvP.Menu
             _tweenController.RegisterTweenAnimations(_objBase, 1, false, true);
 
             AttractUserInput.Singleton.SettingRodinFont(_objBase);
-            base.Initialize();
+            yield return StartCoroutine(base.Initialize());
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace PvP.UI
 			
 			ob = transform.Find("Lavel_Set/Label_Leage").gameObject;
 			uiLb = ob.GetComponent<UILabel>();			
-			uiLb.text = g_db.PvPClassParam.get_className(dm._Self.TimeZone);
+			uiLb.text = g_db.PvPClassParam.get_className(dm.EventInfo.classId);
 			
 			ob = transform.Find("Lavel_Set/Label_Wave").gameObject;
 			uiLb = ob.GetComponent<UILabel>();
@@ -66,11 +66,11 @@ namespace PvP.UI
 
 			ob = transform.Find("Lavel_Set/Label_Player_L").gameObject;
 			uiLb = ob.GetComponent<UILabel>();
-                        uiLb.text = dm._Self._Name;
+                        uiLb.text = dm.PlayerData.UserName;
 			
 			ob = transform.Find("Lavel_Set/Label_Player_R").gameObject;
 			uiLb = ob.GetComponent<UILabel>();
-                        uiLb.text = dm._Opponent.OpponentName;
+                        uiLb.text = dm.OpponentUserData.Name;
 
 			ob = transform.Find("Btn_Dialog_Surrender").gameObject;
 			UIButtonMessage uiBtnMsg = ob.AddComponent<UIButtonMessage>();

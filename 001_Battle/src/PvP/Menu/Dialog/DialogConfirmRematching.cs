@@ -4,7 +4,7 @@ namespace PvP.Menu.Dialog
 	/// Confirms a rematch. Each frame it shows the attack points left and the time until the next
 	/// one.
 	/// </summary>
-	internal class DialogConfirmRematching : global::Common.Dialog.DialogBase
+	internal class DialogConfirmRematching : global::PvP.Menu.Dialog.DialogBase
 	{
 		public const int BUTTON_NO = 0;
 
@@ -21,7 +21,7 @@ namespace PvP.Menu.Dialog
 
 		private global::UILabel messageLabel;
 
-		private global::SceneManager sceneManager;
+		private global::PvP.Menu.SceneManager sceneManager;
 
 		private global::UnityEngine.GameObject[] costObjects = new global::UnityEngine.GameObject[5];
 
@@ -100,7 +100,7 @@ namespace PvP.Menu.Dialog
 		{
 		}
 
-		public void SetSceneManager(global::SceneManager manager)
+		public void SetSceneManager(global::PvP.Menu.SceneManager manager)
 		{
 			sceneManager = manager;
 		}

@@ -59,15 +59,15 @@ namespace PvP.Menu.Dialog
 		public void SetupResultData(DefenseBattleLogData resultData)
 		{
 			// The trophy value is drawn with 5 digit slots, and the win and loss counts with 4.
-			BaseComponent.SetNumber(_trophyNumber, resultData.trophyPoint, 5);
+			Menu.BaseComponent.SetNumber(_trophyNumber, resultData.trophyChangeValue, 5);
 			GameObject gameObject = _trophyNumber.transform.Find("Font_Minus").gameObject;
 			// The sign glyph moves 22 units left for each digit after the first, so it stays next
 			// to the leading digit. For example, -123 has 3 digits and moves the glyph 44 units.
 			// The shift adds to the current position, so calling this twice on the same dialog
 			// shifts the glyph twice.
-			if (resultData.trophyPoint < 0)
+			if (resultData.trophyChangeValue < 0)
 			{
-				int num = Math.Abs(resultData.trophyPoint);
+				int num = Math.Abs(resultData.trophyChangeValue);
 				int[] array = AttractUserInput.Singleton.NumberNumData(num);
 				for (int i = 0; i < array.Length - 1; i++)
 				{
@@ -76,11 +76,11 @@ namespace PvP.Menu.Dialog
 				}
 			}
 			// At zero, neither the minus nor the plus glyph is shown.
-			gameObject.SetActive(resultData.trophyPoint < 0);
+			gameObject.SetActive(resultData.trophyChangeValue < 0);
 			GameObject gameObject2 = _trophyNumber.transform.Find("Font_Plus").gameObject;
-			if (resultData.trophyPoint > 0)
+			if (resultData.trophyChangeValue > 0)
 			{
-				int num2 = Math.Abs(resultData.trophyPoint);
+				int num2 = Math.Abs(resultData.trophyChangeValue);
 				int[] array2 = AttractUserInput.Singleton.NumberNumData(num2);
 				for (int j = 0; j < array2.Length - 1; j++)
 				{
@@ -88,9 +88,9 @@ namespace PvP.Menu.Dialog
 					gameObject2.transform.localPosition = new Vector3(localPosition2.x - 22f, localPosition2.y, localPosition2.z);
 				}
 			}
-			gameObject2.SetActive(resultData.trophyPoint > 0);
-			BaseComponent.SetNumber(_victoryNumber, resultData.victoryNum, 4);
-			BaseComponent.SetNumber(_defeatNumber, resultData.defeatNum, 4);
+			gameObject2.SetActive(resultData.trophyChangeValue > 0);
+			Menu.BaseComponent.SetNumber(_victoryNumber, resultData.offensiveWins, 4);
+			Menu.BaseComponent.SetNumber(_defeatNumber, resultData.offensiveLoses, 4);
 		}
 	}
 }

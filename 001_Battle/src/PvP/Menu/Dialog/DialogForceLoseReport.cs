@@ -3,7 +3,7 @@ namespace PvP.Menu.Dialog
 	/// <summary>
 	/// Report shown after an attack was broken off and counted as a loss, with the trophy change.
 	/// </summary>
-	internal class DialogForceLoseReport : global::Common.Dialog.DialogBase
+	internal class DialogForceLoseReport : global::PvP.Menu.Dialog.DialogBase
 	{
 		private global::UILabel classLabel;
 
@@ -60,15 +60,15 @@ namespace PvP.Menu.Dialog
 			component.text = text;
 		}
 
-		public void SetupResultData(global::BreakAttackInfoData attackInfo)
+		public void SetupResultData(global::PvP.BreakAttackInfoData attackInfo)
 		{
-			classLabel.text = g_db.PvPClassParam.get_className(attackInfo.ryk);
+			classLabel.text = g_db.PvPClassParam.get_className(attackInfo.enemyClassId);
 			string message = g_db.UIMessageTable.get_message(518);
-			playerNameLabel.text = string.Format(message, attackInfo.ryl);
+			playerNameLabel.text = string.Format(message, attackInfo.enemyName);
 			// Signed trophy change. For example 120 - 150 gives -30, so the minus sign shows.
-			int num = attackInfo.rym - attackInfo.ࢡ;
+			int num = attackInfo.trophyAfter - attackInfo.trophyBefore;
 			// Draws up to 5 digits of the signed value.
-			SetNumber(trophyNumberObject, num, 5);
+			Menu.BaseComponent.SetNumber(trophyNumberObject, num, 5);
 			global::UnityEngine.GameObject gameObject = ((global::UnityEngine.Component)trophyNumberObject.transform.Find("Font_Minus")).gameObject;
 			if (0 > num)
 			{

@@ -87,7 +87,7 @@ namespace PvP.Menu.Dialog
 		{
 			// An unknown flag leaves num at 0, so message and header 0 are shown.
 			int num = 0;
-			switch ((LeagueState)resultData.serverRewardFlag)
+			switch ((LeagueState)resultData.liftPriceInfo)
 			{
 			case LeagueState.REMAINS:
 				num = 507;
@@ -107,7 +107,7 @@ namespace PvP.Menu.Dialog
 			_headerLabel.GetComponent<UILabel>().text = g_db.UIMessageTable.get_header(num);
 			_messageLabel.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(num);
 			_liftClassName.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(526);
-			_classNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.serverNewRankClass);
+			_classNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.nextClassId);
 			_btnLabel.GetComponent<UILabel>().text = g_db.UIMessageTable.get_message(527);
 			// The button text also follows the outcome, replacing the text from buttons.
 			SetButtonText(0, g_db.UIMessageTable.get_btnC_Text(num));

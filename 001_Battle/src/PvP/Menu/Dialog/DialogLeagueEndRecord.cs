@@ -111,15 +111,15 @@ namespace PvP.Menu.Dialog
 			string message = g_db.UIMessageTable.get_message(506);
 			// Message 506 is a template, and the event's start-to-end schedule string is inserted
 			// into it.
-			string text = AttractUserInput.Singleton.ExchangeMessageString(message, new string[] { BaseComponent.ConvertEventSchedule(resultData.eventStartDay, resultData.eventEndDay) });
+			string text = AttractUserInput.Singleton.ExchangeMessageString(message, new string[] { Menu.BaseComponent.ConvertEventSchedule(resultData.startDate, resultData.endDate) });
 			SetMessageText(text);
-			_rankingNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.serverRankClass);
-			BaseComponent.SetNumber(_trophyNumber, resultData.trophyPoint);
-			BaseComponent.SetNumber(_rankingNumber, resultData.serverRanking);
-			BaseComponent.SetNumber(_attackNumber, resultData.challengeNum);
-			BaseComponent.SetNumber(_attackWinNumber, resultData.wincount);
-			BaseComponent.SetNumber(_defenseNumber, resultData.toConfrontedCount);
-			BaseComponent.SetNumber(_defenseWinNumber, resultData.confrontWinCount);
+			_rankingNameLabel.GetComponent<UILabel>().text = g_db.PvPClassParam.get_className(resultData.classId);
+			Menu.BaseComponent.SetNumber(_trophyNumber, resultData.trophy);
+			Menu.BaseComponent.SetNumber(_rankingNumber, resultData.classRank);
+			Menu.BaseComponent.SetNumber(_attackNumber, resultData.attackCount);
+			Menu.BaseComponent.SetNumber(_attackWinNumber, resultData.attackWinCount);
+			Menu.BaseComponent.SetNumber(_defenseNumber, resultData.defenseCount);
+			Menu.BaseComponent.SetNumber(_defenseWinNumber, resultData.defenseWinCount);
 		}
 	}
 }

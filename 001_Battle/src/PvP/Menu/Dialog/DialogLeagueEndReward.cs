@@ -4,7 +4,7 @@ namespace PvP.Menu.Dialog
 	/// Dialog listing the rewards earned at the end of a league, one cell per reward item inside a
 	/// scroll view grid.
 	/// </summary>
-	internal class DialogLeagueEndReward : global::Common.Dialog.DialogBase
+	internal class DialogLeagueEndReward : global::PvP.Menu.Dialog.DialogBase
 	{
 		/// <summary>
 		/// One grid row. Its data is stored by SetSetupper before Start runs, so Start can build
@@ -28,7 +28,7 @@ namespace PvP.Menu.Dialog
 
 			private global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState rewardState;
 
-			private global::LeagueEndData.RewardData.Item rewardItem;
+			private global::PvP.LeagueEndData.RewardData.Item rewardItem;
 
 			protected override global::System.Collections.IEnumerator Start()
 			{
@@ -52,7 +52,7 @@ namespace PvP.Menu.Dialog
 			/// <summary>
 			/// Only stores values; nothing is drawn until Start runs.
 			/// </summary>
-			public void SetSetupper(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::LeagueEndData.RewardData.Item item)
+			public void SetSetupper(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::PvP.LeagueEndData.RewardData.Item item)
 			{
 				rewardState = state;
 				rewardItem = item;
@@ -64,28 +64,28 @@ namespace PvP.Menu.Dialog
 				titleText = title;
 			}
 
-			private void SetupResultData(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::LeagueEndData.RewardData.Item item)
+			private void SetupResultData(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::PvP.LeagueEndData.RewardData.Item item)
 			{
 				itemTextSet.SetActive(true);
 				rewardIconSet(item);
 				rewardNameSet(item);
 			}
 
-			private void rewardIconSet(global::LeagueEndData.RewardData.Item item)
+			private void rewardIconSet(global::PvP.LeagueEndData.RewardData.Item item)
 			{
 				global::UIAtlas atlas = null;
 				string spriteName = string.Empty;
-				global::Common.Item.Converter.GetSpriteSettingData(item.ࡈ, item.rzt, ref atlas, ref spriteName);
+				global::Common.Item.Converter.GetSpriteSettingData(item.type, item.id, ref atlas, ref spriteName);
 				iconObject.GetComponent<global::UISprite>().atlas = atlas;
 				iconObject.GetComponent<global::UISprite>().spriteName = spriteName;
 			}
 
-			private void rewardNameSet(global::LeagueEndData.RewardData.Item item)
+			private void rewardNameSet(global::PvP.LeagueEndData.RewardData.Item item)
 			{
-				string itemName = global::Common.Item.Converter.GetItemName(item.ࡈ, item.rzt);
+				string itemName = global::Common.Item.Converter.GetItemName(item.type, item.id);
 				// Label reads as item name, separator message, then quantity, with no spacing
 				// added here.
-				itemLabel.GetComponent<global::UILabel>().text = itemName + g_db.UIMessageTable.get_message(399) + item.rzu;
+				itemLabel.GetComponent<global::UILabel>().text = itemName + g_db.UIMessageTable.get_message(399) + item.amount;
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace PvP.Menu.Dialog
 			component.text = text;
 		}
 
-		public void SetupResultData(global::LeagueEndData.RewardData rewardData)
+		public void SetupResultData(global::PvP.LeagueEndData.RewardData rewardData)
 		{
 			// Clears rows from a previous call. Destroy is deferred to the end of the frame, so
 			// the old children still count during this loop.
@@ -154,12 +154,12 @@ namespace PvP.Menu.Dialog
 			}
 			// With no reward block the header label and rows stay untouched and only the grid is
 			// repositioned.
-			if (rewardData.rzs != null)
+			if (rewardData.leagueReward != null)
 			{
 				string newValue = string.Empty;
 				// Picks the suffix appended to the class name. Any value other than 1 to 4 leaves
 				// it empty, so only the class name shows.
-				switch (rewardData.rzs.rzy)
+				switch (rewardData.leagueReward.reason)
 				{
 				case 1:
 					newValue = g_db.UIMessageTable.get_message(515);
@@ -175,11 +175,11 @@ namespace PvP.Menu.Dialog
 					break;
 				}
 				global::UnityEngine.GameObject gameObject = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Label_Txt_002");
-				gameObject.GetComponent<global::UILabel>().text = g_db.PvPClassParam.get_className(rewardData.rzs.rzx) + newValue;
+				gameObject.GetComponent<global::UILabel>().text = g_db.PvPClassParam.get_className(rewardData.leagueReward.classId) + newValue;
 				// One cell per reward item, in array order.
-				for (int j = 0; j < rewardData.rzs.rzz.Length; j++)
+				for (int j = 0; j < rewardData.leagueReward.itemList.Length; j++)
 				{
-					AddCell(CellObject.RewardState.REWARD, rewardData.rzs.rzz[j]);
+					AddCell(CellObject.RewardState.REWARD, rewardData.leagueReward.itemList[j]);
 				}
 			}
 			((global::UnityEngine.Component)gridTransform).GetComponent<global::UIGrid>().repositionNow = true;
@@ -188,7 +188,7 @@ namespace PvP.Menu.Dialog
 		/// <summary>
 		/// The state argument is ignored; the cell is always made a REWARD row.
 		/// </summary>
-		private void AddCell(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::LeagueEndData.RewardData.Item item)
+		private void AddCell(global::PvP.Menu.Dialog.DialogLeagueEndReward.CellObject.RewardState state, global::PvP.LeagueEndData.RewardData.Item item)
 		{
 			global::UnityEngine.GameObject gameObject = CreateCell();
 			CellObject cellObject = gameObject.AddComponent<CellObject>();

@@ -3,7 +3,7 @@ namespace PvP.Menu.Dialog
 	/// <summary>
 	/// Confirmation asking whether to restore the attack count for a diamond cost.
 	/// </summary>
-	internal class DialogRepairAttackCount : global::Common.Dialog.DialogBase
+	internal class DialogRepairAttackCount : global::PvP.Menu.Dialog.DialogBase
 	{
 		/// <summary>
 		/// Button indices line up with the order of the buttons entries: left is 0, right is 1.
@@ -73,7 +73,7 @@ namespace PvP.Menu.Dialog
 		/// </summary>
 		public void SetupValues(int diamondCount, int count)
 		{
-			SetNumber(diamondNumberObject, diamondCount);
+			Menu.BaseComponent.SetNumber(diamondNumberObject, diamondCount);
 			string message = g_db.UIMessageTable.get_message(464);
 			messageLabel.text = string.Format(message, count);
 		}

@@ -71,7 +71,7 @@ namespace PvP.Menu.MenuRecordItem {
 
       // Callers wait on this flag. Everything above runs in a single frame, so the view becomes
       // ready right after the lookups and font setup.
-      isReady = true;
+      IsReady = true;
       yield break;
     }
 
@@ -80,19 +80,19 @@ namespace PvP.Menu.MenuRecordItem {
     /// place but the whole view is hidden.
     /// </summary>
     public void Setup(LeagueRecordData.BeforeData data) {
-      if(data.isEnable) {
-        leagueClassName.text = g_db.PvPClassParam.get_className(data.recent);
-        leagueClassIcon.spriteName = g_db.PvPClassParam.get_iconSpriteName(data.recent);
-        BaseComponent.SetNumber(rankingNumberRoot, data.recent_rank, 5);
-        BaseComponent.SetNumber(atackNumberRoot, data.recent_win, 5);
-        BaseComponent.SetNumber(attackDrawedRoot, data.recent_draw, 5);
-        BaseComponent.SetNumber(defenseNumberRoot, data.recent_lose, 5);
-        BaseComponent.SetNumber(defenseDrawedRoot, data.recent_deffense_draw, 5);
+      if(data.IsExist) {
+        leagueClassName.text = g_db.PvPClassParam.get_className(data.ClassId);
+        leagueClassIcon.spriteName = g_db.PvPClassParam.get_iconSpriteName(data.ClassId);
+        BaseComponent.SetNumber(rankingNumberRoot, data.Rank, 5);
+        BaseComponent.SetNumber(atackNumberRoot, data.AttackWin, 5);
+        BaseComponent.SetNumber(attackDrawedRoot, data.AttackLose, 5);
+        BaseComponent.SetNumber(defenseNumberRoot, data.DefenseWin, 5);
+        BaseComponent.SetNumber(defenseDrawedRoot, data.DefenseLose, 5);
       }
 
       // Visibility follows isEnable in both cases, so a disabled record hides a view that was
       // shown before.
-      SetVisibility(data.isEnable);
+      SetVisibility(data.IsExist);
     }
   }
 
@@ -195,7 +195,7 @@ namespace PvP.Menu.MenuRecordItem {
       // AttachFont, so the text appears in the attached font.
       SetupFixedMessageArray(elementTextIds);
 
-      isReady = true;
+      IsReady = true;
       yield break;
     }
 
@@ -204,19 +204,19 @@ namespace PvP.Menu.MenuRecordItem {
     /// here. It needs Start to have finished first.
     /// </summary>
     public void Setup(LeagueRecordData.GeneralData data) {
-      leagueClassName.text = g_db.PvPClassParam.get_className(data.recent);
-      leagueClassIcon.spriteName = g_db.PvPClassParam.get_iconSpriteName(data.recent);
-      BaseComponent.SetNumber(rankingNumberRoot, data.recent_rank, 5);
-      BaseComponent.SetNumber(trofyNumberRoot, data.trophy, 5);
-      BaseComponent.SetNumber(attackNumberRoot, data.win, 5);
-      BaseComponent.SetNumber(defenseNumberRoot, data.attack_draw, 5);
-      BaseComponent.SetNumber(attackNumberRoot2, data.attack_double_draw, 5);
-      BaseComponent.SetNumber(defenseNumberRoot2, data.deffense_draw, 5);
-      BaseComponent.SetNumber(attackNumberRoot3, data.deffense_defense_draw, 5);
-      BaseComponent.SetNumber(defenseNumberRoot3, data.deffense_win, 5);
+      leagueClassName.text = g_db.PvPClassParam.get_className(data.MaxClassId);
+      leagueClassIcon.spriteName = g_db.PvPClassParam.get_iconSpriteName(data.MaxClassId);
+      BaseComponent.SetNumber(rankingNumberRoot, data.MaxRank, 5);
+      BaseComponent.SetNumber(trofyNumberRoot, data.MaxTrophy, 5);
+      BaseComponent.SetNumber(attackNumberRoot, data.TotalAttackWin, 5);
+      BaseComponent.SetNumber(defenseNumberRoot, data.TotalDefenseWin, 5);
+      BaseComponent.SetNumber(attackNumberRoot2, data.MaxAttackWin, 5);
+      BaseComponent.SetNumber(defenseNumberRoot2, data.MaxDefenseWin, 5);
+      BaseComponent.SetNumber(attackNumberRoot3, data.MaxAttackWinStreak, 5);
+      BaseComponent.SetNumber(defenseNumberRoot3, data.MaxDefenseWinStreak, 5);
       // The last row passes 3 as the final argument, while every other number uses 5.
-      BaseComponent.SetNumber(attackNumberRoot4, data.lose, 3);
-      BaseComponent.SetNumber(defenseNumberRoot4, data.attack_draw_deffense_draw, 3);
+      BaseComponent.SetNumber(attackNumberRoot4, data.AttackWinRate, 3);
+      BaseComponent.SetNumber(defenseNumberRoot4, data.DefenseWinRate, 3);
     }
   }
 
@@ -315,7 +315,7 @@ class BattleLogView : BaseUIComponent {
       }
       scrollManager.ResetElements();
       BaseComponent.AttachFont(gameObject);
-      isReady = true;
+      IsReady = true;
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace PvP.Menu.MenuRecordItem
 	/// <summary>
 	/// Panel showing the current season's attack and defense record.
 	/// </summary>
-	internal class NowRecordView : global::Common.Dialog.BaseUIComponent
+	internal class NowRecordView : global::PvP.Menu.BaseUIComponent
 	{
 		private global::UILabel seasonLabel;
 
@@ -40,26 +40,26 @@ namespace PvP.Menu.MenuRecordItem
 			defenseNumberB = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Num_Defense_Set01b");
 			defenseVictoriesNumber = global::Common.Dialog.BaseComponent.SearchObject(((global::UnityEngine.Component)this).gameObject, "Num_Victories_Set02");
 			AttachFont(((global::UnityEngine.Component)this).gameObject);
-			rpk = true;
+			IsReady = true;
 			yield break;
 		}
 
 		/// <summary>
 		/// Must be called after Start has found the number objects.
 		/// </summary>
-		public void Setup(global::DataManager dataManager)
+		public void Setup(global::PvP.DataManager dataManager)
 		{
-			seasonLabel.text = ConvertEventSchedule(dataManager.rwt.ࡈ, dataManager.rwt.ࣀ);
-			global::LeagueRecordData recordData = dataManager.ࡹ;
-			SetNumber(attackNumberA, recordData.ryn.ࠆ, 4);
-			SetNumber(attackNumberB, recordData.ryn.ryp, 4);
-			SetNumber(attackVictoriesNumber, recordData.ryn.ryq, 4);
+			seasonLabel.text = ConvertEventSchedule(dataManager.EventInfo.startDate, dataManager.EventInfo.endDate);
+			global::PvP.LeagueRecordData recordData = dataManager.LeagueRecord;
+			SetNumber(attackNumberA, recordData.Now.AttackWin, 4);
+			SetNumber(attackNumberB, recordData.Now.AttackLose, 4);
+			SetNumber(attackVictoriesNumber, recordData.Now.AttackWinStreak, 4);
 			// The victories count is filled in but only shown when it is above 1.
-			attackVictoriesNumber.SetActive(recordData.ryn.ryq > 1);
-			SetNumber(defenseNumberA, recordData.ryn.ࢾ, 4);
-			SetNumber(defenseNumberB, recordData.ryn.ࢱ, 4);
-			SetNumber(defenseVictoriesNumber, recordData.ryn.ࢅ, 4);
-			defenseVictoriesNumber.SetActive(recordData.ryn.ࢅ > 1);
+			attackVictoriesNumber.SetActive(recordData.Now.AttackWinStreak > 1);
+			SetNumber(defenseNumberA, recordData.Now.DefenseWin, 4);
+			SetNumber(defenseNumberB, recordData.Now.DefenseLose, 4);
+			SetNumber(defenseVictoriesNumber, recordData.Now.DefenseWinStreak, 4);
+			defenseVictoriesNumber.SetActive(recordData.Now.DefenseWinStreak > 1);
 		}
 	}
 }

@@ -1,0 +1,61 @@
+using System.Collections;
+
+namespace Battle.Multi
+{
+	/// <summary>
+	/// Applies the acting player's commands as they come back from the battle server, the same on
+	/// every client: a move walks the unit to its cell; the phase end closes the player's input.
+	/// A player who sends nothing within the phase time plus the local wait (gone, or hanging) is
+	/// passed. Then MULTI_PLAYER_TURN_END.
+	/// </summary>
+	public class OtherInputSyncPhase : MultiBasePhase
+	{
+		void Awake() { _id = Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC; }
+
+		protected override IEnumerator Run(DataAccessor accessor)
+		{
+			GameCommandManage command = GameCommandManage.GetInstance();
+			int playerId = accessor.currentCoopPlayerId;
+			LocalTimer wait = null;
+			bool ended = false;
+			while (!ended)
+			{
+				// a sync belongs to the next step (sent after this player's phase end): it stays queued
+				RecieveData data = (command.PeekCommand() is RecieveSyncData) ? null : command.PopCommand();
+				if (data == null)
+				{
+					if (accessor.PhaseTimer != null) accessor.PhaseTimer.UpdateTimer();
+					if (wait == null && (accessor.PhaseTimer == null || accessor.PhaseTimer.CheckTimerFinish())) wait = new LocalTimer(TIMER_INFO.LOCAL_WAIT.DEFAULT);
+					if (wait != null)
+					{
+						wait.Update();
+						ended = wait.IsTimeOut();
+					}
+					if (!ended) yield return null;
+					continue;
+				}
+				if (data.senderPlayerId != playerId) continue;
+				RecieveMoveUnitData move = data as RecieveMoveUnitData;
+				if (move != null)
+				{
+					ObjectBase unit = accessor.objectList.GetObject(move.registerId);
+					if (unit != null && unit.isAlive)
+					{
+						unit.StartMoveAction(new UnityEngine.Vector3(move.gridX, 0, move.gridY));
+						while (unit.isMoving) yield return null;
+						unit.UpdateGridPosition();
+					}
+				}
+				else if (data is RecievePhaseEndData)
+				{
+					ended = true;
+				}
+			}
+			if (accessor.playerIdListAsPassedCoopPlayerInputPhase != null) accessor.playerIdListAsPassedCoopPlayerInputPhase.Add(playerId);
+			accessor.passedPlayerCoopturn++;
+			accessor.isStartCoopTurn = false;
+			StartNextPhase(Infomation.PhaseID.MULTI_PLAYER_TURN_END, accessor);
+			Finished();
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Battle.Multi
+{
+	/// <summary>
+	/// The local player's co-op input: one of the player's own units moves to a cell it can reach
+	/// (RequestMove) or the input ends (RequestEndInput); when the phase timer runs out (or in auto
+	/// mode) the input ends by itself. The move and the end go to the battle server, and like the
+	/// others' commands they are applied when they come back (OtherInputSyncPhase).
+	/// </summary>
+	public class PlayerInputPhase : MultiBasePhase
+	{
+		static int _moveUnitId;
+		static Vector3 _moveGrid;
+		static bool _entered;
+
+		void Awake() { _id = Infomation.PhaseID.MULTI_PLAYER_INPUT; }
+
+		public static bool IsWaitingUserInput()
+		{
+			DataAccessor data = DataAccessor.Instance;
+			return data != null && data.CurrentPhaseID == Infomation.PhaseID.MULTI_PLAYER_INPUT && !_entered;
+		}
+
+		public static bool RequestMove(int uniqueId, Vector3 grid)
+		{
+			if (!IsWaitingUserInput()) return false;
+			DataAccessor data = DataAccessor.Instance;
+			ObjectBase unit = data.objectList.GetObject(uniqueId);
+			if (unit == null || !unit.isAlive || unit.Team != Infomation.TeamID.USER || unit.playerId != data.currentCoopPlayerId + 1) return false;
+			if (unit.CheckGridData((int)grid.x, (int)grid.z) != global::unit.GridMove.GRIDTYPE.NONEINRANGE) return false;
+			_moveUnitId = uniqueId;
+			_moveGrid = grid;
+			_entered = true;
+			return true;
+		}
+
+		public static bool RequestEndInput()
+		{
+			if (!IsWaitingUserInput()) return false;
+			_moveUnitId = 0;
+			_entered = true;
+			return true;
+		}
+
+		protected override IEnumerator Run(DataAccessor accessor)
+		{
+			_moveUnitId = 0;
+			_entered = accessor.isAutoMode;
+			while (!_entered)
+			{
+				if (accessor.PhaseTimer != null)
+				{
+					accessor.PhaseTimer.UpdateTimer();
+					if (accessor.PhaseTimer.CheckTimerFinish()) _entered = true;
+				}
+				if (!_entered) yield return null;
+			}
+			GameCommandManage command = GameCommandManage.GetInstance();
+			if (_moveUnitId != 0) command.SendMoveUnit(_moveUnitId, (int)_moveGrid.x, (int)_moveGrid.z);
+			command.SendPhaseEnd((PhazeEndType)accessor.currentCoopPlayerId, CurrentPlayerUnits(accessor));
+			StartNextPhase(Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC, accessor);
+			Finished();
+		}
+	}
+}

@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Title (tutorial name entry) and My page, booted as the start boots them, against the game server stand-in.
+	public class TitleAndMyPageTests
+	{
+		const int Port = 18187;
+
+		static GameServer.Server NewServer(string userName)
+		{
+			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			server.State.Data["user"]["name"] = userName;
+			server.Start();
+			return server;
+		}
+
+		// A device that holds the downloaded UI bundles (data/bundles), encrypted as the download leaves them.
+		static void NewDevice()
+		{
+			string run = TestDevice.New("http://127.0.0.1:" + Port);
+			string bundles = Path.Combine(TestDevice.Repo, "data", "bundles");
+			foreach (string f in Directory.GetFiles(bundles, "*.txt", SearchOption.AllDirectories))
+			{
+				string dest = Path.ChangeExtension(Path.Combine(run, "persistent", Path.GetRelativePath(bundles, f)), ".enc");
+				Directory.CreateDirectory(Path.GetDirectoryName(dest));
+				File.WriteAllBytes(dest, TBassetBundleHandle.EncryptData(File.ReadAllBytes(f)));
+			}
+			Start.StartScenes.Boot("Title");
+		}
+
+		static string Text(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
+
+		const string NameDialog = "2DUI/dlgPanel/Win_TutorialNameInput";
+
+		// Once the name dialog has opened: types the name into its field, presses OK and confirms; returns the confirm text.
+		static string EnterName(string name)
+		{
+			Assert.True(Engine.RunUntil(() => Engine.FindPath(NameDialog) is GameObject d && d.activeSelf && d.GetComponent<TweenAlpha>().tweenFactor == 1f
+				&& d.transform.Find("Frame_Input_001").GetComponent<Tutorial.TutorialNameInput>() != null, 900));
+			Assert.Equal("Commander name", Text(NameDialog + "/Label_DialogHeader"));
+			Engine.FindPath(NameDialog + "/Frame_Input_001").GetComponent<Tutorial.TutorialNameInput>().value = name;
+			Engine.Click(Engine.FindPath(NameDialog + "/Btn_Dialog_C"));
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/dlgPanel/Win_Dialog_002") != null, 100));
+			string confirm = Text("2DUI/dlgPanel/Win_Dialog_002/Label_Text_001");
+			Engine.Click(Engine.FindPath("2DUI/dlgPanel/Win_Dialog_002/Btn_Dialog_R"));
+			return confirm;
+		}
+
+		static MyPageMain WaitMyPage()
+		{
+			MyPageMain main = null;
+			Assert.True(Engine.RunUntil(() => (main = Object.FindObjectOfType<MyPageMain>()) != null && main.IsReady, 900));
+			return main;
+		}
+
+		// A user without a name goes through the name entry; the server takes the name, the title starts again and
+		// moves on to My page, whose header shows the new name.
+		[Fact]
+		public void NewUserEntersNameAndMyPageShowsIt()
+		{
+			var server = NewServer("");
+			try
+			{
+				NewDevice();
+				Assert.Equal("Call you \"Hayate\"?", EnterName("Hayate"));
+				WaitMyPage();
+				Assert.Equal("Hayate", (string)server.State.Data["user"]["name"]);
+				Assert.Equal(new[] { "Title", "Title", "Mypage" }, Start.StartScenes.Loaded);
+				Assert.Equal("Hayate", Text("2DUI/FrontPanel/MainStatus_Win/Font_PlayerName"));
+			}
+			finally { server.Stop(); }
+		}
+
+		// A blank name and a name with an NG word are refused with the server's dialog; after it the name field
+		// is offered again and a good name goes through.
+		[Fact]
+		public void BlankAndNgNamesAreRefusedAndEnteredAgain()
+		{
+			var server = NewServer("");
+			try
+			{
+				NewDevice();
+				foreach (var (name, message) in new[] { ("   ", "Enter a name."), ("myNGWORD", "This name contains a word that cannot be used.") })
+				{
+					EnterName(name);
+					var shown = new List<string>();
+					Assert.True(Engine.RunUntil(() => GameObject.Find("ErrorDialog") != null, 300));
+					while (GameObject.Find("ErrorDialog") is GameObject err)
+					{
+						shown.Add(err.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+						Engine.Click(err.transform.Find("Btn_Dialog_C").gameObject);
+						Engine.RunFrames(2);
+					}
+					Assert.Contains(message, shown);
+					Assert.Equal("", (string)server.State.Data["user"]["name"]);
+				}
+				EnterName("Hayate");
+				WaitMyPage();
+				Assert.Equal("Hayate", (string)server.State.Data["user"]["name"]);
+			}
+			finally { server.Stop(); }
+		}
+
+		// A named user goes straight to My page: the header from the server's user, the counts of friend requests,
+		// presents and quests, the banners with their (blank) downloaded images, the unit actors and the notice.
+		[Fact]
+		public void MyPageShowsUserCountsBannersAndNotice()
+		{
+			var server = NewServer("Player");
+			try
+			{
+				NewDevice();
+				var main = WaitMyPage();
+				Assert.Equal(new[] { "Title", "Mypage" }, Start.StartScenes.Loaded);
+				string status = "2DUI/FrontPanel/MainStatus_Win/";
+				Assert.Equal("Player", Text(status + "Font_PlayerName"));
+				Assert.Equal("10", Text(status + "Label_Rank_Num"));
+				Assert.Equal("30/40", Text(status + "Label_AP_Num"));
+				Assert.Equal("50000", Text(status + "Label_Money_Num"));
+				Assert.Equal("50", Text(status + "Label_Dia_Num"));
+				string page = "2DUI/FrontPanel/MyPage_Main/";
+				Assert.Equal("2", Text(page + "Btn_Friend/Label_Badge"));
+				Assert.Equal("2", Text(page + "Btn_Present/Label_Badge"));
+				Assert.Equal("2", Text(page + "Btn_Quest/Label_Badge"));
+				Assert.Equal("120", Text(page + "Label_SupportPoint"));
+				Assert.True(Engine.FindPath(page + "Label_LoginBonus").activeSelf);
+
+				var banners = Object.FindObjectsOfType<MyPage.RotationBanner>();
+				Assert.Equal(3, banners.Length);
+				Assert.True(Engine.RunUntil(() => banners.All(b => b.GetComponentInChildren<UITexture>().mainTexture != null), 200));
+				Assert.Equal(3, Engine.FindPath("MyPageUnits").transform.childCount);
+
+				var notice = "2DUI/dlgPanel/PopUpDlg";
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(notice) != null && Text(notice + "/Label_Text_002") != "", 100));
+				Assert.Equal("Welcome back, commander. The spring campaign has started.", Text(notice + "/Label_Text_002"));
+				Engine.RunFrames(10);
+				Engine.Click(Engine.FindPath(notice + "/Btn_Dialog_C"));
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(notice) == null, 100));
+				Assert.True(main.IsPopUpEnd);
+			}
+			finally { server.Stop(); }
+		}
+
+		// The centre banner (a scout banner) and each menu button ask for their scene; the test comes back to My
+		// page through CommonMoveScene as the other screens' back buttons do.
+		[Fact]
+		public void BannerTapAndMenuButtonsReachTheirScenes()
+		{
+			var server = NewServer("Player");
+			try
+			{
+				NewDevice();
+				WaitMyPage();
+				var centre = Object.FindObjectsOfType<MyPage.RotationBanner>().First(b => b.transform.localPosition.x == 0);
+				Engine.Click(centre.gameObject);
+				Engine.RunFrames(2);
+				Assert.Equal("Gacha", Engine.SceneName);
+
+				var menu = new Dictionary<string, string> {
+					["Btn_Unit"] = "UnitCompose", ["Btn_Gacha"] = "Gacha", ["Btn_Shop"] = "Shop", ["Btn_Quest"] = "Quest",
+					["Btn_Sortie"] = "Select_Stage", ["Btn_PvP"] = "PVP", ["Btn_Friend"] = "Friend", ["Btn_Guild"] = "Guild",
+					["Btn_Present"] = "PresentBox", ["Btn_Option"] = "Option",
+				};
+				foreach (var (button, scene) in menu)
+				{
+					Common.Menu.CommonMoveScene.MoveScene("Mypage");
+					WaitMyPage();
+					Engine.Click(Engine.FindPath("2DUI/FrontPanel/MyPage_Main/" + button));
+					Engine.RunFrames(2);
+					Assert.Equal(scene, Engine.SceneName);
+				}
+			}
+			finally { server.Stop(); }
+		}
+	}
+}
