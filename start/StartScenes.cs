@@ -32,9 +32,18 @@ namespace Start
                 ["UnitCompose"] = new[] { ("ComposeSceneManager", "composeScene.ComposeSceneManager", new (string, object)[0]) },   // unit menu; opens on its top
                 ["Quest"] = new[] { ("QuestMain", "QuestMain", new (string, object)[0]) },   // quest list (Quest.Main)
                 ["Select_Stage"] = new[] { ("SelectStageSceneManager", "SelectStageSceneManager", new (string, object)[0]) },   // stage select, support, sortie, prologue
+                ["Result"] = new[] { ("ResultMain", "Menu.Result.ResultMain", new (string, object)[0]) },   // battle result after a clear: exp, drops, level-ups, rank-up, support friend request
                 ["Option"] = new[] { ("OptionMenuManager", "OptionMenuManager", new (string, object)[0]) },   // options (My page Btn_Option): sound volumes, auto ESP
                 ["Gacha"] = new[] { ("GachaSceneManager", "GachaSceneManager", new (string, object)[0]) },   // gacha: tabs and gachas, the draw and its effect
+                ["Guild"] = new[] { ("GuildSceneManager", "Guild.GuildSceneManager", new (string, object)[0]) },   // guild (My page Btn_Guild): seek / create / apply, or the own guild's top
             };
+
+        // Scenes whose UI root "2DUI" is a scene object (their root classes do not make it): the prefab description it is built from.
+        public static readonly Dictionary<string, string> UiRoot = new Dictionary<string, string>
+        {
+            ["Shop"] = "Prefabs/2DUI", ["Friend"] = "Prefabs/2DUI_Friend", ["UnitCompose"] = "Prefabs/2DUI",
+            ["PVP"] = "Prefabs/2DUI", ["PvPResult"] = "Prefabs/2DUI", ["MapEdit"] = "Prefabs/2DUI",
+        };
 
         public static readonly List<string> Loaded = new List<string>();
 
@@ -52,6 +61,7 @@ namespace Start
             CopyAll(Path.Combine(data, "table"), Path.Combine(persistent, "table"), "*.bytes", null);
             CopyAll(Path.Combine(data, "table"), Path.Combine(streaming, "Debug", "table"), "*.bytes", null);
             CopyAll(Path.Combine(data, "StreamingAssets"), streaming, "*.txt", b => TBassetBundleHandle.EncryptData(b));
+            CopyAll(Path.Combine(data, "bundles"), persistent, "*.txt", b => TBassetBundleHandle.EncryptData(b));
             AppInfo.access_url = server.TrimEnd('/');
             Engine.SceneLoader = LoadScene;
         }
@@ -85,8 +95,8 @@ namespace Start
         public static bool LoadScene(string name)
         {
             if (!Table.TryGetValue(name, out var roots)) { Console.Error.WriteLine("start: unknown scene " + name); return false; }
-            // The shop's scene holds its UI root, and the store it waits for, which nothing in the game creates.
-            if (name == "Shop" && GameObject.Find("2DUI") == null) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/2DUI")).name = "2DUI";
+            // The scene's UI root (UiRoot); the shop's scene also holds the store it waits for, which nothing in the game creates.
+            if (UiRoot.TryGetValue(name, out string ui) && GameObject.Find("2DUI") == null) UnityEngine.Object.Instantiate(Resources.Load(ui)).name = "2DUI";
             if (name == "Shop" && PurchaseInterface.Inst == null) { PurchaseInterface.CreateInstance(); PurchaseInterface.Inst.StartCoroutine(StartStore()); }
             foreach (var (obj, type, fields) in roots)
             {

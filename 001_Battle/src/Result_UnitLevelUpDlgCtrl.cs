@@ -9,7 +9,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 		AttractInput.AttractUserInput.Singleton.SettingRodinFont(this.gameObject);
 		// Start reads _nowData and _beforeData, so Initialize must run before this object's first
 		// frame.
-		bool bMaxLevel        = ( _nowData.level >= g_db.UnitParam.get_levelMax(_nowData.charaId) );
+		bool bMaxLevel        = ( _nowData.Level >= g_db.UnitParam.get_levelMax(_nowData.UnitId) );
 
 		// Lvの文字を全て設定する
 		{
@@ -33,7 +33,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 					"Num_LV_100"
 				};
 
-				SetNum( nowLevel, targetSpriteNames, "Num_General01_{0:000}", _nowData.level, false, false );
+				SetNum( nowLevel, targetSpriteNames, "Num_General01_{0:000}", _nowData.Level, false, false );
 			}
 
 
@@ -41,7 +41,7 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 			Transform beforeLevel = this.transform.Find("Window_Set01/Win_Level_Set01/Num_LV_Set02");
 			if( beforeLevel )
 			{
-				int levelMax = g_db.UnitParam.get_levelMax( _nowData.charaId );
+				int levelMax = g_db.UnitParam.get_levelMax( _nowData.UnitId );
 
 				// Slots run from the hundreds digit down, so reverseSetting is true and the last
 				// entry of nums goes to Num_LV_100.
@@ -61,8 +61,8 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 		// HPの文字を全て設定する
 		{
 			// 0埋め
-			int nowHp    = UnitDataCalculation.CalcHpGrowthParam( _nowData.charaId, _nowData.level );
-			int beforeHp = UnitDataCalculation.CalcHpGrowthParam( _beforeData.charaId, _beforeData.level );
+			int nowHp    = UnitDataCalculation.CalcHpGrowthParam( _nowData.UnitId, _nowData.Level );
+			int beforeHp = UnitDataCalculation.CalcHpGrowthParam( _beforeData.UnitId, _beforeData.Level );
 
 			// 今のHP
 			Transform hpTrans = this.transform.Find("Window_Set01/Win_HP_Set01/Num_HP_Set01");
@@ -103,8 +103,8 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 		// ATKの文字を全て設定する
 		{
 			// 0埋め
-			int nowAtk    = UnitDataCalculation.CalcViewAtkValueGrowthParam( _nowData.charaId, _nowData.level );
-			int beforeAtk = UnitDataCalculation.CalcViewAtkValueGrowthParam( _beforeData.charaId, _beforeData.level );
+			int nowAtk    = UnitDataCalculation.CalcViewAtkValueGrowthParam( _nowData.UnitId, _nowData.Level );
+			int beforeAtk = UnitDataCalculation.CalcViewAtkValueGrowthParam( _beforeData.UnitId, _beforeData.Level );
 
 			// 今のATK
 			Transform atkTrans = this.transform.Find("Window_Set01/Win_ATK_Set01/Num_ATK_Set01");
@@ -158,8 +158,8 @@ public class Result_UnitLevelUpDlgCtrl : brivovio.TBmonoBehaviour {
 				if( spriteTrans )
 				{
 					// プレハブをロード
-                    int bundleKey = g_db.UnitParam.get_atlasBundleLabel(_nowData.charaId);
-                    string spriteName = g_db.UnitParam.get_SpriteName_Large(_nowData.charaId);
+                    int bundleKey = g_db.UnitParam.get_atlasBundleLabel(_nowData.UnitId);
+                    string spriteName = g_db.UnitParam.get_SpriteName_Large(_nowData.UnitId);
 
                     GameObject tableObj;
 					// In the editor debug mode the atlas comes from the raw object instead of the

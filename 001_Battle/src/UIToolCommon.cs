@@ -214,7 +214,7 @@ public static class UIToolCommon
 
 	public static GameObject CreateMainStatusWindow() { return Reuse(ref _mainStatusWindow, "MainStatus_Win", FRONT_PANEL); }
 	public static GameObject CreateMainMenuWindow() { return Reuse(ref _mainMenuWindow, "MainMenu_Window", FRONT_PANEL); }
-	public static GameObject CreateBackBtn() { return Reuse(ref _mainBackBtn, "Btn_Back", FRONT_PANEL); }
+	public static GameObject CreateBackBtn() { return Reuse(ref _mainBackBtn, "Main_BackBtn", FRONT_PANEL); }
 	public static GameObject CreateBackBtnHeader() { return Reuse(ref _mainBackBtnHeader, "Main_Header", FRONT_PANEL); }
 
 	// Whether the menu's shop button may move to the shop; screens turn it off while they load.

@@ -433,4 +433,20 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 	// The out-game tutorial moves on to this scene (e.g. "TUTORIAL_SESSION_007" after the tutorial draw).
 	public static void SetTutorialScene(string scene) { curTutorial = scene; }
 	// ---- end of gacha
+
+	// ---- co-op matching (MATCH): the mission record of the last stage list, the tutorials seen.
+	// Bits of the out-game tutorials seen this session (8: the matching top's multiplayer tutorial).
+	public static int UnlockTutorialFlg = 0;
+
+	// The mission's record in the last get_stage_list reply (null when that list does not hold it).
+	public static REM_STRUCT_mission_data RecvMissionListData(int missionId)
+	{
+		foreach (REM_STRUCT_stage_data stage in Instance.GetRecvStageList())
+		{
+			REM_STRUCT_mission_data m = stage.mission_data != null ? stage.mission_data.Find(x => x.mission_id == missionId) : null;
+			if (m != null) return m;
+		}
+		return null;
+	}
+	// ---- end of co-op matching
 }

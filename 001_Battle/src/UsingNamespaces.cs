@@ -1,5 +1,5 @@
 // Namespaces that BrivoVioInstance.cs (TBBattle), BootMain.cs (P01GameUtility.SceneManage,
-// Common.Customize.Gesture), UIAssetLoad.cs (TBasset) and TutorialUserInput.cs (AttractInput.UI) import but use nothing from; a
+// Common.Customize.Gesture), UIAssetLoad.cs (TBasset), TutorialUserInput.cs (AttractInput.UI) and AssetBundleTestMain.cs (tbclient.DataConverter) import but use nothing from; a
 // namespace exists only with a type in it, so each holds an empty marker class.
 namespace TBBattle
 {
@@ -47,3 +47,10 @@ namespace UI.Common { internal static class NamespaceMarker { } }
 namespace LocaleHelper { internal static class NamespaceMarker { } }
 namespace Network.Responsedata { internal static class NamespaceMarker { } }
 namespace Network.Requestdata { internal static class NamespaceMarker { } }
+
+namespace tbclient.DataConverter
+{
+	internal static class NamespaceMarker
+	{
+	}
+}

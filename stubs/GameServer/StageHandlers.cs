@@ -49,6 +49,7 @@ namespace GameServer
 			int resultId = (int)battle["next_result_id"];
 			battle["next_result_id"] = resultId + 1;
 			battle["mission_id"] = missionId;
+			battle["support_character_id"] = fields.TryGetValue("support_character_id", out string sup) && int.TryParse(sup, out int supId) ? supId : 0;   // for main/battle/end (ResultHandlers)
 			JsonData d = UserReply(st);
 			d["result_id"] = resultId;
 			d["continue_key"] = (int)battle["continue_key"];

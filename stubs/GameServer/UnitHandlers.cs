@@ -46,6 +46,7 @@ namespace GameServer
 			int[] mats = Ids(f, "material_unit_id");
 			if (baseUnit == null || mats.Length == 0 || mats.Any(id => Unit(st, id) == null || id == (int)baseUnit["id"]))
 				return Error("E0000400", 0, "Error", "Unknown unit");
+			if (mats.Any(id => (int)Unit(st, id)["lock"] != 0)) return AppError("Locked unit");
 			int cost = BuildupCostPerLevel * (int)baseUnit["level"] * mats.Length;
 			if ((int)st.Data["user"]["money"] < cost) return AppError("Not enough money");
 			int gained = mats.Sum(id => ExpPerMaterialLevel * (int)Unit(st, id)["level"]);

@@ -37,7 +37,7 @@ namespace UnityEngine
         public Transform Find(string name)
         {
             var t = this;
-            foreach (var part in name.Split('/'))
+            foreach (var part in name.TrimEnd('/').Split('/'))   // Unity ignores a trailing '/' (HelpDlgCtrl's paths)
             {
                 t = t.children.FirstOrDefault(c => c.go.name == part);
                 if (t == null) return null;

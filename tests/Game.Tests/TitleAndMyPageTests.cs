@@ -19,17 +19,10 @@ namespace Game.Tests
 			return server;
 		}
 
-		// A device that holds the downloaded UI bundles (data/bundles), encrypted as the download leaves them.
+		// A fresh device (it holds the downloaded UI bundles, data/bundles) booted as the start boots it.
 		static void NewDevice()
 		{
-			string run = TestDevice.New("http://127.0.0.1:" + Port);
-			string bundles = Path.Combine(TestDevice.Repo, "data", "bundles");
-			foreach (string f in Directory.GetFiles(bundles, "*.txt", SearchOption.AllDirectories))
-			{
-				string dest = Path.ChangeExtension(Path.Combine(run, "persistent", Path.GetRelativePath(bundles, f)), ".enc");
-				Directory.CreateDirectory(Path.GetDirectoryName(dest));
-				File.WriteAllBytes(dest, TBassetBundleHandle.EncryptData(File.ReadAllBytes(f)));
-			}
+			TestDevice.New("http://127.0.0.1:" + Port);
 			Start.StartScenes.Boot("Title");
 		}
 

@@ -351,7 +351,7 @@ namespace Common
 				// The foreach is over a list of structs, so SetLoaded changes the loop copy;
 				// SetHandle stores it back by replacing an element rather than adding or removing
 				// one.
-				foreach( var soundHandle in _sourceHandles )
+				foreach( var soundHandle in _sourceHandles.ToArray() )
 				{
 					if(soundHandle.Loaded == false && IsLoadedSoundFileGroup(soundHandle.CueSheetId) == true)
 					{

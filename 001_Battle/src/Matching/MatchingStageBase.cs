@@ -33,6 +33,8 @@ namespace Matching
 		{
 			if (_next != MatchingManager.MATCHING_STATE.NONE) return;
 			_next = state;
+			// Back at the top the room screen goes.
+			if (state == MatchingManager.MATCHING_STATE.TOP && Slots() != null) Destroy(Slots().gameObject);
 			Manager.SetNextState(state);
 			_statePhase = STATE_PHASE.FADE_OUT;
 		}
@@ -43,6 +45,19 @@ namespace Matching
 			GameObject go = GameObject.Find("MatchingMemberSlot_Set01");
 			return go != null ? go.GetComponent<MatchingUnitSlotCtrl>() : null;
 		}
+
+		/// <summary>The member slots of the room screen (UIParam 468), made and set up when the screen is not up yet.</summary>
+		protected static MatchingUnitSlotCtrl OpenSlots()
+		{
+			MatchingUnitSlotCtrl slots = Slots();
+			if (slots != null) return slots;
+			GameObject go = AttractInput.AttractUserInput.Singleton.CreateObjectFromTable(ROOM_SLOTS);
+			slots = go != null ? go.GetComponent<MatchingUnitSlotCtrl>() : null;
+			if (slots != null) slots.Initialize(true);
+			return slots;
+		}
+
+		private const int ROOM_SLOTS = 468;
 
 		/// <summary>Every player shown in the slots is ready, with a guest at least (without slots the entry server decides).</summary>
 		protected static bool AllReady()

@@ -223,17 +223,17 @@ namespace Matching
             //　マルチの初回チュートリアル処理
             if (SelectStageSceneManager.Instance._mode == SelectStageSceneManager.SELECT_MODE.MULTI && (UserInfo.UnlockTutorialFlg & MULTI_TUTORIAL_FLG) == 0)
             {
-                if (OutGameTutorialSystem.Instance == null)
+                if (OutGameTutorialSystem.instance == null)
                 {
                     OutGameTutorialSystem.CreateInstance();
                 }
-                OutGameTutorialSystem.Instance.CreateTutorialObject();
+                OutGameTutorialSystem.instance.CreateTutorialObject();
 
                 // The tutorial cut-in object is created asynchronously; the buttons are locked
                 // only after it exists.
                 while (true)
                 {
-                    if (OutGameTutorialSystem.Instance._tutorialCutIn != null)
+                    if (OutGameTutorialSystem.instance.tutorialPackedObject != null)
                     {
                         break;
                     }
@@ -249,12 +249,12 @@ namespace Matching
 
                 yield return StartCoroutine (AttractUserInput.Singleton.WaitStopLoading ());
 				// If the whole tutorial cannot be started, only its first task is started instead.
-				if (!OutGameTutorialSystem.Instance.StartTutorial((int)ETutorialTask_Multi.MULTI))
+				if (!OutGameTutorialSystem.instance.StartTutorial((int)ETutorialTask_Multi.MULTI))
                 {
-					OutGameTutorialSystem.Instance.StartTutorialTask((int)ETutorialTask_Multi.MULTI_START);
+					OutGameTutorialSystem.instance.StartTutorialTask((int)ETutorialTask_Multi.MULTI_START);
 				}
 
-				while(OutGameTutorialSystem.Instance.IsUpdate)
+				while(OutGameTutorialSystem.instance.isRunning)
                 {
 					yield return null;
 				}

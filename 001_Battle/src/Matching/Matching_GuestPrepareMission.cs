@@ -10,8 +10,7 @@ namespace Matching
 
 		protected override void PostFadeIn()
 		{
-			MatchingUnitSlotCtrl slots = Slots();
-			if (slots != null) slots.Initialize(true);
+			OpenSlots();
 			RoomClient.onRecivedStartSettingActionOrderResult = ReceiveStartAction;
 			SetReady(true);
 		}

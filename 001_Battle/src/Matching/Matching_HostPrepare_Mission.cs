@@ -9,8 +9,7 @@ namespace Matching
 	{
 		protected override void PostFadeIn()
 		{
-			MatchingUnitSlotCtrl slots = Slots();
-			if (slots != null) slots.Initialize(true);
+			OpenSlots();
 			Manager.StartTimer();
 			RoomClient.onRecivedStartSettingActionOrderResult = ok => { if (ok) GoTo(MatchingManager.MATCHING_STATE.HOST_SELECT_ORDER); };
 			RoomClient.SendReadyStatus(true);

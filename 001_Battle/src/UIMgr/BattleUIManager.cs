@@ -187,6 +187,7 @@ namespace UIMgr
         private SlotEndManage _slotEndManage;
 
         private bool _isUserDialogLoadEnd;
+        public bool _loadIngameUIresident;   // set by the map editor when it reused the resident in-game UI
 
         /// <summary>
         /// 最低ローディング表示時間の残り

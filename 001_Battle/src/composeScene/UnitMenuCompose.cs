@@ -137,6 +137,9 @@ namespace composeScene
 
 		public bool IsSelectedTutorialUnit() { return _tutorialSelected; }
 
+		// The tutorial's "pick the leader slot" step: the leader slot is the one being filled.
+		public bool IsSelectedTutorialLeader() { return _slot == (int)ComposeMgr.UnitComposeManager.RegistPostType.Leader; }
+
 		protected override void StartFadeOut()
 		{
 			SetActive(false);

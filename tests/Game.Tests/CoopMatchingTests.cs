@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using AttractInput;
+using BattleClient;
+using BattleDataInfo;
+using BattleServer;
+using Matching;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Co-op matching from the stage select ("Select_Stage") through the room to the battle hand-off: the game is one player,
+	// a second BattleClient.Client in the same process is the other; the game server and the co-op servers run in-process.
+	public class CoopMatchingTests
+	{
+		const int Port = 18195;
+		const int Mission = 1;
+		const string Grid = "2DUI/StageSelectViewContainer/StageScroll View/Grid";
+		const string Slot = "2DUI/MatchingMemberSlot_Set01/BB_Btn_MatchingMemberUnit_00";
+
+		static GameServer.Server server;
+		static CoopServer coop;
+		static Client peer;
+
+		static void Boot()
+		{
+			server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			server.Start();
+			coop = new CoopServer(0, 0);
+			coop.Start();
+			Client.Release();
+			Client.EntryPort = coop.EntryPort;
+			peer = new Client();
+			// The tutorials of the stage select and of the matching top have been seen.
+			UserInfo.tutorial_state = 1;
+			UserInfo.UnlockTutorialFlg = 8;
+			TestDevice.New("http://127.0.0.1:" + Port);
+			Start.StartScenes.Boot("Select_Stage");
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Multi") != null && Engine.FindPath("2DUI/Btn_Multi").activeSelf && Ready(), 3000));
+		}
+
+		static void Stop()
+		{
+			Client.Release();
+			coop.Stop();
+			server.Stop();
+		}
+
+		static bool Ready() { return !NetworkManager.instance.IsRunning() && !AttractUserInput.Singleton.IsInput; }
+
+		// Frames with the peer's links pumped too.
+		static bool Run(Func<bool> until, int frames = 600)
+		{
+			return Engine.RunUntil(() => { peer.Update(); return until(); }, frames);
+		}
+
+		static void Click(string path)
+		{
+			GameObject g = Engine.FindPath(path);
+			Assert.NotNull(g);
+			Engine.Click(g);
+			Engine.RunUntil(Ready, 300);
+		}
+
+		// Multi, stage 1, the mission: the matching top is up.
+		static void OpenMatchingTop()
+		{
+			Click("2DUI/Btn_Multi");
+			Click(Grid + "/Btn_Stage_1/Btn");
+			Click(Grid + "/Btn_Stage_" + Mission + "/Btn");
+			Assert.True(Run(() => Engine.FindPath("2DUI/Btn_Matching_001_Set01/Btn_Matching_001") != null && UnityEngine.Object.FindObjectOfType<MatchingTop>() != null));
+			Run(() => false, 20);
+		}
+
+		static T Stage<T>() where T : MatchingBase
+		{
+			T stage = null;
+			Assert.True(Run(() => (stage = UnityEngine.Object.FindObjectOfType<T>()) != null));
+			Run(() => false, 10);
+			return stage;
+		}
+
+		// A room by the game's own web API request (pre_create_room / pre_enter_room), for the peer.
+		static MatchingRoomNet Request(Func<MatchingRoomNet> make)
+		{
+			MatchingRoomNet net = make();
+			NetworkManager.instance.StartRequest();
+			Assert.True(Run(() => net.done));
+			Assert.True(net.ok);
+			return net;
+		}
+
+		static void PeerJoins(long token, bool create)
+		{
+			bool ok = false;
+			peer.onCreateRoomSucceed = () => ok = true;
+			peer.onEnterRoomSucceed = () => ok = true;
+			Assert.True(peer.ConnectMatching());
+			peer.SendEntryLogin(22);
+			if (create) peer.SendCreateRoom(22, token); else peer.SendEnterRoom(22, token);
+			Assert.True(Run(() => ok));
+		}
+
+		static string Label(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
+
+		// Both players are in the room: two member slots filled (name, unit, level), two empty; both see it.
+		static void AssertRoomOfTwo()
+		{
+			Assert.True(Run(() => Engine.FindPath(Slot + "2/Btn_MatchingMemberUnit_Set01") != null
+				&& Engine.FindPath(Slot + "2/Btn_MatchingMemberUnit_Set01").activeSelf && Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"));
+			MatchingUnitSlotCtrl slots = Engine.FindPath("2DUI/MatchingMemberSlot_Set01").GetComponent<MatchingUnitSlotCtrl>();
+			int me = UserInfo.Instance.GetUserData().character_id;
+			Assert.Equal("Player" + me, slots.GetUnitSlot(0).playerName);
+			Assert.Equal("Player22", slots.GetUnitSlot(1).playerName);
+			Assert.Equal(1, slots.GetUnitSlot(0).unitId);
+			Assert.Equal(2, slots.GetUnitSlot(1).unitId);
+			Assert.Equal(1, slots.GetUnitSlot(1).unitlevel);
+			Assert.False(slots.GetUnitSlot(2).IsActive);
+			Assert.False(slots.GetUnitSlot(3).IsActive);
+			Assert.Equal(2u, peer.detailRoomInfo.player_infos_len);
+			Assert.Equal((uint)me, peer.detailRoomInfo.player_infos[0].charaId);
+			Assert.Equal(Mission, peer.detailRoomInfo.mission_id);
+		}
+
+		[Fact]
+		public void HostMakesRoomGuestJoinsByPasswordAndBothGoToTheCoopBattle()
+		{
+			Boot();
+			try
+			{
+				OpenMatchingTop();
+				Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
+				Matching_HostPrepare_Mission room = Stage<Matching_HostPrepare_Mission>();
+				Assert.NotEqual(0, Matching_HostMatching.RoomPassword);
+
+				MatchingRoomNet net = Request(() => MatchingRoomNet.Enter(Mission, Matching_HostMatching.RoomPassword));
+				PeerJoins(net.roomToken, false);
+				peer.SendReadyStatus(true);
+				AssertRoomOfTwo();
+				Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<MatchingUnitSlotCtrl>().GetUnitSlot(1).IsMemberReady()));
+
+				bool peerOrder = false;
+				peer.onRecivedStartSettingActionOrderResult = ok => peerOrder = ok;
+				room.OnClickStart();
+				Matching_HostSelectOrder order = Stage<Matching_HostSelectOrder>();
+				Assert.True(Run(() => peerOrder));
+				order.OnSwapOrder(0, 1);
+				Run(() => false, 10);
+				order.OnClickStart();
+
+				Assert.True(Run(() => Start.StartScenes.Loaded.Contains("GameMain")));
+				Assert.True(Client.Instance.IsAliveBattleSocket());
+				Assert.True(peer.IsAliveBattleSocket());
+				Assert.Equal(0, Client.Instance.MyPlayerId);
+				Assert.Equal(1, peer.MyPlayerId);
+				Assert.Equal(BATTLE_TYPE_ENUM.COOP_BATTELE, InitBattleDataInfo.GetInitBattleType());
+				Assert.Equal(Mission, InitBattleDataInfo.GetMissionId());
+			}
+			finally { Stop(); }
+		}
+
+		[Fact]
+		public void GuestJoinsTheRoomOfAPasswordAndIsHandedToTheBattleWhenTheHostStarts()
+		{
+			Boot();
+			try
+			{
+				MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
+				OpenMatchingTop();
+				PeerJoins(made.roomToken, true);
+
+				Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
+				Stage<Matching_GuestType>().OnInputPassword(made.password);
+				Stage<Matching_GuestPrepareMission>();
+				peer.SendReadyStatus(true);
+				Assert.True(Run(() => Engine.FindPath(Slot + "1/Btn_MatchingMemberUnit_Set01") != null
+					&& Label(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"
+					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id));
+				Assert.Equal(2u, peer.detailRoomInfo.player_infos_len);
+
+				Run(() => false, 10);
+				peer.SendStartSettingActionOrder();
+				Stage<Matching_GuestSelectOrder>();
+				peer.SendStartBattle();
+				Assert.True(Run(() => Start.StartScenes.Loaded.Contains("GameMain")));
+				Assert.Equal(1, Client.Instance.MyPlayerId);
+				Assert.Equal(BATTLE_TYPE_ENUM.COOP_BATTELE, InitBattleDataInfo.GetInitBattleType());
+			}
+			finally { Stop(); }
+		}
+
+		// The host leaves: the guest is told the room closed (message 315), is back at the matching top, and back from there
+		// is the stage select's mission list.
+		[Fact]
+		public void HostLeavingShowsTheMessageAndBackReturnsToStageSelect()
+		{
+			Boot();
+			try
+			{
+				MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
+				OpenMatchingTop();
+				PeerJoins(made.roomToken, true);
+				Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
+				Stage<Matching_GuestType>().OnInputPassword(made.password);
+				Stage<Matching_GuestPrepareMission>();
+
+				// Only the game's links run from here: the peer's own exit reply is not the game's.
+				peer.SendExitRoom();
+				CommonDlgCtrl002 dlg = null;
+				Assert.True(Engine.RunUntil(() => (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null, 600));
+				Assert.Equal(g_db.UIMessageTable.get_message(315), dlg.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+				Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MatchingTop>() != null, 600));
+				Assert.Null(Engine.FindPath("2DUI/MatchingMemberSlot_Set01"));
+				Engine.Click(dlg.transform.Find("Btn_Dialog_C").gameObject);
+				Engine.RunUntil(() => false, 30);
+
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => GameObject.Find("MatchingManager") == null, 600));
+				Assert.NotNull(Engine.FindPath(Grid + "/Btn_Stage_" + Mission));
+			}
+			finally { Stop(); }
+		}
+	}
+}
