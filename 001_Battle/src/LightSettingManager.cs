@@ -21,6 +21,9 @@ public class LightSettingManager : Battle.BattleBehaviour
 	void Start() { initialized = true; }
 	void OnDestroy() { if (_instance == this) _instance = null; }
 
+	// PvP (PVPFIX): the map editor sets its mission's light type
+	public void SetBattleLightSettingType(int type) { lightSettingType = type; }
+
 	public void SetLightSetting(Material material) { }
 
 	public void SetLightSetting(Renderer renderer)

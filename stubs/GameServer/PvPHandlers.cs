@@ -89,7 +89,9 @@ namespace GameServer
 			if ((int)user["diamond"] < cost) return PvPError(0, "Not enough diamonds.");
 			user["diamond"] = (int)user["diamond"] - cost;
 			p["user_info"]["attack_num"] = p["user_info"]["attack_max"];
-			return Obj();
+			JsonData d = Obj();
+			d["attack_num"] = p["user_info"]["attack_max"];
+			return d;
 		}
 
 		// The attack: one attack used, the opponent's defence layout.

@@ -25,7 +25,7 @@ namespace Game.Tests
 
 		static void Boot()
 		{
-			server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			server = TestDevice.Server(Port);
 			server.Start();
 			coop = new CoopServer(0, 0);
 			coop.Start();

@@ -15,7 +15,7 @@ namespace Game.Tests
 
 		static GameServer.Server Boot(System.Action<LitJson.JsonData> seed = null, bool tutorial = false)
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			seed?.Invoke(server.State.Data);
 			server.Start();
 			NewDevice(tutorial);

@@ -20,7 +20,7 @@ namespace Game.Tests
 
 		static GameServer.Server Boot(Action<JsonData> seed = null)
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			if (seed != null) seed(server.State.Data["guild"]);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);

@@ -34,7 +34,7 @@ namespace Game.Tests
 		static GameServer.Server StartServer(out int port)
 		{
 			port = FreePort();
-			GameServer.Server server = new GameServer.Server(port, Engine.DataPath);
+			GameServer.Server server = TestDevice.Server(port);
 			server.Start();
 			return server;
 		}

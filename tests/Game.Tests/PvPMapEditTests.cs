@@ -17,7 +17,7 @@ namespace Game.Tests
 		{
 			g_db.Initialize();
 			Assert.True(Engine.RunUntil(() => !g_db.IsLoading, 3000));
-			UnitDataInfo.AllClearList();
+			UnitDataInfo.Initialize();
 			for (int i = 1; i <= 8; i++)
 			{
 				UnitDataInfo.UnitClassData unit = new UnitDataInfo.UnitClassData();
@@ -97,7 +97,7 @@ namespace Game.Tests
 		[Fact]
 		public void SaveSendsTheMapAndATestPlayEditComesBack()
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			server.Start();
 			try
 			{

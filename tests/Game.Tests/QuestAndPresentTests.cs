@@ -13,7 +13,7 @@ namespace Game.Tests
 
 		static GameServer.Server StartServer()
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			return server;

@@ -13,12 +13,12 @@ namespace Game.Tests
 	// unit exp 200, 2 medals, a first clear's 5 elixirs.
 	public class ResultTests
 	{
-		const int Port = 18195;
+		const int Port = 18196;
 		const int ResultId = 5001;
 
 		static GameServer.Server Boot()
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			JsonData battle = server.State.Data["stage_battle"];
 			battle["next_result_id"] = ResultId + 1;
 			battle["mission_id"] = 1;
@@ -107,7 +107,7 @@ namespace Game.Tests
 		[Fact]
 		public void BattleEndIsAnsweredOnceForTheLastStartedBattle()
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			server.State.Data["stage_battle"]["next_result_id"] = ResultId + 1;
 			server.State.Data["stage_battle"]["mission_id"] = 1;
 			var f = new Dictionary<string, string> { ["result_id"] = ResultId.ToString() };

@@ -15,13 +15,11 @@ namespace Game.Tests
 
 		static GameServer.Server Boot(System.Action<LitJson.JsonData> seed = null)
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			seed?.Invoke(server.State.Data);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Prime31.GoogleIAB.testPurchaseSucceeds = false;
-			// A fresh device: the last test's shop left its scene-change hook in a static event.
-			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 			Start.StartScenes.Boot("Shop");
 			if (!Engine.RunUntil(() => Engine.FindPath(Top + "Btn_ShopTop_001_Set01/Btn_ShopTop_001") != null && Ready(), 3000))
 			{

@@ -15,7 +15,7 @@ namespace Game.Tests
 
 		static GameServer.Server Boot(int ap = 30)
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			server.State.Data["user"]["ap"] = ap;
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);

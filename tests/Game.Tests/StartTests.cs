@@ -11,7 +11,7 @@ namespace Game.Tests
 		[Fact]
 		public void BootFinishesAndLoadsTheTitle()
 		{
-			var server = new GameServer.Server(18181, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(18181);
 			server.Start();
 			try
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 // The game keeps its state in statics and singletons, as on a device: tests run one at a time.
@@ -7,15 +8,28 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// A fresh device for one test: the engine reset, new persistent and streaming folders filled as
-	// the start fills them, the game pointed at the given server.
+	// A fresh device for one test: the engine reset, the device's persistent and streaming folders emptied
+	// and filled as the start fills them, the game pointed at the given server.
 	static class TestDevice
 	{
 		public static readonly string Repo = FindRepo();
 
+		static GameServer.Server running;
+
+		// The game server stand-in for one test; the one a test before left open (when it failed before
+		// closing it) is closed first, so the port is free.
+		public static GameServer.Server Server(int port)
+		{
+			if (running != null) running.Stop();
+			return running = new GameServer.Server(port, Path.Combine(Repo, "data"));
+		}
+
 		public static string New(string server = "http://127.0.0.1:9")
 		{
-			string run = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			string run = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId.ToString());
+			if (Directory.Exists(run)) Directory.Delete(run, true);
+			// A new program run: the scene-change subscribers of the last test's objects are gone with them.
+			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			Start.StartScenes.Setup(Repo, run, server);
 			UnityEngine.Engine.LogWriter = null;
 			return run;

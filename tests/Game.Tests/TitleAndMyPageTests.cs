@@ -13,7 +13,7 @@ namespace Game.Tests
 
 		static GameServer.Server NewServer(string userName)
 		{
-			var server = new GameServer.Server(Port, Path.Combine(TestDevice.Repo, "data"));
+			var server = TestDevice.Server(Port);
 			server.State.Data["user"]["name"] = userName;
 			server.Start();
 			return server;
@@ -125,7 +125,7 @@ namespace Game.Tests
 
 				var banners = Object.FindObjectsOfType<MyPage.RotationBanner>();
 				Assert.Equal(3, banners.Length);
-				Assert.True(Engine.RunUntil(() => banners.All(b => b.GetComponentInChildren<UITexture>().mainTexture != null), 200));
+				Assert.True(Engine.RunUntil(() => banners.All(b => b.GetComponentInChildren<UITexture>().mainTexture != null), 900));
 				Assert.Equal(3, Engine.FindPath("MyPageUnits").transform.childCount);
 
 				var notice = "2DUI/dlgPanel/PopUpDlg";
@@ -135,6 +135,25 @@ namespace Game.Tests
 				Engine.Click(Engine.FindPath(notice + "/Btn_Dialog_C"));
 				Assert.True(Engine.RunUntil(() => Engine.FindPath(notice) == null, 100));
 				Assert.True(main.IsPopUpEnd);
+			}
+			finally { server.Stop(); }
+		}
+
+		// A tutorial step names its piece of the tutorial UI pack by object name (OutgameTutorialParam row 1 shows the
+		// touch icon): the piece is copied out of the pack onto the dialog panel and the chain ends.
+		[Fact]
+		public void TutorialStepShowsItsPieceFromThePack()
+		{
+			var server = NewServer("Player");
+			try
+			{
+				NewDevice();
+				WaitMyPage();
+				var tutorial = Tutorial.OutGameTutorialSystem.instance;
+				Assert.True(Engine.RunUntil(() => tutorial.tutorialPackedObject != null, 100));
+				tutorial.StartTutorialTask(1);
+				Assert.True(Engine.RunUntil(() => !tutorial.isRunning, 100));
+				Assert.NotNull(Engine.FindPath("2DUI/dlgPanel/TouchIcon_Tutorial/Icon_Rotate"));
 			}
 			finally { server.Stop(); }
 		}

@@ -13,7 +13,7 @@ namespace Game.Tests
 		// A device with tables, the user's data from the server, the out-game UI root and input hub.
 		static GameServer.Server Start(Action<JsonData> seed = null)
 		{
-			GameServer.Server server = new GameServer.Server(Port, System.IO.Path.Combine(TestDevice.Repo, "data"));
+			GameServer.Server server = TestDevice.Server(Port);
 			if (seed != null) seed(server.State.Data);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);

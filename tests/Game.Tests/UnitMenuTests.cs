@@ -13,7 +13,7 @@ namespace Game.Tests
 		// A device with tables loaded, the network managers and the user's data downloaded from the server.
 		static GameServer.Server Start()
 		{
-			GameServer.Server server = new GameServer.Server(Port, System.IO.Path.Combine(TestDevice.Repo, "data"));
+			GameServer.Server server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			NetworkManager.instance = null;

@@ -45,7 +45,7 @@ namespace Battle
 			CreateGameObject<UnitMotionDatabase>("UnitMotionDatabase", gameObject);
 			CreateGameObject<EffectLoadDataManager>("EffectLoadDatabase", gameObject);
 			BattleLoadManager.CreateInstance();
-			while (!BattleLoadManager.Instance.initialized) yield return null;
+			while (!BattleLoadManager.Instance.IsInitialized) yield return null;
 			LightSettingManager.CreateInstance(gameObject);
 			while (!LightSettingManager.Instance.initialized) yield return null;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace PvP
 {
-	public partial class DataManager : MonoBehaviour
+	public partial class DataManager : Battle.BattleBehaviour
 	{
 		// The viewer's side of a replay and how the replayed attack ended.
 		public class ReplayInfo
@@ -41,6 +41,9 @@ namespace PvP
 			}
 			return dm;
 		}
+
+		// The one ready flag its users wait on (MapEditScene waits initialized).
+		void Awake() { initialized = true; }
 
 		public static DataManager ConfirmObject()
 		{

@@ -144,8 +144,8 @@ namespace PvP
         public static LitJson.JsonData ExportUnitJsonData(ref Battle.ObjectBase.DATA data)
         {
             LitJson.JsonData jsonData = new LitJson.JsonData();
-            jsonData[UNIT_KEY.UNIQUE_ID] = data.uniqueId;
-            jsonData[UNIT_KEY.UNIT_ID] = data.unitId;
+            jsonData[UNIT_KEY.UNIQUE_ID] = data.uid;
+            jsonData[UNIT_KEY.UNIT_ID] = data.huid;
             jsonData[UNIT_KEY.GRID_X] = data.gridX;
             jsonData[UNIT_KEY.GRID_Y] = data.gridY;
             jsonData[UNIT_KEY.LEVEL] = data.level;
@@ -153,9 +153,9 @@ namespace PvP
             jsonData[UNIT_KEY.BARRIER] = data.barrierLevel;
             jsonData[UNIT_KEY.ATTACK_BONUS] = data.attackBonus;
             jsonData[UNIT_KEY.HP_BONUS] = data.hpBonus;
-            jsonData[UNIT_KEY.ATTACK_MEMORY] = data.attackMemory;
-            jsonData[UNIT_KEY.DEFENCE_MEMORY] = data.defenceMemory;
-            jsonData[UNIT_KEY.CRITICAL_MEMORY] = data.criticalMemory;
+            jsonData[UNIT_KEY.ATTACK_MEMORY] = data.attackRatio;
+            jsonData[UNIT_KEY.DEFENCE_MEMORY] = data.defenceRatio;
+            jsonData[UNIT_KEY.CRITICAL_MEMORY] = data.criticalRatio;
             jsonData[UNIT_KEY.BOSS] = data.boss;
             jsonData[UNIT_KEY.AI_TYPE] = data.aiType;
 
@@ -172,19 +172,19 @@ namespace PvP
             jsonData[UNIT_KEY.WAVE_NO] = waveNo;
             jsonData[UNIT_KEY.UNIQUE_ID] = unit.uniqueId;
             jsonData[UNIT_KEY.UNIT_ID] = unit.unitId;
-            jsonData[UNIT_KEY.GRID_X] = unit.gridX;
-            jsonData[UNIT_KEY.GRID_Y] = unit.gridY;
+            jsonData[UNIT_KEY.GRID_X] = unit.gridPosX;
+            jsonData[UNIT_KEY.GRID_Y] = unit.gridPosY;
             jsonData[UNIT_KEY.LEVEL] = unit.level;
             jsonData[UNIT_KEY.SKILL_LEVEL] = unit.battleData.skillLevel;
             jsonData[UNIT_KEY.BARRIER] = unit.barrierLevel;
-            jsonData[UNIT_KEY.ATTACK_BONUS] = unit.battleData.attackBonus;
+            jsonData[UNIT_KEY.ATTACK_BONUS] = unit.battleData.atkBonus;
             jsonData[UNIT_KEY.HP_BONUS] = unit.battleData.hpBonus;
             jsonData[UNIT_KEY.ATTACK_MEMORY] = unit.battleData.attackMemory;
-            jsonData[UNIT_KEY.DEFENCE_MEMORY] = unit.battleData.defenceMemory;
+            jsonData[UNIT_KEY.DEFENCE_MEMORY] = unit.battleData.defenseMemory;
             jsonData[UNIT_KEY.CRITICAL_MEMORY] = unit.battleData.criticalMemory;
             // The bool flag is stored as 1 or 0 so it matches the int that ConvertJsonData reads
             // for BOSS.
-            jsonData[UNIT_KEY.BOSS] = unit.isBoss ? 1 : 0;
+            jsonData[UNIT_KEY.BOSS] = unit.isLeader ? 1 : 0;
             jsonData[UNIT_KEY.AI_TYPE] = unit.aiType;
             return jsonData;
         }

@@ -321,7 +321,7 @@ namespace PvP {
             }
             ObjectBase.DATA[] allObjectDataArray = MissionDatabase.Instance.GetAllWaveObjectArray();
             for (int i = 0; i < allObjectDataArray.Length; i++) {
-                BattleLoadManager.Instance.LoadUnit(allObjectDataArray[i].unitId);
+                BattleLoadManager.Instance.LoadUnit(allObjectDataArray[i].huid);
             }
             var registendUnitIdList = this._dm.GetRegisteredUnitList();
             foreach (int unitId in registendUnitIdList) {
@@ -1048,7 +1048,7 @@ namespace PvP {
             for(; i < dataArray.Length; ++i) {
                 // Objects that already exist are skipped, so calling this again after automatic
                 // placement only creates what is missing.
-                if(this._om.IsCreatedUnitObject(dataArray[i].saveID)) {
+                if(this._om.IsCreatedUnitObject(dataArray[i].uid)) {
                     continue;
                 }
                 ObjectBase target = this._om.CreateUnitObject(dataArray[i]);

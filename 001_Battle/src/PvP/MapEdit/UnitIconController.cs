@@ -375,13 +375,13 @@ namespace PvP.MapEdit {
 					// Placement can come only from a selected button or the active cursor. A drop
 					// outside the grid leaves flg false, and the button reappears.
 					if(IsSelectdButton(gcd.x, gcd.y, ref prop)){
-						int category = g_db.UnitParam.get_unitCategoryLabel(prop.unitId);
+						int category = g_db.UnitParam.get_unitCategoryLabel(prop.huid);
 						// Units of category label 15 are placed as barriers by object id. All
 						// other categories are created as unit objects.
 						if(category != 15)
 							flg |= _manObj.CreateUnitObject(gcd, ref prop);
 						else 
-							flg |= _manObj.SetupBarrier(gcd, prop.objectId);
+							flg |= _manObj.SetupBarrier(gcd, prop.uid);
 					}
 				}
 

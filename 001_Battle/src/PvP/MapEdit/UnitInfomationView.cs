@@ -119,10 +119,10 @@ namespace PvP.MapEdit
             SetHP((id != 0), atkCount);
 
             // The ATK bonus uses the unit's minimum bonus value and the HP bonus its maximum.
-            int calcCount = (obj != null) ? obj.battleData.minAtkBonusValue : 0;
+            int calcCount = (obj != null) ? obj.battleData.atkBonus : 0;
             atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetAtkBonus((id != 0), atkCount);
-            calcCount = (obj != null) ? obj.battleData.maxHpBonusValue : 0;
+            calcCount = (obj != null) ? obj.battleData.hpBonus : 0;
             atkCount = UIMgr.BattleUIManager.Instance.NumberNumData(calcCount);
             SetHPBonus((id != 0), atkCount);
         }

@@ -88,7 +88,7 @@ namespace PvP.Menu
 				CommonBattleUnitObjectCreator.CreateInstance();
 				// Waits for the model creator to finish its own loading, because ResetOpponentData
 				// and LoadModel use its instance without a null check.
-				while(CommonBattleUnitObjectCreator.instance == null || !CommonBattleUnitObjectCreator.instance.complete_load) {
+				while(CommonBattleUnitObjectCreator.instance == null || !CommonBattleUnitObjectCreator.instance.isInitialize) {
 					yield return null;
 				}
 			}
@@ -608,7 +608,7 @@ namespace PvP.Menu
 				CommonBattleUnitObjectCreator.instance.RemoveHandle(temp_unit_handle);
 			}
 			_model_handle.Clear();
-			CommonBattleUnitObjectCreator.instance.ResetUnitObjects();
+			CommonBattleUnitObjectCreator.instance.Rest();
 
 			if(_setup_data_coroutine != null) {
 				StopCoroutine(_setup_data_coroutine);
@@ -667,13 +667,13 @@ namespace PvP.Menu
 				// The callback has to set position, scale and rotation before the model becomes
 				// visible below. Otherwise the model shows for a frame at the spot where the
 				// creator placed it.
-				callback(unit_object.unit_root_object.gameObject);
+				callback(unit_object._handle_battleunit.gameObject);
 			}
 
 			//完成したら表示させる(ポジションは表示前にCallback内で変更されてる事が前提)
-			unit_object.unit_root_object.SetVisibility(true);
-			unit_object.unit_root_object.battle_unit.SetVisibility(true);//キャラのディフォルトモーションも始める
-			unit_object.unit_root_object.unit_renderer.SetRendererVisibility(true);
+			unit_object._handle_battleunit.SetVisibility(true);
+			unit_object._handle_battleunit.modelObj.SetVisibility(true);//キャラのディフォルトモーションも始める
+			unit_object._handle_battleunit.modelObj.SetRendererVisibility(true);
 
 			_model_set_coroutine[index] = null;
 		}

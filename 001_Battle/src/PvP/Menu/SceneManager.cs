@@ -99,8 +99,10 @@ namespace PvP.Menu
 				yield return StartCoroutine(StartAttack(dm));
 				yield break;
 			case PvPMenuType.UNITSELECT:
-				// the defence map of the chosen mission is edited in the map editor
-				Common.Menu.CommonMoveScene.MoveScene("MapEdit");
+				// the defence map of the chosen mission (PvPMissionParam row = the class MenuSelectMap lists) is edited in the map editor
+				dm.SetupEditMission(dm.EventInfo.classId, battleMissionId);
+				dm.RegisterMenuType(PvPMenuType.EVENT_INFO_VIEW);
+				MapEditScene.StartScene(MapEdit.Mode.EDIT);
 				yield break;
 			}
 			yield return StartCoroutine(currentMenu.LoadResource());
