@@ -20,10 +20,13 @@ namespace Start
                 else if (args[i] == "--scene") scene = args[i + 1];
                 else { Console.Error.WriteLine("usage: Start [--server URL] [--run FOLDER] [--scene NAME]"); return 2; }
             }
+            // The screen is standard output; what the game writes to the console goes to the log (standard error), as a player's does.
+            TextWriter screen = Console.Out;
+            Console.SetOut(Console.Error);
             string repo = Path.GetDirectoryName(Engine.DataPath);
             StartScenes.Setup(repo, Path.GetFullPath(run ?? Path.Combine(repo, "run")), server);
             StartScenes.Boot(scene);
-            Console.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, dump, quit");
+            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, dump, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -32,18 +35,18 @@ namespace Start
                 switch (w[0])
                 {
                     case "": break;
-                    case "frames": Engine.RunFrames(int.TryParse(arg, out int n) ? n : 1); Console.WriteLine("frame " + Time.frameCount); break;
+                    case "frames": Engine.RunFrames(int.TryParse(arg, out int n) ? n : 1); screen.WriteLine("frame " + Time.frameCount); break;
                     case "until":
                         var u = arg.Split(' ');
                         bool found = Engine.RunUntil(() => Engine.FindPath(u[0]) != null, u.Length > 1 ? int.Parse(u[1]) : 300);
-                        Console.WriteLine((found ? "found " : "not found ") + u[0] + " at frame " + Time.frameCount); break;
+                        screen.WriteLine((found ? "found " : "not found ") + u[0] + " at frame " + Time.frameCount); break;
                     case "click":
                         var g = Engine.FindPath(arg);
-                        if (g == null) Console.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); Console.WriteLine("clicked " + arg); }
+                        if (g == null) screen.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); screen.WriteLine("clicked " + arg); }
                         break;
-                    case "dump": Console.Write(Engine.Dump()); break;
+                    case "dump": screen.Write(Engine.Dump()); break;
                     case "quit": return 0;
-                    default: Console.WriteLine("unknown command " + w[0]); break;
+                    default: screen.WriteLine("unknown command " + w[0]); break;
                 }
             }
             return 0;

@@ -39,6 +39,7 @@ internal class AcquireTagManager : MonoBehaviour
 	{
 		_onEnd = onEnd;
 		_movedIn = 0;
+		_circleStart = 0f;
 		for (int i = 0; i < _count; i++) _objects[i].StartMoveInAnimation(_objects[i].IsValid);
 	}
 
@@ -51,7 +52,7 @@ internal class AcquireTagManager : MonoBehaviour
 	// A new unit's tag has moved in and starts circling.
 	public void StartMoveSircle()
 	{
-		if (_movedIn == 0 || _circleStart <= 0f) _circleStart = Time.time;
+		if (_circleStart <= 0f) _circleStart = Time.time;
 		TagMovedIn();
 	}
 
@@ -81,7 +82,6 @@ internal class AcquireTagManager : MonoBehaviour
 			acquire.PlayEffect();
 			while (!acquire.IsEffectFinished) yield return null;
 		}
-		_circleStart = 0f;
 		if (_onEnd != null) _onEnd.Execute();
 	}
 }

@@ -16,7 +16,7 @@ public class EffectIcon : MonoBehaviour
 		obj.transform.localScale = Vector3.one;
 		obj.SetActive(true);
 		EffectIcon icon = obj.AddComponent<EffectIcon>();
-		icon._sprite = obj.GetComponentInChildren<UISprite>();
+		icon._sprite = obj.GetComponent<UISprite>();
 		return icon;
 	}
 

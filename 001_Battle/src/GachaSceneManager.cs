@@ -78,6 +78,7 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 		DeleteFade();
 		if (ࡠ)
 		{
+			_busy = false;
 			yield break;
 		}
 		// The tutorial draw is made once; after it the tutorial goes on at My page.

@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds the stage select's screen objects by slot (0 solo button, 1 multi button, 2 world map,
+/// Holds the stage select's screen objects by slot (0 solo button, 1 multi button (each a frame around its
+/// Btn_Solo_001 / Btn_Multi_001), 2 world map,
 /// 3 stage window, 4 its fade, 5 main menu, 8 matching panel), built from 2D/Prefabs/SelectStage_Set01
 /// whose top children go under 2DUI (the back button under 2DUI/FrontPanel), and the banner atlases
 /// the stage list asked for.
@@ -62,8 +63,8 @@ public class SelectStageObjectManager : MonoBehaviour
 		return m_objects[slot];
 	}
 
-	public void SettingBtnSolo( EventDelegate del )		{ EventDelegate.Set( m_objects[0].GetComponent<UIButton>().onClick, del ); }
-	public void SettingBtnMulti( EventDelegate del )	{ EventDelegate.Set( m_objects[1].GetComponent<UIButton>().onClick, del ); }
+	public void SettingBtnSolo( EventDelegate del )		{ EventDelegate.Set( m_objects[0].transform.Find( "Btn_Solo_001" ).GetComponent<UIButton>().onClick, del ); }
+	public void SettingBtnMulti( EventDelegate del )	{ EventDelegate.Set( m_objects[1].transform.Find( "Btn_Multi_001" ).GetComponent<UIButton>().onClick, del ); }
 
 	// Banner atlases named by the stage list; each id is asked for once.
 	public void BannerAtlasLoad( int atlasId, bool common )

@@ -71,7 +71,8 @@ public class TBassetBundleHandle
 	{
 		if(name == null)
 		{
-			return this._request.asset;
+			// ASSETBUNDLE_LOAD makes no request: the bundle's main asset
+			return this._request != null ? this._request.asset : this._handle.GetAssetBundle().mainAsset;
 		}
 		
 		return this._handle.GetAssetBundleObj(name, this._type);

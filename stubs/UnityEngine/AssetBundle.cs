@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (engine not available here). The bundle bytes (the decrypted file) are
 // UTF-8 text holding prefab descriptions (format in Prefab.cs), each under a line "== <assetName>" or "== <assetName> : <Type>".
-// A section loaded as TextAsset gives its raw text; a section with a type and no lines, or a name not in the bundle, loads as
+// A section loaded as TextAsset gives its raw text; a section with no description lines, or a name not in the bundle, loads as
 // a blank placeholder of that type (or of the asked type).
 using System;
 using System.Collections.Generic;
@@ -43,7 +43,7 @@ namespace UnityEngine
             if (loaded.TryGetValue(key, out var o) && IsAlive(o)) return o;
             sections.TryGetValue(name, out var lines);
             if (type == typeof(TextAsset)) o = new TextAsset(Encoding.UTF8.GetBytes(string.Join("\n", lines ?? new List<string>()))) { name = name };
-            else if (lines != null && !types.ContainsKey(name) && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            else if (lines != null && lines.Exists(l => l.Trim().Length > 0 && !l.TrimStart().StartsWith("#")) && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
                 o = Resources.Pick(Prefab.Build(name, lines, "bundle " + name), type);
             else o = Prefab.Blank(type, name);
             return loaded[key] = o;

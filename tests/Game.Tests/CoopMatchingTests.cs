@@ -37,7 +37,9 @@ namespace Game.Tests
 			UserInfo.UnlockTutorialFlg = 8;
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Start.StartScenes.Boot("Select_Stage");
-			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Multi") != null && Engine.FindPath("2DUI/Btn_Multi").activeSelf && Ready(), 3000));
+			// Up when the screen has turned its main menu's buttons back on (the end of its loading).
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Multi") != null && Engine.FindPath("2DUI/Btn_Multi").activeSelf && Ready()
+				&& Engine.FindPath("2DUI/FrontPanel/MainMenu_Window/Btn_Shop") is GameObject shop && shop.GetComponent<UIButton>().isEnabled, 3000));
 		}
 
 		static void Stop()
@@ -60,13 +62,14 @@ namespace Game.Tests
 			GameObject g = Engine.FindPath(path);
 			Assert.NotNull(g);
 			Engine.Click(g);
+			Engine.Frame();   // the click's frame: what it replaced is gone at its end
 			Engine.RunUntil(Ready, 300);
 		}
 
 		// Multi, stage 1, the mission: the matching top is up.
 		static void OpenMatchingTop()
 		{
-			Click("2DUI/Btn_Multi");
+			Click("2DUI/Btn_Multi/Btn_Multi_001");
 			Click(Grid + "/Btn_Stage_1/Btn");
 			Click(Grid + "/Btn_Stage_" + Mission + "/Btn");
 			Assert.True(Run(() => Engine.FindPath("2DUI/Btn_Matching_001_Set01/Btn_Matching_001") != null && UnityEngine.Object.FindObjectOfType<MatchingTop>() != null));

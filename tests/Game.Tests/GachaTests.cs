@@ -19,7 +19,7 @@ namespace Game.Tests
 			seed?.Invoke(server.State.Data);
 			server.Start();
 			NewDevice(tutorial);
-			Assert.True(Engine.RunUntil(() => Engine.FindPath(Top + "Tabs/Tab_1") != null && Ready(), 3000));
+			Assert.True(Engine.RunUntil(() => Engine.FindPath(Top + "Tabs/Tab_0") != null && Ready(), 3000));
 			Engine.RunFrames(10);
 			return server;
 		}
@@ -52,12 +52,12 @@ namespace Game.Tests
 
 		static string Label(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
 
-		// The draw effect to its end: a flick up over the tanks, then a tap on each new unit's screen; returns the result text.
+		// The draw effect to its end: a flick up over the tanks, then each new unit's screen until it fades out; returns the result text.
 		static string PlayEffect(int newUnits)
 		{
 			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/GachaEffect/Gacha_Effect_01/Arrow_gatya") is GameObject a && a.activeInHierarchy, 600));
-			Engine.SetTouch(new Vector2(200, 400), true);
-			Engine.RunFrames(3);
+			Engine.SetTouch(new Vector2(200, 400), true);	// held until the effect waits for it (the lock-on step takes a second)
+			Engine.RunFrames(90);
 			Engine.SetTouch(new Vector2(200, 150), true);
 			Engine.RunFrames(3);
 			Engine.SetTouch(new Vector2(200, 150), false);
@@ -65,10 +65,6 @@ namespace Game.Tests
 			{
 				GimmickRarityStar stars = null;
 				Assert.True(Engine.RunUntil(() => (stars = Object.FindObjectOfType<GimmickRarityStar>()) != null && stars.gameObject.activeInHierarchy && stars.IsFinished(), 900));
-				Engine.RunFrames(40);
-				Engine.SetMouse(Vector3.zero, true);
-				Engine.RunFrames(2);
-				Engine.SetMouse(Vector3.zero, false);
 				Assert.True(Engine.RunUntil(() => !stars.gameObject.activeInHierarchy, 300));
 			}
 			Assert.True(Engine.RunUntil(() => Engine.FindPath(Top + "Result") is GameObject r && r.activeSelf, 900));

@@ -266,7 +266,7 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => Active(Seek + "Top") && Ready(), 600));
 				Assert.Equal(0, Position(ServerGuild(server, 1), 100001));
 
-				Create("Night Owls", "Label_Policy_01", "Label_Policy_01", "");
+				Create("Night Owls", "Label_Policy_01", "Label_Policy_01", "Mornings.");   // the game sends no create without a description
 				Assert.Equal(g_db.UIMessageTable.get_btnR_Text(389), Label(Top + "Tabs/Btn_Leave/Label_BtnTxt"));
 				Click(Top + "Tabs/Btn_Leave");
 				ConfirmCommonDialog(389);

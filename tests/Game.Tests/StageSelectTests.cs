@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	// The stage select ("Select_Stage") from the start's boot against the game server stand-in (state: stage 1 released with
 	// missions 1 and 2 released, 3 locked; stage 2 locked; mission 2 has prologue label 1; AP 30, missions cost 5; support
-	// players Aoi/Ren/Mio from "other_users").
+	// players from "other_users", last played Sora, Kai, Aoi, Mio, Ren).
 	public class StageSelectTests
 	{
 		const int Port = 18188;
@@ -18,9 +18,13 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.State.Data["user"]["ap"] = ap;
 			server.Start();
+			// The stage select's tutorial has been seen.
+			UserInfo.tutorial_state = 1;
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Start.StartScenes.Boot("Select_Stage");
-			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Solo") != null && Engine.FindPath("2DUI/Btn_Solo").activeSelf && Ready(), 3000));
+			// Up when the screen has turned its main menu's buttons back on (the end of its loading).
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Solo") != null && Engine.FindPath("2DUI/Btn_Solo").activeSelf && Ready()
+				&& Engine.FindPath("2DUI/FrontPanel/MainMenu_Window/Btn_Shop") is GameObject shop && shop.GetComponent<UIButton>().isEnabled, 3000));
 			return server;
 		}
 
@@ -31,13 +35,14 @@ namespace Game.Tests
 			GameObject g = Engine.FindPath(path);
 			Assert.NotNull(g);
 			Engine.Click(g);
+			Engine.Frame();   // the click's frame: what it replaced is gone at its end
 			Engine.RunUntil(Ready, 300);
 		}
 
 		// Solo, stage 1, the mission: the support select is open.
 		static void ChooseMission(int missionId)
 		{
-			Click("2DUI/Btn_Solo");
+			Click("2DUI/Btn_Solo/Btn_Solo_001");
 			Click(Grid + "/Btn_Stage_1/Btn");
 			Click(Grid + "/Btn_Stage_" + missionId + "/Btn");
 			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/SupportSelect_Set01") != null && Ready(), 300));
@@ -56,7 +61,7 @@ namespace Game.Tests
 			var server = Boot();
 			try
 			{
-				Click("2DUI/Btn_Solo");
+				Click("2DUI/Btn_Solo/Btn_Solo_001");
 				Assert.NotNull(Engine.FindPath(Grid + "/Btn_Stage_1"));
 				Assert.Null(Engine.FindPath(Grid + "/Btn_Stage_2"));
 				Assert.Equal("Outskirts", Engine.FindPath(Grid + "/Btn_Stage_1/Btn/Label_Name").GetComponent<UILabel>().text);
@@ -70,7 +75,7 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Support sorted by last play, newest first (the unit menu's sort reset to TIME/REVERSE): Aoi, Mio, Ren.
+		// Support sorted by last play, newest first (the unit menu's sort reset to TIME/REVERSE): Sora, Kai, Aoi, ...
 		[Fact]
 		public void SortieStartsTheSingleBattleAndTakesAp()
 		{
@@ -78,8 +83,8 @@ namespace Game.Tests
 			try
 			{
 				ChooseMission(1);
-				Assert.Equal("Aoi", Engine.FindPath("2DUI/SupportSelect_Set01/Scroll View/Grid/Btn_Support_0/Label_Name").GetComponent<UILabel>().text);
-				Assert.Equal("Mio", Engine.FindPath("2DUI/SupportSelect_Set01/Scroll View/Grid/Btn_Support_1/Label_Name").GetComponent<UILabel>().text);
+				Assert.Equal("Sora", Engine.FindPath("2DUI/SupportSelect_Set01/Scroll View/Grid/Btn_Support_0/Label_Name").GetComponent<UILabel>().text);
+				Assert.Equal("Kai", Engine.FindPath("2DUI/SupportSelect_Set01/Scroll View/Grid/Btn_Support_1/Label_Name").GetComponent<UILabel>().text);
 				SortieWithFirstSupport();
 
 				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("GameMain"), 600));
@@ -87,7 +92,7 @@ namespace Game.Tests
 				Assert.Equal(25, UserInfo.Instance.GetAp());
 				Assert.Equal(1, BattleDataInfo.InitBattleDataInfo.GetMissionId());
 				Assert.Equal(5001, BattleDataInfo.InitBattleDataInfo.GetResultId());
-				Assert.Equal(100002, ComposeMgr.UnitComposeManager.Instance.GetRegist((int)ComposeMgr.UnitComposeManager.RegistPostType.Help));
+				Assert.Equal(100006, ComposeMgr.UnitComposeManager.Instance.GetRegist((int)ComposeMgr.UnitComposeManager.RegistPostType.Help));
 				Assert.Equal(16, Common.RetryDataManager.Instance.GetRetryPhaseId());
 			}
 			finally { server.Stop(); }

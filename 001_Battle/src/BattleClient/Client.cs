@@ -83,7 +83,7 @@ namespace BattleClient
 			Client prev = s_Instance;
 			s_Instance = this;
 			m_Manager.Update();
-			s_Instance = prev ?? this;
+			s_Instance = prev;
 		}
 
 		private IEntryClient Entry() { m_PU.ResolveSendID(m_EntryPUUID); return (IEntryClient)m_PU; }

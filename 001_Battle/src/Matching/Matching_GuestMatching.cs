@@ -17,6 +17,7 @@ namespace Matching
 		{
 			RoomClient.onReceivedMemberCollectingNotify = Manager.GuestReceivedMemberCollectedNotify;
 			_net = MatchingRoomNet.Enter(MissionMgr.MissionManager.Instance._missionID, Password);
+			NetworkManager.instance.StartRequest();
 		}
 
 		protected override void Main()

@@ -16,6 +16,7 @@ namespace Matching
 		{
 			RoomPassword = 0;
 			_net = MatchingRoomNet.Create(MissionMgr.MissionManager.Instance._missionID);
+			NetworkManager.instance.StartRequest();
 		}
 
 		protected override void Main()
