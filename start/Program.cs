@@ -1,5 +1,5 @@
 // The start: plays the Unity player's part. Builds the boot scene, runs frames and takes commands on standard input:
-//   frames N | until <object path> [max frames] | click <object path> | dump | quit
+//   frames N | until <object path> [max frames] | click <object path> | key <KeyCode> | dump | quit
 // Options: --server <url> (game server stand-in, default http://127.0.0.1:18080), --run <folder> (device folders, default run/),
 //          --scene <name> (first scene after boot, default Title).
 using System;
@@ -26,7 +26,7 @@ namespace Start
             string repo = Path.GetDirectoryName(Engine.DataPath);
             StartScenes.Setup(repo, Path.GetFullPath(run ?? Path.Combine(repo, "run")), server);
             StartScenes.Boot(scene);
-            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, dump, quit");
+            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, key KEYCODE, dump, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -44,6 +44,7 @@ namespace Start
                         var g = Engine.FindPath(arg);
                         if (g == null) screen.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); screen.WriteLine("clicked " + arg); }
                         break;
+                    case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frame(); screen.WriteLine("pressed " + arg); break;
                     case "dump": screen.Write(Engine.Dump()); break;
                     case "quit": return 0;
                     default: screen.WriteLine("unknown command " + w[0]); break;

@@ -10,14 +10,14 @@ namespace Start
 {
     public static class StartScenes
     {
-        // Scene name -> its root objects: (object name, component class, serialized fields). A scene is only its root objects.
+        // Scene name -> its root objects: (object name, component class, serialized fields; a Func makes an asset at load). A scene is only its root objects.
         public static readonly Dictionary<string, (string obj, string type, (string field, object value)[] fields)[]> Table =
             new Dictionary<string, (string, string, (string, object)[])[]>
             {
                 ["Title"] = new[] { ("TitleMain", "Title.TitleMain", new (string, object)[0]) },   // name entry for a new user, else on to My page
                 ["Mypage"] = new[] { ("MyPageMain", "MyPageMain", new (string, object)[0]) },   // the hub: header, banners, units, notices, menu
                 ["AssetBundleTestMain"] = new[] { ("AssetBundleTestMain", "AssetBundleTestMain", new (string, object)[0]) },
-                ["TestPlayEffect"] = new[] { ("TestPlayEffect", "TestPlayEffect", new (string, object)[0]) },
+                ["TestPlayEffect"] = new[] { ("TestPlayEffect", "TestPlayEffect", new (string, object)[] { ("_obj", (Func<object>)(() => Resources.Load<GameObject>("Effect/TestPlayEffect"))) }) },
                 ["Shop"] = new[] { ("ShopSceneManager", "Shop.ShopSceneManager", new (string, object)[0]) },
                 // battle: end and start-show state on "GameMain", the boot (Battle.Main) beside it, the camera root the
                 // camera manager sits on; the HUD, 2D UI, game camera and skill scene roots are issues 18-19's
@@ -107,7 +107,7 @@ namespace Start
                 g.SetActive(false);   // fields are set before Awake, as a scene's serialized values are
                 Component c = g.AddComponent(t);
                 foreach (var (field, value) in fields)
-                    t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
+                    t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value is Func<object> make ? make() : value);
                 g.SetActive(active);
             }
             Loaded.Add(name);
