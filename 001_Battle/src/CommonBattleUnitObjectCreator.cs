@@ -72,6 +72,7 @@ public class CommonBattleUnitObjectCreator : MonoBehaviour
 		GameObject go = new GameObject("CommonUnitObjectCreator");
 		if (parent != null) go.transform.parent = parent.transform;
 		instance = go.AddComponent<CommonBattleUnitObjectCreator>();
+		if (Battle.UnitMotionDatabase.Self == null) go.AddComponent<Battle.UnitMotionDatabase>();	// the models' motions (a battle scene has its own)
 	}
 
 	// The loader is ready once BattleLoadManager has set itself up.

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using LitJson;
 using PvP;
@@ -9,26 +8,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The PvP menu's requests (main/pvp/*) through the first commit's handlers to the game server stand-in, seeded from
+	// The PvP menu scene ("PVP") through its screens and dialogs against the game server stand-in, seeded from
 	// data/server/state.json "pvp": season 3, class 1, 1200 trophies, 3 of 5 attacks, a defence report (3 defences,
 	// 2 won, -15), a league end (class 1 -> 2), opponents Aoi then Ren, one defence log entry.
 	public class PvPMenuTests
 	{
 		const int Port = 18198;
-
-		static GameServer.Server Boot()
-		{
-			var server = TestDevice.Server(Port);
-			server.Start();
-			TestDevice.New("http://127.0.0.1:" + Port);
-			NetworkManager.instance = null;
-			ErrorDlgManager.instance = null;
-			NetworkManager.CreateInstance();
-			ErrorDlgManager.CreateInstance();
-			AppInfo.Initialize();
-			AppInfo.access_url = "http://127.0.0.1:" + Port;
-			return server;
-		}
 
 		// Runs one handler coroutine on the data manager (the PvP scenes' common object) until it has answered.
 		static void Run(IEnumerator request)
@@ -40,160 +25,221 @@ namespace Game.Tests
 
 		static IEnumerator Wrap(IEnumerator e, System.Action end) { yield return e; end(); }
 
-		static NHInit.ResultData Init()
-		{
-			NHInit.ResultData result = null;
-			NetworkManager.instance.RegisterClient(NHInit.SetupRequest(DataManager.GetObject(), r => result = r));
-			NetworkManager.instance.StartRequest();
-			Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
-			Assert.True(result.result);
-			return result;
-		}
-
 		static bool NoDialog(string code, int status) { return false; }
 
+		// The PvP scene from the start's boot (My page's Btn_PvP loads "PVP"); without the league end unless asked for.
+		static GameServer.Server BootScene(bool leagueEnd = false, System.Action<JsonData> seed = null)
+		{
+			var server = TestDevice.Server(Port);
+			server.Start();
+			TestDevice.New("http://127.0.0.1:" + Port);
+			if (!leagueEnd) Drop(server.State.Data["pvp"], "ranking_end_data");
+			if (seed != null) seed(server.State.Data);
+			Start.StartScenes.Boot("PVP");
+			Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PvP.Menu.SceneManager>() != null && Object.FindObjectOfType<PvP.Menu.MenuBase>() != null, 3000));
+			return server;
+		}
+
+		static void Drop(JsonData d, string key) { ((System.Collections.IDictionary)d).Remove(key); }
+
+		// Waits until the screen of type T takes input.
+		static T Screen<T>() where T : PvP.Menu.MenuBase
+		{
+			T menu = null;
+			Assert.True(Engine.RunUntil(() => (menu = Object.FindObjectOfType<T>()) != null && menu.IsActive() && !NetworkManager.instance.IsRunning(), 1200));
+			return menu;
+		}
+
+		// Waits until the dialog of type T is open and takes input.
+		static GameObject Dialog<T>() where T : Common.Dialog.DialogBase
+		{
+			T dlg = null;
+			Assert.True(Engine.RunUntil(() => (dlg = Object.FindObjectOfType<T>()) != null && dlg.IsActive(), 600));
+			return dlg.gameObject;
+		}
+
+		static void Click(GameObject root, string path)
+		{
+			Transform t = root.transform.Find(path);
+			Assert.NotNull(t);
+			Engine.Click(t.gameObject);
+		}
+
+		static string Label(GameObject root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
+
+		// A number shown as digit sprites (ones digit first; a sprite's name ends in its digit).
+		static int Number(GameObject root, string path)
+		{
+			string digits = "";
+			foreach (Transform c in root.transform.Find(path))
+				if (c.gameObject.activeSelf && c.GetComponent<UISprite>() != null) digits = c.GetComponent<UISprite>().spriteName.Substring(c.GetComponent<UISprite>().spriteName.Length - 1) + digits;
+			return int.Parse(digits);
+		}
+
+		static GameObject OpenOpponent()
+		{
+			Click(Screen<PvP.Menu.MenuEventInfoView>().gameObject, "Btn_Battle");
+			GameObject view = Screen<PvP.Menu.MenuEnemyInfoView>().gameObject;
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("ModelSet") != null && Engine.FindPath("ModelSet").transform.childCount == 3, 600));
+			return view;
+		}
+
+		// The defence report shows over the hub once; the hub shows the event, the class, the trophies and the attacks.
 		[Fact]
 		public void OpeningShowsEventClassTrophiesAttacksAndTheDefenceReportOnce()
 		{
-			var server = Boot();
+			var server = BootScene();
 			try
 			{
-				NHInit.ResultData r = Init();
-				Assert.Equal(3, r.eventInfo.seasonId);
-				Assert.Equal(1, r.eventInfo.classId);
-				Assert.Equal(1200, r.playerData.Trophy);
-				Assert.Equal(3, r.playerData.AttackNum);
-				Assert.Equal(5, r.playerData.AttackMax);
-				Assert.Equal(2, r.defenseLogData.offensiveWins);
-				Assert.Equal(1, r.defenseLogData.offensiveLoses);
-				Assert.Equal(-15, r.defenseLogData.trophyChangeValue);
-				Assert.Null(Init().defenseLogData);
+				GameObject report = Dialog<PvP.Menu.Dialog.DialogDefenseBattleLog>();
+				Assert.Equal(15, Number(report, "Num_Trophy_Set01"));
+				Assert.True(report.transform.Find("Num_Trophy_Set01/Font_Minus").gameObject.activeSelf);
+				Assert.Equal(2, Number(report, "Num_Success_Set01"));
+				Assert.Equal(1, Number(report, "Num_Failure_Set01"));
+				Click(report, "Btn_Dialog_C");
+
+				GameObject hub = Screen<PvP.Menu.MenuEventInfoView>().gameObject;
+				Assert.Equal("League season 3", Label(hub, "Label_EventTitle"));
+				Assert.Equal("Silver", Label(hub, "Label_Class"));
+				Assert.Equal(1200, Number(hub, "Num_Trophy_Set01"));
+				Assert.Equal(5, Number(hub, "Num_Attack_Set01"));		// 3 stored, recovered since the last attack
+
+				PvP.Menu.SceneManager.StartScene(PvPMenuType.TOP);
+				Engine.RunFrames(5);
+				Screen<PvP.Menu.MenuEventInfoView>();
+				Assert.Null(Object.FindObjectOfType<PvP.Menu.Dialog.DialogDefenseBattleLog>());
 			}
 			finally { server.Stop(); }
 		}
 
 		[Fact]
-		public void OpponentScreenGetsAMatchedOpponent()
+		public void OpponentScreenShowsAMatchedOpponent()
 		{
-			var server = Boot();
+			var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
 			try
 			{
-				NHGetMatchingUserData.ResultData r = null;
-				Run(NHGetMatchingUserData.StartRequest(DataManager.GetObject(), x => r = x));
-				Assert.Equal("Rival Aoi", r.userData.Name);
-				Assert.Equal(1250, r.userData.Trophy);
-				Assert.Equal(3, r.userData.DefenseLose);
-				Assert.Equal(new[] { 1, 2, 3 }, r.userData.DrawUnitIds);
-				Assert.Equal(30, r.userData.WinTrophyNum);
+				GameObject view = OpenOpponent();
+				Assert.Equal("Rival Aoi", Label(view, "Label_PlayerName"));
+				Assert.Equal(1250, Number(view, "Num_Trophy_Set01"));
+				Assert.Equal(8, Number(view, "Num_Defense_Set01a"));
+				Assert.Equal("30", Label(view, "RankMatch_Set/Label_GetTrophy"));
+				Assert.Equal("20", Label(view, "RankMatch_Set/Label_LossTrophy"));
+				GameObject icons = Engine.FindPath("ModelInfoList");
+				Assert.Equal(3, icons.transform.GetChild(0).GetComponentInChildren<UISprite>().spriteName.Last() - '0');	// unit 1's rarity
+				Assert.True(icons.transform.GetChild(0).Find("LeaderMark").gameObject.activeSelf);
+				Assert.False(icons.transform.GetChild(1).Find("LeaderMark").gameObject.activeSelf);
 			}
 			finally { server.Stop(); }
 		}
 
-		// A pass costs an attack and brings the next opponent; with no attack left it is refused with control code 19.
+		// A pass, confirmed with the attacks left shown, costs an attack and brings the next opponent.
 		[Fact]
-		public void PassingRematchesForAnAttackAndIsRefusedWithNoneLeft()
+		public void PassingRematchesForAnAttack()
 		{
-			var server = Boot();
+			var server = BootScene(seed: d => { Drop(d["pvp"], "log_data"); d["pvp"]["user_info"]["last_attack_time"] = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(); });
 			try
 			{
-				JsonData info = server.State.Data["pvp"]["user_info"];
-				info["last_attack_time"] = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-				NHGetReMatchingUserData.ResultData r = null;
-				Run(NHGetReMatchingUserData.StartRequest(DataManager.GetObject(), x => r = x));
-				Assert.True(r.result);
-				Assert.Equal("Rival Ren", r.userData.Name);
-				Assert.Equal(2, (int)info["attack_num"]);
-
-				info["attack_num"] = 0;
-				Run(NHGetReMatchingUserData.StartRequest(DataManager.GetObject(), x => r = x, NoDialog));
-				Assert.False(r.result);
-				Assert.Equal(19, r.Code);
+				GameObject view = OpenOpponent();
+				Click(view, "RankMatch_Set/Btn_Pass");
+				GameObject confirm = Dialog<PvP.Menu.Dialog.DialogConfirmRematching>();
+				Assert.Equal(3, Enumerable.Range(1, 5).Count(i => confirm.transform.Find("AttckCost0" + i).gameObject.activeSelf));
+				Click(confirm, "Btn_Dialog_R");
+				Assert.True(Engine.RunUntil(() => Label(view, "Label_PlayerName") == "Rival Ren", 600));
+				Assert.Equal(2, (int)server.State.Data["pvp"]["user_info"]["attack_num"]);
 			}
 			finally { server.Stop(); }
 		}
 
-		// The buy-back fills the attacks for 10 diamonds; with fewer diamonds it is refused and nothing changes.
+		// With no attack left a pass offers the buy-back: for 10 diamonds the attacks are full and the pass goes on;
+		// with fewer diamonds the server refuses and nothing changes.
 		[Fact]
 		public void BuyBackRestoresAttacksForDiamondsAndIsRefusedWithoutEnough()
 		{
-			var server = Boot();
-			try
+			foreach (int diamonds in new[] { 50, 5 })
 			{
-				JsonData user = server.State.Data["user"], info = server.State.Data["pvp"]["user_info"];
-				int diamonds = (int)user["diamond"];
-				info["attack_num"] = 0;
-				NetworkManager.ResultData r = null;
-				Run(NHRecoveryAttackNum.StartRequest(DataManager.GetObject(), x => r = x, NoDialog));
-				Assert.True(r.result);
-				Assert.Equal(diamonds - 10, (int)user["diamond"]);
-				Assert.Equal(5, (int)info["attack_num"]);
-
-				user["diamond"] = 5;
-				info["attack_num"] = 0;
-				Run(NHRecoveryAttackNum.StartRequest(DataManager.GetObject(), x => r = x, NoDialog));
-				Assert.False(r.result);
-				Assert.Equal(5, (int)user["diamond"]);
-				Assert.Equal(0, (int)info["attack_num"]);
+				var server = BootScene(seed: d =>
+				{
+					Drop(d["pvp"], "log_data");
+					d["user"]["diamond"] = diamonds;
+					d["pvp"]["user_info"]["attack_num"] = 0;
+					d["pvp"]["user_info"]["last_attack_time"] = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+				});
+				try
+				{
+					GameObject view = OpenOpponent();
+					Click(view, "RankMatch_Set/Btn_Pass");
+					GameObject buy = Dialog<PvP.Menu.Dialog.DialogRepairAttackCount>();
+					Assert.Equal(10, Number(buy, "Num_Dia_Set01"));
+					Click(buy, "Btn_Dialog_R");
+					JsonData user = server.State.Data["user"], info = server.State.Data["pvp"]["user_info"];
+					if (diamonds == 5)
+					{
+						Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/dlgPanel/Win_Dialog_001") != null, 600));
+						Assert.Equal(5, (int)user["diamond"]);
+						Assert.Equal(0, (int)info["attack_num"]);
+						continue;
+					}
+					Click(Dialog<PvP.Menu.Dialog.DialogConfirmRematching>(), "Btn_Dialog_R");
+					Assert.True(Engine.RunUntil(() => Label(view, "Label_PlayerName") == "Rival Ren", 600));
+					Assert.Equal(40, (int)user["diamond"]);
+					Assert.Equal(4, (int)info["attack_num"]);
+				}
+				finally { server.Stop(); }
 			}
-			finally { server.Stop(); }
 		}
 
+		// A won attack (main/pvp/end) adds an attack entry to the log beside the seeded defence entry; the record screen shows
+		// this season, last season and the log by attack and defence.
 		[Fact]
-		public void RecordHasThisAndLastSeason()
+		public void RecordScreenShowsSeasonsAndTheBattleLogByAttackAndDefence()
 		{
-			var server = Boot();
-			try
-			{
-				LeagueRecordData record = Init().leagueRecordData;
-				Assert.Equal(4, record.Now.AttackCount);
-				Assert.Equal(1, record.Now.AttackLose);
-				Assert.True(record.Before.IsExist);
-				Assert.Equal(1, record.Before.ClassId);
-			}
-			finally { server.Stop(); }
-		}
-
-		// A won attack (main/pvp/end) adds 30 trophies and an attack entry to the log beside the seeded defence entry.
-		[Fact]
-		public void BattleLogListsAttacksAndDefences()
-		{
-			var server = Boot();
+			var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
 			try
 			{
 				NHBattleEnd.ResultData end = null;
 				Run(NHBattleEnd.StartRequest(DataManager.GetObject(), true, new List<int>(), new JsonData(), x => end = x, NoDialog));
 				Assert.True(end.result);
-				Assert.Equal(1230, (int)server.State.Data["pvp"]["user_info"]["trophy"]);
+				Click(Screen<PvP.Menu.MenuEventInfoView>().gameObject, "Btn_Record");
+				GameObject view = Screen<PvP.Menu.MenuRecordView>().gameObject;
+				Assert.Equal(3, Number(view, "Record_Set/Num_Attack_Set01a"));
+				Assert.Equal(1, Number(view, "Record_Set/Num_Attack_Set01b"));
+				Assert.Equal("Silver", Label(view, "LastTimeRecord_Set/Label_Class01a"));
+				Assert.Equal(12, Number(view, "LastTimeRecord_Set/Num_Ranking_Set02"));
+				Assert.Equal(1450, Number(view, "TotalRecord_Set/Num_Trophy_Set01"));
 
-				NHGetBattleLogList.ResultData r = null;
-				Run(NHGetBattleLogList.StartRequest(DataManager.GetObject(), x => r = x, NoDialog));
-				BattleLogData attack = r.Value.Single(l => l.attackerClassType == BattleLogType.RANKING_ATTACK);
-				BattleLogData defence = r.Value.Single(l => l.attackerClassType == BattleLogType.RANKING_DEFENSE);
-				Assert.True(attack.isWin);
-				Assert.Equal(30, attack.getTrophyNum);
-				Assert.Equal("Rival Aoi", attack.enemyData.name);
-				Assert.Equal("Rival Mio", defence.enemyData.name);
+				Transform rows = view.transform.Find("Log_Set/LogListScroll_View/Grid");
+				Assert.Equal("Rival Aoi", Label(rows.GetChild(0).gameObject, "Label_PlayerName"));
+				Assert.Equal("+30", Label(rows.GetChild(0).gameObject, "Label_Trophy"));
+				Assert.False(rows.GetChild(1).gameObject.activeSelf);
+				Click(view, "Btn_TabDefense");
+				Engine.RunFrames(2);
+				Assert.Equal("Rival Mio", Label(rows.GetChild(0).gameObject, "Label_PlayerName"));
+				Assert.True(rows.GetChild(0).Find("Icon_Win").gameObject.activeSelf);	// battle_flg 1: the defence held
 			}
 			finally { server.Stop(); }
 		}
 
-		// The league end (record, class change, rewards) comes with every opening until end_data_read is sent.
+		// At a league end the record, the class change and the rewards show once, in that order, and end_data_read is sent.
 		[Fact]
-		public void LeagueEndComesUntilItIsRead()
+		public void LeagueEndShowsRecordClassChangeAndRewardsOnce()
 		{
-			var server = Boot();
+			var server = BootScene(leagueEnd: true, seed: d => Drop(d["pvp"], "log_data"));
 			try
 			{
-				LeagueEndData end = Init().leagueEndData;
-				Assert.Equal(1180, end.recordData.trophy);
-				Assert.Equal(2, end.liftPriceData.nextClassId);
-				Assert.Equal(50, end.rewardData.leagueReward.itemList[0].amount);
-				Assert.NotNull(Init().leagueEndData);
-
-				NetworkManager.ResultData r = null;
-				Run(NHEndLeague.StartRequest(DataManager.GetObject(), x => r = x, NoDialog));
-				Assert.True(r.result);
-				Assert.Null(Init().leagueEndData);
+				GameObject record = Dialog<PvP.Menu.Dialog.DialogLeagueEndRecord>();
+				Assert.Equal(1180, Number(record, "Num_Trophy_Set01"));
+				Assert.Equal(12, Number(record, "Num_Ranking_Set01"));
+				Click(record, "Btn_Dialog_C");
+				GameObject lift = Dialog<PvP.Menu.Dialog.DialogLeagueEndLiftPrice>();
+				Assert.Equal(g_db.UIMessageTable.get_header(508), Label(lift, "Window_Set01/Label_DialogHeader"));
+				Assert.Equal("Gold", Label(lift, "Window_Set01/Label_Txt03"));
+				Click(lift, "Btn_Dialog");
+				GameObject reward = Dialog<PvP.Menu.Dialog.DialogLeagueEndReward>();
+				Assert.Equal("Gold" + g_db.UIMessageTable.get_message(515), Label(reward, "Window_Set/Label_Txt_002"));
+				Assert.EndsWith(g_db.UIMessageTable.get_message(399) + "50", Label(reward.transform.Find("LeagueRewardScroll_View/Grid").GetChild(0).gameObject, "ItemTxt_Set/Label_Item"));
+				Click(reward, "Btn_Dialog_C");
+				Screen<PvP.Menu.MenuEventInfoView>();
+				Assert.False(server.State.Data["pvp"].ContainsKey("ranking_end_data"));
 			}
 			finally { server.Stop(); }
 		}

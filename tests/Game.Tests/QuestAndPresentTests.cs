@@ -147,8 +147,7 @@ namespace Game.Tests
 			return box;
 		}
 
-		// Blocked: a filled row asks AttractUserInput.GetAtlas(343) for the item icon atlas, and no atlas bundle can be loaded yet.
-		[Fact(Skip = "item icon atlas 343 not loadable yet (AttractUserInput.GetAtlas)")]
+		[Fact]
 		public void PresentBoxListsWithRelativeTimeAndReceivesOneAndAll()
 		{
 			var server = StartServer();

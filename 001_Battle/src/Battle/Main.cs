@@ -77,14 +77,12 @@ namespace Battle
 			BattleLoadManager.Instance.LoadCommon();
 			int bgType = g_db.MissionBattleParam.get_missionStageBGType(missionId);
 			if (bgType != 0) BattleLoadManager.Instance.LoadStageBG(bgType);
-			var handles = new List<BattleLoadManager._LoadCategoryHandle>();
-			foreach (ObjectBase.DATA d in data.systemInfomation.GetAllUnitObjectBaseDataArray()) handles.AddRange(BattleLoadManager.Instance.LoadUnit(d.huid));
-			foreach (ObjectBase.DATA d in MissionDatabase.Instance.GetAllWaveObjectArray()) if (d.huid > 0) handles.AddRange(BattleLoadManager.Instance.LoadUnit(d.huid));
-			foreach (BattleLoadManager._LoadCategoryHandle h in handles) BattleLoadManager.Instance.LoadResourceByHandle(h);
-			foreach (BattleLoadManager._LoadCategoryHandle h in handles)
-			{
-				while (!BattleLoadManager.Instance.CheckFinishLoadByHandle(h)) yield return null;
-			}
+			foreach (ObjectBase.DATA d in data.systemInfomation.GetAllUnitObjectBaseDataArray()) BattleLoadManager.Instance.LoadUnit(d.huid);
+			foreach (ObjectBase.DATA d in MissionDatabase.Instance.GetAllWaveObjectArray()) if (d.huid > 0) BattleLoadManager.Instance.LoadUnit(d.huid);
+			// everything above is scheduled under BATTLE: load it all, then lay out the stage
+			BattleLoadManager.Instance.LoadResourceByBATTLECaregory();
+			while (!BattleLoadManager.Instance.CheckFinishLoadByBATTLECaregory()) yield return null;
+			if (bgType != 0) data.stageBG.CreateStageBG(bgType);
 		}
 
 		/// <summary>Player platoon (main slots incl. the support unit) and wave 1, placed on the grid; waits until every object is built.</summary>

@@ -99,6 +99,7 @@ namespace BattleClient
 		{
 			if (IsAliveMatchingSocket()) return true;
 			m_EntryPUUID = m_PU.Connect(EntryHost, EntryPort, RPCRouter.RPC_PROCESSIF_ID_ENTRY);
+			((PU_UnityClient)m_PU).MatchingPUUID = m_EntryPUUID; // so the unit tells which link dropped
 			return m_EntryPUUID != ProcessUnitManager.INVALID_PUUID;
 		}
 
@@ -154,6 +155,7 @@ namespace BattleClient
 		private bool ConnectBattle()
 		{
 			m_BattlePUUID = m_PU.Connect(m_BattleHost, m_BattlePort, RPCRouter.RPC_PROCESSIF_ID_BATTLE);
+			((PU_UnityClient)m_PU).BattlePUUID = m_BattlePUUID;
 			return m_BattlePUUID != ProcessUnitManager.INVALID_PUUID;
 		}
 

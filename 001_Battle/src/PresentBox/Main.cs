@@ -16,6 +16,7 @@ namespace PresentBox
 	{
 		public const string LAYOUT_PATH = "2D/Prefabs/Win_PresentBox";
 		const int MAX_ELEMENT_COUNT = 7;
+		const int ITEM_ATLAS = 343;
 
 		GameObject _root;
 		MyScrollManage _scrollManage;
@@ -41,6 +42,15 @@ namespace PresentBox
 
 		IEnumerator Start()
 		{
+			// The rows' item icons come from atlas 343 (Common.Item.Converter), loaded before any row is filled.
+			Common.Menu.MultiLoad.UIAssetLoad assetLoad = new Common.Menu.MultiLoad.UIAssetLoad();
+			assetLoad.Initialize();
+			assetLoad.AddLoadAsset(ITEM_ATLAS);
+			while (assetLoad._loadStart)
+			{
+				assetLoad.OnUpdate();
+				yield return null;
+			}
 			_root = Instantiate(Resources.Load<GameObject>(LAYOUT_PATH)) as GameObject;
 			_root.name = _root.name.Replace("(Clone)", string.Empty);
 			_root.transform.parent = transform;

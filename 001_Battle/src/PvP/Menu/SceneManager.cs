@@ -13,6 +13,7 @@ namespace PvP.Menu
 		const int DIALOG_DEFENSE_LOG = 7, DIALOG_LEAGUE_RECORD = 8, DIALOG_LIFT_PRICE = 9, DIALOG_LEAGUE_REWARD = 10;
 		const int DIALOG_REPAIR_ATTACK = 11, DIALOG_FORCE_LOSE = 12, DIALOG_REMATCH = 13;
 		const int KEY_RECOVERY_SECONDS = 49, KEY_REPAIR_DIAMOND = 50;
+		const int ITEM_ATLAS = 343;		// the league reward dialog's item icons (Common.Item.Converter)
 
 		static PvPMenuType s_startMenu = PvPMenuType.TOP;
 
@@ -66,6 +67,7 @@ namespace PvP.Menu
 				back.GetComponent<UIButtonMessage>().target = gameObject;
 				back.GetComponent<UIButtonMessage>().functionName = "OnClickBack";
 			}
+			yield return StartCoroutine(LoadAtlas(ITEM_ATLAS));
 			dialogManage = DialogManage.CreateComponent();
 			while (!dialogManage.initialized) yield return null;
 			PvPMenuType first = s_startMenu;
@@ -89,8 +91,12 @@ namespace PvP.Menu
 			switch (menuType)
 			{
 			case PvPMenuType.TOP:
-				yield return StartCoroutine(RequestInit(dm));
-				yield break;
+				bool opened = false;
+				yield return StartCoroutine(RequestInit(dm, () => opened = true));
+				if (!opened) yield break;
+				currentMenuType = PvPMenuType.EVENT_INFO_VIEW;
+				currentMenu = MenuEventInfoView.CreateComponent(this);
+				break;
 			case PvPMenuType.EVENT_INFO_VIEW: currentMenu = MenuEventInfoView.CreateComponent(this); break;
 			case PvPMenuType.ENEMY_INFO_VIEW: currentMenu = MenuEnemyInfoView.CreateComponent(this); break;
 			case PvPMenuType.SELECT_MAP: currentMenu = MenuSelectMap.CreateComponent(this); break;
@@ -108,11 +114,19 @@ namespace PvP.Menu
 			yield return StartCoroutine(currentMenu.LoadResource());
 			yield return StartCoroutine(currentMenu.Initialize());
 			while (!currentMenu.isInitialized) yield return null;
-			yield return StartCoroutine(currentMenu.SetupObject(dm, () => currentMenu.SetActive(true)));
+			MenuBase menu = currentMenu;
+			yield return StartCoroutine(menu.SetupObject(dm, () => StartCoroutine(Activate(menu, dm))));
 		}
 
-		// main/pvp/init, then the reports the server holds for this visit, then the event view.
-		IEnumerator RequestInit(DataManager dm)
+		// The reports the server holds for this visit show once over the screen, then it takes input.
+		IEnumerator Activate(MenuBase menu, DataManager dm)
+		{
+			yield return StartCoroutine(ShowReports(dm));
+			if (menu != null) menu.SetActive(true);
+		}
+
+		// main/pvp/init: the event, the player and the reports of this visit.
+		IEnumerator RequestInit(DataManager dm, Action opened)
 		{
 			NHInit.ResultData result = null;
 			bool done = false;
@@ -132,8 +146,7 @@ namespace PvP.Menu
 			dm.DefenseLog = result.defenseLogData;
 			dm.BreakAttackInfo = result.breakAttackInfoData;
 			dm.LeagueEnd = result.leagueEndData;
-			yield return StartCoroutine(ShowReports(dm));
-			ChangeMenu(PvPMenuType.EVENT_INFO_VIEW);
+			opened();
 		}
 
 		IEnumerator ShowReports(DataManager dm)
@@ -220,9 +233,28 @@ namespace PvP.Menu
 		{
 			int label = unitId > 0 ? g_db.UnitParam.get_atlasBundleLabel(unitId) : 0;
 			UISprite sprite = target.GetComponent<UISprite>();
-			if (label <= 0 || sprite == null) return;
+			if (label > 0 && sprite != null) StartCoroutine(SetStandSprite(sprite, label, unitId));
+		}
+
+		// The unit's atlas is loaded first (once).
+		IEnumerator SetStandSprite(UISprite sprite, int label, int unitId)
+		{
+			yield return StartCoroutine(LoadAtlas(label));
+			if (sprite == null) yield break;
 			sprite.atlas = AttractUserInput.Singleton.GetAtlas(label);
 			sprite.spriteName = g_db.UnitParam.get_SpriteName_Large(unitId);
+		}
+
+		static IEnumerator LoadAtlas(int label)
+		{
+			Common.Menu.MultiLoad.UIAssetLoad load = new Common.Menu.MultiLoad.UIAssetLoad();
+			load.Initialize();
+			load.AddLoadAsset(label);
+			while (load._loadStart)
+			{
+				load.OnUpdate();
+				yield return null;
+			}
 		}
 
 		// Attacks left now: the stored count plus the recovery periods since the last attack, at most the maximum.
