@@ -41,6 +41,7 @@ namespace Start
         // Scenes whose UI root "2DUI" is a scene object (their root classes do not make it): the prefab description it is built from.
         public static readonly Dictionary<string, string> UiRoot = new Dictionary<string, string>
         {
+            ["GameMain"] = "2D/Prefabs/IngameUI_Root",   // the battle HUD: BattleUIManager, UI and game cameras, in-game UI set, dialog panel
             ["Shop"] = "Prefabs/2DUI", ["Friend"] = "Prefabs/2DUI_Friend", ["UnitCompose"] = "Prefabs/2DUI",
             ["PVP"] = "Prefabs/2DUI", ["PvPResult"] = "Prefabs/2DUI", ["MapEdit"] = "Prefabs/2DUI",
         };

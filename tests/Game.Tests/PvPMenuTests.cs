@@ -174,7 +174,7 @@ namespace Game.Tests
 					JsonData user = server.State.Data["user"], info = server.State.Data["pvp"]["user_info"];
 					if (diamonds == 5)
 					{
-						Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/dlgPanel/Win_Dialog_001") != null, 600));
+						Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.text == "Not enough diamonds."), 600));	// the server's refusal
 						Assert.Equal(5, (int)user["diamond"]);
 						Assert.Equal(0, (int)info["attack_num"]);
 						continue;
