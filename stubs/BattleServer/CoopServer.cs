@@ -278,8 +278,9 @@ namespace BattleServer
 			{
 				Player p = room.players.Find(x => x.id == i);
 				string name = p == null ? "" : "Player" + p.charaId;
+				// Each player shows a unit of its own in the room: unit p.id + 1 (unique and master id), level 1.
 				slots[i] = p == null ? new UI_UNIT_INFO(-1, "", 0, 0, 0, 0, 0, 0)
-					: new UI_UNIT_INFO(p.id, name, (uint)Encoding.UTF8.GetByteCount(name), 1, p.id + 1, 1, 1, p.ready ? 1 : 0);
+					: new UI_UNIT_INFO(p.id, name, (uint)Encoding.UTF8.GetByteCount(name), 1, p.id + 1, p.id + 1, 1, p.ready ? 1 : 0);
 			}
 			return new UI_ROOM_INFO(me.id, slots, MaxPlayers);
 		}

@@ -78,11 +78,15 @@ namespace GameServer
 			return res;
 		}
 
-		// {result_id}: the co-op lobby's end of an ended battle.
+		// {result_id}: the co-op lobby's end of an ended battle; the user, units and medals after it (REM_RENLANO_main_battle_endok).
 		static JsonData BattleEndOk(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			if (!Contains(BattleEndState(st)["ended"], ResultId(fields))) return Error("E0000403", 0, "Error", "No such battle.");
-			return Obj();
+			JsonData d = Obj();
+			d["user_info"] = st.Data["user"];
+			d["unit_list"] = st.Data["units"];
+			d["evolution_material"] = Medals(st);
+			return d;
 		}
 
 		static JsonData DropItem(int type, int id, int amount) { JsonData d = Obj(); d["type"] = type; d["id"] = id; d["amount"] = amount; return d; }

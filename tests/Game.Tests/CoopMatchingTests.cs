@@ -220,7 +220,8 @@ namespace Game.Tests
 
 				Click("2DUI/FrontPanel/Main_BackBtn");
 				Assert.True(Engine.RunUntil(() => GameObject.Find("MatchingManager") == null, 600));
-				Assert.NotNull(Engine.FindPath(Grid + "/Btn_Stage_" + Mission));
+				// The stage select's list (SelectStageMain) is built in the frames after.
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(Grid + "/Btn_Stage_" + Mission) != null, 30));
 			}
 			finally { Stop(); }
 		}

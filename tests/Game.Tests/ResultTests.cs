@@ -26,6 +26,7 @@ namespace Game.Tests
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			BattleDataInfo.InitBattleDataInfo.SetResultId(ResultId);
+			BattleDataInfo.InitBattleDataInfo.SetInitBattleType(BattleDataInfo.BATTLE_TYPE_ENUM.SINGLE_BATTLE);
 			Start.StartScenes.Boot("Result");
 			return server;
 		}

@@ -20,7 +20,7 @@ namespace Battle
 			{
 				data.stageInfluenceManager.PassedNotice(user ? StageInfluence.TeamTypeInPassedNotice.Player : StageInfluence.TeamTypeInPassedNotice.Enemy, StageInfluence.PassedTypeInPassedNotice.TurnStartPhase);
 			}
-			if (user && UIMgr.BattleUIManager.Instance != null) UIMgr.BattleUIManager.Instance.SetMyTurn(true);
+			if (user && UIMgr.BattleUIManager.Instance != null) { UIMgr.BattleUIManager.Instance.ClearTurnResult(); UIMgr.BattleUIManager.Instance.SetMyTurn(true); }	// a turn result per user turn
 			if (data.turnCount > 1 || !user)
 			{
 				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true)) o.SkillCountDown();

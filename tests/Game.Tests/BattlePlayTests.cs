@@ -1,0 +1,91 @@
+using BattleDataInfo;
+using Battle;
+using GridInput;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Issue 18: battle play from the GameMain scene.
+	public class BattlePlayTests
+	{
+		const int Port = 18181;
+
+		// A device booted as the game boots (resident root: tables, bundles, network) against the game server stand-in.
+		static GameServer.Server Device()
+		{
+			GameServer.Server server = TestDevice.Server(Port);
+			server.Start();
+			TestDevice.New("http://127.0.0.1:" + Port);
+			NetworkManager.instance = null;
+			ErrorDlgManager.instance = null;
+			DataAccessor.ReleaseInstance();	// no battle of an earlier test
+			new GameObject("brivovio").AddComponent<brivovio.BrivoVioInstance>();
+			Assert.True(Engine.RunUntil(() => brivovio.BrivoVioInstance.Instance.IsInitialize(), 3000));
+			return server;
+		}
+
+		static UnitDataInfo.UnitClassData Unit(int unitId, int level, int hpBonus)
+		{
+			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
+		}
+
+		[Fact]
+		public void PlayerUnitMovesAndShootsAnEnemyInRangeUntilItDies()
+		{
+			Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			DataAccessor data = DataAccessor.Instance;
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;	// mission 1 wave 1: unit 3 at layout (6,0)
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// unit 4 at layout (7,2): off the line of fire
+			int perHit = AttackPhase.CalculateDamage(player, player.weapons[0], enemy);
+			Assert.Equal(20 * 150 / 100, perHit);		// attack 20, infantry vs sniper 150 %
+			enemy.battleData.hp = 2 * perHit;			// the second of the weapon's three bullets kills it
+			Assert.False(InputPhase.RequestMove(player.uniqueId, new Vector3(9, 0, 1)));	// border cell: not reachable
+			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(1, 0, 1)));	// from (1,4), 3 cells: move 3
+			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
+
+			Assert.Equal(new Vector3(1, 0, 1), player.GetGridPosition());
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 1].obj);
+			Assert.Equal(0, enemy.battleData.hp);
+			Assert.True(enemy.isDead);
+			Assert.Null(GridManager.Instance.gridDataMap[7, 1].obj);				// the dead leave the grid
+			Assert.Equal(100, sniper.battleData.hp);
+			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
+			Assert.Equal(1, ui.GetKillCountToTurnResult());
+			Assert.Equal(2 * perHit, ui.GetTotalDamageToTurnResult());
+
+			// the turn result shows and the turn passes to the enemy
+			Assert.True(Engine.RunUntil(() => data.currentTeamID == Infomation.TeamID.CPU, 6000));
+		}
+
+		[Fact]
+		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
+		{
+			GameServer.Server server = Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			bool cleared = false;
+			// each user turn the unit steps into the row of a living enemy and fires along it; the enemies move by their AI
+			for (int turn = 0; turn < 20 && !cleared; turn++)
+			{
+				Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput() || (cleared = DataAccessor.Instance != null && DataAccessor.Instance.CurrentPhaseID == Infomation.PhaseID.CLEAR_MISSION), 6000));
+				if (cleared) break;
+				DataAccessor data = DataAccessor.Instance;
+				ObjectBase player = data.objectList.GetObject(1);
+				bool moved = false;
+				foreach (ObjectBase e in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true))
+					for (int x = 1; x <= 4 && !moved && e.isAlive; x++) moved = InputPhase.RequestMove(player.uniqueId, new Vector3(x, 0, e.GetGridPosition().z));
+				if (!moved) Assert.True(InputPhase.RequestEndInput());
+			}
+			Assert.True(cleared);
+			Assert.Equal(2, DataAccessor.Instance.WaveNumber);							// mission 1 has two waves
+			Assert.Empty(System.Array.FindAll(DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true), o => o.isAlive));
+			Assert.True(Engine.RunUntil(() => server.State.Data.ContainsKey("battle") && server.State.Data["battle"]["cleared"].Count == 1, 3000));	// main/battle/clear_single
+		}
+	}
+}
