@@ -26,7 +26,7 @@ namespace Start
                     ("BattleMain", "BattleMain", new (string, object)[0]),
                     ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]) },
                 ["PVP"] = new[] { ("PvPSceneManager", "PvP.Menu.SceneManager", new (string, object)[0]) },   // PvP menu (My page Btn_PvP); opens on SceneManager.StartScene's menu
-                ["MapEdit"] = new[] { ("MapEditScene", "PvP.MapEditScene", new (string, object)[0]), ("GameCamera", "game.GameCamera", new (string, object)[0]) },   // PvP defence map editor (MapEditScene.StartScene)
+                ["MapEdit"] = new[] { ("MapEditScene", "PvP.MapEditScene", new (string, object)[0]) },   // PvP defence map editor (MapEditScene.StartScene); cameras in its UiRoot
                 ["PvPResult"] = new[] { ("PvPResultMain", "PvP.Menu.PvPResultMain", new (string, object)[0]) },   // PvP battle result
                 ["Friend"] = new[] { ("FriendSceneManager", "Friend.FriendSceneManager", new (string, object)[0]) },   // friends; opens on its top
                 ["UnitCompose"] = new[] { ("ComposeSceneManager", "composeScene.ComposeSceneManager", new (string, object)[0]) },   // unit menu; opens on its top
@@ -43,7 +43,7 @@ namespace Start
         {
             ["GameMain"] = "2D/Prefabs/IngameUI_Root",   // the battle HUD: BattleUIManager, UI and game cameras, in-game UI set, dialog panel
             ["Shop"] = "Prefabs/2DUI", ["Friend"] = "Prefabs/2DUI_Friend", ["UnitCompose"] = "Prefabs/2DUI",
-            ["PVP"] = "Prefabs/2DUI", ["PvPResult"] = "Prefabs/2DUI", ["MapEdit"] = "Prefabs/2DUI",
+            ["PVP"] = "Prefabs/2DUI", ["PvPResult"] = "Prefabs/2DUI", ["MapEdit"] = "2D/Prefabs/MapEditUI_Root",
         };
 
         public static readonly List<string> Loaded = new List<string>();

@@ -57,7 +57,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && activeInHierarchy) Engine.Wake(mb);
             return c;
         }
-        // Unity 4's AddComponent(string): the script class of that name (no namespace), from the loaded assemblies.
+        // Unity 4's AddComponent(string): the script class of that name (a script is found by its class name, namespace or not).
         public Component AddComponent(string className)
         {
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
@@ -65,7 +65,8 @@ namespace UnityEngine
                 Type t = asm.GetType(className, false);
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
             }
-            return null;
+            Type s = Prefab.FindType(className);
+            return s != null && typeof(Component).IsAssignableFrom(s) ? AddComponent(s) : null;
         }
         internal Component AddRaw(Type t)
         {

@@ -1,4 +1,5 @@
-// Unit menu jobs against the game server stand-in (in this process, its own port): decks, build-up, evolution, sale, medals.
+// Unit menu jobs against the game server stand-in (in this process, its own port): the screens from My page (menu top, formation,
+// overview, directory, sort and filter) and the requests of build-up, evolution, sale and medals.
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -65,24 +66,113 @@ namespace Game.Tests
 			return s.Reply;
 		}
 
-		[Fact]
-		public void EditedPlatoonIsSavedAsDeckAndPrimaryDeck()
+		// My page's unit button loads the unit menu scene, which opens on its top.
+		static GameServer.Server OpenMenuTop()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = TestDevice.Server(Port);
+			server.Start();
+			TestDevice.New("http://127.0.0.1:" + Port);
+			global::Start.StartScenes.Boot("Mypage");
+			const string unit = "2DUI/FrontPanel/MyPage_Main/Btn_Unit";
+			Assert.True(Engine.RunUntil(() => Engine.FindPath(unit) != null && !NetworkManager.instance.IsRunning(), 3000));
+			Engine.RunFrames(100);
+			Engine.Click(Engine.FindPath(unit));
+			Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuTop>() != null, 600));
+			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/SquadMenu_Set01") != null && !NetworkManager.instance.IsRunning(), 600));
+			Engine.RunFrames(60);
+			return server;
+		}
+
+		static string Grid()
+		{
+			List<string> names = new List<string>();
+			foreach (Transform t in Engine.FindPath("2DUI/UnitIconList_Set01/Scroll View/Grid").transform) names.Add(t.name);
+			return string.Join(" ", names);
+		}
+
+		// Opens the sort/filter dialog from the list's sort button, presses the given buttons and closes it with OK.
+		static void SortDialog(params string[] buttons)
+		{
+			const string dlg = "2DUI/dlgPanel/Win_UnitSortDialog_001";
+			Engine.Click(Engine.FindPath("2DUI/UnitIconList_Set01/Btn_Sort"));
+			Assert.True(Engine.RunUntil(() => Engine.FindPath(dlg).activeInHierarchy, 60));
+			Engine.RunFrames(30);
+			foreach (string b in buttons) { Engine.Click(Engine.FindPath(dlg + "/" + b)); Engine.RunFrames(5); }
+			Engine.Click(Engine.FindPath(dlg + "/Btn_Dialog_000"));
+			Assert.True(Engine.RunUntil(() => !Engine.FindPath(dlg).activeInHierarchy, 120));
+			Engine.RunFrames(5);
+		}
+
+		// The overview lists the owned units (1: level 5 assault, 2: level 3 heavy, 3: level 1 assault); the dialog sorts
+		// them by level (descending first, then the order button flips it) and filters them by class.
+		[Fact]
+		public void OverviewIsSortedAndFilteredByTheDialog()
+		{
+			GameServer.Server server = OpenMenuTop();
 			try
 			{
-				UserInfo.Instance.UpdateDeckData();
-				ComposeMgr.UnitComposeManager mgr = ComposeMgr.UnitComposeManager.Instance;
-				Assert.Equal(1, mgr.GetPlatoonData(0).leaderReg);
-				Assert.Equal(2, mgr.GetPlatoonData(0).unitIdArray[1]);
-				mgr.BackupPrevDeckData();
+				Engine.Click(Engine.FindPath("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set06/Btn_SquadMenu_006"));
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuOverView>() != null && Engine.FindPath("2DUI/UnitIconList_Set01/Scroll View/Grid/Icon_3") != null, 600));
+				Engine.RunFrames(60);
+				SortDialog("Btn_Sort07");
+				Assert.Equal("Icon_1 Icon_2 Icon_3", Grid());
+				SortDialog("Btn_AscAndDesc");
+				Assert.Equal("Icon_3 Icon_2 Icon_1", Grid());
+				SortDialog("Btn_Arms_002");
+				Assert.Equal("Icon_2", Grid());
+			}
+			finally { server.Stop(); }
+		}
 
-				mgr.SetPlatoonNo(1);
-				mgr.SetMain(3, 3, 0);
-				mgr.SetMain(1, 1, 1);
-				UserInfo.Instance.SetDeckDataFromPlatoons();
-				Assert.True(mgr.ConfirmDeckChangeRequest());
-				Run();
+		// The directory lists the units seen (server state: directory ids 1-4, unit 2 heavy, the others assault) after fetching
+		// them; its dialog offers seven sorts, the seventh the directory number (ascending first).
+		[Fact]
+		public void DirectoryIsFetchedSortedAndFiltered()
+		{
+			GameServer.Server server = OpenMenuTop();
+			try
+			{
+				Engine.Click(Engine.FindPath("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set07/Btn_SquadMenu_007"));
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuAliceDirectory>() != null && Engine.FindPath("2DUI/UnitIconList_Set01/Scroll View/Grid/Icon_4") != null, 600));
+				Engine.RunFrames(60);
+				Assert.Equal("4", Engine.FindPath("2DUI/UnitIconList_Set01/Label_Count").GetComponent<UILabel>().text);
+				SortDialog("Btn_Sort07");
+				Assert.Equal("Icon_1 Icon_2 Icon_3 Icon_4", Grid());
+				SortDialog("Btn_AscAndDesc");
+				Assert.Equal("Icon_4 Icon_3 Icon_2 Icon_1", Grid());
+				SortDialog("Btn_Arms_002");
+				Assert.Equal("Icon_2", Grid());
+			}
+			finally { server.Stop(); }
+		}
+
+		// The formation screen shows the primary platoon (1: units 1 and 2); platoon 2 gets unit 3 as leader and unit 1 beside it,
+		// and leaving the screen saves the decks and platoon 2 as the primary deck on the server.
+		[Fact]
+		public void PlatoonEditedOnTheScreenIsSaved()
+		{
+			GameServer.Server server = OpenMenuTop();
+			try
+			{
+				const string panel = "2DUI/PlatoonInfo_Set01/", grid = "2DUI/UnitIconList_Set01/Scroll View/Grid/";
+				System.Func<string, string> label = path => Engine.FindPath(panel + path).GetComponentInChildren<UILabel>().text;
+				System.Action<string> click = path => { Engine.Click(Engine.FindPath(path)); Engine.RunFrames(5); };
+				Engine.Click(Engine.FindPath("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set01/Btn_SquadMenu_001"));
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuCompose>() != null && Engine.FindPath(grid + "Icon_3") != null, 600));
+				Engine.RunFrames(60);
+				Assert.Equal("1", label("Label_PlatoonNo"));
+				Assert.Equal("Lv5", label("Slot_01"));
+				Assert.Equal("Lv3", label("Slot_02"));
+				click(panel + "Btn_Next");
+				Assert.Equal("2", label("Label_PlatoonNo"));
+				click(panel + "Slot_01");
+				click(grid + "Icon_3");
+				click(panel + "Slot_02");
+				click(grid + "Icon_1");
+				Assert.Equal("Lv1", label("Slot_01"));
+				Assert.Equal("Lv5", label("Slot_02"));
+				click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuTop>() != null && !NetworkManager.instance.IsRunning(), 600));
 
 				JsonData decks = server.State.Data["decks"];
 				Assert.Equal(3, (int)decks[1]["unique_unit_id_list"][0]);

@@ -282,7 +282,7 @@ namespace PvP {
                 yield return null;
             }
             BattleLoadManager.CreateInstance();
-            while (!BattleLoadManager.Instance.initialized) {
+            while (!BattleLoadManager.Instance.IsInitialized) {
                 yield return null;
             }
             LightSettingManager.CreateInstance(this.gameObject);

@@ -1,13 +1,13 @@
 namespace composeScene
 {
-	// The unit menu's items, in the order of the top layout's buttons.
+	// The unit menu's items: the top layout's button Btn_SquadMenu_00<n> and UnitMenuTop's menu id n of each.
 	public enum COMPOSE_MODE
 	{
-		NORMAL,
+		NORMAL = 1,
 		FUSION,
 		EVOLUTION,
-		MEDAL,
 		TRANSFER,
+		MEDAL,
 		OVERVIEW,
 		DIRECTORY,
 		COMPOSE_MODE_MAX

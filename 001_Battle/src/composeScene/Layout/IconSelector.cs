@@ -172,9 +172,10 @@ namespace composeScene.Layout
 		void OnClickSortButton()
 		{
 			if (_sortDialog.IsOpened() || (_openSortHandler != null && !_openSortHandler())) return;
+			// Opened while still hidden: the dialog's input block passes over inactive objects, so its own buttons stay enabled.
+			_sortDialog.OpenDialog();
 			_sortDialog.SetVisibility(true);
 			_sortDialog.SetSortMask(_sortMask);
-			_sortDialog.OpenDialog();
 		}
 
 		void CloseSortDialog()
