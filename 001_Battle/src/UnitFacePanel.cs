@@ -17,6 +17,9 @@ public class UnitFacePanel : MonoBehaviour
 	public int espType;
 	public bool isInfoDlgOpen;
 	public int giveType;
+	public int panelNo;		// its slot on the HUD
+
+	void Start() { UIMgr.BattleUIManager.Instance.SetFaceObject(this, panelNo); }
 
 	public void setCurrentScale(bool animate) { isCurrent = true; }
 	public void ClearCurrentScale(bool animate) { isCurrent = false; }

@@ -29,13 +29,17 @@ namespace GameServer
 			return Obj();
 		}
 
-		// {result_id}: the battle is recorded as lost.
+		// {result_id}: the battle is recorded as lost; the user, units and medals after it (REM_RENLANO_main_battle_feild).
 		static JsonData BattleFeild(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			int id = ResultId(fields);
 			if (id < 0) return Error("E0000400", 0, "Error", "no result_id");
 			BattleState(st)["failed"].Add(id);
-			return Obj();
+			JsonData d = Obj();
+			d["user_info"] = st.Data["user"];
+			d["unit_list"] = st.Data["units"];
+			d["evolution_material"] = Medals(st);
+			return d;
 		}
 
 		// {result_id, continue_key}: ContinueDiamond diamonds are taken; the reply's continue_key is the next key.

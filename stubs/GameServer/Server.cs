@@ -49,7 +49,7 @@ namespace GameServer
 				HttpListenerContext ctx;
 				try { ctx = listener.GetContext(); } catch (Exception) { return; }
 				try { Serve(ctx); }
-				catch (Exception e) { Console.WriteLine("GameServer: " + e); ctx.Response.StatusCode = 500; }
+				catch (Exception e) { Console.WriteLine("GameServer: " + e); try { ctx.Response.StatusCode = 500; } catch (Exception) { } }	// stopped mid-request: the response is gone
 				try { ctx.Response.Close(); } catch (Exception) { }
 			}
 		}
