@@ -84,11 +84,7 @@ public class SelStage_Net
 		{
 			REM_RENLANO_main_character_loading_ap res = new REM_RENLANO_main_character_loading_ap();
 			res.Init( text );
-			if( res.isProcessSuccess() )
-			{
-				StoreUser( res );
-			}
-			else
+			if( !res.isProcessSuccess() )
 			{
 				m_recoverError = true;
 				restoreap_result = new NetworkManager.ResultData( res );
@@ -148,7 +144,6 @@ public class SelStage_Net
 			{
 				BattleDataInfo.InitBattleDataInfo.SetResultId( res.result_id );
 				BattleDataInfo.InitBattleDataInfo.SetContinueKey( res.continue_key );
-				StoreUser( res );
 				if( _success != null ) _success();
 			}
 			else

@@ -108,10 +108,6 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 
 	private void Store(REM_RENLANO_Base rcv)
 	{
-		if (rcv.user_info != null)
-		{
-			SetUserData(rcv.user_info.getUserInfo());
-		}
 		_unitList = rcv.unit_list;
 		_deckData = rcv.deck_data;
 	}
@@ -272,13 +268,10 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 		NetworkManager.instance.RegisterClient(new NHandleUnitMenu(this, path, confirm));
 	}
 
-	// Stores what a unit-menu reply carries: user fields, units (into the unit table), decks, medals, directory.
+	// Stores what a unit-menu reply carries: units (into the unit table), decks, medals, directory (NetworkManager
+	// keeps its user fields).
 	public void StoreUnitMenuReply(REM_RENLANO_Base rcv, JsonData data)
 	{
-		if (rcv.user_info != null)
-		{
-			SetUserData(rcv.user_info.getUserInfo());
-		}
 		if (rcv.unit_list != null)
 		{
 			_unitList = rcv.unit_list;

@@ -4,8 +4,8 @@ namespace Network
 {
 	/// <summary>
 	/// The present box's calls (main/present/*), one NetworkManager handler each. Every reply carries
-	/// the whole present list, received ones included; on success the user data in it goes to
-	/// UserInfo and the reply to the callback. A server error goes to the error dialog only.
+	/// the whole present list, received ones included; on success the reply goes to the callback
+	/// (NetworkManager has already kept the user data in it). A server error goes to the error dialog only.
 	/// </summary>
 	internal class PresentRequest : NetworkManager.Handler
 	{
@@ -27,10 +27,6 @@ namespace Network
 			ret.Init(text);
 			if (ret.isProcessSuccess())
 			{
-				if (ret.user_info != null)
-				{
-					UserInfo.Instance.SetUserData(ret.user_info.getUserInfo());
-				}
 				_success(ret);
 			}
 			return ret;

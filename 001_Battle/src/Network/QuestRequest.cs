@@ -4,8 +4,8 @@ namespace Network
 {
 	/// <summary>
 	/// The quest screen's calls (main/quest/*), one NetworkManager handler each. Every reply carries
-	/// the whole quest list; on success the user data in it goes to UserInfo and the reply to the
-	/// callback. A server error goes to the error dialog and the callback is not called.
+	/// the whole quest list; on success the reply goes to the callback (NetworkManager has already kept
+	/// the user data in it). A server error goes to the error dialog and the callback is not called.
 	/// </summary>
 	internal class QuestRequest : NetworkManager.Handler
 	{
@@ -27,10 +27,6 @@ namespace Network
 			ret.Init(text);
 			if (ret.isProcessSuccess())
 			{
-				if (ret.user_info != null)
-				{
-					UserInfo.Instance.SetUserData(ret.user_info.getUserInfo());
-				}
 				_success(ret);
 			}
 			return ret;
