@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,17 +23,10 @@ namespace Game.Tests
 			return server;
 		}
 
-		// A device that holds the downloaded UI bundles (data/bundles), encrypted as the download leaves them.
+		// A fresh device (the start's set-up gives it the downloaded UI bundles) booted into the gacha.
 		static void NewDevice(bool tutorial)
 		{
-			string run = TestDevice.New("http://127.0.0.1:" + Port);
-			string bundles = Path.Combine(TestDevice.Repo, "data", "bundles");
-			foreach (string f in Directory.GetFiles(bundles, "*.txt", SearchOption.AllDirectories))
-			{
-				string dest = Path.ChangeExtension(Path.Combine(run, "persistent", Path.GetRelativePath(bundles, f)), ".enc");
-				Directory.CreateDirectory(Path.GetDirectoryName(dest));
-				File.WriteAllBytes(dest, TBassetBundleHandle.EncryptData(File.ReadAllBytes(f)));
-			}
+			TestDevice.New("http://127.0.0.1:" + Port);
 			UserInfo.isTutorial = tutorial;
 			UserInfo.curTutorial = string.Empty;
 			Start.StartScenes.Boot("Gacha");
