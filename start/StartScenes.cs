@@ -19,12 +19,10 @@ namespace Start
                 ["AssetBundleTestMain"] = new[] { ("AssetBundleTestMain", "AssetBundleTestMain", new (string, object)[0]) },
                 ["TestPlayEffect"] = new[] { ("TestPlayEffect", "TestPlayEffect", new (string, object)[] { ("_obj", (Func<object>)(() => Resources.Load<GameObject>("Effect/TestPlayEffect"))) }) },
                 ["Shop"] = new[] { ("ShopSceneManager", "Shop.ShopSceneManager", new (string, object)[0]) },
-                // battle: end and start-show state on "GameMain", the boot (Battle.Main) beside it, the camera root the
-                // camera manager sits on; the HUD, 2D UI, game camera and skill scene roots are issues 18-19's
+                // battle: end and start-show state on "GameMain", the boot (Battle.Main) beside it; the HUD and the camera rig are in its UiRoot
                 ["GameMain"] = new[] {
                     ("GameMain", "game.GameMain", new (string, object)[0]),
-                    ("BattleMain", "BattleMain", new (string, object)[0]),
-                    ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]) },
+                    ("BattleMain", "BattleMain", new (string, object)[0]) },
                 ["PVP"] = new[] { ("PvPSceneManager", "PvP.Menu.SceneManager", new (string, object)[0]) },   // PvP menu (My page Btn_PvP); opens on SceneManager.StartScene's menu
                 ["MapEdit"] = new[] { ("MapEditScene", "PvP.MapEditScene", new (string, object)[0]) },   // PvP defence map editor (MapEditScene.StartScene); cameras in its UiRoot
                 ["PvPResult"] = new[] { ("PvPResultMain", "PvP.Menu.PvPResultMain", new (string, object)[0]) },   // PvP battle result

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Collider, BoxCollider, Rigidbody and Collision (engine not available here): no physics
-// simulation; a box collider answers Collider.Raycast with plain ray/box math in its object's space.
+// simulation; a box collider answers Collider.Raycast with plain ray/box math in its object's space, a mesh collider (a Plane
+// primitive's) with the ray crossing its flat 10 x 10 square.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -11,6 +12,7 @@ namespace UnityEngine
 		{
 			hitInfo = default;
 			if (!enabled || gameObject == null || !gameObject.activeInHierarchy) return false;
+			if (this is MeshCollider) return ((MeshCollider)this).PlaneHit(ray, out hitInfo, maxDistance);
 			// The ray in local space keeps its parameter: a local t is the world distance along the (unit) world ray.
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
@@ -51,6 +53,24 @@ namespace UnityEngine
 			}
 			if (tmin < 0f) return false; // starts inside or behind: not hit, as in Unity
 			t = tmin;
+			return true;
+		}
+	}
+
+	// The Plane primitive's mesh: local XZ square of side 10 through the object's origin (its world plane, so a flattened scale still works).
+	public class MeshCollider : Collider
+	{
+		internal bool PlaneHit(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = default;
+			Vector3 n = transform.rotation * Vector3.up;
+			float dn = Vector3.Dot(ray.direction, n);
+			if (System.Math.Abs(dn) < 1e-12f) return false;
+			float t = Vector3.Dot(transform.position - ray.origin, n) / dn;
+			if (t < 0f || t > maxDistance) return false;
+			Vector3 p = ray.GetPoint(t), local = transform.InverseTransformPoint(p);
+			if (System.Math.Abs(local.x) > 5f || System.Math.Abs(local.z) > 5f) return false;
+			hitInfo.point = p; hitInfo.distance = t; hitInfo.normal = n; hitInfo.collider = this;
 			return true;
 		}
 	}

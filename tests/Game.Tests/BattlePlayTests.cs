@@ -12,7 +12,7 @@ namespace Game.Tests
 		const int Port = 18181;
 
 		// A device booted as the game boots (resident root: tables, bundles, network) against the game server stand-in.
-		static GameServer.Server Device()
+		internal static GameServer.Server Device()
 		{
 			GameServer.Server server = TestDevice.Server(Port);
 			server.Start();
@@ -25,7 +25,7 @@ namespace Game.Tests
 			return server;
 		}
 
-		static UnitDataInfo.UnitClassData Unit(int unitId, int level, int hpBonus)
+		internal static UnitDataInfo.UnitClassData Unit(int unitId, int level, int hpBonus)
 		{
 			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
 		}

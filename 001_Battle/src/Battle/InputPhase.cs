@@ -5,8 +5,8 @@ namespace Battle
 {
 	/// <summary>
 	/// A team's input. The user moves one unit to a cell (RequestMove) or ends the input where the
-	/// units stand (RequestEndInput); in auto mode and on the CPU's turn the AI acts (skills, then
-	/// moves). Each command is recorded; then MOVE.
+	/// units stand (RequestEndInput); in auto mode (also when it starts during the user's input) and on
+	/// the CPU's turn the AI acts (skills, then moves). Each command is recorded; then MOVE.
 	/// </summary>
 	public class InputPhase : Phase
 	{
@@ -54,9 +54,12 @@ namespace Battle
 			_moveUnitId = 0;
 			_entered = false;
 			Recorder recorder = Recorder.GetObject();
-			if (data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode)
+			bool user = data.currentTeamID == Infomation.TeamID.USER;
+			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
+			if (user && input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the user's turn gives input back (a wave's end took it)
+			while (user && !_entered && !data.isAutoMode) yield return null;
+			if (_entered)
 			{
-				while (!_entered) yield return null;
 				ObjectBase unit = data.objectList.GetObject(_moveUnitId);
 				if (unit != null) recorder.RegisterCommandData(new Recorder.GameCommand.MoveData(unit.uniqueId, (int)_moveGrid.x, (int)_moveGrid.z));
 			}
@@ -64,7 +67,11 @@ namespace Battle
 			{
 				_entered = true;
 				bool hasAI = true;
-				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true)) hasAI &= o.ai != null;
+				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true))
+				{
+					if (user && o.ai == null) o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0);	// auto play: the AI plays the user's units
+					hasAI &= o.ai != null;
+				}
 				if (hasAI) data.aiManager.StartRun(data, Infomation.PhaseID.MOVE);
 				yield return null;
 				while (data.aiManager.IsRunning()) yield return null;

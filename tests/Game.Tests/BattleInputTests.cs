@@ -1,0 +1,53 @@
+using BattleDataInfo;
+using Battle;
+using GridInput;
+using UnityEngine;
+using UserInput;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Issue 19: battle input, HUD and camera on the GameMain scene (booted as in BattlePlayTests).
+	public class BattleInputTests
+	{
+		// The battle of mission 1 with one player unit, at the user's first input.
+		static DataAccessor Battle()
+		{
+			BattlePlayTests.Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { BattlePlayTests.Unit(1, 10, 0), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			return DataAccessor.Instance;
+		}
+
+		// A finger on (or lifted from) the screen point of a grid cell, as the game camera sees it.
+		static void Touch(Vector3 grid, bool down, int frames = 2)
+		{
+			Engine.SetTouch(GameObject.Find("GameCamera").GetComponent<Camera>().WorldToScreenPoint(grid), down);
+			Engine.RunFrames(frames);
+		}
+
+		[Fact]
+		public void TappingAUnitShowsItsRangeAndDraggingItToACellMovesItAndFires()
+		{
+			DataAccessor data = Battle();
+			ObjectBase player = data.objectList.GetObject(1), enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			Touch(player.GetGridPosition(), true);
+			Touch(player.GetGridPosition(), false);
+			UserInputMgr input = UserInputMgr.Instance;
+			Assert.Equal(1, input.selectedUnitId);										// a tap selects and stays
+			Assert.NotNull(GameObject.FindWithTag("StageGrid"));							// the grid shows
+			Assert.Contains(input.rangeGrids, m => m.grid.x == 1 && m.grid.y == 1);		// 3 cells up from (1,4)
+			Assert.DoesNotContain(input.rangeGrids, m => m.grid.x == 5);
+
+			Touch(player.GetGridPosition(), true);
+			Touch(new Vector3(1, 0, 2), true);
+			Touch(new Vector3(1, 0, 1), true);
+			Touch(new Vector3(1, 0, 1), false);
+			Assert.Equal(0, input.selectedUnitId);
+			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
+			Assert.Equal(new Vector3(1, 0, 1), player.GetGridPosition());
+			Assert.True(enemy.battleData.hp < enemy.battleData.maxHp);					// in the line of fire
+		}
+	}
+}
