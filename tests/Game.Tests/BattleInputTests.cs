@@ -49,5 +49,19 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(1, 0, 1), player.GetGridPosition());
 			Assert.True(enemy.battleData.hp < enemy.battleData.maxHp);					// in the line of fire
 		}
+
+		[Fact]
+		public void HoldingTheAutoButtonHandsTheUsersTurnToTheAI()
+		{
+			DataAccessor data = Battle();
+			GameObject auto = GameObject.Find("2DUI/IngameUI_Set02/Btn_Auto");
+			auto.SendMessage("OnPress", true);
+			Engine.RunFrames(3);
+			Assert.False(data.isAutoMode);											// not yet: half a second of holding
+			Assert.True(Engine.RunUntil(() => data.isAutoMode, 30));
+			auto.SendMessage("OnPress", false);
+			Assert.True(Engine.RunUntil(() => data.currentTeamID == Infomation.TeamID.CPU, 6000));	// no input given
+			Assert.True(data.objectList.GetObject(1).ai.isConfirmMoveAI);				// the AI chose the user unit's move
+		}
 	}
 }

@@ -66,12 +66,13 @@ namespace Battle
 			else
 			{
 				_entered = true;
-				bool hasAI = true;
+				bool hasAI = true, created = false;
 				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true))
 				{
-					if (user && o.ai == null) o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0);	// auto play: the AI plays the user's units
+					if (user && o.ai == null) { o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0); created = true; }	// auto play: the AI plays the user's units
 					hasAI &= o.ai != null;
 				}
+				if (created) yield return null;	// the new AIs start (idle) before they are woken
 				if (hasAI) data.aiManager.StartRun(data, Infomation.PhaseID.MOVE);
 				yield return null;
 				while (data.aiManager.IsRunning()) yield return null;
