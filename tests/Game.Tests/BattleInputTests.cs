@@ -63,5 +63,26 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => data.currentTeamID == Infomation.TeamID.CPU, 6000));	// no input given
 			Assert.True(data.objectList.GetObject(1).ai.isConfirmMoveAI);				// the AI chose the user unit's move
 		}
+
+		[Fact]
+		public void ALongPressOnAUnitOpensItsInfoDialogAndTheNextTouchClosesIt()
+		{
+			DataAccessor data = Battle();
+			ObjectBase player = data.objectList.GetObject(1);
+			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
+			Touch(player.GetGridPosition(), true, 10);
+			Assert.Equal(0, ui.GetShowingUnitInfoUniqueId());								// a third of a second: not yet
+			Touch(player.GetGridPosition(), true, 10);
+			Touch(player.GetGridPosition(), false);
+			Assert.True(Engine.RunUntil(() => ui.GetShowingUnitInfoUniqueId() == 1, 100));
+			Assert.Equal(player.battleData.hp + "/" + player.battleData.maxHp, GameObject.Find("2DUI/dlgPanel/Win_UnitInfo/HP").GetComponent<UILabel>().text);
+			Assert.Equal(UserInputMgr.Mode.UNIT_DETAIL, UserInputMgr.Instance.mode);
+			Assert.True(InputPhase.IsWaitingUserInput());									// the release moved nothing
+
+			Touch(new Vector3(4, 0, 2), true);
+			Touch(new Vector3(4, 0, 2), false);
+			Assert.Equal(-1, ui.GetShowingUnitInfoUniqueId());
+			Assert.Equal(UserInputMgr.Mode.UNIT_MODEL, UserInputMgr.Instance.mode);
+		}
 	}
 }
