@@ -13,7 +13,7 @@ namespace Game.Tests
 		const int Port = 18188;
 		const string Grid = "2DUI/StageSelectViewContainer/StageScroll View/Grid";
 
-		static GameServer.Server Boot(int ap = 30)
+		static GameServer.Server Boot(int ap = 30, string retryData = "")
 		{
 			var server = TestDevice.Server(Port);
 			server.State.Data["user"]["ap"] = ap;
@@ -21,6 +21,7 @@ namespace Game.Tests
 			// The stage select's tutorial has been seen.
 			UserInfo.tutorial_state = 1;
 			TestDevice.New("http://127.0.0.1:" + Port);
+			PlayerPrefs.SetString("RetryData", retryData);   // what the last run left
 			Start.StartScenes.Boot("Select_Stage");
 			// Up when the screen has turned its main menu's buttons back on (the end of its loading).
 			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/Btn_Solo") != null && Engine.FindPath("2DUI/Btn_Solo").activeSelf && Ready()
@@ -136,6 +137,24 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("GameMain"), 600));
 				Assert.Equal(diamonds - g_db.ShopParam.get_limitNumber(7), (int)server.State.Data["user"]["diamond"]);
 				Assert.Equal(g_db.UserParam.get_apMax(10) - 5, (int)server.State.Data["user"]["ap"]);
+			}
+			finally { server.Stop(); }
+		}
+
+		// The last run started mission 1 (result 4321, continue key 7) and stopped in its prologue: the sortie resumes it from
+		// the retry data read at boot, without start_single and without taking AP.
+		[Fact]
+		public void BattleLeftHalfWayIsResumedFromTheRetryData()
+		{
+			var server = Boot(30, "{\"PHASE_ID\":16,\"MISSION_ID\":1,\"RESULT_ID\":4321,\"CONTINUE_KEY\":7}");
+			try
+			{
+				ChooseMission(1);
+				SortieWithFirstSupport();
+				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("GameMain"), 600));
+				Assert.Equal(30, (int)server.State.Data["user"]["ap"]);
+				Assert.Equal(4321, BattleDataInfo.InitBattleDataInfo.GetResultId());
+				Assert.Equal(7, BattleDataInfo.InitBattleDataInfo.GetContinueKey());
 			}
 			finally { server.Stop(); }
 		}

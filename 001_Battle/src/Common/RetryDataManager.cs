@@ -156,6 +156,7 @@ namespace Common {
             }
 
             m_instance = this;
+            ImportJsonData();
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Sortie
 	/// The sortie confirm (object "sortieConfirmMain"): the mission (MissionInfoDialogCtrl) and the
 	/// support player. Sortie asks for AP recovery first when the AP is below the mission's cost
 	/// (dialog 24; the shop's price, ShopParam 7), then starts the single battle: start_single (or the
-	/// retry data's resume), the battle's units and mission into InitBattleDataInfo, and on to the
+	/// retry data's resume with its result id and continue key), the battle's units and mission into InitBattleDataInfo, and on to the
 	/// prologue and "GameMain". Back returns to the support select.
 	/// </summary>
 	public class SortieConfirmMain : MonoBehaviour
@@ -86,6 +86,11 @@ namespace Sortie
 			{
 				AttractUserInput.Singleton.IsInput = false;
 				yield break;
+			}
+			if( resume )
+			{
+				BattleDataInfo.InitBattleDataInfo.SetResultId( Common.RetryDataManager.Instance.GetResultId() );
+				BattleDataInfo.InitBattleDataInfo.SetContinueKey( Common.RetryDataManager.Instance.GetContinueKey() );
 			}
 			BattleDataInfo.InitBattleDataInfo.InitializeAsSingleBattleUseUnitComposeManagerAndUnitDataInfo( missionId );
 			Close();
