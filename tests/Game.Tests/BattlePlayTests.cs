@@ -30,15 +30,20 @@ namespace Game.Tests
 			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
 		}
 
+		/// <summary>Mission 1 with unit 1 (level 10, the HP bonus given), up to the user's first input.</summary>
+		static DataAccessor StartMission1(int hpBonus)
+		{
+			Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, hpBonus), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			return DataAccessor.Instance;
+		}
+
 		[Fact]
 		public void PlayerUnitMovesAndShootsAnEnemyInRangeUntilItDies()
 		{
-			Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
-			Application.LoadLevel("GameMain");
-			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
-
-			DataAccessor data = DataAccessor.Instance;
+			DataAccessor data = StartMission1(0);
 			ObjectBase player = data.objectList.GetObject(1);
 			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;	// mission 1 wave 1: unit 3 at layout (6,0)
 			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// unit 4 at layout (7,2): off the line of fire
@@ -64,10 +69,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EnemyTurnMovesItsUnitsToFreeCellsAndShootsThePlayer()
+		{
+			DataAccessor data = StartMission1(0);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(4f, sniper.GetGridPosition().z);							// the AI stepped into the player's row
+			Assert.True(player.battleData.hp < player.battleData.maxHp);			// and fired along it toward -x
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(true))
+				Assert.Same(o, GridManager.Instance.gridDataMap[(int)o.GetGridPosition().x, (int)o.GetGridPosition().z].obj);	// one unit a cell
+		}
+
+		[Fact]
 		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
 		{
 			GameServer.Server server = Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 1000), null, null, null, null, null }, 1);	// the HP bonus outlasts the enemies' fire
 			Application.LoadLevel("GameMain");
 			bool cleared = false;
 			// each user turn the unit steps into the row of a living enemy and fires along it; the enemies move by their AI

@@ -1350,17 +1350,17 @@ namespace Battle
 		    int surroundingCount = 0;
 
 		    // 範囲マスの各マス毎にターゲットオブジェクトとの当たり判定を行う.
-		    for (int i = objectBase.gridPosY; i < objectBase.gridPosY + objectBase.sizeZ && i <= 8; i++)
+		    for (int i = objectBase.gridPosX; i < objectBase.gridPosX + objectBase.sizeX && i <= 8; i++)
 		    {
-			    for (int j = objectBase.gridPosX; j < objectBase.gridPosX + objectBase.sizeX && j <= 4; j++)
+			    for (int j = objectBase.gridPosY; j < objectBase.gridPosY + objectBase.sizeZ && j <= 4; j++)
 			    {
 				    // r and c are the target cell's offset from the attacking unit. For example, a
 				    // unit at row 1, column 2 and a target cell at row 5, column 2 give r = 4 and
 				    // c = 0.
-				    int r = i - unitObj.gridPosY;
-				    int c = j - unitObj.gridPosX;
+				    int r = i - unitObj.gridPosX;
+				    int c = j - unitObj.gridPosY;
 				    // 射程内かどうか判定
-				    bool check = weaponData.AtkRangeOffsetValueWithObject(r, c, unitObj.gridPosY, unitObj.gridPosX, ref surroundingCount);
+				    bool check = weaponData.AtkRangeOffsetValueWithObject(r, c, unitObj.gridPosX, unitObj.gridPosY, ref surroundingCount);
 				    // ヒットした
 				    if (check)
 				    {
@@ -1500,7 +1500,7 @@ namespace Battle
         /// 指定した位置に配置されている攻撃可能なオブジェクトを取得
         /// </summary>
         public List<ObjectBase> GetReceiveBattleObjectBaseListByInputGridPos(int gridPosY, int gridPosX, int rangeLevel) {
-            return _weaponDatas[_inRangeTargetRange][gridPosY].GetReceiveBattleObjectBaseListByInputGridPos(gridPosX, rangeLevel);
+            return _weaponDatas[_inRangeTargetRange][rangeLevel].GetReceiveBattleObjectBaseListByInputGridPos(gridPosX, gridPosY);
         }
         
         /// <summary>

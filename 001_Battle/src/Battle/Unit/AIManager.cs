@@ -194,6 +194,7 @@ namespace Battle.Unit
             {
                 yield return null;
             }
+            target.UpdateGridPosition();
             target.SetActiveSkill();
             TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.SetSkillRunUnit(target.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
             this.isRunningSkill = true;
