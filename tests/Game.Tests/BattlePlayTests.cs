@@ -71,7 +71,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnemyTurnMovesItsUnitsToFreeCellsAndShootsThePlayer()
 		{
-			DataAccessor data = StartMission1(0);
+			DataAccessor data = StartMission1(1000);	// the HP bonus outlasts the enemies' fire
 			ObjectBase player = data.objectList.GetObject(1);
 			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
 			Assert.True(InputPhase.RequestEndInput());
@@ -81,6 +81,25 @@ namespace Game.Tests
 			Assert.True(player.battleData.hp < player.battleData.maxHp);			// and fired along it toward -x
 			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(true))
 				Assert.Same(o, GridManager.Instance.gridDataMap[(int)o.GetGridPosition().x, (int)o.GetGridPosition().z].obj);	// one unit a cell
+		}
+
+		[Fact]
+		public void EnemySkillRunsWhenItsCountdownEndsAndHitsTheUnitInItsRange()
+		{
+			DataAccessor data = StartMission1(1000);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// unit 4, skill 2: countdown 1
+			SkillRunScene.SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance;
+			Assert.Equal(1, sniper.SkillTurn());
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => scene.IsSkillPlayed(), 6000));	// counted down to 0 at the enemy's turn start
+
+			Assert.Equal(4f, sniper.GetGridPosition().z);						// its skill AI took a cell that reaches the player
+			Assert.Equal(new[] { player }, scene.lastTargets);
+			Assert.Equal(player.battleData.maxHp - sniper.battleData.attack, player.battleData.hp);	// skill attack 100 %
+			Assert.Equal(3, sniper.SkillTurn());								// the countdown starts again
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.False(scene.IsSkillSceneRun());
 		}
 
 		[Fact]
