@@ -103,6 +103,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ClearingAWaveBringsTheNextWaveIn()
+		{
+			DataAccessor data = StartMission1(0);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			GridManager.Instance.gridDataMap[8, 3].obj.ReceiveDamage(1000);	// the sniper is down already
+			enemy.battleData.hp = 1;
+			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(1, 0, 1)));	// into the last enemy's row
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(2, data.WaveNumber);
+			Assert.True(enemy == null);												// the last wave's units are gone
+			Assert.Equal(new[] { 4, 3, 3 }, System.Array.ConvertAll(new[] { GridManager.Instance.gridDataMap[7, 1].obj, GridManager.Instance.gridDataMap[6, 3].obj, GridManager.Instance.gridDataMap[8, 3].obj }, o => o.unitId));	// wave 2 layout
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 1].obj);			// the platoon holds its cell
+			Assert.Equal(1, data.turnCount);
+		}
+
+		[Fact]
 		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
 		{
 			GameServer.Server server = Device();
