@@ -120,6 +120,47 @@ namespace Game.Tests
 			Assert.Equal(1, data.turnCount);
 		}
 
+		const string ContinueDialog = "2DUI/dlgPanel/Win_ContinueDialog_Set02";
+
+		/// <summary>Mission 1 (result id 7) until the enemies have shot the lone unit down and the continue dialog asks.</summary>
+		static GameServer.Server LoseMission1()
+		{
+			GameServer.Server server = Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
+			InitBattleDataInfo.SetResultId(7);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => GameObject.Find(ContinueDialog) != null, 6000));
+			Assert.True(ConfirmContinuePhase.IsWaitingAnswer());
+			return server;
+		}
+
+		[Fact]
+		public void LosingOffersAContinueThatCostsDiamondsAndStandsTheUnitsUp()
+		{
+			GameServer.Server server = LoseMission1();
+			int diamonds = (int)server.State.Data["user"]["diamond"];
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));	// main/battle/continue, then the user's turn
+
+			ObjectBase player = DataAccessor.Instance.objectList.GetObject(1);
+			Assert.Equal(player.battleData.maxHp, player.battleData.hp);
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 4].obj);
+			Assert.Equal(diamonds - GameServer.Api.ContinueDiamond, (int)server.State.Data["user"]["diamond"]);
+			Assert.Null(GameObject.Find(ContinueDialog));
+		}
+
+		[Fact]
+		public void RefusingTheContinueEndsInFailureAndReportsIt()
+		{
+			GameServer.Server server = LoseMission1();
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_No"));
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));		// main/battle/feild, then the battle ends
+			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
+			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
+		}
+
 		[Fact]
 		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
 		{
