@@ -30,15 +30,20 @@ namespace Game.Tests
 			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
 		}
 
+		/// <summary>Mission 1 with unit 1 (level 10, the HP bonus given), up to the user's first input.</summary>
+		static DataAccessor StartMission1(int hpBonus)
+		{
+			Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, hpBonus), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			return DataAccessor.Instance;
+		}
+
 		[Fact]
 		public void PlayerUnitMovesAndShootsAnEnemyInRangeUntilItDies()
 		{
-			Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
-			Application.LoadLevel("GameMain");
-			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
-
-			DataAccessor data = DataAccessor.Instance;
+			DataAccessor data = StartMission1(0);
 			ObjectBase player = data.objectList.GetObject(1);
 			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;	// mission 1 wave 1: unit 3 at layout (6,0)
 			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// unit 4 at layout (7,2): off the line of fire
@@ -64,10 +69,103 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
+		public void EnemyTurnMovesItsUnitsToFreeCellsAndShootsThePlayer()
+		{
+			DataAccessor data = StartMission1(1000);	// the HP bonus outlasts the enemies' fire
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(4f, sniper.GetGridPosition().z);							// the AI stepped into the player's row
+			Assert.True(player.battleData.hp < player.battleData.maxHp);			// and fired along it toward -x
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(true))
+				Assert.Same(o, GridManager.Instance.gridDataMap[(int)o.GetGridPosition().x, (int)o.GetGridPosition().z].obj);	// one unit a cell
+		}
+
+		[Fact]
+		public void EnemySkillRunsWhenItsCountdownEndsAndHitsTheUnitInItsRange()
+		{
+			DataAccessor data = StartMission1(1000);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// unit 4, skill 2: countdown 1
+			SkillRunScene.SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance;
+			Assert.Equal(1, sniper.SkillTurn());
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => scene.IsSkillPlayed(), 6000));	// counted down to 0 at the enemy's turn start
+
+			Assert.Equal(4f, sniper.GetGridPosition().z);						// its skill AI took a cell that reaches the player
+			Assert.Equal(new[] { player }, scene.lastTargets);
+			Assert.Equal(player.battleData.maxHp - sniper.battleData.attack, player.battleData.hp);	// skill attack 100 %
+			Assert.Equal(3, sniper.SkillTurn());								// the countdown starts again
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.False(scene.IsSkillSceneRun());
+		}
+
+		[Fact]
+		public void ClearingAWaveBringsTheNextWaveIn()
+		{
+			DataAccessor data = StartMission1(0);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			GridManager.Instance.gridDataMap[8, 3].obj.ReceiveDamage(1000);	// the sniper is down already
+			enemy.battleData.hp = 1;
+			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(1, 0, 1)));	// into the last enemy's row
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(2, data.WaveNumber);
+			Assert.True(enemy == null);												// the last wave's units are gone
+			Assert.Equal(new[] { 4, 3, 3 }, System.Array.ConvertAll(new[] { GridManager.Instance.gridDataMap[7, 1].obj, GridManager.Instance.gridDataMap[6, 3].obj, GridManager.Instance.gridDataMap[8, 3].obj }, o => o.unitId));	// wave 2 layout
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 1].obj);			// the platoon holds its cell
+			Assert.Equal(1, data.turnCount);
+		}
+
+		const string ContinueDialog = "2DUI/dlgPanel/Win_ContinueDialog_Set02";
+
+		/// <summary>Mission 1 (result id 7) until the enemies have shot the lone unit down and the continue dialog asks.</summary>
+		static GameServer.Server LoseMission1()
 		{
 			GameServer.Server server = Device();
 			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
+			InitBattleDataInfo.SetResultId(7);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => GameObject.Find(ContinueDialog) != null, 6000));
+			Assert.True(ConfirmContinuePhase.IsWaitingAnswer());
+			return server;
+		}
+
+		[Fact]
+		public void LosingOffersAContinueThatCostsDiamondsAndStandsTheUnitsUp()
+		{
+			GameServer.Server server = LoseMission1();
+			int diamonds = (int)server.State.Data["user"]["diamond"];
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));	// main/battle/continue, then the user's turn
+
+			ObjectBase player = DataAccessor.Instance.objectList.GetObject(1);
+			Assert.Equal(player.battleData.maxHp, player.battleData.hp);
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 4].obj);
+			Assert.Equal(diamonds - GameServer.Api.ContinueDiamond, (int)server.State.Data["user"]["diamond"]);
+			Assert.Null(GameObject.Find(ContinueDialog));
+		}
+
+		[Fact]
+		public void RefusingTheContinueEndsInFailureAndReportsIt()
+		{
+			GameServer.Server server = LoseMission1();
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_No"));
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));		// main/battle/feild, then the battle ends
+			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
+			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
+		}
+
+		[Fact]
+		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
+		{
+			GameServer.Server server = Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 1000), null, null, null, null, null }, 1);	// the HP bonus outlasts the enemies' fire
 			Application.LoadLevel("GameMain");
 			bool cleared = false;
 			// each user turn the unit steps into the row of a living enemy and fires along it; the enemies move by their AI
