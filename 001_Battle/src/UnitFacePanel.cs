@@ -21,6 +21,15 @@ public class UnitFacePanel : MonoBehaviour
 
 	void Start() { UIMgr.BattleUIManager.Instance.SetFaceObject(this, panelNo); }
 
+	/// <summary>Takes the unit of its slot (the platoon's main slots in order) once the battle has made it.</summary>
+	void Update()
+	{
+		Battle.SystemInfomation info = Battle.SystemInfomation.Instance;
+		if (UnitId != 0 || info == null || !info.initialized) return;
+		Battle.ObjectBase unit = info.unitDataManager.GetActiveUnit(panelNo).target;
+		if (unit != null) { UnitId = unit.uniqueId; Sort = unit.playerId; }
+	}
+
 	public void setCurrentScale(bool animate) { isCurrent = true; }
 	public void ClearCurrentScale(bool animate) { isCurrent = false; }
 	public void SetDead() { IsDead = true; isCurrent = false; }

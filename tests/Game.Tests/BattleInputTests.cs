@@ -84,5 +84,56 @@ namespace Game.Tests
 			Assert.Equal(-1, ui.GetShowingUnitInfoUniqueId());
 			Assert.Equal(UserInputMgr.Mode.UNIT_MODEL, UserInputMgr.Instance.mode);
 		}
+
+		[Fact]
+		public void TheFacePanelsGaugesWaveAndTurnResultFollowTheBattle()
+		{
+			DataAccessor data = Battle();
+			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
+			var gauges = (System.Collections.Generic.List<UIUnitInfo>)typeof(UIMgr.BattleUIManager).GetField("_hpUnitList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui);
+			ObjectBase player = data.objectList.GetObject(1), enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			UnitFacePanel face = ui.GetFacePanel(0);
+			Assert.Equal(1, face.UnitId);													// slot 0's unit
+			Assert.Equal("1/2", GameObject.Find("2DUI/IngameUI_Set02/Wave").GetComponent<UILabel>().text);
+			Assert.Equal(3, gauges.Count);													// the unit and wave 1's two enemies
+			Touch(player.GetGridPosition(), true);
+			Assert.True(face.isCurrent);
+			Touch(new Vector3(1, 0, 1), true);
+			Touch(new Vector3(1, 0, 1), false);
+			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
+			Assert.Equal(enemy.battleData.hp, gauges.Find(g => g.UniqueId == enemy.uniqueId).Hp);
+			int damage = ui.GetTotalDamageToTurnResult();
+			Assert.True(Engine.RunUntil(() => GameObject.Find("2DUI/IngameUI_Set02/TurnResult_Damage/Font/N1") != null, 100));
+			Engine.RunFrames(1);
+			Assert.Equal("TurnResult_Num_" + damage % 10, GameObject.Find("2DUI/IngameUI_Set02/TurnResult_Damage/Font/N1").GetComponent<UISprite>().spriteName);
+
+			player.ReceiveDamage(player.battleData.hp);									// a hit that ends it (AttackPhase)
+			Assert.True(face.IsDead);
+			Assert.DoesNotContain(gauges, g => g.UniqueId == player.uniqueId);
+		}
+
+		[Fact]
+		public void TheCameraZoomsOnADeathAndOnASkill()
+		{
+			DataAccessor data = Battle();
+			Transform rig = GameObject.Find("GameCameraRoot").transform;
+			Camera cam = GameObject.Find("GameCamera").GetComponent<Camera>();
+			Vector3 home = rig.localPosition;
+			ObjectBase player = data.objectList.GetObject(1), enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			enemy.battleData.hp = 1;
+			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(1, 0, 1)));
+			Assert.True(Engine.RunUntil(() => enemy.isDead, 6000));
+			Assert.True(Engine.RunUntil(() => rig.localPosition == new Vector3(7, 8, -3.6f), 30));	// BattleAdjustmentParam 24-28 at (7,1)
+			Assert.Equal(30f, cam.fieldOfView);											// UnitCategory 1
+			Assert.True(Engine.RunUntil(() => rig.localPosition == home && cam.fieldOfView == 60f, 30));
+
+			// a skill, started as the AI starts one (AIManager.RunSkillAction)
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			data.unitUniqueIdAsSkillRun = player.uniqueId;
+			TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.SetSkillRunUnit(player.CreateATKOBJDATA(), SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE);
+			PhaseStarter.StartPhase(Infomation.PhaseID.SKILL, data, Infomation.PhaseID.NONE);
+			Assert.True(Engine.RunUntil(() => rig.localPosition == new Vector3(1, 7, -3), 30));	// BattleAdjustmentParam 14-20 at (1,1)
+			Assert.True(Engine.RunUntil(() => rig.localPosition == home, 600));
+		}
 	}
 }

@@ -64,6 +64,7 @@ namespace Battle
 			{
 				cameraRoot.AddComponent<GameCameraMgr.MainCameraManager>();
 			}
+			if (cameraRoot != null) cameraRoot.GetComponent<GameCameraMgr.MainCameraManager>().Initialize();	// zooms allowed
 		}
 
 		/// <summary>The mission table, then the common, stage and unit bundles of everything that will stand on the field.</summary>

@@ -11,7 +11,12 @@ namespace Battle
 		protected override IEnumerator Run(DataAccessor data)
 		{
 			SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunSceneManager>.Instance;
+			GameCameraMgr.MainCameraManager cam = GameCameraMgr.MainCameraManager.Instance;	// zooms on the skill's user while it plays
+			ObjectBase user = data.objectList.GetObject(data.unitUniqueIdAsSkillRun);
+			if (cam != null && user != null) cam.SetupSkillZoomCamera(user.tileIndexX, user.tileIndexZ);
+			while (cam != null && cam.IsMovingCamera()) yield return null;
 			yield return StartCoroutine(scene.PlaySkill(data));
+			if (cam != null) cam.ResetSkillZoomCamera();
 			StartNextPhase(Infomation.PhaseID.SKILL_END_CONFIRM_STATE, data);
 			Finished();
 		}

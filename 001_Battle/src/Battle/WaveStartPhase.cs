@@ -15,6 +15,7 @@ namespace Battle
 			data.turnCount = 0;
 			data.trapManager.CreateMines(data.WaveNumber);
 			data.currentTeamID = Infomation.TeamID.USER;
+			if (UIMgr.BattleUIManager.Instance != null) { UIMgr.BattleUIManager.Instance.SetWaveInfoMaxWave(data.waveMax); UIMgr.BattleUIManager.Instance.SetWaveInfoNowWave(data.WaveNumber); }
 			yield return null;
 			StartNextPhase<TurnStartPhase>(data);
 			Finished();
