@@ -243,5 +243,45 @@ namespace Game.Tests
 			}
 			finally { server.Stop(); }
 		}
+
+		// An attack is a battle on the opponent's defence map (its unit stands where it was placed). Its end sends main/pvp/end:
+		// a win adds the opponent's win trophies, a given-up attack is a loss and takes its loss trophies; the attack is logged
+		// with its replay, and the result screen shows the win or loss text, counts up both sides' trophies and greys the loser.
+		[Fact]
+		public void AttackPlaysTheOpponentsMapAndItsEndShowsOnTheResultScreen()
+		{
+			foreach (bool win in new[] { true, false })
+			{
+				var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
+				try
+				{
+					Click(OpenOpponent(), "RankMatch_Set/Btn_Challenge");
+					Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+					Assert.Equal(Battle.Mode.PVP, BattleDataInfo.InitBattleDataInfo.battleMode);
+					Assert.Equal(2, GridInput.GridManager.Instance.gridDataMap[6, 3].obj.data.huid);
+					if (win) Battle.PhaseStarter.MissionClear();
+					else Battle.PhaseStarter.MissionFailed();		// what the give-up dialog's yes runs
+					GameObject screen = null;
+					Assert.True(Engine.RunUntil(() => (screen = Engine.FindPath("2DUI/PvPResult_Set01")) != null && screen.transform.Find("Font_TouchScreen").gameObject.activeSelf, 3000));
+					JsonData pvp = server.State.Data["pvp"], log = pvp["logs"][1];
+					Assert.Equal(win ? 1230 : 1180, (int)pvp["user_info"]["trophy"]);
+					Assert.Equal(win ? 1 : 2, (int)log["battle_flg"]);
+					Assert.True(log["replay_data"].ContainsKey("RECORD"));
+					Assert.Equal("1200", LeftNumber(screen, "PlayerInfo_L/Num_Record01_Set02"));
+					Assert.Equal("1250", LeftNumber(screen, "PlayerInfo_R/Num_Record01_Set02"));
+					Assert.Equal(win ? 1f : 0f, screen.transform.Find("Font_Win").GetComponent<UISprite>().alpha);
+					Assert.Equal(win ? 0f : 1f, screen.transform.Find("Font_Lose").GetComponent<UISprite>().alpha);
+					Assert.Equal(win ? 0.5f : 1f, screen.transform.Find("Chara_R").GetComponent<UISprite>().color.r);	// the loser greys
+					Assert.Equal(win ? 1f : 0.5f, screen.transform.Find("Chara_L").GetComponent<UISprite>().color.r);
+				}
+				finally { server.Stop(); }
+			}
+		}
+
+		// A number shown left-aligned: the first child holds the highest digit.
+		static string LeftNumber(GameObject root, string path)
+		{
+			return string.Concat(root.transform.Find(path).Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.GetComponent<UISprite>().spriteName.Last()));
+		}
 	}
 }

@@ -12,6 +12,7 @@ namespace Battle
 		protected override IEnumerator Run(DataAccessor data)
 		{
 			data.result = Infomation.WAVE_RESULT.PLAYER_WIN;
+			if (PvP.BattleSide.IsPvP) { yield return StartCoroutine(PvP.BattleSide.End(true)); Finished(); yield break; }
 			bool reported = false;
 			NetworkManager.instance.RegisterClient(new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
 			NetworkManager.instance.StartRequest();

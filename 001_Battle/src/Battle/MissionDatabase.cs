@@ -68,6 +68,7 @@ namespace Battle
 				_waveObjects.Add(objects.ToArray());
 				_waveMines.Add(mines.ToArray());
 			}
+			PvP.BattleSide.AddMapUnits(_waveObjects, uid);
 			rdj = false;
 		}
 

@@ -10,6 +10,7 @@ namespace Battle
 		protected override IEnumerator Run(DataAccessor data)
 		{
 			data.result = Infomation.WAVE_RESULT.PLAYER_LOSE;
+			if (PvP.BattleSide.IsPvP) { yield return StartCoroutine(PvP.BattleSide.End(false)); Finished(); yield break; }
 			bool reported = false;
 			NetworkManager.instance.RegisterClient(new NHandleMainBattleFailedSingle(() => reported = true, () => reported = true, () => reported = true));
 			NetworkManager.instance.StartRequest();

@@ -24,8 +24,7 @@ namespace PvP
 			this.HideDialogFade();
 			TBeffect.DestroyAllEffect();
 			yield return null;
-			BattleDataInfo.InitBattleDataInfo.battleMode = nextBattleType;
-			Common.Menu.CommonMoveScene.MoveScene("GameMain");
+			BattleSide.Setup(this._dm, nextBattleType);
 		}
 	}
 }

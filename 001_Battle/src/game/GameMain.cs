@@ -22,15 +22,15 @@ namespace game
 			return id != Infomation.PhaseID.NONE && id != Infomation.PhaseID.START_MISSION && id != Infomation.PhaseID.START_WAVE;
 		}
 
-		/// <summary>Stops the battle, lets go of its shared state and leaves the scene (once).</summary>
-		public void GameEndProcess()
+		/// <summary>Stops the battle, lets go of its shared state and leaves the scene (once; for scene, null: the caller has moved on).</summary>
+		public void GameEndProcess(string scene = END_SCENE)
 		{
 			if (_ended) return;
 			_ended = true;
 			Time.timeScale = 1.0f;
 			if (MissionDatabase.Instance != null) MissionDatabase.Instance.IsBattleActive = false;
 			DataAccessor.ReleaseInstance();
-			Common.Menu.CommonMoveScene.MoveScene(END_SCENE);
+			if (scene != null) Common.Menu.CommonMoveScene.MoveScene(scene);
 		}
 	}
 }

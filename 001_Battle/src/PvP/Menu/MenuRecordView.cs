@@ -93,8 +93,7 @@ namespace PvP.Menu
 			bool attacker = log.attackerClassType == BattleLogType.RANKING_ATTACK;
 			dm.OpponentMapData = replay.replayData;
 			dm.ReplayData = new DataManager.ReplayInfo { IsAttacker = attacker, isPlayerDeath = attacker != log.isWin };
-			BattleDataInfo.InitBattleDataInfo.battleMode = Battle.Mode.PVP_REPLAY;
-			Common.Menu.CommonMoveScene.MoveScene("GameMain");
+			BattleSide.Setup(dm, Battle.Mode.PVP_REPLAY);
 		}
 
 		protected override void OnClickReturn()

@@ -201,8 +201,7 @@ namespace PvP.Menu
 			}
 			dm.OpponentMapData = result.json;
 			dm.ReplayData = null;
-			BattleDataInfo.InitBattleDataInfo.battleMode = Battle.Mode.PVP;
-			Common.Menu.CommonMoveScene.MoveScene("GameMain");
+			BattleSide.Setup(dm, Battle.Mode.PVP);
 		}
 
 		public void ShowHeaderView() { SetHeader(true); }

@@ -1,0 +1,82 @@
+// Missing own part: the PvP side of a battle in "GameMain" (Battle.Mode PVP / PVP_TEST_PLAY / PVP_REPLAY). The battle is set
+// up on the defender's map (PvP.BattleDataManager on the PvP data object), the map's units join the mission's waves, and the
+// end is reported: an attack sends main/pvp/end (win flag, replay from Recorder) and shows "PvPResult"; a test play goes
+// back to the map editor, a replay to the record screen.
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+using Battle;
+using BattleDataInfo;
+
+namespace PvP
+{
+	public static class BattleSide
+	{
+		public static bool IsPvP
+		{
+			get { Mode m = InitBattleDataInfo.battleMode; return m == Mode.PVP || m == Mode.PVP_TEST_PLAY || m == Mode.PVP_REPLAY; }
+		}
+
+		static BattleDataManager Current
+		{
+			get { DataManager dm = DataManager.ConfirmObject(); return dm != null ? dm.GetComponent<BattleDataManager>() : null; }
+		}
+
+		// The player's platoon on the mission of the defender map (a replay's map is inside its replay data).
+		public static void Setup(DataManager dm, Mode mode)
+		{
+			BattleDataManager bdm = Current ?? BattleDataManager.CreateComponent(dm.gameObject, dm);
+			if (mode == Mode.PVP_REPLAY) bdm.SetupReplayData(dm.OpponentMapData, true);
+			else bdm.SetupOpponentMapData(dm.OpponentMapData);
+			InitBattleDataInfo.InitializeAsSingleBattleUseUnitComposeManagerAndUnitDataInfo(bdm.GetMapMissionId());
+			InitBattleDataInfo.battleMode = mode;
+			Common.Menu.CommonMoveScene.MoveScene("GameMain");
+		}
+
+		// MissionDatabase: the defender map's units stand in their waves, numbered on from the mission's objects.
+		public static void AddMapUnits(List<ObjectBase.DATA[]> waves, int uid)
+		{
+			BattleDataManager bdm = Current;
+			if (!IsPvP || bdm == null) return;
+			JsonData units = Common.JsonParser.GetJsonData(bdm.GetOpponentMapData(), JSON_DATA.SYSTEM_KEY.UNIT_DATA_ARRAY);
+			for (int i = 0; units != null && i < units.Count; i++)
+			{
+				int wave = Common.JsonParser.GetIntFromJsonData(units[i], JSON_DATA.UNIT_KEY.WAVE_NO, 0);
+				if (wave < 1 || wave > waves.Count) continue;
+				ObjectBase.DATA d = JSON_DATA.ConvertJsonData(units[i]);
+				d.uid = uid++;
+				d.aiType = MissionDatabase.ENEMY_AI_TYPE;
+				var list = new List<ObjectBase.DATA>(waves[wave - 1]) { d };
+				waves[wave - 1] = list.ToArray();
+			}
+		}
+
+		// The mission clear / failed phases in PvP: report, then leave the battle for the PvP scene that follows it.
+		public static IEnumerator End(bool win)
+		{
+			DataManager dm = DataManager.GetObject();
+			string scene = null;
+			switch (InitBattleDataInfo.battleMode)
+			{
+			case Mode.PVP:
+				Recorder.GetObject().RegisterCommandData(Recorder.GameCommand.Id.FINISHED);		// a record ends with FINISHED
+				JsonData replay = Current.ExportReplayData(Recorder.GetObject().ExportRecordData());
+				NHBattleEnd.ResultData result = null;
+				yield return dm.StartCoroutine(NHBattleEnd.StartRequest(dm, win, new List<int>(), replay, r => result = r, null));
+				if (result == null || !result.result) { Menu.SceneManager.StartScene(PvPMenuType.EVENT_INFO_VIEW); break; }
+				dm.IsWin = win;
+				dm.SetupBattleResultData(result.battleResult);
+				scene = "PvPResult";
+				break;
+			case Mode.PVP_TEST_PLAY:
+				MapEditScene.StartScene(MapEdit.Mode.EDIT, dm.GetMenuType(), win);
+				break;
+			case Mode.PVP_REPLAY:
+				Menu.SceneManager.StartScene(PvPMenuType.RECORD_VIEW);
+				break;
+			}
+			GameObject.Find("GameMain").GetComponent<game.GameMain>().GameEndProcess(scene);
+		}
+	}
+}
