@@ -67,9 +67,10 @@ namespace Game.Tests
 		}
 
 		// My page's unit button loads the unit menu scene, which opens on its top.
-		static GameServer.Server OpenMenuTop()
+		static GameServer.Server OpenMenuTop(System.Action<GameServer.Server> state = null)
 		{
 			GameServer.Server server = TestDevice.Server(Port);
+			state?.Invoke(server);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			global::Start.StartScenes.Boot("Mypage");
@@ -81,6 +82,23 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/SquadMenu_Set01") != null && !NetworkManager.instance.IsRunning(), 600));
 			Engine.RunFrames(60);
 			return server;
+		}
+
+		const string IconGrid = "2DUI/UnitIconList_Set01/Scroll View/Grid/";
+
+		static void Click(string path)
+		{
+			Assert.NotNull(Engine.FindPath(path));
+			Engine.Click(Engine.FindPath(path));
+			Engine.RunFrames(10);
+		}
+
+		// A menu item of the top; up when its screen is there and its icons are listed.
+		static void OpenItem(int item, System.Func<bool> open)
+		{
+			Click("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set0" + item + "/Btn_SquadMenu_00" + item);
+			Assert.True(Engine.RunUntil(() => open() && Engine.FindPath(IconGrid + "Icon_1") != null && !NetworkManager.instance.IsRunning(), 600));
+			Engine.RunFrames(60);
 		}
 
 		static string Grid()
@@ -238,19 +256,22 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Unit 2 (level 3) taken out of its platoon: the sale screen sells it with unit 3 (level 1), funds 100 per level summed.
 		[Fact]
 		public void SoldUnitsLeaveAndTheirFundsAreAdded()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s => s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0);
 			try
 			{
-				RQM_RENLANO_main_unit_sale req = new RQM_RENLANO_main_unit_sale();
-				req.sale.addSaleUniqueUnitId(2);
-				req.sale.addSaleUniqueUnitId(3);
-				Assert.True(Request("main/unit/sale", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
+				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null);
+				Click(IconGrid + "Icon_2");
+				Click(IconGrid + "Icon_3");
+				Click("2DUI/UnitTransfer_Set01/Btn_Transfer");
+				Click("2DUI/dlgPanel/UnitTransferDlg/Btn_Dialog_Yes");
+				Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning() && Engine.FindPath(IconGrid + "Icon_2") == null, 600));
 				Assert.Equal(50000 + 100 * 3 + 100 * 1, UserInfo.Instance.GetMoney());
+				Assert.Equal(50000 + 100 * 3 + 100 * 1, (int)server.State.Data["user"]["money"]);
 				Assert.Equal(1, UnitDataInfo.GetUnitDataTotal());
-				Assert.Equal(0, (int)server.State.Data["decks"][0]["unique_unit_id_list"][1]);
 			}
 			finally { server.Stop(); }
 		}
