@@ -121,6 +121,7 @@ namespace Game.Tests
 			Vector3 home = rig.localPosition;
 			ObjectBase player = data.objectList.GetObject(1), enemy = GridManager.Instance.gridDataMap[7, 1].obj;
 			enemy.battleData.hp = 1;
+			player.battleData.hp = 100000;										// outlives the enemy turn
 			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(1, 0, 1)));
 			Assert.True(Engine.RunUntil(() => enemy.isDead, 6000));
 			Assert.True(Engine.RunUntil(() => rig.localPosition == new Vector3(7, 8, -3.6f), 30));	// BattleAdjustmentParam 24-28 at (7,1)
