@@ -11,10 +11,12 @@ namespace Game.Tests
 	{
 		const int Port = 18181;
 
+		static GameServer.Server server;
+
 		// A device booted as the game boots (resident root: tables, bundles, network) against the game server stand-in.
 		static GameServer.Server Device()
 		{
-			GameServer.Server server = TestDevice.Server(Port);
+			server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			NetworkManager.instance = null;
@@ -30,11 +32,12 @@ namespace Game.Tests
 			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
 		}
 
-		/// <summary>Mission 1 with unit 1 (level 10, the HP bonus given), up to the user's first input.</summary>
+		/// <summary>Mission 1 (result id 7) with unit 1 (level 10, the HP bonus given), up to the user's first input.</summary>
 		static DataAccessor StartMission1(int hpBonus)
 		{
 			Device();
 			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, hpBonus), null, null, null, null, null }, 1);
+			InitBattleDataInfo.SetResultId(7);
 			Application.LoadLevel("GameMain");
 			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
 			return DataAccessor.Instance;
@@ -122,24 +125,19 @@ namespace Game.Tests
 
 		const string ContinueDialog = "2DUI/dlgPanel/Win_ContinueDialog_Set02";
 
-		/// <summary>Mission 1 (result id 7) until the enemies have shot the lone unit down and the continue dialog asks.</summary>
-		static GameServer.Server LoseMission1()
+		/// <summary>Mission 1 until the enemies have shot the lone unit down and the continue dialog asks.</summary>
+		static void LoseMission1()
 		{
-			GameServer.Server server = Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 0), null, null, null, null, null }, 1);
-			InitBattleDataInfo.SetResultId(7);
-			Application.LoadLevel("GameMain");
-			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			StartMission1(0);
 			Assert.True(InputPhase.RequestEndInput());
 			Assert.True(Engine.RunUntil(() => GameObject.Find(ContinueDialog) != null, 6000));
 			Assert.True(ConfirmContinuePhase.IsWaitingAnswer());
-			return server;
 		}
 
 		[Fact]
 		public void LosingOffersAContinueThatCostsDiamondsAndStandsTheUnitsUp()
 		{
-			GameServer.Server server = LoseMission1();
+			LoseMission1();
 			int diamonds = (int)server.State.Data["user"]["diamond"];
 			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
 			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));	// main/battle/continue, then the user's turn
@@ -154,17 +152,51 @@ namespace Game.Tests
 		[Fact]
 		public void RefusingTheContinueEndsInFailureAndReportsIt()
 		{
-			GameServer.Server server = LoseMission1();
+			LoseMission1();
 			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_No"));
 			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));		// main/battle/feild, then the battle ends
 			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
 			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
 		}
 
+		/// <summary>The debug build's scene object whose inspector buttons are the battle's debug switches.</summary>
+		static DebugFlagInScene.MissionDebugFlagInScene DebugSwitches()
+		{
+			return new GameObject("MissionDebugFlagInScene").AddComponent<DebugFlagInScene.MissionDebugFlagInScene>();
+		}
+
+		[Fact]
+		public void DebugSwitchesJumpToAWaveAndForceTheClear()
+		{
+			DataAccessor data = StartMission1(0);
+			ObjectBase player = data.objectList.GetObject(1);
+			DebugFlagInScene.MissionDebugFlagInScene debug = DebugSwitches();
+			debug.JumpWave(2);
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(2, data.WaveNumber);
+			Assert.True(data.appearBoss);												// the last wave
+			Assert.Equal(3, data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true).Length);	// wave 2's units only
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 4].obj);
+
+			debug.MissionClear();
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));	// main/battle/clear_single, then the battle ends
+			Assert.Equal(7, (int)server.State.Data["battle"]["cleared"][0]);
+		}
+
+		[Fact]
+		public void DebugSwitchForcesAFailure()
+		{
+			StartMission1(0);
+			DebugSwitches().MissionFailed();
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));	// main/battle/feild, then the battle ends
+			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
+		}
+
 		[Fact]
 		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
 		{
-			GameServer.Server server = Device();
+			Device();
 			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 1000), null, null, null, null, null }, 1);	// the HP bonus outlasts the enemies' fire
 			Application.LoadLevel("GameMain");
 			bool cleared = false;

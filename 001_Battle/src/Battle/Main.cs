@@ -51,6 +51,7 @@ namespace Battle
 
 			data.objectList = CreateGameObject<ObjectList>("ObjectList", gameObject);
 			data.aiManager = CreateGameObject<Unit.AIManager>("AIManager", gameObject);
+			CreateGameObject<unit.UnitManager>("UnitManager", gameObject);
 			if (GameObject.Find("SkillRunSceneManager") == null) new GameObject("SkillRunSceneManager").AddComponent<SkillRunScene.SkillRunSceneManager>();
 			data.uiRoot = GameObject.Find("2DUI");
 			GridManager.CreateInstance(gameObject, Infomation.GRID_LAYOUT_WIDTH, Infomation.GRID_LAYOUT_HEIGHT);
