@@ -159,6 +159,17 @@ namespace Game.Tests
 			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
 		}
 
+		[Fact]
+		public void AContinueWithoutDiamondsIsRefusedAndEndsInFailure()
+		{
+			LoseMission1();
+			server.State.Data["user"]["diamond"] = 0;
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));
+			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
+			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
+		}
+
 		/// <summary>The debug build's scene object whose inspector buttons are the battle's debug switches.</summary>
 		static DebugFlagInScene.MissionDebugFlagInScene DebugSwitches()
 		{
