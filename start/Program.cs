@@ -3,6 +3,7 @@
 // Options: --server <url> (game server stand-in, default http://127.0.0.1:18080), --run <folder> (device folders, default run/),
 //          --scene <name> (first scene after boot, default Title).
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -26,7 +27,7 @@ namespace Start
             string repo = Path.GetDirectoryName(Engine.DataPath);
             StartScenes.Setup(repo, Path.GetFullPath(run ?? Path.Combine(repo, "run")), server);
             StartScenes.Boot(scene);
-            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, key KEYCODE, dump, quit");
+            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, press/release PATH, touch X Y [up], key KEYCODE, dump, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -43,6 +44,13 @@ namespace Start
                     case "click":
                         var g = Engine.FindPath(arg);
                         if (g == null) screen.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); screen.WriteLine("clicked " + arg); }
+                        break;
+                    case "touch":   // touch X Y [up]: a finger on (or lifted from) screen pixel X,Y, one frame
+                        var t = arg.Split(' ');
+                        Engine.SetTouch(new Vector2(float.Parse(t[0], CultureInfo.InvariantCulture), float.Parse(t[1], CultureInfo.InvariantCulture)), t.Length < 3 || t[2] != "up"); Engine.Frame(); screen.WriteLine("touch " + arg); break;
+                    case "press": case "release":   // a button held down / let go (NGUI OnPress)
+                        var b = Engine.FindPath(arg);
+                        if (b == null) screen.WriteLine("no object " + arg); else { b.SendMessage("OnPress", w[0] == "press", SendMessageOptions.DontRequireReceiver); Engine.Frame(); screen.WriteLine((w[0] == "press" ? "pressed " : "released ") + arg); }
                         break;
                     case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frame(); screen.WriteLine("pressed " + arg); break;
                     case "dump": screen.Write(Engine.Dump()); break;

@@ -36,7 +36,8 @@ namespace Game.Tests
 			Touch(player.GetGridPosition(), false);
 			UserInputMgr input = UserInputMgr.Instance;
 			Assert.Equal(1, input.selectedUnitId);										// a tap selects and stays
-			Assert.NotNull(GameObject.FindWithTag("StageGrid"));							// the grid shows
+			Material grid = GameObject.FindWithTag("StageGrid").GetComponentInChildren<Renderer>().sharedMaterial;
+			Assert.Equal(new Color(0.2f, 0.6f, 1f), grid.GetColor("_Color"));				// the grid in its touch colour (MissionStageBGType 1)
 			Assert.Contains(input.rangeGrids, m => m.grid.x == 1 && m.grid.y == 1);		// 3 cells up from (1,4)
 			Assert.DoesNotContain(input.rangeGrids, m => m.grid.x == 5);
 
@@ -45,6 +46,7 @@ namespace Game.Tests
 			Touch(new Vector3(1, 0, 1), true);
 			Touch(new Vector3(1, 0, 1), false);
 			Assert.Equal(0, input.selectedUnitId);
+			Assert.Equal(Color.white, grid.GetColor("_Color"));
 			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
 			Assert.Equal(new Vector3(1, 0, 1), player.GetGridPosition());
 			Assert.True(enemy.battleData.hp < enemy.battleData.maxHp);					// in the line of fire

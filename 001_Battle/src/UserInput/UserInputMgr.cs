@@ -8,7 +8,7 @@ namespace UserInput
 	/// <summary>
 	/// The battle's touch input (on the battle scene): whether the user may act, the locks that
 	/// dialogs, skills and turn changes put on it, the buttons' states, the HUD mode and auto play.
-	/// A touch on a user unit selects it and shows its range (the grid, the cells it can reach); a drag
+	/// A touch on a user unit selects it and shows its range (the grid in its touch colour, the cells it can reach); a drag
 	/// released on another cell moves it there through Battle.InputPhase; a long press opens the unit
 	/// info dialog, the next touch closes it. Touches hit the ground (stagePlane) through the game camera.
 	/// </summary>
@@ -41,7 +41,7 @@ namespace UserInput
 			selectedUnitId = 0;
 			rangeGrids = new ObjectBase.MoveGridData[0];
 			if (UIMgr.BattleUIManager.Instance != null && UIMgr.BattleUIManager.Instance.GetFacePanel(0) != null) UIMgr.BattleUIManager.Instance.SelectNoUnit();
-			if (StageBGManager.Instance != null && StageBGManager.Instance.isInitialized) StageBGManager.Instance.GridDisplayOFF();
+			if (StageBGManager.Instance != null && StageBGManager.Instance.isInitialized) StageBGManager.Instance.GridTouchOFF();
 		}
 
 		/// <summary>The cell under a screen position (the camera ray on the ground); false off the grid.</summary>
@@ -70,7 +70,6 @@ namespace UserInput
 				dragGrid = unit.GetGridPosition();
 				rangeGrids = unit.CheckGridMap();
 				ui.SelectUnit(unit.uniqueId, unit.playerId);
-				StageBGManager.Instance.GridDisplayON();
 				StageBGManager.Instance.GridTouchON();
 			}
 			else if (selectedUnitId != 0 && TBinput.GetMovePosition(0, ref pos) && TouchGrid(pos, out grid))
