@@ -3,7 +3,7 @@ using Battle;
 
 /// <summary>
 /// The unit info dialog of the battle (a long press on a unit): it shows one living unit's name,
-/// HP and attack; a second request while it is open is refused. DisAppearDlg closes it.
+/// HP and attack; a second request while it is open is refused. DisAppearDlg closes (hides) it.
 /// </summary>
 public class UnitInfoDlg : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class UnitInfoDlg : MonoBehaviour
 		if (unit == null || !unit.isAlive) return false;
 		_uniqueId = uniqueId;
 		_showing = true;
+		gameObject.SetActive(true);
 		SetLabel("Name", unit.unitId > 0 ? g_db.UnitParam.get_SpriteName_Large(unit.unitId) : string.Empty);
 		SetLabel("HP", unit.battleData.hp + "/" + unit.battleData.maxHp);
 		SetLabel("Attack", unit.currentAttack.ToString());
@@ -49,6 +50,7 @@ public class UnitInfoDlg : MonoBehaviour
 	{
 		_showing = false;
 		_uniqueId = -1;
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>The unit shown, -1 when closed.</summary>

@@ -84,6 +84,7 @@ namespace Game.Tests
 			Touch(new Vector3(4, 0, 2), true);
 			Touch(new Vector3(4, 0, 2), false);
 			Assert.Equal(-1, ui.GetShowingUnitInfoUniqueId());
+			Assert.Null(GameObject.Find("2DUI/dlgPanel/Win_UnitInfo"));
 			Assert.Equal(UserInputMgr.Mode.UNIT_MODEL, UserInputMgr.Instance.mode);
 		}
 
