@@ -229,11 +229,11 @@ public static class UIToolCommon
 		}
 	}
 
-	// True while the in-game UI kept under "UIResident" is alive.
+	// True while the in-game UI set (IngameUI_Set02) is kept under "UIResident".
 	public static bool IsCacheInGameUISet()
 	{
 		GameObject resident = GameObject.Find("UIResident");
-		return resident != null && resident.transform.childCount > 0;
+		return resident != null && resident.transform.Find("IngameUI_Set02") != null;
 	}
 
 	#endregion

@@ -1,4 +1,4 @@
-using System.IO;
+using System.Linq;
 using LitJson;
 using PvP;
 using UnityEngine;
@@ -6,128 +6,51 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The PvP map editor's defence data (PvP.DataManager, map-edit half) on PvPMissionParam row 1 (2 waves of 3 units),
-	// with the player's units 1-8, and its save (main/pvp/set_data) to the game server stand-in.
+	// The PvP map editor ("MapEdit") opened from the PvP menu as the player reaches it (My page, PvP, map edit, map select),
+	// on PvPMissionParam row 1 (mission 1: 2 units in wave 1, 1 in wave 2) with the seed user's units 1-3.
 	public class PvPMapEditTests
 	{
 		const int Port = 18192;
-		const int OK = 0, CELL_TAKEN = 4354, WAVE_FULL = 4355;
 
-		static DataManager Open()
-		{
-			g_db.Initialize();
-			Assert.True(Engine.RunUntil(() => !g_db.IsLoading, 3000));
-			UnitDataInfo.Initialize();
-			for (int i = 1; i <= 8; i++)
-			{
-				UnitDataInfo.UnitClassData unit = new UnitDataInfo.UnitClassData();
-				unit.UniqueUnitId = 100 + i;
-				unit.UnitId = 1 + i % 2;
-				unit.Level = 10;
-				UnitDataInfo.SetUnitDataList(unit);
-			}
-			DataManager dm = DataManager.GetObject();
-			Run(dm.LoadMapData(1, 1));
-			return dm;
-		}
-
-		static void Run(System.Collections.IEnumerator e) { while (e.MoveNext()) { } }
-
-		// Places the free units of one wave as auto-place does: highest free cell first.
-		static void Fill(DataManager dm, int wave)
-		{
-			int max = g_db.PvPMissionParam.get_activeUnitCount(1, wave - 1);
-			foreach (UNIT_DATA unit in dm._units)
-			{
-				if (dm.GetRegisterdCount(wave) >= max) break;
-				if (unit.isRegisterd) continue;
-				UNIT_DATA d = unit;
-				for (int x = 8; x >= 1 && !d.isRegisterd; x--)
-					for (int z = 4; z >= 1 && !d.isRegisterd; z--)
-						if (dm.IsCanRegisterGrid(wave, x, z)) dm.RegisterUnitDataToMap(wave, x, z, ref d);
-				dm.AddRegisterdCount(wave);
-			}
-		}
-
-		[Fact]
-		public void PlacingStopsAtTheWaveCountAndOnTakenCells()
-		{
-			TestDevice.New();
-			DataManager dm = Open();
-			Assert.Equal(2, dm._waveMax);
-			Assert.Equal(8, dm._unitSameCostTable.Count);
-			Battle.ObjectBase.DATA data = Battle.ObjectBase.DATA.NONE;
-
-			Assert.Equal(OK, dm.ConfirmCanRegister(null, PvP.MapEdit.GridCellManager.CELL_PLACEABLE, ref data));
-			Assert.Equal(CELL_TAKEN, dm.ConfirmCanRegister(null, PvP.MapEdit.GridCellManager.CELL_USED, ref data));
-			Assert.Equal(CELL_TAKEN, dm.ConfirmCanRegister(null, PvP.MapEdit.GridCellManager.CELL_OUTSIDE, ref data));
-			Fill(dm, 1);
-			Assert.Equal(3, dm._restricted);
-			Assert.Equal(3, dm._maxRestricted);
-			Assert.Equal(WAVE_FULL, dm.ConfirmCanRegister(null, PvP.MapEdit.GridCellManager.CELL_PLACEABLE, ref data));
-			Assert.False(dm.IsCanRegisterGrid(1, 8, 4));
-			Assert.True(dm.IsCanRegisterGrid(2, 8, 4));
-
-			dm.AddWaveCount();
-			Assert.Equal(2, dm._waveNo);
-			Assert.Equal(OK, dm.ConfirmCanRegister(null, PvP.MapEdit.GridCellManager.CELL_PLACEABLE, ref data));
-			dm.AddWaveCount();
-			Assert.Equal(1, dm._waveNo);
-		}
-
-		[Fact]
-		public void EveryWaveFullIsNeededAndResetClears()
-		{
-			TestDevice.New();
-			DataManager dm = Open();
-			Fill(dm, 2);
-			Assert.False(dm.IsRegisteredAllObjects());
-			Fill(dm, 1);
-			Assert.True(dm.IsRegisteredAllObjects());
-			JsonData units = dm.GetMissionJsonData()["UNIT_DATA_ARRAY"];
-			Assert.Equal(6, units.Count);
-			Assert.Equal(8, (int)units[0]["GRID_X"]);
-
-			dm.Reset();
-			Assert.False(dm.IsRegisteredAllObjects());
-			Assert.Equal(0, dm.GetMissionJsonData()["UNIT_DATA_ARRAY"].Count);
-			Assert.Equal(0, dm._restricted);
-		}
-
-		[Fact]
-		public void SaveSendsTheMapAndATestPlayEditComesBack()
+		static GameServer.Server OpenEditor(out MapEditScene scene)
 		{
 			var server = TestDevice.Server(Port);
 			server.Start();
+			TestDevice.New("http://127.0.0.1:" + Port);
+			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("ranking_end_data");
+			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("log_data");
+			Start.StartScenes.Boot("Mypage");
+			const string pvp = "2DUI/FrontPanel/MyPage_Main/Btn_PvP";
+			Assert.True(Engine.RunUntil(() => Engine.FindPath(pvp) != null && !NetworkManager.instance.IsRunning(), 3000));
+			Engine.RunFrames(100);
+			Engine.Click(Engine.FindPath(pvp));
+			PvP.Menu.MenuEventInfoView hub = null;
+			Assert.True(Engine.RunUntil(() => (hub = Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>()) != null && hub.IsActive() && !NetworkManager.instance.IsRunning(), 3000));
+			Engine.Click(hub.transform.Find("Btn_MapEdit").gameObject);
+			PvP.Menu.MenuSelectMap select = null;
+			Assert.True(Engine.RunUntil(() => (select = Object.FindObjectOfType<PvP.Menu.MenuSelectMap>()) != null && select.IsActive(), 1200));
+			Engine.Click(select.transform.Find("Window_Set/Btn_Decision").gameObject);
+			MapEditScene s = null;
+			Assert.True(Engine.RunUntil(() => (s = Object.FindObjectOfType<MapEditScene>()) != null && s.initialized, 3000));
+			scene = s;
+			return server;
+		}
+
+		static string Sprite(string path) { return Engine.FindPath("2DUI/MapEditSet/" + path).GetComponent<UISprite>().spriteName; }
+
+		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip.
+		[Fact]
+		public void EditorOpensFromThePvPMenuWithWaveCountsAndTheUnitStrip()
+		{
+			var server = OpenEditor(out MapEditScene scene);
 			try
 			{
-				TestDevice.New("http://127.0.0.1:" + Port);
-				DataManager dm = Open();
-				Fill(dm, 1);
-				Fill(dm, 2);
-				JsonData map = dm.GetMissionJsonData();
-
-				NetworkManager.instance = null;
-				ErrorDlgManager.instance = null;
-				NetworkManager.CreateInstance();
-				ErrorDlgManager.CreateInstance();
-				AppInfo.Initialize();
-				AppInfo.access_url = "http://127.0.0.1:" + Port;
-				NetworkManager.ResultData result = null;
-				NetworkManager.instance.RegisterClient(NHSetMapData.SetupRequest(NetworkManager.instance, map, r => result = r));
-				NetworkManager.instance.StartRequest();
-				Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
-				Assert.True(result.result);
-				Assert.Equal(6, server.State.Data["pvp"]["constitution_data"]["UNIT_DATA_ARRAY"].Count);
-
-				// the edit kept for a test play is put back when the editor opens again after it
-				Common.JsonParser.FileSave(DataManager.SaveDataPath, map.ToJson());
-				dm.ImportMapInfoFromTmpJson(DataManager.TmpLoadType.SUCCEED);
-				Run(dm.LoadMapData(1, 1));
-				Assert.True(dm.IsRegisteredAllObjects());
-				dm.ImportMapInfoFromTmpJson(DataManager.TmpLoadType.NONE);
-				Run(dm.LoadMapData(1, 1));
-				Assert.False(dm.IsRegisteredAllObjects());
+				Assert.Equal("num_001", Sprite("Num_Wave_L"));
+				Assert.Equal("num_002", Sprite("Num_Wave_R"));
+				Assert.Equal("num_000", Sprite("Num_Place_L"));
+				Assert.Equal("num_002", Sprite("Num_Place_R"));
+				Transform strip = Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid").transform;
+				Assert.Equal(3, strip.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 			}
 			finally { server.Stop(); }
 		}

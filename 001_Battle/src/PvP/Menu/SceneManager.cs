@@ -2,6 +2,7 @@
 // reports once, switches the menu screens, owns the dialog host, the back key and the attack count (recovery, buy-back).
 using System;
 using System.Collections;
+using System.Linq;
 using AttractInput;
 using UnityEngine;
 
@@ -108,6 +109,9 @@ namespace PvP.Menu
 				// the defence map of the chosen mission (PvPMissionParam row = the class MenuSelectMap lists) is edited in the map editor
 				dm.SetupEditMission(dm.EventInfo.classId, battleMissionId);
 				dm.RegisterMenuType(PvPMenuType.EVENT_INFO_VIEW);
+				// the player's units as the editor's icon strip shows them: their face atlases
+				foreach (int label in UnitDataInfo.GetUnitDataListKeys().Select(k => g_db.UnitParam.get_faceAtlasLabel(UnitDataInfo.GetUnitData(k).UnitId)).Distinct())
+					if (label > 0) yield return StartCoroutine(LoadAtlas(label));
 				MapEditScene.StartScene(MapEdit.Mode.EDIT);
 				yield break;
 			}
