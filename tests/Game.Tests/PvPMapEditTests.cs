@@ -38,6 +38,38 @@ namespace Game.Tests
 
 		static string Sprite(string path) { return Engine.FindPath("2DUI/MapEditSet/" + path).GetComponent<UISprite>().spriteName; }
 
+		// A finger on the object, as the editor reads it: a ray from the UI camera (layer GUI) through its place.
+		static void Tap(GameObject target)
+		{
+			Camera camera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI"));
+			Vector3 at = camera.WorldToScreenPoint(target.transform.position);
+			Engine.SetTouch(new Vector2(at.x, at.y), true);
+			Engine.RunFrames(3);
+			Engine.SetTouch(new Vector2(at.x, at.y), false);
+			Engine.RunFrames(3);
+		}
+
+		// Opens the editor's menu and taps its button, then the confirmation's yes (right) or no.
+		static void Menu(string button, bool yes = true)
+		{
+			Tap(Engine.FindPath("2DUI/dlgPanel/Btn_Menu"));
+			GameObject menu = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog03");
+			Assert.True(Engine.RunUntil(() => menu.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
+			Tap(menu.transform.Find(button).gameObject);
+			PvP.MapEdit.DialogCommonDouble confirm = null;
+			Assert.True(Engine.RunUntil(() => (confirm = Object.FindObjectsOfType<PvP.MapEdit.DialogCommonDouble>().FirstOrDefault(d => d.IsOpened())) != null, 600));
+			Tap(confirm.transform.Find(yes ? "Btn_Dialog_R" : "Btn_Dialog_L").gameObject);
+		}
+
+		// Waits for the editor's one-button message, checks its text and taps it away.
+		static void Message(int messageId)
+		{
+			PvP.MapEdit.DialogCommonSingle message = null;
+			Assert.True(Engine.RunUntil(() => (message = Object.FindObjectsOfType<PvP.MapEdit.DialogCommonSingle>().FirstOrDefault(d => d.IsOpened())) != null, 600));
+			Assert.Equal(g_db.UIMessageTable.get_message(messageId), message.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+			Tap(message.transform.Find("Btn_Dialog_C").gameObject);
+		}
+
 		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip.
 		[Fact]
 		public void EditorOpensFromThePvPMenuWithWaveCountsAndTheUnitStrip()
@@ -51,6 +83,50 @@ namespace Game.Tests
 				Assert.Equal("num_002", Sprite("Num_Place_R"));
 				Transform strip = Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid").transform;
 				Assert.Equal(3, strip.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+			}
+			finally { server.Stop(); }
+		}
+
+		// Auto-place fills each wave up to its count (2 and 1) from the strip; reset clears them all again.
+		[Fact]
+		public void AutoPlaceFillsEachWaveToItsCountAndResetClears()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				DataManager dm = DataManager.GetObject();
+				Menu("Btn_AutoPlace");
+				Assert.True(Engine.RunUntil(() => dm.IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				Assert.Equal(2, dm.GetRegisterdCount(1));
+				Assert.Equal(1, dm.GetRegisterdCount(2));
+				Assert.True(Engine.RunUntil(() => Sprite("Num_Place_L") == "num_002", 600));
+				Menu("Btn_Reset");
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 0 && dm.GetRegisterdCount(2) == 0 && !scene.IsLoaded, 600));
+				Assert.False(dm.IsRegisteredAllObjects());
+			}
+			finally { server.Stop(); }
+		}
+
+		// Finishing with pieces missing shows its message and sends nothing; with every wave full the map goes to the server
+		// (main/pvp/set_data), a message confirms it and the PvP menu opens again.
+		[Fact]
+		public void FinishNeedsEveryPieceThenSendsTheMapAndReturnsToTheMenu()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				Menu("Btn_Finish");
+				Message(439);
+				Assert.Equal(0, server.State.Data["pvp"]["constitution_data"]["UNIT_DATA_ARRAY"].Count);
+				Assert.True(Engine.RunUntil(() => !scene.IsLoaded, 600));
+				Menu("Btn_AutoPlace");
+				Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				Menu("Btn_Finish");
+				Message(440);
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>() != null && Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>().IsActive(), 3000));
+				JsonData map = server.State.Data["pvp"]["constitution_data"];
+				Assert.Equal(1, (int)map["MISSION_ID"]);
+				Assert.Equal(3, map["UNIT_DATA_ARRAY"].Count);
 			}
 			finally { server.Stop(); }
 		}
