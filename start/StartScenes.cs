@@ -24,7 +24,8 @@ namespace Start
                 ["GameMain"] = new[] {
                     ("GameMain", "game.GameMain", new (string, object)[0]),
                     ("BattleMain", "BattleMain", new (string, object)[0]),
-                    ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]) },
+                    ("GameCameraRoot", "GameCameraMgr.MainCameraManager", new (string, object)[0]),
+                    ("UnitManager", "unit.UnitManager", new (string, object)[0]) },   // per-unit operations of the phases (arrows, attack marks)
                 ["PVP"] = new[] { ("PvPSceneManager", "PvP.Menu.SceneManager", new (string, object)[0]) },   // PvP menu (My page Btn_PvP); opens on SceneManager.StartScene's menu
                 ["MapEdit"] = new[] { ("MapEditScene", "PvP.MapEditScene", new (string, object)[0]) },   // PvP defence map editor (MapEditScene.StartScene); cameras in its UiRoot
                 ["PvPResult"] = new[] { ("PvPResultMain", "PvP.Menu.PvPResultMain", new (string, object)[0]) },   // PvP battle result

@@ -19,11 +19,11 @@ namespace Game.Tests
 		const string Grid = "2DUI/StageSelectViewContainer/StageScroll View/Grid";
 		const string Slot = "2DUI/MatchingMemberSlot_Set01/BB_Btn_MatchingMemberUnit_00";
 
-		static GameServer.Server server;
-		static CoopServer coop;
-		static Client peer;
+		internal static GameServer.Server server;
+		internal static CoopServer coop;
+		internal static Client peer;
 
-		static void Boot()
+		internal static void Boot()
 		{
 			server = TestDevice.Server(Port);
 			server.Start();
@@ -32,6 +32,8 @@ namespace Game.Tests
 			Client.Release();
 			Client.EntryPort = coop.EntryPort;
 			peer = new Client();
+			InitBattleDataInfo.Reset();	// a fresh device: no battle data of an earlier test
+			InitBattleDataInfo.SetInitBattleType(BATTLE_TYPE_ENUM.NULL);
 			// The tutorials of the stage select and of the matching top have been seen.
 			UserInfo.tutorial_state = 1;
 			UserInfo.UnlockTutorialFlg = 8;
@@ -42,7 +44,7 @@ namespace Game.Tests
 				&& Engine.FindPath("2DUI/FrontPanel/MainMenu_Window/Btn_Shop") is GameObject shop && shop.GetComponent<UIButton>().isEnabled, 3000));
 		}
 
-		static void Stop()
+		internal static void Stop()
 		{
 			Client.Release();
 			coop.Stop();
@@ -51,13 +53,13 @@ namespace Game.Tests
 
 		static bool Ready() { return !NetworkManager.instance.IsRunning() && !AttractUserInput.Singleton.IsInput; }
 
-		// Frames with the peer's links pumped too.
-		static bool Run(Func<bool> until, int frames = 600)
+		// Frames with the peer's links pumped too (a millisecond each: the links answer in real time).
+		internal static bool Run(Func<bool> until, int frames = 600)
 		{
-			return Engine.RunUntil(() => { peer.Update(); return until(); }, frames);
+			return Engine.RunUntil(() => { peer.Update(); System.Threading.Thread.Sleep(1); return until(); }, frames);
 		}
 
-		static void Click(string path)
+		internal static void Click(string path)
 		{
 			GameObject g = Engine.FindPath(path);
 			Assert.NotNull(g);
@@ -67,7 +69,7 @@ namespace Game.Tests
 		}
 
 		// Multi, stage 1, the mission: the matching top is up.
-		static void OpenMatchingTop()
+		internal static void OpenMatchingTop()
 		{
 			Click("2DUI/Btn_Multi/Btn_Multi_001");
 			Click(Grid + "/Btn_Stage_1/Btn");
@@ -76,7 +78,7 @@ namespace Game.Tests
 			Run(() => false, 20);
 		}
 
-		static T Stage<T>() where T : MatchingBase
+		internal static T Stage<T>() where T : MatchingBase
 		{
 			T stage = null;
 			Assert.True(Run(() => (stage = UnityEngine.Object.FindObjectOfType<T>()) != null));
@@ -85,7 +87,7 @@ namespace Game.Tests
 		}
 
 		// A room by the game's own web API request (pre_create_room / pre_enter_room), for the peer.
-		static MatchingRoomNet Request(Func<MatchingRoomNet> make)
+		internal static MatchingRoomNet Request(Func<MatchingRoomNet> make)
 		{
 			MatchingRoomNet net = make();
 			NetworkManager.instance.StartRequest();
@@ -94,7 +96,7 @@ namespace Game.Tests
 			return net;
 		}
 
-		static void PeerJoins(long token, bool create)
+		internal static void PeerJoins(long token, bool create)
 		{
 			bool ok = false;
 			peer.onCreateRoomSucceed = () => ok = true;
@@ -126,28 +128,36 @@ namespace Game.Tests
 			Assert.Equal(Mission, peer.detailRoomInfo.mission_id);
 		}
 
+		// The game hosts a room, the peer joins by its password and gets ready; the host starts and the order stage is up
+		// for both. inRoom runs while both are in the room.
+		internal static Matching_HostSelectOrder HostRoomToOrder(Action inRoom)
+		{
+			OpenMatchingTop();
+			Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
+			Matching_HostPrepare_Mission room = Stage<Matching_HostPrepare_Mission>();
+			Assert.NotEqual(0, Matching_HostMatching.RoomPassword);
+
+			MatchingRoomNet net = Request(() => MatchingRoomNet.Enter(Mission, Matching_HostMatching.RoomPassword));
+			PeerJoins(net.roomToken, false);
+			peer.SendReadyStatus(true);
+			inRoom();
+			Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<MatchingUnitSlotCtrl>().GetUnitSlot(1).IsMemberReady()));
+
+			bool peerOrder = false;
+			peer.onRecivedStartSettingActionOrderResult = ok => peerOrder = ok;
+			room.OnClickStart();
+			Matching_HostSelectOrder order = Stage<Matching_HostSelectOrder>();
+			Assert.True(Run(() => peerOrder));
+			return order;
+		}
+
 		[Fact]
 		public void HostMakesRoomGuestJoinsByPasswordAndBothGoToTheCoopBattle()
 		{
 			Boot();
 			try
 			{
-				OpenMatchingTop();
-				Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
-				Matching_HostPrepare_Mission room = Stage<Matching_HostPrepare_Mission>();
-				Assert.NotEqual(0, Matching_HostMatching.RoomPassword);
-
-				MatchingRoomNet net = Request(() => MatchingRoomNet.Enter(Mission, Matching_HostMatching.RoomPassword));
-				PeerJoins(net.roomToken, false);
-				peer.SendReadyStatus(true);
-				AssertRoomOfTwo();
-				Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<MatchingUnitSlotCtrl>().GetUnitSlot(1).IsMemberReady()));
-
-				bool peerOrder = false;
-				peer.onRecivedStartSettingActionOrderResult = ok => peerOrder = ok;
-				room.OnClickStart();
-				Matching_HostSelectOrder order = Stage<Matching_HostSelectOrder>();
-				Assert.True(Run(() => peerOrder));
+				Matching_HostSelectOrder order = HostRoomToOrder(AssertRoomOfTwo);
 				order.OnSwapOrder(0, 1);
 				Run(() => false, 10);
 				order.OnClickStart();

@@ -465,7 +465,7 @@ namespace CoopBattle
                     return;
                 }
 
-                man.RecieveEchoCommand(dataStr, pid, dataAry, gidx);
+                man.RecieveEchoCommand(dataStr, time, dataAry, gidx);
             }
 
             /// <summary>

@@ -183,7 +183,6 @@ namespace RPCMAIN
 			}
 
             BattleDataInfo.InitBattleDataInfo.LoadInitCoOpDataRPCData(initinfo);
-            CoopBattleAccess.Initialize(initinfo);
         }
 		
 		public void Recv_EchoCmdC2SResult(ulong sID, int result)

@@ -18,10 +18,6 @@ namespace Battle.Multi
 		/// <summary>Life of the battle room on the server (seconds).</summary>
 		public const int ROOM_TIMER_SEC = 3600;
 
-		// Filled into every command: turn count and random draws so far (set by the battle phases).
-		public int turnCount;
-		public int randomCount;
-
 		private readonly Queue<RecieveData> _commands = new Queue<RecieveData>();
 		private readonly Dictionary<string, TimerSyncManage> _timers = new Dictionary<string, TimerSyncManage>();
 		private int _lastLogIndex = -1;
@@ -52,9 +48,9 @@ namespace Battle.Multi
 			JsonData json = new JsonData();
 			json["CMD"] = commandId;
 			json["spId"] = MyPlayerId;
-			json["tc"] = turnCount;
+			json["tc"] = DataAccessor.Instance != null ? DataAccessor.Instance.turnCount : 0;
 			json["ts"] = Common.UnixTime.NowServerOffetUnixTime();
-			json["rc"] = randomCount;
+			json["rc"] = SystemInfomation.Instance != null ? SystemInfomation.Instance.RandomNumberGenerator.GetCount() : 0;
 			return json;
 		}
 

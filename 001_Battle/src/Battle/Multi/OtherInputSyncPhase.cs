@@ -35,6 +35,7 @@ namespace Battle.Multi
 					continue;
 				}
 				if (data.senderPlayerId != playerId) continue;
+				SystemInfomation.Instance.RandomNumberGenerator.AddCount(data.randomCount);	// the sender's draws so far
 				RecieveMoveUnitData move = data as RecieveMoveUnitData;
 				if (move != null)
 				{

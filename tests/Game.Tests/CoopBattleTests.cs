@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Battle;
+using Battle.Multi;
+using BattleClient;
+using BattleDataInfo;
+using Matching;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.CoopMatchingTests;
+
+namespace Game.Tests
+{
+	// Co-op battle in "GameMain": the game is the host (player 0), the peer (player 1) speaks the protocol on the battle
+	// server stand-in. The peer's device has its own command engine (what it receives).
+	public class CoopBattleTests
+	{
+		static readonly FieldInfo CommandEngine = typeof(GameCommandManage).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
+		static GameCommandManage peerView;
+		static int peerSeed;
+		static readonly List<RecieveData> seen = new List<RecieveData>();
+
+		// The peer's links run with its own command engine in place of the game's.
+		static void PeerUpdate()
+		{
+			object game = CommandEngine.GetValue(null);
+			CommandEngine.SetValue(null, peerView);
+			peer.Update();
+			CommandEngine.SetValue(null, game);
+			for (RecieveData d; (d = peerView.PopCommand()) != null; )
+			{
+				seen.Add(d);
+				// the peer's device joins each sync step of the game
+				if (d is RecieveSyncData sync && sync.senderPlayerId == 0) PeerSends("{\"CMD\":32,\"spId\":1,\"st\":" + sync.currentState + "}");
+			}
+		}
+
+		static bool Play(Func<bool> until, int frames = 3000)
+		{
+			return Engine.RunUntil(() => { PeerUpdate(); Thread.Sleep(1); return until(); }, frames);
+		}
+
+		static void PeerSends(string json) { peer.SendCmdC2S(json, 0); }
+
+		// Host and peer in a room, the host starts. The game logs in to the battle server first; the peer's login starts the
+		// battle and the peer takes its battle data before the game does, so the game's own (player 0) is what it keeps.
+		static void StartBattle()
+		{
+			Boot();
+			peerView = new GameCommandManage();
+			seen.Clear();
+			Matching_HostSelectOrder order = HostRoomToOrder(() => { });
+			order.OnClickStart();
+			Assert.True(Engine.RunUntil(() => { Thread.Sleep(2); return Client.Instance.IsAliveBattleSocket(); }, 600));
+			Engine.RunUntil(() => { Thread.Sleep(2); return false; }, 20);
+			for (int i = 0; i < 500 && InitBattleDataInfo.GetMyInitBattlePlayerRegistId() == BATTLE_PLAYER_REGIST_ID_ENUM.NULL; i++) { PeerUpdate(); Thread.Sleep(5); }
+			Assert.Equal(1, (int)InitBattleDataInfo.GetMyInitBattlePlayerRegistId());
+			peerSeed = InitBattleDataInfo.GetInitRandamSeed();
+			Assert.True(Play(() => Start.StartScenes.Loaded.Contains("GameMain") && (int)InitBattleDataInfo.GetMyInitBattlePlayerRegistId() == 0));
+		}
+
+		[Fact]
+		public void PlayersMoveInTurnOrderAndBothSeeTheSameResult()
+		{
+			StartBattle();
+			try
+			{
+				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+				DataAccessor data = DataAccessor.Instance;
+				ObjectBase mine = data.objectList.GetObject(1), theirs = data.objectList.GetObject(2);
+				Assert.Equal(new[] { 1, 2 }, new[] { mine.playerId, theirs.playerId });
+				Assert.False(PlayerInputPhase.RequestMove(theirs.uniqueId, new Vector3(2, 0, 3)));	// not the game's unit
+				Assert.True(PlayerInputPhase.RequestMove(mine.uniqueId, new Vector3(3, 0, 4)));
+				// the peer's turn comes when the game's input has come back to it
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
+				Assert.Equal(new Vector3(3, 0, 4), mine.GetGridPosition());
+				// the peer's unit moves into the row of enemy 101 (its commands carry its draws so far: 2)
+				PeerSends("{\"CMD\":33,\"spId\":1,\"rc\":2,\"rId\":2,\"x\":2,\"z\":3}");
+				PeerSends("{\"CMD\":35,\"spId\":1,\"rc\":2,\"peType\":1,\"ut\":[]}");
+				// both have acted: the user team attacks, then the enemy's turn
+				Assert.True(Play(() => data.currentTeamID == Infomation.TeamID.CPU));
+				Assert.Equal(new Vector3(2, 0, 3), theirs.GetGridPosition());
+				ObjectBase enemy = data.objectList.GetObject(101);
+				Assert.Equal(100 - 3 * AttackPhase.CalculateDamage(theirs, theirs.weapons[0], enemy), enemy.battleData.hp);
+				Assert.Equal(100, data.objectList.GetObject(100).battleData.hp);
+
+				// the peer saw the game's input as the game applied it, in log order, with the game's draw count; both
+				// draw from the seed the server gave both, and the game caught up with the peer's draws
+				RecieveData[] cmds = seen.FindAll(d => !(d is RecieveSyncData)).ToArray();
+				RecieveMoveUnitData move = Assert.IsType<RecieveMoveUnitData>(cmds[0]);
+				Assert.Equal(new[] { 0, 1, 3, 4, 0 }, new[] { move.senderPlayerId, move.registerId, move.gridX, move.gridY, move.randomCount });
+				Assert.IsType<RecievePhaseEndData>(cmds[1]);
+				Assert.Equal(new[] { 1, 2 }, new[] { cmds[2].senderPlayerId, ((RecieveMoveUnitData)cmds[2]).registerId });
+				Assert.True(cmds[0].logIndex < cmds[1].logIndex && cmds[1].logIndex < cmds[2].logIndex);
+				Assert.Equal(peerSeed, InitBattleDataInfo.GetInitRandamSeed());
+				Assert.Equal(2, SystemInfomation.Instance.RandomNumberGenerator.GetCount());
+			}
+			finally { Stop(); }
+		}
+	}
+}
