@@ -99,5 +99,26 @@ namespace Game.Tests
 			}
 			finally { Stop(); }
 		}
+
+		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
+		// the next player's turn starts.
+		[Fact]
+		public void AnIdlePlayerIsPassedByTheTurnTimerAfterItsWarning()
+		{
+			StartBattle();
+			try
+			{
+				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+				DataAccessor data = DataAccessor.Instance;
+				UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
+				Assert.True(Engine.RunUntil(() => { PeerUpdate(); return ui.MultiPlayTimer_IsExist(); }, 4000));	// no waits on the links: game time only
+				Assert.True(PlayerInputPhase.IsWaitingUserInput());
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
+				Assert.Equal(new Vector3(1, 0, 4), data.objectList.GetObject(1).GetGridPosition());
+				RecieveData pass = seen.Find(d => !(d is RecieveSyncData));
+				Assert.Equal(0, Assert.IsType<RecievePhaseEndData>(pass).senderPlayerId);
+			}
+			finally { Stop(); }
+		}
 	}
 }
