@@ -12,7 +12,7 @@ namespace GameServer
 		// Rules shared with the client's unit menu: a material gives 100 exp per level, a build-up costs
 		// 100 per base level per material, a sold unit brings 100 per level.
 		public const int ExpPerMaterialLevel = 100, BuildupCostPerLevel = 100, SalePerLevel = 100;
-		public const int MedalFirst = 10, MedalCount = 11;
+		public const int MedalFirst = 10, MedalCount = 12;   // the medal screen shows twelve (UnitLayoutShowMedals)
 
 		static JsonData UnitGetUnitList(string path, Dictionary<string, string> f, ServerState st) { return UnitReply(st, true, false, false); }
 		static JsonData UnitGetDeckData(string path, Dictionary<string, string> f, ServerState st) { return UnitReply(st, false, true, false); }

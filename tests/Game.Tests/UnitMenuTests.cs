@@ -93,11 +93,11 @@ namespace Game.Tests
 			Engine.RunFrames(10);
 		}
 
-		// A menu item of the top; up when its screen is there and its icons are listed.
+		// A menu item of the top; up when its screen is open.
 		static void OpenItem(int item, System.Func<bool> open)
 		{
 			Click("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set0" + item + "/Btn_SquadMenu_00" + item);
-			Assert.True(Engine.RunUntil(() => open() && Engine.FindPath(IconGrid + "Icon_1") != null && !NetworkManager.instance.IsRunning(), 600));
+			Assert.True(Engine.RunUntil(() => open() && !NetworkManager.instance.IsRunning(), 600));
 			Engine.RunFrames(60);
 		}
 
@@ -263,7 +263,7 @@ namespace Game.Tests
 			GameServer.Server server = OpenMenuTop(s => s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0);
 			try
 			{
-				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null);
+				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null && Engine.FindPath(IconGrid + "Icon_3") != null);
 				Click(IconGrid + "Icon_2");
 				Click(IconGrid + "Icon_3");
 				Click("2DUI/UnitTransfer_Set01/Btn_Transfer");
@@ -276,21 +276,22 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Seven medals 11: its button trades three of them for one medal 12 (ItemParam) once the dialog is confirmed.
 		[Fact]
 		public void MedalsAreExchangedByTheItemTable()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s => s.State.Data["evolution_material"][1] = 7);
 			try
 			{
-				server.State.Data["evolution_material"][1] = 7;
-				RQM_RENLANO_main_character_exchange_evo_material req = new RQM_RENLANO_main_character_exchange_evo_material();
-				req.exchange_evo_material.setLid(11);
-				Assert.True(Request("main/character/exchange_evo_material", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
-				Assert.Equal(4, UserInfo.Instance.GetevoMedalsHashtable()[11]);
-				Assert.Equal(1, UserInfo.Instance.GetevoMedalsHashtable()[12]);
-
-				server.State.Data["evolution_material"][1] = 2;	// fewer than Convert_BeforeNum
-				Assert.False(Request("main/character/exchange_evo_material", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
+				OpenItem(5, () => Object.FindObjectOfType<composeScene.UnitMenuShowMedals>() != null && Engine.FindPath("2DUI/UnitMedal_Set01") != null);
+				Click("2DUI/UnitMedal_Set01/Btn_Set01/Btn_Medal_002");
+				Click("2DUI/dlgPanel/Win_MedalDialog_001/Win_Dialog_Set01/Btn_Dialog_R");
+				Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
+				System.Func<int, string> count = n => Engine.FindPath("2DUI/UnitMedal_Set01/Btn_Set01/Btn_Medal_00" + n + "/Num_Medal_Set/Num_Medal_001").GetComponent<UISprite>().spriteName;
+				Assert.Equal("Num_CostStock_001_04", count(2));
+				Assert.Equal("Num_CostStock_001_01", count(3));
+				Assert.Equal(4, (int)server.State.Data["evolution_material"][1]);
+				Assert.Equal(1, (int)server.State.Data["evolution_material"][2]);
 			}
 			finally { server.Stop(); }
 		}

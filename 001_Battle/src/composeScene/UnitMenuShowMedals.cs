@@ -91,6 +91,7 @@ namespace composeScene
 			}
 			
 			// 持ってる数取得
+			UserInfo.Instance.RequestEvoMaterial();
 			NetworkManager.instance.StartRequest();
 			
 			// The stock list is filled only after the request ends; reading the hashtable sooner
