@@ -8,9 +8,10 @@ namespace UserInput
 	/// <summary>
 	/// The battle's touch input (on the battle scene): whether the user may act, the locks that
 	/// dialogs, skills and turn changes put on it, the buttons' states, the HUD mode and auto play.
-	/// A touch on a user unit selects it and shows its range (the grid in its touch colour, the cells it can reach); a drag
-	/// released on another cell moves it there through Battle.InputPhase; a long press opens the unit
-	/// info dialog, the next touch closes it. Touches hit the ground (stagePlane) through the game camera.
+	/// A touch on a user unit selects it and shows its range (the grid in its touch colour, the cells
+	/// it can reach); a drag released on another cell moves it there through Battle.InputPhase; a long
+	/// press opens the unit info dialog, the next touch closes it. Touches hit the ground (stagePlane)
+	/// through the game camera.
 	/// </summary>
 	public class UserInputMgr : TBsingletonMonoBehaviour<UserInputMgr>
 	{
