@@ -30,6 +30,7 @@ namespace Game.Tests
 			if (Directory.Exists(run)) Directory.Delete(run, true);
 			// A new program run: the scene-change subscribers of the last test's objects are gone with them.
 			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			Battle.DataAccessor.ReleaseInstance();	// nor the last test's battle
 			Start.StartScenes.Setup(Repo, run, server);
 			UnityEngine.Engine.LogWriter = null;
 			return run;
