@@ -202,31 +202,44 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Funds 150, unit 2 out of its platoon and a level-5 unit 4 (unit id 3): base unit 3 (level 1) takes unit 4 (500 exp) for
+		// 100 funds; then unit 2 as material costs 100 per base level, more than the 50 left: the button is refused.
 		[Fact]
 		public void BuildupLevelsFromMaterialsAndIsRefusedWithoutMoney()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s =>
+			{
+				s.State.Data["user"]["money"] = 150;
+				s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0;
+				JsonData unit = JsonMapper.ToObject(s.State.Data["units"][2].ToJson());
+				unit["id"] = 4;
+				unit["level"] = 5;
+				s.State.Data["units"].Add(unit);
+			});
 			try
 			{
-				RQM_RENLANO_main_unit_buildup req = new RQM_RENLANO_main_unit_buildup();
-				req.buildup.setBaseUniqueUnitId(3);
-				req.buildup.addMaterialUniqueUnitId(1);
-				Assert.True(Request("main/unit/buildup", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
-
-				// A material of level 5 gives 500 exp to a level-1 unit of unit id 3.
+				const string panel = "2DUI/BuildUp_Set01/";
+				OpenItem(2, () => Object.FindObjectOfType<composeScene.UnitMenuBuildup>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
+				Click(IconGrid + "Icon_3");
+				Click(IconGrid + "Icon_4");
+				Click(panel + "Btn_BuildUp");
+				Click("2DUI/dlgPanel/Win_BuildUpConfirm_001/Btn_Yes");
+				composeScene.UnitDialogBuildupResult result = Object.FindObjectOfType<composeScene.UnitDialogBuildupResult>();
+				Assert.True(Engine.RunUntil(() => result.IsOpened(), 600));
 				int level = 1, exp = 500;
 				while (exp >= UnitDataCalculation.CalcExpGrowthParam(3, level + 1)) { exp -= UnitDataCalculation.CalcExpGrowthParam(3, ++level); }
 				Assert.True(level > 1);
 				Assert.Equal(level, UnitDataInfo.GetDataLevel(3));
 				Assert.Equal(exp, UnitDataInfo.GetDataExp(3));
-				Assert.Null(UnitDataInfo.GetUnitData(1));
-				Assert.Equal(50000 - 100 * 1 * 1, UserInfo.Instance.GetMoney());
+				Assert.Null(UnitDataInfo.GetUnitData(4));
+				Assert.Equal(50, UserInfo.Instance.GetMoney());
+				Click("2DUI/dlgPanel/Win_BuildUpResult_001/Btn_Close");
+				Assert.True(Engine.RunUntil(() => result.IsClosed(), 60));
 
-				server.State.Data["user"]["money"] = 10;
-				req = new RQM_RENLANO_main_unit_buildup();
-				req.buildup.setBaseUniqueUnitId(3);
-				req.buildup.addMaterialUniqueUnitId(2);
-				Assert.False(Request("main/unit/buildup", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
+				Click(IconGrid + "Icon_2");
+				Assert.Equal("資金不足", Engine.FindPath(panel + "Btn_BuildUp/Label_BtnTxt").GetComponent<UILabel>().text);
+				Click(panel + "Btn_BuildUp");
+				Assert.False(Engine.FindPath("2DUI/dlgPanel/Win_BuildUpConfirm_001").activeInHierarchy);
 				Assert.NotNull(UnitDataInfo.GetUnitData(2));
 			}
 			finally { server.Stop(); }

@@ -175,6 +175,12 @@ namespace composeScene
                 if ( ErrorDlgManager.instance.IsRegisteredError() )    { yield break; }
             }
 
+            // The owned units' face atlases (UnitParam faceAtlasLabel), loaded by one loader per bundle type.
+            foreach ( int key in UnitDataInfo.GetUnitDataListKeys() )  { RegisterLoadUIResource( g_db.UnitParam.get_faceAtlasLabel( UnitDataInfo.GetDataUnitId( key ) ) ); }
+            foreach ( BundleTypeLoader loader in _bundleLoader )        { loader.StartLoadBundle(); }
+            foreach ( BundleTypeLoader loader in _bundleLoader )        { yield return StartCoroutine( loader.SetupObject() ); }
+            _bundleLoader.Clear();
+
             // An unmatched phase leaves the name empty, so the AddComponent by name below receives
             // an empty string.
             string phazeName = string.Empty;
