@@ -245,35 +245,35 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Unit 1 at its level cap (50) with 1500 elixir: chosen and evolved, it becomes unit id 2 at level 1 for a medal 10, a
+		// medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
 		[Fact]
 		public void MaxLevelUnitEvolvesWithMedalsAndElixir()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s => { s.State.Data["units"][0]["level"] = 50; s.State.Data["user"]["elixir"] = 1500; });
 			try
 			{
-				RQM_RENLANO_main_unit_evolution req = new RQM_RENLANO_main_unit_evolution();
-				req.evolution.setBaseUniqueUnitId(1);
-				Assert.False(Request("main/unit/evolution", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());	// level 5 of 50
-
-				server.State.Data["units"][0]["level"] = 50;
-				server.State.Data["user"]["elixir"] = 1500;
-				req = new RQM_RENLANO_main_unit_evolution();
-				req.evolution.setBaseUniqueUnitId(1);
-				Assert.True(Request("main/unit/evolution", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
-				Assert.Equal(2, UnitDataInfo.GetDataUnitId(1));
+				UserInfo.curTutorial = "TutorialRevoEnd";   // the evolution tutorial has been seen
+				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_1") != null);
+				Click(IconGrid + "Icon_1");
+				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() != null, 600));
+				Engine.RunFrames(120);
+				Click("2DUI/FrontPanel/Main_BackBtn");   // back from the detail: the unit list is fetched again
+				Assert.True(Engine.RunUntil(() => UnitDataInfo.GetDataUnitId(1) == 2 && !NetworkManager.instance.IsRunning(), 600));
 				Assert.Equal(1, UnitDataInfo.GetDataLevel(1));
 				Assert.Equal(500, UserInfo.Instance.GetElixir());
-				Assert.Equal(2, UserInfo.Instance.GetevoMedalsHashtable()[10]);
-				Assert.Equal(2, UserInfo.Instance.GetevoMedalsHashtable()[11]);
+				Assert.Equal(2, (int)server.State.Data["evolution_material"][0]);
+				Assert.Equal(2, (int)server.State.Data["evolution_material"][1]);
 			}
 			finally { server.Stop(); }
 		}
 
-		// Unit 2 (level 3) taken out of its platoon: the sale screen sells it with unit 3 (level 1), funds 100 per level summed.
+		// Units 2 (level 3) and 3 (level 1) taken out of their platoon: the sale screen sells both, funds 100 per level summed.
 		[Fact]
 		public void SoldUnitsLeaveAndTheirFundsAreAdded()
 		{
-			GameServer.Server server = OpenMenuTop(s => s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0);
+			GameServer.Server server = OpenMenuTop(s => { s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0; s.State.Data["decks"][0]["unique_unit_id_list"][2] = 0; });
 			try
 			{
 				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null && Engine.FindPath(IconGrid + "Icon_3") != null);

@@ -185,6 +185,7 @@ namespace composeScene
 				yield return null;
 			}
 			
+			UserInfo.Instance.RequestEvoMaterial();
 			StartRequest();
 		}
 		
@@ -237,6 +238,7 @@ namespace composeScene
 			// After a finished evolution the unit list is fetched again, so the evolved unit and
 			// the consumed materials show up in the list.
 			case Phase.RETURN_DETAIL:
+				UserInfo.Instance.RequestUnitList();
 				NetworkManager.instance.StartRequest();
 				
 				AttractInput.AttractUserInput.Singleton.IsInput = true;

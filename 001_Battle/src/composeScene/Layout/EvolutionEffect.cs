@@ -29,9 +29,24 @@ namespace composeScene.Layout
 			yield break;
 		}
 
+		// Loaded while the evolution request runs; the menu initializes it itself only when the load has not ended.
+		protected override void PostLoadResource() { StartCoroutine(Initialize()); }
+
 		public void StartEffect(int baseUnitId, int evolUnitId, DefaultHandler finished)
 		{
 			_finished = finished;
+			StartCoroutine(Play(baseUnitId, evolUnitId));
+		}
+
+		// The stands' atlases (UnitParam atlasBundleLabel) are loaded first, as the build-up effect loads its unit's.
+		IEnumerator Play(int baseUnitId, int evolUnitId)
+		{
+			foreach (int label in new int[] { g_db.UnitParam.get_atlasBundleLabel(baseUnitId), g_db.UnitParam.get_atlasBundleLabel(evolUnitId) })
+			{
+				if (label <= 0 || AttractInput.AttractUserInput.Singleton.IsLoaded(label)) continue;
+				yield return StartCoroutine(AttractInput.AttractUserInput.Singleton.GetUIBundle().AddBundleLoad(label).Wait());
+				AttractInput.AttractUserInput.Singleton.SetAtlasMaterial(label, 3);
+			}
 			SetupStandSprite(SearchObject(_root, "Chr_Stand_Before"), baseUnitId);
 			SetupStandSprite(SearchObject(_root, "Chr_Stand_After"), evolUnitId);
 			FrameIn();
