@@ -1,5 +1,5 @@
 // Unit menu jobs against the game server stand-in (in this process, its own port): the screens from My page (menu top, formation,
-// overview, directory, sort and filter) and the requests of build-up, evolution, sale and medals.
+// overview, directory, sort and filter, build-up, evolution, sale, medals).
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -10,61 +10,6 @@ namespace Game.Tests
 	public class UnitMenuTests
 	{
 		const int Port = 18185;
-
-		// A device with tables loaded, the network managers and the user's data downloaded from the server.
-		static GameServer.Server Start()
-		{
-			GameServer.Server server = TestDevice.Server(Port);
-			server.Start();
-			TestDevice.New("http://127.0.0.1:" + Port);
-			NetworkManager.instance = null;
-			ErrorDlgManager.instance = null;
-			NetworkManager.CreateInstance();
-			ErrorDlgManager.CreateInstance();
-			UnitDataInfo.Initialize();
-			g_db.Initialize();
-			Assert.True(Engine.RunUntil(() => !g_db.IsLoading, 3000));
-			UserInfo.CreateInstance();
-			Assert.True(Engine.RunUntil(() => UserInfo.Instance.bDownloadEnd, 600));
-			UserInfo.Instance.UpdateUnitList();
-			return server;
-		}
-
-		static void Run()
-		{
-			NetworkManager.instance.StartRequest();
-			Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
-		}
-
-		// Sends one unit-menu request built by the game's request class; the reply is stored by UserInfo.
-		delegate void Fill(ref WWWClient client);
-
-		class Send : NetworkManager.Handler
-		{
-			public REM_RENLANO_Base Reply;
-
-			public Send(string path, Fill fill)
-			{
-				client = new WWWClient(UserInfo.Instance, path);
-				fill(ref client);
-				method = text =>
-				{
-					JsonData json = JsonMapper.ToObject(text);
-					Reply = new REM_RENLANO_Base();
-					Reply.Init(json);
-					if (Reply.isProcessSuccess()) UserInfo.Instance.StoreUnitMenuReply(Reply, json["data"]);
-					return Reply;
-				};
-			}
-		}
-
-		static REM_RENLANO_Base Request(string path, Fill fill)
-		{
-			Send s = new Send(path, fill);
-			NetworkManager.instance.RegisterClient(s);
-			Run();
-			return s.Reply;
-		}
 
 		// My page's unit button loads the unit menu scene, which opens on its top.
 		static GameServer.Server OpenMenuTop(System.Action<GameServer.Server> state = null)
