@@ -9,8 +9,8 @@ namespace Sortie
 	/// The sortie confirm (object "sortieConfirmMain"): the mission (MissionInfoDialogCtrl) and the
 	/// support player. Sortie asks for AP recovery first when the AP is below the mission's cost
 	/// (dialog 24; the shop's price, ShopParam 7), then starts the single battle: start_single (or the
-	/// retry data's resume with its result id and continue key), the battle's units and mission into InitBattleDataInfo, and on to the
-	/// prologue and "GameMain". Back returns to the support select.
+	/// retry data's resume with its result id and continue key), the battle's units and mission into
+	/// InitBattleDataInfo, and on to the prologue and "GameMain". Back returns to the support select.
 	/// </summary>
 	public class SortieConfirmMain : MonoBehaviour
 	{
