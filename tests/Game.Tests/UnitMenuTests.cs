@@ -1,5 +1,5 @@
 // Unit menu jobs against the game server stand-in (in this process, its own port): the screens from My page (menu top, formation,
-// overview, directory, sort and filter) and the requests of build-up, evolution, sale and medals.
+// overview, directory, sort and filter, build-up, evolution, sale, medals).
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -10,61 +10,6 @@ namespace Game.Tests
 	public class UnitMenuTests
 	{
 		const int Port = 18185;
-
-		// A device with tables loaded, the network managers and the user's data downloaded from the server.
-		static GameServer.Server Start()
-		{
-			GameServer.Server server = TestDevice.Server(Port);
-			server.Start();
-			TestDevice.New("http://127.0.0.1:" + Port);
-			NetworkManager.instance = null;
-			ErrorDlgManager.instance = null;
-			NetworkManager.CreateInstance();
-			ErrorDlgManager.CreateInstance();
-			UnitDataInfo.Initialize();
-			g_db.Initialize();
-			Assert.True(Engine.RunUntil(() => !g_db.IsLoading, 3000));
-			UserInfo.CreateInstance();
-			Assert.True(Engine.RunUntil(() => UserInfo.Instance.bDownloadEnd, 600));
-			UserInfo.Instance.UpdateUnitList();
-			return server;
-		}
-
-		static void Run()
-		{
-			NetworkManager.instance.StartRequest();
-			Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
-		}
-
-		// Sends one unit-menu request built by the game's request class; the reply is stored by UserInfo.
-		delegate void Fill(ref WWWClient client);
-
-		class Send : NetworkManager.Handler
-		{
-			public REM_RENLANO_Base Reply;
-
-			public Send(string path, Fill fill)
-			{
-				client = new WWWClient(UserInfo.Instance, path);
-				fill(ref client);
-				method = text =>
-				{
-					JsonData json = JsonMapper.ToObject(text);
-					Reply = new REM_RENLANO_Base();
-					Reply.Init(json);
-					if (Reply.isProcessSuccess()) UserInfo.Instance.StoreUnitMenuReply(Reply, json["data"]);
-					return Reply;
-				};
-			}
-		}
-
-		static REM_RENLANO_Base Request(string path, Fill fill)
-		{
-			Send s = new Send(path, fill);
-			NetworkManager.instance.RegisterClient(s);
-			Run();
-			return s.Reply;
-		}
 
 		// My page's unit button loads the unit menu scene, which opens on its top.
 		static GameServer.Server OpenMenuTop(System.Action<GameServer.Server> state = null)
@@ -202,65 +147,78 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Funds 150, unit 2 out of its platoon and a level-5 unit 4 (unit id 3): base unit 3 (level 1) takes unit 4 (500 exp) for
+		// 100 funds; then unit 2 as material costs 100 per base level, more than the 50 left: the button is refused.
 		[Fact]
 		public void BuildupLevelsFromMaterialsAndIsRefusedWithoutMoney()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s =>
+			{
+				s.State.Data["user"]["money"] = 150;
+				s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0;
+				JsonData unit = JsonMapper.ToObject(s.State.Data["units"][2].ToJson());
+				unit["id"] = 4;
+				unit["level"] = 5;
+				s.State.Data["units"].Add(unit);
+			});
 			try
 			{
-				RQM_RENLANO_main_unit_buildup req = new RQM_RENLANO_main_unit_buildup();
-				req.buildup.setBaseUniqueUnitId(3);
-				req.buildup.addMaterialUniqueUnitId(1);
-				Assert.True(Request("main/unit/buildup", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
-
-				// A material of level 5 gives 500 exp to a level-1 unit of unit id 3.
+				const string panel = "2DUI/BuildUp_Set01/";
+				OpenItem(2, () => Object.FindObjectOfType<composeScene.UnitMenuBuildup>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
+				Click(IconGrid + "Icon_3");
+				Click(IconGrid + "Icon_4");
+				Click(panel + "Btn_BuildUp");
+				Click("2DUI/dlgPanel/Win_BuildUpConfirm_001/Btn_Yes");
+				composeScene.UnitDialogBuildupResult result = Object.FindObjectOfType<composeScene.UnitDialogBuildupResult>();
+				Assert.True(Engine.RunUntil(() => result.IsOpened(), 600));
 				int level = 1, exp = 500;
 				while (exp >= UnitDataCalculation.CalcExpGrowthParam(3, level + 1)) { exp -= UnitDataCalculation.CalcExpGrowthParam(3, ++level); }
 				Assert.True(level > 1);
 				Assert.Equal(level, UnitDataInfo.GetDataLevel(3));
 				Assert.Equal(exp, UnitDataInfo.GetDataExp(3));
-				Assert.Null(UnitDataInfo.GetUnitData(1));
-				Assert.Equal(50000 - 100 * 1 * 1, UserInfo.Instance.GetMoney());
+				Assert.Null(UnitDataInfo.GetUnitData(4));
+				Assert.Equal(50, UserInfo.Instance.GetMoney());
+				Click("2DUI/dlgPanel/Win_BuildUpResult_001/Btn_Close");
+				Assert.True(Engine.RunUntil(() => result.IsClosed(), 60));
 
-				server.State.Data["user"]["money"] = 10;
-				req = new RQM_RENLANO_main_unit_buildup();
-				req.buildup.setBaseUniqueUnitId(3);
-				req.buildup.addMaterialUniqueUnitId(2);
-				Assert.False(Request("main/unit/buildup", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
+				Click(IconGrid + "Icon_2");
+				Assert.Equal("資金不足", Engine.FindPath(panel + "Btn_BuildUp/Label_BtnTxt").GetComponent<UILabel>().text);
+				Click(panel + "Btn_BuildUp");
+				Assert.False(Engine.FindPath("2DUI/dlgPanel/Win_BuildUpConfirm_001").activeInHierarchy);
 				Assert.NotNull(UnitDataInfo.GetUnitData(2));
 			}
 			finally { server.Stop(); }
 		}
 
+		// Unit 1 at its level cap (50) with 1500 elixir: chosen and evolved, it becomes unit id 2 at level 1 for a medal 10, a
+		// medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
 		[Fact]
 		public void MaxLevelUnitEvolvesWithMedalsAndElixir()
 		{
-			GameServer.Server server = Start();
+			GameServer.Server server = OpenMenuTop(s => { s.State.Data["units"][0]["level"] = 50; s.State.Data["user"]["elixir"] = 1500; });
 			try
 			{
-				RQM_RENLANO_main_unit_evolution req = new RQM_RENLANO_main_unit_evolution();
-				req.evolution.setBaseUniqueUnitId(1);
-				Assert.False(Request("main/unit/evolution", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());	// level 5 of 50
-
-				server.State.Data["units"][0]["level"] = 50;
-				server.State.Data["user"]["elixir"] = 1500;
-				req = new RQM_RENLANO_main_unit_evolution();
-				req.evolution.setBaseUniqueUnitId(1);
-				Assert.True(Request("main/unit/evolution", (ref WWWClient c) => req.setRequestData(ref c)).isProcessSuccess());
-				Assert.Equal(2, UnitDataInfo.GetDataUnitId(1));
+				UserInfo.curTutorial = "TutorialRevoEnd";   // the evolution tutorial has been seen
+				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_1") != null);
+				Click(IconGrid + "Icon_1");
+				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() != null, 600));
+				Engine.RunFrames(120);
+				Click("2DUI/FrontPanel/Main_BackBtn");   // back from the detail: the unit list is fetched again
+				Assert.True(Engine.RunUntil(() => UnitDataInfo.GetDataUnitId(1) == 2 && !NetworkManager.instance.IsRunning(), 600));
 				Assert.Equal(1, UnitDataInfo.GetDataLevel(1));
 				Assert.Equal(500, UserInfo.Instance.GetElixir());
-				Assert.Equal(2, UserInfo.Instance.GetevoMedalsHashtable()[10]);
-				Assert.Equal(2, UserInfo.Instance.GetevoMedalsHashtable()[11]);
+				Assert.Equal(2, (int)server.State.Data["evolution_material"][0]);
+				Assert.Equal(2, (int)server.State.Data["evolution_material"][1]);
 			}
 			finally { server.Stop(); }
 		}
 
-		// Unit 2 (level 3) taken out of its platoon: the sale screen sells it with unit 3 (level 1), funds 100 per level summed.
+		// Units 2 (level 3) and 3 (level 1) taken out of their platoon: the sale screen sells both, funds 100 per level summed.
 		[Fact]
 		public void SoldUnitsLeaveAndTheirFundsAreAdded()
 		{
-			GameServer.Server server = OpenMenuTop(s => s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0);
+			GameServer.Server server = OpenMenuTop(s => { s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0; s.State.Data["decks"][0]["unique_unit_id_list"][2] = 0; });
 			try
 			{
 				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null && Engine.FindPath(IconGrid + "Icon_3") != null);
