@@ -149,12 +149,21 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find(ContinueDialog));
 		}
 
+		// Retry data as the sortie leaves it: the prologue phase of mission 1.
+		static void SavedAtPrologue()
+		{
+			PlayerPrefs.SetString("RetryData", "{\"PHASE_ID\":16,\"MISSION_ID\":1}");
+			Common.RetryDataManager.Instance.ImportJsonData();
+		}
+
 		[Fact]
 		public void RefusingTheContinueEndsInFailureAndReportsIt()
 		{
 			LoseMission1();
+			SavedAtPrologue();
 			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_No"));
 			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));		// main/battle/feild, then the battle ends
+			Assert.False(Common.RetryDataManager.Instance.IsRegisteredRetryData());		// nothing to resume
 			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
 			Assert.Equal(0, (int)server.State.Data["battle"]["continues"]);
 		}
@@ -209,6 +218,7 @@ namespace Game.Tests
 		{
 			Device();
 			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 1000), null, null, null, null, null }, 1);	// the HP bonus outlasts the enemies' fire
+			SavedAtPrologue();
 			Application.LoadLevel("GameMain");
 			bool cleared = false;
 			// each user turn the unit steps into the row of a living enemy and fires along it; the enemies move by their AI
@@ -227,6 +237,7 @@ namespace Game.Tests
 			Assert.Equal(2, DataAccessor.Instance.WaveNumber);							// mission 1 has two waves
 			Assert.Empty(System.Array.FindAll(DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true), o => o.isAlive));
 			Assert.True(Engine.RunUntil(() => server.State.Data.ContainsKey("battle") && server.State.Data["battle"]["cleared"].Count == 1, 3000));	// main/battle/clear_single
+			Assert.True(Engine.RunUntil(() => (Common.RetryDataManager.Instance.GetRetryPhaseId() & 16) == 0, 100));	// the next sortie starts anew
 		}
 	}
 }

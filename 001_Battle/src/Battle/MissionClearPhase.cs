@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Battle
 {
-	/// <summary>The mission is cleared: input off, the clear is reported (main/battle/clear_single), then the battle ends.</summary>
+	/// <summary>The mission is cleared: input off, the clear is reported (main/battle/clear_single), the retry data moves on to the result, then the battle ends.</summary>
 	public class MissionClearPhase : Phase
 	{
 		void Awake() { _id = Infomation.PhaseID.CLEAR_MISSION; }
@@ -17,6 +17,7 @@ namespace Battle
 			NetworkManager.instance.RegisterClient(new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
 			NetworkManager.instance.StartRequest();
 			while (!reported) yield return null;
+			Common.RetryDataManager.Instance.ExportJsonDataToResult(data.MissionID);	// a later sortie starts anew
 			RunGameEndProcess(0);
 			Finished();
 		}

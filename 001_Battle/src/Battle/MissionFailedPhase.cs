@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace Battle
 {
-	/// <summary>The mission is lost: the loss is reported (main/battle/feild), then the battle ends.</summary>
+	/// <summary>The mission is lost: the loss is reported (main/battle/feild), the retry data dropped, then the battle ends.</summary>
 	public class MissionFailedPhase : Phase
 	{
 		void Awake() { _id = Infomation.PhaseID.FAILED_MISSION; }
@@ -15,6 +15,7 @@ namespace Battle
 			NetworkManager.instance.RegisterClient(new NHandleMainBattleFailedSingle(() => reported = true, () => reported = true, () => reported = true));
 			NetworkManager.instance.StartRequest();
 			while (!reported) yield return null;
+			Common.RetryDataManager.Instance.ResetJsonData();	// nothing left to resume
 			RunGameEndProcess(0);
 			Finished();
 		}
