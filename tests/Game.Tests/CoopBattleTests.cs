@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Threading;
 using Battle;
 using Battle.Multi;
+using CoopBattle;
 using BattleClient;
 using BattleDataInfo;
 using Matching;
@@ -18,17 +19,21 @@ namespace Game.Tests
 	public class CoopBattleTests
 	{
 		static readonly FieldInfo CommandEngine = typeof(GameCommandManage).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
+		static readonly FieldInfo Chat = typeof(MultiChatManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
 		static GameCommandManage peerView;
+		static MultiChatManager peerChat;
 		static int peerSeed;
 		static readonly List<RecieveData> seen = new List<RecieveData>();
 
 		// The peer's links run with its own command engine in place of the game's.
 		static void PeerUpdate()
 		{
-			object game = CommandEngine.GetValue(null);
+			object game = CommandEngine.GetValue(null), gameChat = Chat.GetValue(null);
 			CommandEngine.SetValue(null, peerView);
+			Chat.SetValue(null, peerChat);
 			peer.Update();
 			CommandEngine.SetValue(null, game);
+			Chat.SetValue(null, gameChat);
 			for (RecieveData d; (d = peerView.PopCommand()) != null; )
 			{
 				seen.Add(d);
@@ -50,6 +55,11 @@ namespace Game.Tests
 		{
 			Boot();
 			peerView = new GameCommandManage();
+			DataAccessor.ReleaseInstance();	// no battle of an earlier test
+			Chat.SetValue(null, null);	// the peer's chat is the instance a moment: the game has none yet
+			peerChat = new GameObject("PeerChat").AddComponent<MultiChatManager>();
+			UnityEngine.Object.DontDestroyOnLoad(peerChat.gameObject);
+			Chat.SetValue(null, null);
 			seen.Clear();
 			Matching_HostSelectOrder order = HostRoomToOrder(() => { });
 			order.OnClickStart();
@@ -117,6 +127,28 @@ namespace Game.Tests
 				Assert.Equal(new Vector3(1, 0, 4), data.objectList.GetObject(1).GetGridPosition());
 				RecieveData pass = seen.Find(d => !(d is RecieveSyncData));
 				Assert.Equal(0, Assert.IsType<RecievePhaseEndData>(pass).senderPlayerId);
+			}
+			finally { Stop(); }
+		}
+
+		// A fixed phrase sent by one player is shown to the other (and to the sender, by the echo).
+		[Fact]
+		public void AFixedPhraseChatReachesTheOtherPlayer()
+		{
+			StartBattle();
+			try
+			{
+				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+				MultiChatManager chat = MultiChatManager.Instance;
+				chat.Send(1);
+				Assert.True(Play(() => chat.ReceivedList.Length == 1));
+				PeerSends("{\"CMD\":513,\"spId\":1,\"FixedPhraseID\":2}");
+				Assert.True(Play(() => chat.ReceivedList.Length == 2 && peerChat.ReceivedList.Length == 2));
+				foreach (MultiChatManager view in new[] { chat, peerChat })
+				{
+					Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(view.ReceivedList, m => m.playerId));
+					Assert.Equal(new[] { "Hello!", "Thanks!" }, Array.ConvertAll(view.ReceivedList, m => m.messageText));
+				}
 			}
 			finally { Stop(); }
 		}

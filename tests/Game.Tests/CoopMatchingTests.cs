@@ -189,8 +189,8 @@ namespace Game.Tests
 				peer.SendReadyStatus(true);
 				Assert.True(Run(() => Engine.FindPath(Slot + "1/Btn_MatchingMemberUnit_Set01") != null
 					&& Label(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"
-					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id));
-				Assert.Equal(2u, peer.detailRoomInfo.player_infos_len);
+					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id
+					&& peer.detailRoomInfo.player_infos_len == 2));
 
 				Run(() => false, 10);
 				peer.SendStartSettingActionOrder();

@@ -31,9 +31,10 @@ namespace Battle.Multi
 
 		public static GameCommandManage GetInstance() { return s_instance; }
 
+		/// <summary>Each battle's engine starts empty (no commands or log indexes of an earlier battle).</summary>
 		public static GameCommandManage CreateInstance()
 		{
-			if (s_instance == null) s_instance = new GameCommandManage();
+			s_instance = new GameCommandManage();
 			return s_instance;
 		}
 

@@ -19,6 +19,7 @@ namespace Battle.Multi
         {
             GameCommandManage command = GameCommandManage.GetInstance();
             Recorder recorder = Recorder.ConfirmObject();
+            CoopBattle.MultiChatManager.CreateInstance();  // the fixed-phrase chat of the battle scene
 
             if( accessor.isReconnectionMode==false )
             {
