@@ -23,9 +23,10 @@ namespace Game.Tests
 		internal static CoopServer coop;
 		internal static Client peer;
 
-		internal static void Boot()
+		internal static void Boot(int ap = 30)
 		{
 			server = TestDevice.Server(Port);
+			server.State.Data["user"]["ap"] = ap;
 			server.Start();
 			coop = new CoopServer(0, 0);
 			coop.Start();
@@ -169,6 +170,33 @@ namespace Game.Tests
 				Assert.Equal(1, peer.MyPlayerId);
 				Assert.Equal(BATTLE_TYPE_ENUM.COOP_BATTELE, InitBattleDataInfo.GetInitBattleType());
 				Assert.Equal(Mission, InitBattleDataInfo.GetMissionId());
+			}
+			finally { Stop(); }
+		}
+
+		// AP 2 < the mission's 5: hosting offers recovery for ShopParam 7's diamonds; yes refills AP, and once its notice is
+		// closed the room is made.
+		[Fact]
+		public void HostWithTooLittleApRecoversItAndMakesTheRoom()
+		{
+			Boot(2);
+			try
+			{
+				int diamonds = (int)server.State.Data["user"]["diamond"];
+				OpenMatchingTop();
+				Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
+				// yes to the purchase, then OK to its notice
+				foreach (var (message, button) in new[] { ((int)EUIMessageTableIndex.MESSAGE_PURCHASE, "Btn_Dialog_R"), ((int)EUIMessageTableIndex.MESSAGE_DIALOG_AP_CONSUMED, "Btn_Dialog_C") })
+				{
+					CommonDlgCtrl002 dlg = null;
+					Assert.True(Run(() => (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null && dlg.gameObject.activeSelf));
+					Assert.Equal(AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(message), new[] { g_db.ShopParam.get_limitNumber(7) }), dlg.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+					Engine.Click(dlg.transform.Find(button).gameObject);
+					Assert.True(Run(() => dlg == null || !dlg.gameObject.activeSelf));
+				}
+				Stage<Matching_HostPrepare_Mission>();
+				Assert.Equal(diamonds - g_db.ShopParam.get_limitNumber(7), (int)server.State.Data["user"]["diamond"]);
+				Assert.True((int)server.State.Data["user"]["ap"] >= 5);
 			}
 			finally { Stop(); }
 		}
