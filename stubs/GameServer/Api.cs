@@ -21,7 +21,7 @@ namespace GameServer
 			["main/unit/lock"] = UnitLock, ["main/unit/buildup_weapon"] = UnitBuildupWeapon,
 			["main/friend/get_invite_code"] = FriendGetInviteCode, ["main/friend/get_applied_friend_count"] = FriendGetAppliedCount, ["main/friend/get_character_from_invite_code"] = FriendGetCharacterFromInviteCode, ["main/friend/get_friend_list"] = FriendGetFriendList, ["main/friend/get_applied_friend"] = FriendGetApplied, ["main/friend/apply_friend"] = FriendApply, ["main/friend/permit_friend"] = FriendAnswer, ["main/friend/reject_friend"] = FriendAnswer, ["main/friend/remove_friend"] = FriendRemove,
 			["main/mission/get_stage_list"] = MissionGetStageList, ["main/mission/get_support_list"] = MissionGetSupportList, ["main/battle/start_single"] = BattleStartSingle,
-			["main/battle/clear_single"] = BattleClearSingle, ["main/battle/feild"] = BattleFeild, ["main/battle/continue"] = BattleContinue,
+			["main/battle/clear_single"] = BattleClearSingle, ["main/battle/clear_multi"] = BattleClearSingle, ["main/battle/feild"] = BattleFeild, ["main/battle/continue"] = BattleContinue,
 			["main/battle/end"] = BattleEnd, ["main/battle/end_ok"] = BattleEndOk,
 			["main/pvp/init"] = PvPInit, ["main/pvp/get_match"] = PvPGetMatch, ["main/pvp/get_rematch"] = PvPGetRematch, ["main/pvp/recovery_attack_num"] = PvPRecoveryAttackNum, ["main/pvp/start"] = PvPStart, ["main/pvp/end"] = PvPEnd, ["main/pvp/end_data_read"] = PvPEndDataRead, ["main/pvp/get_log_list"] = PvPGetLogList, ["main/pvp/get_replay"] = PvPGetReplay, ["main/pvp/set_data"] = PvPSetData,
 			["main/quest/get_list"] = QuestGetList,

@@ -20,7 +20,7 @@ namespace GameServer
 
 		static int ResultId(Dictionary<string, string> fields) { string v; return fields.TryGetValue("result_id", out v) && int.TryParse(v, out int id) ? id : -1; }
 
-		// {result_id, challenge_result}: the battle is recorded as cleared.
+		// {result_id, challenge_result} (clear_multi: and the co-op players, which the reply does not need): the battle is recorded as cleared.
 		static JsonData BattleClearSingle(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			int id = ResultId(fields);

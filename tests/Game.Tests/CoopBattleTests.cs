@@ -5,6 +5,7 @@ using System.Threading;
 using Battle;
 using Battle.Multi;
 using CoopBattle;
+using LitJson;
 using BattleClient;
 using BattleDataInfo;
 using Matching;
@@ -149,6 +150,27 @@ namespace Game.Tests
 					Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(view.ReceivedList, m => m.playerId));
 					Assert.Equal(new[] { "Hello!", "Thanks!" }, Array.ConvertAll(view.ReceivedList, m => m.messageText));
 				}
+			}
+			finally { Stop(); }
+		}
+
+		// Each wave is won in the game's input (its enemies fall); the last one clears the mission, reported by clear_multi.
+		[Fact]
+		public void ClearingTheMissionIsReportedAsACoopClear()
+		{
+			StartBattle();
+			try
+			{
+				for (int wave = 1; wave <= g_db.MissionBattleParam.get_waveNum(1); wave++)
+				{
+					Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+					foreach (ObjectBase enemy in DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true)) enemy.battleData.hp = 0;
+					Assert.True(PlayerInputPhase.RequestEndInput());
+				}
+				JsonData cleared = null;
+				Assert.True(Play(() => server.State.Data.ContainsKey("battle") && (cleared = server.State.Data["battle"]["cleared"]).Count == 1));
+				Assert.Equal(InitBattleDataInfo.GetResultId(), (int)cleared[0]);
+				Assert.Equal(Infomation.WAVE_RESULT.PLAYER_WIN, DataAccessor.Instance.result);
 			}
 			finally { Stop(); }
 		}

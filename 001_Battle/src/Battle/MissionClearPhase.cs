@@ -13,7 +13,7 @@ namespace Battle
 		{
 			data.result = Infomation.WAVE_RESULT.PLAYER_WIN;
 			bool reported = false;
-			NetworkManager.instance.RegisterClient(new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
+			NetworkManager.instance.RegisterClient(BattleDataInfo.InitBattleDataInfo.IsCoopBattle() ? new NHandleMainBattleClearMulti(new List<int> { 1 }, () => reported = true) : new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
 			NetworkManager.instance.StartRequest();
 			while (!reported) yield return null;
 			RunGameEndProcess(0);
