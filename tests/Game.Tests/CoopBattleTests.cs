@@ -23,18 +23,29 @@ namespace Game.Tests
 		static readonly FieldInfo Chat = typeof(MultiChatManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
 		static GameCommandManage peerView;
 		static MultiChatManager peerChat;
+		static bool peerReconnect;
 		static int peerSeed;
 		static readonly List<RecieveData> seen = new List<RecieveData>();
 
-		// The peer's links run with its own command engine in place of the game's.
-		static void PeerUpdate()
+		// The peer's device (its command engine, chat and comeback flag in place of the game's) does what.
+		static void AsPeer(Action what)
 		{
 			object game = CommandEngine.GetValue(null), gameChat = Chat.GetValue(null);
+			bool gameReconnect = CoopBattleCmdAccess._isReconnect;
 			CommandEngine.SetValue(null, peerView);
 			Chat.SetValue(null, peerChat);
-			peer.Update();
+			CoopBattleCmdAccess._isReconnect = peerReconnect;
+			peer.Run(what);
+			peerReconnect = CoopBattleCmdAccess._isReconnect;
 			CommandEngine.SetValue(null, game);
 			Chat.SetValue(null, gameChat);
+			CoopBattleCmdAccess._isReconnect = gameReconnect;
+		}
+
+		// The peer's links run on its device.
+		static void PeerUpdate()
+		{
+			AsPeer(peer.Update);
 			for (RecieveData d; (d = peerView.PopCommand()) != null; )
 			{
 				seen.Add(d);
@@ -171,6 +182,33 @@ namespace Game.Tests
 				Assert.True(Play(() => server.State.Data.ContainsKey("battle") && (cleared = server.State.Data["battle"]["cleared"]).Count == 1));
 				Assert.Equal(InitBattleDataInfo.GetResultId(), (int)cleared[0]);
 				Assert.Equal(Infomation.WAVE_RESULT.PLAYER_WIN, DataAccessor.Instance.result);
+			}
+			finally { Stop(); }
+		}
+
+		// The peer drops in the game's input: the game has it away. The game moves meanwhile. The peer comes back through the
+		// comeback steps, replaying the game's logged commands it missed; at the next user turn the game has it back.
+		[Fact]
+		public void ADroppedPlayerIsAwayAndComesBackWithTheMissedCommandsReplayed()
+		{
+			StartBattle();
+			try
+			{
+				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+				DataAccessor data = DataAccessor.Instance;
+				peer.Send_Disconnect();
+				Assert.True(Play(() => !CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1)));
+				Assert.True(PlayerInputPhase.RequestMove(1, new Vector3(3, 0, 4)));
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
+				int seenBefore = seen.Count;
+
+				AsPeer(peerView.ResetStartReconnection);
+				Assert.True(Play(() => peerView.ReconnectStatus == Battle.Multi.Reconnection.Status.SUCCESS));
+				RecieveMoveUnitData missed = Assert.IsType<RecieveMoveUnitData>(seen.Find(d => seen.IndexOf(d) >= seenBefore && !(d is RecieveSyncData)));
+				Assert.Equal(new[] { 0, 1, 3, 4 }, new[] { missed.senderPlayerId, missed.registerId, missed.gridX, missed.gridY });
+				// back in the battle: the peer ends its input, and the game takes the comeback at the next user turn
+				PeerSends("{\"CMD\":35,\"spId\":1,\"peType\":1,\"ut\":[]}");
+				Assert.True(Play(() => CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1), 6000));
 			}
 			finally { Stop(); }
 		}

@@ -26,9 +26,10 @@ namespace Battle
                     StageInfluenceObject.FixDataBase.PassedTypeInPassedNotice.ConfirmStatePhase1);
             }
             yield return null;
-            // Co-op: the user team's turn is played player by player (multi phases); the first one syncs the players.
+            // Co-op: the user team's turn is played player by player (multi phases); each starts with the players' sync
+            // (and a pending comeback), which rebuilds the turn order.
             if (BattleDataInfo.InitBattleDataInfo.IsCoopBattle() && accessor.currentTeamID == Infomation.TeamID.USER)
-                StartNextPhase(accessor.playerIdArrayAsCoopPlayerInputPhaseOrder == null ? Infomation.PhaseID.MULTI_STARTUP : Infomation.PhaseID.MULTI_CONFIRM, accessor);
+                StartNextPhase(Infomation.PhaseID.MULTI_STARTUP, accessor);
             else
             StartNextPhase(Infomation.PhaseID.INPUT, accessor);
             Finished();

@@ -78,11 +78,14 @@ namespace BattleClient
 		/// client through Instance, so while running its links a client is the Instance (a second
 		/// client, e.g. another player in a test, can share the process).
 		/// </summary>
-		public void Update()
+		public void Update() { Run(m_Manager.Update); }
+
+		/// <summary>Runs what with this client as the Instance.</summary>
+		public void Run(Action what)
 		{
 			Client prev = s_Instance;
 			s_Instance = this;
-			m_Manager.Update();
+			what();
 			s_Instance = prev;
 		}
 

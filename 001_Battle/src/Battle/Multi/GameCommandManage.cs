@@ -336,7 +336,6 @@ namespace Battle.Multi
 		public void RecieveComeBackBattle(sbyte[] flags)
 		{
 			_comebackFlags = flags;
-			_comebackPending = false;
 			bool self = CoopBattleCmdAccess._isReconnect;
 			CoopBattleCmdAccess._isReconnect = false;
 			_reconnectStatus = Reconnection.Status.SUCCESS;
@@ -365,8 +364,10 @@ namespace Battle.Multi
 			else if (_reconnectStatus == Reconnection.Status.FAILED_WAIT_OTHER_RECONNECTION) _waitReconnectCallback(_reconnectStatus, null);
 		}
 
+		/// <summary>The wait is over (the comeback was taken by the waiting phase).</summary>
 		public void ResetWaitReconnectProcess()
 		{
+			_comebackPending = false;
 			_waitReconnectCallback = null;
 			_comebackFlags = null;
 			_reconnectStatus = Reconnection.Status.NONE;

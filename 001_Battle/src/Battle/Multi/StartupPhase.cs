@@ -20,6 +20,7 @@ namespace Battle.Multi
             GameCommandManage command = GameCommandManage.GetInstance();
             Recorder recorder = Recorder.ConfirmObject();
             CoopBattle.MultiChatManager.CreateInstance();  // the fixed-phrase chat of the battle scene
+            if (SystemMessageView.Instance == null) SystemMessageView.CreateObject();  // and its telop
 
             if( accessor.isReconnectionMode==false )
             {

@@ -101,7 +101,7 @@ namespace Battle.Multi
             {
                 StartNextPhase(Infomation.PhaseID.MULTI_STARTUP, accessor);
             }
-            Run(accessor);
+            base.Run(accessor);
         }
 
         /// <summary>
