@@ -83,14 +83,23 @@ namespace Game.Tests
 			Assert.True(Play(() => Start.StartScenes.Loaded.Contains("GameMain") && (int)InitBattleDataInfo.GetMyInitBattlePlayerRegistId() == 0));
 		}
 
-		[Fact]
-		public void PlayersMoveInTurnOrderAndBothSeeTheSameResult()
+		// The battle started and the game's first input awaited: test runs, then the servers stop.
+		static void InBattle(Action<DataAccessor> test)
 		{
 			StartBattle();
 			try
 			{
 				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
-				DataAccessor data = DataAccessor.Instance;
+				test(DataAccessor.Instance);
+			}
+			finally { Stop(); }
+		}
+
+		[Fact]
+		public void PlayersMoveInTurnOrderAndBothSeeTheSameResult()
+		{
+			InBattle(data =>
+			{
 				ObjectBase mine = data.objectList.GetObject(1), theirs = data.objectList.GetObject(2);
 				Assert.Equal(new[] { 1, 2 }, new[] { mine.playerId, theirs.playerId });
 				Assert.False(PlayerInputPhase.RequestMove(theirs.uniqueId, new Vector3(2, 0, 3)));	// not the game's unit
@@ -118,8 +127,7 @@ namespace Game.Tests
 				Assert.True(cmds[0].logIndex < cmds[1].logIndex && cmds[1].logIndex < cmds[2].logIndex);
 				Assert.Equal(peerSeed, InitBattleDataInfo.GetInitRandamSeed());
 				Assert.Equal(2, SystemInfomation.Instance.RandomNumberGenerator.GetCount());
-			}
-			finally { Stop(); }
+			});
 		}
 
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
@@ -127,11 +135,8 @@ namespace Game.Tests
 		[Fact]
 		public void AnIdlePlayerIsPassedByTheTurnTimerAfterItsWarning()
 		{
-			StartBattle();
-			try
+			InBattle(data =>
 			{
-				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
-				DataAccessor data = DataAccessor.Instance;
 				UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 				Assert.True(Engine.RunUntil(() => { PeerUpdate(); return ui.MultiPlayTimer_IsExist(); }, 4000));	// no waits on the links: game time only
 				Assert.True(PlayerInputPhase.IsWaitingUserInput());
@@ -139,18 +144,15 @@ namespace Game.Tests
 				Assert.Equal(new Vector3(1, 0, 4), data.objectList.GetObject(1).GetGridPosition());
 				RecieveData pass = seen.Find(d => !(d is RecieveSyncData));
 				Assert.Equal(0, Assert.IsType<RecievePhaseEndData>(pass).senderPlayerId);
-			}
-			finally { Stop(); }
+			});
 		}
 
 		// A fixed phrase sent by one player is shown to the other (and to the sender, by the echo).
 		[Fact]
 		public void AFixedPhraseChatReachesTheOtherPlayer()
 		{
-			StartBattle();
-			try
+			InBattle(data =>
 			{
-				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
 				MultiChatManager chat = MultiChatManager.Instance;
 				chat.Send(1);
 				Assert.True(Play(() => chat.ReceivedList.Length == 1));
@@ -161,8 +163,7 @@ namespace Game.Tests
 					Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(view.ReceivedList, m => m.playerId));
 					Assert.Equal(new[] { "Hello!", "Thanks!" }, Array.ConvertAll(view.ReceivedList, m => m.messageText));
 				}
-			}
-			finally { Stop(); }
+			});
 		}
 
 		// Each wave is won in the game's input (its enemies fall); the last one clears the mission, reported by clear_multi.
@@ -191,11 +192,8 @@ namespace Game.Tests
 		[Fact]
 		public void ADroppedPlayerIsAwayAndComesBackWithTheMissedCommandsReplayed()
 		{
-			StartBattle();
-			try
+			InBattle(data =>
 			{
-				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
-				DataAccessor data = DataAccessor.Instance;
 				peer.Send_Disconnect();
 				Assert.True(Play(() => !CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1)));
 				Assert.True(PlayerInputPhase.RequestMove(1, new Vector3(3, 0, 4)));
@@ -209,8 +207,7 @@ namespace Game.Tests
 				// back in the battle: the peer ends its input, and the game takes the comeback at the next user turn
 				PeerSends("{\"CMD\":35,\"spId\":1,\"peType\":1,\"ut\":[]}");
 				Assert.True(Play(() => CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1), 6000));
-			}
-			finally { Stop(); }
+			});
 		}
 	}
 }
