@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Threading;
 using Battle;
 using Battle.Multi;
+using CoopBattle;
+using LitJson;
 using BattleClient;
 using BattleDataInfo;
 using Matching;
@@ -18,17 +20,32 @@ namespace Game.Tests
 	public class CoopBattleTests
 	{
 		static readonly FieldInfo CommandEngine = typeof(GameCommandManage).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static);
+		static readonly FieldInfo Chat = typeof(MultiChatManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
 		static GameCommandManage peerView;
+		static MultiChatManager peerChat;
+		static bool peerReconnect;
 		static int peerSeed;
 		static readonly List<RecieveData> seen = new List<RecieveData>();
 
-		// The peer's links run with its own command engine in place of the game's.
+		// The peer's device (its command engine, chat and comeback flag in place of the game's) does what.
+		static void AsPeer(Action what)
+		{
+			object game = CommandEngine.GetValue(null), gameChat = Chat.GetValue(null);
+			bool gameReconnect = CoopBattleCmdAccess._isReconnect;
+			CommandEngine.SetValue(null, peerView);
+			Chat.SetValue(null, peerChat);
+			CoopBattleCmdAccess._isReconnect = peerReconnect;
+			peer.Run(what);
+			peerReconnect = CoopBattleCmdAccess._isReconnect;
+			CommandEngine.SetValue(null, game);
+			Chat.SetValue(null, gameChat);
+			CoopBattleCmdAccess._isReconnect = gameReconnect;
+		}
+
+		// The peer's links run on its device.
 		static void PeerUpdate()
 		{
-			object game = CommandEngine.GetValue(null);
-			CommandEngine.SetValue(null, peerView);
-			peer.Update();
-			CommandEngine.SetValue(null, game);
+			AsPeer(peer.Update);
 			for (RecieveData d; (d = peerView.PopCommand()) != null; )
 			{
 				seen.Add(d);
@@ -50,6 +67,11 @@ namespace Game.Tests
 		{
 			Boot();
 			peerView = new GameCommandManage();
+			DataAccessor.ReleaseInstance();	// no battle of an earlier test
+			Chat.SetValue(null, null);	// the peer's chat is the instance a moment: the game has none yet
+			peerChat = new GameObject("PeerChat").AddComponent<MultiChatManager>();
+			UnityEngine.Object.DontDestroyOnLoad(peerChat.gameObject);
+			Chat.SetValue(null, null);
 			seen.Clear();
 			Matching_HostSelectOrder order = HostRoomToOrder(() => { });
 			order.OnClickStart();
@@ -61,14 +83,23 @@ namespace Game.Tests
 			Assert.True(Play(() => Start.StartScenes.Loaded.Contains("GameMain") && (int)InitBattleDataInfo.GetMyInitBattlePlayerRegistId() == 0));
 		}
 
-		[Fact]
-		public void PlayersMoveInTurnOrderAndBothSeeTheSameResult()
+		// The battle started and the game's first input awaited: test runs, then the servers stop.
+		static void InBattle(Action<DataAccessor> test)
 		{
 			StartBattle();
 			try
 			{
 				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
-				DataAccessor data = DataAccessor.Instance;
+				test(DataAccessor.Instance);
+			}
+			finally { Stop(); }
+		}
+
+		[Fact]
+		public void PlayersMoveInTurnOrderAndBothSeeTheSameResult()
+		{
+			InBattle(data =>
+			{
 				ObjectBase mine = data.objectList.GetObject(1), theirs = data.objectList.GetObject(2);
 				Assert.Equal(new[] { 1, 2 }, new[] { mine.playerId, theirs.playerId });
 				Assert.False(PlayerInputPhase.RequestMove(theirs.uniqueId, new Vector3(2, 0, 3)));	// not the game's unit
@@ -96,8 +127,7 @@ namespace Game.Tests
 				Assert.True(cmds[0].logIndex < cmds[1].logIndex && cmds[1].logIndex < cmds[2].logIndex);
 				Assert.Equal(peerSeed, InitBattleDataInfo.GetInitRandamSeed());
 				Assert.Equal(2, SystemInfomation.Instance.RandomNumberGenerator.GetCount());
-			}
-			finally { Stop(); }
+			});
 		}
 
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
@@ -105,11 +135,8 @@ namespace Game.Tests
 		[Fact]
 		public void AnIdlePlayerIsPassedByTheTurnTimerAfterItsWarning()
 		{
-			StartBattle();
-			try
+			InBattle(data =>
 			{
-				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
-				DataAccessor data = DataAccessor.Instance;
 				UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 				Assert.True(Engine.RunUntil(() => { PeerUpdate(); return ui.MultiPlayTimer_IsExist(); }, 4000));	// no waits on the links: game time only
 				Assert.True(PlayerInputPhase.IsWaitingUserInput());
@@ -117,8 +144,70 @@ namespace Game.Tests
 				Assert.Equal(new Vector3(1, 0, 4), data.objectList.GetObject(1).GetGridPosition());
 				RecieveData pass = seen.Find(d => !(d is RecieveSyncData));
 				Assert.Equal(0, Assert.IsType<RecievePhaseEndData>(pass).senderPlayerId);
+			});
+		}
+
+		// A fixed phrase sent by one player is shown to the other (and to the sender, by the echo).
+		[Fact]
+		public void AFixedPhraseChatReachesTheOtherPlayer()
+		{
+			InBattle(data =>
+			{
+				MultiChatManager chat = MultiChatManager.Instance;
+				chat.Send(1);
+				Assert.True(Play(() => chat.ReceivedList.Length == 1));
+				PeerSends("{\"CMD\":513,\"spId\":1,\"FixedPhraseID\":2}");
+				Assert.True(Play(() => chat.ReceivedList.Length == 2 && peerChat.ReceivedList.Length == 2));
+				foreach (MultiChatManager view in new[] { chat, peerChat })
+				{
+					Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(view.ReceivedList, m => m.playerId));
+					Assert.Equal(new[] { "Hello!", "Thanks!" }, Array.ConvertAll(view.ReceivedList, m => m.messageText));
+				}
+			});
+		}
+
+		// Each wave is won in the game's input (its enemies fall); the last one clears the mission, reported by clear_multi.
+		[Fact]
+		public void ClearingTheMissionIsReportedAsACoopClear()
+		{
+			StartBattle();
+			try
+			{
+				for (int wave = 1; wave <= g_db.MissionBattleParam.get_waveNum(1); wave++)
+				{
+					Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+					foreach (ObjectBase enemy in DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true)) enemy.battleData.hp = 0;
+					Assert.True(PlayerInputPhase.RequestEndInput());
+				}
+				JsonData cleared = null;
+				Assert.True(Play(() => server.State.Data.ContainsKey("battle") && (cleared = server.State.Data["battle"]["cleared"]).Count == 1));
+				Assert.Equal(InitBattleDataInfo.GetResultId(), (int)cleared[0]);
+				Assert.Equal(Infomation.WAVE_RESULT.PLAYER_WIN, DataAccessor.Instance.result);
 			}
 			finally { Stop(); }
+		}
+
+		// The peer drops in the game's input: the game has it away. The game moves meanwhile. The peer comes back through the
+		// comeback steps, replaying the game's logged commands it missed; at the next user turn the game has it back.
+		[Fact]
+		public void ADroppedPlayerIsAwayAndComesBackWithTheMissedCommandsReplayed()
+		{
+			InBattle(data =>
+			{
+				peer.Send_Disconnect();
+				Assert.True(Play(() => !CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1)));
+				Assert.True(PlayerInputPhase.RequestMove(1, new Vector3(3, 0, 4)));
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
+				int seenBefore = seen.Count;
+
+				AsPeer(peerView.ResetStartReconnection);
+				Assert.True(Play(() => peerView.ReconnectStatus == Battle.Multi.Reconnection.Status.SUCCESS));
+				RecieveMoveUnitData missed = Assert.IsType<RecieveMoveUnitData>(seen.Find(d => seen.IndexOf(d) >= seenBefore && !(d is RecieveSyncData)));
+				Assert.Equal(new[] { 0, 1, 3, 4 }, new[] { missed.senderPlayerId, missed.registerId, missed.gridX, missed.gridY });
+				// back in the battle: the peer ends its input, and the game takes the comeback at the next user turn
+				PeerSends("{\"CMD\":35,\"spId\":1,\"peType\":1,\"ut\":[]}");
+				Assert.True(Play(() => CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1), 6000));
+			});
 		}
 	}
 }

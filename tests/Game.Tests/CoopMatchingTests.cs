@@ -23,9 +23,10 @@ namespace Game.Tests
 		internal static CoopServer coop;
 		internal static Client peer;
 
-		internal static void Boot()
+		internal static void Boot(int ap = 30)
 		{
 			server = TestDevice.Server(Port);
+			server.State.Data["user"]["ap"] = ap;
 			server.Start();
 			coop = new CoopServer(0, 0);
 			coop.Start();
@@ -173,6 +174,33 @@ namespace Game.Tests
 			finally { Stop(); }
 		}
 
+		// AP 2 < the mission's 5: hosting offers recovery for ShopParam 7's diamonds; yes refills AP, and once its notice is
+		// closed the room is made.
+		[Fact]
+		public void HostWithTooLittleApRecoversItAndMakesTheRoom()
+		{
+			Boot(2);
+			try
+			{
+				int diamonds = (int)server.State.Data["user"]["diamond"];
+				OpenMatchingTop();
+				Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
+				// yes to the purchase, then OK to its notice
+				foreach (var (message, button) in new[] { ((int)EUIMessageTableIndex.MESSAGE_PURCHASE, "Btn_Dialog_R"), ((int)EUIMessageTableIndex.MESSAGE_DIALOG_AP_CONSUMED, "Btn_Dialog_C") })
+				{
+					CommonDlgCtrl002 dlg = null;
+					Assert.True(Run(() => (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null && dlg.gameObject.activeSelf));
+					Assert.Equal(AttractUserInput.Singleton.ExchangeMessageString(g_db.UIMessageTable.get_message(message), new[] { g_db.ShopParam.get_limitNumber(7) }), dlg.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+					Engine.Click(dlg.transform.Find(button).gameObject);
+					Assert.True(Run(() => dlg == null || !dlg.gameObject.activeSelf));
+				}
+				Stage<Matching_HostPrepare_Mission>();
+				Assert.Equal(diamonds - g_db.ShopParam.get_limitNumber(7), (int)server.State.Data["user"]["diamond"]);
+				Assert.True((int)server.State.Data["user"]["ap"] >= 5);
+			}
+			finally { Stop(); }
+		}
+
 		[Fact]
 		public void GuestJoinsTheRoomOfAPasswordAndIsHandedToTheBattleWhenTheHostStarts()
 		{
@@ -189,8 +217,8 @@ namespace Game.Tests
 				peer.SendReadyStatus(true);
 				Assert.True(Run(() => Engine.FindPath(Slot + "1/Btn_MatchingMemberUnit_Set01") != null
 					&& Label(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"
-					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id));
-				Assert.Equal(2u, peer.detailRoomInfo.player_infos_len);
+					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id
+					&& peer.detailRoomInfo.player_infos_len == 2));
 
 				Run(() => false, 10);
 				peer.SendStartSettingActionOrder();

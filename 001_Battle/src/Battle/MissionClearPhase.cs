@@ -14,7 +14,7 @@ namespace Battle
 			data.result = Infomation.WAVE_RESULT.PLAYER_WIN;
 			if (PvP.BattleSide.IsPvP) { yield return StartCoroutine(PvP.BattleSide.End(true)); Finished(); yield break; }
 			bool reported = false;
-			NetworkManager.instance.RegisterClient(new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
+			NetworkManager.instance.RegisterClient(BattleDataInfo.InitBattleDataInfo.IsCoopBattle() ? new NHandleMainBattleClearMulti(new List<int> { 1 }, () => reported = true) : new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
 			NetworkManager.instance.StartRequest();
 			while (!reported) yield return null;
 			Common.RetryDataManager.Instance.ExportJsonDataToResult(data.MissionID);	// a later sortie starts anew
