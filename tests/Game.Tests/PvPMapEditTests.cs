@@ -130,5 +130,45 @@ namespace Game.Tests
 			}
 			finally { server.Stop(); }
 		}
+
+		// The wave arrows page through the waves, each with its own count (2, then 1).
+		[Fact]
+		public void ArrowsPageThroughTheWaves()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				Tap(Engine.FindPath("2DUI/MapEditSet/Arrow_R/Btn"));
+				Assert.True(Engine.RunUntil(() => Sprite("Num_Wave_L") == "num_002" && !scene.IsLoaded, 600));
+				Assert.Equal("num_001", Sprite("Num_Place_R"));
+				Tap(Engine.FindPath("2DUI/MapEditSet/Arrow_R/Btn"));
+				Assert.True(Engine.RunUntil(() => Sprite("Num_Wave_L") == "num_001" && !scene.IsLoaded, 600));
+				Assert.Equal("num_002", Sprite("Num_Place_R"));
+			}
+			finally { server.Stop(); }
+		}
+
+		// A test play battles the edited map with the player's platoon; when it ends the editor opens again with the edit kept.
+		[Fact]
+		public void TestPlayBattlesTheMapAndComesBackToTheEditor()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				Menu("Btn_AutoPlace");
+				Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				Menu("Btn_Dialog_TestPlay");
+				GameObject platoon = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog04");
+				Assert.True(Engine.RunUntil(() => platoon.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
+				Tap(platoon.transform.Find("Btn_Start").gameObject);
+				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+				Assert.Equal(Battle.Mode.PVP_TEST_PLAY, BattleDataInfo.InitBattleDataInfo.battleMode);
+				Assert.Equal(2 + 2, Battle.DataAccessor.Instance.objectList.SearchObjects<Battle.ObjectBase>(Battle.Infomation.TeamID.CPU, true).Length);	// mission 1's 2 and the map's 2
+				Battle.PhaseStarter.MissionFailed();
+				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
+				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
+			}
+			finally { server.Stop(); }
+		}
 	}
 }

@@ -70,7 +70,7 @@ namespace PvP
 				scene = "PvPResult";
 				break;
 			case Mode.PVP_TEST_PLAY:
-				MapEditScene.StartScene(MapEdit.Mode.EDIT, dm.GetMenuType(), win);
+				MapEditScene.StartScene(MapEdit.Mode.CONFIRM, dm.GetMenuType(), win);	// not EDIT, which starts from a cleared map
 				break;
 			case Mode.PVP_REPLAY:
 				Menu.SceneManager.StartScene(PvPMenuType.RECORD_VIEW);
