@@ -61,6 +61,12 @@ namespace Game.Tests
 			Tap(confirm.transform.Find(yes ? "Btn_Dialog_R" : "Btn_Dialog_L").gameObject);
 		}
 
+		static void AutoPlace(MapEditScene scene)
+		{
+			Menu("Btn_AutoPlace");
+			Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+		}
+
 		// Waits for the editor's one-button message, checks its text and taps it away.
 		static void Message(int messageId)
 		{
@@ -95,8 +101,7 @@ namespace Game.Tests
 			try
 			{
 				DataManager dm = DataManager.GetObject();
-				Menu("Btn_AutoPlace");
-				Assert.True(Engine.RunUntil(() => dm.IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				AutoPlace(scene);
 				Assert.Equal(2, dm.GetRegisterdCount(1));
 				Assert.Equal(1, dm.GetRegisterdCount(2));
 				Assert.True(Engine.RunUntil(() => Sprite("Num_Place_L") == "num_002", 600));
@@ -119,8 +124,7 @@ namespace Game.Tests
 				Message(439);
 				Assert.Equal(0, server.State.Data["pvp"]["constitution_data"]["UNIT_DATA_ARRAY"].Count);
 				Assert.True(Engine.RunUntil(() => !scene.IsLoaded, 600));
-				Menu("Btn_AutoPlace");
-				Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				AutoPlace(scene);
 				Menu("Btn_Finish");
 				Message(440);
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>() != null && Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>().IsActive(), 3000));
@@ -155,8 +159,7 @@ namespace Game.Tests
 			var server = OpenEditor(out MapEditScene scene);
 			try
 			{
-				Menu("Btn_AutoPlace");
-				Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				AutoPlace(scene);
 				Menu("Btn_Dialog_TestPlay");
 				GameObject platoon = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog04");
 				Assert.True(Engine.RunUntil(() => platoon.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
