@@ -17,6 +17,7 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
+			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("ranking_end_data");
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("log_data");
 			Start.StartScenes.Boot("Mypage");
@@ -152,7 +153,8 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// A test play battles the edited map with the player's platoon; when it ends the editor opens again with the edit kept.
+		// A test play battles the edited map with the player's platoon; ended from the battle's menu, the editor opens again
+		// with the edit kept.
 		[Fact]
 		public void TestPlayBattlesTheMapAndComesBackToTheEditor()
 		{
@@ -167,7 +169,10 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
 				Assert.Equal(Battle.Mode.PVP_TEST_PLAY, BattleDataInfo.InitBattleDataInfo.battleMode);
 				Assert.Equal(2 + 2, Battle.DataAccessor.Instance.objectList.SearchObjects<Battle.ObjectBase>(Battle.Infomation.TeamID.CPU, true).Length);	// mission 1's 2 and the map's 2
-				Battle.PhaseStarter.MissionFailed();
+				UIMgr.BattleUIManager.Instance.GetMenuDlgCreate().OnClick();		// the battle's menu: end the test play
+				PvP.TestPlayDlgCtrl leave = null;
+				Assert.True(Engine.RunUntil(() => (leave = Object.FindObjectOfType<PvP.TestPlayDlgCtrl>()) != null && leave.GetComponentInChildren<UIButtonMessage>() != null, 600));
+				Engine.Click(leave.transform.Find("Btn_Dialog_R").gameObject);
 				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
 				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
 			}

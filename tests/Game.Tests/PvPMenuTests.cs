@@ -33,6 +33,7 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
+			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			if (!leagueEnd) Drop(server.State.Data["pvp"], "ranking_end_data");
 			if (seed != null) seed(server.State.Data);
 			Start.StartScenes.Boot("PVP");
@@ -245,7 +246,7 @@ namespace Game.Tests
 		}
 
 		// An attack is a battle on the opponent's defence map (its unit stands where it was placed). Its end sends main/pvp/end:
-		// a win adds the opponent's win trophies, a given-up attack is a loss and takes its loss trophies; the attack is logged
+		// a win adds the opponent's win trophies, an attack given up from the battle's menu is a loss and takes its loss trophies; the attack is logged
 		// with its replay, and the result screen shows the win or loss text, counts up both sides' trophies and greys the loser.
 		[Fact]
 		public void AttackPlaysTheOpponentsMapAndItsEndShowsOnTheResultScreen()
@@ -260,7 +261,7 @@ namespace Game.Tests
 					Assert.Equal(Battle.Mode.PVP, BattleDataInfo.InitBattleDataInfo.battleMode);
 					Assert.Equal(2, GridInput.GridManager.Instance.gridDataMap[6, 3].obj.data.huid);
 					if (win) Battle.PhaseStarter.MissionClear();
-					else Battle.PhaseStarter.MissionFailed();		// what the give-up dialog's yes runs
+					else Surrender();
 					GameObject screen = null;
 					Assert.True(Engine.RunUntil(() => (screen = Engine.FindPath("2DUI/PvPResult_Set01")) != null && screen.transform.Find("Font_TouchScreen").gameObject.activeSelf, 3000));
 					JsonData pvp = server.State.Data["pvp"], log = pvp["logs"][1];
@@ -276,6 +277,20 @@ namespace Game.Tests
 				}
 				finally { server.Stop(); }
 			}
+		}
+
+		// The battle's PvP menu, its surrender, and yes to the question.
+		static void Surrender()
+		{
+			MenuDlgCreate menuButton = UIMgr.BattleUIManager.Instance.GetMenuDlgCreate();
+			menuButton.OnClick();
+			PvP.UI.MenuDlg001 menu = null;
+			Assert.True(Engine.RunUntil(() => (menu = Object.FindObjectOfType<PvP.UI.MenuDlg001>()) != null && menuButton.EnableClick, 600));
+			Assert.Equal("Rival Aoi", Label(menu.gameObject, "Lavel_Set/Label_Player_R"));
+			Engine.Click(menu.transform.Find("Btn_Dialog_Surrender").gameObject);
+			PvP.UI.MenuDlg004 question = null;
+			Assert.True(Engine.RunUntil(() => (question = Object.FindObjectOfType<PvP.UI.MenuDlg004>()) != null && menuButton.EnableClick, 600));
+			Engine.Click(question.transform.Find("Btn_Dialog_Yes").gameObject);
 		}
 
 		// A number shown left-aligned: the first child holds the highest digit.

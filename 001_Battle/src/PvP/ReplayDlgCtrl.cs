@@ -1,5 +1,6 @@
 // Missing own classes: the in-battle PvP menu dialogs on the common two-button dialog (Win_Dialog_002): leave a replay
-// (back to the PvP record screen) and end a test play (back to the map editor); the left button closes the dialog.
+// or end a test play; the battle then ends as not won and PvP.BattleSide.End goes back (record screen / map editor).
+// The left button closes the dialog.
 using UnityEngine;
 
 namespace PvP
@@ -9,7 +10,6 @@ namespace PvP
 		public bool _created;
 
 		protected abstract int messageId { get; }
-		protected abstract void Leave();
 
 		public override void Start()
 		{
@@ -34,27 +34,17 @@ namespace PvP
 		{
 			if (_disappearFlg) return;
 			_disappearFlg = true;
-			Leave();
+			Battle.PhaseStarter.MissionFailed();
 		}
 	}
 
 	public class ReplayDlgCtrl : LeaveDlgCtrlBase
 	{
 		protected override int messageId { get { return 487; } }
-
-		protected override void Leave()
-		{
-			Menu.SceneManager.StartScene(PvPMenuType.RECORD_VIEW);
-		}
 	}
 
 	public class TestPlayDlgCtrl : LeaveDlgCtrlBase
 	{
 		protected override int messageId { get { return 431; } }
-
-		protected override void Leave()
-		{
-			Common.Menu.CommonMoveScene.MoveScene("MapEdit");
-		}
 	}
 }
