@@ -40,13 +40,34 @@ namespace Game.Tests
 		static string Sprite(string path) { return Engine.FindPath("2DUI/MapEditSet/" + path).GetComponent<UISprite>().spriteName; }
 
 		// A finger on the object, as the editor reads it: a ray from the UI camera (layer GUI) through its place.
-		static void Tap(GameObject target)
+		static void Tap(GameObject target) { Tap(NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI")).WorldToScreenPoint(target.transform.position)); }
+
+		static void Tap(Vector2 at)
 		{
-			Camera camera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI"));
-			Vector3 at = camera.WorldToScreenPoint(target.transform.position);
-			Engine.SetTouch(new Vector2(at.x, at.y), true);
+			Engine.SetTouch(at, true);
 			Engine.RunFrames(3);
-			Engine.SetTouch(new Vector2(at.x, at.y), false);
+			Engine.SetTouch(at, false);
+			Engine.RunFrames(3);
+		}
+
+		// Where grid cell (x, z) is on the screen, seen by the game camera.
+		static Vector2 Cell(int x, int z)
+		{
+			return GameObject.Find("GameCamera").GetComponent<Camera>().WorldToScreenPoint(GridInput.GridManager.Instance.origin + new Vector3(x, 0, z));
+		}
+
+		// Drags strip icon i up out of the strip and drops it on grid cell (x, z).
+		static void Drag(int i, int x, int z)
+		{
+			Camera ui = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI"));
+			Vector3 from = ui.WorldToScreenPoint(Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid/UnitIconButton : " + i).transform.position);
+			Vector3 to = Cell(x, z);
+			foreach (Vector2 at in new[] { (Vector2)from, (Vector2)from + new Vector2(0, 40), (Vector2)to })
+			{
+				Engine.SetTouch(at, true);
+				Engine.RunFrames(3);
+			}
+			Engine.SetTouch(to, false);
 			Engine.RunFrames(3);
 		}
 
@@ -75,6 +96,7 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => (message = Object.FindObjectsOfType<PvP.MapEdit.DialogCommonSingle>().FirstOrDefault(d => d.IsOpened())) != null, 600));
 			Assert.Equal(g_db.UIMessageTable.get_message(messageId), message.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
 			Tap(message.transform.Find("Btn_Dialog_C").gameObject);
+			Assert.True(Engine.RunUntil(() => !message.IsVisibility(), 600));
 		}
 
 		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip.
@@ -175,6 +197,36 @@ namespace Game.Tests
 				Engine.Click(leave.transform.Find("Btn_Dialog_R").gameObject);
 				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
 				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
+			}
+			finally { server.Stop(); }
+		}
+
+		// An icon dragged from the strip onto a free cell places the unit there; onto a taken cell, or past the wave's count,
+		// a message says why not. A tap on a placed unit shows its info, whose remove button takes it off again.
+		[Fact]
+		public void DraggingIconsOntoCellsPlacesUnitsAndAPlacedUnitCanBeRemoved()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				DataManager dm = DataManager.GetObject();
+				Drag(0, 6, 2);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 1, 600));
+				Assert.Equal("num_001", Sprite("Num_Place_L"));
+				Drag(1, 6, 2);
+				Message(448);
+				Tap(Cell(1, 4));		// an empty cell: back to editing, whatever the message's tap reached
+				Drag(1, 6, 3);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 2, 600));
+				Drag(2, 6, 4);
+				Message(449);
+				Assert.Equal(2, dm.GetRegisterdCount(1));
+
+				Tap(Cell(6, 2));
+				GameObject info = Engine.FindPath("2DUI/MapEditSet/MapCheckMode_Set01/UnitInfo_Set01");
+				Assert.True(Engine.RunUntil(() => info.activeInHierarchy, 300));
+				Tap(info.transform.Find("Btn_Remove").gameObject);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 1, 600));
 			}
 			finally { server.Stop(); }
 		}

@@ -21,6 +21,7 @@ namespace PvP.MapEdit
 		{
 			GridCellManager manager = parent.AddComponent<GridCellManager>();
 			manager._scene = scene;
+			GridManager.CreateInstance(parent, Infomation.GRID_LAYOUT_WIDTH, Infomation.GRID_LAYOUT_HEIGHT);	// the touch manager's world-to-cell mapping
 			return manager;
 		}
 
