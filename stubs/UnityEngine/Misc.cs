@@ -1,5 +1,5 @@
-// Stand-in for small UnityEngine statics the game touches (engine not available here): Physics (no simulation; a ray cast asks each active
-// collider on the mask's layers, nearest hit wins), RenderSettings, TouchScreenKeyboard.
+// Stand-in for small UnityEngine statics the game touches (engine not available here): Physics (a ray against the active colliders of the
+// masked layers, nearest hit; no simulation), RenderSettings, TouchScreenKeyboard.
 namespace UnityEngine
 {
     public static class Physics
@@ -9,11 +9,7 @@ namespace UnityEngine
             hitInfo = default(RaycastHit);
             bool hit = false;
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
-            {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(ray, out RaycastHit h, distance)) continue;
-                if (!hit || h.distance < hitInfo.distance) hitInfo = h;
-                hit = true;
-            }
+                if (c.gameObject.activeInHierarchy && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out RaycastHit h, distance) && (!hit || h.distance < hitInfo.distance)) { hitInfo = h; hit = true; }
             return hit;
         }
     }

@@ -17,6 +17,7 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
+			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("ranking_end_data");
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("log_data");
 			Start.StartScenes.Boot("Mypage");
@@ -39,13 +40,34 @@ namespace Game.Tests
 		static string Sprite(string path) { return Engine.FindPath("2DUI/MapEditSet/" + path).GetComponent<UISprite>().spriteName; }
 
 		// A finger on the object, as the editor reads it: a ray from the UI camera (layer GUI) through its place.
-		static void Tap(GameObject target)
+		static void Tap(GameObject target) { Tap(NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI")).WorldToScreenPoint(target.transform.position)); }
+
+		static void Tap(Vector2 at)
 		{
-			Camera camera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI"));
-			Vector3 at = camera.WorldToScreenPoint(target.transform.position);
-			Engine.SetTouch(new Vector2(at.x, at.y), true);
+			Engine.SetTouch(at, true);
 			Engine.RunFrames(3);
-			Engine.SetTouch(new Vector2(at.x, at.y), false);
+			Engine.SetTouch(at, false);
+			Engine.RunFrames(3);
+		}
+
+		// Where grid cell (x, z) is on the screen, seen by the game camera.
+		static Vector2 Cell(int x, int z)
+		{
+			return GameObject.Find("GameCamera").GetComponent<Camera>().WorldToScreenPoint(GridInput.GridManager.Instance.origin + new Vector3(x, 0, z));
+		}
+
+		// Drags strip icon i up out of the strip and drops it on grid cell (x, z).
+		static void Drag(int i, int x, int z)
+		{
+			Camera ui = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI"));
+			Vector3 from = ui.WorldToScreenPoint(Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid/UnitIconButton : " + i).transform.position);
+			Vector3 to = Cell(x, z);
+			foreach (Vector2 at in new[] { (Vector2)from, (Vector2)from + new Vector2(0, 40), (Vector2)to })
+			{
+				Engine.SetTouch(at, true);
+				Engine.RunFrames(3);
+			}
+			Engine.SetTouch(to, false);
 			Engine.RunFrames(3);
 		}
 
@@ -61,6 +83,12 @@ namespace Game.Tests
 			Tap(confirm.transform.Find(yes ? "Btn_Dialog_R" : "Btn_Dialog_L").gameObject);
 		}
 
+		static void AutoPlace(MapEditScene scene)
+		{
+			Menu("Btn_AutoPlace");
+			Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+		}
+
 		// Waits for the editor's one-button message, checks its text and taps it away.
 		static void Message(int messageId)
 		{
@@ -68,6 +96,7 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => (message = Object.FindObjectsOfType<PvP.MapEdit.DialogCommonSingle>().FirstOrDefault(d => d.IsOpened())) != null, 600));
 			Assert.Equal(g_db.UIMessageTable.get_message(messageId), message.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
 			Tap(message.transform.Find("Btn_Dialog_C").gameObject);
+			Assert.True(Engine.RunUntil(() => !message.IsVisibility(), 600));
 		}
 
 		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip.
@@ -95,8 +124,7 @@ namespace Game.Tests
 			try
 			{
 				DataManager dm = DataManager.GetObject();
-				Menu("Btn_AutoPlace");
-				Assert.True(Engine.RunUntil(() => dm.IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				AutoPlace(scene);
 				Assert.Equal(2, dm.GetRegisterdCount(1));
 				Assert.Equal(1, dm.GetRegisterdCount(2));
 				Assert.True(Engine.RunUntil(() => Sprite("Num_Place_L") == "num_002", 600));
@@ -119,14 +147,86 @@ namespace Game.Tests
 				Message(439);
 				Assert.Equal(0, server.State.Data["pvp"]["constitution_data"]["UNIT_DATA_ARRAY"].Count);
 				Assert.True(Engine.RunUntil(() => !scene.IsLoaded, 600));
-				Menu("Btn_AutoPlace");
-				Assert.True(Engine.RunUntil(() => DataManager.GetObject().IsRegisteredAllObjects() && !scene.IsLoaded, 1200));
+				AutoPlace(scene);
 				Menu("Btn_Finish");
 				Message(440);
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>() != null && Object.FindObjectOfType<PvP.Menu.MenuEventInfoView>().IsActive(), 3000));
 				JsonData map = server.State.Data["pvp"]["constitution_data"];
 				Assert.Equal(1, (int)map["MISSION_ID"]);
 				Assert.Equal(3, map["UNIT_DATA_ARRAY"].Count);
+			}
+			finally { server.Stop(); }
+		}
+
+		// The wave arrows page through the waves, each with its own count (2, then 1).
+		[Fact]
+		public void ArrowsPageThroughTheWaves()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				Tap(Engine.FindPath("2DUI/MapEditSet/Arrow_R/Btn"));
+				Assert.True(Engine.RunUntil(() => Sprite("Num_Wave_L") == "num_002" && !scene.IsLoaded, 600));
+				Assert.Equal("num_001", Sprite("Num_Place_R"));
+				Tap(Engine.FindPath("2DUI/MapEditSet/Arrow_R/Btn"));
+				Assert.True(Engine.RunUntil(() => Sprite("Num_Wave_L") == "num_001" && !scene.IsLoaded, 600));
+				Assert.Equal("num_002", Sprite("Num_Place_R"));
+			}
+			finally { server.Stop(); }
+		}
+
+		// A test play battles the edited map with the player's platoon; ended from the battle's menu, the editor opens again
+		// with the edit kept.
+		[Fact]
+		public void TestPlayBattlesTheMapAndComesBackToTheEditor()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				AutoPlace(scene);
+				Menu("Btn_Dialog_TestPlay");
+				GameObject platoon = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog04");
+				Assert.True(Engine.RunUntil(() => platoon.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
+				Tap(platoon.transform.Find("Btn_Start").gameObject);
+				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+				Assert.Equal(Battle.Mode.PVP_TEST_PLAY, BattleDataInfo.InitBattleDataInfo.battleMode);
+				Assert.Equal(2 + 2, Battle.DataAccessor.Instance.objectList.SearchObjects<Battle.ObjectBase>(Battle.Infomation.TeamID.CPU, true).Length);	// mission 1's 2 and the map's 2
+				UIMgr.BattleUIManager.Instance.GetMenuDlgCreate().OnClick();		// the battle's menu: end the test play
+				PvP.TestPlayDlgCtrl leave = null;
+				Assert.True(Engine.RunUntil(() => (leave = Object.FindObjectOfType<PvP.TestPlayDlgCtrl>()) != null && leave.GetComponentInChildren<UIButtonMessage>() != null, 600));
+				Engine.Click(leave.transform.Find("Btn_Dialog_R").gameObject);
+				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
+				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
+			}
+			finally { server.Stop(); }
+		}
+
+		// An icon dragged from the strip onto a free cell places the unit there; onto a taken cell, or past the wave's count,
+		// a message says why not. A tap on a placed unit shows its info, whose remove button takes it off again.
+		[Fact]
+		public void DraggingIconsOntoCellsPlacesUnitsAndAPlacedUnitCanBeRemoved()
+		{
+			var server = OpenEditor(out MapEditScene scene);
+			try
+			{
+				DataManager dm = DataManager.GetObject();
+				Drag(0, 6, 2);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 1, 600));
+				Assert.Equal("num_001", Sprite("Num_Place_L"));
+				Drag(1, 6, 2);
+				Message(448);
+				Tap(Cell(1, 4));		// an empty cell: back to editing, whatever the message's tap reached
+				Drag(1, 6, 3);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 2, 600));
+				Drag(2, 6, 4);
+				Message(449);
+				Assert.Equal(2, dm.GetRegisterdCount(1));
+
+				Tap(Cell(6, 2));
+				GameObject info = Engine.FindPath("2DUI/MapEditSet/MapCheckMode_Set01/UnitInfo_Set01");
+				Assert.True(Engine.RunUntil(() => info.activeInHierarchy, 300));
+				Tap(info.transform.Find("Btn_Remove").gameObject);
+				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 1, 600));
 			}
 			finally { server.Stop(); }
 		}
