@@ -38,9 +38,11 @@ namespace Start
                     case "": break;
                     case "frames": Engine.RunFrames(int.TryParse(arg, out int n) ? n : 1); screen.WriteLine("frame " + Time.frameCount); break;
                     case "until":
-                        var u = arg.Split(' ');
-                        bool found = Engine.RunUntil(() => Engine.FindPath(u[0]) != null, u.Length > 1 ? int.Parse(u[1]) : 300);
-                        screen.WriteLine((found ? "found " : "not found ") + u[0] + " at frame " + Time.frameCount); break;
+                        int sp = arg.LastIndexOf(' '), max = 300;   // the path may hold spaces; a last word that is a number is the frame limit
+                        string path = sp > 0 && int.TryParse(arg.Substring(sp + 1), out max) ? arg.Substring(0, sp) : arg;
+                        if (path == arg) max = 300;
+                        bool found = Engine.RunUntil(() => Engine.FindPath(path) != null, max);
+                        screen.WriteLine((found ? "found " : "not found ") + path + " at frame " + Time.frameCount); break;
                     case "click":
                         var g = Engine.FindPath(arg);
                         if (g == null) screen.WriteLine("no object " + arg); else { Engine.Click(g); Engine.Frame(); screen.WriteLine("clicked " + arg); }
