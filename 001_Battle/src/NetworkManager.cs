@@ -5,8 +5,8 @@ using Common.Menu;
 
 /// <summary>
 /// Web API queue. Registered handlers are sent one after another through WWWClient; the reply
-/// text goes to the handler's method, a server error is shown through ErrorDlgManager and then
-/// offered to confirmErrorMethod, and a transport failure or time-out calls failed.
+/// text goes to the handler's method, a server error is shown through ErrorDlgManager (a full unit
+/// box through UnitOverError) and then offered to confirmErrorMethod, and a transport failure or time-out calls failed.
 /// </summary>
 public class NetworkManager : MonoBehaviour
 {
@@ -159,7 +159,14 @@ public class NetworkManager : MonoBehaviour
 		}
 
 		// Server error: the dialog first, then the handler decides whether the queue goes on.
-		ErrorDlgManager.instance.SetError( new ResultData( res ), h.dlgEndCallback );
+		if( res.app_result == REM_RENLANO_Base.REM_APPRESULT_ERROR_UNITOVER )
+		{
+			new GameObject( "UnitOverError" ).AddComponent<UnitOverError>();
+		}
+		else
+		{
+			ErrorDlgManager.instance.SetError( new ResultData( res ), h.dlgEndCallback );
+		}
 		if( h.confirmErrorMethod != null && !h.confirmErrorMethod( res.error_code, res.control_code ) )
 		{
 			m_Queue.Clear();

@@ -137,6 +137,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADrawWithAFullUnitBoxOffersTheShopAndTakesSaleToTheUnitMenu()
+		{
+			var server = Boot(d => d["user"]["max_unit"] = d["units"].Count);
+			try
+			{
+				Click(Top + "Tabs/Tab_1");
+				Click(Top + "List/Gacha_0/Btn_Gacha_1");
+				const string dlg = "2DUI/dlgPanel/Win_UnitOverDialog_001/";
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(dlg + "Btn_Dialog_R") != null, 300));
+				Assert.Null(Engine.FindPath("ErrorDlgManager/ErrorDialog"));
+				Assert.Equal("Shop", Label(dlg + "Btn_Dialog_L/Label_BtnTxt"));
+				Engine.RunFrames(100);	// input opens with the dialog's fade-in
+				Click(dlg + "Btn_Dialog_R");
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null, 600));
+				Assert.Equal(3, server.State.Data["units"].Count);
+				Assert.Equal(50, (int)server.State.Data["user"]["diamond"]);
+			}
+			finally { server.Stop(); }
+		}
+
+		[Fact]
 		public void TheTutorialGachaRunsOnceAndMovesTheTutorialOn()
 		{
 			var server = Boot(null, true);

@@ -115,6 +115,11 @@ namespace composeScene
 
             // Set after the AttractUserInput object is ensured above, since instance is read here.
             AttractUserInput.Singleton.useUnreadyChangeBundle = false;
+            // A move from another screen (UnitOverError) names the sub-screen to open (PHAZE_STATE), once.
+            if ( AttractUserInput.Singleton.IsCheckComposeSceneMove() ) {
+                _phazeType = (Phaze)AttractUserInput.Singleton.GetComposeSceneInitialize();
+                AttractUserInput.Singleton.ClearComposeSceneMove();
+            }
         }
 
         void OnDisable()
