@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The co-op chat console on the battle HUD: an open button and the fixed-phrase console. The menu
-/// and the dialogs close it and lock its button while they are up, and give both back when they close.
+/// The co-op chat console on the battle HUD (on the chat view's object, UIParam 281): an open button and
+/// the fixed-phrase console. The menu and the dialogs close it and lock its button while they are up, and
+/// give both back when they close.
 /// </summary>
 public class MultiChatCtrl : Battle.BattleBehaviour
 {
@@ -25,6 +26,9 @@ public class MultiChatCtrl : Battle.BattleBehaviour
 	public void OpenConsole() { if (_openButtonEnabled) _isOpen = true; }
 
 	public void CloseConsole() { _isOpen = false; }
+
+	/// <summary>A phrase button ("Btn_Phrase_<n>"): sends fixed phrase n to the other players.</summary>
+	public void OnClickPhrase(GameObject button) { CoopBattle.MultiChatManager.Instance.Send(int.Parse(button.name.Substring(11))); }
 
 	public void DisableOpenButton() { _openButtonEnabled = false; }
 

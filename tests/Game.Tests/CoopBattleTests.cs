@@ -9,6 +9,7 @@ using LitJson;
 using BattleClient;
 using BattleDataInfo;
 using Matching;
+using Multi.UI.ChatViewItem;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.CoopMatchingTests;
@@ -147,17 +148,21 @@ namespace Game.Tests
 			});
 		}
 
-		// A fixed phrase sent by one player is shown to the other (and to the sender, by the echo).
+		// A fixed phrase picked on the game's chat console reaches the other (and the sender, by the echo); one the peer
+		// sends shows on the game's chat view in the peer's colour.
 		[Fact]
 		public void AFixedPhraseChatReachesTheOtherPlayer()
 		{
 			InBattle(data =>
 			{
 				MultiChatManager chat = MultiChatManager.Instance;
-				chat.Send(1);
-				Assert.True(Play(() => chat.ReceivedList.Length == 1));
+				Transform hud = MultiChatCtrl.SearchObject().transform;
+				UILabel line = hud.Find("Label_001").GetComponent<UILabel>();
+				Engine.Click(hud.Find("Btn_Phrase_1").gameObject);
+				// the peer's phrase comes once the view has its lines
+				Assert.True(Play(() => peerChat.ReceivedList.Length == 1 && Array.TrueForAll(hud.GetComponentsInChildren<LineObject>(), l => l.initialized)));
 				PeerSends("{\"CMD\":513,\"spId\":1,\"FixedPhraseID\":2}");
-				Assert.True(Play(() => chat.ReceivedList.Length == 2 && peerChat.ReceivedList.Length == 2));
+				Assert.True(Play(() => line.text == "[00DC00]Thanks![-]" && peerChat.ReceivedList.Length == 2));
 				foreach (MultiChatManager view in new[] { chat, peerChat })
 				{
 					Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(view.ReceivedList, m => m.playerId));

@@ -15,7 +15,7 @@ namespace Shop
 		enum BUYDIA_STATE { INIT, CAMPAIGN_NET, BIRTHDAY_NET, LIST, SETTLE_NET, STORE, PURCHASE_NET, NET_ERROR, DISP_DLG, END }
 
 		const int LIST_WINDOW = 280;	// packed: the list window (Grid, Label_Limit, Campaign_Banner)
-		const int DIA_BUTTON = 281;		// packed: one pack button (BuyDiaCtrl)
+		const int DIA_BUTTON = 283;		// packed: one pack button (BuyDiaCtrl)
 		const int MSG_PURCHASE_FAILED = 571, MSG_PURCHASE_DONE = 572, MSG_MONTHLY_OVER = 573, MSG_LIMIT = 574, MSG_NO_LIMIT = 575;
 
 		BUYDIA_STATE m_state = BUYDIA_STATE.INIT;

@@ -19,7 +19,8 @@ namespace Battle.Multi
         {
             GameCommandManage command = GameCommandManage.GetInstance();
             Recorder recorder = Recorder.ConfirmObject();
-            CoopBattle.MultiChatManager.CreateInstance();  // the fixed-phrase chat of the battle scene
+            if (CoopBattle.MultiChatManager.Instance == null) MultiChatView.CreateObject();  // the fixed-phrase chat of the battle scene (its view, once)
+            CoopBattle.MultiChatManager.CreateInstance();  // and its manager
             if (SystemMessageView.Instance == null) SystemMessageView.CreateObject();  // and its telop
 
             if( accessor.isReconnectionMode==false )
