@@ -55,7 +55,7 @@ namespace Game.Tests
 		static bool Ready() { return !NetworkManager.instance.IsRunning() && !AttractUserInput.Singleton.IsInput; }
 
 		// Frames with the peer's links pumped too (a millisecond each: the links answer in real time).
-		internal static bool Run(Func<bool> until, int frames = 600)
+		internal static bool Run(Func<bool> until, int frames = 3000)
 		{
 			return Engine.RunUntil(() => { peer.Update(); System.Threading.Thread.Sleep(1); return until(); }, frames);
 		}
@@ -249,7 +249,7 @@ namespace Game.Tests
 				// Only the game's links run from here: the peer's own exit reply is not the game's.
 				peer.SendExitRoom();
 				CommonDlgCtrl002 dlg = null;
-				Assert.True(Engine.RunUntil(() => (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null, 600));
+				Assert.True(Engine.RunUntil(() => { System.Threading.Thread.Sleep(1); return (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null; }, 3000));
 				Assert.Equal(g_db.UIMessageTable.get_message(315), dlg.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
 				Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MatchingTop>() != null, 600));
 				Assert.Null(Engine.FindPath("2DUI/MatchingMemberSlot_Set01"));

@@ -31,8 +31,10 @@ namespace Game.Tests
 
 		const string IconGrid = "2DUI/UnitIconList_Set01/Scroll View/Grid/";
 
+		// Once no request runs: the screens take no input while one does.
 		static void Click(string path)
 		{
+			Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));
 			Assert.NotNull(Engine.FindPath(path));
 			Engine.Click(Engine.FindPath(path));
 			Engine.RunFrames(10);
@@ -42,7 +44,7 @@ namespace Game.Tests
 		static void OpenItem(int item, System.Func<bool> open)
 		{
 			Click("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set0" + item + "/Btn_SquadMenu_00" + item);
-			Assert.True(Engine.RunUntil(() => open() && !NetworkManager.instance.IsRunning(), 600));
+			Assert.True(Engine.RunUntil(() => open() && !NetworkManager.instance.IsRunning() && Object.FindObjectOfType<composeScene.UnitMenuBase>().IsActive(), 600));
 			Engine.RunFrames(60);
 		}
 
