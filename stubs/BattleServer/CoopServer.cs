@@ -306,7 +306,7 @@ namespace BattleServer
 			c.room = null; c.player = null;
 			if (host || room.players.Count == 0)
 			{
-				foreach (Player p in room.players) { Send(p.entry, TCPMAIN_MESSAGE.EXIT_ROOM_RESULT, b => b.put(1u)); p.entry.room = null; }
+				foreach (Player p in room.players) { Send(p.entry, TCPMAIN_MESSAGE.EXIT_ROOM_RESULT, b => b.put(1u)); p.entry.room = null; p.entry.player = null; }
 				m_Rooms.Remove(room.token);
 			}
 			else PushRoomInfo(room);
