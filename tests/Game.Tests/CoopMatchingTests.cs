@@ -54,10 +54,11 @@ namespace Game.Tests
 
 		static bool Ready() { return !NetworkManager.instance.IsRunning() && !AttractUserInput.Singleton.IsInput; }
 
-		// Frames with the peer's links pumped too (a millisecond each: the links answer in real time).
+		// Frames with the peer's links pumped too (4 ms each: the links answer in real time, and the matching's own
+		// timeouts count frames, so frames may not run far ahead of the servers).
 		internal static bool Run(Func<bool> until, int frames = 3000)
 		{
-			return Engine.RunUntil(() => { peer.Update(); System.Threading.Thread.Sleep(1); return until(); }, frames);
+			return Engine.RunUntil(() => { peer.Update(); System.Threading.Thread.Sleep(4); return until(); }, frames);
 		}
 
 		internal static void Click(string path)
@@ -218,7 +219,8 @@ namespace Game.Tests
 				Assert.True(Run(() => Engine.FindPath(Slot + "1/Btn_MatchingMemberUnit_Set01") != null
 					&& Label(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"
 					&& Label(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player" + UserInfo.Instance.GetUserData().character_id
-					&& peer.detailRoomInfo.player_infos_len == 2));
+					&& peer.detailRoomInfo.player_infos_len == 2
+					&& UnityEngine.Object.FindObjectOfType<MatchingUnitSlotCtrl>() is MatchingUnitSlotCtrl s && s.GetUnitSlot(0).IsMemberReady() && s.GetUnitSlot(1).IsMemberReady()));
 
 				Run(() => false, 10);
 				peer.SendStartSettingActionOrder();
