@@ -31,6 +31,7 @@ namespace Game.Tests
 			// A new program run: the scene-change subscribers of the last test's objects are gone with them.
 			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			Battle.DataAccessor.ReleaseInstance();	// nor the last test's battle
+			BattleDataInfo.InitBattleDataInfo.SetInitBattleType(BattleDataInfo.BATTLE_TYPE_ENUM.NULL);	// nor its type (a co-op one has the PvP editor load the co-op UI)
 			Start.StartScenes.Setup(Repo, run, server);
 			UnityEngine.Engine.LogWriter = null;
 			return run;
