@@ -125,7 +125,7 @@ namespace Game.Tests
 
 				var banners = Object.FindObjectsOfType<MyPage.RotationBanner>();
 				Assert.Equal(3, banners.Length);
-				Assert.True(Engine.RunUntil(() => banners.All(b => b.GetComponentInChildren<UITexture>().mainTexture != null), 900));
+				Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<MyPage.RotationBanner>().All(b => b.GetComponentInChildren<UITexture>().mainTexture != null), 900));	// the scroll replaces them
 				Assert.Equal(3, Engine.FindPath("MyPageUnits").transform.childCount);
 
 				var notice = "2DUI/dlgPanel/PopUpDlg";
