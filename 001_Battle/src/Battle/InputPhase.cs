@@ -57,6 +57,14 @@ namespace Battle
 			bool user = data.currentTeamID == Infomation.TeamID.USER;
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
 			if (user && input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the user's turn gives input back (a wave's end took it)
+			if (user && recorder.IsPlayMode())	// a replay: this turn's recorded commands, and the move among them
+			{
+				_entered = true;
+				recorder.StartRunPlay(data);
+				while (recorder.IsRunningPlay()) yield return null;
+				foreach (Recorder.GameCommand.MoveData m in recorder.m_moveDataList) { _moveUnitId = m.uid; _moveGrid = new Vector3(m.gridX, 0, m.gridY); }
+				recorder.m_moveDataList.Clear();
+			}
 			while (user && !_entered && !data.isAutoMode) yield return null;
 			if (_entered)
 			{
@@ -83,7 +91,7 @@ namespace Battle
 					yield break;
 				}
 			}
-			recorder.RegisterCommandData(new Recorder.GameCommand.EndInputData());
+			if (user) recorder.RegisterCommandData(new Recorder.GameCommand.EndInputData());	// the record holds the user's input; the CPU replays itself
 			StartNextPhase<MovePhase>(data);
 			Finished();
 		}

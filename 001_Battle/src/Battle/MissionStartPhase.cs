@@ -5,7 +5,7 @@ using BattleDataInfo;
 namespace Battle
 {
 	/// <summary>
-	/// Mission start (the field is built by Main): wave count from MissionBattleParam, recording on,
+	/// Mission start (the field is built by Main): wave count from MissionBattleParam, recording on (a replay's record imported),
 	/// the HUD set up when the scene has one, then the mission-start wave show and START_WAVE.
 	/// </summary>
 	public class MissionStartPhase : Phase
@@ -18,7 +18,7 @@ namespace Battle
 			data.turnCount = 0;
 			data.totalTurnCount = 0;
 			data.result = Infomation.WAVE_RESULT.INIT;
-			Recorder.GetObject().StartRecord();
+			if (!PvP.BattleSide.ImportReplay()) Recorder.GetObject().StartRecord();	// a replay plays its record back
 			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 			if (ui != null)
 			{

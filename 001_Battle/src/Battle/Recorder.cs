@@ -313,7 +313,7 @@ namespace Battle
 				/// <param name="recorder">Recorder.</param>
 				public override IEnumerator RunCommand(DataAccessor accessor, Recorder recorder)
 				{
-					// Replayed moves are only collected in m_moveDataList; nothing is moved here.
+					// Replayed moves are collected in m_moveDataList; the input phase moves the unit.
 					recorder.m_moveDataList.Add(this);
 
 					yield break;
@@ -560,7 +560,7 @@ namespace Battle
 		private bool m_play_mode = false;
 		private bool m_running_skill = false;
 		private Queue<GameCommand.Data> m_list = null;
-		private List<GameCommand.MoveData> m_moveDataList = null;
+		internal List<GameCommand.MoveData> m_moveDataList = null;
 
 		[SerializeField]
 		private int m_prevCommandId = 0;

@@ -29,9 +29,17 @@ namespace PvP
 			BattleDataManager bdm = Current ?? BattleDataManager.CreateComponent(dm.gameObject, dm);
 			if (mode == Mode.PVP_REPLAY) bdm.SetupReplayData(dm.OpponentMapData, true);
 			else bdm.SetupOpponentMapData(dm.OpponentMapData);
+			UserInfo.Instance.UpdateDeckData();	// the player's platoon is the primary deck (as PlayerData.DeckUnits shows it)
 			InitBattleDataInfo.InitializeAsSingleBattleUseUnitComposeManagerAndUnitDataInfo(bdm.GetMapMissionId());
+			if (mode == Mode.PVP_REPLAY) InitBattleDataInfo.SetInitRandamSeed(Recorder.ConvertRandomSeed(bdm.GetReplayRecordData()));	// the recorded battle's seed
 			InitBattleDataInfo.battleMode = mode;
 			Common.Menu.CommonMoveScene.MoveScene("GameMain");
+		}
+
+		// Mission start: a replay's Recorder plays its record (false: any other battle, which is recorded).
+		public static bool ImportReplay()
+		{
+			return InitBattleDataInfo.battleMode == Mode.PVP_REPLAY && Recorder.GetObject().ImportRecordData(Current.GetReplayRecordData());
 		}
 
 		// MissionDatabase: the defender map's units stand in their waves, numbered on from the mission's objects.
@@ -61,6 +69,10 @@ namespace PvP
 			{
 			case Mode.PVP:
 				Recorder.GetObject().RegisterCommandData(Recorder.GameCommand.Id.FINISHED);		// a record ends with FINISHED
+				JsonData deck = new JsonData();		// the attacker's platoon as units (the deck form: no wave)
+				deck.SetJsonType(JsonType.Array);
+				foreach (ObjectBase.DATA d in DataAccessor.Instance.systemInfomation.GetAllUnitObjectBaseDataArray()) { ObjectBase.DATA u = d; deck.Add(JSON_DATA.ExportUnitJsonData(ref u)); }
+				Current.SetupAttackerPlattoon(deck);
 				JsonData replay = Current.ExportReplayData(Recorder.GetObject().ExportRecordData());
 				NHBattleEnd.ResultData result = null;
 				yield return dm.StartCoroutine(NHBattleEnd.StartRequest(dm, win, new List<int>(), replay, r => result = r, null));

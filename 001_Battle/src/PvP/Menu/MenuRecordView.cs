@@ -1,5 +1,5 @@
 // Missing own class: the PvP record screen (UI 309): this season, last season and all-time records, and the battle log
-// (main/pvp/get_log_list) by attack or defence, whose replay button confirms and fetches the replay (main/pvp/get_replay).
+// (main/pvp/get_log_list) by attack or defence, whose replay button fetches the replay (main/pvp/get_replay) and plays it.
 using System;
 using System.Collections;
 using AttractInput;
@@ -67,24 +67,18 @@ namespace PvP.Menu
 			if (IsActive()) StartCoroutine(StartReplay(data.logData));
 		}
 
-		// Confirm, fetch the replay, then the battle scene plays it back.
+		// Fetch the replay under the replay dialog (it has no buttons; back cancels it), then the battle scene plays it back.
 		IEnumerator StartReplay(BattleLogData log)
 		{
 			SetActive(false);
 			int button = -1;
 			DialogManage dialogs = _sceneManager.dialogManage;
 			yield return StartCoroutine(dialogs.OpenDialog(DIALOG_REPLAY, null, i => button = i));
-			while (button < 0) yield return null;
-			yield return StartCoroutine(dialogs.CloseDialog());
-			dialogs.HideFade();
-			if (button != 1)
-			{
-				SetActive(true);
-				yield break;
-			}
 			NHGetReplayData.ResultData replay = null;
 			yield return StartCoroutine(NHGetReplayData.StartRequest(this, log.replayLogId, log.replayTargetId, r => replay = r, null));
-			if (replay == null || !replay.result || replay.replayData == null || !BattleDataManager.AnalizeReplayData(replay.replayData))
+			yield return StartCoroutine(dialogs.CloseDialog());
+			dialogs.HideFade();
+			if (button == 0 || replay == null || !replay.result || replay.replayData == null || !BattleDataManager.AnalizeReplayData(replay.replayData))
 			{
 				SetActive(true);
 				yield break;
