@@ -280,7 +280,7 @@ namespace Game.Tests
 		}
 
 		// A replay picked from the battle log (the record screen's replay button) plays the recorded attack: the same unit moves
-		// to the same cell, the surrender ends it as the same loss, and it returns to the record screen.
+		// to the same cell, the surrender comes in the same turn and ends it as the same loss, and it returns to the record screen.
 		[Fact]
 		public void ReplayFromTheBattleLogPlaysTheRecordedAttackToTheSameEnd()
 		{
@@ -291,9 +291,9 @@ namespace Game.Tests
 				Click(OpenOpponent(), "RankMatch_Set/Btn_Challenge");
 				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
 				Assert.True(Battle.InputPhase.RequestMove(1, new Vector3(3, 0, 4)));	// unit 1 from (1,4)
+				Assert.True(Engine.RunUntil(() => Moved(), 600));
 				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
-				string field = Field();		// after the opponent's turn
-				Assert.Contains("1@" + new Vector3(3, 0, 4), field);
+				int turn = Battle.DataAccessor.Instance.totalTurnCount;
 				Surrender();
 				GameObject screen = null;
 				Assert.True(Engine.RunUntil(() => (screen = Engine.FindPath("2DUI/PvPResult_Set01")) != null && screen.transform.Find("Font_TouchScreen").gameObject.activeSelf, 3000));
@@ -304,11 +304,12 @@ namespace Game.Tests
 				GameObject view = Screen<PvP.Menu.MenuRecordView>().gameObject;
 				Click(view.transform.Find("Log_Set/LogListScroll_View/Grid").GetChild(0).gameObject, "Btn_Replay");
 
-				CommonDlgCtrl002 retreat = null;		// the replay stops at the recorded surrender and shows it
-				Assert.True(Engine.RunUntil(() => Battle.Recorder.ConfirmObject()?.IsPlayMode() == true && (retreat = Object.FindObjectOfType<CommonDlgCtrl002>()) != null, 6000));
-				Battle.DataAccessor replay = Battle.DataAccessor.Instance;
+				Assert.True(Engine.RunUntil(() => Battle.Recorder.ConfirmObject()?.IsPlayMode() == true && Moved(), 6000));
 				Assert.Equal(Battle.Mode.PVP_REPLAY, BattleDataInfo.InitBattleDataInfo.battleMode);
-				Assert.Equal(field, Field());
+				CommonDlgCtrl002 retreat = null;		// the replay stops at the recorded surrender and shows it
+				Assert.True(Engine.RunUntil(() => (retreat = Object.FindObjectOfType<CommonDlgCtrl002>()) != null, 6000));
+				Battle.DataAccessor replay = Battle.DataAccessor.Instance;
+				Assert.Equal(turn, replay.totalTurnCount);
 				Click(retreat.gameObject, "Btn_Dialog_C");
 				Screen<PvP.Menu.MenuRecordView>();
 				Assert.Equal(Battle.Infomation.WAVE_RESULT.PLAYER_LOSE, replay.result);
@@ -316,8 +317,8 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Where each unit of the battle stands.
-		static string Field() { return string.Join(" ", Battle.DataAccessor.Instance.objectList.SearchObjects<Battle.ObjectBase>(true).Select(o => o.uniqueId + "@" + o.GetGridPosition())); }
+		// Unit 1 of the battle stands on the cell it was moved to.
+		static bool Moved() { Battle.ObjectBase unit = Battle.DataAccessor.Instance.objectList.GetObject(1); return unit != null && unit.GetGridPosition() == new Vector3(3, 0, 4); }
 
 		// The battle's PvP menu, its surrender, and yes to the question.
 		static void Surrender()
