@@ -302,7 +302,7 @@ namespace UnityEngine
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
         public static void SetMouse(Vector3 position, bool down) { Input.mouseTarget = position; Input.mouseTargetDown = down; }
-        public static void SetTouch(Vector2 position, bool down) { Input.touchTarget = position; Input.touchTargetDown = down; }
+        public static void SetTouch(Vector2 position, bool down) { Input.touchTarget = position; Input.touchTargetDown = down; SetMouse(position, down); }   // a touch is also the mouse (Unity's simulateMouseWithTouches)
         public static void PressKey(KeyCode key) { Input.pendingKeys.Add(key); }
 
         public static string Dump()
