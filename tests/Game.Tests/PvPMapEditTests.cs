@@ -12,9 +12,10 @@ namespace Game.Tests
 	{
 		const int Port = 18192;
 
-		static GameServer.Server OpenEditor(out MapEditScene scene)
+		static GameServer.Server OpenEditor(out MapEditScene scene, System.Action<GameServer.Server> seed = null)
 		{
 			var server = TestDevice.Server(Port);
+			seed?.Invoke(server);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
@@ -202,11 +203,18 @@ namespace Game.Tests
 		}
 
 		// An icon dragged from the strip onto a free cell places the unit there; onto a taken cell, or past the wave's count,
-		// a message says why not. A tap on a placed unit shows its info, whose remove button takes it off again.
+		// a message says why not. A barrier (a unit of category 15, UnitParam 5, after the units in the strip) dragged onto a
+		// placed unit is fitted to it. A tap on a placed unit shows its info, whose remove button takes it off again.
 		[Fact]
 		public void DraggingIconsOntoCellsPlacesUnitsAndAPlacedUnitCanBeRemoved()
 		{
-			var server = OpenEditor(out MapEditScene scene);
+			var server = OpenEditor(out MapEditScene scene, s =>
+			{
+				JsonData barrier = JsonMapper.ToObject(s.State.Data["units"][2].ToJson());
+				barrier["id"] = 4;
+				barrier["unit_id"] = 5;
+				s.State.Data["units"].Add(barrier);
+			});
 			try
 			{
 				DataManager dm = DataManager.GetObject();
@@ -221,6 +229,8 @@ namespace Game.Tests
 				Drag(2, 6, 4);
 				Message(449);
 				Assert.Equal(2, dm.GetRegisterdCount(1));
+				Drag(3, 6, 2);
+				Assert.True(Engine.RunUntil(() => scene.objectManager.GetObject(new Vector3(6, 0, 2)).GetBarrierDurability() == 4, 600));
 
 				Tap(Cell(6, 2));
 				GameObject info = Engine.FindPath("2DUI/MapEditSet/MapCheckMode_Set01/UnitInfo_Set01");
