@@ -21,7 +21,6 @@ namespace Game.Tests
 			TestDevice.New("http://127.0.0.1:" + Port);
 			NetworkManager.instance = null;
 			ErrorDlgManager.instance = null;
-			DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			new GameObject("brivovio").AddComponent<brivovio.BrivoVioInstance>();
 			Assert.True(Engine.RunUntil(() => brivovio.BrivoVioInstance.Instance.IsInitialize(), 3000));
 			return server;

@@ -68,7 +68,6 @@ namespace Game.Tests
 		{
 			Boot();
 			peerView = new GameCommandManage();
-			DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			Chat.SetValue(null, null);	// the peer's chat is the instance a moment: the game has none yet
 			peerChat = new GameObject("PeerChat").AddComponent<MultiChatManager>();
 			UnityEngine.Object.DontDestroyOnLoad(peerChat.gameObject);

@@ -34,7 +34,6 @@ namespace Game.Tests
 			Client.EntryPort = coop.EntryPort;
 			peer = new Client();
 			InitBattleDataInfo.Reset();	// a fresh device: no battle data of an earlier test
-			InitBattleDataInfo.SetInitBattleType(BATTLE_TYPE_ENUM.NULL);
 			// The tutorials of the stage select and of the matching top have been seen.
 			UserInfo.tutorial_state = 1;
 			UserInfo.UnlockTutorialFlg = 8;
@@ -130,6 +129,17 @@ namespace Game.Tests
 			Assert.Equal(Mission, peer.detailRoomInfo.mission_id);
 		}
 
+		// The peer makes a room and is in it; the game joins as a guest by its password and is at the mission stage.
+		static void GuestInPeersRoom()
+		{
+			MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
+			OpenMatchingTop();
+			PeerJoins(made.roomToken, true);
+			Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
+			Stage<Matching_GuestType>().OnInputPassword(made.password);
+			Stage<Matching_GuestPrepareMission>();
+		}
+
 		// The game hosts a room, the peer joins by its password and gets ready; the host starts and the order stage is up
 		// for both. inRoom runs while both are in the room.
 		internal static Matching_HostSelectOrder HostRoomToOrder(Action inRoom)
@@ -208,13 +218,7 @@ namespace Game.Tests
 			Boot();
 			try
 			{
-				MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
-				OpenMatchingTop();
-				PeerJoins(made.roomToken, true);
-
-				Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
-				Stage<Matching_GuestType>().OnInputPassword(made.password);
-				Stage<Matching_GuestPrepareMission>();
+				GuestInPeersRoom();
 				peer.SendReadyStatus(true);
 				Assert.True(Run(() => Engine.FindPath(Slot + "1/Btn_MatchingMemberUnit_Set01") != null
 					&& Label(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit/Label_PlayerName") == "Player22"
@@ -241,12 +245,7 @@ namespace Game.Tests
 			Boot();
 			try
 			{
-				MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
-				OpenMatchingTop();
-				PeerJoins(made.roomToken, true);
-				Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
-				Stage<Matching_GuestType>().OnInputPassword(made.password);
-				Stage<Matching_GuestPrepareMission>();
+				GuestInPeersRoom();
 
 				// Only the game's links run from here: the peer's own exit reply is not the game's.
 				peer.SendExitRoom();

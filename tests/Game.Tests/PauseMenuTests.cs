@@ -18,7 +18,6 @@ namespace Game.Tests
 			TestDevice.New("http://127.0.0.1:" + Port);
 			NetworkManager.instance = null;
 			ErrorDlgManager.instance = null;
-			DataAccessor.ReleaseInstance();
 			new GameObject("brivovio").AddComponent<brivovio.BrivoVioInstance>();
 			Assert.True(Engine.RunUntil(() => brivovio.BrivoVioInstance.Instance.IsInitialize(), 3000));
 			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { new UnitDataInfo.UnitClassData { UnitId = 1, Level = 10, SkillLevel = 1 }, null, null, null, null, null }, 1);

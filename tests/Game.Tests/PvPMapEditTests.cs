@@ -18,7 +18,6 @@ namespace Game.Tests
 			seed?.Invoke(server);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
-			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("ranking_end_data");
 			((System.Collections.IDictionary)server.State.Data["pvp"]).Remove("log_data");
 			Start.StartScenes.Boot("Mypage");

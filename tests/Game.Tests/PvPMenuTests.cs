@@ -33,7 +33,6 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.Start();
 			TestDevice.New("http://127.0.0.1:" + Port);
-			Battle.DataAccessor.ReleaseInstance();	// no battle of an earlier test
 			if (!leagueEnd) Drop(server.State.Data["pvp"], "ranking_end_data");
 			if (seed != null) seed(server.State.Data);
 			Start.StartScenes.Boot("PVP");
