@@ -31,13 +31,18 @@ namespace Battle
 		public static bool RequestMove(int uniqueId, Vector3 grid)
 		{
 			if (!IsWaitingUserInput()) return false;
-			ObjectBase unit = DataAccessor.Instance.objectList.GetObject(uniqueId);
-			if (unit == null || !unit.isAlive || unit.Team != Infomation.TeamID.USER) return false;
-			if (unit.CheckGridData((int)grid.x, (int)grid.z) != global::unit.GridMove.GRIDTYPE.NONEINRANGE) return false;
+			if (!CanMove(DataAccessor.Instance.objectList.GetObject(uniqueId), grid)) return false;
 			_moveUnitId = uniqueId;
 			_moveGrid = grid;
 			_entered = true;
 			return true;
+		}
+
+		/// <summary>A living user unit and a cell it can reach this turn (also the co-op player's input).</summary>
+		internal static bool CanMove(ObjectBase unit, Vector3 grid)
+		{
+			return unit != null && unit.isAlive && unit.Team == Infomation.TeamID.USER
+				&& unit.CheckGridData((int)grid.x, (int)grid.z) == global::unit.GridMove.GRIDTYPE.NONEINRANGE;
 		}
 
 		/// <summary>Ends the user's input without a move.</summary>

@@ -28,8 +28,7 @@ namespace Battle.Multi
 			if (!IsWaitingUserInput()) return false;
 			DataAccessor data = DataAccessor.Instance;
 			ObjectBase unit = data.objectList.GetObject(uniqueId);
-			if (unit == null || !unit.isAlive || unit.Team != Infomation.TeamID.USER || unit.playerId != data.currentCoopPlayerId + 1) return false;
-			if (unit.CheckGridData((int)grid.x, (int)grid.z) != global::unit.GridMove.GRIDTYPE.NONEINRANGE) return false;
+			if (!InputPhase.CanMove(unit, grid) || unit.playerId != data.currentCoopPlayerId + 1) return false;
 			_moveUnitId = uniqueId;
 			_moveGrid = grid;
 			_entered = true;
