@@ -1,5 +1,7 @@
 // The start: plays the Unity player's part. Builds the boot scene, runs frames and takes commands on standard input:
-//   frames N | until <object path> [max frames] | click <object path> | key <KeyCode> | dump | quit
+//   frames N | until <object path> [max frames] | click <object path> | press/release <object path> | touch X Y [up] |
+//   type <object path> = <text> | drag <object path> DX DY | key <KeyCode> | dump | quit
+// A path names the active object where several share it.
 // Options: --server <url> (game server stand-in, default http://127.0.0.1:18080), --run <folder> (device folders, default run/),
 //          --scene <name> (first scene after boot, default Title).
 using System;
@@ -27,7 +29,7 @@ namespace Start
             string repo = Path.GetDirectoryName(Engine.DataPath);
             StartScenes.Setup(repo, Path.GetFullPath(run ?? Path.Combine(repo, "run")), server);
             StartScenes.Boot(scene);
-            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, press/release PATH, touch X Y [up], key KEYCODE, dump, quit");
+            screen.WriteLine("booted; commands: frames N, until PATH [MAX], click PATH, press/release PATH, touch X Y [up], type PATH = TEXT, drag PATH DX DY, key KEYCODE, dump, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -53,6 +55,18 @@ namespace Start
                     case "press": case "release":   // a button held down / let go (NGUI OnPress)
                         var b = Engine.FindPath(arg);
                         if (b == null) screen.WriteLine("no object " + arg); else { b.SendMessage("OnPress", w[0] == "press", SendMessageOptions.DontRequireReceiver); Engine.Frame(); screen.WriteLine((w[0] == "press" ? "pressed " : "released ") + arg); }
+                        break;
+                    case "type":   // type <object path> = <text>: the touch keyboard types the text into the input and is closed with Done
+                        int eq = arg.IndexOf(" =");
+                        var ti = eq > 0 ? Engine.FindPath(arg.Substring(0, eq)) : null;
+                        if (ti == null || ti.GetComponent<UIInput>() == null) screen.WriteLine("no input " + (eq > 0 ? arg.Substring(0, eq) : arg));
+                        else { string text = arg.Substring(eq + 2); UIInput.Type(ti, text.StartsWith(" ") ? text.Substring(1) : text); Engine.Frame(); screen.WriteLine("typed " + arg); }
+                        break;
+                    case "drag":   // drag <object path> DX DY: an NGUI drag on the object by DX,DY screen pixels (y up)
+                        var d = arg.Split(' ');
+                        var dg = d.Length >= 3 ? Engine.FindPath(string.Join(" ", d, 0, d.Length - 2)) : null;
+                        if (dg == null) screen.WriteLine("no object " + arg);
+                        else { Engine.Drag(dg, new Vector2(float.Parse(d[d.Length - 2], CultureInfo.InvariantCulture), float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture))); Engine.Frame(); screen.WriteLine("dragged " + arg); }
                         break;
                     case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frame(); screen.WriteLine("pressed " + arg); break;
                     case "dump": screen.Write(Engine.Dump()); break;

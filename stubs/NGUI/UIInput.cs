@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIInput: the typed value shown on a label, with a character limit and change callbacks (no keyboard).
+// Stand-in for NGUI's UIInput: the typed value shown on a label, with a character limit, change and submit callbacks; the keyboard is
+// the start's "type" command (Type below).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +14,7 @@ public class UIInput : MonoBehaviour
 	public int characterLimit;
 	public KeyboardType keyboardType = KeyboardType.Default;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	protected string mDefaultText = "";
 	protected string mValue = "";
 
@@ -44,6 +46,30 @@ public class UIInput : MonoBehaviour
 	protected virtual void OnSelect(bool isSelected)
 	{
 		if (isSelected) OnSelectEvent(); else OnDeselectEvent();
+	}
+
+	// The text is submitted: onSubmit runs with current set to this input.
+	public void Submit()
+	{
+		if (!NGUITools.GetActive(this) || current != null) return;
+		current = this;
+		EventDelegate.Execute(onSubmit);
+		current = null;
+	}
+
+	// What a player's touch keyboard does (NGUI's mobile path): touching the input selects it (OnSelect) and opens the keyboard; the
+	// keyboard's text becomes the value (onChange); Done submits it (onSubmit) and closes the keyboard, which deselects the input.
+	// An input that refuses the selection gets no keyboard and keeps its value.
+	public static void Type(GameObject go, string text)
+	{
+		UIInput input = go.GetComponent<UIInput>();
+		go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+		if (input != null && input.isSelected)
+		{
+			input.value = text;
+			input.Submit();
+		}
+		go.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	protected void OnSelectEvent() { selection = this; UpdateLabel(); }

@@ -49,12 +49,16 @@ public class UIPanel : UIRect
 	public void ConstrainTargetToBounds(Transform target, bool immediate)
 	{
 		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, target, false);
+		Vector3 off = CalculateConstrainOffset(b.min, b.max);
+		if (off.sqrMagnitude > 0f) target.localPosition += off;
+	}
+
+	// How far content spanning min..max (local space) must move to lie inside the clip rectangle.
+	public Vector3 CalculateConstrainOffset(Vector2 cmin, Vector2 cmax)
+	{
 		Vector4 r = finalClipRegion;
 		Vector2 min = new Vector2(r.x - r.z * 0.5f, r.y - r.w * 0.5f), max = new Vector2(r.x + r.z * 0.5f, r.y + r.w * 0.5f);
-		Vector3 off = Vector3.zero;
-		off.x = Fit(b.min.x, b.max.x, min.x, max.x);
-		off.y = Fit(b.min.y, b.max.y, min.y, max.y);
-		if (off.sqrMagnitude > 0f) target.localPosition += off;
+		return new Vector3(Fit(cmin.x, cmax.x, min.x, max.x), Fit(cmin.y, cmax.y, min.y, max.y), 0f);
 	}
 
 	// Content larger than the view may overhang on both sides but leaves no gap at an edge.

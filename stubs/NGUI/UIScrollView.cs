@@ -1,4 +1,6 @@
 // Stand-in for NGUI's scrolling and layout parts (UIProgressBar, UISlider, UIScrollBar, UIScrollView, UIDragScrollView, UIGrid, UICenterOnChild): plain state and real layout.
+// Drags come as NGUI sends them to the touched object (OnPress(true), OnDrag(delta in screen pixels), OnPress(false)); a pixel is one
+// local unit (no UIRoot scaling here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,7 +8,10 @@ public class UIProgressBar : MonoBehaviour
 {
 	public delegate void OnDragFinished();
 
+	public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+
 	public static UIProgressBar current;
+	public FillDirection fillDirection = FillDirection.LeftToRight;
 	public OnDragFinished onDragFinished;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	protected float mValue = 1f;
@@ -27,6 +32,28 @@ public class UIProgressBar : MonoBehaviour
 			}
 		}
 	}
+
+	// The bar's length in pixels along its fill direction: its widget's size (NGUI's default widget size without one).
+	protected virtual float barLength
+	{
+		get
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			bool horizontal = fillDirection == FillDirection.LeftToRight || fillDirection == FillDirection.RightToLeft;
+			return w == null ? 100f : horizontal ? w.width : w.height;
+		}
+	}
+
+	// The thumb follows the finger: the value moves by the drag along the bar over its length.
+	protected void OnDrag(Vector2 delta)
+	{
+		float d = fillDirection == FillDirection.LeftToRight ? delta.x : fillDirection == FillDirection.RightToLeft ? -delta.x
+			: fillDirection == FillDirection.BottomToTop ? delta.y : -delta.y;
+		float len = barLength;
+		if (len > 0f) value = mValue + d / len;
+	}
+
+	protected void OnPress(bool pressed) { if (!pressed && onDragFinished != null) onDragFinished(); }
 }
 
 public class UISlider : UIProgressBar { }
@@ -40,16 +67,24 @@ public class UIScrollBar : UISlider
 	public float location { get { return value; } set { this.value = value; } }
 	// NGUI 2 name of value.
 	public float scrollValue { get { return value; } set { this.value = value; } }
+
+	// The bar moves over the part of the track that it does not cover.
+	protected override float barLength { get { return base.barLength * (1f - barSize); } }
 }
 
 // The panel on the same object scrolls: moving the content shifts the panel and keeps the clip rectangle in place.
+// A drag moves the content with the finger along the allowed axes; on release the content springs back inside the view
+// (at once here) and onDragFinished runs.
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;
 	public bool disableDragIfFits;
+	public bool restrictWithinPanel = true;
 	public Vector2 relativePositionOnReset = Vector2.zero;
+	public OnDragNotification onDragFinished;
 
 	public bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted; } }
 	public bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted; } }
@@ -73,11 +108,52 @@ public class UIScrollView : MonoBehaviour
 		if (canMoveVertically) move.y = Mathf.Lerp(b.max.y - r.w * 0.5f, b.min.y + r.w * 0.5f, relativePositionOnReset.y) - r.y;
 		MoveRelative(-move);
 	}
+
+	public bool RestrictWithinBounds(bool instant)
+	{
+		UIPanel p = GetComponent<UIPanel>();
+		if (p == null) return false;
+		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
+		Vector3 c = p.CalculateConstrainOffset(b.min, b.max);
+		if (!canMoveHorizontally) c.x = 0f;
+		if (!canMoveVertically) c.y = 0f;
+		if (c.sqrMagnitude <= 0.1f) return false;
+		MoveRelative(c);
+		return true;
+	}
+
+	public void Press(bool pressed)
+	{
+		if (pressed || !enabled) return;
+		if (restrictWithinPanel) RestrictWithinBounds(true);
+		if (onDragFinished != null) onDragFinished();
+	}
+
+	public void Drag(Vector2 delta)
+	{
+		if (!enabled || !NGUITools.GetActive(gameObject)) return;
+		if (disableDragIfFits)
+		{
+			UIPanel p = GetComponent<UIPanel>();
+			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
+			if (p != null && p.IsRectRangeBounds(b.min, b.max)) return;
+		}
+		MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
+	}
+
+	// A drag on the view itself (its background) scrolls it too.
+	protected void OnPress(bool pressed) { Press(pressed); }
+	protected void OnDrag(Vector2 delta) { Drag(delta); }
 }
 
+// On a list item: its drags scroll the view it sits in.
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
+
+	UIScrollView view { get { return scrollView != null ? scrollView : (scrollView = NGUITools.FindInParents<UIScrollView>(gameObject)); } }
+	protected void OnPress(bool pressed) { if (view != null && enabled) view.Press(pressed); }
+	protected void OnDrag(Vector2 delta) { if (view != null && enabled) view.Drag(delta); }
 }
 
 // Lays its children out in cells; Update repositions when asked, then switches the grid off.
@@ -154,9 +230,27 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-// Reports which child sits nearest the centre of the panel's clip rectangle.
+// Reports which child sits nearest the centre of the panel's clip rectangle; when a drag of its scroll view ends it moves the
+// content so that this child sits right in the centre (at once here, NGUI springs there).
 public class UICenterOnChild : MonoBehaviour
 {
+	protected void Start() { Recenter(); }
+
+	void OnDragFinished() { if (enabled) Recenter(); }
+
+	public void Recenter()
+	{
+		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
+		if (sv == null) return;
+		sv.onDragFinished = OnDragFinished;
+		GameObject c = centeredObject;
+		if (c == null) return;
+		Transform pt = sv.transform;
+		Vector3[] r = sv.GetComponent<UIPanel>().clipRange;
+		Vector3 offset = pt.InverseTransformPoint(c.transform.position) - pt.InverseTransformPoint((r[0] + r[2]) * 0.5f);
+		sv.MoveRelative(new Vector3(sv.canMoveHorizontally ? -offset.x : 0f, sv.canMoveVertically ? -offset.y : 0f, 0f));
+	}
+
 	public GameObject centeredObject
 	{
 		get

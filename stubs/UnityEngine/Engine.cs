@@ -282,17 +282,19 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
+        // The object at a path from a scene root; where several share the path (a hidden dialog and a shown one of the same
+        // name), the active one, as a player can touch only what is shown.
         public static GameObject FindPath(string path)
         {
-            var parts = path.Trim('/').Split(new[] { '/' }, 2);
-            foreach (var g in objects.ToArray())
-            {
-                if (g.transform._parent != null || g.name != parts[0]) continue;
-                if (parts.Length == 1) return g;
-                var t = g.transform.Find(parts[1]);
-                if (t != null) return t.gameObject;
-            }
-            return null;
+            var parts = path.Trim('/').Split('/');
+            var found = new List<GameObject>();
+            foreach (var g in objects.ToArray()) if (g.transform._parent == null && g.name == parts[0]) FindAll(g.transform, parts, 1, found);
+            return found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault();
+        }
+        static void FindAll(Transform t, string[] parts, int i, List<GameObject> found)
+        {
+            if (i == parts.Length) { found.Add(t.go); return; }
+            foreach (var c in t.children.ToArray()) if (c.go.name == parts[i]) FindAll(c, parts, i + 1, found);
         }
 
         public static void Click(GameObject g)
@@ -300,6 +302,16 @@ namespace UnityEngine
             g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+        // An NGUI drag on the object: pressed, moved by delta (screen pixels) over a frame, let go; no click follows a drag.
+        public static void Drag(GameObject g, Vector2 delta)
+        {
+            g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            if (!Object.IsAlive(g)) return;
+            g.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            if (Object.IsAlive(g)) g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         }
         public static void SetMouse(Vector3 position, bool down) { Input.mouseTarget = position; Input.mouseTargetDown = down; }
         public static void SetTouch(Vector2 position, bool down) { Input.touchTarget = position; Input.touchTargetDown = down; SetMouse(position, down); }   // a touch is also the mouse (Unity's simulateMouseWithTouches)

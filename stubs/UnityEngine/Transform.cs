@@ -37,6 +37,17 @@ namespace UnityEngine
         public Transform Find(string name)
         {
             var t = this;
+            if (name.StartsWith("/"))   // a path from a scene root object (MenuDlgCreate's "/2DUI/dlgPanel")
+            {
+                var parts = name.Trim('/').Split(new[] { '/' }, 2);
+                foreach (var g in Engine.objects.ToArray())
+                {
+                    if (g.transform._parent != null || g.name != parts[0]) continue;
+                    var r = parts.Length == 1 ? g.transform : g.transform.Find(parts[1]);
+                    if (r != null) return r;
+                }
+                return null;
+            }
             foreach (var part in name.TrimEnd('/').Split('/'))   // Unity ignores a trailing '/' (HelpDlgCtrl's paths)
             {
                 t = t.children.FirstOrDefault(c => c.go.name == part);
