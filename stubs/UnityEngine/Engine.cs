@@ -2,7 +2,8 @@
 // end-of-frame Destroy and LoadLevel, plus the hooks the start program and tests use (Frame, Click, input, Dump).
 // Frame order: time, input, FixedUpdate, Start (pending), Update, Invoke timers, coroutines, LateUpdate,
 // WaitForEndOfFrame coroutines, Destroy (due), LoadLevel (pending).
-// Dump lines: "name [Comp, ~DisabledComp] "text"" indented two spaces per level; "(inactive)" marks activeSelf == false.
+// Dump lines: "name [Comp, ~DisabledComp] "text"" indented two spaces per level; "(inactive)" marks activeSelf == false; UI widget state
+// follows the text: sprite=NAME, fill=F (below 1), value=F (slider, bar), on/off (toggle), input="TEXT".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -323,6 +324,16 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform._parent == null).ToList()) Dump(sb, g, 0);
             return sb.ToString();
         }
+        // A field or property that the UI library's class (assembly NGUI) of that name declares, read for the dump; null for other classes.
+        static object UiMember(Component c, string type, string name)
+        {
+            try
+            {
+                var m = c.GetType().GetMember(name, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.DeclaringType.Name == type && x.DeclaringType.Assembly.GetName().Name == "NGUI");
+                return m is PropertyInfo p && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : m is FieldInfo f ? f.GetValue(c) : null;
+            }
+            catch (Exception) { return null; }
+        }
         static void Dump(StringBuilder sb, GameObject g, int depth)
         {
             sb.Append(' ', depth * 2).Append(g.name);
@@ -338,6 +349,13 @@ namespace UnityEngine
                 try { v = p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : f != null && f.FieldType == typeof(string) ? f.GetValue(c) : null; }
                 catch (Exception) { }
                 if (v is string s && s.Length > 0) sb.Append(" \"").Append(s.Replace("\n", "\\n")).Append('"');
+                // The UI library's widget state: a sprite's name and fill, a slider's or gauge's value, a toggle's state, an input's value.
+                if (UiMember(c, "UISprite", "spriteName") is string sn && sn.Length > 0) sb.Append(" sprite=").Append(sn);
+                if (UiMember(c, "UISprite", "fillAmount") is float fa && fa < 1f) sb.Append(" fill=").Append(fa.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                var uv = UiMember(c, "UIProgressBar", "value") ?? UiMember(c, "UIToggle", "value") ?? UiMember(c, "UIInput", "value");
+                if (uv is float fv) sb.Append(" value=").Append(fv.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                else if (uv is bool bv) sb.Append(bv ? " on" : " off");
+                else if (uv is string iv) sb.Append(" input=\"").Append(iv.Replace("\n", "\\n")).Append('"');
             }
             sb.Append('\n');
             foreach (var ch in g.transform.children.ToArray()) Dump(sb, ch.go, depth + 1);

@@ -22,12 +22,10 @@ namespace Game.Tests
 			return server;
 		}
 
-		// Moves a slider as a drag does: the value changes, then the drag ends.
-		static void Drag(string slider, float value)
+		// Drags a slider's thumb by dx pixels (the bar is 100 long): the value changes, then the drag ends.
+		static void Drag(string slider, float dx)
 		{
-			UISlider s = Engine.FindPath(Settings + "MenuOption_002/" + slider).GetComponent<UISlider>();
-			s.value = value;
-			s.onDragFinished();
+			Engine.Drag(Engine.FindPath(Settings + "MenuOption_002/" + slider), new Vector2(dx, 0));
 		}
 
 		// Back saves the settings and leaves for My page; then the program starts again on the same device.
@@ -46,17 +44,18 @@ namespace Game.Tests
 			try
 			{
 				Assert.Equal(LocalSaveData.GetBGMVolume(), Engine.FindPath(Settings + "MenuOption_002/Slider_Set01").GetComponent<UISlider>().value);
-				Drag("Slider_Set01", 0.25f);
-				Drag("Slider_Set02", 0.75f);
-				Drag("Slider_Set03", 0.1f);
+				Assert.Equal(0.5f, LocalSaveData.GetBGMVolume());
+				Drag("Slider_Set01", -25);
+				Drag("Slider_Set02", 25);
+				Drag("Slider_Set03", 80);
 				Assert.Equal(0.25f, CriAtom.GetCategoryVolume("VOLUME_BGM"));
 				Assert.Equal(0.75f, CriAtom.GetCategoryVolume("VOLUME_SE"));
-				Assert.Equal(0.1f, CriAtom.GetCategoryVolume("VOLUME_VOICE"));
+				Assert.Equal(1f, CriAtom.GetCategoryVolume("VOLUME_VOICE"));
 
 				BackAndRestart();
 				Assert.Equal(0.25f, LocalSaveData.GetBGMVolume());
 				Assert.Equal(0.75f, LocalSaveData.GetSEVolume());
-				Assert.Equal(0.1f, LocalSaveData.GetVoiceVolume());
+				Assert.Equal(1f, LocalSaveData.GetVoiceVolume());
 			}
 			finally { server.Stop(); }
 		}

@@ -58,13 +58,13 @@ namespace Game.Tests
 			return Engine.FindPath("2DUI/dlgPanel").GetComponentsInChildren<Transform>().First(t => t.name == name && t.gameObject.activeInHierarchy);
 		}
 
-		// Picks the n-th entry of the year or month list (entries are 40 apart) and closes the picker.
+		// Drags the year or month list up to the n-th entry (entries are 40 apart; the list centres on the nearest) and closes the picker.
 		static void Pick(string button, string list, int n)
 		{
 			Engine.Click(AgeDialog("Win_AgeDialog_001").Find("Btn_Set/" + button).gameObject);
 			Engine.RunFrames(30);
 			Transform picker = AgeDialog("Win_BirthDaySelect_001");
-			picker.Find(list).localPosition = new Vector3(0, 40 * n, 0);
+			Engine.Drag(picker.Find(list).parent.gameObject, new Vector2(0, 40 * n - 5));
 			Engine.Click(picker.Find("Btn_Dialog_C").gameObject);
 			Engine.RunFrames(60);
 		}
