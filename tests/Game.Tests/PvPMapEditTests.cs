@@ -176,7 +176,7 @@ namespace Game.Tests
 		}
 
 		// A test play battles the edited map with the player's platoon; ended from the battle's menu, the editor opens again
-		// with the edit kept.
+		// with the edit kept, and only the edit (no battle copy of a placed piece).
 		[Fact]
 		public void TestPlayBattlesTheMapAndComesBackToTheEditor()
 		{
@@ -184,6 +184,7 @@ namespace Game.Tests
 			try
 			{
 				AutoPlace(scene);
+				int pieces = scene.objectManager.GetObjects().Length;
 				Menu("Btn_Dialog_TestPlay");
 				GameObject platoon = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog04");
 				Assert.True(Engine.RunUntil(() => platoon.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
@@ -197,6 +198,8 @@ namespace Game.Tests
 				Engine.Click(leave.transform.Find("Btn_Dialog_R").gameObject);
 				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
 				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
+				Assert.True(Engine.RunUntil(() => !scene.IsLoaded, 600));
+				Assert.Equal(pieces, scene.objectManager.GetObjects().Length);
 			}
 			finally { server.Stop(); }
 		}

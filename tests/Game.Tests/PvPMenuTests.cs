@@ -244,7 +244,8 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// An attack is a battle on the opponent's defence map (its unit stands where it was placed). Its end sends main/pvp/end:
+		// An attack is a battle on the opponent's defence map (its unit stands where it was placed). Its end sends main/pvp/end
+		// with the defence units destroyed (the won attack fells the map's unit 201):
 		// a win adds the opponent's win trophies, an attack given up from the battle's menu is a loss and takes its loss trophies; the attack is logged
 		// with its replay, and the result screen shows the win or loss text, counts up both sides' trophies and greys the loser.
 		[Fact]
@@ -252,6 +253,9 @@ namespace Game.Tests
 		{
 			foreach (bool win in new[] { true, false })
 			{
+				GameServer.Handler end = GameServer.Api.Handlers["main/pvp/end"];
+				string destroyed = null;
+				GameServer.Api.Handlers["main/pvp/end"] = (path, fields, state) => { destroyed = fields["achievement_flg"]; return end(path, fields, state); };
 				var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
 				try
 				{
@@ -259,6 +263,7 @@ namespace Game.Tests
 					Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
 					Assert.Equal(Battle.Mode.PVP, BattleDataInfo.InitBattleDataInfo.battleMode);
 					Assert.Equal(2, GridInput.GridManager.Instance.gridDataMap[6, 3].obj.data.huid);
+					if (win) GridInput.GridManager.Instance.gridDataMap[6, 3].obj.battleData.hp = 0;
 					if (win) Battle.PhaseStarter.MissionClear();
 					else Surrender();
 					GameObject screen = null;
@@ -266,6 +271,7 @@ namespace Game.Tests
 					JsonData pvp = server.State.Data["pvp"], log = pvp["logs"][1];
 					Assert.Equal(win ? 1230 : 1180, (int)pvp["user_info"]["trophy"]);
 					Assert.Equal(win ? 1 : 2, (int)log["battle_flg"]);
+					Assert.Equal(win ? "201," : "", destroyed);
 					Assert.True(log["replay_data"].ContainsKey("RECORD"));
 					Assert.Equal("1200", LeftNumber(screen, "PlayerInfo_L/Num_Record01_Set02"));
 					Assert.Equal("1250", LeftNumber(screen, "PlayerInfo_R/Num_Record01_Set02"));
@@ -274,7 +280,7 @@ namespace Game.Tests
 					Assert.Equal(win ? 0.5f : 1f, screen.transform.Find("Chara_R").GetComponent<UISprite>().color.r);	// the loser greys
 					Assert.Equal(win ? 1f : 0.5f, screen.transform.Find("Chara_L").GetComponent<UISprite>().color.r);
 				}
-				finally { server.Stop(); }
+				finally { server.Stop(); GameServer.Api.Handlers["main/pvp/end"] = end; }
 			}
 		}
 

@@ -1,6 +1,6 @@
 // Missing own part: the PvP side of a battle in "GameMain" (Battle.Mode PVP / PVP_TEST_PLAY / PVP_REPLAY). The battle is set
 // up on the defender's map (PvP.BattleDataManager on the PvP data object), the map's units join the mission's waves, and the
-// end is reported: an attack sends main/pvp/end (win flag, replay from Recorder) and shows "PvPResult"; a test play goes
+// end is reported: an attack sends main/pvp/end (win flag, the defence units destroyed, replay from Recorder) and shows "PvPResult"; a test play goes
 // back to the map editor, a replay to the record screen.
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +22,8 @@ namespace PvP
 		{
 			get { DataManager dm = DataManager.ConfirmObject(); return dm != null ? dm.GetComponent<BattleDataManager>() : null; }
 		}
+
+		static readonly Dictionary<int, JsonData> _mapUnits = new Dictionary<int, JsonData>();	// the battle's uid of each map unit -> the unit
 
 		// The player's platoon on the mission of the defender map (a replay's map is inside its replay data).
 		public static void Setup(DataManager dm, Mode mode)
@@ -46,6 +48,7 @@ namespace PvP
 		public static void AddMapUnits(List<ObjectBase.DATA[]> waves, int uid)
 		{
 			BattleDataManager bdm = Current;
+			_mapUnits.Clear();
 			if (!IsPvP || bdm == null) return;
 			JsonData units = Common.JsonParser.GetJsonData(bdm.GetOpponentMapData(), JSON_DATA.SYSTEM_KEY.UNIT_DATA_ARRAY);
 			for (int i = 0; units != null && i < units.Count; i++)
@@ -54,6 +57,7 @@ namespace PvP
 				if (wave < 1 || wave > waves.Count) continue;
 				ObjectBase.DATA d = JSON_DATA.ConvertJsonData(units[i]);
 				d.uid = uid++;
+				_mapUnits[d.uid] = units[i];
 				d.aiType = MissionDatabase.ENEMY_AI_TYPE;
 				var list = new List<ObjectBase.DATA>(waves[wave - 1]) { d };
 				waves[wave - 1] = list.ToArray();
@@ -74,8 +78,15 @@ namespace PvP
 				foreach (ObjectBase.DATA d in DataAccessor.Instance.systemInfomation.GetAllUnitObjectBaseDataArray()) { ObjectBase.DATA u = d; deck.Add(JSON_DATA.ExportUnitJsonData(ref u)); }
 				Current.SetupAttackerPlattoon(deck);
 				JsonData replay = Current.ExportReplayData(Recorder.GetObject().ExportRecordData());
+				List<int> destroyed = new List<int>();	// the defence units the attacker destroyed (the map's UNIQUE_ID): all of a cleared wave, the fallen of this one
+				foreach (KeyValuePair<int, JsonData> u in _mapUnits)
+				{
+					ObjectBase o = DataAccessor.Instance.objectList.GetObject(u.Key);
+					if (Common.JsonParser.GetIntFromJsonData(u.Value, JSON_DATA.UNIT_KEY.WAVE_NO, 0) < DataAccessor.Instance.WaveNumber || (o != null && o.isDead))
+						destroyed.Add(Common.JsonParser.GetIntFromJsonData(u.Value, JSON_DATA.UNIT_KEY.UNIQUE_ID, 0));
+				}
 				NHBattleEnd.ResultData result = null;
-				yield return dm.StartCoroutine(NHBattleEnd.StartRequest(dm, win, new List<int>(), replay, r => result = r, null));
+				yield return dm.StartCoroutine(NHBattleEnd.StartRequest(dm, win, destroyed, replay, r => result = r, null));
 				if (result == null || !result.result) { Menu.SceneManager.StartScene(PvPMenuType.EVENT_INFO_VIEW); break; }
 				dm.IsWin = win;
 				dm.SetupBattleResultData(result.battleResult);
@@ -88,6 +99,7 @@ namespace PvP
 				Menu.SceneManager.StartScene(PvPMenuType.RECORD_VIEW);
 				break;
 			}
+			InitBattleDataInfo.battleMode = Mode.NONE;	// the PvP battle is over: a mission loaded after it (the map editor's) gets no map units
 			GameObject.Find("GameMain").GetComponent<game.GameMain>().GameEndProcess(scene);
 		}
 	}
