@@ -48,7 +48,7 @@ namespace Game.Tests
 
 		static string Label(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
 
-		static void Input(string path, string text) { Engine.FindPath(path).GetComponent<UIInput>().value = text; }
+		static void Input(string path, string text) { UIInput.Type(Engine.FindPath(path), text); }
 
 		static bool Active(string path) { GameObject g = Engine.FindPath(path); return g != null && g.activeInHierarchy; }
 
