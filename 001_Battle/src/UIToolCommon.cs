@@ -23,14 +23,11 @@ public static class UIToolCommon
 	private static GameObject _commonDialog;
 	private static GameObject _webViewObject;
 
-	// Moves a live shared object to the root and keeps it over the next LoadLevel.
+	// Parks a live shared object under the resident UI root ("UIResident", kept over LoadLevel) until a screen reuses it.
 	private static void Transfer(GameObject obj)
 	{
-		if (obj != null)
-		{
-			obj.transform.parent = null;
-			Object.DontDestroyOnLoad(obj);
-		}
+		GameObject resident = GameObject.Find("UIResident");
+		if (obj != null && resident != null) obj.transform.parent = resident.transform;
 	}
 
 	public static void ConnectingDontDestroyTransfer() { Transfer(_connecting); }

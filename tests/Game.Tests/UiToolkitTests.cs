@@ -173,6 +173,8 @@ namespace Game.Tests
 			TestDevice.New();
 			Start.StartScenes.Table["UiToolkitNext"] = new (string, string, (string, object)[])[0];
 			NewUiRoot();
+			GameObject resident = new GameObject("UIResident");
+			Object.DontDestroyOnLoad(resident);
 			GameObject status = UIToolCommon.CreateMainStatusWindow();
 			GameObject loading = UIToolCommon.CreateLoading();
 			int moved = 0;
@@ -184,6 +186,7 @@ namespace Game.Tests
 			Assert.Equal("UiToolkitNext", Engine.SceneName);
 			Assert.Null(GameObject.Find("2DUI"));
 			Assert.True(status != null && loading != null);
+			Assert.Same(resident.transform, status.transform.parent);
 
 			NewUiRoot();
 			Assert.Same(status, UIToolCommon.CreateMainStatusWindow());
