@@ -194,6 +194,7 @@ namespace Game.Tests
 				UIMgr.BattleUIManager.Instance.GetMenuDlgCreate().OnClick();		// the battle's menu: end the test play
 				PvP.TestPlayDlgCtrl leave = null;
 				Assert.True(Engine.RunUntil(() => (leave = Object.FindObjectOfType<PvP.TestPlayDlgCtrl>()) != null && leave.GetComponentInChildren<UIButtonMessage>() != null, 600));
+				Assert.Same(Engine.FindPath("2DUI/dlgPanel"), leave.transform.parent.gameObject);	// found by its path from the scene root
 				Engine.Click(leave.transform.Find("Btn_Dialog_R").gameObject);
 				Assert.True(Engine.RunUntil(() => (scene = Object.FindObjectOfType<MapEditScene>()) != null && scene.initialized, 3000));
 				Assert.True(DataManager.GetObject().IsRegisteredAllObjects());
