@@ -52,10 +52,10 @@ namespace Game.Tests
 			return text;
 		}
 
-		// The active copy of a birthday dialog (the entry one is hidden while the confirm one is open).
+		// The shown copy of a birthday dialog (the entry one is hidden while the confirm one is open), as the start finds it.
 		static Transform AgeDialog(string name)
 		{
-			return Engine.FindPath("2DUI/dlgPanel").GetComponentsInChildren<Transform>().First(t => t.name == name && t.gameObject.activeInHierarchy);
+			return Engine.FindPath("2DUI/dlgPanel/" + name).transform;
 		}
 
 		// Drags the year or month list up to the n-th entry (entries are 40 apart; the list centres on the nearest) and closes the picker.
