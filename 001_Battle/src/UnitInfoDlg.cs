@@ -19,7 +19,7 @@ public class UnitInfoDlg : MonoBehaviour
 		_uniqueId = uniqueId;
 		_showing = true;
 		gameObject.SetActive(true);
-		SetLabel("Name", unit.unitId > 0 ? g_db.UnitParam.get_SpriteName_Large(unit.unitId) : string.Empty);
+		SetLabel("Name", unit.unitId > 0 ? g_db.CharacterProfile.get_charName(g_db.UnitParam.profile(unit.unitId)) : string.Empty);
 		SetLabel("HP", unit.battleData.hp + "/" + unit.battleData.maxHp);
 		SetLabel("Attack", unit.currentAttack.ToString());
 		return true;

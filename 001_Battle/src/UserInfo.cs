@@ -110,6 +110,8 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 	{
 		_unitList = rcv.unit_list;
 		_deckData = rcv.deck_data;
+		UpdateUnitList();
+		UpdateDeckData();	// the platoons (UnitComposeManager) are the decks from the login on
 	}
 
 	/// <summary>

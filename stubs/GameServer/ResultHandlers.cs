@@ -75,6 +75,7 @@ namespace GameServer
 			JsonData u2 = Obj(); u2["before"] = userBefore; u2["after"] = Copy(user); u2["friend"] = friends; res["result_user"] = u2;
 			JsonData meet = Obj(); meet["first_meeting_num"] = 0; meet["get_diagram"] = 0; res["result_first_meeting_bonus"] = meet;
 			res["result_first_mission_clear_bonus"] = first;
+			res["user_info"] = user;	// the client keeps the user of every reply (new rank and exp in the header)
 			return res;
 		}
 

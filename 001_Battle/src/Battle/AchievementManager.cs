@@ -1,18 +1,80 @@
+using System.Collections.Generic;
+using LitJson;
+
 namespace Battle
 {
-	/// <summary>Battle achievements holder; nothing is recorded yet, it only reports ready.</summary>
+	/// <summary>
+	/// Judges the mission's two challenges (MissionBattleParam challenge1/2: MissionChallengeParam type and value) as the
+	/// battle goes: each is undecided until it is met (cleared) or can no longer be met (failed). A battle resumed from the
+	/// retry data takes the states it kept (RetryDataManager.GetAchievements).
+	/// </summary>
 	public class AchievementManager : BattleBehaviour
 	{
-		void Start() { initialized = true; }
+		public const int CHALLENGE_MAX = 2;
 
-		/// <summary>Whether challenge condition n (MissionChallengeParam of the mission) is achieved; none is recorded yet.</summary>
-		public bool IsCleard(int challengeNo) { return false; }
+		/// <summary>Challenge types (ChallengeType table).</summary>
+		public const int TYPE_CLEAR_WITHIN_TURNS = 1;	// the mission is cleared within value turns
 
-		/// <summary>The achieved conditions as JSON for the retry data (RetryDataManager.GetAchievements reads it back): none yet, an empty array.</summary>
-		public LitJson.JsonData ConvertJsonData()
+		public enum STATE { NONE, CLEARED, FAILED }
+
+		STATE[] _states = new STATE[CHALLENGE_MAX];
+
+		void Start()
 		{
-			LitJson.JsonData json = new LitJson.JsonData();
-			json.SetJsonType(LitJson.JsonType.Array);
+			Common.RetryDataManager retry = Common.RetryDataManager.Instance;
+			JsonData kept = retry != null && retry.IsBattlePhase() ? retry.GetAchievements() : null;
+			for (int i = 0; kept != null && kept.IsArray && i < kept.Count && i < CHALLENGE_MAX; i++)
+			{
+				_states[i] = (STATE)(int)kept[i];
+			}
+			initialized = true;
+		}
+
+		void Update() { Judge(DataAccessor.Instance); }
+
+		/// <summary>MissionChallengeParam row of challenge n (0 or 1) of the mission; 0 when it has none.</summary>
+		public static int GetChallengeId(int missionId, int challengeNo)
+		{
+			return challengeNo == 0 ? g_db.MissionBattleParam.get_challenge1(missionId) : g_db.MissionBattleParam.get_challenge2(missionId);
+		}
+
+		/// <summary>Decides the undecided challenges from the battle's state now.</summary>
+		public void Judge(DataAccessor data)
+		{
+			if (data == null || data.MissionID == 0) return;
+			bool won = data.result == Infomation.WAVE_RESULT.PLAYER_WIN && data.IsLastWave;
+			for (int i = 0; i < CHALLENGE_MAX; i++)
+			{
+				int id = GetChallengeId(data.MissionID, i);
+				if (_states[i] != STATE.NONE || id <= 0) continue;
+				switch (g_db.MissionChallengeParam.get_type(id))
+				{
+				case TYPE_CLEAR_WITHIN_TURNS:
+					if (data.totalTurnCount > g_db.MissionChallengeParam.get_value(id)) _states[i] = STATE.FAILED;
+					else if (won) _states[i] = STATE.CLEARED;
+					break;
+				}
+			}
+		}
+
+		/// <summary>Whether challenge n (0: challenge1, 1: challenge2) has been met.</summary>
+		public bool IsCleard(int challengeNo) { return challengeNo >= 0 && challengeNo < CHALLENGE_MAX && _states[challengeNo] == STATE.CLEARED; }
+
+		/// <summary>What the clear reports (challenge_result): 1 for a challenge met, 0 otherwise, per challenge.</summary>
+		public List<int> GetChallengeResult()
+		{
+			Judge(DataAccessor.Instance);
+			List<int> result = new List<int>();
+			for (int i = 0; i < CHALLENGE_MAX; i++) result.Add(IsCleard(i) ? 1 : 0);
+			return result;
+		}
+
+		/// <summary>The challenges' states as a JSON array for the retry data (the Start above reads it back).</summary>
+		public JsonData ConvertJsonData()
+		{
+			JsonData json = new JsonData();
+			json.SetJsonType(JsonType.Array);
+			foreach (STATE s in _states) json.Add((int)s);
 			return json;
 		}
 	}

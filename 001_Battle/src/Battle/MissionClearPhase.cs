@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Battle
 {
-	/// <summary>The mission is cleared: input off, the clear is reported (main/battle/clear_single), the retry data moves on to the result, then the battle ends.</summary>
+	/// <summary>The mission is cleared: input off, the clear is reported with the challenges met (main/battle/clear_single), the retry data moves on to the result, then the battle ends on the result screen (co-op: on My page).</summary>
 	public class MissionClearPhase : Phase
 	{
 		void Awake() { _id = Infomation.PhaseID.CLEAR_MISSION; }
@@ -14,11 +14,12 @@ namespace Battle
 			data.result = Infomation.WAVE_RESULT.PLAYER_WIN;
 			if (PvP.BattleSide.IsPvP) { yield return StartCoroutine(PvP.BattleSide.End(true)); Finished(); yield break; }
 			bool reported = false;
-			NetworkManager.instance.RegisterClient(BattleDataInfo.InitBattleDataInfo.IsCoopBattle() ? new NHandleMainBattleClearMulti(new List<int> { 1 }, () => reported = true) : new NHandleMainBattleClearSingle(new List<int> { 1 }, () => reported = true));
+			NetworkManager.instance.RegisterClient(BattleDataInfo.InitBattleDataInfo.IsCoopBattle() ? new NHandleMainBattleClearMulti(data.CurrentAchievementManager.GetChallengeResult(), () => reported = true) : new NHandleMainBattleClearSingle(data.CurrentAchievementManager.GetChallengeResult(), () => reported = true));
 			NetworkManager.instance.StartRequest();
 			while (!reported) yield return null;
 			Common.RetryDataManager.Instance.ExportJsonDataToResult(data.MissionID);	// a later sortie starts anew
-			RunGameEndProcess(0);
+			if (BattleDataInfo.InitBattleDataInfo.IsCoopBattle()) RunGameEndProcess(0);
+			else GameObject.Find("GameMain").GetComponent<game.GameMain>().GameEndProcess(game.GameMain.RESULT_SCENE);
 			Finished();
 		}
 	}

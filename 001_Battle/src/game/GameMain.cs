@@ -5,11 +5,13 @@ namespace game
 {
 	/// <summary>
 	/// On the battle scene's "GameMain" object: tells whether the battle start show is over and ends
-	/// the battle (back to My page).
+	/// the battle (back to My page, or on to the result screen after a cleared single battle).
 	/// </summary>
 	public class GameMain : brivovio.TBmonoBehaviour
 	{
 		public const string END_SCENE = "Mypage";
+		/// <summary>The result screen (Menu.Result.ResultMain): the server's exp and drops, then My page.</summary>
+		public const string RESULT_SCENE = "Result";
 
 		bool _ended;
 
