@@ -237,6 +237,7 @@ namespace Game.Tests
 			Assert.Empty(System.Array.FindAll(DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true), o => o.isAlive));
 			Assert.True(Engine.RunUntil(() => server.State.Data.ContainsKey("battle") && server.State.Data["battle"]["cleared"].Count == 1, 3000));	// main/battle/clear_single
 			Assert.True(Engine.RunUntil(() => (Common.RetryDataManager.Instance.GetRetryPhaseId() & 16) == 0, 100));	// the next sortie starts anew
+			Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains(game.GameMain.RESULT_SCENE), 600));	// then the result screen
 		}
 	}
 }

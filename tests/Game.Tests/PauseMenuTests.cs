@@ -98,5 +98,48 @@ namespace Game.Tests
 			Assert.Equal(g_db.UIMessageTable.get_btnR_Text(186), labels.Find("Label_Achievement_State01").GetComponent<UILabel>().text);	// not yet achieved
 			Assert.Equal(g_db.UIMessageTable.get_message(186) + DataAccessor.Instance.totalTurnCount, labels.Find("Label_CurrectTurn").GetComponent<UILabel>().text);
 		}
+
+		// Mission 1's last wave (debug jump), its enemies down: challenge 1 (clear within 10 turns) is met, and the record says so.
+		static AchievementManager LastWaveDown(int turn)
+		{
+			Battle();
+			new GameObject("MissionDebugFlagInScene").AddComponent<DebugFlagInScene.MissionDebugFlagInScene>().JumpWave(2);
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput() && DataAccessor.Instance.WaveNumber == 2, 6000));
+			AchievementManager achievements = DataAccessor.Instance.CurrentAchievementManager;
+			Assert.False(achievements.IsCleard(0));
+			DataAccessor.Instance.totalTurnCount = turn;
+			foreach (ObjectBase enemy in DataAccessor.Instance.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true)) enemy.ReceiveDamage(enemy.battleData.hp);
+			Engine.RunFrames(2);
+			return achievements;
+		}
+
+		[Fact]
+		public void MenuShowsAChallengeClearedOnceItIsMet()
+		{
+			Assert.True(LastWaveDown(10).IsCleard(0));
+			MenuDlg002 dlg = Open<MenuDlg002>("Btn_MenuActual");
+			Assert.Equal(g_db.UIMessageTable.get_btnL_Text(186), Text(dlg, "Win_MenuDialog_002_Set/LabelSet/Label_Achievement_State01"));
+			Assert.Equal(new[] { 1, 0 }, DataAccessor.Instance.CurrentAchievementManager.GetChallengeResult());	// what the clear sends
+		}
+
+		[Fact]
+		public void AChallengeOfTurnsIsFailedOncePastItsTurns()
+		{
+			AchievementManager achievements = LastWaveDown(11);
+			Assert.False(achievements.IsCleard(0));
+			Assert.Equal(new[] { 0, 0 }, achievements.GetChallengeResult());
+		}
+
+		// The retry data keeps the challenges' states; the achievements of a battle resumed from it start with them.
+		[Fact]
+		public void RetryDataKeepsTheChallengesMet()
+		{
+			LastWaveDown(3);
+			Common.RetryDataManager.Instance.ExportJsonDataToBattle(DataAccessor.Instance, 32);
+			DataAccessor.Instance.totalTurnCount = 11;		// judged now, it would be failed
+			AchievementManager resumed = new GameObject("Resumed").AddComponent<AchievementManager>();
+			Engine.RunFrames(1);
+			Assert.True(resumed.IsCleard(0));
+		}
 	}
 }

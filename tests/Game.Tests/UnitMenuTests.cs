@@ -216,7 +216,8 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Units 2 (level 3) and 3 (level 1) taken out of their platoon: the sale screen sells both, funds 100 per level summed.
+		// Units 2 (level 3) and 3 (level 1) taken out of their platoon: the sale screen sells both, funds 100 per level summed;
+		// unit 1, the platoon's leader since the login's download, is refused.
 		[Fact]
 		public void SoldUnitsLeaveAndTheirFundsAreAdded()
 		{
@@ -224,6 +225,7 @@ namespace Game.Tests
 			try
 			{
 				OpenItem(4, () => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null && Engine.FindPath(IconGrid + "Icon_3") != null);
+				Click(IconGrid + "Icon_1");
 				Click(IconGrid + "Icon_2");
 				Click(IconGrid + "Icon_3");
 				Click("2DUI/UnitTransfer_Set01/Btn_Transfer");

@@ -41,8 +41,11 @@ namespace Battle
 		/// <summary>Decides the undecided challenges from the battle's state now.</summary>
 		public void Judge(DataAccessor data)
 		{
-			if (data == null || data.MissionID == 0) return;
-			bool won = data.result == Infomation.WAVE_RESULT.PLAYER_WIN && data.IsLastWave;
+			if (data == null || data.MissionID == 0 || data.objectList == null || PvP.BattleSide.IsPvP) return;
+			Infomation.PhaseID phase = data.CurrentPhaseID;
+			// won: the last wave's enemies are down (not while a wave is still coming in), or the mission is cleared
+			bool won = phase == Infomation.PhaseID.CLEAR_MISSION || (data.IsLastWave && phase != Infomation.PhaseID.START_MISSION && phase != Infomation.PhaseID.MOVE_WAVE
+				&& phase != Infomation.PhaseID.START_WAVE && data.objectList.IsAllDead(Infomation.TeamID.CPU));
 			for (int i = 0; i < CHALLENGE_MAX; i++)
 			{
 				int id = GetChallengeId(data.MissionID, i);
