@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One face panel of the HUD (a unit of a player's platoon): which unit and player, its state
 /// (selected, dead, skill ready, withdrawn), the slot roll at the start and the unit info dialog.
+/// Its widgets show that state: the unit's face (UnitParam.faceIconName) and the dead, current and skill-ready marks.
 /// </summary>
 public class UnitFacePanel : MonoBehaviour
 {
@@ -18,16 +19,41 @@ public class UnitFacePanel : MonoBehaviour
 	public bool isInfoDlgOpen;
 	public int giveType;
 	public int panelNo;		// its slot on the HUD
+	public bool isSkillReady;	// the unit's skill countdown is over
 
-	void Start() { UIMgr.BattleUIManager.Instance.SetFaceObject(this, panelNo); }
+	UISprite _face;
+	GameObject _deadMark, _currentMark, _skillReadyMark;
 
-	/// <summary>Takes the unit of its slot (the platoon's main slots in order) once the battle has made it.</summary>
+	void Start()
+	{
+		UIMgr.BattleUIManager.Instance.SetFaceObject(this, panelNo);
+		_face = transform.Find("Win_FacePanel_ChrFace01").GetComponent<UISprite>();
+		_deadMark = transform.Find("Spr_Dead").gameObject;
+		_currentMark = transform.Find("Spr_Current").gameObject;
+		_skillReadyMark = transform.Find("Spr_SkillReady").gameObject;
+	}
+
+	/// <summary>Takes the unit of its slot (the platoon's main slots in order) once the battle has made it, then follows its skill countdown.</summary>
 	void Update()
 	{
 		Battle.SystemInfomation info = Battle.SystemInfomation.Instance;
-		if (UnitId != 0 || info == null || !info.initialized) return;
-		Battle.ObjectBase unit = info.unitDataManager.GetActiveUnit(panelNo).target;
-		if (unit != null) { UnitId = unit.uniqueId; Sort = unit.playerId; }
+		if (UnitId == 0 && info != null && info.initialized)
+		{
+			Battle.ObjectBase unit = info.unitDataManager.GetActiveUnit(panelNo).target;
+			if (unit != null) { UnitId = unit.uniqueId; Sort = unit.playerId; }
+		}
+		Battle.ObjectBase obj = UnitId != 0 && Battle.ObjectList.Instance != null ? Battle.ObjectList.Instance.GetObject(UnitId) : null;
+		if (obj != null && obj.unitId > 0) _face.spriteName = g_db.UnitParam.get_faceIconName(obj.unitId);
+		isSkillReady = obj != null && obj.isAlive && obj.SkillId > 0 && obj.SkillTurn() == 0;
+	}
+
+	/// <summary>The widgets show the state as this frame left it.</summary>
+	void LateUpdate()
+	{
+		_face.gameObject.SetActive(UnitId != 0);
+		_deadMark.SetActive(IsDead);
+		_currentMark.SetActive(isCurrent);
+		_skillReadyMark.SetActive(isSkillReady && !IsDead);
 	}
 
 	public void setCurrentScale(bool animate) { isCurrent = true; }

@@ -88,6 +88,8 @@ namespace Game.Tests
 			Assert.Equal(UserInputMgr.Mode.UNIT_MODEL, UserInputMgr.Instance.mode);
 		}
 
+		const string Gauges = "2DUI/IngameUI_Set02/UnitInfo_Set/UnitInfo_";
+
 		[Fact]
 		public void TheFacePanelsGaugesWaveAndTurnResultFollowTheBattle()
 		{
@@ -97,14 +99,18 @@ namespace Game.Tests
 			ObjectBase player = data.objectList.GetObject(1), enemy = GridManager.Instance.gridDataMap[7, 1].obj;
 			UnitFacePanel face = ui.GetFacePanel(0);
 			Assert.Equal(1, face.UnitId);													// slot 0's unit
+			Assert.Equal("face_0001", face.transform.Find("Win_FacePanel_ChrFace01").GetComponent<UISprite>().spriteName);	// its face (UnitParam 1)
 			Assert.Equal("1/2", GameObject.Find("2DUI/IngameUI_Set02/Wave").GetComponent<UILabel>().text);
 			Assert.Equal(3, gauges.Count);													// the unit and wave 1's two enemies
 			Touch(player.GetGridPosition(), true);
 			Assert.True(face.isCurrent);
+			Engine.RunFrames(1);
+			Assert.True(face.transform.Find("Spr_Current").gameObject.activeSelf);
 			Touch(new Vector3(1, 0, 1), true);
 			Touch(new Vector3(1, 0, 1), false);
 			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
 			Assert.Equal(enemy.battleData.hp, gauges.Find(g => g.UniqueId == enemy.uniqueId).Hp);
+			Assert.Equal((float)enemy.battleData.hp / enemy.battleData.maxHp, GameObject.Find(Gauges + enemy.uniqueId + "/Gauge_HP").GetComponent<UISprite>().fillAmount, 3);	// the gauge on screen
 			int damage = ui.GetTotalDamageToTurnResult();
 			Assert.True(Engine.RunUntil(() => GameObject.Find("2DUI/IngameUI_Set02/TurnResult_Damage/Font/N1") != null, 100));
 			Engine.RunFrames(1);
@@ -113,6 +119,9 @@ namespace Game.Tests
 			player.ReceiveDamage(player.battleData.hp);									// a hit that ends it (AttackPhase)
 			Assert.True(face.IsDead);
 			Assert.DoesNotContain(gauges, g => g.UniqueId == player.uniqueId);
+			Engine.RunFrames(1);
+			Assert.True(face.transform.Find("Spr_Dead").gameObject.activeSelf);
+			Assert.Null(GameObject.Find(Gauges + player.uniqueId));
 		}
 
 		[Fact]
