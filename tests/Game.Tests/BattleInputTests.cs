@@ -78,6 +78,7 @@ namespace Game.Tests
 			Touch(player.GetGridPosition(), false);
 			Assert.True(Engine.RunUntil(() => ui.GetShowingUnitInfoUniqueId() == 1, 100));
 			Assert.Equal(player.battleData.hp + "/" + player.battleData.maxHp, GameObject.Find("2DUI/dlgPanel/Win_UnitInfo/HP").GetComponent<UILabel>().text);
+			Assert.Equal("Alice", GameObject.Find("2DUI/dlgPanel/Win_UnitInfo/Name").GetComponent<UILabel>().text);		// unit 1's character
 			Assert.Equal(UserInputMgr.Mode.UNIT_DETAIL, UserInputMgr.Instance.mode);
 			Assert.True(InputPhase.IsWaitingUserInput());									// the release moved nothing
 

@@ -150,7 +150,8 @@ namespace Game.Tests
 		}
 
 		// Funds 150, unit 2 out of its platoon and a level-5 unit 4 (unit id 3): base unit 3 (level 1) takes unit 4 (500 exp) for
-		// 100 funds; then unit 2 as material costs 100 per base level, more than the 50 left: the button is refused.
+		// 100 funds (unit 1, in the platoon, is not taken); then unit 2 as material costs 100 per base level, more than the 50
+		// left: the button is refused.
 		[Fact]
 		public void BuildupLevelsFromMaterialsAndIsRefusedWithoutMoney()
 		{
@@ -168,6 +169,7 @@ namespace Game.Tests
 				const string panel = "2DUI/BuildUp_Set01/";
 				OpenItem(2, () => Object.FindObjectOfType<composeScene.UnitMenuBuildup>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
 				Click(IconGrid + "Icon_3");
+				Click(IconGrid + "Icon_1");		// the platoon's leader is no material
 				Click(IconGrid + "Icon_4");
 				Click(panel + "Btn_BuildUp");
 				Click("2DUI/dlgPanel/Win_BuildUpConfirm_001/Btn_Yes");
