@@ -95,6 +95,10 @@ namespace Game.Tests
 				Assert.Equal(5001, BattleDataInfo.InitBattleDataInfo.GetResultId());
 				Assert.Equal(100006, ComposeMgr.UnitComposeManager.Instance.GetRegist((int)ComposeMgr.UnitComposeManager.RegistPostType.Help));
 				Assert.Equal(16, Common.RetryDataManager.Instance.GetRetryPhaseId());
+				// the platoon (primary deck: unit ids 1-3, known since the login) and Sora's leader (unit id 1) stand on the field
+				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+				var units = Battle.DataAccessor.Instance.objectList.SearchObjects<Battle.ObjectBase>(Battle.Infomation.TeamID.USER, true);
+				Assert.Equal(new[] { 1, 2, 3, 1 }, System.Array.ConvertAll(units, u => u.unitId));
 			}
 			finally { server.Stop(); }
 		}
