@@ -184,7 +184,7 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => result.IsClosed(), 60));
 
 				Click(IconGrid + "Icon_2");
-				Assert.Equal("資金不足", Engine.FindPath(panel + "Btn_BuildUp/Label_BtnTxt").GetComponent<UILabel>().text);
+				Assert.Equal("Not enough funds", Engine.FindPath(panel + "Btn_BuildUp/Label_BtnTxt").GetComponent<UILabel>().text);
 				Click(panel + "Btn_BuildUp");
 				Assert.False(Engine.FindPath("2DUI/dlgPanel/Win_BuildUpConfirm_001").activeInHierarchy);
 				Assert.NotNull(UnitDataInfo.GetUnitData(2));

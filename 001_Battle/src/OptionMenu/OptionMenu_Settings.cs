@@ -104,7 +104,7 @@ namespace OptionMenu
 			tmpContent.transform.parent = contentRoot.transform;
 			tmpContent.transform.localPosition = tmpPos;
 			tmpContent.transform.localScale = Vector3.one;
-			tmpContent.GetComponent<UILabel>().text = "バトル設定";
+			tmpContent.GetComponent<UILabel>().text = "Battle settings";
 
 			tmpContent = SearchObject(goal, "UnderLine");
 			tmpPos = tmpContent.transform.localPosition;
@@ -123,7 +123,7 @@ namespace OptionMenu
 			btnInstance.transform.localScale = Vector3.one;
 
 			GameObject goalTitle = btnInstance.transform.FindChild("Label_BtnTitle").gameObject;
-			goalTitle.GetComponent<UILabel>().text = "オートESP";
+			goalTitle.GetComponent<UILabel>().text = "Auto ESP";
 
 
 

@@ -423,8 +423,8 @@ namespace composeScene.Layout
 
 		private string[] commentLabelString = new string[2]
 		{
-			"強化する",
-			"資金不足"
+			"Build up",
+			"Not enough funds"
 		};
 
 		private int keyID;
