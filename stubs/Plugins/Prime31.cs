@@ -1,6 +1,8 @@
-// Stand-in for the Prime31 Google in-app billing plugin: billing works and lists the asked products, but nothing is ever paid (purchases fail with "not available").
+// Stand-in for the Prime31 Google in-app billing plugin: billing works and lists the asked products at the prices the game server sells them for, but nothing is ever paid (purchases fail with "not available").
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Prime31
@@ -31,13 +33,30 @@ namespace Prime31
 
 		public static void init(string publicKey) { GoogleIABManager.billingSupported(); }
 
-		// The details of each asked product (a test's own entry if it set one; no store price otherwise), and the owned purchases.
+		// The details of each asked product (a test's own entry if it set one), and the owned purchases.
 		public static void queryInventory(string[] skus)
 		{
 			List<GoogleSkuInfo> found = new List<GoogleSkuInfo>();
 			foreach (string sku in skus ?? new string[0])
-				found.Add(testSkus.Find(x => x.productId == sku) ?? new GoogleSkuInfo { productId = sku, title = sku, description = "", price = "", type = "inapp", priceCurrencyCode = "" });
+				found.Add(testSkus.Find(x => x.productId == sku) ?? StoreSku(sku));
 			GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(testPurchases), found);
+		}
+
+		// A product as the store lists it: its price is the one the game's server sells it for (data/server/state.json,
+		// "shop" "products"), as a plain number; none for a product the server does not sell.
+		static GoogleSkuInfo StoreSku(string sku)
+		{
+			long price = 0;
+			string file = Path.Combine(Engine.DataPath, "server", "state.json");
+			if (File.Exists(file))
+				using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+				{
+					JsonElement shop, products, product, value;
+					if (doc.RootElement.TryGetProperty("shop", out shop) && shop.TryGetProperty("products", out products)
+						&& products.TryGetProperty(sku, out product) && product.TryGetProperty("price", out value))
+						price = value.GetInt64();
+				}
+			return new GoogleSkuInfo { productId = sku, title = sku, description = "", price = price > 0 ? price.ToString() : "", priceAmountMicros = price * 1000000, type = "inapp", priceCurrencyCode = "" };
 		}
 
 		public static void purchaseProduct(string sku)
