@@ -203,7 +203,7 @@ namespace Game.Tests
 
 		// An icon dragged from the strip onto a free cell places the unit there; onto a taken cell, or past the wave's count,
 		// a message says why not. A barrier (a unit of category 15, UnitParam 5, after the units in the strip) dragged onto a
-		// placed unit is fitted to it. A tap on a placed unit shows its info, whose remove button takes it off again.
+		// placed unit is fitted to it. A tap on a placed unit shows its info (its HP bonus in digits), whose remove button takes it off again.
 		[Fact]
 		public void DraggingIconsOntoCellsPlacesUnitsAndAPlacedUnitCanBeRemoved()
 		{
@@ -234,6 +234,8 @@ namespace Game.Tests
 				Tap(Cell(6, 2));
 				GameObject info = Engine.FindPath("2DUI/MapEditSet/MapCheckMode_Set01/UnitInfo_Set01");
 				Assert.True(Engine.RunUntil(() => info.activeInHierarchy, 300));
+				int[] bonus = UIMgr.BattleUIManager.Instance.NumberNumData(scene.objectManager.GetObject(new Vector3(6, 0, 2)).battleData.hpBonus);
+				Assert.Equal(bonus.Length, info.transform.Find("Num_UnitInfo_Plus_HP").GetComponentsInChildren<UISprite>().Count(s => s.name.StartsWith("Num_UnitInfo_Plus_") && s.enabled));	// one digit sprite a place
 				Tap(info.transform.Find("Btn_Remove").gameObject);
 				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 1, 600));
 			}
