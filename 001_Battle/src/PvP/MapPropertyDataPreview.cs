@@ -865,7 +865,7 @@ namespace PvP
 				switch( viewType )
 				{
 				case IconViewType.UNIT_TYPE:
-					text = "兵種";
+					text = "Type";
 										break;
 				case IconViewType.HP:
 					text = "HP";
@@ -874,16 +874,16 @@ namespace PvP
 					text = "ATK";
 										break;
 				case IconViewType.WEAPON:
-					text = "武器";
+					text = "Weapon";
 										break;
 				case IconViewType.MOVE_VALUE:
-					text = "移動力";
+					text = "Move";
 								break;
 				case IconViewType.LEVEL:
 					text = "Lv";
 												break;
 				case IconViewType.RARITY:
-					text = "レア";
+					text = "Rarity";
 											break;
 				}
 
