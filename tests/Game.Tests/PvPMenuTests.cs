@@ -124,7 +124,7 @@ namespace Game.Tests
 				Assert.Equal(8, Number(view, "Num_Defense_Set01a"));
 				Assert.Equal("30", Label(view, "RankMatch_Set/Label_GetTrophy"));
 				Assert.Equal("20", Label(view, "RankMatch_Set/Label_LossTrophy"));
-				GameObject icons = Engine.FindPath("ModelInfoList");
+				GameObject icons = Engine.FindPath("2DUI/FrontPanel/ModelInfoList");
 				Assert.Equal(3, icons.transform.GetChild(0).GetComponentInChildren<UISprite>().spriteName.Last() - '0');	// unit 1's rarity
 				Assert.True(icons.transform.GetChild(0).Find("LeaderMark").gameObject.activeSelf);
 				Assert.False(icons.transform.GetChild(1).Find("LeaderMark").gameObject.activeSelf);
