@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop (engine not available here): object registry, lifecycle messages, coroutines, Invoke,
-// end-of-frame Destroy and LoadLevel, plus the hooks the start program and tests use (Frame, Click, input, Dump).
+// end-of-frame Destroy and LoadLevel, plus the hooks the start program and tests use (Frame, FindPath, Click, Drag, input, Dump).
 // Frame order: time, input, FixedUpdate, Start (pending), Update, Invoke timers, coroutines, LateUpdate,
 // WaitForEndOfFrame coroutines, Destroy (due), LoadLevel (pending).
 // Dump lines: "name [Comp, ~DisabledComp] "text"" indented two spaces per level; "(inactive)" marks activeSelf == false; UI widget state
