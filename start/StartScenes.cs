@@ -62,10 +62,6 @@ namespace Start
             CopyAll(Path.Combine(data, "StreamingAssets"), streaming, "*.txt", b => TBassetBundleHandle.EncryptData(b));
             CopyAll(Path.Combine(data, "bundles"), persistent, "*.txt", b => TBassetBundleHandle.EncryptData(b));
             AppInfo.access_url = server.TrimEnd('/');
-            // The player is past the tutorials, as the seed user is (the user data the server sends carries no tutorial state):
-            // the stage select's multiplayer start tutorial (bit 1) and the matching top's (8) have been seen.
-            UserInfo.tutorial_state = 1;
-            UserInfo.UnlockTutorialFlg = 8;
             Engine.SceneLoader = LoadScene;
         }
 

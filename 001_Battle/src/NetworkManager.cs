@@ -6,13 +6,14 @@ using Common.Menu;
 /// <summary>
 /// Web API queue. Registered handlers are sent one after another through WWWClient; the reply
 /// text goes to the handler's method, a server error is shown through ErrorDlgManager (a full unit
-/// box through UnitOverError) and then offered to confirmErrorMethod, and a transport failure or time-out calls failed.
+/// box through UnitOverError) unless the handler's confirmErrorMethod answers for it, and a transport failure or
+/// time-out calls failed.
 /// </summary>
 public class NetworkManager : MonoBehaviour
 {
 	public delegate REM_RENLANO_Base Method( string text );
 	public delegate void FailedMethod();
-	// true: handled, the queue goes on; false: the rest of the queue is dropped.
+	// Set by a handler that shows its own error dialog; true: the queue goes on, false: the rest of the queue is dropped.
 	public delegate bool ConfirmNetworkErrorMethod( string code, int status );
 
 	// Server control codes that callers test for.
@@ -158,7 +159,16 @@ public class NetworkManager : MonoBehaviour
 			yield break;
 		}
 
-		// Server error: the dialog first, then the handler decides whether the queue goes on.
+		// Server error. A handler that sets confirmErrorMethod shows its own dialog (the name entry, PvP): it only
+		// decides whether the queue goes on. Any other handler's error is shown here.
+		if( h.confirmErrorMethod != null )
+		{
+			if( !h.confirmErrorMethod( res.error_code, res.control_code ) )
+			{
+				m_Queue.Clear();
+			}
+			yield break;
+		}
 		if( res.app_result == REM_RENLANO_Base.REM_APPRESULT_ERROR_UNITOVER )
 		{
 			new GameObject( "UnitOverError" ).AddComponent<UnitOverError>();
@@ -166,10 +176,6 @@ public class NetworkManager : MonoBehaviour
 		else
 		{
 			ErrorDlgManager.instance.SetError( new ResultData( res ), h.dlgEndCallback );
-		}
-		if( h.confirmErrorMethod != null && !h.confirmErrorMethod( res.error_code, res.control_code ) )
-		{
-			m_Queue.Clear();
 		}
 	}
 }

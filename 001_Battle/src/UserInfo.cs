@@ -5,7 +5,7 @@ using LitJson;
 /// <summary>
 /// The player's own data for the session, resident. CreateInstance makes it and starts the
 /// download of main/character/get_user_info; bDownloadEnd turns true when the reply has been
-/// stored (also after a failed request, so the bring-up does not wait forever).
+/// stored (a failed request shows the network error dialog and is sent again from it).
 /// </summary>
 public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 {
@@ -141,9 +141,14 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 			return rcv;
 		}
 
+		// No reply: the network error dialog, whose OK sends the request again (the bring-up waits for the user).
 		private void FailedMethod()
 		{
-			_owner.bDownloadEnd = true;
+			ErrorDlgManager.instance.SetError( string.Empty, 1, 2, button =>
+			{
+				NetworkManager.instance.RegisterClient(new NHandleGetUserInfo(_owner));
+				NetworkManager.instance.StartRequest();
+			}, 0 );
 		}
 	}
 

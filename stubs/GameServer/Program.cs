@@ -1,4 +1,5 @@
-// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] (port also from GAMESERVER_PORT; defaults 18080 and ./data).
+// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] [--new-user] (port also from GAMESERVER_PORT; defaults 18080
+// and ./data; --new-user: the user begins with no name yet, as a new player does).
 using System;
 using System.Threading;
 
@@ -10,13 +11,16 @@ namespace GameServer
 		{
 			int port = int.TryParse(Environment.GetEnvironmentVariable("GAMESERVER_PORT"), out int p) ? p : 18080;
 			string data = "data";
-			for (int i = 0; i + 1 < args.Length; i += 2)
+			bool newUser = false;
+			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i] == "--port") port = int.Parse(args[i + 1]);
-				else if (args[i] == "--data") data = args[i + 1];
-				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>]"); return 2; }
+				if (args[i] == "--new-user") newUser = true;
+				else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
+				else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>] [--new-user]"); return 2; }
 			}
 			Server server = new Server(port, data);
+			if (newUser) server.State.Data["user"]["name"] = "";
 			server.Start();
 			Console.WriteLine("GameServer listening on " + server.State.BaseUrl + " (data " + server.State.DataDir + ")");
 			Thread.Sleep(Timeout.Infinite);

@@ -34,9 +34,6 @@ namespace Game.Tests
 			Client.EntryPort = coop.EntryPort;
 			peer = new Client();
 			InitBattleDataInfo.Reset();	// a fresh device: no battle data of an earlier test
-			// The tutorials of the stage select and of the matching top have been seen.
-			UserInfo.tutorial_state = 1;
-			UserInfo.UnlockTutorialFlg = 8;
 			TestDevice.New("http://127.0.0.1:" + Port);
 			Start.StartScenes.Boot("Select_Stage");
 			// Up when the screen has turned its main menu's buttons back on (the end of its loading).

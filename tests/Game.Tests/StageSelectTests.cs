@@ -18,8 +18,6 @@ namespace Game.Tests
 			var server = TestDevice.Server(Port);
 			server.State.Data["user"]["ap"] = ap;
 			server.Start();
-			// The stage select's tutorial has been seen.
-			UserInfo.tutorial_state = 1;
 			TestDevice.New("http://127.0.0.1:" + Port);
 			PlayerPrefs.SetString("RetryData", retryData);   // what the last run left
 			Start.StartScenes.Boot("Select_Stage");

@@ -32,6 +32,12 @@ namespace Game.Tests
 			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			Battle.DataAccessor.ReleaseInstance();	// nor the last test's battle
 			BattleDataInfo.InitBattleDataInfo.SetInitBattleType(BattleDataInfo.BATTLE_TYPE_ENUM.NULL);	// nor its type (a co-op one has the PvP editor load the co-op UI)
+			// The seed user is past the tutorials (the stage select's, the matching top's, the evolution's; the user data
+			// holds no tutorial state, the game keeps it for the session): a test of a tutorial sets its own.
+			UserInfo.isTutorial = false;
+			UserInfo.curTutorial = "TutorialRevoEnd";
+			UserInfo.tutorial_state = 1;
+			UserInfo.UnlockTutorialFlg = 8;
 			Start.StartScenes.Setup(Repo, run, server);
 			UnityEngine.Engine.LogWriter = null;
 			return run;

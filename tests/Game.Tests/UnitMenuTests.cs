@@ -200,7 +200,6 @@ namespace Game.Tests
 			GameServer.Server server = OpenMenuTop(s => { s.State.Data["units"][0]["level"] = 50; s.State.Data["user"]["elixir"] = 1500; });
 			try
 			{
-				UserInfo.curTutorial = "TutorialRevoEnd";   // the evolution tutorial has been seen
 				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_1") != null);
 				Click(IconGrid + "Icon_1");
 				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");

@@ -7,7 +7,7 @@ namespace Tutorial
 	/// </summary>
 	public enum ETutorialTask_Multi
 	{
-		MULTI = 8,
+		MULTI = 11,
 		MULTI_START = 20,
 	}
 }
