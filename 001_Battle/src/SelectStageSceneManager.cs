@@ -402,6 +402,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 		}
 		// Sets bit 1 so the tutorial is not shown again; other bits are kept.
 		UserInfo.tutorial_state |= 1;
+		UserInfo.SendTutorialProgress( 10 );
 		UIToolCommon.ShopMoveEnavle( true );
 		m_state = SELSTAGE_STATE.STAGE_SELECT_MODE;
 		_multiStartTutorialFlg = false;

@@ -152,6 +152,37 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 		}
 	}
 
+	// ---- tutorials: main/character/tutorial_progress tells the server that a tutorial has ended. The id is the
+	// tutorial's task type in OutgameTutorialParam (8 evolution, 10 stage select, 11 matching top), or
+	// TUTORIAL_NEW_USER for the new user's (name entry, tutorial gacha, unit menu).
+	public const int TUTORIAL_NEW_USER = 1;
+
+	public static void SendTutorialProgress(int tutorialId)
+	{
+		NetworkManager.instance.RegisterClient(new NHandleTutorialProgress(Instance, tutorialId));
+		NetworkManager.instance.StartRequest();
+	}
+
+	private class NHandleTutorialProgress : NetworkManager.Handler
+	{
+		public NHandleTutorialProgress(UserInfo owner, int tutorialId)
+		{
+			client = new WWWClient(owner, "main/character/tutorial_progress");
+			RQM_RENLANO_main_character_tutorial_progress req = new RQM_RENLANO_main_character_tutorial_progress();
+			req.tutorial_progress.setTutorialId(tutorialId);
+			req.setRequestData(ref client);
+			method = new NetworkManager.Method(this.ResponceMethod);
+		}
+
+		private REM_RENLANO_Base ResponceMethod(string responceData)
+		{
+			REM_RENLANO_main_character_tutorial_progress rcv = new REM_RENLANO_main_character_tutorial_progress();
+			rcv.Init(responceData);
+			return rcv;
+		}
+	}
+	// ---- end of tutorials
+
 	// ---- unit menu (UNITMENU): decks, unit list, directory, evolution medals, tutorial flags.
 	public const int DECK_UNIT_MAX = 5;
 

@@ -14,7 +14,7 @@ namespace GameServer
 		public static readonly Dictionary<string, Handler> Handlers = new Dictionary<string, Handler>
 		{
 			["main/appli/get"] = AppliGet,
-			["main/character/tutorial_name_set"] = CharacterTutorialNameSet, ["main/character/login"] = CharacterLogin, ["main/extension/get_mypage_info"] = ExtensionGetMypageInfo, ["main/resource/check_crc_resources"] = ResourceCheckCrcResources,
+			["main/character/tutorial_name_set"] = CharacterTutorialNameSet, ["main/character/tutorial_progress"] = CharacterTutorialProgress, ["main/character/login"] = CharacterLogin, ["main/extension/get_mypage_info"] = ExtensionGetMypageInfo, ["main/resource/check_crc_resources"] = ResourceCheckCrcResources,
 			["main/character/get_user_info"] = CharacterGetUserInfo,
 			["main/wallet/get_birthday"] = WalletGetBirthday, ["main/wallet/set_birthday"] = WalletSetBirthday, ["main/wallet/get_shopevent"] = WalletGetShopEvent, ["main/wallet/android_before"] = WalletAndroidBefore, ["main/wallet/android_main"] = WalletAndroidMain, ["main/character/loading_ap"] = CharacterLoadingAp, ["main/character/extension_unit_box"] = CharacterExtensionUnitBox,
 			["main/unit/get_unit_list"] = UnitGetUnitList, ["main/unit/get_deck_data"] = UnitGetDeckData, ["main/unit/set_deck_data"] = UnitSetDeckData, ["main/unit/set_primary_deck"] = UnitSetPrimaryDeck, ["main/unit/buildup"] = UnitBuildup, ["main/unit/evolution"] = UnitEvolution, ["main/unit/sale"] = UnitSale, ["main/unit/set_already_read"] = UnitSetAlreadyRead, ["main/unit/get_directory"] = UnitGetDirectory, ["main/character/get_evo_material"] = CharacterGetEvoMaterial, ["main/character/exchange_evo_material"] = CharacterExchangeEvoMaterial,

@@ -1,4 +1,4 @@
-// Stand-in web API's title and My page paths: tutorial name entry (refused when empty or holding a word of state "ng_words"), login with its bonus flag, support points and notices (state "login"), My page counts and banners (state "banners"), table CRC check.
+// Stand-in web API's title and My page paths: tutorial name entry (refused when empty or holding a word of state "ng_words"), tutorial progress (the ended tutorials' ids, state "tutorials_ended"), login with its bonus flag, support points and notices (state "login"), My page counts and banners (state "banners"), table CRC check.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -20,6 +20,16 @@ namespace GameServer
 			JsonData d = Obj();
 			d["user_info"] = st.Data["user"];
 			return d;
+		}
+
+		// main/character/tutorial_progress: tutorialId, a tutorial the player has ended, is kept (once) in "tutorials_ended".
+		static JsonData CharacterTutorialProgress(string path, Dictionary<string, string> fields, ServerState st)
+		{
+			if (!fields.TryGetValue("tutorialId", out string id) || !int.TryParse(id, out int tutorial)) return Error("E0004003", 0, "Error", "No tutorial id.");
+			if (!Has(st.Data, "tutorials_ended")) st.Data["tutorials_ended"] = Arr();
+			foreach (JsonData t in st.Data["tutorials_ended"]) if ((int)t == tutorial) return Obj();
+			st.Data["tutorials_ended"].Add(tutorial);
+			return Obj();
 		}
 
 		// main/character/login: the first login of a day raises the login day count; the notices go out as dialog_data.

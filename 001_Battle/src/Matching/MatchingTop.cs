@@ -264,6 +264,7 @@ namespace Matching
                 imgback.AllowTouchEvent = true;
 
 				UserInfo.UnlockTutorialFlg |= MULTI_TUTORIAL_FLG;
+				UserInfo.SendTutorialProgress((int)ETutorialTask_Multi.MULTI);
             }
         }
 

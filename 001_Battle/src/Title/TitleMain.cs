@@ -8,7 +8,8 @@ namespace Title
 	/// <summary>
 	/// Root of the "Title" scene: once the resident bring-up has the user, a user whose name is not
 	/// set yet goes through the tutorial name entry (Tutorial.TutorialUserInput on the tutorial
-	/// UI pack) and the title starts again; a named user goes on to "Mypage".
+	/// UI pack), is in the tutorial, and the title starts again; a named user goes on to "Mypage",
+	/// or in the tutorial to the tutorial gacha ("Gacha").
 	/// </summary>
 	public class TitleMain : MonoBehaviour
 	{
@@ -39,7 +40,8 @@ namespace Title
 			AttractInput.AttractUserInput.Singleton.Initialize();
 			if (!string.IsNullOrEmpty(UserInfo.Instance.GetUserName()))
 			{
-				CommonMoveScene.MoveScene("Mypage");
+				// A new user's tutorial goes on with the tutorial gacha (which moves on to My page).
+				CommonMoveScene.MoveScene(UserInfo.isTutorial ? "Gacha" : "Mypage");
 				yield break;
 			}
 
@@ -56,6 +58,8 @@ namespace Title
 			{
 				yield return null;
 			}
+			// A user who has entered a name is in the tutorial.
+			UserInfo.isTutorial = true;
 			CommonMoveScene.MoveScene("Title");
 		}
 	}

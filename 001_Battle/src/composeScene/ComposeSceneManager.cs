@@ -245,6 +245,16 @@ namespace composeScene
             // Header setup must finish before the menu is released below, since windows need the
             // header to display.
             AttractUserInput.Singleton.InitHeaderInfo();
+            // The unit menu, with the units the tutorial draw gave, is the new user's last tutorial step: the
+            // tutorial ends here and the menu is released as outside it.
+            if ( UserInfo.isTutorial ) {
+                UserInfo.isTutorial = false;
+                UserInfo.curTutorial = string.Empty;
+                UserInfo.SendTutorialProgress( UserInfo.TUTORIAL_NEW_USER );
+                Transform tabT = mainobj.transform.Find( "MainMenu_Menu_Tab" );
+                if ( tabT ) tabT.collider.enabled = true;
+                if ( backobj ) backobj.collider.enabled = true;
+            }
             //  初期化時にガチャ召喚があった場合にブロックが外れない問題対応
             //  ヘッダー初期化が終わっていないとウィンドウが表示されないためここに
             if ( UserInfo.isTutorial == false ) {

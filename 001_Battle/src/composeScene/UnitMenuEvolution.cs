@@ -277,6 +277,7 @@ namespace composeScene
 					// Setting curTutorial to a non-empty value stops PostFadeIn from starting the
 					// tutorial again.
 					UserInfo.curTutorial = "TutorialRevoEnd";
+					UserInfo.SendTutorialProgress(8);
 				}
 				break;
 			}
