@@ -45,7 +45,7 @@ namespace Game.Tests
 		static string Label(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
 
 		// The draw effect to its end: a flick up over the tanks, then each new unit's screen until it fades out; returns the result text.
-		static string PlayEffect(int newUnits)
+		internal static string PlayEffect(int newUnits)
 		{
 			Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/GachaEffect/Gacha_Effect_01/Arrow_gatya") is GameObject a && a.activeInHierarchy, 600));
 			Engine.SetTouch(new Vector2(200, 400), true);	// held until the effect waits for it (the lock-on step takes a second)

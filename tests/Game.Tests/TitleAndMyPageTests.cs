@@ -52,25 +52,52 @@ namespace Game.Tests
 		}
 
 		// A user without a name goes through the name entry; the server takes the name, the title starts again and
-		// moves on to My page, whose header shows the new name.
+		// the tutorial goes on: the tutorial gacha's free draw, My page with the new name, and the unit menu, whose
+		// tutorial branch ends the tutorial (tutorial_progress).
 		[Fact]
-		public void NewUserEntersNameAndMyPageShowsIt()
+		public void NewUserEntersNameAndGoesThroughTheTutorial()
 		{
 			var server = NewServer("");
 			try
 			{
 				NewDevice();
 				Assert.Equal("Call you \"Hayate\"?", EnterName("Hayate"));
-				WaitMyPage();
+				const string draw = "2DUI/GachaTop_Set01/List/Gacha_0/Btn_Gacha_1";
+				Assert.True(Engine.RunUntil(() => Engine.FindPath(draw) != null && !NetworkManager.instance.IsRunning(), 900));
 				Assert.Equal("Hayate", (string)server.State.Data["user"]["name"]);
-				Assert.Equal(new[] { "Title", "Title", "Mypage" }, Start.StartScenes.Loaded);
+				Engine.RunFrames(10);
+				Engine.Click(Engine.FindPath(draw));
+				GachaTests.PlayEffect(1);
+				Engine.Click(Engine.FindPath("2DUI/GachaTop_Set01/Result/Btn_OK"));
+				WaitMyPage();
+				Assert.Equal(new[] { "Title", "Title", "Gacha", "Mypage" }, Start.StartScenes.Loaded);
 				Assert.Equal("Hayate", Text("2DUI/FrontPanel/MainStatus_Win/Font_PlayerName"));
+				Assert.True(UserInfo.isTutorial);
+				Engine.RunFrames(100);
+				Engine.Click(Engine.FindPath("2DUI/FrontPanel/MyPage_Main/Btn_Unit"));
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/SquadMenu_Set01") != null && !NetworkManager.instance.IsRunning(), 900));
+				Assert.False(UserInfo.isTutorial);
+				Assert.Equal("[1]", server.State.Data["tutorials_ended"].ToJson());
 			}
 			finally { server.Stop(); }
 		}
 
-		// A blank name and a name with an NG word are refused with the server's dialog; after it the name field
-		// is offered again and a good name goes through.
+		// With no server the user download fails: the network error dialog, whose OK sends the request again; no name entry.
+		[Fact]
+		public void NoServerShowsTheNetworkErrorDialog()
+		{
+			TestDevice.New();
+			Start.StartScenes.Boot("Title");
+			GameObject first = null;
+			Assert.True(Engine.RunUntil(() => (first = GameObject.Find("ErrorDialog")) != null, 900));
+			Assert.Equal("Could not connect to the server.", first.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+			Engine.Click(first.transform.Find("Btn_Dialog_C").gameObject);
+			Assert.True(Engine.RunUntil(() => GameObject.Find("ErrorDialog") is GameObject again && again != first, 900));
+			Assert.Null(Engine.FindPath(NameDialog));
+		}
+
+		// A blank name and a name with an NG word are refused with the server's dialog, one each; after it the name
+		// field is offered again and a good name goes through.
 		[Fact]
 		public void BlankAndNgNamesAreRefusedAndEnteredAgain()
 		{
@@ -89,11 +116,11 @@ namespace Game.Tests
 						Engine.Click(err.transform.Find("Btn_Dialog_C").gameObject);
 						Engine.RunFrames(2);
 					}
-					Assert.Contains(message, shown);
+					Assert.Equal(new[] { message }, shown);
 					Assert.Equal("", (string)server.State.Data["user"]["name"]);
 				}
 				EnterName("Hayate");
-				WaitMyPage();
+				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Gacha"), 900));
 				Assert.Equal("Hayate", (string)server.State.Data["user"]["name"]);
 			}
 			finally { server.Stop(); }
