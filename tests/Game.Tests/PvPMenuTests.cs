@@ -151,7 +151,7 @@ namespace Game.Tests
 		}
 
 		// With no attack left a pass offers the buy-back: for 10 diamonds the attacks are full and the pass goes on;
-		// with fewer diamonds the server refuses and nothing changes.
+		// with fewer diamonds the server refuses (one dialog) and nothing changes.
 		[Fact]
 		public void BuyBackRestoresAttacksForDiamondsAndIsRefusedWithoutEnough()
 		{
@@ -175,6 +175,7 @@ namespace Game.Tests
 					if (diamonds == 5)
 					{
 						Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.text == "Not enough diamonds."), 600));	// the server's refusal
+						Assert.Null(GameObject.Find("ErrorDialog"));	// in the PvP screen's own dialog only
 						Assert.Equal(5, (int)user["diamond"]);
 						Assert.Equal(0, (int)info["attack_num"]);
 						continue;

@@ -192,6 +192,31 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// The evolution screen's first visit runs its tutorial (OutgameTutorialParam task type 8): two messages, each
+		// ended by a touch; then the screen takes input and the server has the tutorial's end.
+		[Fact]
+		public void EvolutionTutorialRunsOnTheFirstVisitThenTheScreenTakesInput()
+		{
+			GameServer.Server server = OpenMenuTop();
+			try
+			{
+				UserInfo.curTutorial = string.Empty;
+				Click("2DUI/SquadMenu_Set01/Btn_SquadMenu_Set03/Btn_SquadMenu_003");
+				const string message = "2DUI/dlgPanel/win_Tutorial_Commentary/Label_text_Commentary";
+				foreach (string text in new[] { "Evolution: a unit at its level cap becomes a new unit, for medals and elixir.", "Pick a unit at its level cap from the list." })
+				{
+					Assert.True(Engine.RunUntil(() => Engine.FindPath(message) is GameObject m && m.GetComponent<UILabel>().text == text, 600));
+					Engine.SetTouch(new Vector2(300, 300), true);
+					Engine.Frame();
+					Engine.SetTouch(new Vector2(300, 300), false);
+					Engine.Frame();
+				}
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuEvolution>().IsActive() && !NetworkManager.instance.IsRunning(), 600));
+				Assert.Equal("[8]", server.State.Data["tutorials_ended"].ToJson());
+			}
+			finally { server.Stop(); }
+		}
+
 		// Unit 1 at its level cap (50) with 1500 elixir: chosen and evolved, it becomes unit id 2 at level 1 for a medal 10, a
 		// medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
 		[Fact]
