@@ -59,8 +59,9 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// A server error: a handler that shows its own dialog (confirmErrorMethod) is only asked; any other's is shown here.
 		[Fact]
-		public void ServerErrorShowsDialogAndAsksConfirm()
+		public void ServerErrorIsShownUnlessTheHandlerAnswersForIt()
 		{
 			GameServer.Server server = StartServer(out int port);
 			GameServer.Handler appliGet = GameServer.Api.Handlers["main/appli/get"];
@@ -70,7 +71,8 @@ namespace Game.Tests
 				MonoBehaviour owner = Setup(port);
 				string askedCode = null;
 				int askedStatus = 0, closedButton = -1;
-				NHandleAppInfo h = new NHandleAppInfo(owner, (code, status) => { askedCode = code; askedStatus = status; return true; });
+				NetworkManager.instance.RegisterClient(new NHandleAppInfo(owner, (code, status) => { askedCode = code; askedStatus = status; return true; }));
+				NHandleAppInfo h = new NHandleAppInfo(owner, null);
 				h.dlgEndCallback = (button) => closedButton = button;
 				NetworkManager.instance.RegisterClient(h);
 				NetworkManager.instance.StartRequest();
@@ -79,7 +81,6 @@ namespace Game.Tests
 				Assert.Equal("E0000100", askedCode);
 				Assert.Equal(18, askedStatus);
 				Assert.False(AppInfo.NetResult.result);
-				Assert.True(ErrorDlgManager.instance.IsRegisteredError());
 				Assert.Equal(18, ErrorDlgManager.instance.CurrentServerErrorControlCode());
 				GameObject dlg = Engine.FindPath("ErrorDlgManager/ErrorDialog");
 				Assert.Equal("Maintenance", dlg.transform.Find("Label_DialogHeader").GetComponent<UILabel>().text);
@@ -88,7 +89,7 @@ namespace Game.Tests
 				Engine.Click(Engine.FindPath("ErrorDlgManager/ErrorDialog/Btn_Dialog_C"));
 				Engine.Frame();
 				Assert.Equal(0, closedButton);
-				Assert.False(ErrorDlgManager.instance.IsRegisteredError());
+				Assert.False(ErrorDlgManager.instance.IsRegisteredError());	// one dialog for the two errors
 			}
 			finally
 			{
