@@ -60,7 +60,7 @@ namespace Start
                         int eq = arg.IndexOf(" =");
                         var ti = eq > 0 ? Engine.FindPath(arg.Substring(0, eq)) : null;
                         if (ti == null || ti.GetComponent<UIInput>() == null) screen.WriteLine("no input " + (eq > 0 ? arg.Substring(0, eq) : arg));
-                        else { string text = arg.Substring(eq + 2); UIInput.Type(ti, text.StartsWith(" ") ? text.Substring(1) : text); Engine.Frame(); screen.WriteLine("typed " + arg); }
+                        else { string text = line.Substring(line.IndexOf(" =") + 2);   /* as typed, spaces and all */ UIInput.Type(ti, text.StartsWith(" ") ? text.Substring(1) : text); Engine.Frame(); screen.WriteLine("typed " + arg); }
                         break;
                     case "drag":   // drag <object path> DX DY: an NGUI drag on the object by DX,DY screen pixels (y up)
                         var d = arg.Split(' ');
