@@ -5,7 +5,7 @@ using LitJson;
 /// <summary>
 /// The player's own data for the session, resident. CreateInstance makes it and starts the
 /// download of main/character/get_user_info; bDownloadEnd turns true when the reply has been
-/// stored (also after a failed request, so the bring-up does not wait forever).
+/// stored (a failed request shows the network error dialog and is sent again from it).
 /// </summary>
 public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 {
@@ -143,11 +143,47 @@ public class UserInfo : TBsingletonMonoBehaviour<UserInfo>
 			return rcv;
 		}
 
+		// No reply: the network error dialog, whose OK sends the request again (the bring-up waits for the user).
 		private void FailedMethod()
 		{
-			_owner.bDownloadEnd = true;
+			ErrorDlgManager.instance.SetError( string.Empty, 1, 2, button =>
+			{
+				NetworkManager.instance.RegisterClient(new NHandleGetUserInfo(_owner));
+				NetworkManager.instance.StartRequest();
+			}, 0 );
 		}
 	}
+
+	// ---- tutorials: main/character/tutorial_progress tells the server that a tutorial has ended. The id is the
+	// tutorial's task type in OutgameTutorialParam (8 evolution, 10 stage select, 11 matching top), or
+	// TUTORIAL_NEW_USER for the new user's (name entry, tutorial gacha, unit menu).
+	public const int TUTORIAL_NEW_USER = 1;
+
+	public static void SendTutorialProgress(int tutorialId)
+	{
+		NetworkManager.instance.RegisterClient(new NHandleTutorialProgress(Instance, tutorialId));
+		NetworkManager.instance.StartRequest();
+	}
+
+	private class NHandleTutorialProgress : NetworkManager.Handler
+	{
+		public NHandleTutorialProgress(UserInfo owner, int tutorialId)
+		{
+			client = new WWWClient(owner, "main/character/tutorial_progress");
+			RQM_RENLANO_main_character_tutorial_progress req = new RQM_RENLANO_main_character_tutorial_progress();
+			req.tutorial_progress.setTutorialId(tutorialId);
+			req.setRequestData(ref client);
+			method = new NetworkManager.Method(this.ResponceMethod);
+		}
+
+		private REM_RENLANO_Base ResponceMethod(string responceData)
+		{
+			REM_RENLANO_main_character_tutorial_progress rcv = new REM_RENLANO_main_character_tutorial_progress();
+			rcv.Init(responceData);
+			return rcv;
+		}
+	}
+	// ---- end of tutorials
 
 	// ---- unit menu (UNITMENU): decks, unit list, directory, evolution medals, tutorial flags.
 	public const int DECK_UNIT_MAX = 5;
