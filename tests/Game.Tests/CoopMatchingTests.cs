@@ -31,7 +31,7 @@ namespace Game.Tests
 			coop = new CoopServer(0, 0);
 			coop.Start();
 			Client.Release();
-			Client.EntryPort = coop.EntryPort;
+			Environment.SetEnvironmentVariable("BATTLESERVER_ENTRY_PORT", coop.EntryPort.ToString());	// the web API's room replies name it
 			peer = new Client();
 			InitBattleDataInfo.Reset();	// a fresh device: no battle data of an earlier test
 			// The tutorials of the stage select and of the matching top have been seen.

@@ -15,7 +15,7 @@ namespace BattleClient
 		public enum CreateRoom { NONE, REQUESTING }
 		public enum EnterRoom { NONE, REQUESTING }
 
-		// Settings: where the entry server listens.
+		// Where the entry server listens: the web API's room reply sets it (MatchingRoomNet).
 		public static string EntryHost = "127.0.0.1";
 		public static int EntryPort = 17301;
 

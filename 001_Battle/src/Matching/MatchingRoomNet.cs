@@ -4,7 +4,8 @@ namespace Matching
 {
 	/// <summary>
 	/// Web API requests messi/test/pre_create_room and pre_enter_room: the room token (and, for a new
-	/// room, the password guests join with) that the entry server knows the room by.
+	/// room, the password guests join with) that the entry server knows the room by, and where that
+	/// entry server listens (the client connects there).
 	/// </summary>
 	public class MatchingRoomNet : NetworkManager.Handler
 	{
@@ -47,6 +48,8 @@ namespace Matching
 			if (!json.IsObject || !json.ContainsKey("room_token")) return null;
 			roomToken = long.Parse(json["room_token"].ToString());
 			if (json.ContainsKey("password")) password = int.Parse(json["password"].ToString());
+			if (json.ContainsKey("entry_host")) BattleClient.Client.EntryHost = json["entry_host"].ToString();
+			if (json.ContainsKey("entry_port")) BattleClient.Client.EntryPort = int.Parse(json["entry_port"].ToString());
 			ok = true;
 			return null;
 		}
