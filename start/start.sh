@@ -2,18 +2,22 @@
 # Builds and starts the server stand-ins (the web API and the co-op RPC servers) in the background, then the start program
 # (commands on stdin, the screen on stdout, the game's log in run/start.log); stops the servers at the end.
 # Usage: bash start/start.sh [--server http://127.0.0.1:PORT] [other start options]
+# A second co-op player: GAMESERVER_USER=<character id> starts its own web API stand-in as that user (on GAMESERVER_PORT) and
+# no co-op servers (it plays on those of the first start, BATTLESERVER_ENTRY_PORT); its logs are run/start-<id>.log and
+# run/server-<id>.log.
 set -e
 cd "$(dirname "$0")/.."
 PORT=${GAMESERVER_PORT:-18080}
+LOG=${GAMESERVER_USER:+-$GAMESERVER_USER}
 mkdir -p run
 dotnet build stubs/GameServer/GameServer.csproj -v q -nologo -o run/bin/server >/dev/null
 dotnet build stubs/BattleServer/BattleServer.csproj -v q -nologo -o run/bin/battle >/dev/null
 dotnet build start/Start.csproj -v q -nologo -o run/bin/start >/dev/null
-: >run/server.log
-dotnet run/bin/server/GameServer.dll --port "$PORT" --data data >run/server.log 2>&1 &
+: >run/server$LOG.log
+dotnet run/bin/server/GameServer.dll --port "$PORT" --data data ${GAMESERVER_USER:+--user $GAMESERVER_USER} >run/server$LOG.log 2>&1 &
 SERVER=$!
-dotnet run/bin/battle/BattleServer.dll >run/battle.log 2>&1 &
-BATTLE=$!
+BATTLE=
+if [ -z "$GAMESERVER_USER" ]; then dotnet run/bin/battle/BattleServer.dll >run/battle.log 2>&1 & BATTLE=$!; fi
 trap 'kill $SERVER $BATTLE 2>/dev/null' EXIT INT TERM
-while ! grep -q listening run/server.log 2>/dev/null; do kill -0 $SERVER 2>/dev/null || { cat run/server.log; exit 1; }; sleep 0.2; done
-dotnet run/bin/start/Start.dll --server "http://127.0.0.1:$PORT" "$@" 2>run/start.log
+while ! grep -q listening run/server$LOG.log 2>/dev/null; do kill -0 $SERVER 2>/dev/null || { cat run/server$LOG.log; exit 1; }; sleep 0.2; done
+dotnet run/bin/start/Start.dll --server "http://127.0.0.1:$PORT" "$@" 2>run/start$LOG.log

@@ -7,9 +7,12 @@ namespace GameServer
 {
 	public static partial class Api
 	{
-		// Open rooms by password. A room token carries the mission id in its high 32 bits (the entry server reads it from there).
+		// Open rooms by password. A room token is the mission id (high 32 bits, the entry server reads it from there) and the
+		// password, so that a second player's stand-in (another user, GameServer --user) finds the room the entry server holds.
 		static readonly Dictionary<int, long> MatchingRooms = new Dictionary<int, long>();
-		static int matchingSerial;
+		static readonly Random matchingPasswords = new Random();
+
+		static long RoomToken(int missionId, int password) { return ((long)missionId << 32) | (uint)password; }
 
 		static JsonData EntryAddress(JsonData d)
 		{
@@ -25,9 +28,9 @@ namespace GameServer
 		{
 			lock (MatchingRooms)
 			{
-				int serial = ++matchingSerial;
-				int password = 100000 + serial;
-				long token = ((long)Field(fields, "missionId") << 32) | (uint)serial;
+				int password;
+				do password = matchingPasswords.Next(100000, 1000000); while (MatchingRooms.ContainsKey(password));
+				long token = RoomToken(Field(fields, "missionId"), password);
 				MatchingRooms[password] = token;
 				JsonData d = Obj();
 				d["room_token"] = token;
@@ -36,16 +39,12 @@ namespace GameServer
 			}
 		}
 
-		// messi/test/pre_enter_room {missionId, password}: the room's token, or an error for an unknown password.
+		// messi/test/pre_enter_room {missionId, password}: the room's token (the entry server refuses a room it does not hold).
 		static JsonData MatchingPreEnterRoom(string path, Dictionary<string, string> fields, ServerState st)
 		{
-			lock (MatchingRooms)
-			{
-				if (!MatchingRooms.TryGetValue(Field(fields, "password"), out long token)) return Error("E0000701", 0, "Error", "No such room");
-				JsonData d = Obj();
-				d["room_token"] = token;
-				return EntryAddress(d);
-			}
+			JsonData d = Obj();
+			d["room_token"] = RoomToken(Field(fields, "missionId"), Field(fields, "password"));
+			return EntryAddress(d);
 		}
 
 		// messi/test/check_matching_room_valid {missionId, password}: whether that room is open for that mission.

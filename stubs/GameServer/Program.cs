@@ -1,4 +1,6 @@
-// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] (port also from GAMESERVER_PORT; defaults 18080 and ./data).
+// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] [--user <character id>] (port also from GAMESERVER_PORT;
+// defaults 18080 and ./data). --user serves another player: the state's user becomes that character (its name from "other_users"),
+// as a co-op partner's own game server.
 using System;
 using System.Threading;
 
@@ -10,13 +12,21 @@ namespace GameServer
 		{
 			int port = int.TryParse(Environment.GetEnvironmentVariable("GAMESERVER_PORT"), out int p) ? p : 18080;
 			string data = "data";
+			int user = 0;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--port") port = int.Parse(args[i + 1]);
 				else if (args[i] == "--data") data = args[i + 1];
-				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>]"); return 2; }
+				else if (args[i] == "--user") user = int.Parse(args[i + 1]);
+				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>] [--user <character id>]"); return 2; }
 			}
 			Server server = new Server(port, data);
+			if (user != 0)
+			{
+				LitJson.JsonData me = server.State.Data["user"];
+				me["character_id"] = user;
+				foreach (LitJson.JsonData u in server.State.Data["other_users"]) if ((int)u["character_id"] == user) me["name"] = u["name"];
+			}
 			server.Start();
 			Console.WriteLine("GameServer listening on " + server.State.BaseUrl + " (data " + server.State.DataDir + ")");
 			Thread.Sleep(Timeout.Infinite);
