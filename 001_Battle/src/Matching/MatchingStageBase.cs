@@ -6,9 +6,9 @@ using UnityEngine;
 namespace Matching
 {
 	/// <summary>
-	/// Common part of the room stages (Matching_*): no screen parts of their own beyond the member
-	/// slots ("MatchingMemberSlot_Set01", when the scene has them), the room data of the client, and
-	/// the move to the next matching state once the stage has faded out.
+	/// Common part of the room stages (Matching_*): the room screen ("MatchingMemberSlot_Set01": the
+	/// member slots, the password and the room's buttons, which each stage sets to its own), the
+	/// room data of the client, and the move to the next matching state once the stage has faded out.
 	/// </summary>
 	public abstract class MatchingStageBase : MatchingBase
 	{
@@ -58,6 +58,24 @@ namespace Matching
 		}
 
 		private const int ROOM_SLOTS = 468;
+
+		/// <summary>A button of the room screen calls what (null hides it).</summary>
+		protected static void SetRoomButton(string name, EventDelegate.Callback what)
+		{
+			MatchingUnitSlotCtrl slots = Slots();
+			Transform button = slots != null ? slots.transform.Find(name) : null;
+			if (button == null) return;
+			button.gameObject.SetActive(what != null);
+			if (what != null) EventDelegate.Set(button.GetComponent<UIButton>().onClick, what);
+		}
+
+		/// <summary>The room's password on the room screen.</summary>
+		protected static void ShowPassword(int password)
+		{
+			MatchingUnitSlotCtrl slots = Slots();
+			Transform label = slots != null ? slots.transform.Find("Label_Password") : null;
+			if (label != null) label.GetComponent<UILabel>().text = "Password " + password;
+		}
 
 		/// <summary>Every player shown in the slots is ready, with a guest at least (without slots the entry server decides).</summary>
 		protected static bool AllReady()

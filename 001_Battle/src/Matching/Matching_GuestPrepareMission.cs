@@ -11,6 +11,9 @@ namespace Matching
 		protected override void PostFadeIn()
 		{
 			OpenSlots();
+			ShowPassword(Matching_GuestMatching.Password);
+			SetRoomButton("Btn_Start", null);
+			SetRoomButton("Btn_Ready", OnClickReady);
 			RoomClient.onRecivedStartSettingActionOrderResult = ReceiveStartAction;
 			SetReady(true);
 		}

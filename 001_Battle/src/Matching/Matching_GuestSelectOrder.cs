@@ -9,6 +9,7 @@ namespace Matching
 		protected override void PostFadeIn()
 		{
 			Manager.IgnoreExitRoom = false;
+			SetRoomButton("Btn_Ready", null);
 		}
 
 		protected override void Main()

@@ -10,6 +10,9 @@ namespace Matching
 		protected override void PostFadeIn()
 		{
 			OpenSlots();
+			ShowPassword(Matching_HostMatching.RoomPassword);
+			SetRoomButton("Btn_Start", OnClickStart);
+			SetRoomButton("Btn_Ready", null);
 			Manager.StartTimer();
 			RoomClient.onRecivedStartSettingActionOrderResult = ok => { if (ok) GoTo(MatchingManager.MATCHING_STATE.HOST_SELECT_ORDER); };
 			RoomClient.SendReadyStatus(true);
