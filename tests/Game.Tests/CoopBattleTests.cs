@@ -130,6 +130,24 @@ namespace Game.Tests
 			});
 		}
 
+		// The game's player takes its unit by touch and drags it two cells right: the move goes through the co-op input and the
+		// peer gets it.
+		[Fact]
+		public void TouchesMoveTheGamesUnitInItsTurnAndThePeerGetsTheMove()
+		{
+			InBattle(data =>
+			{
+				foreach (var (x, z, down) in new[] { (1, 4, true), (1, 4, false), (1, 4, true), (3, 4, true), (3, 4, false) })
+				{
+					Engine.SetTouch(GameObject.Find("GameCamera").GetComponent<Camera>().WorldToScreenPoint(new Vector3(x, 0, z)), down);
+					Play(() => false, 5);
+				}
+				RecieveMoveUnitData move = null;
+				Assert.True(Play(() => (move = (RecieveMoveUnitData)seen.Find(d => d is RecieveMoveUnitData)) != null));
+				Assert.Equal(new[] { 0, 1, 3, 4 }, new[] { move.senderPlayerId, move.registerId, move.gridX, move.gridY });
+			});
+		}
+
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
 		// the next player's turn starts.
 		[Fact]

@@ -9,7 +9,8 @@ namespace UserInput
 	/// The battle's touch input (on the battle scene): whether the user may act, the locks that
 	/// dialogs, skills and turn changes put on it, the buttons' states, the HUD mode and auto play.
 	/// A touch on a user unit selects it and shows its range (the grid in its touch colour, the cells
-	/// it can reach); a drag released on another cell moves it there through Battle.InputPhase; a long
+	/// it can reach); a drag released on another cell moves it there through Battle.InputPhase (in a
+	/// co-op user turn through Battle.Multi.PlayerInputPhase, which sends it to the others); a long
 	/// press opens the unit info dialog, the next touch closes it. Touches hit the ground (stagePlane)
 	/// through the game camera.
 	/// </summary>
@@ -58,7 +59,8 @@ namespace UserInput
 		{
 			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 			if (_infoUnitId != 0 && ui != null && ui._unitInfoObj != null) { ui.CreateUnitInfoDlg(_infoUnitId, 0, false); _infoUnitId = 0; }
-			if (!InputPhase.IsWaitingUserInput() || !isInputEnabled) return;
+			bool coop = Battle.Multi.PlayerInputPhase.IsWaitingUserInput();	// a co-op user turn: the input goes through the co-op input phase
+			if (!(coop || InputPhase.IsWaitingUserInput()) || !isInputEnabled) return;
 			Vector2 pos = Vector2.zero;
 			Vector3 grid;
 			ObjectBase unit = null;
@@ -85,7 +87,7 @@ namespace UserInput
 				}
 			}
 			if (TBinput.GetEndPosition(0, ref pos) && selectedUnitId != 0 && _infoUnitId == 0 && mode == Mode.UNIT_MODEL && TouchGrid(pos, out grid)
-				&& grid != rangeGrids[0].grid.ToVector3() && InputPhase.RequestMove(selectedUnitId, grid))
+				&& grid != rangeGrids[0].grid.ToVector3() && (coop ? Battle.Multi.PlayerInputPhase.RequestMove(selectedUnitId, grid) : InputPhase.RequestMove(selectedUnitId, grid)))
 			{
 				ClearCurrentSelectCircle();
 			}

@@ -47,6 +47,8 @@ namespace Battle.Multi
 		{
 			_moveUnitId = 0;
 			_entered = accessor.isAutoMode;
+			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
+			if (input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the turn end took the input
 			while (!_entered)
 			{
 				if (accessor.PhaseTimer != null)
