@@ -2,7 +2,8 @@
 // end-of-frame Destroy and LoadLevel, plus the hooks the start program and tests use (Frame, Click, input, Dump).
 // Frame order: time, input, FixedUpdate, Start (pending), Update, Invoke timers, coroutines, LateUpdate,
 // WaitForEndOfFrame coroutines, Destroy (due), LoadLevel (pending).
-// Dump lines: "name [Comp, ~DisabledComp] "text"" indented two spaces per level; "(inactive)" marks activeSelf == false.
+// Dump lines: "name [Comp, ~DisabledComp] "text"" indented two spaces per level; "(inactive)" marks activeSelf == false; UI widget state
+// follows the text: sprite=NAME, fill=F (below 1), value=F (slider, bar), on/off (toggle), input="TEXT".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -282,17 +283,19 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
+        // The object at a path from a scene root; where several share the path (a hidden dialog and a shown one of the same
+        // name), the active one, as a player can touch only what is shown.
         public static GameObject FindPath(string path)
         {
-            var parts = path.Trim('/').Split(new[] { '/' }, 2);
-            foreach (var g in objects.ToArray())
-            {
-                if (g.transform._parent != null || g.name != parts[0]) continue;
-                if (parts.Length == 1) return g;
-                var t = g.transform.Find(parts[1]);
-                if (t != null) return t.gameObject;
-            }
-            return null;
+            var parts = path.Trim('/').Split('/');
+            var found = new List<GameObject>();
+            foreach (var g in objects.ToArray()) if (g.transform._parent == null && g.name == parts[0]) FindAll(g.transform, parts, 1, found);
+            return found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault();
+        }
+        static void FindAll(Transform t, string[] parts, int i, List<GameObject> found)
+        {
+            if (i == parts.Length) { found.Add(t.go); return; }
+            foreach (var c in t.children.ToArray()) if (c.go.name == parts[i]) FindAll(c, parts, i + 1, found);
         }
 
         public static void Click(GameObject g)
@@ -300,6 +303,16 @@ namespace UnityEngine
             g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+        // An NGUI drag on the object: pressed, moved by delta (screen pixels) over a frame, let go; no click follows a drag.
+        public static void Drag(GameObject g, Vector2 delta)
+        {
+            g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            if (!Object.IsAlive(g)) return;
+            g.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            if (Object.IsAlive(g)) g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         }
         public static void SetMouse(Vector3 position, bool down) { Input.mouseTarget = position; Input.mouseTargetDown = down; }
         public static void SetTouch(Vector2 position, bool down) { Input.touchTarget = position; Input.touchTargetDown = down; SetMouse(position, down); }   // a touch is also the mouse (Unity's simulateMouseWithTouches)
@@ -310,6 +323,16 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var g in objects.Where(g => g.transform._parent == null).ToList()) Dump(sb, g, 0);
             return sb.ToString();
+        }
+        // A field or property that the UI library's class (assembly NGUI) of that name declares, read for the dump; null for other classes.
+        static object UiMember(Component c, string type, string name)
+        {
+            try
+            {
+                var m = c.GetType().GetMember(name, BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.DeclaringType.Name == type && x.DeclaringType.Assembly.GetName().Name == "NGUI");
+                return m is PropertyInfo p && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : m is FieldInfo f ? f.GetValue(c) : null;
+            }
+            catch (Exception) { return null; }
         }
         static void Dump(StringBuilder sb, GameObject g, int depth)
         {
@@ -326,6 +349,13 @@ namespace UnityEngine
                 try { v = p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : f != null && f.FieldType == typeof(string) ? f.GetValue(c) : null; }
                 catch (Exception) { }
                 if (v is string s && s.Length > 0) sb.Append(" \"").Append(s.Replace("\n", "\\n")).Append('"');
+                // The UI library's widget state: a sprite's name and fill, a slider's or gauge's value, a toggle's state, an input's value.
+                if (UiMember(c, "UISprite", "spriteName") is string sn && sn.Length > 0) sb.Append(" sprite=").Append(sn);
+                if (UiMember(c, "UISprite", "fillAmount") is float fa && fa < 1f) sb.Append(" fill=").Append(fa.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                var uv = UiMember(c, "UIProgressBar", "value") ?? UiMember(c, "UIToggle", "value") ?? UiMember(c, "UIInput", "value");
+                if (uv is float fv) sb.Append(" value=").Append(fv.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                else if (uv is bool bv) sb.Append(bv ? " on" : " off");
+                else if (uv is string iv) sb.Append(" input=\"").Append(iv.Replace("\n", "\\n")).Append('"');
             }
             sb.Append('\n');
             foreach (var ch in g.transform.children.ToArray()) Dump(sb, ch.go, depth + 1);
