@@ -33,7 +33,13 @@ public class UnitFacePanel : MonoBehaviour
 	public void setCurrentScale(bool animate) { isCurrent = true; }
 	public void ClearCurrentScale(bool animate) { isCurrent = false; }
 	public void SetDead() { IsDead = true; isCurrent = false; }
-	public void SetMultiWithdrawalText() { isWithdrawn = true; }
+	/// <summary>Its player has left the co-op battle: the panel's withdrawal text shows.</summary>
+	public void SetMultiWithdrawalText()
+	{
+		isWithdrawn = true;
+		Transform text = transform.Find("Label_Withdrawal");
+		if (text != null) text.gameObject.SetActive(true);
+	}
 
 	/// <summary>A new unit takes this dead panel (a sub unit entering, or a revive).</summary>
 	public void SetReCharacter(int uniqueId, int giveType)

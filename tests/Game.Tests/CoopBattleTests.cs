@@ -218,6 +218,7 @@ namespace Game.Tests
 			{
 				peer.Send_Disconnect();
 				Assert.True(Play(() => !CoopBattleCmdControlManager.IsConnectAlivePlayerInThisLocal(1)));
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<UnitFacePanel>(), p => p.UnitId == 2 && p.transform.Find("Label_Withdrawal").gameObject.activeSelf);
 				Assert.True(PlayerInputPhase.RequestMove(1, new Vector3(3, 0, 4)));
 				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
 				int seenBefore = seen.Count;

@@ -253,12 +253,18 @@ namespace Battle.Multi
 		/// <summary>Connection phase of another player (PU_UnityClient.SERVER_PLAYER_CONNECT_PHASE); 6 = gone.</summary>
 		public void RecieveGetPlayerConnecionState(int playerId, byte phase)
 		{
-			if (phase == 6) CoopBattleCmdControlManager.DisconnectPlayer(playerId);
+			if (phase == 6) RecievePlayerDisconnect(playerId);
 		}
 
+		/// <summary>A player is gone: it is away, and the face panels of its units show it withdrawn.</summary>
 		public void RecievePlayerDisconnect(int playerId)
 		{
 			CoopBattleCmdControlManager.DisconnectPlayer(playerId);
+			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
+			DataAccessor data = DataAccessor.Instance;
+			if (ui == null || data == null) return;
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
+				if (o.playerId == playerId + 1) ui.SetFacePanelWithdrawalText(o.uniqueId, o.playerId);
 		}
 
 		public bool IsAliveBattleSocket()
