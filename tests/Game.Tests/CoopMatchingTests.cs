@@ -135,9 +135,57 @@ namespace Game.Tests
 			MatchingRoomNet made = Request(() => MatchingRoomNet.Create(Mission));
 			OpenMatchingTop();
 			PeerJoins(made.roomToken, true);
-			Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
-			Stage<Matching_GuestType>().OnInputPassword(made.password);
+			EnterPassword(made.password);
 			Stage<Matching_GuestPrepareMission>();
+		}
+
+		// Join, the password typed on the join screen, Join.
+		static void EnterPassword(int password)
+		{
+			Click("2DUI/Btn_Matching_002_Set01/Btn_Matching_002");
+			Stage<Matching_GuestType>();
+			Engine.FindPath("2DUI/Win_MatchingPassword_Set01/Input_Password").GetComponent<UIInput>().value = password.ToString();
+			Click("2DUI/Win_MatchingPassword_Set01/Btn_Join");
+		}
+
+		// The dialog that is up shows that message; back at the matching top.
+		static void AssertBackAtTopWith(int message)
+		{
+			CommonDlgCtrl002 dlg = null;
+			Assert.True(Run(() => (dlg = UnityEngine.Object.FindObjectOfType<CommonDlgCtrl002>()) != null && UnityEngine.Object.FindObjectOfType<MatchingTop>() != null));
+			Assert.Equal(g_db.UIMessageTable.get_message(message), dlg.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+			Assert.Null(Engine.FindPath("2DUI/MatchingMemberSlot_Set01"));
+		}
+
+		// A password of no room: the game's refusal (message 329), back at the matching top.
+		[Fact]
+		public void AWrongPasswordIsRefused()
+		{
+			Boot();
+			try
+			{
+				OpenMatchingTop();
+				EnterPassword(999999);
+				AssertBackAtTopWith(329);
+			}
+			finally { Stop(); }
+		}
+
+		// The host's room countdown runs out: the host leaves the room (message 314).
+		[Fact]
+		public void TheRoomCountdownRunningOutLeavesTheRoom()
+		{
+			Boot();
+			try
+			{
+				OpenMatchingTop();
+				Click("2DUI/Btn_Matching_001_Set01/Btn_Matching_001");
+				Stage<Matching_HostPrepare_Mission>();
+				Assert.Equal("Password " + Matching_HostMatching.RoomPassword, Label("2DUI/MatchingMemberSlot_Set01/Label_Password"));
+				typeof(MatchingManager).GetProperty("TimerCount").SetValue(MatchingManager.Instance, 0f);
+				AssertBackAtTopWith(314);
+			}
+			finally { Stop(); }
 		}
 
 		// The game hosts a room, the peer joins by its password and gets ready; the host starts and the order stage is up
@@ -157,7 +205,7 @@ namespace Game.Tests
 
 			bool peerOrder = false;
 			peer.onRecivedStartSettingActionOrderResult = ok => peerOrder = ok;
-			room.OnClickStart();
+			Click("2DUI/MatchingMemberSlot_Set01/Btn_Start");
 			Matching_HostSelectOrder order = Stage<Matching_HostSelectOrder>();
 			Assert.True(Run(() => peerOrder));
 			return order;
@@ -170,9 +218,11 @@ namespace Game.Tests
 			try
 			{
 				Matching_HostSelectOrder order = HostRoomToOrder(AssertRoomOfTwo);
-				order.OnSwapOrder(0, 1);
+				// a tap on the first member, then on the second, swaps them; Start
+				Click(Slot + "1/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit");
+				Click(Slot + "2/Btn_MatchingMemberUnit_Set01/Btn_MatchingMemberUnit");
 				Run(() => false, 10);
-				order.OnClickStart();
+				Click("2DUI/MatchingMemberSlot_Set01/Btn_Start");
 
 				Assert.True(Run(() => Start.StartScenes.Loaded.Contains("GameMain")));
 				Assert.True(Client.Instance.IsAliveBattleSocket());

@@ -108,6 +108,14 @@ namespace Matching
 			GoTo(MatchingManager.MATCHING_STATE.TOP);
 		}
 
+		/// <summary>The room's countdown ran out (the shown count reached 0): the player leaves the room (message 314).</summary>
+		protected void LeaveWhenTimeUp()
+		{
+			if (_statePhase != STATE_PHASE.MAIN || Manager.TimerCount > 0f || !Manager.IsActiveTimer()) return;
+			OnClickReturn();
+			Manager.CreateCommonDlg(Manager.ExitMessageTable(2), null);
+		}
+
 		protected override void OnClickReturn()
 		{
 			if (_statePhase != STATE_PHASE.MAIN) return;

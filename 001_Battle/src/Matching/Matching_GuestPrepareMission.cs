@@ -2,7 +2,8 @@ namespace Matching
 {
 	/// <summary>
 	/// Guest: the room screen. The member slots fill from the room pushes; the guest is ready
-	/// (OnClickReady toggles it) and waits for the host to go to the action order.
+	/// (OnClickReady toggles it) and waits for the host to go to the action order; when the room's
+	/// countdown runs out, the guest leaves.
 	/// </summary>
 	public class Matching_GuestPrepareMission : MatchingStageBase
 	{
@@ -20,6 +21,7 @@ namespace Matching
 
 		protected override void Main()
 		{
+			LeaveWhenTimeUp();
 		}
 
 		private void SetReady(bool ready)

@@ -3,7 +3,7 @@ namespace Matching
 	/// <summary>
 	/// Host: the room screen. The four member slots fill from the room pushes; the host is ready at
 	/// once, and Start (OnClickStart) asks the entry server to go to the action order, which it
-	/// grants only when every member is ready.
+	/// grants only when every member is ready. When the room's countdown runs out, the host leaves.
 	/// </summary>
 	public class Matching_HostPrepare_Mission : MatchingStageBase
 	{
@@ -20,6 +20,7 @@ namespace Matching
 
 		protected override void Main()
 		{
+			LeaveWhenTimeUp();
 		}
 
 		/// <summary>Start button: on to the action order when all are ready.</summary>
