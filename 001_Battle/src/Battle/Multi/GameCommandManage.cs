@@ -263,7 +263,7 @@ namespace Battle.Multi
 			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 			DataAccessor data = DataAccessor.Instance;
 			if (ui == null || data == null) return;
-			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false))
 				if (o.playerId == playerId + 1) ui.SetFacePanelWithdrawalText(o.uniqueId, o.playerId);
 		}
 
