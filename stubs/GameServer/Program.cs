@@ -1,5 +1,6 @@
-// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] [--new-user] (port also from GAMESERVER_PORT; defaults 18080
-// and ./data; --new-user: the user begins with no name yet, as a new player does).
+// Stand-in web API's command line: GameServer [--port N] [--data <data folder>] [--user <character id>] [--new-user] (port also from GAMESERVER_PORT;
+// defaults 18080 and ./data). --user serves another player: the state's user becomes that character (its name from "other_users"),
+// as a co-op partner's own game server. --new-user: the user begins with no name yet, as a new player does.
 using System;
 using System.Threading;
 
@@ -11,15 +12,23 @@ namespace GameServer
 		{
 			int port = int.TryParse(Environment.GetEnvironmentVariable("GAMESERVER_PORT"), out int p) ? p : 18080;
 			string data = "data";
+			int user = 0;
 			bool newUser = false;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--new-user") newUser = true;
 				else if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
 				else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
-				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>] [--new-user]"); return 2; }
+				else if (args[i] == "--user" && i + 1 < args.Length) user = int.Parse(args[++i]);
+				else { Console.Error.WriteLine("usage: GameServer [--port N] [--data <data folder>] [--user <character id>] [--new-user]"); return 2; }
 			}
 			Server server = new Server(port, data);
+			if (user != 0)
+			{
+				LitJson.JsonData me = server.State.Data["user"];
+				me["character_id"] = user;
+				foreach (LitJson.JsonData u in server.State.Data["other_users"]) if ((int)u["character_id"] == user) me["name"] = u["name"];
+			}
 			if (newUser) server.State.Data["user"]["name"] = "";
 			server.Start();
 			Console.WriteLine("GameServer listening on " + server.State.BaseUrl + " (data " + server.State.DataDir + ")");

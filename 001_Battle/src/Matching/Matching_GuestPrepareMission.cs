@@ -2,7 +2,8 @@ namespace Matching
 {
 	/// <summary>
 	/// Guest: the room screen. The member slots fill from the room pushes; the guest is ready
-	/// (OnClickReady toggles it) and waits for the host to go to the action order.
+	/// (OnClickReady toggles it) and waits for the host to go to the action order; when the room's
+	/// countdown runs out, the guest leaves.
 	/// </summary>
 	public class Matching_GuestPrepareMission : MatchingStageBase
 	{
@@ -11,12 +12,16 @@ namespace Matching
 		protected override void PostFadeIn()
 		{
 			OpenSlots();
+			ShowPassword(Matching_GuestMatching.Password);
+			SetRoomButton("Btn_Start", null);
+			SetRoomButton("Btn_Ready", OnClickReady);
 			RoomClient.onRecivedStartSettingActionOrderResult = ReceiveStartAction;
 			SetReady(true);
 		}
 
 		protected override void Main()
 		{
+			LeaveWhenTimeUp();
 		}
 
 		private void SetReady(bool ready)
