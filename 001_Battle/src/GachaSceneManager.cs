@@ -189,6 +189,7 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 		UserInfo.Instance.RequestUserData();
 		NetworkManager.instance.StartRequest();
 		yield return StartCoroutine(WaitNet());
+		AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 		GachaEffectDef.UNIT_DATA[] units = new GachaEffectDef.UNIT_DATA[_drawn.Count];
 		for (int i = 0; i < units.Length; i++)
 		{

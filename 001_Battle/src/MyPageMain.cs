@@ -15,11 +15,11 @@ public class MyPageMain : MonoBehaviour
 	// PoPUpManager location of the notices shown on My page.
 	public const int POPUP_LOCATION = 1;
 
-	// Menu button (in 2D/Prefabs/MyPage_Main) -> the scene it moves to.
+	// Menu button (in 2D/Prefabs/MyPage_Main) -> the scene it moves to; the present box (Btn_Present) is a window over the page.
 	static readonly string[,] MENU = {
 		{ "Btn_Unit", "UnitCompose" }, { "Btn_Gacha", "Gacha" }, { "Btn_Shop", "Shop" }, { "Btn_Quest", "Quest" },
 		{ "Btn_Sortie", "Select_Stage" }, { "Btn_PvP", "PVP" }, { "Btn_Friend", "Friend" }, { "Btn_Guild", "Guild" },
-		{ "Btn_Present", "PresentBox" }, { "Btn_Option", "Option" },
+		{ "Btn_Option", "Option" },
 	};
 
 	public MyPage_net roj;
@@ -102,14 +102,21 @@ public class MyPageMain : MonoBehaviour
 			string scene = MENU[i, 1];
 			UIToolCommon.SetUIButtonClickEvent(m_layout.transform.Find(MENU[i, 0]), new EventDelegate(() => OnClickScrollBtn(scene)));
 		}
-		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Friend/Label_Badge"), UserInfo._FriendRequestNum.ToString());
-		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Present/Label_Badge"), UserInfo._presentCount.ToString());
-		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Quest/Label_Badge"), UserInfo._questCount.ToString());
+		UIToolCommon.SetUIButtonClickEvent(m_layout.transform.Find("Btn_Present"), new EventDelegate(OnClickPresent));
+		ShowBadges();
 		m_layout.transform.Find("Label_LoginBonus").gameObject.SetActive(roj.data != null && roj.data.getFirstLoginFlag());
 		if (roj.SupportPoint != null)
 		{
 			UIToolCommon.SetLabelText(m_layout.transform.Find("Label_SupportPoint"), roj.SupportPoint.TotalSupportPoint.ToString());
 		}
+	}
+
+	// The counts of friend requests, unreceived presents and quests to receive (MyPage_net.RequestInfo).
+	void ShowBadges()
+	{
+		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Friend/Label_Badge"), UserInfo._FriendRequestNum.ToString());
+		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Present/Label_Badge"), UserInfo._presentCount.ToString());
+		UIToolCommon.SetLabelText(m_layout.transform.Find("Btn_Quest/Label_Badge"), UserInfo._questCount.ToString());
 	}
 
 	// The first units of the primary deck stand on the page, each placed by its MyPageUnitParam row.
@@ -149,9 +156,41 @@ public class MyPageMain : MonoBehaviour
 		m_unitMgr.OnUpdate();
 	}
 
+	// The notice shown here is kept as seen (popupflg.json), so it does not come back on the next start.
 	void OnPopUpEnd()
 	{
+		PoPUpManager.UpdatePoPUpDlgData(POPUP_LOCATION);
 		IsPopUpEnd = true;
+	}
+
+	// The present box: a window over the page that closes by destroying itself; then the page's counts are fetched again for the badges.
+	void OnClickPresent()
+	{
+		if (!m_ready || m_moving)
+		{
+			return;
+		}
+		m_moving = true;
+		StartCoroutine(ShowPresentBox());
+	}
+
+	IEnumerator ShowPresentBox()
+	{
+		GameObject box = new GameObject("PresentBox");
+		box.transform.parent = GameObject.Find("2DUI").transform;
+		box.AddComponent<PresentBox.Main>();
+		while (box != null)
+		{
+			yield return null;
+		}
+		roj.RequestInfo();
+		NetworkManager.instance.StartRequest();
+		while (NetworkManager.instance.IsRunning())
+		{
+			yield return null;
+		}
+		ShowBadges();
+		m_moving = false;
 	}
 
 	// A menu button or a banner: the scene it names.

@@ -1,6 +1,6 @@
 // Stand-in web API's gacha paths (main/gacha/*, main/wallet/get_diamond_info): the tabs and gachas of state "gacha"; a draw takes the
-// button's cost in diamonds and picks get_num units from the gacha's "pool" with the state's seeded random (one that overfills the unit box
-// answers app_result 10, unit count over); the tutorial draw runs once.
+// button's cost in diamonds and picks get_num units from the gacha's "pool" with the state's seeded random (with the unit box already
+// over its size, a draw answers app_result 10, unit count over); the tutorial draw runs once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,7 @@ namespace GameServer
 			JsonData user = st.Data["user"];
 			int cost = (int)button["cost"], count = (int)button["get_num"];
 			if ((int)user["diamond"] < cost) return Error("E0000201", 0, "Error", "Not enough diamonds.");
-			if (st.Data["units"].Count + count > (int)user["max_unit"]) { JsonData full = Error("E0000202", 0, "Error", "The unit box is full."); full["app_result"] = 10; return full; }
+			if (st.Data["units"].Count > (int)user["max_unit"]) { JsonData full = Error("E0000202", 0, "Error", "The unit box is full."); full["app_result"] = 10; return full; }
 			user["diamond"] = (int)user["diamond"] - cost;
 			JsonData d = Obj();
 			d["get_unit"] = DrawUnits(st, gacha["pool"], count);

@@ -308,14 +308,31 @@ namespace GameServer
 			return Obj();
 		}
 
-		// main/guild/get_history_log: the guild's history; get_pvp_log: no PvP records are kept.
+		// main/guild/get_history_log: the guild's history; get_pvp_log: the PvP battles of its members (state "pvp" logs, the
+		// player's own: log_format 1 attack, 2 defence), one line each: the opponent, won or lost, the trophies.
 		static JsonData GuildLogs(string path, Dictionary<string, string> f, ServerState st)
 		{
-			JsonData g = GuildOf(st, GuildMe(st));
+			int me = GuildMe(st);
+			JsonData g = GuildOf(st, me);
 			if (g == null) return GuildError("You are not in a regiment.");
 			JsonData d = Obj();
-			if (path.EndsWith("get_pvp_log")) d["pvp_log_list"] = Arr();
-			else d["history_log_list"] = g["history"];
+			if (!path.EndsWith("get_pvp_log"))
+			{
+				d["history_log_list"] = g["history"];
+				return d;
+			}
+			JsonData list = Arr(), p = GuildPlayer(st, me, 0, 0);
+			foreach (JsonData b in PvP(st)["logs"])
+			{
+				JsonData log = Obj();
+				log["log_format"] = b["log_type"];
+				log["log_parameter"] = ((int)b["log_type"] == 2 ? "Defended against " : "Attacked ") + (string)b["enemy_data"]["name"] + ": "
+					+ ((int)b["battle_flg"] == 1 ? "won" : "lost") + " (" + ((int)b["get_trophy_num"]).ToString("+0;-0;0") + " trophies)";
+				log["character_id"] = me; log["user_name"] = p["name"];
+				log["unit_id"] = p["leader"] != null ? p["leader"]["unit_id"] : (JsonData)0; log["created"] = b["time"];
+				list.Add(log);
+			}
+			d["pvp_log_list"] = list;
 			return d;
 		}
 	}

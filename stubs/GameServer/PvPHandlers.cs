@@ -91,6 +91,7 @@ namespace GameServer
 			p["user_info"]["attack_num"] = p["user_info"]["attack_max"];
 			JsonData d = Obj();
 			d["attack_num"] = p["user_info"]["attack_max"];
+			d["user_info"] = user;
 			return d;
 		}
 

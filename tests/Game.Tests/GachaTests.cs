@@ -98,10 +98,10 @@ namespace Game.Tests
 				Assert.Equal(g_db.CharacterProfile.get_charName(g_db.UnitParam.profile(4)) + " (NEW)", PlayEffect(1));
 
 				Assert.Equal(45, (int)server.State.Data["user"]["diamond"]);
-				Assert.Equal(4, server.State.Data["units"].Count);
+				Assert.Equal(5, server.State.Data["units"].Count);
 				Assert.Equal(45, UserInfo.Instance.GetDiamond());
 				Assert.Equal("45", Label(Top + "Label_Diamond"));
-				Assert.Equal(4, UnitDataInfo.GetUnitDataTotal());
+				Assert.Equal(5, UnitDataInfo.GetUnitDataTotal());
 				Assert.Contains(UnitDataInfo.GetUnitDataListKeys(), k => UnitDataInfo.GetUnitData(k).UnitId == 4);
 				Assert.Equal(2, (int)((LitJson.JsonData)server.State.Data["directory"])[3]["open_state"]);
 
@@ -129,7 +129,7 @@ namespace Game.Tests
 				Engine.RunFrames(30);
 
 				Assert.Equal(3, (int)server.State.Data["user"]["diamond"]);
-				Assert.Equal(3, server.State.Data["units"].Count);
+				Assert.Equal(4, server.State.Data["units"].Count);
 				Assert.False(Engine.FindPath("2DUI/GachaEffect/Gacha_Effect_01").activeSelf);
 				Assert.True(Engine.FindPath(Top + "List/Gacha_0").activeInHierarchy);
 			}
@@ -139,19 +139,21 @@ namespace Game.Tests
 		[Fact]
 		public void ADrawWithAFullUnitBoxOffersTheShopAndTakesSaleToTheUnitMenu()
 		{
-			var server = Boot(d => d["user"]["max_unit"] = d["units"].Count);
+			var server = Boot(d => d["user"]["max_unit"] = d["units"].Count - 1);
 			try
 			{
+				UserInfo.Instance.UpdateUnitList();	// the box as My page, the way in, has taken it from the user data
 				Click(Top + "Tabs/Tab_1");
 				Click(Top + "List/Gacha_0/Btn_Gacha_1");
 				const string dlg = "2DUI/dlgPanel/Win_UnitOverDialog_001/";
 				Assert.True(Engine.RunUntil(() => Engine.FindPath(dlg + "Btn_Dialog_R") != null, 300));
 				Assert.Null(Engine.FindPath("ErrorDlgManager/ErrorDialog"));
 				Assert.Equal("Shop", Label(dlg + "Btn_Dialog_L/Label_BtnTxt"));
+				Assert.Contains("(1 over)", Label(dlg + "Label_Text_001"));	// units beyond the box, as the server counts them
 				Engine.RunFrames(100);	// input opens with the dialog's fade-in
 				Click(dlg + "Btn_Dialog_R");
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuTransfer>() != null, 600));
-				Assert.Equal(3, server.State.Data["units"].Count);
+				Assert.Equal(4, server.State.Data["units"].Count);
 				Assert.Equal(50, (int)server.State.Data["user"]["diamond"]);
 			}
 			finally { server.Stop(); }
@@ -168,7 +170,7 @@ namespace Game.Tests
 				PlayEffect(1);
 				Assert.Equal("TUTORIAL_SESSION_007", UserInfo.curTutorial);
 				Assert.Equal(1, (int)server.State.Data["gacha"]["tutorial"]["done"]);
-				Assert.Equal(4, server.State.Data["units"].Count);
+				Assert.Equal(5, server.State.Data["units"].Count);
 				Assert.Equal(50, (int)server.State.Data["user"]["diamond"]);
 				Click(Top + "Result/Btn_OK");
 				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 300));
@@ -176,7 +178,7 @@ namespace Game.Tests
 				// Once drawn, the tutorial's gacha scene goes straight on to My page.
 				NewDevice(true);
 				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 3000));
-				Assert.Equal(4, server.State.Data["units"].Count);
+				Assert.Equal(5, server.State.Data["units"].Count);
 			}
 			finally { server.Stop(); }
 		}

@@ -68,7 +68,7 @@ namespace Game.Tests
 			Engine.RunFrames(5);
 		}
 
-		// The overview lists the owned units (1: level 5 assault, 2: level 3 heavy, 3: level 1 assault); the dialog sorts
+		// The overview lists the owned units (1: level 5 assault, 2: level 3 heavy, 3: level 1 assault, 4: level 50 assault); the dialog sorts
 		// them by level (descending first, then the order button flips it) and filters them by class.
 		[Fact]
 		public void OverviewIsSortedAndFilteredByTheDialog()
@@ -80,9 +80,9 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuOverView>() != null && Engine.FindPath("2DUI/UnitIconList_Set01/Scroll View/Grid/Icon_3") != null, 600));
 				Engine.RunFrames(60);
 				SortDialog("Btn_Sort07");
-				Assert.Equal("Icon_1 Icon_2 Icon_3", Grid());
+				Assert.Equal("Icon_4 Icon_1 Icon_2 Icon_3", Grid());
 				SortDialog("Btn_AscAndDesc");
-				Assert.Equal("Icon_3 Icon_2 Icon_1", Grid());
+				Assert.Equal("Icon_3 Icon_2 Icon_1 Icon_4", Grid());
 				SortDialog("Btn_Arms_002");
 				Assert.Equal("Icon_2", Grid());
 			}
@@ -149,7 +149,7 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Funds 150, unit 2 out of its platoon and a level-5 unit 4 (unit id 3): base unit 3 (level 1) takes unit 4 (500 exp) for
+		// Funds 150, unit 2 out of its platoon and a level-5 unit 5 (unit id 3): base unit 3 (level 1) takes unit 5 (500 exp) for
 		// 100 funds; then unit 2 as material costs 100 per base level, more than the 50 left: the button is refused.
 		[Fact]
 		public void BuildupLevelsFromMaterialsAndIsRefusedWithoutMoney()
@@ -159,16 +159,16 @@ namespace Game.Tests
 				s.State.Data["user"]["money"] = 150;
 				s.State.Data["decks"][0]["unique_unit_id_list"][1] = 0;
 				JsonData unit = JsonMapper.ToObject(s.State.Data["units"][2].ToJson());
-				unit["id"] = 4;
+				unit["id"] = 5;
 				unit["level"] = 5;
 				s.State.Data["units"].Add(unit);
 			});
 			try
 			{
 				const string panel = "2DUI/BuildUp_Set01/";
-				OpenItem(2, () => Object.FindObjectOfType<composeScene.UnitMenuBuildup>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
+				OpenItem(2, () => Object.FindObjectOfType<composeScene.UnitMenuBuildup>() != null && Engine.FindPath(IconGrid + "Icon_5") != null);
 				Click(IconGrid + "Icon_3");
-				Click(IconGrid + "Icon_4");
+				Click(IconGrid + "Icon_5");
 				Click(panel + "Btn_BuildUp");
 				Click("2DUI/dlgPanel/Win_BuildUpConfirm_001/Btn_Yes");
 				composeScene.UnitDialogBuildupResult result = Object.FindObjectOfType<composeScene.UnitDialogBuildupResult>();
@@ -178,7 +178,7 @@ namespace Game.Tests
 				Assert.True(level > 1);
 				Assert.Equal(level, UnitDataInfo.GetDataLevel(3));
 				Assert.Equal(exp, UnitDataInfo.GetDataExp(3));
-				Assert.Null(UnitDataInfo.GetUnitData(4));
+				Assert.Null(UnitDataInfo.GetUnitData(5));
 				Assert.Equal(50, UserInfo.Instance.GetMoney());
 				Click("2DUI/dlgPanel/Win_BuildUpResult_001/Btn_Close");
 				Assert.True(Engine.RunUntil(() => result.IsClosed(), 60));
@@ -192,24 +192,24 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Unit 1 at its level cap (50) with 1500 elixir: chosen and evolved, it becomes unit id 2 at level 1 for a medal 10, a
-		// medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
+		// The seed's unit 4 (unit id 1) at its level cap (50) with 1010 elixir: chosen and evolved, it becomes unit id 2 at level 1
+		// for a medal 10, a medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
 		[Fact]
 		public void MaxLevelUnitEvolvesWithMedalsAndElixir()
 		{
-			GameServer.Server server = OpenMenuTop(s => { s.State.Data["units"][0]["level"] = 50; s.State.Data["user"]["elixir"] = 1500; });
+			GameServer.Server server = OpenMenuTop();
 			try
 			{
 				UserInfo.curTutorial = "TutorialRevoEnd";   // the evolution tutorial has been seen
-				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_1") != null);
-				Click(IconGrid + "Icon_1");
+				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
+				Click(IconGrid + "Icon_4");
 				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() != null, 600));
 				Engine.RunFrames(120);
 				Click("2DUI/FrontPanel/Main_BackBtn");   // back from the detail: the unit list is fetched again
-				Assert.True(Engine.RunUntil(() => UnitDataInfo.GetDataUnitId(1) == 2 && !NetworkManager.instance.IsRunning(), 600));
-				Assert.Equal(1, UnitDataInfo.GetDataLevel(1));
-				Assert.Equal(500, UserInfo.Instance.GetElixir());
+				Assert.True(Engine.RunUntil(() => UnitDataInfo.GetDataUnitId(4) == 2 && !NetworkManager.instance.IsRunning(), 600));
+				Assert.Equal(1, UnitDataInfo.GetDataLevel(4));
+				Assert.Equal(10, UserInfo.Instance.GetElixir());
 				Assert.Equal(2, (int)server.State.Data["evolution_material"][0]);
 				Assert.Equal(2, (int)server.State.Data["evolution_material"][1]);
 			}
@@ -231,7 +231,7 @@ namespace Game.Tests
 				Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning() && Engine.FindPath(IconGrid + "Icon_2") == null, 600));
 				Assert.Equal(50000 + 100 * 3 + 100 * 1, UserInfo.Instance.GetMoney());
 				Assert.Equal(50000 + 100 * 3 + 100 * 1, (int)server.State.Data["user"]["money"]);
-				Assert.Equal(1, UnitDataInfo.GetUnitDataTotal());
+				Assert.Equal(2, UnitDataInfo.GetUnitDataTotal());
 			}
 			finally { server.Stop(); }
 		}

@@ -99,10 +99,13 @@ namespace Guild
 			_next = scene;
 		}
 
-		// The back button runs the current screen's action; one at a time.
+		// The back button runs the current screen's action; one at a time. The same action again (a panel
+		// change inside a screen, maybe from the back button itself) stays as it is: a new delegate in its
+		// place would run at once in the list that is running.
 		public void SetBackButton(EventDelegate.Callback callback)
 		{
 			UIButton button = ui_Array.GetObj(ObjectIndex.MAIN_BACKBTN).GetComponent<UIButton>();
+			if (button.onClick.Count == 1 && button.onClick[0].Equals(callback)) return;
 			button.onClick.Clear();
 			button.onClick.Add(new EventDelegate(callback));
 		}

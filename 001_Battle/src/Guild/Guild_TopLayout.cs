@@ -7,7 +7,7 @@ namespace Guild
 	/// UI of Guild_Top (GuildTop_Set01): the guild's details, and tabs for the members (the master
 	/// appoints and dismisses sub-masters), the applications (master and sub-master permit or
 	/// reject), the settings (master: name, description, policy, join permission), the chat (text
-	/// and stamps), the history log, and leaving (the master disbands instead).
+	/// and stamps), the history and PvP log, and leaving (the master disbands instead).
 	/// </summary>
 	public class Guild_TopLayout : Guild_LayoutBase
 	{
@@ -26,7 +26,7 @@ namespace Guild
 			SetButton("Tabs/Btn_Applicants", delegate { Send(net.RequestGuildJoinApplicantList, ShowApplicants); });
 			SetButton("Tabs/Btn_Settings", ShowSettings);
 			SetButton("Tabs/Btn_Chat", delegate { Send(net.RequestChatMessage, ShowChat); });
-			SetButton("Tabs/Btn_Log", delegate { Send(net.RequestGuildUserLog, ShowLog); });
+			SetButton("Tabs/Btn_Log", delegate { Send(net.RequestGuildUserLog, delegate { Send(net.RequestGuildPVPLog, ShowLog); }); });
 			SetButton("Tabs/Btn_Leave", OnClickLeave);
 			SetButton("Settings/Btn_ChangeName", delegate { Send(delegate { net.RequestGuildNameChange(InputText("Settings/Input_Name")); }, ShowSettings); });
 			SetButton("Settings/Btn_ChangeComment", delegate { Send(delegate { net.RequestGuildDescriptionChange(common.CheckOverReturnNum(InputText("Settings/Input_Comment"))); }, ShowSettings); });
@@ -171,9 +171,11 @@ namespace Guild
 			ShowPanel("Log", PANELS);
 			Transform grid = Find("Log/Grid");
 			ClearList(grid);
-			for (int i = 0; i < net.HistoryLogList.Count; i++)
+			List<REM_STRUCT_guild_log> logs = new List<REM_STRUCT_guild_log>(net.HistoryLogList);
+			logs.AddRange(net.PvpLogList);   // then the members' PvP battles
+			for (int i = 0; i < logs.Count; i++)
 			{
-				REM_STRUCT_guild_log log = net.HistoryLogList[i];
+				REM_STRUCT_guild_log log = logs[i];
 				GameObject row = CreateUI("GuildChat_Set01", grid);
 				row.name = "Log_" + i;
 				UIToolCommon.SetLabelText(row.transform.Find("Label_PlayerName"), log.user_name);

@@ -108,6 +108,8 @@ namespace PresentBox
 				yield return null;
 			}
 			ShowList();
+			// A received present changes the user's money or diamonds (kept from the reply): the header follows.
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 			_busy = false;
 		}
 

@@ -14,6 +14,7 @@ namespace Quest
 	public class Main : MonoBehaviour
 	{
 		public const string LAYOUT_PATH = "2D/Prefabs/Win_MissionDialog";
+		const int ITEM_ATLAS = 343;
 
 		GameObject _root;
 		ButtonSet _buttonSet;
@@ -53,6 +54,17 @@ namespace Quest
 				yield return null;
 			}
 			AttractInput.AttractUserInput.Singleton.Initialize();
+			UIToolCommon.CreateMainStatusWindow();
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
+			// The detail dialog's item icons come from atlas 343 (Common.Item.Converter), loaded before the dialog opens.
+			Common.Menu.MultiLoad.UIAssetLoad assetLoad = new Common.Menu.MultiLoad.UIAssetLoad();
+			assetLoad.Initialize();
+			assetLoad.AddLoadAsset(ITEM_ATLAS);
+			while (assetLoad._loadStart)
+			{
+				assetLoad.OnUpdate();
+				yield return null;
+			}
 
 			_root = Instantiate(Resources.Load<GameObject>(LAYOUT_PATH)) as GameObject;
 			_root.name = _root.name.Replace("(Clone)", string.Empty);
@@ -95,6 +107,8 @@ namespace Quest
 				yield return null;
 			}
 			ShowList(_showReceived);
+			// A received reward changes the user's money or diamonds (kept from the reply): the header follows.
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 			_busy = false;
 		}
 
@@ -176,6 +190,7 @@ namespace Quest
 				_dialog.RegisterClickCallback(OnClickDialog);
 			}
 			_dialogData = data;
+			_dialog.SetHeaderText(g_db.QuestParam.get_missionMessage(data.questId));
 			_dialog.Oepn(data);
 			_busy = false;
 		}

@@ -169,6 +169,7 @@ namespace composeScene
 
 		void ShowEffect(int[] materialUnits)
 		{
+			AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 			_layoutEffect.SetVisibility(true);
 			int limit = UnitDataInfo.GetDataLevel(_baseUniqueId) >= Layout.Buildup.GetLimitLevel(UnitDataInfo.GetDataUnitId(_baseUniqueId)) ? 1 : 0;
 			_layoutEffect.StartEffect(UnitDataInfo.GetDataUnitId(_baseUniqueId), materialUnits, limit, ShowResult);

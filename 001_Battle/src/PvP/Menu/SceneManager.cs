@@ -305,6 +305,7 @@ namespace PvP.Menu
 				yield break;
 			}
 			player.AttackNum = player.AttackMax;
+			AttractUserInput.Singleton.InitHeaderInfo();
 			callback(true, 0);
 		}
 
