@@ -100,6 +100,7 @@ namespace Game.Tests
 				Assert.Equal(45, (int)server.State.Data["user"]["diamond"]);
 				Assert.Equal(5, server.State.Data["units"].Count);
 				Assert.Equal(45, UserInfo.Instance.GetDiamond());
+				Assert.Equal("45", Label("2DUI/FrontPanel/MainStatus_Win/Label_Dia_Num"));
 				Assert.Equal("45", Label(Top + "Label_Diamond"));
 				Assert.Equal(5, UnitDataInfo.GetUnitDataTotal());
 				Assert.Contains(UnitDataInfo.GetUnitDataListKeys(), k => UnitDataInfo.GetUnitData(k).UnitId == 4);

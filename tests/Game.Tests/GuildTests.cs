@@ -124,6 +124,27 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// Back from the create and the search form goes to the seek top; from the top, to My page.
+		[Fact]
+		public void BackFromTheFormsGoesToTheSeekTop()
+		{
+			var server = Boot();
+			try
+			{
+				foreach (string form in new[] { "Create", "Search" })
+				{
+					Click(Seek + "Top/Btn_" + form);
+					Assert.True(Active(Seek + form));
+					Click("2DUI/FrontPanel/Main_BackBtn");
+					Assert.True(Active(Seek + "Top"));
+					Assert.Equal("Guild", Engine.SceneName);
+				}
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 300));
+			}
+			finally { server.Stop(); }
+		}
+
 		[Fact]
 		public void EmptyGuildNameIsRefused()
 		{
@@ -250,6 +271,20 @@ namespace Game.Tests
 				JsonData chat = ServerGuild(server, 1)["chat"];
 				Assert.Equal(3, chat.Count);
 				Assert.Equal(2, (int)chat[2]["stamp"]);
+			}
+			finally { server.Stop(); }
+		}
+
+		// The log lists the guild's history, then its members' PvP battles (the player's, state "pvp" logs).
+		[Fact]
+		public void LogShowsHistoryAndTheMembersPvPBattles()
+		{
+			var server = Boot(g => g["guilds"][0]["members"].Add(JsonMapper.ToObject("{\"character_id\": 100001, \"position\": 3, \"join_date\": 1700000000}")));
+			try
+			{
+				Click(Top + "Tabs/Btn_Log");
+				Assert.Equal("Player", Label(Top + "Log/Grid/Log_0/Label_PlayerName"));
+				Assert.Equal("Defended against Rival Mio: won (+12 trophies)", Label(Top + "Log/Grid/Log_0/Label_Text"));
 			}
 			finally { server.Stop(); }
 		}

@@ -150,7 +150,7 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// With no attack left a pass offers the buy-back: for 10 diamonds the attacks are full and the pass goes on;
+		// With no attack left a pass offers the buy-back: for 10 diamonds the attacks are full (the header shows the diamonds left) and the pass goes on;
 		// with fewer diamonds the server refuses and nothing changes.
 		[Fact]
 		public void BuyBackRestoresAttacksForDiamondsAndIsRefusedWithoutEnough()
@@ -183,6 +183,7 @@ namespace Game.Tests
 					Assert.True(Engine.RunUntil(() => Label(view, "Label_PlayerName") == "Rival Ren", 600));
 					Assert.Equal(40, (int)user["diamond"]);
 					Assert.Equal(4, (int)info["attack_num"]);
+					Assert.Equal("40", GameObject.Find("2DUI/FrontPanel/MainStatus_Win/Label_Dia_Num").GetComponent<UILabel>().text);	// the header follows
 				}
 				finally { server.Stop(); }
 			}

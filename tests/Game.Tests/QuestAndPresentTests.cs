@@ -112,6 +112,7 @@ namespace Game.Tests
 						Engine.Click(g.GetChild(i).gameObject);
 				Assert.True(Engine.RunUntil(() => main.IsReady, 600));
 				Assert.Equal(diamond + 5, UserInfo.Instance.GetDiamond());
+				Assert.Equal((diamond + 5).ToString(), Engine.FindPath("2DUI/FrontPanel/MainStatus_Win/Label_Dia_Num").GetComponent<UILabel>().text);
 				Assert.Equal(new List<string> { "Clear one stage" }, Rows(MainGrid, "Label_TitleName"));
 
 				// all: button 1 receives the limited quest's items too
@@ -135,15 +136,46 @@ namespace Game.Tests
 			}
 		}
 
-		const string PresentGrid = "PresentBox/Win_PresentBox/PresentScroll View/Grid";
+		// A quest not cleared opens its detail (the quest's name, its description, its item icon from atlas 343); the centre
+		// button closes it and Back goes on to My page.
+		[Fact]
+		public void OpenQuestShowsItsDetailThatClosesAndBackGoesToMyPage()
+		{
+			var server = StartServer();
+			try
+			{
+				var main = BootQuest();
+				Transform g = Engine.FindPath(MainGrid).transform;
+				for (int i = 0; i < g.childCount; i++)
+					if (g.GetChild(i).gameObject.activeSelf && FindChild(g.GetChild(i), "Label_TitleName").GetComponent<UILabel>().text == "Clear one stage")
+						Engine.Click(g.GetChild(i).gameObject);
+				const string detail = "2DUI/Win_MissionDialog/Win_MissionDialog_002";
+				Assert.True(Engine.RunUntil(() => main.IsReady && Engine.FindPath(detail).activeSelf, 600));
+				Engine.RunFrames(60);	// the opening tween
+				Assert.Equal("Clear one stage", Engine.FindPath(detail + "/Label_DialogHeader").GetComponent<UILabel>().text);
+				Assert.Equal(g_db.QuestParam.get_descriptionMessage(1), Engine.FindPath(detail + "/Label_Explanation").GetComponent<UILabel>().text);
+				Click(detail + "/Btn_Dialog_Center");
+				Assert.True(Engine.RunUntil(() => !Engine.FindPath(detail).activeSelf, 120));
+				Click("2DUI/Win_MissionDialog/Btn_MissionDialog_Set01/btn_03/window");
+				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 300));
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 
+		const string PresentBoxPath = "2DUI/PresentBox/Win_PresentBox", PresentGrid = PresentBoxPath + "/PresentScroll View/Grid";
+
+		// My page's present button opens the box over the page.
 		static PresentBox.Main OpenPresentBox()
 		{
 			Start.StartScenes.Boot("Title");
-			var root = Engine.FindPath("brivovio").GetComponent<brivovio.BrivoVioInstance>();
-			Assert.True(Engine.RunUntil(() => root.IsInitialize() && UserInfo.Instance != null && UserInfo.Instance.bDownloadEnd, 600));
-			var box = new GameObject("PresentBox").AddComponent<PresentBox.Main>();
-			Assert.True(Engine.RunUntil(() => box.IsReady, 600));
+			MyPageMain page = null;
+			Assert.True(Engine.RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<MyPageMain>()) != null && page.IsReady, 900));
+			Click("2DUI/FrontPanel/MyPage_Main/Btn_Present");
+			PresentBox.Main box = null;
+			Assert.True(Engine.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<PresentBox.Main>()) != null && box.IsReady, 600));
 			return box;
 		}
 
@@ -159,7 +191,7 @@ namespace Game.Tests
 				var box = OpenPresentBox();
 				int money = UserInfo.Instance.GetMoney(), diamond = UserInfo.Instance.GetDiamond();
 				Assert.Equal(new List<string> { "Diamond×10|2時間前", "Gold×1000|3日前" }, Rows(PresentGrid, "Label_Present_001", "Label_Present_003"));
-				Assert.False(Engine.FindPath("PresentBox/Win_PresentBox/Label_NothingPresent").activeSelf);
+				Assert.False(Engine.FindPath(PresentBoxPath + "/Label_NothingPresent").activeSelf);
 
 				// one: the gold
 				Transform g = Engine.FindPath(PresentGrid).transform;
@@ -171,12 +203,18 @@ namespace Game.Tests
 				Assert.Equal(diamond, UserInfo.Instance.GetDiamond());
 
 				// all: the diamonds; both rows now show when they were received
-				Click("PresentBox/Win_PresentBox/Btn_ReceiveAll");
+				Click(PresentBoxPath + "/Btn_ReceiveAll");
 				Engine.RunFrames(1);
 				Assert.True(Engine.RunUntil(() => box.IsReady, 600));
 				Assert.Equal(diamond + 10, UserInfo.Instance.GetDiamond());
 				foreach (string row in Rows(PresentGrid, "Label_Present_003"))
 					Assert.Matches("^[0-9]+月[0-9]+日[0-9]+時[0-9]+分$", row);
+				Assert.Equal((diamond + 10).ToString(), Engine.FindPath("2DUI/FrontPanel/MainStatus_Win/Label_Dia_Num").GetComponent<UILabel>().text);
+
+				// closed: My page again, its badge from the server's count
+				Click(PresentBoxPath + "/Btn_Close");
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/FrontPanel/MyPage_Main/Btn_Present/Label_Badge").GetComponent<UILabel>().text == "0", 600));
+				Assert.Null(Engine.FindPath("2DUI/PresentBox"));
 			}
 			finally
 			{
@@ -193,7 +231,7 @@ namespace Game.Tests
 				server.State.Data["presents"].Clear();
 				OpenPresentBox();
 				Assert.Empty(Rows(PresentGrid, "Label_Present_001"));
-				GameObject nothing = Engine.FindPath("PresentBox/Win_PresentBox/Label_NothingPresent");
+				GameObject nothing = Engine.FindPath(PresentBoxPath + "/Label_NothingPresent");
 				Assert.True(nothing.activeSelf);
 				Assert.Equal(g_db.UIMessageTable.get_message(543), nothing.GetComponent<UILabel>().text);
 			}

@@ -28,13 +28,19 @@ namespace Game.Tests
 		{
 			string run = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId.ToString());
 			if (Directory.Exists(run)) Directory.Delete(run, true);
+			Restart(run, server);
+			return run;
+		}
+
+		// A new run of the program on the same device: its folders (saved flags, prefs) are kept.
+		public static void Restart(string run, string server)
+		{
 			// A new program run: the scene-change subscribers of the last test's objects are gone with them.
 			typeof(Common.Menu.CommonMoveScene).GetField("_moveSceneEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			Battle.DataAccessor.ReleaseInstance();	// nor the last test's battle
 			BattleDataInfo.InitBattleDataInfo.SetInitBattleType(BattleDataInfo.BATTLE_TYPE_ENUM.NULL);	// nor its type (a co-op one has the PvP editor load the co-op UI)
 			Start.StartScenes.Setup(Repo, run, server);
 			UnityEngine.Engine.LogWriter = null;
-			return run;
 		}
 
 		static string FindRepo()

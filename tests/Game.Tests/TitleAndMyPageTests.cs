@@ -20,10 +20,11 @@ namespace Game.Tests
 		}
 
 		// A fresh device (it holds the downloaded UI bundles, data/bundles) booted as the start boots it.
-		static void NewDevice()
+		static string NewDevice()
 		{
-			TestDevice.New("http://127.0.0.1:" + Port);
+			string run = TestDevice.New("http://127.0.0.1:" + Port);
 			Start.StartScenes.Boot("Title");
+			return run;
 		}
 
 		static string Text(string path) { return Engine.FindPath(path).GetComponent<UILabel>().text; }
@@ -100,14 +101,15 @@ namespace Game.Tests
 		}
 
 		// A named user goes straight to My page: the header from the server's user, the counts of friend requests,
-		// presents and quests, the banners with their (blank) downloaded images, the unit actors and the notice.
+		// presents and quests, the banners with their (blank) downloaded images, the unit actors and the notice, which,
+		// once seen, does not come back on the next start of the same device.
 		[Fact]
 		public void MyPageShowsUserCountsBannersAndNotice()
 		{
 			var server = NewServer("Player");
 			try
 			{
-				NewDevice();
+				string run = NewDevice();
 				var main = WaitMyPage();
 				Assert.Equal(new[] { "Title", "Mypage" }, Start.StartScenes.Loaded);
 				string status = "2DUI/FrontPanel/MainStatus_Win/";
@@ -135,6 +137,12 @@ namespace Game.Tests
 				Engine.Click(Engine.FindPath(notice + "/Btn_Dialog_C"));
 				Assert.True(Engine.RunUntil(() => Engine.FindPath(notice) == null, 100));
 				Assert.True(main.IsPopUpEnd);
+
+				TestDevice.Restart(run, "http://127.0.0.1:" + Port);
+				Start.StartScenes.Boot("Title");
+				main = WaitMyPage();
+				Assert.True(Engine.RunUntil(() => main.IsPopUpEnd, 100));
+				Assert.Null(Engine.FindPath(notice));
 			}
 			finally { server.Stop(); }
 		}
@@ -176,7 +184,7 @@ namespace Game.Tests
 				var menu = new Dictionary<string, string> {
 					["Btn_Unit"] = "UnitCompose", ["Btn_Gacha"] = "Gacha", ["Btn_Shop"] = "Shop", ["Btn_Quest"] = "Quest",
 					["Btn_Sortie"] = "Select_Stage", ["Btn_PvP"] = "PVP", ["Btn_Friend"] = "Friend", ["Btn_Guild"] = "Guild",
-					["Btn_Present"] = "PresentBox", ["Btn_Option"] = "Option",
+					["Btn_Option"] = "Option",
 				};
 				foreach (var (button, scene) in menu)
 				{

@@ -180,6 +180,7 @@ namespace Game.Tests
 				Assert.Equal(exp, UnitDataInfo.GetDataExp(3));
 				Assert.Null(UnitDataInfo.GetUnitData(5));
 				Assert.Equal(50, UserInfo.Instance.GetMoney());
+				Assert.Equal("50", Engine.FindPath("2DUI/FrontPanel/MainStatus_Win/Label_Money_Num").GetComponent<UILabel>().text);	// the header follows
 				Click("2DUI/dlgPanel/Win_BuildUpResult_001/Btn_Close");
 				Assert.True(Engine.RunUntil(() => result.IsClosed(), 60));
 
