@@ -111,7 +111,7 @@ namespace Game.Tests
 				Assert.Equal("num_000", Sprite("Num_Place_L"));
 				Assert.Equal("num_002", Sprite("Num_Place_R"));
 				Transform strip = Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid").transform;
-				Assert.Equal(3, strip.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+				Assert.Equal(4, strip.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 			}
 			finally { server.Stop(); }
 		}
@@ -212,7 +212,7 @@ namespace Game.Tests
 				JsonData barrier = JsonMapper.ToObject(s.State.Data["units"][2].ToJson());
 				barrier["id"] = 4;
 				barrier["unit_id"] = 5;
-				s.State.Data["units"].Add(barrier);
+				s.State.Data["units"][3] = barrier;		// in the place of the seed's fourth unit: four icons in the strip
 			});
 			try
 			{
