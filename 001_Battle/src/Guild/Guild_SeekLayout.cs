@@ -13,7 +13,7 @@ namespace Guild
 
 		private Guild_Seek _seek;
 		private string _panel;
-		private int _policy;
+		private int _policy = 5;	// the form's first policy (Label_Policy_01): the create request sends nothing with policy 0
 		private int _permission = 1;
 
 		void Start()
