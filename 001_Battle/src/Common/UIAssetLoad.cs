@@ -40,6 +40,19 @@ namespace Common
 				_loadStart   = false;
 			}
 
+			/// <summary>Loads one setup id's asset and waits until it is in (a coroutine).</summary>
+			public static System.Collections.IEnumerator Load(int setup_id)
+			{
+				UIAssetLoad load = new UIAssetLoad();
+				load.Initialize();
+				load.AddLoadAsset(setup_id);
+				while (load._loadStart)
+				{
+					load.OnUpdate();
+					yield return null;
+				}
+			}
+
 			public void Reset()
 			{
                 _uiLoadHandle.Clear();

@@ -43,14 +43,7 @@ namespace PresentBox
 		IEnumerator Start()
 		{
 			// The rows' item icons come from atlas 343 (Common.Item.Converter), loaded before any row is filled.
-			Common.Menu.MultiLoad.UIAssetLoad assetLoad = new Common.Menu.MultiLoad.UIAssetLoad();
-			assetLoad.Initialize();
-			assetLoad.AddLoadAsset(ITEM_ATLAS);
-			while (assetLoad._loadStart)
-			{
-				assetLoad.OnUpdate();
-				yield return null;
-			}
+			yield return StartCoroutine(Common.Menu.MultiLoad.UIAssetLoad.Load(ITEM_ATLAS));
 			_root = Instantiate(Resources.Load<GameObject>(LAYOUT_PATH)) as GameObject;
 			_root.name = _root.name.Replace("(Clone)", string.Empty);
 			_root.transform.parent = transform;

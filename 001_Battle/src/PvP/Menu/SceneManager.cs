@@ -68,7 +68,7 @@ namespace PvP.Menu
 				back.GetComponent<UIButtonMessage>().target = gameObject;
 				back.GetComponent<UIButtonMessage>().functionName = "OnClickBack";
 			}
-			yield return StartCoroutine(LoadAtlas(ITEM_ATLAS));
+			yield return StartCoroutine(Common.Menu.MultiLoad.UIAssetLoad.Load(ITEM_ATLAS));
 			dialogManage = DialogManage.CreateComponent();
 			while (!dialogManage.initialized) yield return null;
 			PvPMenuType first = s_startMenu;
@@ -111,7 +111,7 @@ namespace PvP.Menu
 				dm.RegisterMenuType(PvPMenuType.EVENT_INFO_VIEW);
 				// the player's units as the editor's icon strip shows them: their face atlases
 				foreach (int label in UnitDataInfo.GetUnitDataListKeys().Select(k => g_db.UnitParam.get_faceAtlasLabel(UnitDataInfo.GetUnitData(k).UnitId)).Distinct())
-					if (label > 0) yield return StartCoroutine(LoadAtlas(label));
+					if (label > 0) yield return StartCoroutine(Common.Menu.MultiLoad.UIAssetLoad.Load(label));
 				MapEditScene.StartScene(MapEdit.Mode.EDIT);
 				yield break;
 			}
@@ -242,22 +242,10 @@ namespace PvP.Menu
 		// The unit's atlas is loaded first (once).
 		IEnumerator SetStandSprite(UISprite sprite, int label, int unitId)
 		{
-			yield return StartCoroutine(LoadAtlas(label));
+			yield return StartCoroutine(Common.Menu.MultiLoad.UIAssetLoad.Load(label));
 			if (sprite == null) yield break;
 			sprite.atlas = AttractUserInput.Singleton.GetAtlas(label);
 			sprite.spriteName = g_db.UnitParam.get_SpriteName_Large(unitId);
-		}
-
-		static IEnumerator LoadAtlas(int label)
-		{
-			Common.Menu.MultiLoad.UIAssetLoad load = new Common.Menu.MultiLoad.UIAssetLoad();
-			load.Initialize();
-			load.AddLoadAsset(label);
-			while (load._loadStart)
-			{
-				load.OnUpdate();
-				yield return null;
-			}
 		}
 
 		// Attacks left now: the stored count plus the recovery periods since the last attack, at most the maximum.
