@@ -6,8 +6,6 @@ namespace GameServer
 {
 	public static partial class Api
 	{
-		public const int ContinueDiamond = 1;
-
 		static JsonData BattleState(ServerState st)
 		{
 			if (!Has(st.Data, "battle"))
@@ -42,19 +40,21 @@ namespace GameServer
 			return d;
 		}
 
-		// {result_id, continue_key}: ContinueDiamond diamonds are taken; the reply's continue_key is the next key.
+		// {result_id, continue_key}: ShopParam 9's diamonds (the price the continue dialog shows) are taken; the reply's
+		// continue_key is the next key, its user_info the user after paying.
 		static JsonData BattleContinue(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			JsonData user = st.Data["user"];
-			int diamond = (int)user["diamond"];
-			if (diamond < ContinueDiamond) return Error("E0000402", 0, "Error", "not enough diamonds");
-			user["diamond"] = diamond - ContinueDiamond;
+			int diamond = (int)user["diamond"], price = TableInt(st, "ShopParam", 9, "limitNumber");
+			if (diamond < price) return Error("E0000402", 0, "Error", "not enough diamonds");
+			user["diamond"] = diamond - price;
 			string v;
 			int key = fields.TryGetValue("continue_key", out v) && int.TryParse(v, out int k) ? k : 0;
 			JsonData b = BattleState(st);
 			b["continues"] = (int)b["continues"] + 1;
 			JsonData d = Obj();
 			d["continue_key"] = key + 1;
+			d["user_info"] = user;
 			return d;
 		}
 	}

@@ -138,13 +138,14 @@ namespace Game.Tests
 		{
 			LoseMission1();
 			int diamonds = (int)server.State.Data["user"]["diamond"];
+			Assert.Equal("Your platoon is down. Continue for " + g_db.ShopParam.get_limitNumber(9) + " diamonds? (you have " + diamonds + ")", GameObject.Find(ContinueDialog + "/Label_Message").GetComponent<UILabel>().text);
 			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
 			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));	// main/battle/continue, then the user's turn
 
 			ObjectBase player = DataAccessor.Instance.objectList.GetObject(1);
 			Assert.Equal(player.battleData.maxHp, player.battleData.hp);
 			Assert.Same(player, GridManager.Instance.gridDataMap[1, 4].obj);
-			Assert.Equal(diamonds - GameServer.Api.ContinueDiamond, (int)server.State.Data["user"]["diamond"]);
+			Assert.Equal(diamonds - g_db.ShopParam.get_limitNumber(9), (int)server.State.Data["user"]["diamond"]);
 			Assert.Null(GameObject.Find(ContinueDialog));
 		}
 
