@@ -188,6 +188,7 @@ namespace Game.Tests
 				Menu("Btn_Dialog_TestPlay");
 				GameObject platoon = Engine.FindPath("2DUI/dlgPanel/Win_MapEditMenuDialog_Set01/Win_MapEditMenuDialog04");
 				Assert.True(Engine.RunUntil(() => platoon.GetComponent<PvP.MapEdit.DialogBase>().IsOpened(), 600));
+				Assert.Equal("Test play", platoon.transform.Find("Btn_Start/Label_BtnTxt").GetComponent<UILabel>().text);
 				Tap(platoon.transform.Find("Btn_Start").gameObject);
 				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
 				Assert.Equal(Battle.Mode.PVP_TEST_PLAY, BattleDataInfo.InitBattleDataInfo.battleMode);

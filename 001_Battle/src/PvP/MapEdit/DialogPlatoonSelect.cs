@@ -15,8 +15,8 @@ namespace PvP.MapEdit
 			get
 			{
 				return new DIALOG_BUTTON_DATA[] {
-					new DIALOG_BUTTON_DATA("Btn_Back", "Label_BtnTxt", string.Empty),
-					new DIALOG_BUTTON_DATA("Btn_Start", "Label_BtnTxt", string.Empty),
+					new DIALOG_BUTTON_DATA("Btn_Back", "Label_BtnTxt", g_db.UIMessageTable.get_btnL_Text(427)),
+					new DIALOG_BUTTON_DATA("Btn_Start", "Label_BtnTxt", g_db.UIMessageTable.get_btnR_Text(427)),
 				};
 			}
 		}
