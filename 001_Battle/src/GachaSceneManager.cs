@@ -55,6 +55,7 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 		UIToolCommon.CreateMainStatusWindow();
 		UIToolCommon.SetUIButtonClickEvent(UIToolCommon.CreateBackBtn(), new EventDelegate(OnClickBack));
 		UIToolCommon.CreateBackBtnHeader();
+		AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(167));
 		UIToolCommon.CreateMainMenuWindow().GetComponentInChildren<MenuControl>().Initialize(true);
 		AttractInput.AttractUserInput.Singleton.InitHeaderInfo();
 

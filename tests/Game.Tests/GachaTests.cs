@@ -69,6 +69,7 @@ namespace Game.Tests
 			var server = Boot();
 			try
 			{
+				Assert.Equal("Scout", Label("2DUI/FrontPanel/Main_Header/Label_HeaderTitle_001"));
 				Assert.Equal(2, Engine.FindPath(Top + "Tabs/Tab_0").GetComponent<Gacha.Tabparam>().id);	// Friend, priority 1
 				Assert.Equal(1, Engine.FindPath(Top + "Tabs/Tab_1").GetComponent<Gacha.Tabparam>().id);	// Premium, priority 2
 				Assert.Equal("Friend Gacha", Label(Top + "List/Gacha_0/Label_Banner"));

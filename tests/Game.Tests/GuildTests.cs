@@ -105,6 +105,7 @@ namespace Game.Tests
 			try
 			{
 				Assert.True(Active(Seek + "Top"));
+				Assert.Equal("Guild", Label("2DUI/FrontPanel/Main_Header/Label_HeaderTitle_001"));
 				Create("Night Owls", "Label_Policy_03", "Label_Policy_02", "Evenings, co-op.");
 
 				Assert.Equal("Night Owls", Label(Top + "Info/Label_DialogHeader"));

@@ -92,6 +92,7 @@ namespace Game.Tests
 			try
 			{
 				GameObject report = Dialog<PvP.Menu.Dialog.DialogDefenseBattleLog>();
+				Assert.Equal("PvP", Engine.FindPath("2DUI/FrontPanel/Main_Header/Label_HeaderTitle_001").GetComponent<UILabel>().text);
 				Assert.Equal(15, Number(report, "Num_Trophy_Set01"));
 				Assert.True(report.transform.Find("Num_Trophy_Set01/Font_Minus").gameObject.activeSelf);
 				Assert.Equal(2, Number(report, "Num_Success_Set01"));

@@ -69,6 +69,7 @@ namespace Guild
 			ui_Array.SetObj(ObjectIndex.MAIN_STATUSWINDOW, UIToolCommon.CreateMainStatusWindow());
 			ui_Array.SetObj(ObjectIndex.MAIN_BACKBTN, UIToolCommon.CreateBackBtn());
 			ui_Array.SetObj(ObjectIndex.MAIN_HEADER, UIToolCommon.CreateBackBtnHeader());
+			AttractInput.AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(161));
 			GameObject menu = UIToolCommon.CreateMainMenuWindow();
 			menu.GetComponentInChildren<MenuControl>().Initialize(true);
 			ui_Array.SetObj(ObjectIndex.MAINMENUWINDOW, menu);

@@ -61,6 +61,7 @@ namespace PvP.Menu
 			UIToolCommon.CreateMainStatusWindow();
 			UIToolCommon.CreateBackBtn();
 			UIToolCommon.CreateBackBtnHeader();
+			AttractUserInput.Singleton.SetHeaderText(g_db.UIMessageTable.get_header(162));
 			AttractUserInput.Singleton.InitHeaderInfo();
 			GameObject back = GameObject.Find("FrontPanel/Main_BackBtn");
 			if (back != null && back.GetComponent<UIButtonMessage>() != null)
