@@ -148,6 +148,22 @@ namespace Game.Tests
 			});
 		}
 
+		// The game's player holds the auto button in its turn: the AI moves the game's unit, and the move goes out.
+		[Fact]
+		public void HoldingTheAutoButtonHandsTheGamesCoopTurnToTheAI()
+		{
+			InBattle(data =>
+			{
+				GameObject auto = GameObject.Find("2DUI/IngameUI_Set02/Btn_Auto");
+				auto.SendMessage("OnPress", true);
+				Assert.True(Play(() => data.isAutoMode, 30));
+				auto.SendMessage("OnPress", false);
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1, 600));
+				RecieveMoveUnitData move = Assert.IsType<RecieveMoveUnitData>(seen.Find(d => !(d is RecieveSyncData)));	// the AI's move
+				Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { move.senderPlayerId, move.registerId, move.gridX, move.gridY });
+			});
+		}
+
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
 		// the next player's turn starts.
 		[Fact]

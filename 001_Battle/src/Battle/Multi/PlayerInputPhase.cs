@@ -5,9 +5,10 @@ namespace Battle.Multi
 {
 	/// <summary>
 	/// The local player's co-op input: one of the player's own units moves to a cell it can reach
-	/// (RequestMove) or the input ends (RequestEndInput); when the phase timer runs out (or in auto
-	/// mode) the input ends by itself. The move and the end go to the battle server, and like the
-	/// others' commands they are applied when they come back (OtherInputSyncPhase).
+	/// (RequestMove) or the input ends (RequestEndInput); in auto mode (also when it starts during the
+	/// input) the AI picks the move of one of the player's units, as the single battle's auto play does;
+	/// when the phase timer runs out the input ends by itself. The move and the end go to the battle
+	/// server, and like the others' commands they are applied when they come back (OtherInputSyncPhase).
 	/// </summary>
 	public class PlayerInputPhase : MultiBasePhase
 	{
@@ -46,11 +47,12 @@ namespace Battle.Multi
 		protected override IEnumerator Run(DataAccessor accessor)
 		{
 			_moveUnitId = 0;
-			_entered = accessor.isAutoMode;
+			_entered = false;
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
 			if (input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the turn end took the input
 			while (!_entered)
 			{
+				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input
 				if (accessor.PhaseTimer != null)
 				{
 					accessor.PhaseTimer.UpdateTimer();
@@ -63,6 +65,33 @@ namespace Battle.Multi
 			command.SendPhaseEnd((PhazeEndType)accessor.currentCoopPlayerId, CurrentPlayerUnits(accessor));
 			StartNextPhase(Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC, accessor);
 			Finished();
+		}
+
+		/// <summary>Auto play: the first of the player's units whose AI reserves a move it may make moves there.</summary>
+		IEnumerator AutoMove(DataAccessor accessor)
+		{
+			_entered = true;
+			bool created = false;
+			foreach (ObjectBase o in accessor.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
+			{
+				if (o.ai == null) { o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0); created = true; }	// a unit's waking wakes its team
+			}
+			if (created) yield return null;	// the new AIs start (idle)
+			foreach (ObjectBase o in CurrentPlayerUnits(accessor))
+			{
+				Vector3 grid = o.GetGridPosition();
+				o.ai.ConfirmActive(accessor);
+				o.ai.StartRunMoveAI(accessor);
+				while (!o.ai.isConfirmMoveAI) yield return null;
+				Vector3 target = o.GetNextGridPosition();
+				o.SetNextGridPosition(grid);	// the move itself comes back from the battle server
+				if (o.ai.isReserveMove && InputPhase.CanMove(o, target))
+				{
+					_moveUnitId = o.uniqueId;
+					_moveGrid = target;
+					break;
+				}
+			}
 		}
 	}
 }
