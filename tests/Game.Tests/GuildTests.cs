@@ -146,6 +146,23 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// In the own guild, Back from the settings form goes to the members; from there, to My page.
+		[Fact]
+		public void BackFromTheSettingsGoesToTheMembers()
+		{
+			var server = Boot(OwnGuild(new[] { new[] { 100001, 1 } }));
+			try
+			{
+				Click(Top + "Tabs/Btn_Settings");
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Active(Top + "Members"));
+				Assert.Equal("Guild", Engine.SceneName);
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => Start.StartScenes.Loaded.Contains("Mypage"), 300));
+			}
+			finally { server.Stop(); }
+		}
+
 		[Fact]
 		public void EmptyGuildNameIsRefused()
 		{

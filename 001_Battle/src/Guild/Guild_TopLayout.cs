@@ -56,9 +56,12 @@ namespace Guild
 			ShowMembers();
 		}
 
+		// Back from the settings form goes to the guild's members, else to My page.
 		public void OnClickBack()
 		{
-			if (_top.IsUpdate) _top.NextScene(GuildSceneManager.GUILD_SCENE.GUILD_END);
+			if (!_top.IsUpdate) return;
+			if (Find("Settings").gameObject.activeSelf) ShowMembers();
+			else _top.NextScene(GuildSceneManager.GUILD_SCENE.GUILD_END);
 		}
 
 		private bool IsMaster { get { return net.Position == POSITION_MASTER; } }
