@@ -75,7 +75,7 @@ namespace Game.Tests
 			try
 			{
 				BootQuest();
-				Assert.Equal(new List<string> { "Clear one stage|1/3", "Win five battles|5/5" }, Rows(MainGrid, "Label_TitleName", "Label_Progress"));
+				Assert.Equal(new List<string> { "Clear one stage|0/1", "Win five battles|5/5" }, Rows(MainGrid, "Label_TitleName", "Label_Progress"));
 				// the cleared quest shows its "receive" mark, the open one does not
 				foreach (string row in new[] { "Clear one stage", "Win five battles" })
 				{
