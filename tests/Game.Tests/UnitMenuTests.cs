@@ -221,7 +221,8 @@ namespace Game.Tests
 		}
 
 		// The seed's unit 4 (unit id 1) at its level cap (50) with 1010 elixir: chosen and evolved, it becomes unit id 2 at level 1
-		// for a medal 10, a medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens.
+		// for a medal 10, a medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens; back in the list,
+		// which is fetched again, only unit 1 is left to evolve and the count says so.
 		[Fact]
 		public void MaxLevelUnitEvolvesWithMedalsAndElixir()
 		{
@@ -233,8 +234,13 @@ namespace Game.Tests
 				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() != null, 600));
 				Engine.RunFrames(120);
-				Click("2DUI/FrontPanel/Main_BackBtn");   // back from the detail: the unit list is fetched again
-				Assert.True(Engine.RunUntil(() => UnitDataInfo.GetDataUnitId(4) == 2 && !NetworkManager.instance.IsRunning(), 600));
+				Assert.Equal("Beth", Engine.FindPath("2DUI/UnitDetailBase/Status_Set/Label_UnitName").GetComponent<UILabel>().text);
+				Assert.Equal("1/60", Engine.FindPath("2DUI/UnitDetailBase/Status_Set/Label_Lv").GetComponent<UILabel>().text);
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<composeScene.UnitMenuEvolution>().IsActive() && !NetworkManager.instance.IsRunning(), 600));
+				Assert.Equal("Icon_1", Grid());
+				Assert.Equal("1", Engine.FindPath("2DUI/UnitIconList_Set01/Label_Count").GetComponent<UILabel>().text);
+				Assert.Equal(2, UnitDataInfo.GetDataUnitId(4));
 				Assert.Equal(1, UnitDataInfo.GetDataLevel(4));
 				Assert.Equal(10, UserInfo.Instance.GetElixir());
 				Assert.Equal(2, (int)server.State.Data["evolution_material"][0]);

@@ -83,6 +83,8 @@ namespace composeScene
 				REM_RENLANO_main_unit_evolution result = new REM_RENLANO_main_unit_evolution();
 				if (result.Init(response) && result.isProcessSuccess())
 				{
+					// The reply's units and medals go to the tables first, so the detail shows the evolved unit.
+					UserInfo.Instance.StoreUnitMenuReply(result, null);
 					_success(result.evolution_unit.getUnit());
 				}
 				return result;
@@ -254,6 +256,7 @@ namespace composeScene
 					_layoutNowUnit.SetVisibility(true);
 					_layoutHaveUnitList.SetVisibility(true);
 					
+					_prevHaveUnitIconCount = 0;
 					_layoutHaveUnitList.UpdateUnitItemsFromUnitList(GenerateParameter, _prevCount, false, false);
 					_prevCount = _layoutHaveUnitList.GetDataCount();
 
