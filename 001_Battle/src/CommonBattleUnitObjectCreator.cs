@@ -5,7 +5,8 @@ using BattleLoad;
 /// <summary>
 /// Builds a unit's battle model outside a battle (unit detail, gacha, unit voices): the unit's resources
 /// (model, faces, shadow, weapons, animator) are loaded through BattleLoadManager, then a Battle.ObjectBase
-/// with its ModelObject is made under the given parent. A unit whose model does not load gets no object.
+/// with its ModelObject is made under the given parent; its resources are released when that object is destroyed. A unit whose
+/// model does not load gets no object.
 /// </summary>
 public class CommonBattleUnitObjectCreator : MonoBehaviour
 {
@@ -54,6 +55,7 @@ public class CommonBattleUnitObjectCreator : MonoBehaviour
 					Destroy(_handle_battleunit.gameObject);
 					_handle_battleunit = null;
 				}
+				else _handle_battleunit.gameObject.AddComponent<Common.Unit.OnDestroyUnloadResource>().SetHandle(this);
 			}
 			return false;
 		}

@@ -112,6 +112,27 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// A second detail after the first has closed: the first's model took its resources with it, so the second's model is
+		// loaded again and set up once the detail's camera is there (no exception in the log).
+		[Fact]
+		public void SecondDetailSetsUpItsModel()
+		{
+			GameServer.Server server = Start();
+			try
+			{
+				System.IO.StringWriter log = new System.IO.StringWriter();
+				Engine.LogWriter = log;
+				UnitDetail.UnitDetailMain2 first = Open(1);
+				Assert.True(Engine.RunUntil(() => first.GetUnitObject() != null, 600));
+				Click("2DUI/FrontPanel/Main_BackBtn");
+				Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() == null, 600));
+				Open(1);
+				Engine.RunFrames(30);
+				Assert.DoesNotContain("[Exception]", log.ToString());
+			}
+			finally { server.Stop(); }
+		}
+
 		[Fact]
 		public void LockIsKeptOnTheServerAndALockedUnitIsNeitherSoldNorUsed()
 		{
