@@ -81,6 +81,13 @@ public class UnitFacePanel : MonoBehaviour
 	/// <summary>The slot roll ends at once (no art); the manager counts the ends.</summary>
 	public void StartSlot(UIMgr.BattleUIManager.SlotEndManage.SlotEndCallBack onEnd) { if (onEnd != null) onEnd(); }
 
+	/// <summary>A tap uses the unit's ready skill in the user's input (a co-op user turn: through the co-op input phase).</summary>
+	void OnClick()
+	{
+		if (Battle.Multi.PlayerInputPhase.IsWaitingUserInput()) Battle.Multi.PlayerInputPhase.RequestSkill(UnitId);
+		else Battle.InputPhase.RequestSkill(UnitId);
+	}
+
 	public void ActiveESPEffect() { isEspActive = true; }
 	public void SetFacePanelESP(int userId, int type) { espType = type; isEspActive = type != 0; }
 	public void SetDispInfoDlg() { isInfoDlgOpen = true; }

@@ -125,6 +125,35 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find(Gauges + player.uniqueId));
 		}
 
+		// Auto ESP off: a tap on the face panel of a unit whose skill is ready uses it where the unit stands.
+		[Fact]
+		public void TappingAReadyFacePanelUsesItsUnitsSkill()
+		{
+			DataAccessor data = Battle();
+			LocalSaveData.Battle.SetAutoESP(false);
+			ObjectBase player = data.objectList.GetObject(1);
+			player.battleData.hp = 100000;													// outlives the enemy turn
+			UnitFacePanel face = UIMgr.BattleUIManager.Instance.GetFacePanel(0);
+			SkillRunScene.SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance;
+			Engine.Click(face.gameObject);
+			Assert.False(scene.IsSkillSceneRun());											// its countdown is not over
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));		// the sniper stepped into the unit's row
+			player.UpdateSkillCountDown(-player.SkillTurn());
+			Engine.RunFrames(1);
+			Assert.True(face.transform.Find("Spr_SkillReady").gameObject.activeSelf);
+			Engine.Click(face.gameObject);
+			Assert.True(Engine.RunUntil(() => scene.IsSkillPlayed() && InputPhase.IsWaitingUserInput(), 600));	// the input comes back
+			Assert.True(face.isEspActive);
+			Assert.Equal(5, player.SkillTurn());											// SkillParam 1 level 1: 5 turns
+			Assert.False(face.transform.Find("Spr_SkillReady").gameObject.activeSelf);
+			Assert.NotEmpty(scene.lastTargets);
+			Assert.All(scene.lastTargets, t => Assert.True(t.battleData.hp < t.battleData.maxHp));
+			LitJson.JsonData record = Recorder.GetObject().ExportRecordData()[Recorder.JSON_KEY.COMMAND_ARRAY];
+			Assert.Equal(new[] { Recorder.GameCommand.Id.SKILL, 1 }, new[] { (int)record[record.Count - 1][Recorder.JSON_KEY.COMMAND], (int)record[record.Count - 1][Recorder.JSON_KEY.UNIQUE_ID] });
+			Assert.True(UserInputMgr.Instance.isInputEnabled);
+		}
+
 		[Fact]
 		public void TheCameraZoomsOnADeathAndOnASkill()
 		{

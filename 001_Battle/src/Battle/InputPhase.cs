@@ -1,11 +1,14 @@
 using System.Collections;
+using System.Collections.Generic;
+using SkillRunScene;
 using UnityEngine;
 
 namespace Battle
 {
 	/// <summary>
 	/// A team's input. The user moves one unit to a cell (RequestMove) or ends the input where the
-	/// units stand (RequestEndInput); in auto mode (also when it starts during the user's input) and on
+	/// units stand (RequestEndInput); before that it may use ready skills (RequestSkill, a face panel
+	/// tapped), or with Auto ESP the AI's skill step uses them at the turn's start; in auto mode (also when it starts during the user's input) and on
 	/// the CPU's turn the AI acts (skills, then moves). Each command is recorded; then MOVE.
 	/// </summary>
 	public class InputPhase : Phase
@@ -13,6 +16,7 @@ namespace Battle
 		static int _moveUnitId;
 		static Vector3 _moveGrid;
 		static bool _entered;
+		static int _skillUnitId;
 
 		/// <summary>The unit the user moves this turn (0: none) and its cell.</summary>
 		public static int moveUnitId { get { return _moveUnitId; } }
@@ -24,7 +28,66 @@ namespace Battle
 		public static bool IsWaitingUserInput()
 		{
 			DataAccessor data = DataAccessor.Instance;
-			return data != null && data.CurrentPhaseID == Infomation.PhaseID.INPUT && data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode && !_entered;
+			return data != null && data.CurrentPhaseID == Infomation.PhaseID.INPUT && data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode && !_entered && _skillUnitId == 0 && !data.aiManager.IsRunning();
+		}
+
+		/// <summary>Uses the ready skill of a living user unit where it stands; false when not allowed.</summary>
+		public static bool RequestSkill(int uniqueId)
+		{
+			if (!IsWaitingUserInput() || !CanUseSkill(DataAccessor.Instance, DataAccessor.Instance.objectList.GetObject(uniqueId))) return false;
+			_skillUnitId = uniqueId;
+			return true;
+		}
+
+		/// <summary>A living user unit whose skill is ready, as the AI's skill step asks (AIManager.ConfirmSkillAIMethod).</summary>
+		internal static bool CanUseSkill(DataAccessor data, ObjectBase unit)
+		{
+			return unit != null && unit.isAlive && unit.Team == Infomation.TeamID.USER && unit.isSkillEnabled && unit.SkillTurn() == 0 && !data.SkillCounts.IsOverLimitCount(unit.skillType);
+		}
+
+		/// <summary>
+		/// A skill where the unit stands, started as the AI starts one (AIManager.RunSkillAction); the
+		/// user's input waits until SkillEndConfirmStatePhase gives it back.
+		/// </summary>
+		internal static IEnumerator RunSkill(DataAccessor data, ObjectBase unit, SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE type)
+		{
+			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
+			if (input != null && type == SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE) { input.DisableCanUserInputEnable(); input.UserInputDisable(); }
+			data.unitUniqueIdAsSkillRun = unit.uniqueId;
+			unit.SetActiveSkill();
+			SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunSceneManager>.Instance;
+			scene.SetSkillRunUnit(unit.CreateATKOBJDATA(), type);
+			PhaseStarter.StartPhase(Infomation.PhaseID.SKILL, data, Infomation.PhaseID.NONE);
+			while (scene.IsSkillSceneRun()) yield return null;
+		}
+
+		/// <summary>A living unit walks to a cell (a move or a skill that another start or the record gives).</summary>
+		internal static IEnumerator Walk(ObjectBase unit, int gridX, int gridZ)
+		{
+			if (unit == null || !unit.isAlive || (unit.gridPosX == gridX && unit.gridPosY == gridZ)) yield break;
+			unit.StartMoveAction(new Vector3(gridX, 0, gridZ));
+			while (unit.isMoving) yield return null;
+			unit.UpdateGridPosition();
+		}
+
+		/// <summary>Auto ESP: the AI's skill step on the units whose skill is ready; the units whose skill it used.</summary>
+		internal static IEnumerator RunAutoSkills(DataAccessor data, List<ObjectBase> units, List<ObjectBase> used)
+		{
+			units.RemoveAll(o => !CanUseSkill(data, o));
+			if (units.Count == 0) yield break;
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
+			{
+				if (o.ai == null) o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0);	// a unit's waking wakes its team
+			}
+			int[] counts = new int[units.Count];
+			for (int i = 0; i < units.Count; i++) counts[i] = units[i].battleData.SkillActiveCount;
+			yield return null;	// new AIs start (idle) before they are woken
+			data.aiManager.StartRunSkill(data, units);
+			while (data.aiManager.IsRunning()) yield return null;
+			for (int i = 0; i < units.Count; i++)
+			{
+				if (units[i].battleData.SkillActiveCount != counts[i]) used.Add(units[i]);
+			}
 		}
 
 		/// <summary>Moves a living user unit to a cell it can reach this turn; false when not allowed.</summary>
@@ -58,6 +121,7 @@ namespace Battle
 		{
 			_moveUnitId = 0;
 			_entered = false;
+			_skillUnitId = 0;
 			Recorder recorder = Recorder.GetObject();
 			bool user = data.currentTeamID == Infomation.TeamID.USER;
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
@@ -66,17 +130,41 @@ namespace Battle
 			{
 				_entered = true;
 				recorder.StartRunPlay(data);
-				while (recorder.IsRunningPlay()) yield return null;
+				while (recorder.IsRunningPlay())
+				{
+					ObjectBase skillUnit = recorder.IsRunningSkill() ? data.objectList.GetObject(data.unitUniqueIdAsSkillRun) : null;	// a recorded skill (SkillData)
+					if (skillUnit != null) { yield return StartCoroutine(RunSkill(data, skillUnit, SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE)); data.CurrentPhase = this; }
+					if (recorder.IsRunningSkill()) recorder.ResetRunningSkill();
+					yield return null;
+				}
 				foreach (Recorder.GameCommand.MoveData m in recorder.m_moveDataList) { _moveUnitId = m.uid; _moveGrid = new Vector3(m.gridX, 0, m.gridY); }
 				recorder.m_moveDataList.Clear();
 			}
-			while (user && !_entered && !data.isAutoMode) yield return null;
+			if (user && !_entered && !data.isAutoMode && LocalSaveData.Battle.GetAutoESP())	// Auto ESP (Options): the user's ready skills fire by themselves
+			{
+				List<ObjectBase> used = new List<ObjectBase>();
+				yield return StartCoroutine(RunAutoSkills(data, new List<ObjectBase>(data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true)), used));
+				foreach (ObjectBase o in used) recorder.RegisterCommandData(new Recorder.GameCommand.SkillData(o));
+				data.CurrentPhase = this;	// the input goes on
+			}
+			while (user && !_entered && !data.isAutoMode && !data.isGoToNextWave)
+			{
+				if (_skillUnitId != 0)
+				{
+					ObjectBase unit = data.objectList.GetObject(_skillUnitId);
+					recorder.RegisterCommandData(new Recorder.GameCommand.SkillData(unit));
+					yield return StartCoroutine(RunSkill(data, unit, SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE));
+					_skillUnitId = 0;
+					data.CurrentPhase = this;
+				}
+				yield return null;
+			}
 			if (_entered)
 			{
 				ObjectBase unit = data.objectList.GetObject(_moveUnitId);
 				if (unit != null) recorder.RegisterCommandData(new Recorder.GameCommand.MoveData(unit.uniqueId, (int)_moveGrid.x, (int)_moveGrid.z));
 			}
-			else
+			else if (!data.isGoToNextWave)	// a user's skill ended the wave
 			{
 				_entered = true;
 				bool hasAI = true, created = false;
@@ -89,12 +177,12 @@ namespace Battle
 				if (hasAI) data.aiManager.StartRun(data, Infomation.PhaseID.MOVE);
 				yield return null;
 				while (data.aiManager.IsRunning()) yield return null;
-				if (data.isGoToNextWave)
-				{
-					StartNextPhase(Infomation.PhaseID.CONFIRM_STATE2, data);
-					Finished();
-					yield break;
-				}
+			}
+			if (data.isGoToNextWave)
+			{
+				StartNextPhase(Infomation.PhaseID.CONFIRM_STATE2, data);
+				Finished();
+				yield break;
 			}
 			if (user) recorder.RegisterCommandData(new Recorder.GameCommand.EndInputData());	// the record holds the user's input; the CPU replays itself
 			StartNextPhase<MovePhase>(data);

@@ -195,6 +195,17 @@ namespace Battle
 				}
 
 				/// <summary>
+				/// The random stream is restored and the unit walks to where its skill was used; the
+				/// input phase plays the skill while IsRunningSkill.
+				/// </summary>
+				public override IEnumerator RunCommand(DataAccessor accessor, Recorder recorder)
+				{
+					SystemInfomation.Instance.RandomNumberGenerator.AddCount(this.randomCount);
+					accessor.unitUniqueIdAsSkillRun = this.uid;
+					yield return recorder.StartCoroutine(InputPhase.Walk(accessor.objectList.GetObject(this.uid), this.gridX, this.gridY));
+				}
+
+				/// <summary>
 				/// Jsons the data.
 				/// </summary>
 				/// <returns>The data.</returns>

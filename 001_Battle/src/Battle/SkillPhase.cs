@@ -14,6 +14,7 @@ namespace Battle
 			GameCameraMgr.MainCameraManager cam = GameCameraMgr.MainCameraManager.Instance;	// zooms on the skill's user while it plays
 			ObjectBase user = data.objectList.GetObject(data.unitUniqueIdAsSkillRun);
 			if (cam != null && user != null) cam.SetupSkillZoomCamera(user.tileIndexX, user.tileIndexZ);
+			if (user != null && UIMgr.BattleUIManager.Instance != null && UIMgr.BattleUIManager.Instance.GetFacePanel(0) != null) UIMgr.BattleUIManager.Instance.SetESPEffect(user.playerId, user.uniqueId);	// its face panel's effect
 			while (cam != null && cam.IsMovingCamera()) yield return null;
 			yield return StartCoroutine(scene.PlaySkill(data));
 			if (cam != null) cam.ResetSkillZoomCamera();

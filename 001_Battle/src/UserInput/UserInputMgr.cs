@@ -123,7 +123,7 @@ namespace UserInput
 		public void CallUseSkillEnd(ObjectBase unit, bool auto)
 		{
 			lastSkillEndUnitId = unit != null ? unit.uniqueId : 0;
-			if (!auto) canUserInput = true;
+			if (!auto) { canUserInput = true; UserInputEnableIfCanUserInputEnable(); }
 		}
 
 		public void CallUseEspAsSeverEnd(int uniqueId) { lastSkillEndUnitId = uniqueId; }

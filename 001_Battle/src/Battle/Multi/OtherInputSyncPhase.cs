@@ -4,7 +4,8 @@ namespace Battle.Multi
 {
 	/// <summary>
 	/// Applies the acting player's commands as they come back from the battle server, the same on
-	/// every client: a move walks the unit to its cell; the phase end closes the player's input.
+	/// every client: a move walks the unit to its cell; a skill (played on its user's own start
+	/// already) walks its unit to where it was used and plays there; the phase end closes the player's input.
 	/// A player who sends nothing within the phase time plus the local wait (gone, or hanging) is
 	/// passed. Then MULTI_PLAYER_TURN_END.
 	/// </summary>
@@ -37,14 +38,19 @@ namespace Battle.Multi
 				if (data.senderPlayerId != playerId) continue;
 				SystemInfomation.Instance.RandomNumberGenerator.AddCount(data.randomCount);	// the sender's draws so far
 				RecieveMoveUnitData move = data as RecieveMoveUnitData;
+				RecieveUseSkillData skill = data as RecieveUseSkillData;
 				if (move != null)
 				{
-					ObjectBase unit = accessor.objectList.GetObject(move.registerId);
+					yield return StartCoroutine(InputPhase.Walk(accessor.objectList.GetObject(move.registerId), move.gridX, move.gridY));
+				}
+				else if (skill != null && !BattleDataInfo.InitBattleDataInfo.IsMyTurn(skill.senderPlayerId))
+				{
+					ObjectBase unit = accessor.objectList.GetObject(skill.registerId);
+					yield return StartCoroutine(InputPhase.Walk(unit, skill.currentGridX, skill.currentGridY));
 					if (unit != null && unit.isAlive)
 					{
-						unit.StartMoveAction(new UnityEngine.Vector3(move.gridX, 0, move.gridY));
-						while (unit.isMoving) yield return null;
-						unit.UpdateGridPosition();
+						yield return StartCoroutine(InputPhase.RunSkill(accessor, unit, SkillRunScene.SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.FROM_SEVER_TYPE));
+						accessor.CurrentPhase = this;
 					}
 				}
 				else if (data is RecievePhaseEndData)

@@ -1,11 +1,15 @@
 using System.Collections;
+using System.Collections.Generic;
+using SkillRunScene;
 using UnityEngine;
 
 namespace Battle.Multi
 {
 	/// <summary>
 	/// The local player's co-op input: one of the player's own units moves to a cell it can reach
-	/// (RequestMove) or the input ends (RequestEndInput); in auto mode (also when it starts during the
+	/// (RequestMove) or the input ends (RequestEndInput); before that it may use ready skills of its
+	/// units (RequestSkill; with Auto ESP they fire by themselves at the start), which play here and
+	/// go to the others (CoopBattleCmdAccess.SendUseSkill); in auto mode (also when it starts during the
 	/// input) the AI picks the move of one of the player's units, as the single battle's auto play does;
 	/// when the phase timer runs out the input ends by itself. The move and the end go to the battle
 	/// server, and like the others' commands they are applied when they come back (OtherInputSyncPhase).
@@ -15,13 +19,14 @@ namespace Battle.Multi
 		static int _moveUnitId;
 		static Vector3 _moveGrid;
 		static bool _entered;
+		static int _skillUnitId;
 
 		void Awake() { _id = Infomation.PhaseID.MULTI_PLAYER_INPUT; }
 
 		public static bool IsWaitingUserInput()
 		{
 			DataAccessor data = DataAccessor.Instance;
-			return data != null && data.CurrentPhaseID == Infomation.PhaseID.MULTI_PLAYER_INPUT && !_entered;
+			return data != null && data.CurrentPhaseID == Infomation.PhaseID.MULTI_PLAYER_INPUT && !_entered && _skillUnitId == 0;
 		}
 
 		public static bool RequestMove(int uniqueId, Vector3 grid)
@@ -33,6 +38,17 @@ namespace Battle.Multi
 			_moveUnitId = uniqueId;
 			_moveGrid = grid;
 			_entered = true;
+			return true;
+		}
+
+		/// <summary>Uses the ready skill of one of the player's units where it stands; false when not allowed.</summary>
+		public static bool RequestSkill(int uniqueId)
+		{
+			if (!IsWaitingUserInput()) return false;
+			DataAccessor data = DataAccessor.Instance;
+			ObjectBase unit = data.objectList.GetObject(uniqueId);
+			if (!InputPhase.CanUseSkill(data, unit) || unit.playerId != data.currentCoopPlayerId + 1) return false;
+			_skillUnitId = uniqueId;
 			return true;
 		}
 
@@ -48,11 +64,26 @@ namespace Battle.Multi
 		{
 			_moveUnitId = 0;
 			_entered = false;
+			_skillUnitId = 0;
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
 			if (input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the turn end took the input
+			if (!accessor.isAutoMode && LocalSaveData.Battle.GetAutoESP())	// Auto ESP (Options)
+			{
+				List<ObjectBase> used = new List<ObjectBase>();
+				yield return StartCoroutine(InputPhase.RunAutoSkills(accessor, CurrentPlayerUnits(accessor), used));
+				foreach (ObjectBase o in used) CoopBattle.CoopBattleCmdAccess.SendUseSkill(o.uniqueId);
+				accessor.CurrentPhase = this;
+			}
 			while (!_entered)
 			{
 				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input
+				if (_skillUnitId != 0)
+				{
+					yield return StartCoroutine(InputPhase.RunSkill(accessor, accessor.objectList.GetObject(_skillUnitId), SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE));
+					CoopBattle.CoopBattleCmdAccess.SendUseSkill(_skillUnitId);	// with where the player's units stand now
+					_skillUnitId = 0;
+					accessor.CurrentPhase = this;
+				}
 				if (accessor.PhaseTimer != null)
 				{
 					accessor.PhaseTimer.UpdateTimer();

@@ -262,6 +262,30 @@ namespace Battle.Unit
         }
 
         /// <summary>
+        /// The skill step alone on the caller's units (the user's with Auto ESP); IsRunning stays
+        /// true until it ends.
+        /// </summary>
+        public void StartRunSkill(DataAccessor accessor, List<ObjectBase> targetList)
+        {
+            if (!this.isStarted)
+            {
+                this.isStarted = true;
+                this.phase = Phase.CONFIRM_SKILL_AI;
+                base.StartCoroutine(this.RunSkill(accessor, targetList));
+            }
+        }
+
+        private IEnumerator RunSkill(DataAccessor accessor, List<ObjectBase> targetList)
+        {
+            for (int i = 0; i < targetList.Count; i++)
+            {
+                targetList[i].ai.ConfirmActive(accessor);
+            }
+            yield return base.StartCoroutine(this.ConfirmSkillAIMethod(accessor, targetList, units => { }));
+            this.ResetStatus();
+        }
+
+        /// <summary>
         /// Uses the caller's list as it is: dead units are not filtered out, and the list is sorted
         /// and extended in place.
         /// </summary>
