@@ -154,6 +154,22 @@ namespace Game.Tests
 			Assert.True(UserInputMgr.Instance.isInputEnabled);
 		}
 
+		// Auto ESP on (as it starts): a ready skill of the user's fires by itself when its input starts.
+		[Fact]
+		public void WithAutoESPAReadySkillFiresByItselfInTheUsersTurn()
+		{
+			DataAccessor data = Battle();
+			ObjectBase player = data.objectList.GetObject(1);
+			player.battleData.hp = 100000;
+			SkillRunScene.SkillRunSceneManager scene = TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance;
+			Assert.True(InputPhase.RequestEndInput());
+			player.UpdateSkillCountDown(-player.SkillTurn());
+			Assert.True(Engine.RunUntil(() => player.SkillTurn() == 5 && InputPhase.IsWaitingUserInput(), 6000));
+			Assert.Equal(2, data.turnCount);
+			Assert.NotEmpty(scene.lastTargets);
+			Assert.All(scene.lastTargets, t => Assert.True(t.Team == Infomation.TeamID.CPU && t.battleData.hp < t.battleData.maxHp));
+		}
+
 		[Fact]
 		public void TheCameraZoomsOnADeathAndOnASkill()
 		{

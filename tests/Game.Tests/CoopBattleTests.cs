@@ -164,6 +164,32 @@ namespace Game.Tests
 			});
 		}
 
+		// The game's player uses its unit's ready skill from the face panel: it plays on the game's start and goes to the peer with
+		// where the player's units stand. The peer's skill comes back to the game, which walks the unit to where it was used and
+		// plays it there.
+		[Fact]
+		public void ASkillUsedInAPlayersTurnPlaysOnTheOthersStart()
+		{
+			InBattle(data =>
+			{
+				ObjectBase mine = data.objectList.GetObject(1), theirs = data.objectList.GetObject(2), enemy = data.objectList.GetObject(101);
+				mine.UpdateSkillCountDown(-mine.SkillTurn());
+				Engine.Click(UIMgr.BattleUIManager.Instance.GetFacePanel(0).gameObject);
+				Assert.True(Play(() => PlayerInputPhase.IsWaitingUserInput()));
+				Assert.Equal(5, mine.SkillTurn());
+				RecieveUseSkillData sent = null;
+				Assert.True(Play(() => (sent = (RecieveUseSkillData)seen.Find(d => d is RecieveUseSkillData)) != null));
+				Assert.Equal(new[] { 0, 1, 1, 4 }, new[] { sent.senderPlayerId, sent.registerId, sent.currentGridX, sent.currentGridY });
+				Assert.True(PlayerInputPhase.RequestEndInput());
+				Assert.True(Play(() => data.CurrentPhaseID == Infomation.PhaseID.MULTI_OTHER_INPUT_SYNC && data.currentCoopPlayerId == 1));
+				Assert.Equal(5, mine.SkillTurn());											// its own skill's echo is not played again
+				PeerSends("{\"CMD\":34,\"spId\":1,\"rId\":2,\"ut\":[{\"rId\":2,\"x\":2,\"z\":3}]}");
+				Assert.True(Play(() => theirs.battleData.SkillActiveCount == 1 && !TBsingletonMonoBehaviour<SkillRunScene.SkillRunSceneManager>.Instance.IsSkillSceneRun()));
+				Assert.Equal(new Vector3(2, 0, 3), theirs.GetGridPosition());
+				Assert.True(enemy.battleData.hp < enemy.battleData.maxHp);					// in the row it fired along
+			});
+		}
+
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
 		// the next player's turn starts.
 		[Fact]

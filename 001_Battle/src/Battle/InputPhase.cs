@@ -16,7 +16,8 @@ namespace Battle
 		static int _moveUnitId;
 		static Vector3 _moveGrid;
 		static bool _entered;
-		static int _skillUnitId;
+		static int _skillUnitId;	// the unit whose skill the user asked for (AUTO_SKILLS: Auto ESP's step)
+		internal const int AUTO_SKILLS = -1;
 
 		/// <summary>The unit the user moves this turn (0: none) and its cell.</summary>
 		public static int moveUnitId { get { return _moveUnitId; } }
@@ -28,7 +29,7 @@ namespace Battle
 		public static bool IsWaitingUserInput()
 		{
 			DataAccessor data = DataAccessor.Instance;
-			return data != null && data.CurrentPhaseID == Infomation.PhaseID.INPUT && data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode && !_entered && _skillUnitId == 0 && !data.aiManager.IsRunning();
+			return data != null && data.CurrentPhaseID == Infomation.PhaseID.INPUT && data.currentTeamID == Infomation.TeamID.USER && !data.isAutoMode && !_entered && _skillUnitId == 0;
 		}
 
 		/// <summary>Uses the ready skill of a living user unit where it stands; false when not allowed.</summary>
@@ -43,6 +44,12 @@ namespace Battle
 		internal static bool CanUseSkill(DataAccessor data, ObjectBase unit)
 		{
 			return unit != null && unit.isAlive && unit.Team == Infomation.TeamID.USER && unit.isSkillEnabled && unit.SkillTurn() == 0 && !data.SkillCounts.IsOverLimitCount(unit.skillType);
+		}
+
+		/// <summary>Auto ESP (Options) and units whose skill is ready: AUTO_SKILLS, else 0.</summary>
+		internal static int AutoSkills(DataAccessor data, IEnumerable<ObjectBase> units)
+		{
+			return LocalSaveData.Battle.GetAutoESP() && new List<ObjectBase>(units).Exists(o => CanUseSkill(data, o)) ? AUTO_SKILLS : 0;
 		}
 
 		/// <summary>
@@ -74,7 +81,6 @@ namespace Battle
 		internal static IEnumerator RunAutoSkills(DataAccessor data, List<ObjectBase> units, List<ObjectBase> used)
 		{
 			units.RemoveAll(o => !CanUseSkill(data, o));
-			if (units.Count == 0) yield break;
 			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
 			{
 				if (o.ai == null) o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0);	// a unit's waking wakes its team
@@ -121,9 +127,9 @@ namespace Battle
 		{
 			_moveUnitId = 0;
 			_entered = false;
-			_skillUnitId = 0;
 			Recorder recorder = Recorder.GetObject();
 			bool user = data.currentTeamID == Infomation.TeamID.USER;
+			_skillUnitId = user ? AutoSkills(data, data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true)) : 0;
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
 			if (user && input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the user's turn gives input back (a wave's end took it)
 			if (user && recorder.IsPlayMode())	// a replay: this turn's recorded commands, and the move among them
@@ -140,22 +146,24 @@ namespace Battle
 				foreach (Recorder.GameCommand.MoveData m in recorder.m_moveDataList) { _moveUnitId = m.uid; _moveGrid = new Vector3(m.gridX, 0, m.gridY); }
 				recorder.m_moveDataList.Clear();
 			}
-			if (user && !_entered && !data.isAutoMode && LocalSaveData.Battle.GetAutoESP())	// Auto ESP (Options): the user's ready skills fire by themselves
-			{
-				List<ObjectBase> used = new List<ObjectBase>();
-				yield return StartCoroutine(RunAutoSkills(data, new List<ObjectBase>(data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true)), used));
-				foreach (ObjectBase o in used) recorder.RegisterCommandData(new Recorder.GameCommand.SkillData(o));
-				data.CurrentPhase = this;	// the input goes on
-			}
 			while (user && !_entered && !data.isAutoMode && !data.isGoToNextWave)
 			{
-				if (_skillUnitId != 0)
+				if (_skillUnitId == AUTO_SKILLS)	// the user's ready skills fire by themselves
+				{
+					List<ObjectBase> used = new List<ObjectBase>();
+					yield return StartCoroutine(RunAutoSkills(data, new List<ObjectBase>(data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true)), used));
+					foreach (ObjectBase o in used) recorder.RegisterCommandData(new Recorder.GameCommand.SkillData(o));
+				}
+				else if (_skillUnitId != 0)
 				{
 					ObjectBase unit = data.objectList.GetObject(_skillUnitId);
 					recorder.RegisterCommandData(new Recorder.GameCommand.SkillData(unit));
 					yield return StartCoroutine(RunSkill(data, unit, SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE));
+				}
+				if (_skillUnitId != 0)
+				{
 					_skillUnitId = 0;
-					data.CurrentPhase = this;
+					data.CurrentPhase = this;	// the input goes on
 				}
 				yield return null;
 			}

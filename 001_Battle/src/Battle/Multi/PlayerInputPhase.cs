@@ -64,23 +64,22 @@ namespace Battle.Multi
 		{
 			_moveUnitId = 0;
 			_entered = false;
-			_skillUnitId = 0;
+			_skillUnitId = InputPhase.AutoSkills(accessor, CurrentPlayerUnits(accessor));
 			UserInput.UserInputMgr input = UserInput.UserInputMgr.Instance;
 			if (input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the turn end took the input
-			if (!accessor.isAutoMode && LocalSaveData.Battle.GetAutoESP())	// Auto ESP (Options)
-			{
-				List<ObjectBase> used = new List<ObjectBase>();
-				yield return StartCoroutine(InputPhase.RunAutoSkills(accessor, CurrentPlayerUnits(accessor), used));
-				foreach (ObjectBase o in used) CoopBattle.CoopBattleCmdAccess.SendUseSkill(o.uniqueId);
-				accessor.CurrentPhase = this;
-			}
 			while (!_entered)
 			{
 				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input
 				if (_skillUnitId != 0)
 				{
-					yield return StartCoroutine(InputPhase.RunSkill(accessor, accessor.objectList.GetObject(_skillUnitId), SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE));
-					CoopBattle.CoopBattleCmdAccess.SendUseSkill(_skillUnitId);	// with where the player's units stand now
+					List<ObjectBase> used = new List<ObjectBase>();
+					if (_skillUnitId == InputPhase.AUTO_SKILLS) yield return StartCoroutine(InputPhase.RunAutoSkills(accessor, CurrentPlayerUnits(accessor), used));
+					else
+					{
+						used.Add(accessor.objectList.GetObject(_skillUnitId));
+						yield return StartCoroutine(InputPhase.RunSkill(accessor, used[0], SkillRunSceneManager.SKILL_SCENE_INPUT_TYPE.NORMAL_TYPE));
+					}
+					foreach (ObjectBase o in used) CoopBattle.CoopBattleCmdAccess.SendUseSkill(o.uniqueId);	// with where the player's units stand now
 					_skillUnitId = 0;
 					accessor.CurrentPhase = this;
 				}
