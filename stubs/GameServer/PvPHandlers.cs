@@ -112,13 +112,13 @@ namespace GameServer
 		}
 
 		// issue_flg 1 = won: the opponent's win trophies are added, else its loss trophies taken; the record and log follow.
+		// Each side's base_trophy is its count after the battle (the result screen counts up to it), get_trophy_num the change.
 		static JsonData PvPEnd(string path, Dictionary<string, string> fields, ServerState st)
 		{
 			JsonData p = PvP(st), o = PvPOpponent(st), info = p["user_info"], now = p["history_data"]["league_history"];
 			bool win = fields.TryGetValue("issue_flg", out string flg) && flg == "1";
 			int change = win ? (int)o["win_trophy_num"] : -(int)o["lose_trophy_num"];
-			int before = (int)info["trophy"];
-			info["trophy"] = Math.Max(0, before + change);
+			info["trophy"] = Math.Max(0, (int)info["trophy"] + change);
 			now["attack_count"] = (int)now["attack_count"] + 1;
 			if (win) now["attack_win"] = (int)now["attack_win"] + 1;
 			JsonData log = Obj(), enemy = Obj();
@@ -131,8 +131,8 @@ namespace GameServer
 			log["replay_data"] = fields.TryGetValue("replay_data", out string replay) && replay.Length > 0 ? JsonMapper.ToObject(replay) : null;
 			p["logs"].Add(log);
 			JsonData d = Obj();
-			d["player_data"] = PvPResultUser((string)st.Data["user"]["name"], (int)p["leader_unit_id"], before, change);
-			d["enemy_data"] = PvPResultUser((string)o["name"], (int)o["leader_unit_id"], (int)o["trophy"], -change);
+			d["player_data"] = PvPResultUser((string)st.Data["user"]["name"], (int)p["leader_unit_id"], (int)info["trophy"], change);
+			d["enemy_data"] = PvPResultUser((string)o["name"], (int)o["leader_unit_id"], Math.Max(0, (int)o["trophy"] - change), -change);
 			d["issue_flg"] = 0;
 			return d;
 		}

@@ -249,7 +249,8 @@ namespace Game.Tests
 
 		// An attack is a battle on the opponent's defence map (its unit stands where it was placed). Its end sends main/pvp/end:
 		// a win adds the opponent's win trophies, an attack given up from the battle's menu is a loss and takes its loss trophies; the attack is logged
-		// with its replay, and the result screen shows the win or loss text, counts up both sides' trophies and greys the loser.
+		// with its replay, and the result screen shows the win or loss text, counts up both sides' trophies after the battle and greys the loser;
+		// a tap returns to the PvP top, which shows the trophies after the battle.
 		[Fact]
 		public void AttackPlaysTheOpponentsMapAndItsEndShowsOnTheResultScreen()
 		{
@@ -270,12 +271,14 @@ namespace Game.Tests
 					Assert.Equal(win ? 1230 : 1180, (int)pvp["user_info"]["trophy"]);
 					Assert.Equal(win ? 1 : 2, (int)log["battle_flg"]);
 					Assert.True(log["replay_data"].ContainsKey("RECORD"));
-					Assert.Equal("1200", LeftNumber(screen, "PlayerInfo_L/Num_Record01_Set02"));
-					Assert.Equal("1250", LeftNumber(screen, "PlayerInfo_R/Num_Record01_Set02"));
+					Assert.Equal(win ? "1230" : "1180", LeftNumber(screen, "PlayerInfo_L/Num_Record01_Set02"));
+					Assert.Equal(win ? "1220" : "1270", LeftNumber(screen, "PlayerInfo_R/Num_Record01_Set02"));
 					Assert.Equal(win ? 1f : 0f, screen.transform.Find("Font_Win").GetComponent<UISprite>().alpha);
 					Assert.Equal(win ? 0f : 1f, screen.transform.Find("Font_Lose").GetComponent<UISprite>().alpha);
 					Assert.Equal(win ? 0.5f : 1f, screen.transform.Find("Chara_R").GetComponent<UISprite>().color.r);	// the loser greys
 					Assert.Equal(win ? 1f : 0.5f, screen.transform.Find("Chara_L").GetComponent<UISprite>().color.r);
+					Tap();
+					Assert.Equal(win ? 1230 : 1180, Number(Screen<PvP.Menu.MenuEventInfoView>().gameObject, "Num_Trophy_Set01"));
 				}
 				finally { server.Stop(); }
 			}
@@ -299,9 +302,7 @@ namespace Game.Tests
 				Surrender();
 				GameObject screen = null;
 				Assert.True(Engine.RunUntil(() => (screen = Engine.FindPath("2DUI/PvPResult_Set01")) != null && screen.transform.Find("Font_TouchScreen").gameObject.activeSelf, 3000));
-				Engine.SetMouse(Vector3.zero, true);
-				Engine.RunFrames(1);
-				Engine.SetMouse(Vector3.zero, false);
+				Tap();
 				Click(Screen<PvP.Menu.MenuEventInfoView>().gameObject, "Btn_Record");
 				GameObject view = Screen<PvP.Menu.MenuRecordView>().gameObject;
 				Click(view.transform.Find("Log_Set/LogListScroll_View/Grid").GetChild(0).gameObject, "Btn_Replay");
@@ -317,6 +318,14 @@ namespace Game.Tests
 				Assert.Equal(Battle.Infomation.WAVE_RESULT.PLAYER_LOSE, replay.result);
 			}
 			finally { server.Stop(); }
+		}
+
+		// A tap on the screen (the result screen's way on).
+		static void Tap()
+		{
+			Engine.SetMouse(Vector3.zero, true);
+			Engine.RunFrames(1);
+			Engine.SetMouse(Vector3.zero, false);
 		}
 
 		// Unit 1 of the battle stands on the cell it was moved to.

@@ -90,6 +90,7 @@ namespace PvP
 				if (result == null || !result.result) { Menu.SceneManager.StartScene(PvPMenuType.EVENT_INFO_VIEW); break; }
 				dm.IsWin = win;
 				dm.SetupBattleResultData(result.battleResult);
+				dm.PlayerData.Trophy = result.battleResult.PlayerResult.BaseTrophy;	// the count after the battle, for the result screen and the PvP top
 				scene = "PvPResult";
 				break;
 			case Mode.PVP_TEST_PLAY:

@@ -25,7 +25,7 @@ namespace PvP
 		/// <summary>
 		/// トロフィー数
 		/// </summary>
-		public int Trophy { get; private set; }
+		public int Trophy { get; set; }
 
 		/// <summary>
 		/// リフト価格
