@@ -284,6 +284,24 @@ namespace Game.Tests
 			}
 		}
 
+		// An attack has its map mission's turns (PvPMissionParam: 20), counted down on the HUD; one still going when they are used up is lost.
+		[Fact]
+		public void AttackPastItsTurnLimitIsLost()
+		{
+			var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
+			try
+			{
+				Click(OpenOpponent(), "RankMatch_Set/Btn_Challenge");
+				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+				Assert.Equal("20", Engine.FindPath("2DUI/IngameUI_Set02/PvPLastTurn").GetComponent<UILabel>().text);
+				Battle.DataAccessor.Instance.totalTurnCount = 20;	// the last turn
+				Assert.True(Battle.InputPhase.RequestEndInput());
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("2DUI/PvPResult_Set01") != null, 6000));
+				Assert.Equal(2, (int)server.State.Data["pvp"]["logs"][1]["battle_flg"]);
+			}
+			finally { server.Stop(); }
+		}
+
 		// A replay picked from the battle log (the record screen's replay button) plays the recorded attack: the same unit moves
 		// to the same cell, the surrender comes in the same turn and ends it as the same loss, and it returns to the record screen.
 		[Fact]

@@ -3,7 +3,7 @@ using StageInfluence = Battle.StageInfluenceObject.FixDataBase;
 
 namespace Battle
 {
-	/// <summary>Start of a team's turn: turn counters, stage cells told, skill countdowns of the team, then CONFIRM_STATE1.</summary>
+	/// <summary>Start of a team's turn: turn counters (a PvP attack past its turn limit is lost), stage cells told, skill countdowns of the team, then CONFIRM_STATE1.</summary>
 	public class TurnStartPhase : Phase
 	{
 		void Awake() { _id = Infomation.PhaseID.START_TURN; }
@@ -19,6 +19,12 @@ namespace Battle
 			if (data.stageInfluenceManager != null)
 			{
 				data.stageInfluenceManager.PassedNotice(user ? StageInfluence.TeamTypeInPassedNotice.Player : StageInfluence.TeamTypeInPassedNotice.Enemy, StageInfluence.PassedTypeInPassedNotice.TurnStartPhase);
+			}
+			int limit = PvP.BattleSide.LimitTurnCount;
+			if (user && limit > 0)
+			{
+				if (data.totalTurnCount > limit) { PhaseStarter.MissionFailed(); yield break; }	// the PvP attack's turns are used up: it is lost
+				UIMgr.BattleUIManager.Instance.SetPvPLastTurnCount(limit - data.totalTurnCount + 1);
 			}
 			if (user && UIMgr.BattleUIManager.Instance != null) { UIMgr.BattleUIManager.Instance.ClearTurnResult(); UIMgr.BattleUIManager.Instance.SetMyTurn(true); }	// a turn result per user turn
 			if (data.turnCount > 1 || !user)

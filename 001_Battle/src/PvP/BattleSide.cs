@@ -23,6 +23,12 @@ namespace PvP
 			get { DataManager dm = DataManager.ConfirmObject(); return dm != null ? dm.GetComponent<BattleDataManager>() : null; }
 		}
 
+		// The attack's turn limit (the defence map mission's PvPMissionParam); 0 outside PvP.
+		public static int LimitTurnCount
+		{
+			get { BattleDataManager bdm = Current; return IsPvP && bdm != null ? bdm.num_limitTurnCount : 0; }
+		}
+
 		static readonly Dictionary<int, JsonData> _mapUnits = new Dictionary<int, JsonData>();	// the battle's uid of each map unit -> the unit
 
 		// The player's platoon on the mission of the defender map (a replay's map is inside its replay data).
