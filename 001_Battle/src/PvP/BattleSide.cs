@@ -23,6 +23,12 @@ namespace PvP
 			get { DataManager dm = DataManager.ConfirmObject(); return dm != null ? dm.GetComponent<BattleDataManager>() : null; }
 		}
 
+		// The attack's turn limit (the defence map mission's PvPMissionParam); 0 outside PvP.
+		public static int LimitTurnCount
+		{
+			get { BattleDataManager bdm = Current; return IsPvP && bdm != null ? bdm.num_limitTurnCount : 0; }
+		}
+
 		static readonly Dictionary<int, JsonData> _mapUnits = new Dictionary<int, JsonData>();	// the battle's uid of each map unit -> the unit
 
 		// The player's platoon on the mission of the defender map (a replay's map is inside its replay data).
@@ -90,6 +96,7 @@ namespace PvP
 				if (result == null || !result.result) { Menu.SceneManager.StartScene(PvPMenuType.EVENT_INFO_VIEW); break; }
 				dm.IsWin = win;
 				dm.SetupBattleResultData(result.battleResult);
+				dm.PlayerData.Trophy = result.battleResult.PlayerResult.BaseTrophy;	// the count after the battle, for the result screen and the PvP top
 				scene = "PvPResult";
 				break;
 			case Mode.PVP_TEST_PLAY:
