@@ -753,9 +753,9 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	
 	public void RequestSingle()
 	{
-		// When bit 16 is set in the retry phase id, the mission is resumed from retry data. The
+		// When the retry phase id is of the prologue (16) or the battle (32-47), the mission is resumed from retry data. The
 		// start request is skipped, and MissionStartSuccess skips the prologue export.
-		if( ( RetryDataManager.Instance.GetRetryPhaseId() & 16 ) == 0 )
+		if( ( RetryDataManager.Instance.GetRetryPhaseId() & ( RETRY_PHASE.PROLOGE | RETRY_PHASE.BATTLE ) ) == 0 )
 		{
 			m_netstage.RequestStartSingle( this,
                 new SelStage_Net.NHandleSingleStart.SuccessMess( this.MissionStartSuccess ), new SelStage_Net.NHandleSingleStart.CallFailed( this.MissionStartFailed ) );
@@ -768,7 +768,7 @@ public class SelectStageSceneManager : TBsingletonMonoBehaviour<SelectStageScene
 	}
 	public void MissionStartSuccess()
 	{
-		if( ( RetryDataManager.Instance.GetRetryPhaseId() & 16 ) == 0 )
+		if( ( RetryDataManager.Instance.GetRetryPhaseId() & ( RETRY_PHASE.PROLOGE | RETRY_PHASE.BATTLE ) ) == 0 )
 		{
 			RetryDataManager.Instance.ExportJsonDataToProloge( TBsingletonMonoBehaviour<MissionMgr.MissionManager>.Instance._missionID );
 		}

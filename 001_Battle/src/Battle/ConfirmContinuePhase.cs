@@ -28,6 +28,7 @@ namespace Battle
 
 		protected override IEnumerator Run(DataAccessor data)
 		{
+			Common.RetryDataManager.Instance.ExportJsonDataToBattle(data, Common.RETRY_PHASE.BATTLE_CONFIRM_CONTINUE);
 			_answer = data.isPaidContinueOff ? -1 : 0;
 			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;
 			if (_answer == 0 && ui != null) ui.StartContinueBundle(InitMaxContinue(), true, () => { });

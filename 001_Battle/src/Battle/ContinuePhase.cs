@@ -10,6 +10,7 @@ namespace Battle
 
 		protected override IEnumerator Run(DataAccessor data)
 		{
+			Common.RetryDataManager.Instance.ExportJsonDataToBattle(data, Common.RETRY_PHASE.BATTLE_CONTINUE);
 			int answered = 0;
 			NetworkManager.instance.RegisterClient(new NHandleMainBattleContinueSingle(ok => answered = ok ? 1 : -1));
 			NetworkManager.instance.StartRequest();

@@ -95,6 +95,8 @@ namespace Battle {
         public List<int> playerIdListAsPassedCoopPlayerInputPhase = null;
 
         public Infomation.PhaseID startReconnectPrevPhase;
+        // The saved phase a single battle resumed from the retry data goes on at (Main sets it, WaveStartPhase starts it); NONE: a new battle.
+        public Infomation.PhaseID resumePhase = Infomation.PhaseID.NONE;
 
         // Read by the phases but declared nowhere: continue with diamonds turned off after a forced failure (BattlePhase),
         // the player's turn run by the AI (SkillEndConfirmStatePhase), the 2D UI root the wave action UI goes under.

@@ -10,7 +10,7 @@ namespace Battle
 	/// <summary>
 	/// Root of the battle scene (as BattleMain): creates the shared battle state and managers, loads
 	/// the mission, builds the field (grid, the player's platoon from the deck, wave 1 of the
-	/// mission) and starts the first phase.
+	/// mission; or a single battle left off, from the retry data) and starts the first phase.
 	/// </summary>
 	public class Main : BattleBehaviour
 	{
@@ -20,7 +20,8 @@ namespace Battle
 		{
 			yield return StartCoroutine(SetupManagers());
 			yield return StartCoroutine(LoadResources());
-			yield return StartCoroutine(CreateField());
+			Common.RetryDataManager retry = Common.RetryDataManager.Instance;
+			yield return StartCoroutine(InitBattleDataInfo.battleMode == Mode.SINGLE && retry.IsBattlePhase() && retry.GetMissionId() == data.MissionID ? ResumeField(retry) : CreateField());
 
 			Time.timeScale = g_db.BattleAdjustmentParam.get_floatValue(0);
 			MissionDatabase.Instance.IsBattleActive = true;
@@ -109,6 +110,36 @@ namespace Battle
 			foreach (ObjectBase o in created)
 			{
 				while (o != null && !o.initialized) yield return null;
+			}
+		}
+
+		/// <summary>
+		/// A single battle left off (retry data of the battle phase): its wave, turns, random sequence, unit slots, objects
+		/// (cells, HP, statuses), traps, stage objects and kills as saved; WaveStartPhase goes on at the saved phase.
+		/// </summary>
+		IEnumerator ResumeField(Common.RetryDataManager retry)
+		{
+			GameObject root = new GameObject("Objects");
+			root.transform.parent = transform;
+			data.WaveNumber = retry.GetBattleWaveNo();
+			data.totalTurnCount = retry.GetBattleTotalTurnCount();
+			data.resumePhase = (Infomation.PhaseID)retry.GetInitialBattlePhase();
+			InitBattleDataInfo.SetInitRandamSeed(retry.GetBattleRandomSeed());
+			data.systemInfomation.RandomNumberGenerator.Reset(retry.GetBattleRandomSeed());
+			data.systemInfomation.RandomNumberGenerator.AddCount(retry.GetBattleRandomCount());
+			data.systemInfomation.unitDataManager.ImportJsonData(retry.GetRegisteredUnitData());
+			data.trapManager.CreateMines(retry.GetRegisterdTrapDataArray());
+			data.stageInfluenceManager.CreateObjects(retry.GetRegisterdStageInfluenceDataArray());
+			retry.SetupKillEnemyList();
+			foreach (Common.RETRY_BATTLE_OBJECT.EXPORT_DATA e in retry.GetObjectListDataArray())
+			{
+				if (e.OBJECT_DATA.teamID == Infomation.TeamID.TERRAIN) continue;	// mines: the traps above
+				ObjectBase o = ObjectBase.CreateGameObject<ObjectBase>(e.OBJECT_DATA, root);
+				if (o.isPlayerUnit) data.systemInfomation.RegisterTargetUnit(e.OBJECT_DATA.unitIndex, o);
+				while (!o.initialized) yield return null;
+				o.ReceiveDamage(o.battleData.hp - e.HP);
+				o.status.SetupInitialData(e.statusArray);
+				o.summonTotalCount = e.summonTotalCount;
 			}
 		}
 	}

@@ -13,6 +13,7 @@ namespace Battle
 		{
 			data.result = Infomation.WAVE_RESULT.PLAYER_WIN;
 			if (PvP.BattleSide.IsPvP) { yield return StartCoroutine(PvP.BattleSide.End(true)); Finished(); yield break; }
+			Common.RetryDataManager.Instance.ExportJsonDataToBattle(data, Common.RETRY_PHASE.BATTLE_CLEAR_MISSION);	// left off before the report: it is sent on resuming
 			bool reported = false;
 			NetworkManager.instance.RegisterClient(BattleDataInfo.InitBattleDataInfo.IsCoopBattle() ? new NHandleMainBattleClearMulti(data.CurrentAchievementManager.GetChallengeResult(), () => reported = true) : new NHandleMainBattleClearSingle(data.CurrentAchievementManager.GetChallengeResult(), () => reported = true));
 			NetworkManager.instance.StartRequest();

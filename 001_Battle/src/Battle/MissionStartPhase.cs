@@ -16,7 +16,7 @@ namespace Battle
 		{
 			data.waveMax = Mathf.Max(1, g_db.MissionBattleParam.get_waveNum(data.MissionID));
 			data.turnCount = 0;
-			data.totalTurnCount = 0;
+			if (data.resumePhase == Infomation.PhaseID.NONE) data.totalTurnCount = 0;	// a resumed battle keeps its turns (Main)
 			data.result = Infomation.WAVE_RESULT.INIT;
 			if (!PvP.BattleSide.ImportReplay()) Recorder.GetObject().StartRecord();	// a replay plays its record back
 			UIMgr.BattleUIManager ui = UIMgr.BattleUIManager.Instance;

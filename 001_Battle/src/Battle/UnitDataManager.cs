@@ -71,6 +71,12 @@ namespace Battle
 			return json;
 		}
 
+		/// <summary>The slots as saved by ExportJsonData (a battle resumed from the retry data; no unit attached).</summary>
+		public void ImportJsonData(LitJson.JsonData json)
+		{
+			for (int i = 0; i < _units.Length && i < json.Count; i++) _units[i] = new UNIT_DATA(json[i]);
+		}
+
 		/// <summary>Field data of the units that start the battle (the main slots with a unit).</summary>
 		public ObjectBase.DATA[] GetAllUnitObjectBaseDataArray()
 		{

@@ -288,6 +288,8 @@ namespace Common {
         /// </summary>
         /// <param name="data"> バトルシステム全体のセーブバッファ(objectListは除く)</param>
         public void ExportJsonDataToBattle( DataAccessor data, int battle_phase_id ) {
+            // Only a single battle of a mission that allows it (MissionBattleParam.isCanUseRetry) is kept to resume.
+            if (BattleDataInfo.InitBattleDataInfo.battleMode != Battle.Mode.SINGLE || !IsCanUse(data.MissionID)) { return; }
             // 実際にセーブするデータを作る
             ExportJsonData( battle_phase_id, data.MissionID, BattleDataInfo.InitBattleDataInfo.GetResultId(), BattleDataInfo.InitBattleDataInfo.GetContinueKey(), data);
         }

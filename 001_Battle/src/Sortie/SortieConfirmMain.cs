@@ -56,7 +56,7 @@ namespace Sortie
 		{
 			SelectStageSceneManager scene = SelectStageSceneManager.Instance;
 			int missionId = MissionMgr.MissionManager.Instance._missionID;
-			bool resume = ( Common.RetryDataManager.Instance.GetRetryPhaseId() & 16 ) != 0;
+			bool resume = ( Common.RetryDataManager.Instance.GetRetryPhaseId() & ( Common.RETRY_PHASE.PROLOGE | Common.RETRY_PHASE.BATTLE ) ) != 0;
 			if( !resume && UserInfo.Instance.GetAp() < g_db.MissionBattleParam.get_APValue( missionId ) )
 			{
 				bool closed = false, yes = false;
