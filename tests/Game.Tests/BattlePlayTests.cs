@@ -213,6 +213,45 @@ namespace Game.Tests
 			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
 		}
 
+		// Issue 40: a battle left off (the game closed on turn 2) is built again from the retry data saved at that turn's start:
+		// the same wave, turn, cells and HP; it plays on to the clear under its result id.
+		[Fact]
+		public void ABattleLeftOffResumesAtTheTurnItWasOn()
+		{
+			DataAccessor data = StartMission1(1000);	// the HP bonus outlasts the enemies' fire
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput() && data.totalTurnCount == 2, 6000));
+			int[] hp = System.Array.ConvertAll(data.objectList.GetObjects(), o => o.battleData.hp);
+			Vector3 cell = data.objectList.GetObject(1).GetGridPosition();
+			Assert.True(hp[0] < data.objectList.GetObject(1).battleData.maxHp);
+
+			DataAccessor.ReleaseInstance();		// closed; started again, the sortie finds the retry data and loads the battle
+			Common.RetryDataManager.Instance.ImportJsonData();
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance != null && InputPhase.IsWaitingUserInput(), 6000));
+			data = DataAccessor.Instance;
+			Assert.Equal(new[] { 1, 2 }, new[] { data.WaveNumber, data.totalTurnCount });
+			Assert.Equal(hp, System.Array.ConvertAll(data.objectList.GetObjects(), o => o.battleData.hp));
+			Assert.Same(data.objectList.GetObject(1), GridManager.Instance.gridDataMap[(int)cell.x, (int)cell.z].obj);
+
+			DebugSwitches().MissionClear();
+			Assert.True(Engine.RunUntil(() => DataAccessor.Instance == null, 6000));	// main/battle/clear_single
+			Assert.Equal(7, (int)server.State.Data["battle"]["cleared"][0]);
+		}
+
+		// Mission 2 keeps no battle to resume (MissionBattleParam.isCanUseRetry 0): a sortie after it was left off starts it anew.
+		[Fact]
+		public void AMissionWithoutRetryKeepsNoBattleToResume()
+		{
+			Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, 1000), null, null, null, null, null }, 2);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput() && DataAccessor.Instance.totalTurnCount == 2, 6000));
+			Assert.False(Common.RetryDataManager.Instance.IsBattlePhase());
+		}
+
 		[Fact]
 		public void ClearingTheLastWaveEndsInMissionClearAndReportsIt()
 		{
