@@ -13,6 +13,7 @@ namespace Battle
 			bool user = data.currentTeamID == Infomation.TeamID.USER;
 			if (user)
 			{
+				Common.RetryDataManager.Instance.ExportJsonDataToBattle(data, Common.RETRY_PHASE.BATTLE_START_TURN);	// a battle left off resumes at this turn's start
 				data.turnCount++;
 				data.totalTurnCount++;
 			}
