@@ -12,12 +12,13 @@ if [ "$1" = --new-user ]; then SERVER_OPTS=--new-user; shift; fi
 cd "$(dirname "$0")/.."
 PORT=${GAMESERVER_PORT:-18080}
 LOG=${GAMESERVER_USER:+-$GAMESERVER_USER}
-mkdir -p run
+RUN=run; PREV=; for A in "$@"; do [ "$PREV" = --run ] && RUN=$A; PREV=$A; done	# the server keeps its state beside the device's folders
+mkdir -p run "$RUN"
 dotnet build stubs/GameServer/GameServer.csproj -v q -nologo -o run/bin/server >/dev/null
 dotnet build stubs/BattleServer/BattleServer.csproj -v q -nologo -o run/bin/battle >/dev/null
 dotnet build start/Start.csproj -v q -nologo -o run/bin/start >/dev/null
 : >run/server$LOG.log
-dotnet run/bin/server/GameServer.dll --port "$PORT" --data data $SERVER_OPTS ${GAMESERVER_USER:+--user $GAMESERVER_USER} >run/server$LOG.log 2>&1 &
+dotnet run/bin/server/GameServer.dll --port "$PORT" --data data --state "$RUN/server-state$LOG.json" $SERVER_OPTS ${GAMESERVER_USER:+--user $GAMESERVER_USER} >run/server$LOG.log 2>&1 &
 SERVER=$!
 BATTLE=
 if [ -z "$GAMESERVER_USER" ]; then dotnet run/bin/battle/BattleServer.dll >run/battle.log 2>&1 & BATTLE=$!; fi

@@ -9,11 +9,11 @@ using LitJson;
 
 namespace GameServer
 {
-	// What handlers see: the state (seeded from <data>/server/state.json, kept in memory) and the URLs.
+	// What handlers see: the state (seeded from <data>/server/state.json, kept in memory, and in File after each call when one is given) and the URLs.
 	public class ServerState
 	{
 		public JsonData Data;
-		public string DataDir, FilesDir, BaseUrl, FilesUrl;
+		public string DataDir, FilesDir, BaseUrl, FilesUrl, File;
 	}
 
 	public class Server
@@ -64,7 +64,9 @@ namespace GameServer
 				using (StreamReader r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
 				Dictionary<string, string> fields = Codec.ParseForm(body);
 				Console.WriteLine("POST " + path + " " + JsonMapper.ToJson(fields));
-				Reply(ctx, "text/plain", Encoding.ASCII.GetBytes(Codec.EncodeReply(Api.Call(path, fields, State).ToJson())));
+				string reply = Codec.EncodeReply(Api.Call(path, fields, State).ToJson());
+				if (State.File != null) { JsonWriter w = new JsonWriter(); State.Data.ToJson(w); File.WriteAllText(State.File, w.ToString()); }	// ToJson() would give the text cached at its first call
+				Reply(ctx, "text/plain", Encoding.ASCII.GetBytes(reply));
 			}
 			else if (ctx.Request.HttpMethod == "GET" && url.StartsWith("/files/"))
 			{
