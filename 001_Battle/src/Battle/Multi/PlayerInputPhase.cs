@@ -69,7 +69,6 @@ namespace Battle.Multi
 			if (input != null) { input.canUserInput = true; input.UserInputEnableIfCanUserInputEnable(); }	// the turn end took the input
 			while (!_entered)
 			{
-				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input
 				if (_skillUnitId != 0)
 				{
 					List<ObjectBase> used = new List<ObjectBase>();
@@ -83,6 +82,7 @@ namespace Battle.Multi
 					_skillUnitId = 0;
 					accessor.CurrentPhase = this;
 				}
+				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input; after Auto ESP's skills
 				if (accessor.PhaseTimer != null)
 				{
 					accessor.PhaseTimer.UpdateTimer();
