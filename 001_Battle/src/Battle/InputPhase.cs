@@ -81,19 +81,26 @@ namespace Battle
 		internal static IEnumerator RunAutoSkills(DataAccessor data, List<ObjectBase> units, List<ObjectBase> used)
 		{
 			units.RemoveAll(o => !CanUseSkill(data, o));
-			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
-			{
-				if (o.ai == null) o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0);	// a unit's waking wakes its team
-			}
 			int[] counts = new int[units.Count];
 			for (int i = 0; i < units.Count; i++) counts[i] = units[i].battleData.SkillActiveCount;
-			yield return null;	// new AIs start (idle) before they are woken
+			yield return GiveUserUnitsAI(data);
 			data.aiManager.StartRunSkill(data, units);
 			while (data.aiManager.IsRunning()) yield return null;
 			for (int i = 0; i < units.Count; i++)
 			{
 				if (units[i].battleData.SkillActiveCount != counts[i]) used.Add(units[i]);
 			}
+		}
+
+		/// <summary>The user's living units without an AI get one (auto play, Auto ESP; a unit's waking wakes its team); a frame passes so new AIs start (idle) before they are woken.</summary>
+		internal static IEnumerator GiveUserUnitsAI(DataAccessor data)
+		{
+			bool created = false;
+			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
+			{
+				if (o.ai == null) { o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0); created = true; }
+			}
+			if (created) yield return null;
 		}
 
 		/// <summary>Moves a living user unit to a cell it can reach this turn; false when not allowed.</summary>
@@ -175,13 +182,9 @@ namespace Battle
 			else if (!data.isGoToNextWave)	// a user's skill ended the wave
 			{
 				_entered = true;
-				bool hasAI = true, created = false;
-				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true))
-				{
-					if (user && o.ai == null) { o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0); created = true; }	// auto play: the AI plays the user's units
-					hasAI &= o.ai != null;
-				}
-				if (created) yield return null;	// the new AIs start (idle) before they are woken
+				if (user) yield return GiveUserUnitsAI(data);	// auto play: the AI plays the user's units
+				bool hasAI = true;
+				foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(data.currentTeamID, true)) hasAI &= o.ai != null;
 				if (hasAI) data.aiManager.StartRun(data, Infomation.PhaseID.MOVE);
 				yield return null;
 				while (data.aiManager.IsRunning()) yield return null;

@@ -101,12 +101,7 @@ namespace Battle.Multi
 		IEnumerator AutoMove(DataAccessor accessor)
 		{
 			_entered = true;
-			bool created = false;
-			foreach (ObjectBase o in accessor.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, true))
-			{
-				if (o.ai == null) { o.ai = Unit.AIBase.CreateObject<Unit.AINormal>(o, 0, 0); created = true; }	// a unit's waking wakes its team
-			}
-			if (created) yield return null;	// the new AIs start (idle)
+			yield return InputPhase.GiveUserUnitsAI(accessor);
 			foreach (ObjectBase o in CurrentPlayerUnits(accessor))
 			{
 				Vector3 grid = o.GetGridPosition();
