@@ -119,6 +119,8 @@ public class ErrorDlgManager : MonoBehaviour
 		m_Dialog.transform.parent = transform;
 		m_Dialog.transform.Find( "Label_DialogHeader" ).GetComponent<UILabel>().text = m_Current.header;
 		m_Dialog.transform.Find( "Label_Text_001" ).GetComponent<UILabel>().text = m_Current.message;
+		m_Dialog.transform.Find( "Btn_Dialog_L" ).gameObject.SetActive( false );
+		m_Dialog.transform.Find( "Btn_Dialog_R" ).gameObject.SetActive( false );
 		GameObject button = m_Dialog.transform.Find( "Btn_Dialog_C" ).gameObject;
 		button.transform.Find( "Label_BtnTxt" ).GetComponent<UILabel>().text = "OK";
 		UIButtonMessage msg = button.AddComponent<UIButtonMessage>();

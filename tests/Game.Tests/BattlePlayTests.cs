@@ -149,6 +149,26 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find(ContinueDialog));
 		}
 
+		// The sniper's skill deals the last blow (the wave's end is flagged); after the continue the user's turn takes input, then
+		// the enemies act.
+		[Fact]
+		public void AContinueAfterAnEnemySkillDownedThePlatoonGoesOnWithTheBattle()
+		{
+			DataAccessor data = StartMission1(0);
+			data.objectList.GetObject(1).battleData.hp = 1;
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => GameObject.Find(ContinueDialog) != null, 6000));
+			Assert.True(data.isGoToNextWave);
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			ObjectBase player = data.objectList.GetObject(1);
+			int turn = data.turnCount;
+			Assert.True(InputPhase.RequestEndInput());
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			Assert.Equal(turn + 1, data.turnCount);
+			Assert.True(player.battleData.hp < player.battleData.maxHp);	// the enemies fired
+		}
+
 		// Retry data as the sortie leaves it: the prologue phase of mission 1.
 		static void SavedAtPrologue()
 		{

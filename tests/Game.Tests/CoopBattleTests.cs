@@ -190,6 +190,21 @@ namespace Game.Tests
 			});
 		}
 
+		// The game's skill ends its input with the wave's last enemies down: no move is waited for, the next wave comes in.
+		[Fact]
+		public void ASkillThatWinsTheWaveEndsThePlayersInput()
+		{
+			InBattle(data =>
+			{
+				ObjectBase mine = data.objectList.GetObject(1);
+				foreach (ObjectBase enemy in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.CPU, true)) enemy.battleData.hp = 0;
+				mine.UpdateSkillCountDown(-mine.SkillTurn());
+				Engine.Click(UIMgr.BattleUIManager.Instance.GetFacePanel(0).gameObject);
+				Assert.True(Play(() => data.WaveNumber == 2 && PlayerInputPhase.IsWaitingUserInput()));
+				Assert.Null(seen.Find(d => d is RecieveMoveUnitData));
+			});
+		}
+
 		// The game's player does nothing: the turn timer's warning comes up, then the timer ends the input with no move and
 		// the next player's turn starts.
 		[Fact]

@@ -92,6 +92,7 @@ namespace Game.Tests
 			GameObject first = null;
 			Assert.True(Engine.RunUntil(() => (first = GameObject.Find("ErrorDialog")) != null, 900));
 			Assert.Equal("Could not connect to the server.", first.transform.Find("Label_Text_001").GetComponent<UILabel>().text);
+			Assert.False(first.transform.Find("Btn_Dialog_L").gameObject.activeSelf || first.transform.Find("Btn_Dialog_R").gameObject.activeSelf);	// its OK alone
 			Engine.Click(first.transform.Find("Btn_Dialog_C").gameObject);
 			Assert.True(Engine.RunUntil(() => GameObject.Find("ErrorDialog") is GameObject again && again != first, 900));
 			Assert.Null(Engine.FindPath(NameDialog));

@@ -24,6 +24,7 @@ namespace Battle
 			}
 			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false)) o.Revive();
 			data.IsContinueAfterBattle = true;
+			data.isGoToNextWave = false;	// an enemy's skill that downed the platoon set it
 			data.result = Infomation.WAVE_RESULT.INIT;
 			data.currentTeamID = Infomation.TeamID.USER;
 			StartNextPhase<TurnStartPhase>(data);

@@ -64,6 +64,7 @@ namespace Battle.Multi
 			{
 				foreach (ObjectBase o in accessor.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false)) o.Revive();
 				accessor.IsContinueAfterBattle = true;
+				accessor.isGoToNextWave = false;	// an enemy's skill that downed the units set it
 				accessor.result = Infomation.WAVE_RESULT.INIT;
 				accessor.currentTeamID = Infomation.TeamID.USER;
 				StartNextPhase(Infomation.PhaseID.START_TURN, accessor);

@@ -81,6 +81,7 @@ namespace Battle.Multi
 					foreach (ObjectBase o in used) CoopBattle.CoopBattleCmdAccess.SendUseSkill(o.uniqueId);	// with where the player's units stand now
 					_skillUnitId = 0;
 					accessor.CurrentPhase = this;
+					if (accessor.isGoToNextWave) break;	// a skill won the wave: the input ends without a move
 				}
 				if (accessor.isAutoMode) { yield return StartCoroutine(AutoMove(accessor)); break; }	// also when it starts during the input; after Auto ESP's skills
 				if (accessor.PhaseTimer != null)
