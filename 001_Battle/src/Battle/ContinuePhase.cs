@@ -22,13 +22,19 @@ namespace Battle
 				Finished();
 				yield break;
 			}
+			StandUp(data);
+			StartNextPhase<TurnStartPhase>(data);
+			Finished();
+		}
+
+		/// <summary>A continue (single or co-op): the user's units stand up again and the user's turn comes next.</summary>
+		internal static void StandUp(DataAccessor data)
+		{
 			foreach (ObjectBase o in data.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false)) o.Revive();
 			data.IsContinueAfterBattle = true;
 			data.isGoToNextWave = false;	// an enemy's skill that downed the platoon set it
 			data.result = Infomation.WAVE_RESULT.INIT;
 			data.currentTeamID = Infomation.TeamID.USER;
-			StartNextPhase<TurnStartPhase>(data);
-			Finished();
 		}
 	}
 }

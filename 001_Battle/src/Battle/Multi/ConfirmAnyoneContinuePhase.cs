@@ -62,11 +62,7 @@ namespace Battle.Multi
 			}
 			if (anyone)
 			{
-				foreach (ObjectBase o in accessor.objectList.SearchObjects<ObjectBase>(Infomation.TeamID.USER, false)) o.Revive();
-				accessor.IsContinueAfterBattle = true;
-				accessor.isGoToNextWave = false;	// an enemy's skill that downed the units set it
-				accessor.result = Infomation.WAVE_RESULT.INIT;
-				accessor.currentTeamID = Infomation.TeamID.USER;
+				ContinuePhase.StandUp(accessor);
 				StartNextPhase(Infomation.PhaseID.START_TURN, accessor);
 			}
 			else
