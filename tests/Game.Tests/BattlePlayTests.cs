@@ -70,6 +70,33 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => data.currentTeamID == Infomation.TeamID.CPU, 6000));
 		}
 
+		// Unit 4 is both an enemy of mission 1 and, here, the platoon's unit: on the user's side its weapons fire toward +x.
+		[Fact]
+		public void APlatoonUnitThatIsAlsoAnEnemyFiresTowardTheEnemies()
+		{
+			Device();
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(4, 10, 0), null, null, null, null, null }, 1);
+			Application.LoadLevel("GameMain");
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+			DataAccessor data = DataAccessor.Instance;
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// the enemy unit 4 at layout (7,2)
+			Assert.True(InputPhase.RequestMove(1, new Vector3(1, 0, 3)));		// into its row, 7 cells to its left
+			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
+			Assert.True(sniper.battleData.hp < sniper.battleData.maxHp);
+		}
+
+		// The units choose their cells one after another and move together: a cell one has chosen is not offered to the next.
+		[Fact]
+		public void ACellAnotherUnitHasChosenThisTurnIsNotOffered()
+		{
+			StartMission1(0);
+			ObjectBase enemy = GridManager.Instance.gridDataMap[7, 1].obj;
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
+			Assert.Equal(global::unit.GridMove.GRIDTYPE.NONEINRANGE, sniper.CheckGridData(7, 2));
+			enemy.SetNextGridPosition(new Vector3(7, 0, 2));				// as its move AI reserves its move
+			Assert.Equal(global::unit.GridMove.GRIDTYPE.NONE, sniper.CheckGridData(7, 2));
+		}
+
 		[Fact]
 		public void EnemyTurnMovesItsUnitsToFreeCellsAndShootsThePlayer()
 		{

@@ -59,7 +59,7 @@ namespace Game.Tests
 			Assert.Equal(2, enemies.Length);
 			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
 			Assert.Equal(4, sniper.unitId);
-			Assert.Equal(new[] { 4, 3 }, new[] { sniper.weapons[0].weaponLabel, sniper.weapons[1].weaponLabel });	// the enemy weapons fire toward -x
+			Assert.Equal(new[] { 2, 1 }, new[] { sniper.weapons[0].weaponLabel, sniper.weapons[1].weaponLabel });	// the platoon's weapons, which fire toward -x on this side
 			Assert.Equal(100, sniper.battleData.hp);
 			Assert.NotNull(sniper.status);
 			Assert.Equal(3, GridManager.Instance.gridDataMap[7, 1].obj.unitId);

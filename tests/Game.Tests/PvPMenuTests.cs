@@ -284,6 +284,23 @@ namespace Game.Tests
 			}
 		}
 
+		// The defence's units are on the enemy side: the opponent's unit 2 at (6,3) fires along its row toward -x, at the attacker.
+		[Fact]
+		public void ADefenceUnitFiresAtTheAttackerInLineWithIt()
+		{
+			var server = BootScene(seed: d => Drop(d["pvp"], "log_data"));
+			try
+			{
+				Click(OpenOpponent(), "RankMatch_Set/Btn_Challenge");
+				Assert.True(Engine.RunUntil(() => Battle.InputPhase.IsWaitingUserInput(), 6000));
+				Battle.ObjectBase defence = GridInput.GridManager.Instance.gridDataMap[6, 3].obj;
+				Battle.Weapon rifle = defence.weapons[0];
+				rifle.ConfirmInRangeTargets(Battle.DataAccessor.Instance);
+				Assert.True(rifle.IsInRangeTarget(Battle.DataAccessor.Instance.objectList.GetObject(2)));	// the attacker's unit 2 at (1,3)
+			}
+			finally { server.Stop(); }
+		}
+
 		// An attack has its map mission's turns (PvPMissionParam: 20), counted down on the HUD; one still going when they are used up is lost.
 		[Fact]
 		public void AttackPastItsTurnLimitIsLost()
