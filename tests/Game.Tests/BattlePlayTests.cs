@@ -149,6 +149,25 @@ namespace Game.Tests
 			Assert.Equal(1, data.turnCount);
 		}
 
+		// Wave 2 places unit 3 on (6,3), where the platoon's unit stands: the unit comes back on the nearest free cell.
+		[Fact]
+		public void ANewWavesUnitOnAPlatoonUnitsCellSendsItToTheNearestFreeCell()
+		{
+			DataAccessor data = StartMission1(0);
+			ObjectBase player = data.objectList.GetObject(1);
+			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;
+			GridManager.Instance.gridDataMap[7, 1].obj.ReceiveDamage(1000);
+			sniper.battleData.hp = 1;
+			player.SetNextGridPosition(new Vector3(5, 0, 3));							// as an earlier move left it
+			player.UpdateGridPosition();
+			Assert.True(InputPhase.RequestMove(player.uniqueId, new Vector3(6, 0, 3)));
+			Assert.True(Engine.RunUntil(() => data.WaveNumber == 2 && InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Equal(3, GridManager.Instance.gridDataMap[6, 3].obj.unitId);
+			Assert.Same(player, GridManager.Instance.gridDataMap[5, 3].obj);
+			Assert.Equal(new Vector3(5, 0, 3), player.GetGridPosition());
+		}
+
 		const string ContinueDialog = "2DUI/dlgPanel/Win_ContinueDialog_Set02";
 
 		/// <summary>Mission 1 until the enemies have shot the lone unit down and the continue dialog asks.</summary>
@@ -174,6 +193,22 @@ namespace Game.Tests
 			Assert.Same(player, GridManager.Instance.gridDataMap[1, 4].obj);
 			Assert.Equal(diamonds - g_db.ShopParam.get_limitNumber(9), (int)server.State.Data["user"]["diamond"]);
 			Assert.Null(GameObject.Find(ContinueDialog));
+		}
+
+		// An enemy took the fallen unit's cell: the unit stands up on the nearest free one.
+		[Fact]
+		public void AUnitStandingUpWhereAnEnemyNowStandsTakesTheNearestFreeCell()
+		{
+			LoseMission1();
+			ObjectBase player = DataAccessor.Instance.objectList.GetObject(1);
+			ObjectBase sniper = DataAccessor.Instance.objectList.GetObject(101);
+			sniper.SetNextGridPosition(player.GetGridPosition());
+			sniper.UpdateGridPosition();
+			Engine.Click(GameObject.Find(ContinueDialog + "/Btn_Continue_Yes"));
+			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
+
+			Assert.Same(sniper, GridManager.Instance.gridDataMap[1, 4].obj);
+			Assert.Same(player, GridManager.Instance.gridDataMap[1, 3].obj);
 		}
 
 		// The sniper's skill deals the last blow (the wave's end is flagged); after the continue the user's turn takes input, then
