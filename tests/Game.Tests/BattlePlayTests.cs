@@ -31,11 +31,11 @@ namespace Game.Tests
 			return new UnitDataInfo.UnitClassData { UnitId = unitId, Level = level, HPBonus = hpBonus, SkillLevel = 1 };
 		}
 
-		/// <summary>Mission 1 (result id 7) with unit 1 (level 10, the HP bonus given), up to the user's first input.</summary>
-		static DataAccessor StartMission1(int hpBonus)
+		/// <summary>Mission 1 (result id 7) with one unit (unit 1 unless given, level 10, the HP bonus given), up to the user's first input.</summary>
+		static DataAccessor StartMission1(int hpBonus, int unitId = 1)
 		{
 			Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(1, 10, hpBonus), null, null, null, null, null }, 1);
+			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(unitId, 10, hpBonus), null, null, null, null, null }, 1);
 			InitBattleDataInfo.SetResultId(7);
 			Application.LoadLevel("GameMain");
 			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
@@ -74,11 +74,7 @@ namespace Game.Tests
 		[Fact]
 		public void APlatoonUnitThatIsAlsoAnEnemyFiresTowardTheEnemies()
 		{
-			Device();
-			InitBattleDataInfo.InitializeAsSingleUseDebugUnitData(new[] { Unit(4, 10, 0), null, null, null, null, null }, 1);
-			Application.LoadLevel("GameMain");
-			Assert.True(Engine.RunUntil(() => InputPhase.IsWaitingUserInput(), 6000));
-			DataAccessor data = DataAccessor.Instance;
+			DataAccessor data = StartMission1(0, 4);
 			ObjectBase sniper = GridManager.Instance.gridDataMap[8, 3].obj;	// the enemy unit 4 at layout (7,2)
 			Assert.True(InputPhase.RequestMove(1, new Vector3(1, 0, 3)));		// into its row, 7 cells to its left
 			Assert.True(Engine.RunUntil(() => data.CurrentPhaseID == Infomation.PhaseID.SHOW_ATTACK_RESULT, 6000));
