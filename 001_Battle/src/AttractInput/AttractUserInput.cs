@@ -213,6 +213,8 @@ namespace AttractInput {
                     _UI_camera = uiObj.GetComponent<Camera>();
                     _uiFrontCamera = uiObj.GetComponent<UICamera>();
                     _dlgPanel = GameObject.Find("dlgPanel");
+                } else if(_UI_camera != null && _dlgPanel == null) {
+                    _dlgPanel = GameObject.Find("dlgPanel");
                 }
                 //入力状態監視用オブジェクトを取得する
                 if(_nguiInputState != null) {
@@ -408,7 +410,7 @@ namespace AttractInput {
 
 //World=>Camera
 		public Vector3 WorldtoViwPortPos(Vector3 pos) {
-			Vector3 viewportPos = _UI_camera.ViewportToWorldPoint(pos);
+			Vector3 viewportPos = _UI_camera.WorldToViewportPoint(pos);
 			viewportPos.z = 0;
 			return viewportPos;
 		}
