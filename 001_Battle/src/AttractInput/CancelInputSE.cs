@@ -10,7 +10,9 @@ namespace AttractInput {
 				// SeOff is set so that LateUpdate skips the normal tap sound; only the cancel
 				// sound plays.
 				AttractUserInput.Singleton.SeOff = true;
-				TBaudio.PlayCue(1u, "SE_MENU_005", 1f);
+				if (isDown) {
+					TBaudio.PlayCue(1u, "SE_MENU_005", 1f);
+				}
 			}
 		}
 	}
