@@ -201,6 +201,7 @@ namespace Battle
         private void Initialize(int unitId, GameObject go, int horizontalGridNum, int gridWidth, int gridHeight)
         {
             _root = go;
+            _unitId = unitId;
             objectModelUnitID = horizontalGridNum; 
             _current = _root.transform.GetChild(0).gameObject;
             pivot = PIVOT.CreatePivot(horizontalGridNum, gridWidth, gridHeight);
@@ -309,7 +310,7 @@ namespace Battle
             // 目パチ
             if ( _faceTextures != null && _faceTextures[ 3 ] != null )
             {
-                _blinkController = BlinkController.CreateObject(this.gameObject, ownerObject.unitId, SetTextureId);
+                _blinkController = BlinkController.CreateObject(this.gameObject, ownerObject != null ? ownerObject.unitId : _unitId, SetTextureId);
             }
             // デフォルトのテクスチャを設定
             SetTextureId(0);
@@ -738,5 +739,6 @@ namespace Battle
         PIVOT pivot = PIVOT.Zero;                     //ノードの座標ずらし
         private ObjectBase _ownerObject;                            // オーナーオブジェト
         int objectModelUnitID;                                      //オーナーオブジェクトのテーブルID
+        private int _unitId;                                        // Initializeに渡されたユニットID
     }
 }
