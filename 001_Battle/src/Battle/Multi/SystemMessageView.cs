@@ -75,7 +75,8 @@ namespace Battle.Multi
 		/// </summary>
 		void OnEnable()
 		{
-			m_Instance = this;
+			if( m_Instance == null )
+				m_Instance = this;
 
 			// Re-enabling after Start re-applies the mode, so the view hides again outside MULTI.
 			if( _updateInitialized )
