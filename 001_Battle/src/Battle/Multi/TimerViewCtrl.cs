@@ -71,9 +71,9 @@ namespace Battle.Multi
 			
 			_time -= RealTime.deltaTime;
 
-			// After reaching zero the callback is called on every later frame, since _time stays
-			// at 0 and nothing stops the timer.
+			// After reaching zero the timer stops, so the callback is called once.
 			if( _time <= 0 ){
+				_stop = true;
 				if (_callback != null) {
 					_callback ();
 				}
