@@ -451,9 +451,9 @@ namespace Battle
 						isEndGame = true;
 					});
 
-					// The loop ends only once the dialog has closed and the C button has been
-					// clicked; closing without that click keeps this coroutine waiting.
-					while (!closedDialog || !(isEndGame)) {
+					// The loop ends once the dialog has closed, whether or not the C button was
+					// clicked.
+					while (!closedDialog) {
 						yield return null;
 					}
 				}
