@@ -64,6 +64,7 @@ namespace Battle
 			UnityEngine.Object.Destroy(this);
 			StopCoroutine("Run");
 			_runnning = false;
+			finished = true;
 		}
 
 		public virtual void Cancel(DataAccessor data)
