@@ -270,6 +270,7 @@ namespace Battle {
             this.moveSpeedX= 0.0f;
 
             this.isMove    = false;
+            Destroy(this.nextGround);
             this.nextGround= null;
             this.currentNormalizedMoveDistance = 0.0f;
 
