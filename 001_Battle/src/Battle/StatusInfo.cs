@@ -144,7 +144,8 @@ namespace Battle
 
 		/// <summary>
 		/// This restores saved entries and reapplies their stored Done values to corrections. It
-		/// does not consult or update priorityCounting. If any restored status disallows motion,
+		/// adds the priority of each restored active entry to priorityCounting without checking
+		/// it. If any restored status disallows motion,
 		/// the animation is stopped once after the loop.
 		/// </summary>
 		public void SetupInitialData(INDICATION[] datas)
@@ -175,6 +176,10 @@ namespace Battle
 
 				DATA statusData = GetDataByLabel(indication.Label);
 				isContinuousMotion &= statusData.IsUseMotion;
+				if (indication.IsActive)
+				{
+					this.priorityCounting += statusData.Priority;
+				}
 
 				if (indication.UseIceModel == true)
 				{
@@ -358,6 +363,7 @@ namespace Battle
 				}
 			}
 
+			indexThreshold = new Dictionary<int, int>(indexThreshold);
 			int maxValue = 0;
 			foreach (int index in indexThreshold.Keys)
 			{
@@ -375,6 +381,7 @@ namespace Battle
 						// The picked weight is taken off the roll range for the following draws.
 						maxValue -= indexThreshold[index];
 						resultIndex[selectIndex] = index;
+						indexThreshold.Remove(index);
 						break;
 					}
 					randValue -= indexThreshold[index];
@@ -414,6 +421,7 @@ namespace Battle
 			DATA statusData = GetDataByLabel(unitStatusParamLabel);
 			if (statusData.Index == -1) return false;
 			int dataArrayIndex = statusData.Index;
+			if (statusData.Priority != 0 && (this.priorityCounting & statusData.PriorityBit) >= statusData.Priority) return false;
 
 			// A status is only recorded if at least one of its correction, tolerance or
 			// interference values was accepted by Corrections.SetupValue. A status with none of
@@ -475,7 +483,11 @@ namespace Battle
 				DATA[] priorityDatas = GetDataArrayByPriority(equalOrHigherPriority);
 				for (int i = 0; i < priorityDatas.Length; i++)
 				{
-					ClearUnitStatus(priorityDatas[i].StatusParamLabel);
+					INDICATION heldIndication = GetIndication(priorityDatas[i].StatusParamLabel);
+					if (heldIndication != null)
+					{
+						ClearCorrection(heldIndication);
+					}
 				}
 				this.priorityCounting += statusData.Priority;
 			}
