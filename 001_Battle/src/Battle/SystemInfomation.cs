@@ -57,15 +57,17 @@ namespace Battle
 		{
 			// Clears the static reference so a later CreateInstance makes a fresh instance instead
 			// of returning a disabled one.
-			m_cInstance = null;
+			if( m_cInstance == this ){
+				m_cInstance = null;
+			}
 		}
 
 		void Awake ()
 		{
-			// A second instance destroys the component already registered and does not register
-			// itself, so Instance stays null until one is created again.
-			if (m_cInstance != null) {
-				Destroy( m_cInstance );
+			// A second instance destroys itself and leaves the component already registered in
+			// place.
+			if (m_cInstance != null && m_cInstance != this) {
+				Destroy( this );
 				return;
 			}
 			m_cInstance = this;
