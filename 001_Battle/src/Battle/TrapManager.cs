@@ -71,9 +71,11 @@ namespace Battle
 		/// </summary>
 		void OnDisable()
 		{
-			// Disabling clears the static instance, so Instance is null until another TrapManager
-			// wakes.
-			m_Instance	= null;
+			// Disabling the live instance clears the static instance, so Instance is null until
+			// another TrapManager wakes.
+			if( m_Instance == this ) {
+				m_Instance	= null;
+			} // end if
 		}
 
 		/// <summary>
@@ -193,8 +195,8 @@ namespace Battle
 			m_MineCreate	= false;
 
 			m_ObjDataList.AddRange( MissionDatabase.Instance.GetWaveMineArray( wave ) );
-			// The wave number passed here is not read, because InstallMines takes no parameters.
-			StartCoroutine( "InstallMines", wave );
+			// The wave number is not passed on, because InstallMines takes no parameters.
+			StartCoroutine( "InstallMines" );
 		}
 
 		/// <summary>
