@@ -203,8 +203,9 @@ namespace Battle.Unit
             {
                 yield return null;
             }
-            // On this path unitUniqueIdAsSkillRun is not reset to 0.
+            // On this path unitUniqueIdAsSkillRun is reset to 0 once the skill scene ends.
             this.isRunningSkill = false;
+            accessor.unitUniqueIdAsSkillRun = 0;
         }
 
         private IEnumerator Run(DataAccessor accessor, List<ObjectBase> targetList)
