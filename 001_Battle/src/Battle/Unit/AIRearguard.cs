@@ -14,10 +14,10 @@ namespace Battle.Unit
         {
             MovePosRanking ranking = new MovePosRanking(owner.rankingSize);
             WeaponRangeManage[] ranges = weapon.GetRangeManageArray(owner.atkRangeType);
-            // With no range for this weapon type, result is never invoked, so the caller receives
-            // neither success nor failure.
+            // With no range for this weapon type, the caller receives failure.
             if (ranges == null || ranges.Length <= 0)
             {
+                result(RESULT_POS_AND_COUNT.FAILED);
                 yield break;
             }
 
