@@ -22,16 +22,18 @@ namespace Battle
         /// if another instance exists.
         /// </summary>
         private void OnDisable() {
-            _self = null;
+            if (_self == this) {
+                _self = null;
+            }
         }
 
         /// <summary>
-        /// A second instance destroys itself, yet the assignment below still runs, so the newest
-        /// instance becomes Self.
+        /// A second instance destroys itself and returns, so the first instance stays Self.
         /// </summary>
         private void Awake() {
             if (_self != null) {
                 UnityEngine.Object.Destroy(this);
+                return;
             }
             _self = this;
             initialized = true;
