@@ -55,7 +55,7 @@ namespace Common {
 				int index	= CalculateIndex( x, y );
 				// This guards the struct's default state, where m_GridData is null and this line
 				// would throw.
-				if( index >= m_GridData.Length ) {
+				if( m_GridData == null || index >= m_GridData.Length ) {
 					return -1;
 				}
 
