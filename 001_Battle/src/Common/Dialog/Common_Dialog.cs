@@ -1226,7 +1226,6 @@ namespace Common.Dialog
 		{
 			// Cancelling acts like pressing the left button.
 			OnClickButton(BUTTON_LEFT);
-			base.Cancel();
 		}
 	}
 
