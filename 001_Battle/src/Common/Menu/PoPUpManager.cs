@@ -231,6 +231,8 @@ namespace Common.Menu
 		/// </summary>
 		static int GetPopUpDlgIndex(int baseID)
 		{
+			if(DialogData == null)
+				return -1;
 			for(int i=0; i < DialogData.Count; i++)
 			{
 				DateTime dtSeverTime = UnixTime.NowServerOffetDateTime();
