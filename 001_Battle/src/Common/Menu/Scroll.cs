@@ -139,13 +139,13 @@ namespace Common.Menu
 				CalculateDataPosition(_scrollPosition, true);
 			}
 			/// <summary>
-			/// This clamps x to 0..total width although horizontal scrolling runs in negative x; a
-			/// negative position is raised to 0.
+			/// This clamps x to minus total width..0, as horizontal scrolling runs in negative x; a
+			/// positive position is lowered to 0.
 			/// </summary>
 			private void ResetForHorizontal(Vector3 newPosition)
 			{
-				if(newPosition.x < 0) { newPosition = new Vector3(0.0f, newPosition.y); }
-				if(newPosition.x > _totalWidth) { newPosition = new Vector3(_totalWidth, newPosition.y); }
+				if(newPosition.x > 0) { newPosition = new Vector3(0.0f, newPosition.y); }
+				if(newPosition.x < -_totalWidth) { newPosition = new Vector3(-_totalWidth, newPosition.y); }
 				_scrollPanel.Reset();
 				_scrollPosition = newPosition;
 				CalculateDataPosition(_scrollPosition, true);
