@@ -327,10 +327,9 @@ namespace Common
 		 */
 		public	int	GetValue( int x, int y, bool reverse )
 		{
-			// Reversal mirrors both axes around the origin, unlike GetReverseActiveCellArray,
-			// which mirrors only x.
+			// Reversal mirrors only x around the origin, like GetReverseActiveCellArray.
 			int nX = reverse ? origin.x - x : origin.x + x;
-			int nY = reverse ? origin.y - y : origin.y + y;
+			int nY = origin.y + y;
 
 			return this[ nX, nY ];
 		}
@@ -361,8 +360,8 @@ namespace Common
 		 */
 		public	bool	IsOutGrid(int x, int y)
 		{
-			// Unlike IsActive, x and y here are absolute and are not shifted by the origin.
-			return this[ x, y ] == GridManager.INVAID_VALUE;
+			// Like IsActive, x and y here are relative and are shifted by the origin.
+			return this[ origin.x + x,  origin.y + y ] == GridManager.INVAID_VALUE;
 		}
 
 		/*!
