@@ -165,7 +165,7 @@ namespace Common {
         private void OnDisable() {
             // Clears the singleton on disable as well as on destroy, so Instance returns null
             // while this component is disabled.
-            m_instance = null;
+            if (m_instance == this) { m_instance = null; }
         }
 
         /// <summary>
