@@ -139,7 +139,7 @@ namespace Common
                         {
                             int iLabel = _uiLoadHandle[i]._label;
                             UITool.UIPRAM_BUNDLETYPE iBundleType = (UITool.UIPRAM_BUNDLETYPE)g_db.UIParam.get_bundleType(iLabel);
-                            if(iBundleType == UITool.UIPRAM_BUNDLETYPE.TEXTURE)
+                            if(iBundleType == UITool.UIPRAM_BUNDLETYPE.TEXTURE && !_uiLoadHandle[i]._unload)
                             {
                                 // The texture is copied into the list before the bundle object is
                                 // unloaded; reversing the order would unload it before it is
