@@ -345,9 +345,9 @@ namespace ComposeMgr
             if (this._debugCreate == false)
             {
                 NetworkManager.instance.StartRequest();
-                // Waits one frame only, not until the request completes, before isRequestEnd is
+                // Waits until the request completes before isRequestEnd is
                 // set.
-                if (NetworkManager.instance.IsRunning())
+                while (NetworkManager.instance.IsRunning())
                 {
                     yield return null;
                 }
