@@ -274,6 +274,7 @@ namespace CoopBattle
         private class ReceiveContinueBattleQueueData : CoopBattleCmdDataQueueBase
         {
             private bool m_isContinue;
+            public bool IsContinue { get { return m_isContinue; } }
             public ReceiveContinueBattleQueueData(bool isContinue)
             {
                 m_isContinue = isContinue;
@@ -403,7 +404,7 @@ namespace CoopBattle
             // returns false.
             if (DequeueCoopBattleCmdDataQueueBaseIfPeek(out bd)) // peekガードされている
             {
-                return true;
+                return bd.IsContinue;
             }
             return false;
         }
