@@ -46,7 +46,7 @@ namespace DropHeart {
         public void CopyHeart(Battle.ObjectBase target, int healRatio, CREATE_SIZE size, Vector3 worldPos) {
             int label = g_db.DropHealItemParam.get_uiParamLabel((int)size);
             if (label != 0) {
-                Vector3 pos = UIMgr.BattleUIManager.Instance.WorldtoViwPortPos(worldPos);
+                Vector3 pos = worldPos;
                 GameObject obj = UIMgr.BattleUIManager.Instance.SearchInGameUIInstatiate(label, false);
                 obj.transform.position = pos;
                 DropHeart heart = obj.AddComponent<DropHeart>();
@@ -172,7 +172,7 @@ namespace DropHeart {
                     _targetObject = _targetObjectList[0];
                 } else {
                     foreach (Battle.ObjectBase target in _targetObjectList) {
-                        TBsingletonMonoBehaviour<DropHeartManager>.Instance.CopyHeart(target, _healValue, _size, transform.position);
+                        TBsingletonMonoBehaviour<DropHeartManager>.Instance.CopyHeart(target, _healRatio, _size, transform.position);
                     }
                 }
             }
@@ -196,8 +196,7 @@ namespace DropHeart {
                     }
                     yield return null;
                 }
-                // Copies start with a heal value already set; otherwise the value comes from the
-                // target's HP ratio, worked out on arrival.
+                // The heal value comes from the target's HP ratio, worked out on arrival.
                 if (_healValue == 0) {
                     _healValue = _targetObject.battleData.CalculateHpRatio(_healRatio);
                 }
