@@ -262,6 +262,8 @@ namespace Friend
 
 		public bool	IsStopAnimation(TweenPosition tweenData)
 		{
+			if(tweenData.enabled)
+				return false;
 			for(int i = 0; i < _tweenList.Count; ++i)
 			{
 				if(tweenData.enabled )
