@@ -278,6 +278,7 @@ namespace Gacha
 		{
 			this.client = this.CreateWWWClient (mono);
 			this.method = new NetworkManager.Method(this.ResponceMethod);
+			this.failed = new NetworkManager.FailedMethod(this.FailedMethod);
 			this._callback = cb;
 		}
 		
