@@ -35,8 +35,8 @@ namespace GameCameraMgr
         private bool isActiveCameraMove = false;
         /// <summary>
         /// These two counters stop a second death zoom in or zoom out from interrupting one already
-        /// running. DeadZoomInCamera sets skillZoomCancelCounter back to 0, but nothing shown
-        /// resets skillZoomCalledCounter, so only the first zoom in ever moves the camera.
+        /// running. DeadZoomInCamera sets skillZoomCancelCounter back to 0, and DeadZoomOutCamera
+        /// sets skillZoomCalledCounter back to 0.
         /// </summary>
         private int skillZoomCalledCounter = 0;
         private int skillZoomCancelCounter = 0;
@@ -560,11 +560,14 @@ namespace GameCameraMgr
             if ( ++skillZoomCancelCounter > 1 )
                 return;
 
+            skillZoomCalledCounter = 0;
+
             // Uses the same return duration as the skill zoom reset.
             float duration = g_db.BattleAdjustmentParam.get_floatValue ( 15 );
             if ( duration <= 0f )
             {
                 transform.localPosition = cameraPosition;
+                ResetFieldOfView ();
             }
             else
             {
