@@ -196,7 +196,7 @@ namespace Game.Tests
 				Assert.Equal(new[] { "Guild_1" }, grid.Cast<Transform>().Select(t => t.name).ToArray());
 				Assert.Equal("Iron Wolves", Label(Seek + "Search/Grid/Guild_1/Label_RegimentName"));
 				Assert.Equal("Aoi", Label(Seek + "Search/Grid/Guild_1/Label_PlayerName"));
-				Assert.Equal(g_db.UIMessageTable.get_message(374), Label(Seek + "Search/Grid/Guild_1/Label_Method"));
+				Assert.Equal(g_db.UIMessageTable.get_message(371), Label(Seek + "Search/Grid/Guild_1/Label_Method"));
 
 				Click(Seek + "Search/Grid/Guild_1/Btn_Detail");
 				Assert.Equal("Iron Wolves", Label(Dialog + "Label_DialogHeader"));

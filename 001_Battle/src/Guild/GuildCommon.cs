@@ -110,7 +110,7 @@ namespace Guild
             GameObject met = AttractUserInput.Singleton.SearchObject(go, "Label_Method");
             if(met)
             {
-                UIToolCommon.SetLabelText(met.transform, GuildJoinPermissionText(info.permission_system));
+                UIToolCommon.SetLabelText(met.transform, GuildPolicyText(info.policy));
             }
 
             GameObject gtime = AttractUserInput.Singleton.SearchObject(go, "Label_LastPlayTime");
