@@ -477,7 +477,9 @@ namespace LayoutEffect
 		public void UpdateEvent()
 		{
 			foreach (var events in _animationEvents) {
-				events.Update ();
+				if (events != null) {
+					events.Update ();
+				}
 			}
 		}
 
