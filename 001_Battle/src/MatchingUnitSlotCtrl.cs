@@ -35,7 +35,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 			Vector3 localScale = gameObject.transform.localScale;
 			Transform transform = base.transform.Find(array[i]);
 			gameObject.transform.parent = transform;
-			transform.transform.localScale = localScale;
+			gameObject.transform.localScale = localScale;
 			AttractInput.AttractUserInput.Singleton.SettingRodinFont(gameObject);
 			this._unitSlotSet[i].CreateMemberSet(gameObject);
 			GameObject go = AttractInput.AttractUserInput.Singleton.SearchObject(gameObject, "UnitIcon_Chr_BB");
