@@ -531,7 +531,7 @@ namespace MyPage
 
 			GameObject[] arrayResult = result.ToArray<GameObject>();
 
-			return arrayResult[0];
+			return arrayResult.Length > 0 ? arrayResult[0] : null;
 		}
 
 		/// <summary>
@@ -547,7 +547,7 @@ namespace MyPage
 
 			GameObject[] arrayResult = result.ToArray<GameObject>();
 
-			return arrayResult[0];
+			return arrayResult.Length > 0 ? arrayResult[0] : null;
 
 		}
 
