@@ -74,7 +74,7 @@ public class MyPageMotionControl : MonoBehaviour
 			// weapon stays visible; hiding it during GunCare01c prevents that.
 			if( anim.GetCurrentAnimatorStateInfo(0).nameHash == Animator.StringToHash("Base Layer.GunCare01c") )
 			{
-				if (true == handRMyweapon.activeSelf)
+				if (null != handRMyweapon && true == handRMyweapon.activeSelf)
 				{
 					handRMyweapon.SetActive( false );
 				}
@@ -178,11 +178,11 @@ public class MyPageMotionControl : MonoBehaviour
 		anim.CrossFade(state, 0.1f);
 
 		// The right-hand weapon is shown only during gun care.
-		if (true == handRMyweapon.activeSelf)
+		if (null != handRMyweapon && true == handRMyweapon.activeSelf)
 		{
 			if (motion != MOT_STATE.MT_GUNCARE) { handRMyweapon.SetActive( false );}
 		}
-		else if (motion == MOT_STATE.MT_GUNCARE) { handRMyweapon.SetActive( true );}
+		else if (null != handRMyweapon && motion == MOT_STATE.MT_GUNCARE) { handRMyweapon.SetActive( true );}
 
 		if ( null != blink )
 		{
