@@ -377,8 +377,8 @@ public class MyPage_net : MonoBehaviour {
 	/// </summary>
 	public void RequestLogin()
 	{
-		// Set to false before the request is sent. It becomes true only in the failure callback;
-		// the success callback leaves it false.
+		// Set to false before the request is sent. It becomes true in the success or failure
+		// callback.
 		IsLoginFinish	= false;
 		
 		NetworkManager.instance.RegisterClient( new NHandleLogin(this, CallBack_CallSuccess, CallBack_CallFailed) );
@@ -389,8 +389,8 @@ public class MyPage_net : MonoBehaviour {
 	/// </summary>
 	public void CallBack_CallSuccess( REM_DATA_login login, REM_DATA_support_point support_point, REM_DATA_limited_login_bonus limited_login_bonus)
 	{
-		// Success leaves this false, so IsLoginFinish alone does not report a completed login.
-		IsLoginFinish		= false;
+		// Success sets this true, so IsLoginFinish reports a completed login.
+		IsLoginFinish		= true;
 		
 		data = login;
 		SupportPoint = support_point;
@@ -424,8 +424,8 @@ public class MyPage_net : MonoBehaviour {
 	/// </summary>
 	public void CallBack_CallInfoSuccess( int friend_count, int present_count, int receivable_quest_count, List<REM_STRUCT_rotating_banner> rotating_banner )
 	{
-		// Like login, success leaves this false; only failure sets it true.
-		IsInfoFinish	= false;
+		// Like login, success and failure both set this true.
+		IsInfoFinish	= true;
 		
 		UserInfo._FriendRequestNum = friend_count;
 		UserInfo._presentCount     = present_count;
