@@ -91,8 +91,10 @@ namespace PvP.MapEdit
 
 		public GameObject SearchMapEditUIInstantiate(string objName, GameObject parent = null)
 		{
-			// The found object itself is reparented and activated; no copy is made.
-			GameObject ret = SearchObject(mapEditCached, objName);
+			// A copy of the found object is reparented and activated; the template stays untouched.
+			GameObject template = SearchObject(mapEditCached, objName);
+			GameObject ret = (GameObject)Instantiate(template);
+			ret.name = template.name;
 			if (parent != null)
 			{
 				ret.transform.parent = parent.transform;
