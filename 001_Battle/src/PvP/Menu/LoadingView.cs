@@ -50,7 +50,13 @@ namespace PvP.Menu {
 		public static void RemoveObject() {
 			var temp1 = GameObject.Find( mViewName );
 			if ( temp1 != default(Object) ) {
-				Object.Destroy( temp1 );
+				var view = temp1.GetComponent<LoadingView>();
+				if ( view != null && view.mTool != null ) {
+					view.Remove();
+				}
+				else {
+					Object.Destroy( temp1 );
+				}
 			}
 		}
 
