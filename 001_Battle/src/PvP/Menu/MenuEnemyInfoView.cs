@@ -504,6 +504,9 @@ namespace PvP.Menu
 					errorCallback(controlCode);
 					yield break;
 				}
+				yield return StartCoroutine(RequestReMatching((result_action) => {
+					isSuccess = result_action;
+				}, errorCallback));
 			}
 
 			SetActive(true);
