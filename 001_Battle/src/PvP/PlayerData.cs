@@ -93,7 +93,7 @@ namespace PvP
 				// A negative or short elapsed time gives 0 or less, and the stored count is
 				// returned unchanged.
 				if (0 < TicketSubed)
-					TicketNow = num + TicketSubed;
+					TicketNow = Math.Min(num + TicketSubed, max);
 				else
 					TicketNow = num;
 

@@ -253,7 +253,7 @@ namespace PvP.Menu
 		public int GetLastAttackCount()
 		{
 			PlayerData player = DataManager.GetObject().PlayerData;
-			return player == null ? 0 : Math.Min(player.CurrentAttackNum, player.AttackMax);
+			return player == null ? 0 : player.CurrentAttackNum;
 		}
 
 		public void CalculateAttackCount(ref int attackCount, ref int remainingSeconds)
