@@ -511,7 +511,7 @@ public class REM_DATA_precreateroom_data
 		token = (long)json_data["token"];
 
 		LitJson.JsonData js = json_data["matchingPUID"];
-		matchingPUID = System.Convert.ToUInt64((int)js);
+		matchingPUID = js.IsLong ? System.Convert.ToUInt64((long)js) : System.Convert.ToUInt64((int)js);
 		ip = (string)json_data["matchingIp"];
 
 		// Ports keep the server's order.
@@ -540,7 +540,7 @@ public class REM_DATA_preenterroom_data
 	{
 		resultCode = (int)json_data["resultCode"];
 		token = (long)json_data["token"];
-		matchingPUID = System.Convert.ToUInt64((int)json_data["matchingPUID"]);
+		matchingPUID = json_data["matchingPUID"].IsLong ? System.Convert.ToUInt64((long)json_data["matchingPUID"]) : System.Convert.ToUInt64((int)json_data["matchingPUID"]);
 		ip = (string)json_data["matchingIp"];
 
 		// Ports keep the server's order.
