@@ -212,6 +212,7 @@ public class REM_RENLANO_Base
 			// 例外処理できるわけないので例外エラーコードをプロジェクト内で持っておく
 			error_code = EXCEPTION_ERROR_CODE;
 			control_code = EXCEPTION_CONTROL_CODE;
+			app_result = 0;
 			header = g_db.UIMessageTable.get_header(547);
 			message = g_db.UIMessageTable.get_message(547);
 		}
