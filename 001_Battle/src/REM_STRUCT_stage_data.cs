@@ -52,7 +52,7 @@ public class REM_STRUCT_stage_data {
 
 		// event_data is built only when the value is a JSON object; a null or non-object value
 		// leaves the field null.
-		if (stData ["event_data"].IsObject == true) {
+		if (stData ["event_data"] != null && stData ["event_data"].IsObject == true) {
 			event_data = new REM_STRUCT_stage_event_data (stData ["event_data"]);
 		}
 
@@ -66,7 +66,7 @@ public class REM_STRUCT_stage_data {
 		}
 
 		// banner_data stays null unless the value is a JSON object.
-		if (stData ["banner_data"].IsObject == true) {
+		if (stData ["banner_data"] != null && stData ["banner_data"].IsObject == true) {
 			banner_data = new REM_STRUCT_banner_data (stData ["banner_data"]);
 		}
 	}
