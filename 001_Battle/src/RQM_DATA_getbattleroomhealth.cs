@@ -11,7 +11,7 @@ public class RQM_DATA_getbattleroomhealth {
 
 	public void setBattleRoomId(ulong arg_id)
 	{
-		iBattleRoomId = (int)arg_id;
+		iBattleRoomId = (long)arg_id;
 	}
 
 	/// <summary>
