@@ -180,7 +180,11 @@ public static class TBeffect
 
         public void Remove(Handle handle)
         {
-            _handles.Remove(handle);
+            int index = _handles.FindIndex(h => (object)h._obj == (object)handle._obj && h._effectId == handle._effectId);
+            if (0 <= index)
+            {
+                _handles.RemoveAt(index);
+            }
         }
 
         public void Clear()
