@@ -214,10 +214,15 @@ namespace UIGameBundle
 			}
 			m_ProcessQueIconNo = num;
 			BundleQue bundleQue = m_list_qItem[m_ProcessQueIconNo];
-			AddBundleLoad(bundleQue.ID);
-			// If AddBundleLoad returns early because the number is out of range or the type is
-			// unsupported, there is no entry under this id and this lookup throws.
-			m_processIEnumerator = m_ditResourceData[bundleQue.ID].Wait();
+			TBassetBundleHandle handle = AddBundleLoad(bundleQue.ID);
+			// If AddBundleLoad returns null because the number is out of range or the type is
+			// unsupported, the item is dropped from the queue.
+			if (handle == null)
+			{
+				m_list_qItem.Remove(bundleQue);
+				return;
+			}
+			m_processIEnumerator = handle.Wait();
 		}
 
 		/// <summary>
@@ -297,8 +302,8 @@ namespace UIGameBundle
 					m_ditResourceData.Add(no, tBassetBundleHandle);
 				}
 			}
-			// Throws if no handle was created, for example when the bundle type is 6 or unknown.
-			return m_ditResourceData[no];
+			// Returns null if no handle was created, for example when the bundle type is 6 or unknown.
+			return GetTBHundle(no);
 		}
 
 		public TBassetBundleHandle GetTBHundle(int no)
@@ -474,9 +479,8 @@ namespace UIGameBundle
 			m_ditResourceData.Keys.CopyTo(array, 0);
 			for (int i = 0; i < array.Length; i++)
 			{
-				// GetRef is evaluated again on every pass while Release lowers it, so this loop
-				// may stop before the count reaches zero.
-				for (int j = 0; j < m_ditResourceData[array[i]].GetHandle().GetRef(); j++)
+				int refCount = m_ditResourceData[array[i]].GetHandle().GetRef();
+				for (int j = 0; j < refCount; j++)
 				{
 					m_ditResourceData[array[i]].GetHandle().Release();
 				}
@@ -500,7 +504,8 @@ namespace UIGameBundle
 				string bundleName = g_db.UIParam.get_bundleName(array[i]);
 				if (m_ditResourceData.ContainsKey(array[i]))
 				{
-					for (int j = 0; j < m_ditResourceData[array[i]].GetHandle().GetRef(); j++)
+					int refCount = m_ditResourceData[array[i]].GetHandle().GetRef();
+					for (int j = 0; j < refCount; j++)
 					{
 						m_ditResourceData[array[i]].GetHandle().Release();
 					}
@@ -535,7 +540,8 @@ namespace UIGameBundle
 				string bundleName = g_db.UIParam.get_bundleName(array[i]);
 				if (m_ditResourceData.ContainsKey(array[i]))
 				{
-					for (int j = 0; j < m_ditResourceData[array[i]].GetHandle().GetRef(); j++)
+					int refCount = m_ditResourceData[array[i]].GetHandle().GetRef();
+					for (int j = 0; j < refCount; j++)
 					{
 						m_ditResourceData[array[i]].GetHandle().Release();
 					}
