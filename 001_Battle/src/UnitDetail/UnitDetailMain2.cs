@@ -186,8 +186,8 @@ namespace UnitDetail
 				_assetLoader.OnUpdate ();
 				yield return null;
 			}
-			// The callback must be registered before the model finishes loading, because
-			// SetupModelLoad hands _modelClickColliderCB to the collider at that moment and never
+			// The callback must be registered before Start leaves INIT, because SetupModelLoad
+			// waits for that, then hands _modelClickColliderCB to the collider and never
 			// re-reads it.
 			if ( _modelClickColliderCB == null) {
 				RegisterModelClickCallback(OnClickUnitModel);
@@ -824,6 +824,9 @@ namespace UnitDetail
 				model.SetAmbientRatio( _isOpenDirectory? 1.0f : 0.25f );
 				Battle.ColliderHandle handle = model.modelObj.SetupHitColliderHandle();
 				if (handle != null) {
+					while (_step == DETAIL_STATE.INIT) {
+						yield return null;
+					}
 					handle.Initialize(Battle.ColliderHandle.Type.HIT ,_modelClickColliderCB ,null,null);
 					handle.SetParentGameObject( model.gameObject );
 					while(true){
