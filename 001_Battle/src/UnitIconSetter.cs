@@ -619,6 +619,7 @@ public class UnitIconSetter : brivovio.TBmonoBehaviour  {
       Transform iconT  = _level.Find(_levelIndexName[i]);
       if(index > -1 && !isLimit)
       {
+        iconT.GetComponent<UISprite>().enabled = true;
         iconT.GetComponent<UISprite>().spriteName =  string.Format("Num_UnitInfo_001_{0:00}",indexs[index]);
         index--;
       }
