@@ -319,7 +319,7 @@ public class UnitOverError : MonoBehaviour
 
 	void Update ()
 	{
-		if(dlg_active == 1)
+		if(dlg_active == 1 && dlg_go != null)
 		{
 			//3秒で操作可能にする
 			end -= Time.deltaTime;
