@@ -585,7 +585,7 @@ namespace brivovio
 				CriSoundObject groupSoundObject = _groupSoundObject[groupIndex];
 
 				//ボリュームの変更
-				groupSoundObject._criAtomSource.volume = 1.0f;
+				groupSoundObject._criAtomSource.volume = volume_;
 
 				//再生
 				handle._playback = groupSoundObject._criAtomSource.Play(cueName);
