@@ -537,11 +537,11 @@ namespace composeScene.UnitIcon
 			DATA smallData = (sortOrder == true ? lhs : rhs);
 			DATA bigData = (sortOrder == true ? rhs : lhs);
 			// Entries with no selector type come before all others, in either direction.
-			if (smallData.IconSelectorType == IconSelectorType.NONE)
+			if (smallData.IconSelectorType == IconSelectorType.NONE && bigData.IconSelectorType != IconSelectorType.NONE)
 			{
 				return (sortOrder == true ? -1 : 1);
 			}
-			if (bigData.IconSelectorType == IconSelectorType.NONE)
+			if (bigData.IconSelectorType == IconSelectorType.NONE && smallData.IconSelectorType != IconSelectorType.NONE)
 			{
 				return (sortOrder == true ? 1 : -1);
 			}
@@ -816,6 +816,7 @@ namespace composeScene.UnitIcon
 			newData.ShowDatailType = data.ShowDatailType;
 			newData.IconStatus = data.IconStatus;
 			newData.nowAdollValue = data.nowAdollValue;
+			newData.maxAdollCap = data.maxAdollCap;
 			newData.isIconSelect = data.isIconSelect;
 			return newData;
 		}
