@@ -116,10 +116,10 @@ public class MilliSecTimer
     public long GetTick()
     {
         m_StopWatch.Stop();
-        m_Elapse += m_StopWatch.ElapsedMilliseconds ;
+        m_Elapse += m_StopWatch.Elapsed.Ticks ;
         m_StopWatch.Reset();
         m_StopWatch.Start();
-        return m_Elapse;
+        return m_Elapse / TimeSpan.TicksPerMillisecond;
     }
 }
 
