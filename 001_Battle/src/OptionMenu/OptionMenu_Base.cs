@@ -305,10 +305,12 @@ namespace OptionMenu
 
         public bool IsStopAnimation(TweenPosition tween)
         {
+            if (tween.enabled == true)
+            {
+                return false;
+            }
             for (int i = 0; i < _tweenList.Count; i++)
             {
-                // Checks the passed tween on each pass, so the result does not depend on
-                // _tweenList contents beyond it being non-empty; an empty list returns true.
                 if (tween.enabled == true)
                 {
                     return false;
