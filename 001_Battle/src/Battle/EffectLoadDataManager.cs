@@ -35,7 +35,10 @@ namespace Battle
 		/// </summary>
 		private void OnDisable()
 		{
-			instance = null;
+			if (instance == this)
+			{
+				instance = null;
+			}
 		}
 
 		private void Awake()
@@ -43,6 +46,7 @@ namespace Battle
 			if (instance != null)
 			{
 				UnityEngine.Object.Destroy(this);
+				return;
 			}
 			instance = this;
 		}
