@@ -81,6 +81,7 @@ namespace Game.Tests
 				Engine.RunFrames(60);
 				SortDialog("Btn_Sort07");
 				Assert.Equal("Icon_4 Icon_1 Icon_2 Icon_3", Grid());
+				Assert.False(Engine.FindPath("2DUI/dlgPanel/Win_UnitSortDialog_001/Btn_Sort01").GetComponent<UIToggle>().value);	// the last key's toggle is off
 				SortDialog("Btn_AscAndDesc");
 				Assert.Equal("Icon_3 Icon_2 Icon_1 Icon_4", Grid());
 				SortDialog("Btn_Arms_002");

@@ -148,8 +148,10 @@ namespace composeScene {
             // Choosing a different key resets the order to that key's default; clicking the
             // current key keeps it.
             if (sortIndex != TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ) {
+                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ = sortIndex;
                 bool ascending = SORT_INFO.DEFAULT_ORDERS[sortIndex];
                 SetupSortOrder(ascending);
+                CheckSortBtn();
             }
         }
         /// <summary>
