@@ -109,17 +109,17 @@ namespace BattleLoad
 			DBaccessor.UNITPARAM unitParam = g_db.UnitParam [unitNo];
 			//=============================================================
 			_LoadCategoryHandle pHnd =
-				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_unitModelAssetBundleLabel(unitParam.ࠂ), loadCategory);
+				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_unitModelAssetBundleLabel(unitParam.unitModelRelatedLabel), loadCategory);
 			pList.Add(pHnd);
 			//=============================================================
 			for (int cnt = 0; cnt < 4; cnt++) {
 				_LoadCategoryHandle pHndForTex =
-					SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_texFaceAssetBundleLabel(unitParam.ࠂ, cnt), loadCategory);
+					SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_texFaceAssetBundleLabel(unitParam.unitModelRelatedLabel, cnt), loadCategory);
 				pList.Add(pHndForTex);
 			}
 			//=============================================================
 			_LoadCategoryHandle pHndShadow =
-				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_shadowAssetBundleLabel(unitParam.ࠂ), loadCategory);
+				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitModelRelatedParam.get_shadowAssetBundleLabel(unitParam.unitModelRelatedLabel), loadCategory);
 			pList.Add(pHndShadow);
 			//=============================================================
 			for (int cnt = 0; cnt < 4; cnt++) {
@@ -130,7 +130,7 @@ namespace BattleLoad
 			}
 			//=============================================================
 			_LoadCategoryHandle HndAc =
-				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitCategory.get_unitAnimationControllerLabel(unitParam.ࢋ), loadCategory);
+				SetLoadResourceByUnitAssetBundleLabel(g_db.UnitCategory.get_unitAnimationControllerLabel(unitParam.unitCategoryLabel), loadCategory);
 			pList.Add(HndAc);
 			//=============================================================
 			return pList;

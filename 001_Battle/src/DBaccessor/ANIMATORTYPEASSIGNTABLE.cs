@@ -6,15 +6,15 @@ namespace DBaccessor
 	public class ANIMATORTYPEASSIGNTABLE
 	{
 		public int sbc;
-		public int ࡽ;
-		public int ࡆ;
+		public int unitCategoryLabel;
+		public int firstWeponAnimatorType;
 
 		public void AttachData(Stream fs, AccessorBase accessor)
 		{
 			BinaryReader r = new BinaryReader(fs);
 			sbc = r.ReadInt32();
-			ࡽ = r.ReadInt32();
-			ࡆ = r.ReadInt32();
+			unitCategoryLabel = r.ReadInt32();
+			firstWeponAnimatorType = r.ReadInt32();
 		}
 	}
 }

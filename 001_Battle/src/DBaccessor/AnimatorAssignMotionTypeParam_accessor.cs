@@ -37,7 +37,7 @@ namespace DBaccessor
       return 0;
     }
     // indexer
-    [System.Runtime.CompilerServices.IndexerName("sba")]
+    [System.Runtime.CompilerServices.IndexerName("Item")]
     public ANIMATORASSIGNMOTIONTYPEPARAM this[int recordno]
     {
       get
@@ -56,10 +56,10 @@ namespace DBaccessor
       }
     }
     // animatorType field
-    public int get_animatorType(int recordno) {return ((ANIMATORASSIGNMOTIONTYPEPARAM)_table[recordno]).ࠁ;}
+    public int get_animatorType(int recordno) {return ((ANIMATORASSIGNMOTIONTYPEPARAM)_table[recordno]).animatorType;}
     // motionCategory field
     public int get_motionCategory(int recordno) {return ((ANIMATORASSIGNMOTIONTYPEPARAM)_table[recordno]).saz;}
     // call_state field
-    public int get_call_state(int recordno, int a) {return ((ANIMATORASSIGNMOTIONTYPEPARAM)_table[recordno]).ࡷ[a];}
+    public int get_call_state(int recordno, int a) {return ((ANIMATORASSIGNMOTIONTYPEPARAM)_table[recordno]).call_state[a];}
   }
 }

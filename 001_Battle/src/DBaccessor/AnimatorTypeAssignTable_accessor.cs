@@ -35,7 +35,7 @@ namespace DBaccessor
       return 0;
     }
     // indexer
-    [System.Runtime.CompilerServices.IndexerName("sbd")]
+    [System.Runtime.CompilerServices.IndexerName("Item")]
     public ANIMATORTYPEASSIGNTABLE this[int recordno]
     {
       get
@@ -53,9 +53,9 @@ namespace DBaccessor
       }
     }
     // unitCategoryLabel field
-    public int get_unitCategoryLabel(int recordno) {return ((ANIMATORTYPEASSIGNTABLE)_table[recordno]).ࡽ;}
+    public int get_unitCategoryLabel(int recordno) {return ((ANIMATORTYPEASSIGNTABLE)_table[recordno]).unitCategoryLabel;}
     // firstWeponAnimatorType field
-    public int get_firstWeponAnimatorType(int recordno) {return ((ANIMATORTYPEASSIGNTABLE)_table[recordno]).ࡆ;}
+    public int get_firstWeponAnimatorType(int recordno) {return ((ANIMATORTYPEASSIGNTABLE)_table[recordno]).firstWeponAnimatorType;}
     // animatorType field
     public int get_animatorType(int recordno) {return ((ANIMATORTYPEASSIGNTABLE)_table[recordno]).sbc;}
   }

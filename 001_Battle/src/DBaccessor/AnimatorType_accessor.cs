@@ -34,7 +34,7 @@ namespace DBaccessor
       return 0;
     }
     // indexer
-    [System.Runtime.CompilerServices.IndexerName("ࡍ")]
+    [System.Runtime.CompilerServices.IndexerName("Item")]
     public ANIMATORTYPE this[int recordno]
     {
       get

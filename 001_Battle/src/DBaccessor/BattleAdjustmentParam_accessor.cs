@@ -34,7 +34,7 @@ namespace DBaccessor
       return 0;
     }
     // indexer
-    [System.Runtime.CompilerServices.IndexerName("ࡸ")]
+    [System.Runtime.CompilerServices.IndexerName("Item")]
     public BATTLEADJUSTMENTPARAM this[int recordno]
     {
       get
@@ -52,10 +52,10 @@ namespace DBaccessor
       }
     }
     // floatValue field
-    public float get_floatValue(int recordno) {return ((BATTLEADJUSTMENTPARAM)_table[recordno]).ࢁ;}
+    public float get_floatValue(int recordno) {return ((BATTLEADJUSTMENTPARAM)_table[recordno]).floatValue;}
     // intValue field
     public int get_intValue(int recordno) {return ((BATTLEADJUSTMENTPARAM)_table[recordno]).sbh;}
     // intArrayValue field
-    public int get_intArrayValue(int recordno, int a) {return ((BATTLEADJUSTMENTPARAM)_table[recordno]).ࣀ[a];}
+    public int get_intArrayValue(int recordno, int a) {return ((BATTLEADJUSTMENTPARAM)_table[recordno]).intArrayValue[a];}
   }
 }

@@ -51,7 +51,7 @@ namespace DBaccessor
 			}
 		}
 
-		[System.Runtime.CompilerServices.IndexerName("sij")]
+		[System.Runtime.CompilerServices.IndexerName("Item")]
 		public OUTGAMETUTORIALPARAM this[int recordno]
 		{
 			get

@@ -51,7 +51,7 @@ namespace DBaccessor
 		/// <summary>
 		/// 構造体を返します。
 		/// </summary>
-		[IndexerName("qls")]
+		[IndexerName("Item")]
 		public DBaccessor.PVPEVENTPARAM this[int recordno]
 		{
 			get

@@ -37,21 +37,21 @@ public class ScenaripParam_accessor : AccessorBase
 		get { try{ return (SCENARIPPARAM)_table[ recordno ]; }catch(Exception ex){ Console.WriteLine(ex); return new SCENARIPPARAM();} }
 	}
 
-	public int get_value( int 点 )
+	public int get_value( int recordno )
 	{
 		// Unlike the indexer, this throws on an out-of-range record number.
-		return ((SCENARIPPARAM)_table[ 点 ]).sjk;
+		return ((SCENARIPPARAM)_table[ recordno ]).value;
 	}
 
-	public string get_stringVal( int 点 )
+	public string get_stringVal( int recordno )
 	{
-		SCENARIPPARAM rec = (SCENARIPPARAM)_table[ 点 ];
-		return GetStringUTF16( rec.sjl );
+		SCENARIPPARAM rec = (SCENARIPPARAM)_table[ recordno ];
+		return GetStringUTF16( rec.stringVal );
 	}
 
-	public int get_paramLbl( int 点 )
+	public int get_paramLbl( int recordno )
 	{
-		return ((SCENARIPPARAM)_table[ 点 ]).ࡥ;
+		return ((SCENARIPPARAM)_table[ recordno ]).paramLbl;
 	}
 }
 }

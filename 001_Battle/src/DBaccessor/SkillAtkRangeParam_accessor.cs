@@ -56,7 +56,7 @@ namespace DBaccessor
 			@return NG: NULL
 			@return OK: target record
 		*/
-		[System.Runtime.CompilerServices.IndexerName("sjt")]
+		[System.Runtime.CompilerServices.IndexerName("Item")]
 		public SKILLATKRANGEPARAM this[Int32 recordno]
 		{
 			get

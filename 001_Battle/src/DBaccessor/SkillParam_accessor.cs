@@ -62,7 +62,7 @@ namespace DBaccessor
             return 0;
         }
 
-        [IndexerName("ࢠ")]
+        [IndexerName("Item")]
         public SKILLPARAM this[int recordno]
         {
             get
@@ -87,25 +87,25 @@ namespace DBaccessor
             // Unlike the indexer, these getters let a bad record number, or an index past the
             // array, throw.
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return GetStringUTF16(record.ࠁ);
+            return GetStringUTF16(record.skillName);
         }
 
         public string get_exampleText(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return GetStringUTF16(record.ࢮ);
+            return GetStringUTF16(record.exampleText);
         }
 
         public int get_skillCategory(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࣅ;
+            return record.skillCategory;
         }
 
         public int get_LevelMax(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skj;
+            return record.levelMax;
         }
 
         public int get_turnCount(int recordno, int index)
@@ -113,91 +113,91 @@ namespace DBaccessor
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
             // The index selects an element within the record's array and is not range-checked
             // here.
-            return record.ࢷ[index];
+            return record.turnCount[index];
         }
 
         public int get_initialTurnCount(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skk;
+            return record.initialTurnCount;
         }
 
         public int get_attack(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skl;
+            return record.attack;
         }
 
         public int get_skillAtkRange(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࡀ;
+            return record.skillAtkRange;
         }
 
         public int get_randomChoiseCount(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࡶ;
+            return record.randomChoiseCount;
         }
 
         public int get_targetCount(int recordno)
         {
             SKILLPARAM record= (SKILLPARAM)_table[recordno];
-            return record.ࡎ;
+            return record.targetCount;
         }
 
         public int get_unitStatusLabels(int recordno, int index)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࠑ[index];
+            return record.unitStatusLabels[index];
         }
 
         public int get_unitStatusValue(int recordno, int index)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࡿ[index];
+            return record.unitStatusValue[index];
         }
 
         public int get_unitStatusThreshold(int recordno, int index)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skm[index];
+            return record.unitStatusThreshold[index];
         }
 
         public int get_objectParamLabels(int recordno, int index)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skn[index];
+            return record.objectParamLabels[index];
         }
 
         public int get_objectParamValue(int recordno, int index)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.sko[index];
+            return record.objectParamValue[index];
         }
 
         public int get_showTextLabel(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skp;
+            return record.showTextLabel;
         }
 
         public int get_summonUnitId(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࠎ;
+            return record.summonUnitId;
         }
 
         public int get_summonUnitLifeValue(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.skq;
+            return record.summonUnitLifeValue;
         }
 
         public float get_summonUnitAmbientRatio(int recordno)
         {
             SKILLPARAM record = (SKILLPARAM)_table[recordno];
-            return record.ࡵ;
+            return record.summonUnitAmbientRatio;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace DBaccessor
             return 0;
         }
 
-        [IndexerName("skr")]
+        [IndexerName("Item")]
         public SKILLTYPE this[int recordno]
         {
             get
@@ -79,13 +79,13 @@ namespace DBaccessor
         public int get_isCure(int recordno)
         {
             SKILLTYPE record = (SKILLTYPE)_table[recordno];
-            return record.ࢁ;
+            return record.isCure;
         }
 
         public int get_limitCount(int recordno)
         {
             SKILLTYPE record = (SKILLTYPE)_table[recordno];
-            return record.ࡥ;
+            return record.limitCount;
         }
     }
 }

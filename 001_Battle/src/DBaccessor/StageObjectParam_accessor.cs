@@ -105,67 +105,67 @@ namespace DBaccessor
 		/// must match the size passed to _attach_header in attach.
 		/// </summary>
 		public const int RECORD_SIZE = 24;
-		private int sld_layoutName; // レイアウト名
-		private int sle_unitParamLabel; // ユニット機体パラメータID
-		private int slf_canBrokenFlag; // 破壊可能か
-		private int slg_canPenetrationFlag; // 突破可能か
-		private int slh_canEntryFlag; // 進入可能か
-		private int sli_healBoxType;
+		private int layoutName; // レイアウト名
+		private int unitParamLabel; // ユニット機体パラメータID
+		private int canBrokenFlag; // 破壊可能か
+		private int canPenetrationFlag; // 突破可能か
+		private int canEntryFlag; // 進入可能か
+		private int healBoxType;
 
 		/// <summary>
 		/// Holds an integer handle for the layout name, not the text itself; get_layoutName passes
 		/// it to GetStringUTF16 to get the string.
 		/// </summary>
-		public int sld {
+		public int LayoutName {
 			get {
-				return this.sld_layoutName;
+				return this.layoutName;
 			}
 			private set {
-				this.sld_layoutName = value;
+				this.layoutName = value;
 			}
 		}
 		// ユニット機体パラメータID
 		public int UnitParamLabel {
 			get {
-				return this.sle_unitParamLabel;
+				return this.unitParamLabel;
 			}
 			private set {
-				this.sle_unitParamLabel = value;
+				this.unitParamLabel = value;
 			}
 		}
 		// 破壊可能か
-		public int sle {
+		public int CanBrokenFlag {
 			get {
-				return this.slf_canBrokenFlag;
+				return this.canBrokenFlag;
 			}
 			private set {
-				this.slf_canBrokenFlag = value;
+				this.canBrokenFlag = value;
 			}
 		}
 		// 突破可能か
 		public int CanPenetrationFlag {
 			get {
-				return this.slg_canPenetrationFlag;
+				return this.canPenetrationFlag;
 			}
 			private set {
-				this.slg_canPenetrationFlag = value;
+				this.canPenetrationFlag = value;
 			}
 		}
 		// 進入可能か
 		public int CanEntryFlag {
 			get {
-				return this.slh_canEntryFlag;
+				return this.canEntryFlag;
 			}
 			private set {
-				this.slh_canEntryFlag = value;
+				this.canEntryFlag = value;
 			}
 		}
 		public int HealBoxType {
 			get {
-				return this.sli_healBoxType;
+				return this.healBoxType;
 			}
 			private set {
-				this.sli_healBoxType = value;
+				this.healBoxType = value;
 			}
 		}
 		// 入力値の設定
@@ -175,17 +175,17 @@ namespace DBaccessor
 			// record.
 			BinaryReader reader = new BinaryReader(instream);
 			// bytes:		0-3
-			sld_layoutName = reader.ReadInt32();
+			layoutName = reader.ReadInt32();
 			// bytes:		4-7
-			sle_unitParamLabel = reader.ReadInt32();
+			unitParamLabel = reader.ReadInt32();
 			// bytes:		8-11
-			slf_canBrokenFlag = reader.ReadInt32();
+			canBrokenFlag = reader.ReadInt32();
 			// bytes:		12-15
-			slg_canPenetrationFlag = reader.ReadInt32();
+			canPenetrationFlag = reader.ReadInt32();
 			// bytes:		16-19
-			slh_canEntryFlag = reader.ReadInt32();
+			canEntryFlag = reader.ReadInt32();
 			// bytes:		20-23
-			sli_healBoxType = reader.ReadInt32();
+			healBoxType = reader.ReadInt32();
 
 			return;
 		}
@@ -214,7 +214,7 @@ namespace DBaccessor
 		{
 			// Unlike the indexer, these getters let a bad index or cast throw to the caller.
 			STAGEOBJECTPARAM data = (STAGEOBJECTPARAM)_table[recordno];
-			return GetStringUTF16(data.sld);
+			return GetStringUTF16(data.LayoutName);
 		}
 
 		public int get_unitParamLabel(int recordno)
@@ -226,7 +226,7 @@ namespace DBaccessor
 		public int get_canBrokenFlag(int recordno)
 		{
 			STAGEOBJECTPARAM data = (STAGEOBJECTPARAM)_table[recordno];
-			return data.sle;
+			return data.CanBrokenFlag;
 		}
 
 		public int get_canPenetrationFlag(int recordno)

@@ -12,48 +12,48 @@ namespace DBaccessor
 	[StructLayout(LayoutKind.Sequential, Pack = 4, CharSet = CharSet.Unicode)]
 	public struct TERRAINOBJECTPARAM
 	{
-		private int slp_layoutName; // レイアウト名
-		private int slq_unitParamLabel; // ユニットパラメータID
-		private int slr_canPenetrationFlag; // 突破可能か
-		private int sls_canEntryFlag; // 進入可能か
+		private int layoutName; // レイアウト名
+		private int unitParamLabel; // ユニットパラメータID
+		private int canPenetrationFlag; // 突破可能か
+		private int canEntryFlag; // 進入可能か
 
 		/// <summary>
 		/// Integer handle for the layout name; get_layoutName turns it into a string through
 		/// GetStringUTF16.
 		/// </summary>
-		public int slp {
+		public int LayoutName {
 			get {
-				return this.slp_layoutName;
+				return this.layoutName;
 			}
 			private set {
-				this.slp_layoutName = value;
+				this.layoutName = value;
 			}
 		}
 		// ユニットパラメータID
-		public int slq {
+		public int UnitParamLabel {
 			get {
-				return this.slq_unitParamLabel;
+				return this.unitParamLabel;
 			}
 			private set {
-				this.slq_unitParamLabel = value;
+				this.unitParamLabel = value;
 			}
 		}
 		// 突破可能か
-		public int slr {
+		public int CanPenetrationFlag {
 			get {
-				return this.slr_canPenetrationFlag;
+				return this.canPenetrationFlag;
 			}
 			private set {
-				this.slr_canPenetrationFlag = value;
+				this.canPenetrationFlag = value;
 			}
 		}
 		// 進入可能か
-		public int sls {
+		public int CanEntryFlag {
 			get {
-				return this.sls_canEntryFlag;
+				return this.canEntryFlag;
 			}
 			private set {
-				this.sls_canEntryFlag = value;
+				this.canEntryFlag = value;
 			}
 		}
 		public void AttachData(Stream stream, AccessorBase accessor) {
@@ -64,10 +64,10 @@ namespace DBaccessor
 			BinaryReader binaryReader = new BinaryReader(stream);
 			// The read order sets the byte offsets 0, 4, 8 and 12 listed above; moving a line
 			// mislabels every later field.
-			slp_layoutName = binaryReader.ReadInt32();
-			slq_unitParamLabel = binaryReader.ReadInt32();
-			slr_canPenetrationFlag = binaryReader.ReadInt32();
-			sls_canEntryFlag = binaryReader.ReadInt32();
+			layoutName = binaryReader.ReadInt32();
+			unitParamLabel = binaryReader.ReadInt32();
+			canPenetrationFlag = binaryReader.ReadInt32();
+			canEntryFlag = binaryReader.ReadInt32();
 			return;
 		}
 	}
@@ -91,23 +91,22 @@ namespace DBaccessor
 
 		public string get_layoutName(int recordno)
 		{
-			TERRAINOBJECTPARAM tERRAINOBJECTPARAM = (TERRAINOBJECTPARAM)_table[recordno];
-			return GetStringUTF16(tERRAINOBJECTPARAM.slp);
+			return GetStringUTF16(((TERRAINOBJECTPARAM)_table[recordno]).LayoutName);
 		}
 
 		public int get_unitParamLabel(int recordno)
 		{
-			return ((TERRAINOBJECTPARAM)_table[recordno]).slq;
+			return ((TERRAINOBJECTPARAM)_table[recordno]).UnitParamLabel;
 		}
 
 		public int get_canPenetrationFlag(int recordno)
 		{
-			return ((TERRAINOBJECTPARAM)_table[recordno]).slr;
+			return ((TERRAINOBJECTPARAM)_table[recordno]).CanPenetrationFlag;
 		}
 
 		public int get_canEntryFlag(int recordno)
 		{
-			return ((TERRAINOBJECTPARAM)_table[recordno]).sls;
+			return ((TERRAINOBJECTPARAM)_table[recordno]).CanEntryFlag;
 		}
 
 		public override int attach(byte[] inbuffer)

@@ -16,8 +16,8 @@ namespace DBaccessor
 		public int moveValue;
 		public int charisma;
 		public int unattributeType;
-		public int ࠂ;
-		public int ࢋ;
+		public int unitModelRelatedLabel;
+		public int unitCategoryLabel;
 		public int atlasBundleLabel;
 		public int faceAtlasLabel;
 		public int faceIconName;
@@ -53,8 +53,8 @@ namespace DBaccessor
 			moveValue = r.ReadInt32();
 			charisma = r.ReadInt32();
 			unattributeType = r.ReadInt32();
-			ࠂ = r.ReadInt32();
-			ࢋ = r.ReadInt32();
+			unitModelRelatedLabel = r.ReadInt32();
+			unitCategoryLabel = r.ReadInt32();
 			atlasBundleLabel = r.ReadInt32();
 			faceAtlasLabel = r.ReadInt32();
 			faceIconName = r.ReadInt32();
@@ -124,7 +124,7 @@ namespace DBaccessor
 		public int get_moveValue(int recordno) { return ((UNITPARAM)_table[recordno]).moveValue; }
 		public int get_charisma(int recordno) { return ((UNITPARAM)_table[recordno]).charisma; }
 		public int get_unattributeType(int recordno) { return ((UNITPARAM)_table[recordno]).unattributeType; }
-		public int get_unitCategoryLabel(int recordno) { return ((UNITPARAM)_table[recordno]).ࢋ; }
+		public int get_unitCategoryLabel(int recordno) { return ((UNITPARAM)_table[recordno]).unitCategoryLabel; }
 		public int get_atlasBundleLabel(int recordno) { return ((UNITPARAM)_table[recordno]).atlasBundleLabel; }
 		public int get_faceAtlasLabel(int recordno) { return ((UNITPARAM)_table[recordno]).faceAtlasLabel; }
 		public string get_faceIconName(int recordno) { return GetStringUTF16(((UNITPARAM)_table[recordno]).faceIconName); }
