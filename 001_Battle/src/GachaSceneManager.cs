@@ -19,9 +19,9 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 	public List<REM_STRUCT_tab_data> tab_data { get { return gacha_PickupList; } }
 	// Tutorial list: the tutorial draw was made already.
 	public bool finishTutorialGacha;
-	// The last request failed (ࡠ) with this control code (rmc; -1 when no reply came).
-	public bool ࡠ;
-	public int rmc;
+	// Whether the last request failed, and its control code (-1 when no reply came).
+	public bool isRequestFailed;
+	public int controlCode;
 
 	private Gacha_Net _net;
 	private Gacha_Effect _effect;
@@ -71,13 +71,13 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 			_net.RequestGachaList();
 		}
 		yield return StartCoroutine(WaitNet());
-		while (!ࡠ && !_effect.ࡂ)
+		while (!isRequestFailed && !_effect.isBuilt)
 		{
 			yield return null;
 		}
 		AttractInput.AttractUserInput.Singleton.StopLoading();
 		DeleteFade();
-		if (ࡠ)
+		if (isRequestFailed)
 		{
 			_busy = false;
 			yield break;
@@ -114,8 +114,8 @@ public class GachaSceneManager : TBsingletonMonoBehaviour<GachaSceneManager>
 		{
 			yield return null;
 		}
-		ࡠ = _net.ErrCode != "E0000000";
-		rmc = _net.ControlCode;
+		isRequestFailed = _net.ErrCode != "E0000000";
+		controlCode = _net.ControlCode;
 	}
 
 	public Color GachaTypeColor(int tabId)

@@ -22,7 +22,7 @@ public class MyPageMain : MonoBehaviour
 		{ "Btn_Option", "Option" },
 	};
 
-	public MyPage_net roj;
+	public MyPage_net net;
 	MyPage.Mypage_RotationBanner m_banner;
 	MyPgAC.MyPage_UnitACMgr m_unitMgr;
 	GameObject m_layout;
@@ -57,20 +57,20 @@ public class MyPageMain : MonoBehaviour
 		// Tutorial steps of the later screens run through the resident tutorial system.
 		Tutorial.OutGameTutorialSystem.CreateInstance();
 
-		roj = gameObject.AddComponent<MyPage_net>();
-		roj.Initialize(this);
-		roj.RequestLogin();
-		roj.RequestInfo();
-		roj.RequestCheckDB();
+		net = gameObject.AddComponent<MyPage_net>();
+		net.Initialize(this);
+		net.RequestLogin();
+		net.RequestInfo();
+		net.RequestCheckDB();
 		NetworkManager.instance.StartRequest();
 		while (NetworkManager.instance.IsRunning())
 		{
 			yield return null;
 		}
 		// A failed info request leaves no banner list: the carousel starts empty.
-		if (roj.RotatingBanner == null)
+		if (net.RotatingBanner == null)
 		{
-			roj.CallBack_CallInfoSuccess(0, 0, 0, new System.Collections.Generic.List<REM_STRUCT_rotating_banner>());
+			net.CallBack_CallInfoSuccess(0, 0, 0, new System.Collections.Generic.List<REM_STRUCT_rotating_banner>());
 		}
 
 		UIToolCommon.CreateMainStatusWindow();
@@ -104,10 +104,10 @@ public class MyPageMain : MonoBehaviour
 		}
 		UIToolCommon.SetUIButtonClickEvent(m_layout.transform.Find("Btn_Present"), new EventDelegate(OnClickPresent));
 		ShowBadges();
-		m_layout.transform.Find("Label_LoginBonus").gameObject.SetActive(roj.data != null && roj.data.getFirstLoginFlag());
-		if (roj.SupportPoint != null)
+		m_layout.transform.Find("Label_LoginBonus").gameObject.SetActive(net.data != null && net.data.getFirstLoginFlag());
+		if (net.SupportPoint != null)
 		{
-			UIToolCommon.SetLabelText(m_layout.transform.Find("Label_SupportPoint"), roj.SupportPoint.TotalSupportPoint.ToString());
+			UIToolCommon.SetLabelText(m_layout.transform.Find("Label_SupportPoint"), net.SupportPoint.TotalSupportPoint.ToString());
 		}
 	}
 
@@ -183,7 +183,7 @@ public class MyPageMain : MonoBehaviour
 		{
 			yield return null;
 		}
-		roj.RequestInfo();
+		net.RequestInfo();
 		NetworkManager.instance.StartRequest();
 		while (NetworkManager.instance.IsRunning())
 		{

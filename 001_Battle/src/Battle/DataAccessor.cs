@@ -193,7 +193,7 @@ namespace Battle {
             get {
                 // The debug switch forces the getter to true but leaves the stored flag and the
                 // screen timeout alone.
-                if( Battle.DebugSystem.DebugDataManager.qkh ){
+                if( Battle.DebugSystem.DebugDataManager.isNeverSleep ){
                     return true;
 
                 }else{
@@ -220,7 +220,7 @@ namespace Battle {
                 ObjectBase[] _userArray = objectList.SearchObjects<ObjectBase>( Infomation.TeamID.USER, false, false, false );
                 for(int i = 0; i < _userArray.Length; i++) {
                     if( _userArray[i] != null ) {
-                        _userArray[i].qzx = isMenuProcessing_;
+                        _userArray[i].isMenuProcessing = isMenuProcessing_;
                     }
                 }
             }

@@ -12,14 +12,14 @@ namespace Battle
 	public class EffectDataLibrary : BattleBehaviour
 	{
 		/// <summary>
-		/// Waits two frames, then for MissionDatabase.ࣂ.rdj to clear, before setting rdj so the
+		/// Waits two frames, then for MissionDatabase.Instance.isLoading to clear, before setting isLoading so the
 		/// loader knows this library may be queried.
 		/// </summary>
 		private IEnumerator Start()
 		{
 			yield return null;
 			yield return null;
-			while (MissionDatabase.Instance.rdj) yield return null;
+			while (MissionDatabase.Instance.isLoading) yield return null;
 			initialized = true;
 			yield break;
 		}

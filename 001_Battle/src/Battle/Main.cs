@@ -75,7 +75,7 @@ namespace Battle
 			int missionId = InitBattleDataInfo.GetMissionId();
 			data.MissionID = missionId;
 			MissionDatabase.Instance.LoadMissionTable(missionId);
-			while (MissionDatabase.Instance.rdj) yield return null;
+			while (MissionDatabase.Instance.isLoading) yield return null;
 
 			BattleLoadManager.Instance.LoadCommon();
 			int bgType = g_db.MissionBattleParam.get_missionStageBGType(missionId);

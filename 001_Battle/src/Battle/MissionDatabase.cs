@@ -25,7 +25,7 @@ namespace Battle
 		public static int missionType = 0;
 
 		/// <summary>True while a mission table is being read.</summary>
-		public bool rdj;
+		public bool isLoading;
 
 		public int missionId { get; private set; }
 		public bool IsBattleActive { get; set; }
@@ -39,7 +39,7 @@ namespace Battle
 
 		public void LoadMissionTable(int missionId)
 		{
-			rdj = true;
+			isLoading = true;
 			this.missionId = missionId;
 			_waveObjects.Clear();
 			_waveMines.Clear();
@@ -69,7 +69,7 @@ namespace Battle
 				_waveMines.Add(mines.ToArray());
 			}
 			PvP.BattleSide.AddMapUnits(_waveObjects, uid);
-			rdj = false;
+			isLoading = false;
 		}
 
 		static ObjectBase.DATA Make(int uid, int c, int r, int unitId, Infomation.TeamID team, int link, int turn, int objectType)

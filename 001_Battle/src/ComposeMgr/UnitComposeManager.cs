@@ -274,9 +274,9 @@ namespace ComposeMgr
 
         // ---- other-version members (UNITMENU2)
         // Set when the exit's already-read request fails; UnitMenuBase waits while it is set.
-        public bool rtb;
+        public bool isExitRequestFailed;
         // The sort key as an int (the sort dialog's index, CURRENT_SORT order).
-        public int ࢫ { get { return (int)currentSortType; } set { currentSortType = (CURRENT_SORT)value; } }
+        public int currentSortIndex { get { return (int)currentSortType; } set { currentSortType = (CURRENT_SORT)value; } }
         private bool _requestSuccess;
         public bool requestSuccess
         {

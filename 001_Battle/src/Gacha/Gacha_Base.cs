@@ -5,7 +5,7 @@ namespace Gacha
 {
 	/// <summary>
 	/// Base of the gacha scene's layouts: Initialize runs as a coroutine (started by the subclass) and sets
-	/// ࡂ when its objects are built; then the return button is set up once and Main runs every frame,
+	/// isBuilt when its objects are built; then the return button is set up once and Main runs every frame,
 	/// LatePersonalUpdate after every Update.
 	/// </summary>
 	public abstract class Gacha_Base : MonoBehaviour
@@ -20,7 +20,7 @@ namespace Gacha
 		protected STATE_PHASE _statePhase = STATE_PHASE.INIT;
 		protected bool _initEnd;
 		// The layout's objects are built (set by Initialize).
-		public bool ࡂ;
+		public bool isBuilt;
 
 		protected abstract IEnumerator Initialize();
 
@@ -34,7 +34,7 @@ namespace Gacha
 
 		protected virtual void Update()
 		{
-			if (_statePhase == STATE_PHASE.INIT && ࡂ)
+			if (_statePhase == STATE_PHASE.INIT && isBuilt)
 			{
 				_initEnd = true;
 				SetupReturenButton();

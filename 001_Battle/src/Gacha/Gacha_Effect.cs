@@ -159,7 +159,7 @@ namespace Gacha
 					yield return null;
 				}
 			}
-			base.ࡂ = false;
+			base.isBuilt = false;
 			this._initEnd = false;			
 			this._statePhase = Gacha_Base.STATE_PHASE.INIT;
 			this._loadHandle = null;
@@ -316,15 +316,15 @@ namespace Gacha
 				yield return null;
 			}
 			// When the scene manager reports a failure, the effect is never built. Error code 12
-			// routes the dialog end to the gacha callback. An rmc of -1 shows a generic error, and
+			// routes the dialog end to the gacha callback. A control code of -1 shows a generic error, and
 			// the dialog chosen depends on UserInfo.ࢮ.
-			if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance != null && TBsingletonMonoBehaviour<GachaSceneManager>.Instance.ࡠ)
+			if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance != null && TBsingletonMonoBehaviour<GachaSceneManager>.Instance.isRequestFailed)
 			{
 				if (ErrorDlgManager.instance.CurrentServerErrorControlCode() == 12)
 				{
 					ErrorDlgManager.instance.SetOverWrideCallBack(new ErrorDlgManager.ErrorQue.CallBack_End(TBsingletonMonoBehaviour<GachaSceneManager>.Instance.Callback_GachaEffectErrorEnd));
 				}
-				else if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance.rmc == -1)
+				else if (TBsingletonMonoBehaviour<GachaSceneManager>.Instance.controlCode == -1)
 				{
 					if (UserInfo.ࢮ)
 					{
@@ -413,7 +413,7 @@ namespace Gacha
 			uibuttonMessage.target = base.gameObject;
 			uibuttonMessage.functionName = "SkipEffects";
 			yield return base.StartCoroutine(this._effectAcquireUnit.Initialize());
-			base.ࡂ = true;
+			base.isBuilt = true;
 			if (this._isDebugMode)
 			{
 				int[] DEBUG_UNIT_ID_ARRAY = new int[]

@@ -115,14 +115,14 @@ namespace MyPage
 
 			// 最新のサーバからデータをもらっているので、ローカルデータとして更新する
 			var NewData = new List<RotationBannerData.BANNERDATA>();
-			if (m_myPageMain.roj.RotatingBanner.Count > 0) {
+			if (m_myPageMain.net.RotatingBanner.Count > 0) {
 				
 				//priorityでソートして、全部登録する
-				var tmp = m_myPageMain.roj.RotatingBanner;
+				var tmp = m_myPageMain.net.RotatingBanner;
 				tmp.Sort((x, y) => { return x.priority - y.priority; });
 
 				int UniquePID = 0;
-				for (int i = 0; i < m_myPageMain.roj.RotatingBanner.Count; i++) {
+				for (int i = 0; i < m_myPageMain.net.RotatingBanner.Count; i++) {
 
 					var ds = new RotationBannerData.BANNERDATA();
 					ds._pid = UniquePID++;

@@ -147,8 +147,8 @@ namespace composeScene {
         private void SwitchSortIndex(int sortIndex) {
             // Choosing a different key resets the order to that key's default; clicking the
             // current key keeps it.
-            if (sortIndex != TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ) {
-                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ = sortIndex;
+            if (sortIndex != TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortIndex) {
+                TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortIndex = sortIndex;
                 bool ascending = SORT_INFO.DEFAULT_ORDERS[sortIndex];
                 SetupSortOrder(ascending);
                 CheckSortBtn();
@@ -178,7 +178,7 @@ namespace composeScene {
         private void CheckSortBtn() {
             composeScene.UnitDialogSortFilterItem.SortButtonObject[] buttons = _sortButtons;
             foreach (composeScene.UnitDialogSortFilterItem.SortButtonObject sortButton in buttons) {
-                sortButton.SetToggle(sortButton.GetSortIndex() == TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ);
+                sortButton.SetToggle(sortButton.GetSortIndex() == TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortIndex);
             }
         }
         private void CheckFilterStateBtn() {

@@ -137,12 +137,12 @@ namespace composeScene
 						{
 							// Each exit runs this once: the deck change and the already-read
 							// confirmation are queued as requests and then sent together by
-							// StartRequest below. The error callback sets the rtb flag, and that
+							// StartRequest below. The error callback sets the isExitRequestFailed flag, and that
 							// flag keeps AFTER_REQUEST from moving on.
 							ComposeMgr.UnitComposeManager.Instance.ConfirmDeckChangeRequest();
 							UnitDataInfo.ConfrimAlreadyReadRequest(delegate
 							{
-								ComposeMgr.UnitComposeManager.Instance.rtb = true;
+								ComposeMgr.UnitComposeManager.Instance.isExitRequestFailed = true;
 								ErrorDlgManager.instance.SetError(string.Empty, 2, 3, null, 0);
 							});
 							NetworkManager.instance.StartRequest();
@@ -153,11 +153,11 @@ namespace composeScene
 
 				case SystemPhase.AFTER_REQUEST:
 					{
-						// Waits for the network to go idle and for rtb to be clear, so the
+						// Waits for the network to go idle and for isExitRequestFailed to be clear, so the
 						// previous deck is backed up only after the new-character confirmation has
-						// finished. If a request failed, rtb stays set and the screen stays in
+						// finished. If a request failed, isExitRequestFailed stays set and the screen stays in
 						// this phase.
-						if (!NetworkManager.instance.IsRunning() && !ComposeMgr.UnitComposeManager.Instance.rtb)
+						if (!NetworkManager.instance.IsRunning() && !ComposeMgr.UnitComposeManager.Instance.isExitRequestFailed)
 						{
 							// 新キャラ確認が終わったのを受けてからバックアップを取る
 							ComposeMgr.UnitComposeManager.Instance.BackupPrevDeckData();

@@ -1,8 +1,8 @@
 namespace Battle.DebugSystem
 {
-	/// <summary>Battle debug switches; qkh keeps the screen awake (DataAccessor.IsNeverSleep). Off in a release run.</summary>
+	/// <summary>Battle debug switches; isNeverSleep keeps the screen awake (DataAccessor.IsNeverSleep). Off in a release run.</summary>
 	public static class DebugDataManager
 	{
-		public static bool qkh = false;
+		public static bool isNeverSleep = false;
 	}
 }

@@ -70,7 +70,7 @@ namespace composeScene.UnitDialogSortFilterItem {
             }
             // The manager's current key is written after the callback, so the callback still sees
             // the previous key to compare against.
-            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.ࢫ = _sortIndex;
+            TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.currentSortIndex = _sortIndex;
         }
         public void RegisterClickCallback(SortButtonObject.OnClickMethod callback) {
             _onClick = callback;
