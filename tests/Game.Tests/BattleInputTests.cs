@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 19: battle input, HUD and camera on the GameMain scene (booted as in BattlePlayTests).
+	// Battle input, HUD and camera on the GameMain scene (booted as in BattlePlayTests).
 	public class BattleInputTests
 	{
 		// The battle of mission 1 with one player unit, at the user's first input.

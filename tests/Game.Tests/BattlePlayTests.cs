@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 18: battle play from the GameMain scene.
+	// Battle play from the GameMain scene.
 	public class BattlePlayTests
 	{
 		const int Port = 18181;
@@ -291,7 +291,7 @@ namespace Game.Tests
 			Assert.Equal(7, (int)server.State.Data["battle"]["failed"][0]);
 		}
 
-		// Issue 40: a battle left off (the game closed on turn 2) is built again from the retry data saved at that turn's start:
+		// A battle left off (the game closed on turn 2) is built again from the retry data saved at that turn's start:
 		// the same wave, turn, cells and HP; it plays on to the clear under its result id.
 		[Fact]
 		public void ABattleLeftOffResumesAtTheTurnItWasOn()

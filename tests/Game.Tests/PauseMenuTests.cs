@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 20: the battle's pause menu from the HUD's menu button.
+	// The battle's pause menu from the HUD's menu button.
 	public class PauseMenuTests
 	{
 		const int Port = 18181;

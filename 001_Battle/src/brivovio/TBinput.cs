@@ -4,7 +4,7 @@ namespace brivovio
 {
 	/// <summary>
 	/// Touch positions and the short key query (second half of TBinput; the state is kept by
-	/// Update in _cs.cs). Positions are screen pixels of UnityEngine.Input's touches.
+	/// Update in TBtimeAndInput.cs). Positions are screen pixels of UnityEngine.Input's touches.
 	/// </summary>
 	static public partial class TBinput
 	{
