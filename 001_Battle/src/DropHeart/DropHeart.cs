@@ -46,9 +46,8 @@ namespace DropHeart {
         public void CopyHeart(Battle.ObjectBase target, int healRatio, CREATE_SIZE size, Vector3 worldPos) {
             int label = g_db.DropHealItemParam.get_uiParamLabel((int)size);
             if (label != 0) {
-                Vector3 pos = worldPos;
                 GameObject obj = UIMgr.BattleUIManager.Instance.SearchInGameUIInstatiate(label, false);
-                obj.transform.position = pos;
+                obj.transform.position = worldPos;
                 DropHeart heart = obj.AddComponent<DropHeart>();
                 heart.copyInitialize(target, healRatio, size);
                 _heartList.Add(heart);
