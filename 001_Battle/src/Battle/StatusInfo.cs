@@ -421,6 +421,11 @@ namespace Battle
 			DATA statusData = GetDataByLabel(unitStatusParamLabel);
 			if (statusData.Index == -1) return false;
 			int dataArrayIndex = statusData.Index;
+			// Priorities are packed four bits per level: PriorityBit masks the one nibble this
+			// status uses. If the statuses already held in that nibble sum to at least this
+			// priority, the new status is refused before any of its values are set up. Example:
+			// counting 0x20 and new priority 0x30 with mask 0xF0 gives 0x20, which is less than
+			// 0x30, so the new status is accepted.
 			if (statusData.Priority != 0 && (this.priorityCounting & statusData.PriorityBit) >= statusData.Priority) return false;
 
 			// A status is only recorded if at least one of its correction, tolerance or
@@ -464,16 +469,7 @@ namespace Battle
 
 			if (statusData.Priority != 0)
 			{
-				// Priorities are packed four bits per level: PriorityBit masks the one nibble this
-				// status uses. If the statuses already held in that nibble sum to at least this
-				// priority, the new status is refused. Example: counting 0x20 and new priority
-				// 0x30 with mask 0xF0 gives 0x20, which is less than 0x30, so the new status is
-				// accepted.
 				int equalOrHigherPriority = (this.priorityCounting & statusData.PriorityBit);
-				if (equalOrHigherPriority >= statusData.Priority)
-				{
-					return false;
-				}
 
 				// This replaces the lower-priority holders of the same nibble. Their share is
 				// removed from the counter, the statuses whose Priority shares bits with it are
