@@ -334,8 +334,8 @@ namespace Battle
 			DATA data = GetData(label);
 			if (data != null)
 			{
-				data.value = v;
 				data.forceSetValue = force;
+				data.value = v;
 			}
 		}
 
