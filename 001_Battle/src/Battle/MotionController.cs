@@ -199,9 +199,8 @@ namespace Battle
 		/// <param name="playDir_out">実際に設定された向き</param>
 		private MOTION_EVENT_DATA.STATE GetMotionState( ref MOTION_EVENT_DATA animationEvent, int direction, int playDir ,out int playDir_out)
 		{
-			// Indexes with the requested direction before checking it, so direction must already
-			// be a valid index into state.
-			MOTION_EVENT_DATA.STATE state = animationEvent.call_state[ direction ];
+			// NONE is no index into call_state; it starts from an empty state and takes the fallbacks.
+			MOTION_EVENT_DATA.STATE state = direction == (int)SIDE_VALUE.NONE ? MOTION_EVENT_DATA.STATE.NullData : animationEvent.call_state[ direction ];
 			int retDir = direction;
 			// 希望の方向が無い場合は現在の方向を選ぶ
 			if( IsUsefulMotionState( ref animationEvent, retDir ) == false ){
@@ -256,7 +255,8 @@ namespace Battle
 		{
 			MOTION_EVENT_DATA eventData = GetMotionEventData( animationEventType );
 			if( this._animator == null || 
-			    !eventData.isValid ){
+			    !eventData.isValid ||
+			    this._direction == (int)SIDE_VALUE.NONE ){
 				return false;
 			}
 			// Checks the state for the last resolved direction, so a motion played with a fallback
@@ -277,6 +277,10 @@ namespace Battle
 			MOTION_EVENT_DATA eventData = GetMotionEventData( animationEventType );
 			if( !eventData.isValid ){
 				return false;
+			}
+			// Before any motion has played none of its states is current, which counts as finished.
+			if( this._direction == (int)SIDE_VALUE.NONE ){
+				return true;
 			}
 			MOTION_EVENT_DATA.STATE state = eventData.call_state[ this._direction ];
 			string name = state.name;
