@@ -76,8 +76,7 @@ namespace Battle
                         break;
                 }
             }
-            // Null check here because the coop timer may be absent; the all-dead branch deletes it
-            // without this check.
+            // Null check here because the coop timer may be absent; the all-dead branch checks it too.
             if (isCoopBattle && (accessor.PhaseTimer != null))
             {
                 accessor.PhaseTimer.RestartUITimer();
@@ -109,7 +108,7 @@ namespace Battle
             TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.DisableBackKeyControl();
             TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.ClearNowUnitTypeDisplay();
             TBsingletonMonoBehaviour<UserInput.UserInputMgr>.Instance.ClearCurrentSelectCircle();
-            if (InitBattleDataInfo.GetInitBattleType() == BattleDataInfo.BATTLE_TYPE_ENUM.COOP_BATTELE)
+            if (InitBattleDataInfo.GetInitBattleType() == BattleDataInfo.BATTLE_TYPE_ENUM.COOP_BATTELE && accessor.PhaseTimer != null)
             {
                 accessor.PhaseTimer.DeleteTimer();
             }
