@@ -330,8 +330,8 @@ namespace Common
 			public void AllUnLoad ()
             {
 				// Each pass lowers every count by one and removes handles at zero. If
-				// _releaseGroup is true, ReleseSource does nothing and this loop never ends.
-				while(0 < _sourceHandles.Count)
+				// _releaseGroup is true, ReleseSource does nothing, so no pass is made.
+				while(this._releaseGroup == false && 0 < _sourceHandles.Count)
 				{
 					for(int i = 0; i < _sourceHandles.Count; ++i )
 					{
