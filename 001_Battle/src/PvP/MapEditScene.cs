@@ -837,11 +837,10 @@ namespace PvP {
 
                 x = z = 0;
 
-                // If no grid cell is free, the loop starts again without raising iconCount, and
-                // GetFreeUnitData returns the same unit, so a full grid keeps this loop spinning
-                // inside a single frame.
+                // If no grid cell is free, the wave stays short of maxUnitCount, as when no unit is
+                // left.
                 if (!this.GetFreeGridCell(waveNo, ref x, ref z)) {
-                    continue;
+                    break;
                 }
 
                 this._dm.RegisterUnitDataToMap(waveNo, x, z, ref registData, (barrierData != null ? barrierData.uniqueId : 0));
@@ -890,8 +889,8 @@ namespace PvP {
             for (int datai = 0; datai < unitDataList.Count; datai++) {
                 data = unitDataList[datai];
                 if (!data.isRegisterd) {
-                    // The inner loop only exits through the break after a successful registration.
-                    // While no grid cell is free, the continue retries forever in the same frame.
+                    // The inner loop exits through the break after a successful registration; with no
+                    // grid cell free, no trap of this type is placed.
                     while (true) {
 
 
@@ -902,7 +901,7 @@ namespace PvP {
                         x = z = 0;
 
                         if (!this.GetFreeGridCell(waveNo, ref x, ref z)) {
-                            continue;
+                            yield break;
                         }
 
                         this._dm.RegisterUnitDataToMap(waveNo, x, z, ref data);
