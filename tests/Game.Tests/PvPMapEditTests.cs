@@ -99,7 +99,8 @@ namespace Game.Tests
 			Assert.True(Engine.RunUntil(() => !message.IsVisibility(), 600));
 		}
 
-		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip.
+		// The editor shows wave 1 of 2, nothing placed of wave 1's 2, and the player's units in the icon strip with their unit
+		// type; a tapped icon keeps its cursor when the info switch changes what the icons show.
 		[Fact]
 		public void EditorOpensFromThePvPMenuWithWaveCountsAndTheUnitStrip()
 		{
@@ -112,6 +113,13 @@ namespace Game.Tests
 				Assert.Equal("num_002", Sprite("Num_Place_R"));
 				Transform strip = Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Scroll View/Grid").transform;
 				Assert.Equal(4, strip.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+				Transform icon = strip.Find("UnitIconButton : 0");
+				Assert.True(icon.Find("Icon_UC_ArmsSort_001").gameObject.activeSelf);
+				Tap(icon.gameObject);
+				Assert.True(icon.Find("Unit_IconCur01").gameObject.activeSelf);
+				Tap(Engine.FindPath("2DUI/MapEditSet/BottomUI_Set/Btn_InfoSwitch"));
+				Assert.False(icon.Find("Icon_UC_ArmsSort_001").gameObject.activeSelf);
+				Assert.True(icon.Find("Unit_IconCur01").gameObject.activeSelf);
 			}
 			finally { server.Stop(); }
 		}

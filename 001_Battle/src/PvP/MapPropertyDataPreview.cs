@@ -86,8 +86,9 @@ namespace PvP
 			{
 				m_Data = data;
 				// SetupDefaultInfomation clears everything before drawing frame, leader frame and
-				// face for the new unit, so old overlays never carry over.
+				// face for the new unit, so old overlays never carry over; no view is shown then.
 				SetupDefaultInfomation( m_Data.unitId );
+				m_ViewType = IconViewType.NONE;
 
 				SetViewType( viewType );
 				SetFade( m_Data.isFade );
@@ -98,9 +99,8 @@ namespace PvP
 			// 表示情報切り替え
 			public void SetViewType( IconViewType viewType )
 			{
-				// Re-selecting the current view returns early, so the overlay is not rebuilt when
-				// only the data changed; SetupDATA relies on this only when the view type really
-				// changes.
+				// Re-selecting the current view returns early; SetupDATA marks the cleared overlay as
+				// NONE first, so it is rebuilt for new data.
 				if( m_ViewType == viewType )
 					return;
 				// 一旦コールして、アトラスを切り替える
@@ -110,6 +110,9 @@ namespace PvP
 				// seachType.
 				SetViewType( viewType, viewType );
 				m_ViewType = viewType;
+				// The clean-up hid the fade and the cursor; the data still says whether they show.
+				SetFade( m_Data.isFade );
+				SetSelected( m_Data.isSelected );
 			}
 			//------------------------------------------------------------------------
 			// 表示情報切り替え
