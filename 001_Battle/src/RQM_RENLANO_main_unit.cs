@@ -16,7 +16,7 @@ public class RQM_RENLANO_main_unit_buildup_weapon:RQM_RENLANO_Base
 		setprimarydeck				= new RQM_DATA_setprimarydeck();
 		setalreadyread				= new RQM_DATA_setalreadyread();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		// Base fields go first so every data part is appended after them. Keep this call ahead of
 		// the parts.
@@ -39,7 +39,7 @@ public class RQM_RENLANO_main_unit_evolution:RQM_RENLANO_Base
 	{	
 		evolution				= new RQM_DATA_evolution();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		evolution.setRequestData(ref www_client);
@@ -55,7 +55,7 @@ public class RQM_RENLANO_main_unit_get_directory:RQM_RENLANO_Base
 	public RQM_RENLANO_main_unit_get_directory()
 	{
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		return true;
@@ -67,7 +67,7 @@ public class RQM_RENLANO_main_unit_getdeckdata:RQM_RENLANO_Base
 	public RQM_RENLANO_main_unit_getdeckdata()
 	{
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		return true;
@@ -79,7 +79,7 @@ public class RQM_RENLANO_main_unit_getunitlist:RQM_RENLANO_Base
 	public RQM_RENLANO_main_unit_getunitlist()
 	{
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		return true;
@@ -101,7 +101,7 @@ public class RQM_RENLANO_main_unit_lock:RQM_RENLANO_Base
 		setprimarydeck				= new RQM_DATA_setprimarydeck();
 		setalreadyread				= new RQM_DATA_setalreadyread();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		lock_unit.setRequestData(ref www_client);
@@ -121,7 +121,7 @@ public class RQM_RENLANO_main_unit_sale:RQM_RENLANO_Base
 	{	
 		sale				= new RQM_DATA_sale();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		sale.setRequestData(ref www_client);
@@ -136,7 +136,7 @@ public class RQM_RENLANO_main_unit_setalreadyread:RQM_RENLANO_Base
 	{	
 		setalreadyread							= new RQM_DATA_setalreadyread();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		setalreadyread.setRequestData(ref www_client);
@@ -155,7 +155,7 @@ public class RQM_RENLANO_main_unit_setdeckdata:RQM_RENLANO_Base
 	{	
 		setdeckdata							= new RQM_DATA_setdeckdata();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		setdeckdata.setRequestData(ref www_client);
@@ -170,7 +170,7 @@ public class RQM_RENLANO_main_unit_setprimarydeck:RQM_RENLANO_Base
 	{	
 		setprimarydeck				= new RQM_DATA_setprimarydeck();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		setprimarydeck.setRequestData(ref www_client);
@@ -185,7 +185,7 @@ public class RQM_RENLANO_main_unit_update_directory:RQM_RENLANO_Base
 	{	
 		directory				= new RQM_DATA_directory();
 	}
-	public bool setRequestData(ref WWWClient www_client)
+	override public bool setRequestData(ref WWWClient www_client)
 	{
 		base.setRequestData(ref www_client);
 		directory.setRequestData(ref www_client);
