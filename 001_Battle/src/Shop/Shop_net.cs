@@ -81,13 +81,11 @@ namespace Shop {
 		{
 			if(_result != null)
 			{
-				// The fifth code has one digit fewer than the others, so a code written the same
-				// way as the rest would not match here.
 				if(_result.ErrorCode == "E0000001" || 
 				   _result.ErrorCode == "E0000002" || 
 				   _result.ErrorCode == "E0000003" || 
 				   _result.ErrorCode == "E0000004" || 
-				   _result.ErrorCode == "E000005" || 
+				   _result.ErrorCode == "E0000005" || 
 				   _result.ErrorCode == "E0000006")
 				{
 					return true;
