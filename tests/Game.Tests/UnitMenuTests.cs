@@ -223,7 +223,7 @@ namespace Game.Tests
 
 		// The seed's unit 4 (unit id 1) at its level cap (50) with 1010 elixir: chosen and evolved, it becomes unit id 2 at level 1
 		// for a medal 10, a medal 11 and 1000 elixir (EvolutionType 1), and the detail of the new unit opens; back in the list,
-		// which is fetched again, only unit 1 is left to evolve and the count says so.
+		// which is fetched again, only unit 1 is left to evolve and the count says so. A tap on the evolved form's icon keeps the choice.
 		[Fact]
 		public void MaxLevelUnitEvolvesWithMedalsAndElixir()
 		{
@@ -232,6 +232,7 @@ namespace Game.Tests
 			{
 				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
 				Click(IconGrid + "Icon_4");
+				Click("2DUI/UnitEvolution_Set01/FaceIcon_SelectedSet/BB_UnitIcon_R/Btn_UnitIcon_001(Clone)");
 				Click("2DUI/UnitEvolution_Set01/Btn_UnitEvolution");
 				Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UnitDetail.UnitDetailMain2>() != null, 600));
 				Engine.RunFrames(120);

@@ -119,16 +119,13 @@ namespace composeScene.Layout
                     var needCount = g_db.EvolutionType.get_itemValue(evolType, i);
                     var haveCount = 0;
 
-                    // A medal the user does not own keeps haveCount at 0 but does not set
-                    // medalShortage; only owned medals below the needed count block evolution.
+                    // A medal the user does not own keeps haveCount at 0, which is short of any need.
                     if (medals.ContainsKey(itemId))
                     {
                         haveCount = medals[itemId];
-                        medalShortage |= needCount > haveCount;
                     }
+                    medalShortage |= needCount > haveCount;
 
-                    // The view is still given the real counts, so an unowned medal is drawn as
-                    // short even when the button is enabled.
                     var material = new EVOL_MATERIAL_DATA(itemId, needCount, haveCount);
 
                     this.SetMaterialData(i, material);
@@ -416,8 +413,8 @@ namespace composeScene.Layout
             private GameObject noDataSet;
 
             /// <summary>
-            /// The right icon is a clone of the left one taken after the RemoveBaseUnit message was
-            /// added, so the clone carries a copy of that component too.
+            /// The right icon is a clone of the left one taken from the table object before the
+            /// left one gets its setter, detail control and RemoveBaseUnit message.
             /// </summary>
             public UnitView(GameObject owner, GameObject root, StartDetailControl.CallBackMessage baseCallback, StartDetailControl.CallBackMessage evolCallback)
             {
@@ -430,6 +427,7 @@ namespace composeScene.Layout
                 // One table object serves both icons; only the base icon gets its own instance
                 // from the table.
                 var icon = AttractUserInput.Singleton.CreateObjectFromTableNoParent(0x3f);
+                var evolObject = UnityEngine.Object.Instantiate(icon) as GameObject;
 
                 this.baseIcon = new IconView(icon, iconParent, baseCallback);
                 var message = icon.AddComponent<UIButtonMessage>();
@@ -437,7 +435,7 @@ namespace composeScene.Layout
                 message.target = owner;
                 message.functionName = "RemoveBaseUnit";
                 iconParent = UnitLayoutBase.SearchObject(root, "BB_UnitIcon_R");
-                this.evolIcon = new IconView(UnityEngine.Object.Instantiate(icon) as GameObject, iconParent, evolCallback);
+                this.evolIcon = new IconView(evolObject, iconParent, evolCallback);
                 levelPlate = UnitLayoutBase.SearchObject(root, "Win_LevelPlateSet");
                 this.levelView = new LevelView(levelPlate);
             }
