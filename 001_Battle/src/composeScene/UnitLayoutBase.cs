@@ -202,8 +202,7 @@ namespace composeScene
         /// <param name="resultExp">計算の結果:経験値.</param>
         public static void CalculateNextLevelData(int unitInnerID, int nowLevel, int nowExp, int getExp, out int resultLevel, out int resultExp)
         {
-            // Leveling stops one below levelLimit here, while CalculateNextLevel below lets the
-            // level reach levelLimit itself. Callers should pick the method whose cap they need.
+            // Leveling stops at levelLimit, as in CalculateNextLevel below.
             int levelLimit = g_db.UnitParam.get_levelMax(unitInnerID);
 
             // Example: nowExp 30, getExp 100, and costs of 50 then 60 for the next two levels give
@@ -214,7 +213,7 @@ namespace composeScene
             while(true)
             {
                 // Exceeded the generic level cap.
-                if (nowLevel + 1 >= levelLimit)
+                if (nowLevel >= levelLimit)
                     break;
 
                 calcExp = UnitDataCalculation.CalcExpGrowthParam(unitInnerID, nowLevel + 1);      // レベルアップの要求経験値.
