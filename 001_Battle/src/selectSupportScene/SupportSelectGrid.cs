@@ -846,12 +846,10 @@ namespace selectSupportScene
 		/// <returns></returns>
 		private static int CheckRank(REM_STRUCT_other_user a, REM_STRUCT_other_user b, bool isDesc)
 		{
-			// When isDesc is true, this compares a against b, so smaller rank values come first.
-			// The false branch puts larger rank values first.
 			if (isDesc) {
-				return(a.rank.CompareTo (b.rank));
+				return(b.rank.CompareTo (a.rank));
 			}
-			return(b.rank.CompareTo (a.rank));
+			return(a.rank.CompareTo (b.rank));
 		}
 		
 		/// <summary>
