@@ -60,7 +60,7 @@ public class MatchingUnitSlotCtrl : MonoBehaviour
 				this._unitSlotSet[i].SetIsMyneChara(true);
 				int leaderRegId = TBsingletonMonoBehaviour<ComposeMgr.UnitComposeManager>.Instance.GetLeaderRegId();
 				this._unitSlotSet[i].myneUnitUniqueId = leaderRegId;
-				this._unitSlotSet[i].SetMemberChara(this._unitSlotSet[i].unitId);
+				this._unitSlotSet[i].SetMemberChara(UnitDataInfo.GetDataUnitId(leaderRegId));
 				int dataLevel = UnitDataInfo.GetDataLevel(leaderRegId);
 				// The level shows as max when the leader's level reaches the unit's level cap.
 				this._unitSlotSet[i].SetMemberLevel(true, dataLevel, dataLevel >= g_db.UnitParam.get_levelMax(this._unitSlotSet[i].unitId));
