@@ -124,17 +124,29 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Auto-place fills each wave up to its count (2 and 1) from the strip; reset clears them all again.
+		// Auto-place fills each wave up to its count (2 and 1) from the strip and hands 13 barriers (unit id 5) out while a
+		// placed unit or an object of the map takes one (5), the rest staying with a message; reset clears them all again.
 		[Fact]
 		public void AutoPlaceFillsEachWaveToItsCountAndResetClears()
 		{
-			var server = OpenEditor(out MapEditScene scene);
+			var server = OpenEditor(out MapEditScene scene, s =>
+			{
+				for (int id = 5; id <= 17; id++)
+				{
+					JsonData barrier = JsonMapper.ToObject(s.State.Data["units"][0].ToJson());
+					barrier["id"] = id;
+					barrier["unit_id"] = 5;
+					s.State.Data["units"].Add(barrier);
+				}
+			});
 			try
 			{
 				DataManager dm = DataManager.GetObject();
 				AutoPlace(scene);
 				Assert.Equal(2, dm.GetRegisterdCount(1));
 				Assert.Equal(1, dm.GetRegisterdCount(2));
+				Assert.Equal(5, dm._barriers.Count(b => b.isRegisterd));
+				Message(448);
 				Assert.True(Engine.RunUntil(() => Sprite("Num_Place_L") == "num_002", 600));
 				Menu("Btn_Reset");
 				Assert.True(Engine.RunUntil(() => dm.GetRegisterdCount(1) == 0 && dm.GetRegisterdCount(2) == 0 && !scene.IsLoaded, 600));

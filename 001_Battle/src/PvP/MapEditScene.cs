@@ -945,21 +945,24 @@ namespace PvP {
             });
 
             barrierData = null;
-            // Runs until no free barrier is left. This only ends if each barrier becomes
-            // registered when it is handed out; if SetupBarrier fails for every object, the same
-            // barrier is returned again on the next pass.
+            // Runs until no free barrier is left, or until no object takes the free one; the
+            // barriers left then stay in the strip.
             while (true) {
                 if (!this.GetFreeBarrierData(ref barrierData)) {
                     break;
                 }
 
-                for (int casn = 0; casn < castleList.Count; casn++) {
+                int casn = 0;
+                for (; casn < castleList.Count; casn++) {
                     if (this._om.SetupBarrier(castleList[casn], barrierData.uniqueId)) {
 
                         this._um.iconController.RemoveButton(barrierData.uniqueId);
 
                         break;
                     }
+                }
+                if (casn == castleList.Count) {
+                    break;
                 }
 
             }
