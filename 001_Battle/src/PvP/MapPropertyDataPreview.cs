@@ -86,9 +86,8 @@ namespace PvP
 			{
 				m_Data = data;
 				// SetupDefaultInfomation clears everything before drawing frame, leader frame and
-				// face for the new unit, so old overlays never carry over; no view is shown then.
+				// face for the new unit, so old overlays never carry over.
 				SetupDefaultInfomation( m_Data.unitId );
-				m_ViewType = IconViewType.NONE;
 
 				SetViewType( viewType );
 				SetFade( m_Data.isFade );
@@ -99,8 +98,8 @@ namespace PvP
 			// 表示情報切り替え
 			public void SetViewType( IconViewType viewType )
 			{
-				// Re-selecting the current view returns early; SetupDATA marks the cleared overlay as
-				// NONE first, so it is rebuilt for new data.
+				// Re-selecting the current view returns early; AllClearInfomation marks the cleared
+				// overlay as NONE, so SetupDATA rebuilds it for new data.
 				if( m_ViewType == viewType )
 					return;
 				// 一旦コールして、アトラスを切り替える
@@ -270,6 +269,8 @@ namespace PvP
 
 				SetFade( false );
 				SetSelected( false );
+				// No view's overlay is shown now.
+				m_ViewType = IconViewType.NONE;
 			}
 			//------------------------------------------------------------------------
 			// 表示タイプリセット
