@@ -273,7 +273,8 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
-		// Seven medals 11: its button trades three of them for one medal 12 (ItemParam) once the dialog is confirmed.
+		// Seven medals 11: its button trades three of them for one medal 12 (ItemParam) once the dialog is confirmed. A trade the
+		// server refuses first (its count fell to two meanwhile) shows the error and leaves the screen taking trades.
 		[Fact]
 		public void MedalsAreExchangedByTheItemTable()
 		{
@@ -281,6 +282,12 @@ namespace Game.Tests
 			try
 			{
 				OpenItem(5, () => Object.FindObjectOfType<composeScene.UnitMenuShowMedals>() != null && Engine.FindPath("2DUI/UnitMedal_Set01") != null);
+				server.State.Data["evolution_material"][1] = 2;
+				Click("2DUI/UnitMedal_Set01/Btn_Set01/Btn_Medal_002");
+				Click("2DUI/dlgPanel/Win_MedalDialog_001/Win_Dialog_Set01/Btn_Dialog_R");
+				Assert.True(Engine.RunUntil(() => Engine.FindPath("ErrorDlgManager/ErrorDialog") != null, 300));
+				Click("ErrorDlgManager/ErrorDialog/Btn_Dialog_C");
+				server.State.Data["evolution_material"][1] = 7;
 				Click("2DUI/UnitMedal_Set01/Btn_Set01/Btn_Medal_002");
 				Click("2DUI/dlgPanel/Win_MedalDialog_001/Win_Dialog_Set01/Btn_Dialog_R");
 				Assert.True(Engine.RunUntil(() => !NetworkManager.instance.IsRunning(), 600));

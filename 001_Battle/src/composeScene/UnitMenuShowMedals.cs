@@ -288,7 +288,7 @@ namespace composeScene
 			NetworkManager.instance.RegisterClient(new NHandleExChangeEvoMaterial(this, _medalList[_index], Success, Failed));
 			NetworkManager.instance.StartRequest();
 			// Set after the request starts, so _phase is never NONE while a trade is running;
-			// Success puts it back.
+			// it goes back once the request has ended, whatever its result.
 			_phase = Phase.REQUEST_EXCHANGE_EVO_ITEM;
 			
 			while(NetworkManager.instance.IsRunning()){
@@ -296,6 +296,7 @@ namespace composeScene
 			}
 			// Runs whether the request succeeded or failed, so the screen never stays locked.
 			AttractInput.AttractUserInput.Singleton.IsInput = false;	
+			_phase = Phase.NONE;
 			
 			_dlgCM.FrameOut();
 			AttractInput.AttractUserInput.Singleton.DeleteFadeOut("FADE_SCREEN");
