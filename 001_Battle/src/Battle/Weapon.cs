@@ -1421,8 +1421,8 @@ namespace Battle
                 List<weapon.WeaponDataBase> arr = new List<weapon.WeaponDataBase>();
                 int rangeLabel = g_db.WeaponParam.get_attackRange(weaponLabel, i);
                 // Attack types with a range label of 0 are skipped, so an outer index here need
-                // not match the attack type index. Inner entries keep only valid levels, in
-                // ascending order.
+                // not match the attack type index. Inner entries keep every level, so an entry's
+                // index is its level; a level without hit cells is kept with isValid false.
                 if (rangeLabel == 0) { continue; }
 
                 for (int j = 0; j < MAX_RANGE_LEVEL; j++) {
@@ -1430,7 +1430,7 @@ namespace Battle
                     // Range data depends on the owner's range type and current attack object data,
                     // so it has to be rebuilt if those change.
                     Data.Initialize(this.unitObj.CreateATKOBJDATA(), this.unitObj.atkRangeType, rangeLabel, this._attackTypeLabel, this._emissionTypeLabel, j);
-                    if (Data.isValid) { arr.Add(Data); }
+                    arr.Add(Data);
                 }
                 wdList.Add(new WeaponDataArray(arr.ToArray()));
             }
@@ -1512,7 +1512,7 @@ namespace Battle
         /// <param name="xnInput">判定対象物体の座標(X)</param>
         public bool AtkRangeOffsetValueWithObjectByRangeLevelAndRangeIndexAndGridPos(int offsetArrayIndex2, int inputRangeLevel, int ymInput, int xnInput, int surroundingCount, int diffY)
         {
-            return _weaponDatas[inputRangeLevel][offsetArrayIndex2].AtkRangeOffsetValueWithObject(ymInput,xnInput,surroundingCount, diffY);
+            return _weaponDatas[offsetArrayIndex2][inputRangeLevel].AtkRangeOffsetValueWithObject(ymInput,xnInput,surroundingCount, diffY);
         }
         
         /// <summary>
