@@ -376,6 +376,7 @@ namespace Common
 			public  InitilizedCallback _initilizedCallback;
 
 			int _unitVoiceIndex = 0;
+			bool _loadRequested;
 			brivovio.TBaudio.Handle _handle = brivovio.TBaudio.GetInitializeHandle();
 
             /// <summary>
@@ -427,6 +428,7 @@ namespace Common
             IEnumerator InitilizeCoroutine ()
             {
                 UnitVoiceDataManager.Instance.Load ( _unitId );
+                _loadRequested = true;
 
 				// Waits until Update marks the handle Loaded, so Play only runs after the group is
 				// ready.
@@ -526,12 +528,12 @@ namespace Common
             }
 
             /// <summary>
-            /// Drops this controller's reference on its group. Destroying the controller before
-            /// Load has run still lowers the group's count.
+            /// Drops this controller's reference on its group. A controller destroyed before Load
+            /// has run holds none, so it lowers no count.
             /// </summary>
             void OnDestroy ()
 			{
-				if( UnitVoiceDataManager.Instance != null )
+				if( UnitVoiceDataManager.Instance != null && _loadRequested )
 				{
 					UnitVoiceDataManager.Instance.Unload( _unitId );
 				}
