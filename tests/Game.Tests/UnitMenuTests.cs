@@ -251,6 +251,22 @@ namespace Game.Tests
 			finally { server.Stop(); }
 		}
 
+		// A user who owns no medals (an empty medal list): unit 4 at its cap needs a medal 10 and a medal 11, so the button
+		// says medals are short and stays off.
+		[Fact]
+		public void EvolutionIsRefusedWithoutMedals()
+		{
+			GameServer.Server server = OpenMenuTop(s => s.State.Data["evolution_material"] = JsonMapper.ToObject("[]"));
+			try
+			{
+				OpenItem(3, () => Object.FindObjectOfType<composeScene.UnitMenuEvolution>() != null && Engine.FindPath(IconGrid + "Icon_4") != null);
+				Click(IconGrid + "Icon_4");
+				Assert.Equal(g_db.UIMessageTable.get_message(0xc4), Engine.FindPath("2DUI/UnitEvolution_Set01/Btn_UnitEvolution/Label_BtnTxt").GetComponent<UILabel>().text);
+				Assert.False(Engine.FindPath("2DUI/UnitEvolution_Set01/Btn_UnitEvolution").GetComponent<UIButton>().isEnabled);
+			}
+			finally { server.Stop(); }
+		}
+
 		// Units 2 (level 3) and 3 (level 1) taken out of their platoon: the sale screen sells both, funds 100 per level summed;
 		// unit 1, the platoon's leader since the login's download, is refused.
 		[Fact]

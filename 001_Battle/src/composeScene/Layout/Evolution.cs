@@ -109,9 +109,9 @@ namespace composeScene.Layout
             var medalShortage = false;
             Dictionary<int, int> medals = TBsingletonMonoBehaviour<UserInfo>.Instance.GetevoMedalsHashtable();
 
-            // With no medal table or an empty one, the material views keep their previous contents
-            // and medals count as sufficient.
-            if (medals != null && medals.Count > 0)
+            // With no medal table, the material views keep their previous contents and medals count
+            // as sufficient; an empty one shows every medal as not owned.
+            if (medals != null)
             {
                 for (var i = 0; i < 4; i++)
                 {
