@@ -519,13 +519,14 @@ namespace composeScene
 		
 		private IEnumerator ShowEffect(UnitDataInfo.UnitClassData data)
 		{
-			// When the effect is not ready, waits one frame and then runs Initialize itself.
-			if (_layoutEffect.IsLoaded == false)
+			// Waits until the effect's resources have loaded, then runs Initialize itself if that has
+			// not run.
+			while (_layoutEffect.IsLoaded == false)
 			{
 				yield return null;
 			}
 			
-			if (_layoutEffect.IsLoaded == false)
+			if (_layoutEffect.IsInitialized == false)
 			{
 				yield return StartCoroutine(_layoutEffect.Initialize());
 			}
