@@ -396,7 +396,7 @@ namespace PvP
 						bool maxExcess = maxLevel <= level;
 
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( level );
+						int[] numbers = NumberNumData( level );
 
 						var lv = target.transform.Find( "Font_LV" );
 						var lvSprite = lv.GetComponent<UISprite>();
@@ -475,7 +475,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
+						int[] numbers = NumberNumData( value );
 
 						float size = 18f;
 						// 初期位置
@@ -524,7 +524,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
+						int[] numbers = NumberNumData( value );
 
 						float size = 18f;
 						// 初期位置
@@ -573,7 +573,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を3桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( value );
+						int[] numbers = NumberNumData( value );
 
 						var lv = target.transform.Find( "Font_LV" );
 						var lvSprite = lv.GetComponent<UISprite>();
@@ -641,7 +641,7 @@ namespace PvP
 					if( visibleFlag == true )
 					{
 						// 数字を1桁ピッタシ表示するためのやり方
-						int[] numbers = UIMgr.BattleUIManager.Instance.NumberNumData( num );
+						int[] numbers = NumberNumData( num );
 
 						// Only the first digit of the rarity is shown; with no digits the whole
 						// star object is hidden.
@@ -679,6 +679,13 @@ namespace PvP
 				{
 					target.SetActive( isSelected );
 				}
+			}
+			//------------------------------------------------------------------------
+			// The digits come from the battle UI manager when it exists, otherwise from the
+			// attract-input UI, the same split as CreateObject.
+			private static int[] NumberNumData( int value )
+			{
+				return UIMgr.BattleUIManager.Instance != null ? UIMgr.BattleUIManager.Instance.NumberNumData( value ) : AttractInput.AttractUserInput.Singleton.NumberNumData( value );
 			}
 			//------------------------------------------------------------------------
 			// 顔画像アトラス取得
