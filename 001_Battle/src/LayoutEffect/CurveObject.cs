@@ -272,7 +272,7 @@ namespace LayoutEffect
 		/// </param>
 		public bool IsEndTime(float bias)
 		{
-			// Finished once the given time reaches the curve transform's rlf value.
+			// Finished once the given time reaches the curve transform's Length.
 			return bias >= this.curveTransform.Length;
 		}
 	}

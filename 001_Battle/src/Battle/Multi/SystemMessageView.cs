@@ -21,8 +21,8 @@ namespace Battle.Multi
 		static readonly string		WAIT_BATTLE_MESSAGE = "戦闘中です…　　　　　　　　　　戦闘中です…　　　　　　　　　　戦闘中です…　　　　　　　　　　";
 		static readonly SystemMessageData	WAIT_BATTLE_MESSAGE_DATA = new SystemMessageData( 0, g_db.BattleMultiTelopMessage.get_message(0), -1 );
 		/// <summary>
-		/// Sorts higher Priority first; ties go to the lower MessageID. Example: priorities 3 and 1
-		/// give rhs-lhs = -2, so the priority-3 entry comes first.
+		/// Sorts the higher ngWordEventID first; ties go to the earlier serverUnixTime. Example: ids 3
+		/// and 1 give rhs-lhs = -2, so the id-3 entry comes first.
 		/// </summary>
 		static Comparison< SystemMessageData > s_messageComparison = ( SystemMessageData lhs , SystemMessageData rhs ) => {
 			var priority = ( rhs.ngWordEventID - lhs.ngWordEventID );
